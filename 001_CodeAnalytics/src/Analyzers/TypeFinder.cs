@@ -1,0 +1,18 @@
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp.Syntax;
+
+namespace CodeAnalytics.Analyzers;
+
+public class TypeFinder : SyntaxVisitor
+{
+    public string TargetClass { get; init; } = "";
+
+    public override void VisitClassDeclaration(ClassDeclarationSyntax node)
+    {      
+        // Classes without an identifier value never match.
+        if (node.Identifier.Value == null) return;        
+        if (node.Identifier.Value.ToString() != TargetClass) return;
+        // Hands the matching class to the next visitor, then sets Break.
+        Return(node);        
+    }
+}

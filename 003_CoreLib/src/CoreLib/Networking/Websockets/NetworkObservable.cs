@@ -1,0 +1,75 @@
+using System.Net.WebSockets;
+using System.Text;
+using Microsoft.AspNetCore.Http;
+using NorleRo.Interfaces;
+using NorleRo.JSON;
+using NorleRo.Reactive;
+
+namespace CoreLib.Networking.Websockets;
+
+public class NetworkObservable
+{
+    public class Publisher<TValue> : WebSockets.IHandler, ICanChange<TValue>
+    {
+        private Signal changed = new();
+        public TValue Value { get; private set; }
+        private List<WebSocket> subscribers = new();
+        private WebSockets.Server server = new();
+
+        public Publisher(TValue init)
+        {
+            Value = init;
+        }
+
+        public ISignal Changed => changed;
+
+        private void notifyAllConnected()
+        {
+            // Fire and forget: OnNext returns before sends finish, and a failing send is not
+            // observed by the caller.
+            _ = Task.Run(async () =>
+            {
+                // Serialises the value current when the task runs, which may be newer than the one
+                // passed to OnNext.
+                var text = JSONSerializer.Flattened.Serialize(Value, typeof(TValue));
+                var msg = Encoding.UTF8.GetBytes(text);
+
+                // A closed subscriber is never removed, so its send keeps being attempted on every
+                // change.
+                foreach (var x in subscribers)
+                {
+                    await x.SendAsync(msg, WebSocketMessageType.Text, true, CancellationToken.None);
+                }
+            });
+        }
+
+        private async Task notifyCurrent(WebSocket ws)
+        {
+            var text = JSONSerializer.Flattened.Serialize(Value, typeof(TValue));
+            var msg = Encoding.UTF8.GetBytes(text);
+            await ws.SendAsync(msg, WebSocketMessageType.Text, true, CancellationToken.None);
+        }
+
+        /// <summary>
+        /// Updates the stored value, raises Changed locally, then pushes the value to all sockets.
+        /// </summary>
+        public void OnNext(TValue value)
+        {
+            Value = value;
+            changed.Notify();
+            notifyAllConnected();
+        }
+
+        /// <summary>
+        /// Sends the current value once on connect so a new subscriber does not wait for the next
+        /// change.
+        /// </summary>
+        public async Task HandleCommunication(WebSocket socket, CancellationToken token)
+        {
+            subscribers.Add(socket);
+            await notifyCurrent(socket);
+        }
+
+        public Task Accept(HttpContext context) => server.Accept(context, this);
+    }
+}

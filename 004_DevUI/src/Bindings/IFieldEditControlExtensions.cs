@@ -1,0 +1,43 @@
+using DevUI.WinForms;
+using NorleRo.Classes;
+using NorleRo.CleanUp;
+
+namespace DevUI.Bindings
+{
+    public static class IFieldEditControlExtensions
+    {
+        public static ITextBox ShowTextbox(this IFieldEditControl self)
+        {
+            var t = self.ShowControl(() => new WF.TextBox());
+            var iTB = ControlBehaviourFactory.AsInterface(t);
+
+            // One-shot subscription: the first non-empty text selects the text box content and
+            // then unsubscribes.
+            UniqueDisposable cleanup = new();
+
+            cleanup.Value = iTB.Input.Subscribe(text =>
+            {
+                if (text != "")
+                {
+                    iTB.SelectText();
+                    cleanup.Dispose();
+                }
+            },nameof(ShowTextbox));
+
+            return iTB;
+        }
+
+        public static IComboBox ShowCombobox(this IFieldEditControl self)
+        {
+            var control = self.ShowControl(() =>
+            {
+                return new WF.ComboBox
+                {
+                    DropDownStyle = ComboBoxStyle.DropDownList,
+                };
+            });
+            return ControlBehaviourFactory.AsInterface(control);
+        }
+
+    }
+}

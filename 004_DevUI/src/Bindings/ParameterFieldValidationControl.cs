@@ -1,0 +1,29 @@
+using DevUI.Formating;
+using System.Reactive.Subjects;
+using NorleRo.CleanUp;
+using NorleRo.Reactive;
+using LanmeDex.Serialization;
+using LanmeDex.Types;
+
+namespace DevUI.Bindings
+{
+    public partial class ParameterFieldValidationControl
+    {
+        ParameterSerializer valueSerializer = new();
+
+        public IDisposable TrackValidation(Parameter<IEditField> parameter,
+            out IObservable<ParameterValidation> validation)
+        {
+            // Subscribers get validation results pushed through Notify by the validation stream.
+            validation = new Subject<ParameterValidation>().GetOnNext(out var Notify);
+
+            IEditField ef = parameter.Value;
+            IDisposable sub = validationStream(parameter, ef.Input, Notify);
+
+            // The validation subscription is tied to the edit field's lifetime; the returned
+            // disposable is that edit field.
+            sub.DisposeWith(ef);
+            return ef;
+        }
+    }
+}

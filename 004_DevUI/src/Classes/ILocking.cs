@@ -1,0 +1,10 @@
+namespace DevUI.Classes
+{
+    public interface ILocking
+    {
+        /// <summary>
+        /// True while an update is in progress.
+        /// </summary>
+        bool IsUpdating { get; }
+    }
+}

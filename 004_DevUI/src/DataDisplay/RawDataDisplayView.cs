@@ -1,0 +1,96 @@
+using DevUI.Formating;
+using DevUI.GUI_Elements;
+using DevUI.InvocationService;
+using DevUI.InvocationService.DisplayInterfaces;
+using DevUI.UserControls;
+using DevUI.WinForms;
+using DallaDex.TextGenerators.DataText.Raw;
+using LanmeDex.Data;
+using LanmeDex.Properties;
+using NorleRo.Reactive;
+
+namespace DevUI.DataDisplay
+{
+    public partial class RawDataDisplayView : BaseView, IDataDisplay, IDeviceDisplay
+    {
+        /// <summary>
+        /// Starts with empty data, so the first output comes from the empty value.
+        /// </summary>
+        Changeable<VASDeviceData> currentData = new(VASDeviceData.Empty);
+        /// <summary>
+        /// The default interpreter produces an empty string until a page choice is bound.
+        /// </summary>
+        Changeable<textGenerator> currentInterpreter = new(_ => "");
+
+        readonly interpreters Interpreters = new interpreters();
+
+        public RawDataDisplayView(IRawDataDisplayPanel panel)
+        {
+            // Binds the interpreter selector to the three views, showing each one with its label.
+            IDisposable cb = panel.PageInterpreter.Bind(out var selected,
+                ( visualisation.page, "Page Info" ),
+                ( visualisation.entry, "Page Field Info" ),
+                ( visualisation.samples, "Page Sample Info" )
+            );
+            IDisposable update = selected.Subscribe(selected =>
+            {
+                // Swapping the interpreter re-renders through the refresh subscription below.
+                currentInterpreter.Value = Interpreters.Map(selected);
+            });
+
+            // Regenerates the output when either the data or the interpreter changes.
+            IDisposable refresh = (currentData.Changed, currentInterpreter.Changed).Subscribe(() =>
+            {
+                panel.Output.Caption = invokeDataText();
+            });
+
+            AddDisposables(cb, update, refresh);
+        }
+
+
+        private string invokeDataText()
+        {
+            return currentInterpreter.Value.Invoke(currentData.Value);
+        }
+
+
+
+        /// <summary>
+        /// Setting the value triggers a redraw through the refresh subscription.
+        /// </summary>
+        public void DisplayDeviceData(VASDeviceData data) { currentData.Value = data; }
+
+        public void ClearData()
+        {
+            // Clearing means showing empty data, not blanking the output field.
+            DisplayDeviceData(VASDeviceData.Empty);
+        }
+
+        enum visualisation
+        {
+            page, entry, samples,
+        }
+
+
+        delegate string textGenerator(VASDeviceData data);
+
+        partial class interpreters
+        {
+            /// <summary>
+            /// Headers are switched off in every interpreter so only the data body is shown.
+            /// </summary>
+            static PageAndEntries rawPage = new PageAndEntries()
+            {
+                GenerateHeader = false,
+            };
+            static Fields alignment = new Fields()
+            {
+                GenerateHeader = false,
+            };
+            static Samples samples = new Samples()
+            {
+                GenerateHeader = false,
+            };
+        }
+    }
+}

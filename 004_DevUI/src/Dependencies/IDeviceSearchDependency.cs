@@ -1,0 +1,12 @@
+using DallaDex.Communication;
+
+namespace DevUI.Dependencies
+{
+    public interface IDeviceSearchDependency : IDependency
+    {
+        /// <summary>
+        /// Task that searches for devices.
+        /// </summary>
+        DeviceSearchTask DeviceSearch { get; }
+    }
+}

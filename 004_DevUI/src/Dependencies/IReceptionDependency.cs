@@ -1,0 +1,12 @@
+using DallaDex.Processing;
+
+namespace DevUI.Dependencies
+{
+    public interface IReceptionDependency : IDependency
+    {
+        /// <summary>
+        /// Controller running the reception test.
+        /// </summary>
+        ReceptionTestController ReceptionTest { get; }
+    }
+}

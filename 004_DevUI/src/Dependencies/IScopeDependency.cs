@@ -1,0 +1,10 @@
+namespace DevUI.Dependencies
+{
+    public interface IScopeDependency : IDependency
+    {
+        /// <summary>
+        /// Scope object provided to the component.
+        /// </summary>
+        IDeviceScope Scope { get; }
+    }
+}

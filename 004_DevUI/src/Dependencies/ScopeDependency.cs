@@ -1,0 +1,11 @@
+using DevUI.Dependencies;
+
+namespace DevUI.Dependencies
+{
+    /// <inheritdoc cref="IScopeDependency"/>
+    public class ScopeDependency : IScopeDependency
+    {
+        /// <inheritdoc/>
+        public IDeviceScope Scope { get; set; } = new DeviceScope();
+    }
+}

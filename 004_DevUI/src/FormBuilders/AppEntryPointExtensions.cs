@@ -1,0 +1,19 @@
+using DevUI.Controls;
+using System.Runtime.CompilerServices;
+using WF = System.Windows.Forms;
+
+namespace DevUI.FormBuilders
+{
+    public static class AppEntryPointExtensions
+    {
+        /// <summary>
+        /// Without an explicit title, the caller's member name becomes the window title.
+        /// </summary>
+        public static void Run(this AppEntryPoint self, WF.Control panel, [CallerMemberName] string title = "")
+        {
+            var form = new WindowForm(title, panel);
+            self.Run(form);
+
+        }
+    }
+}

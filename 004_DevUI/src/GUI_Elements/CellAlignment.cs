@@ -1,0 +1,9 @@
+namespace DevUI.GUI_Elements
+{
+    public enum CellAlignment
+    {
+        Right, 
+        Middle, 
+        Left
+    }
+}

@@ -1,0 +1,9 @@
+namespace DevUI.GUI_Elements
+{
+    public enum MessageType
+    {
+        Message, Error, Warning
+    }
+
+
+}

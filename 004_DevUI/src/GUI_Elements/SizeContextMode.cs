@@ -1,0 +1,7 @@
+namespace DevUI.GUI_Elements
+{
+    public enum SizeContextMode
+    {
+        Minimum, Maximum, Exact
+    }
+}

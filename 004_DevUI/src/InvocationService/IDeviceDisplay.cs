@@ -1,0 +1,17 @@
+using DevUI.Commands.DeviceCommand;
+using DallaDex.Communication;
+using DallaDex.Communication.Data;
+using LanmeDex;
+using LanmeDex.Data;
+using LanmeDex.Graphing;
+
+namespace DevUI.InvocationService
+{
+    public interface IDeviceDisplay
+    {
+        /// <summary>
+        /// Clears the data currently displayed.
+        /// </summary>
+        void ClearData();
+    }
+}

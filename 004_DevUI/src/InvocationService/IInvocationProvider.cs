@@ -1,0 +1,11 @@
+namespace DevUI.InvocationService
+{
+    /// <summary>
+    /// Exposes its invocation context.
+    /// </summary>
+    public interface IInvocationProvider
+    {
+        public IInvocationContext InvocationContext { get; }
+    }
+
+}

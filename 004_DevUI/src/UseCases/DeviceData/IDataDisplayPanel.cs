@@ -1,0 +1,10 @@
+using DevUI.DataDisplay;
+
+namespace DevUI.UseCases.DeviceData
+{
+    public interface IDataDisplayPanel
+    {
+        ISerializedDataDisplayPanel SerializedDataPanel { get; }
+        IRawDataDisplayPanel RawDataPanel { get; }
+    }
+}

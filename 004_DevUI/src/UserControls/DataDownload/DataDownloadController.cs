@@ -1,0 +1,41 @@
+using DevUI.UserControls.Data;
+using System;
+using System.Threading.Tasks;
+using DallaDex.Communication;
+using DallaDex.Processing;
+using NorleRo.Classes;
+using NorleRo.Interfaces;
+using NorleRo.Linq;
+using LanmeDex;
+
+namespace DevUI.UserControls.DataDownload
+{
+    /// <summary>
+    /// Wraps the device data binding from DataController and checks a target path for the
+    /// accelerometer data type before a download.
+    /// </summary>
+    public class DataDownloadController : DataController, IDataDownloadController
+    {
+        private readonly IFileSink<ByteArray> sink;
+
+        public DataDownloadController(VASDevice device, IDataComm comm, IFileSink<ByteArray> sink) : base(device, comm)
+        {
+            this.sink = sink;
+        }
+
+        public DataDownloadController(VASDevice device, IDataComm comm) : base(device, comm)
+        {
+        }
+
+        public ValidationOld<string> EvaluatePath(IEntry entry, string variablePath) => null;
+        public async Task<Failable> Validate(IEntry entry, string path)
+        {
+            // An entry that does not resolve to a device entry fails here, before any device
+            // communication happens.
+            if (!DeviceDataBinding.TryGetID(entry, out IEntry<VASDevice> deviceEntry)) return new ArgumentNullException("Data type not recognized.");
+            // The data type is fixed to ACCData whatever the entry holds; the entry only gates the
+            // check.
+            return await new BinFileValidation(Device, comm).Validate(IxdaVel.Types.VASDataType.ACCData, path);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using DevUI.Controls;
+using DevUI.Dependencies;
+using NorleRo.CleanUp;
+using NorleRo.Generics;
+using NorleRo.Reactive;
+
+namespace DevUI.UserControls;
+
+internal class FormBindingHandle
+{
+    public Optional<IDependency> Dependency { get; }= Optional<IDependency>.Empty;
+    public Signal CloseRequest { get; } = new Signal();
+    public Signal FormCreated { get; } = new Signal();
+    public ParentInfo FormInfo { get; set; } = new ParentInfo(new());
+    public Optional<DragAndDropDelegate> DragAndDrop { get; set; } = Optional<DragAndDropDelegate>.Empty;
+}
+
+/// <summary>
+/// The form is reached only through Binding; its signals decouple this class from the form that
+/// hosts it.
+/// </summary>
+public abstract class FormBase : Component, IFormConstructor
+{
+    internal FormBindingHandle Binding { get; } = new ();
+    protected ParentInfo Info => Binding.FormInfo;
+    public abstract ConstructedPanel BuildPanel();
+    public virtual bool IsDialog => false;
+    public virtual string FormTitle { get; }
+
+    /// <summary>
+    /// The callback runs only after OnFormCreated fires, through the parent form's invoke helper.
+    /// </summary>
+    protected void ConfigForm(Action<Form> form)
+    {
+        Binding.FormCreated.Subscribe(() =>
+        {
+            Binding.FormInfo.ParentForm.InvokeOrCallOrWhatever(()=> form(Binding.FormInfo.ParentForm));
+        });
+    }
+    
+    /// <summary>
+    /// Only raises a request; whoever holds Binding does the actual closing.
+    /// </summary>
+    protected virtual void CloseForm()
+    {
+        Binding.CloseRequest.Notify();
+    }
+
+    public void OnFormCreated()
+    {
+        Binding.FormCreated.Notify();
+    }
+}

@@ -1,0 +1,10 @@
+namespace DevUI.UserControls
+{
+    public interface IInitFix
+    {
+        /// <summary>
+        /// Called to apply initialization to the control.
+        /// </summary>
+        void initFix();
+    }
+}

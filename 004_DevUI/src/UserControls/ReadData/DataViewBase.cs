@@ -1,0 +1,76 @@
+using System;
+using LanmeDex.Data;
+using System.Collections.Generic.Extensions;
+using System.Linq;
+using DallaDex.Communication;
+using NorleRo.Interfaces;
+using DallaDex.Common;
+using NorleRo.CleanUp;
+using NorleRo.Processing;
+using NorleRo.Extensions;
+using NorleRo.FileAccess;
+using NorleRo.Types;
+using System.Reactive.Linq;
+using NorleRo.Reactive;
+using NorleRo.Patterns;
+using LanmeDex.DeviceModels.BaseTypes;
+using LanmeDex.VASDeviceData.BaseTypes;
+using System.IO;
+using NorleRo;
+
+namespace DevUI.UserControls.ReadData
+{
+    /// <summary>
+    /// Base for views that follow successful reads of one device data type and count them in
+    /// CurrentDataID.
+    /// </summary>
+    public abstract class DataViewBase : BaseView
+    {
+        protected readonly VASDeviceData dataType;
+        bool isVisible = false;
+        protected Action PushAction = () => { };
+        protected int CurrentDataID = 0;
+
+        public bool IsVisible
+        {
+            get => isVisible;
+            // Becoming visible replays the last stored push; hiding does nothing.
+            set
+            {
+                isVisible = value;
+                if (isVisible)
+                    PushAction();
+            }
+        }
+        public DataViewBase(VASDeviceData dataType)
+            : this(dataType, new Changable<ReadDataResult_Old>())
+        { }
+        public DataViewBase(VASDeviceData dataType, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request)
+        {
+            this.dataType = dataType;
+            request.Subscribe((req) =>
+            {
+                // Failed reads and reads of other data types leave CurrentDataID unchanged.
+                if (!req.Success || req.Token.DataType != dataType.DataType)
+                    return;
+                // Incremented before OnNewRequest, so the handler sees the ID of this request.
+                CurrentDataID++;
+                OnNewRequest(req);
+            }, true)
+                .DisposeWith(this);
+        }
+        public DataViewBase(VASDeviceData dataType, IEmitter<ReadDataResult_Old> request)
+        {
+            this.dataType = dataType;
+            // Same filter and order as the constructor above, built as a stream pipeline.
+            request.Stream.Where(a => a.Success && a.Token.DataType == dataType.DataType).Do(b => CurrentDataID++).Do(c => OnNewRequest(c))
+                .Subscribe()
+                .DisposeWith(this);
+        }
+
+
+        protected abstract void OnNewRequest(ReadDataResult_Old request);
+
+    }
+
+}

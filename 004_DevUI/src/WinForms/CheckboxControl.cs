@@ -1,0 +1,43 @@
+using System;
+using System.Reactive.Subjects;
+using System.Windows.Forms;
+using NorleRo.CleanUp;
+
+namespace DevUI.WinForms
+{
+    public class TextCheckboxControl : CheckboxBehaviour, ITextCheckbox
+    {
+        public ITextBox Input { get; }
+        public TextCheckboxControl(CheckBox checkbox, TextBox textbox) : base(checkbox)
+        {
+            Input = textbox.AsInterface();
+            // The text box starts enabled exactly when the checkbox starts checked, then follows
+            // every change.
+            Input.IsEnabled = this.IsChecked;
+            CheckedChanged.Subscribe((isChecked) => Input.IsEnabled = isChecked);
+        }
+    }
+
+    public class RadioButtonControl : ControlBehaviourBase, ICheckBox
+    {
+        private bool changing  = false;   
+        private Subject<bool> subject = new Subject<bool>();
+        private readonly RadioButton checkbox;
+        /// <summary>
+        /// The flag marks changes made through this setter, so the change handler can tell them
+        /// apart from user clicks.
+        /// </summary>
+        public bool IsChecked { get => checkbox.Checked; set => Invoke(() => {changing = true; checkbox.Checked = value; changing = false;}); }
+        public IObservable<bool> CheckedChanged => subject;
+
+        public RadioButtonControl(RadioButton checkbox) : base(checkbox)
+        {
+            this.checkbox = checkbox;
+            checkbox.CheckedChanged += (ss, ee) =>
+            {
+                // A change is reported unless it came from the setter while the button had focus.
+                if (!changing || !checkbox.Focused) subject.OnNext(IsChecked);
+            };
+        }
+    }
+}

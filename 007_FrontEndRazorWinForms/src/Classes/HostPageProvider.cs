@@ -1,0 +1,76 @@
+using NorleRo.CleanUp;
+using NorleRo.Classes;
+using NorleRo.FileSystem;
+using NorleRo.Generics;
+
+namespace FrontEnd.Razor.WinForms.Classes;
+
+/// <summary>
+/// Resolves the page the embedded browser loads, caching the first path found so later calls reuse
+/// the same extraction.
+/// </summary>
+public sealed class HostPageProvider : IHostPageProvider{
+  public string CompressedHostName { get; set; } = "appfiles.zip";
+  public IScope AppScope { get; init; }
+
+  private Optional<FilePath> created = new();
+
+  /// <summary>
+  /// Order: program folder, then archive extracted to temp, then extraction under AppScope;
+  /// "wwwroot/index.html" is preferred over "index.html" at each step.
+  /// </summary>
+  public Failable<FilePath> GetHostPage(){
+    if(created.HasValue){
+      return created.Value;
+    }
+    Folder currentDirectory = Directory.GetCurrentDirectory();
+    if(tryFindIndex(currentDirectory, out var index)){
+      return index;
+    }
+    if(currentDirectory.CreatePath(CompressedHostName).IsValid){
+      var result = ZIPArchive.ExtractToTemp(currentDirectory.CreatePath(CompressedHostName));
+      // A page found in the first extraction is returned without being cached, so each call
+      // repeats that extraction.
+      if(result.Success && tryFindIndex(result, out index)){
+        return index;
+      }
+    }
+    var tempIndex = currentDirectory.CreatePath("wwwroot/index.html");
+    if(tempIndex.Exists()){
+      created = tempIndex;
+      return tempIndex;
+    }
+    var compressedHost = currentDirectory.CreatePath(CompressedHostName);
+    if(compressedHost.Exists()){
+      // Extraction is tied to AppScope, so the extracted page lasts only as long as that scope.
+      var extractResult = compressedHost.ExtractTemp(AppScope);
+      if(!extractResult.Success){
+        return extractResult.Exception;
+      }
+      var extractedIndex = extractResult.Value.CreateFile("wwwroot/index.html");
+      if(!extractedIndex.Exists()){
+        extractedIndex = extractResult.Value.CreateFile("index.html");
+      }
+      if(extractedIndex.Exists()){
+        created = extractedIndex;
+        return extractedIndex;
+      }
+    }
+    return new Exception("Hostfile not available");
+  }
+
+  /// <summary>
+  /// A valid path is accepted here without checking that the file exists.
+  /// </summary>
+  private bool tryFindIndex(Folder folder, out FilePath index){
+    index = folder.CreatePath("wwwroot/index.html");
+    if(index.IsValid){
+      return true;
+    }
+    index = folder.CreatePath("index.html");
+    if(index.IsValid){
+      return true;
+    }
+    return false;
+  }
+}

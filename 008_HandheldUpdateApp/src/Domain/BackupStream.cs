@@ -1,0 +1,52 @@
+using HandheldUpdateApp.UI;
+using DallaDex.DataAccess;
+using NorleRo.Classes;
+using NorleRo.Reactive;
+using NorleRo.Threading;
+using static HandheldUpdateApp.UI.TerminalUpdater;
+
+namespace HandheldUpdateApp.Domain;
+
+
+/// <summary>
+/// Passes backup progress, messages and errors into the UI binding; every update calls changed so
+/// the view redraws.
+/// </summary>
+public class BackupStream
+(
+    Action changed,
+    Binding state
+) : CancelTokenSource, IBackupStream
+{
+    private DeviceActivity worker => state.Activity;
+    public Signal Ongoing { get; private set; }
+
+    public ProgressSink Progress { get; }
+
+    public void Notify(string message)
+    {
+        worker.CurrentTaskInfo = message;
+        changed();
+    }
+
+    public void Report(Exception exception)
+    {
+        worker.Error = AppExceptions.Friendly(exception);
+        changed();
+    }
+
+    public ProgressSink RequestProgressSink(string name)
+    {
+        // Each new sink starts a fresh sub-progress, so a previous step's counts do not carry into
+        // the next.
+        worker.SubProgress = new();
+        return new ProgressSink(pr =>
+        {
+            worker.SubProgress.Current = pr.Current;
+            worker.SubProgress.Total = pr.End;
+            changed();
+        });
+    }
+
+
+}

@@ -1,0 +1,1 @@
+namespace HandheldUpdateApp.Modules.Main.Frontend;

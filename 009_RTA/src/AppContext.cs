@@ -1,0 +1,78 @@
+using RTA.Handles;
+using RTA.HardwareComm;
+using DallaDex.Communication;
+using DallaDex.Configuration.DeviceLists;
+using DallaDex.Configuration.Devices;
+using DallaDex.Devices;
+using DallaDex.FileIO.Services;
+using IxdaVel;
+using LanmeDex;
+using NorleRo.Classes;
+using NorleRo.Logging;
+using NorleRo.Reactive;
+using NorleRo.Types;
+
+namespace RTA;
+
+public partial class AppContext : IOwner
+{
+   public DropOffConfiguration    Configuration { get; }
+   public IListChannel<ReleaseTransmitter> ReleaseTransmitters { get; }
+   public KeyFileHandle           Keyfiles { get; }
+   public ReleaseTransmitterHandle TransmitterHandle { get; }
+   public ITerminalCommSlim       TerminalComm { get; }
+   public AppHandle         AppHandle { get; }
+   
+   /// <summary>
+   /// Refreshes the device list for one transmitter and raises the change signal only when the
+   /// refresh succeeds, so failed refreshes never notify listeners.
+   /// </summary>
+   public async Task<Failable> UpdateDeviceList(ReleaseTransmitter transmitter)
+   {
+      var list = await TransmitterHandle.RefreshDeviceList(transmitter);
+      if (list.Success) transmitterChanged.Notify();
+      return list;
+   }
+
+   private Signal transmitterChanged = new ();
+   
+   public AppContext()
+   {
+      // Must run before the device list is selected below, so the registration filter and scan are
+      // in place when the list is built.
+      dirtyDeviceFilters();
+      Keyfiles           = new KeyFileHandle(AppSignature.AppName);
+      Configuration      = new DropOffConfiguration { AutoStart = false };
+      TransmitterHandle  = new ReleaseTransmitterHandle();
+      TerminalComm       = createTerminalComm();
+
+      // The list is wired to the handle before it is wrapped in a channel, so the handle's notify
+      // action points at the same list the channel exposes.
+      var listUnsafe = DeviceLists.Select<ReleaseTransmitter>();
+      TransmitterHandle.NotifyChanged = getHasChangedObject(listUnsafe);
+      ReleaseTransmitters = listUnsafe.AsListChannel();
+      AppHandle      = new AppHandle(this, ReleaseTransmitters, Keyfiles);
+   }
+
+   /// <summary>
+   /// Returns the list's own change signal when the list is a DeviceListBase whose Changed is a
+   /// Signal; any other list gets a no-op, so callers can always invoke the result.
+   /// </summary>
+   private Action getHasChangedObject(IDeviceList<ReleaseTransmitter> list)
+   {
+      if (list is DeviceListBase<ReleaseTransmitter> proxy && proxy.Changed is Signal changed)
+         return changed.Notify;
+      
+      return () => { };
+   }
+
+   private void dirtyDeviceFilters()
+   {
+      // Accepts transmitters and any RF device; everything else is dropped by the registration
+      // filter.
+      Predicate<IDeviceIdentifier> condition = id => id.DeviceType is DeviceTypes.Transmitter || id.IsRF() ;
+      DeviceRegistration.DeviceFilter = new Filter<IDeviceIdentifier> 
+      { FilterSettings = FilterFlags.Trigger, Accept = condition };
+      DriverAPI.Handle.ScanForDevices();
+   }
+}

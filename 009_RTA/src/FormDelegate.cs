@@ -1,0 +1,5 @@
+namespace RTA; 
+/// <summary>
+/// A parameterless callback used to trigger form actions.
+/// </summary>
+public delegate void FormDelegate();

@@ -1,0 +1,12 @@
+using RTA.Contents;
+using LanmeDex;
+using NorleRo.Reactive;
+
+namespace RTA.Handles;
+public interface IAppHandle {
+    public IBusChannel<ReleaseTransmitter> TransmitterBus { get; }
+    public IBus<DeviceDisplayContext> DisplayBus { get; }
+
+    public IKeyFileHandle Keyfiles { get; }
+
+}

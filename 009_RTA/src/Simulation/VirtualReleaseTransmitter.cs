@@ -1,0 +1,26 @@
+using System;
+using LanmeDex;
+using LanmeDex.Communication;
+using LanmeDex.Data;
+using LanmeDex.Types;
+using NorleRo.Types;
+
+namespace RTA.Simulation
+{
+    /// <summary>
+    /// Virtual transmitter filled with sample telemetry under its own device ID.
+    /// </summary>
+    public class VirtualReleaseTransmitter : ReleaseTransmitter
+    {
+        static DeviceExampleTelemetry examples = new DeviceExampleTelemetry();
+        public VirtualReleaseTransmitter(uint deviceID) : base(new HardwareIdentifier(deviceID, DRANOVEXDeviceType.CollarlessTransmitter, CommType.Virtual), new SoftwareIdentifier(CommType.Virtual))
+        {
+            // The uint is cast to int, so IDs above int.MaxValue become negative.
+            ParameterList parameterList = examples.Transmitter((int)deviceID);
+            SoftwareID = new SoftwareIdentifier(parameterList, CommType.Virtual);
+            Telemetry.Value = new ParameterList(parameterList);
+            // System time is set once at construction and does not advance.
+            SystemTime.Value = DateTime.UtcNow;
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using System.Collections;
+using System.Reflection;
+using LanmeDex.Data;
+using LanmeDex.Schedules;
+using NorleRo.Classes;
+using NorleRo.Formating;
+using NorleRo.Generics;
+using NorleRo.Interfaces;
+using NorleRo.Linq;
+using NorleRo.Reflexion;
+
+namespace DallaDex.Classes;
+
+
+public class VASScheduleDisplay
+{
+    /// <summary>
+    /// getRules picks which rule collection of the schedule is printed. Each rule becomes a
+    /// numbered "Rules n" node under a root named after the schedule's runtime type.
+    /// </summary>
+    public string Generate<TSchedule>(TSchedule schedule, Func<TSchedule, IEnumerable<VASData>> getRules) where TSchedule : VASSchedule
+    {
+
+
+        var root = new NorleRo.Classes.TextNode(schedule.GetType().Name);
+
+         
+        root.Childs.AddRange(GenerateValues(getRules(schedule), "Rules")); 
+
+        return root.PrintTree("   ");
+
+    }
+
+    /// <summary>
+    /// Anything that is not IEnumerable yields nothing. Each element is cast to VASData, so other
+    /// element types throw.
+    /// </summary>
+    IEnumerable<VASData> enumerateValue(object value)
+    {
+        if (value is IEnumerable rules)
+        {
+            foreach (VASData rule in rules)
+                yield return rule;
+        }
+    }
+
+    Optional<TextNode> getValue(PropertyInfo prop, object value)
+    {
+        Func<string, TextNode> build = i =>
+        {
+            return new TextNode(prop.Name + " : " + i);
+        };
+
+        var t = prop.PropertyType;
+
+        // Lists of VASData become a nested "Sequences" node. An empty list returns no value, so
+        // the property is left out of the tree.
+        if(t.IsGenericList(out var type))
+        {
+            if (type.Is<VASData>())
+            {
+                var rules = enumerateValue(value);
+                if (rules.Empty())
+                {
+                    return new Optional<TextNode>();
+                }
+                else
+                {
+                     
+                    var sequences = new TextNode("Sequences");
+                    GenerateValues(rules, "Sequence")
+                        .ForEach(sequences.Add); 
+
+                    return sequences;
+                }
+                
+            }
+        }
+
+        // Value types, TimeSpan and DateOnly are handled before the final catch-all, but all of
+        // them currently print through string interpolation the same way.
+        if (t.IsValueType)
+        {
+            return build($"{value}");
+        }
+
+        if (value is TimeSpan v)
+        {
+            return build($"{v}");
+        }
+
+        if (value is DateOnly d)
+        {
+            return build($"{d}");
+        }
+
+        return build($"{value}");
+    }
+    /// <summary>
+    /// Numbering starts at 1 and is lazy: nodes are built only while the result is being
+    /// enumerated. Properties with no value are skipped.
+    /// </summary>
+    IEnumerable<TextNode> GenerateValues(IEnumerable<VASData> rules, string Name)
+    {
+        var i = 1;
+        foreach (var rule in rules)
+        {
+            var rs = new TextNode($"{Name} {i++}");
+
+            foreach (var v in rule.GetType().GetProperties()
+                .Select(p => getValue(p, p.GetValue(rule)))
+                .SelectValues()
+                )
+            {
+                rs.Add(v);
+            }
+            yield return rs;
+        }
+    }
+}

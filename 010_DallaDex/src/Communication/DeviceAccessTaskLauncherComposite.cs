@@ -1,0 +1,36 @@
+using System;
+using NorleRo.CleanUp;
+using NorleRo.Classes;
+using NorleRo.Helpers;
+using NorleRo.Linq;
+using NorleRo.Reactive;
+
+namespace DallaDex.Communication;
+
+/// <summary>
+/// Merges the started-task streams of several launchers into one and owns their subscriptions.
+/// </summary>
+public class DeviceAccessTaskLauncherComposite : CompositeObject<IDeviceAccessTaskLauncher>, IDeviceAccessTaskLauncher, IScope, IDeviceAccessTracker
+{
+    private DisposableComposite cleanup = new();
+    private Action<IDeviceAccessTask> started;
+    private Action killRunning;
+
+    public IObservable<IDeviceAccessTask> StartedTasks { get; }
+
+    public ISignal Disposing => cleanup.Disposing;
+
+    public void Dispose() => cleanup.Dispose();
+
+    public override void Add(IDeviceAccessTaskLauncher item)
+    {
+        items.Add(item);
+        // The subscription is tied to cleanup, so disposing the composite stops forwarding from
+        // every added launcher.
+        item.StartedTasks.Subscribe(task => started(task)).DisposeWith(cleanup);
+    }
+
+    public void KillRunningTasks() => killRunning();
+
+    public void AddDisposable(IDisposable disposable) => cleanup.AddDisposable(disposable);
+}

@@ -1,0 +1,26 @@
+using System.Threading.Tasks;
+using LanmeDex;
+using LanmeDex.DevCommands;
+using LanmeDex.Parameters;
+using NorleRo.Classes;
+using NorleRo.Reactive;
+
+namespace DallaDex.Communication;
+
+/// used for any kind of issueing any kind of device using commands on a device
+public interface IDeviceCommandComm
+{
+    /// <summary>
+    /// The progress stream is handed out alongside the task so callers can follow a running
+    /// command.
+    /// </summary>
+    Task<Failable> SendDeviceCommand(VASDevice device, DeviceCommand Command, out IStream<Progress> progress);
+}
+
+public static class IDeviceCommandCommExtension
+{
+    /// <summary>
+    /// Overload for callers that do not need the progress stream.
+    /// </summary>
+    public static Task<Failable> SendDeviceCommand(this IDeviceCommandComm self, VASDevice device, DeviceCommand Command) => self.SendDeviceCommand(device, Command, out _);
+}

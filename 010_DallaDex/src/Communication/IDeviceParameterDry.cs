@@ -1,0 +1,16 @@
+using System.Threading.Tasks;
+using LanmeDex;
+using LanmeDex.Data;
+using NorleRo.Classes;
+
+namespace DallaDex.Communication;
+
+/// <summary>
+/// Reads and writes parameter lists on a device.
+/// </summary>
+public interface IDeviceParameterDry
+{
+    Task<Failable<ParameterList>> Read(VASDevice device, ParameterList list);
+
+    Task<Failable> Write(VASDevice device, ParameterList list);
+}

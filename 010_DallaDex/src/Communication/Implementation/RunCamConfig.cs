@@ -1,0 +1,11 @@
+using LanmeDex.Devices;
+
+namespace DallaDex.Communication.Implementation
+{
+    /// <summary>
+    /// Configuration data for RunCam devices.
+    /// </summary>
+    public class RunCamConfig :IDeviceConfiguration
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using System.Threading.Tasks;
+using LanmeDex;
+using LanmeDex.Data;
+using NorleRo.Classes;
+using NorleRo.Interfaces;
+
+namespace DallaDex.Communication;
+
+/// <summary>
+/// Forwards reads and writes to the wrapped comm; subclasses override to add behaviour.
+/// </summary>
+public class ParameterCommDecorator : DeviceComm, IParameterComm, IDecorator<IParameterComm>
+{
+    public IParameterComm Underlying { get; }
+
+    public ParameterCommDecorator(IParameterComm comm)
+    {
+        Underlying = comm;
+    }
+
+    public virtual Task<Failable<ParameterList>> Read(VASDevice device, ParameterList list) => Underlying.Read(device, list);
+
+    public virtual Task<Failable> Write(VASDevice device, ParameterList list) => Underlying.Write(device, list);
+}

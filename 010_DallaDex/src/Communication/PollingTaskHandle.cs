@@ -1,0 +1,44 @@
+using NorleRo.CleanUp;
+
+namespace DallaDex.Communication
+{
+    /// <summary>
+    /// Participant's token for a shared polling schedule; disposing it runs the removal action
+    /// given by the schedule.
+    /// </summary>
+    public sealed class PollingTaskHandle : DisposableObject
+    {
+        public PollingTaskHandle(Action onDisposal) {
+            _cleanUp.Add(onDisposal);
+        }
+
+        internal int id { get; set; }
+        internal object subscriber;
+
+        public Action Refresh { get; internal set; }
+        public Action<uint> SetFrequency { get; internal set; }
+
+        /// <summary>
+        /// Frequency 0 means paused; the last nonzero value is kept so Start can restore it.
+        /// </summary>
+        public void Stop() {
+            if (frequency != 0) oldFrequency = frequency;
+            frequency = 0;
+        }
+
+        /// <summary>
+        /// Refresh triggers an immediate poll so the restored frequency is applied at once.
+        /// </summary>
+        public void Start() {
+            frequency = oldFrequency;
+            Refresh.Invoke();
+        }
+
+        private uint oldFrequency = 0;
+        /// <summary>
+        /// Milliseconds between polls as used by the schedule; 0 excludes this handle from the
+        /// interval choice.
+        /// </summary>
+        internal uint frequency = 1000;
+    }
+}

@@ -1,0 +1,47 @@
+using LanmeDex.Data;
+using LanmeDex.Types.Attributes;
+using NorleRo.Classes;
+using NorleRo.Interfaces;
+
+namespace DallaDex.DataAccess
+{
+    /// <summary>
+    /// Connection data read from the device, giving its protocol version, buffer sizes and a test
+    /// memory location.
+    /// </summary>
+    public class ConnectToken : VASData<ConnectTokenField>, IBufferLimits
+    {
+        public int ProtocolVersion { get => _data.ProtocolVersion; }
+        public ushort InBufferSize => _data.InBufferSize;
+        public ushort OutBufferSize => _data.OutBufferSize;
+        public int LogBufferSize => _data.LogBufferSize;
+
+
+        /// <summary>
+        /// Memory location and expected content; Count matches the 4-byte TestFieldValue.
+        /// </summary>
+        public MemoryValue TestField => new MemoryValue
+        {
+            Address = _data.TestFieldAddress,
+            Value = _data.TestFieldValue,
+            Count = 4,
+        };
+    }
+
+    /// <summary>
+    /// The fields below are laid out in order: 1+2+2+4+4+4 = 17 bytes within a 32-byte page.
+    /// </summary>
+    [PageSizeAttribute(32)]
+    public sealed class ConnectTokenField : ByteField
+    {
+        [ByteCount(1, Endian.LSB_First)] public byte ProtocolVersion;
+        /// <summary>
+        /// Multi-byte fields are big-endian.
+        /// </summary>
+        [ByteCount(2, Endian.MSB_First)] public ushort InBufferSize;
+        [ByteCount(2, Endian.MSB_First)] public ushort OutBufferSize;
+        [ByteCount(4, Endian.MSB_First)] public int LogBufferSize;
+        [ByteCount(4, Endian.MSB_First)] public int TestFieldAddress;
+        [ByteCount(4, Endian.MSB_First)] public ByteArray TestFieldValue;
+    }
+}

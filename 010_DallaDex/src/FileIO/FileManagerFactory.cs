@@ -1,0 +1,45 @@
+using System.Reactive.Linq;
+using DynamicData;
+using Serilog;
+using DallaDex.FileIO;
+using NorleRo;
+using Constants = IxdaVel.Drivers.Constants;
+
+// ReSharper disable once CheckNamespace
+namespace DallaDex.FileIO;
+
+class FileManagerFactory
+{
+	Dictionary<FileExtension, SourceList<SerializableDRANOVEXFile>> extension = new();
+	
+	public FileManagerFactory()
+	{
+		var files = FileStorageOld.Files;
+		//Changes to available save files
+		files.Connect()
+			 .Subscribe(changes => updateDict(changes, ((IEnumerable<SerializableDRANOVEXFile>) files.Items)));
+	}
+
+	void updateDict(IChangeSet<SerializableDRANOVEXFile> changes, IEnumerable<SerializableDRANOVEXFile> files)
+	{
+		var extensions = changes.GroupBy(c => c.Item.Current.Extension)
+								.Select(g => g.Key);
+
+		foreach (var key in extensions)
+		{
+			var muh = files.Where(f => f.Extension == key);
+			
+			if (extension.TryGetValue(key, out SourceList<SerializableDRANOVEXFile> g))
+				g.EditDiff(muh);
+
+			else
+			{
+				extension.Add(key, new SourceList<SerializableDRANOVEXFile>());
+				extension[key].EditDiff(muh);
+			}
+		}
+			
+		
+
+	}
+}

@@ -1,0 +1,78 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using NorleRo.Classes;
+
+namespace DallaDex.FileIO
+{
+	public class FileSerializer
+	{
+		BinaryFormatter formatter = new BinaryFormatter();
+
+		/// <summary>
+		/// Serialize and save to disk
+		/// </summary>
+		/// <param name="file"></param>
+		/// <param name="path"></param>
+		/// <param name="fileMode">Create or Update file</param>
+		/// <returns>Error if any</returns>
+		public Failable Serialize( SerializableContent file, string path, FileMode fileMode = FileMode.CreateNew)
+		{
+			FileStream fs = null;
+			Exception failure = default;
+			try
+			{
+				if (createFileStream(path, fileMode).IsTrue(ref fs, ref failure))
+					formatter.Serialize(fs, file);
+				else
+					return failure;
+			}
+			catch (Exception e)
+			{
+				if(fileMode == FileMode.CreateNew && File.Exists(path))
+				{
+					fs?.Close();
+					File.Delete( path );
+				}
+				return e;
+			}
+			finally
+			{
+				fs?.Close();
+			}
+
+			return Failable.Ok();
+		}
+
+		private Failable<FileStream> createFileStream( string path, FileMode fileMode )
+		{
+			try
+			{
+				return new FileStream(path, fileMode);
+			}
+			catch (Exception exception)
+			{
+				return new FileIOException("File could not be created", exception);
+			}
+		}
+
+		public Failable<SerializableContent> Deserialize( string FilePath )
+		{
+			FileStream fs = null;
+			try
+			{
+				fs = new FileStream( FilePath, FileMode.Open );
+				var file = (SerializableContent) formatter.Deserialize( fs );
+				return Failable.Ok( file );
+
+			}
+			catch ( Exception serEx)
+			{
+				return new FileIOException( FilePath + " could not be deserialized", serEx );
+			}
+			finally
+			{
+				fs?.Close();
+			}
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using System.Reactive.Linq;
+using IxdaVel.Types;
+using NorleRo;
+using NorleRo.CleanUp;
+using NorleRo.Connections;
+using NorleRo.Connections.IO;
+using NorleRo.Data;
+using NorleRo.Extensions;
+using NorleRo.FileSystem;
+using NorleRo.IO;
+using NorleRo.Reactive;
+using NorleRo.Serialization;
+using NorleRo.Tracing;
+using NorleRo.Types;
+using static DallaDex.DataAccess.FileAccess;
+using static DallaDex.DataAccess.FileAccess.Extractor;
+
+#pragma warning disable CA1416
+
+namespace DallaDex.FileIO
+{
+    /// <summary>
+    /// Settings file together with its folder; cleaned up through ICleanUp.
+    /// </summary>
+    public interface ISettingsFile : ICleanUp
+    {
+        /// <summary>
+        /// The folder that holds the settings file.
+        /// </summary>
+        Folder Directory { get; }
+
+        /// <summary>
+        /// Alle Live-Einstellungen. 
+        /// </summary>
+        SettingsFileOld Settings { get; }
+    }
+
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Reactive.Linq;
+using IxdaVel.Parameters;
+using LanmeDex.FirmwareBinaries;
+using LanmeDex.FirmwareFiles;
+using LanmeDex.SystemManagement;
+using NorleRo.Classes;
+using NorleRo.Exceptions;
+using NorleRo.Extensions;
+using NorleRo.Interfaces;
+using static System.Reactive.Linq.Observable;
+
+namespace DallaDex.Processing
+{
+    /// <summary>
+    /// Base exception for failures while accessing a device.
+    /// </summary>
+    public class DeviceAccessException : Exception
+    {
+        public DeviceAccessException(string message) : base(message) { }
+    }
+
+    /// <summary>
+    /// Raised when a device result cannot be processed.
+    /// </summary>
+    public class ResultProcessingException : DeviceAccessException
+    {
+        public ResultProcessingException(string message) : base(message) { }
+    }
+}

@@ -1,0 +1,37 @@
+using DallaDex.Communication;
+using DallaDex.Communication.Data;
+using DallaDex.Communication.Data.Basic;
+using DallaDex.DataAccess;
+using DallaDex.Interfaces;
+using DallaDex.Processing.System;
+using DallaDex.Threading;
+using IxdaVel;
+using IxdaVel.Types;
+using NorleRo;
+using NorleRo.CleanUp;
+using NorleRo.Classes;
+using NorleRo.Connections;
+using NorleRo.Connections.IO;
+using NorleRo.Data;
+using NorleRo.Interfaces;
+using NorleRo.IO;
+using NorleRo.Reactive;
+using NorleRo.Serialization;
+using NorleRo.Threading;
+using NorleRo.Tracing;
+using NorleRo.Types;
+using NorleRo.Usr;
+using static DallaDex.WorkFlow;
+
+namespace DallaDex.Processing
+{
+
+    /// <summary>
+    /// An async operation on a device access; failures come back as Failable.
+    /// </summary>
+    public delegate Task<Failable> DeviceAccessFunction(IDeviceAccess access);
+    /// <summary>
+    /// Same as above, but yields a result on success.
+    /// </summary>
+    public delegate Task<Failable<TResult>> DeviceAccessFunction<TResult>(IDeviceAccess access);
+}

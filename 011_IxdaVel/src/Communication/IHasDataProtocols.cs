@@ -1,0 +1,14 @@
+using NorleRo.Classes;
+using IxdaVel.ProtocolFramework;
+using IxdaVel.Types;
+
+namespace IxdaVel.Communication
+{
+    public interface IHasDataProtocols : IHasProtocols
+    {
+        /// <summary>
+        /// The output callback gets the data that is read.
+        /// </summary>
+        Protocol ReadData(DRANOVEXDataType dataType, int startSector, int amountSectors, Action<ByteArray> forwardOutput);
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using IxdaVel.Communication;
+using IxdaVel.Communication.ErrorHandling;
+using IxdaVel.Configuration.Devices;
+using IxdaVel.Driver;
+using IxdaVel.Driver.CommDispatcher;
+using IxdaVel.Types;
+using SelreTra.Protocol.Types;
+using NorleRo.Linq;
+using NorleRo.Types;
+
+namespace IxdaVel
+{
+    /// <summary>
+    /// Device Specific Comm Handling. Thinkable stuff is to be in here.
+    /// </summary>
+    static class DeviceRegistration
+    {
+        /// <summary>
+        /// These dispatchers are static, so every device of the same kind shares a single instance.
+        /// </summary>
+        static ICommDispatcher USBDispatcher = new ParallelDispatcher(new LibUSBDotNetAdapter());
+        static ICommDispatcher FTDIDispatcher_RF = new ParallelDispatcher(new FTDIAdapter() { BAUDRATE = 115200 });
+        static ICommDispatcher FTDIDispatcher_BLE = new ParallelDispatcher(new FTDIAdapter() { BAUDRATE = 750000 });
+
+        /// <summary>
+        /// Holds one dispatcher per interface for adapters or dongles that carry several devices;
+        /// entries are never removed.
+        /// </summary>
+        static Dictionary<CommIdentifier, ICommDispatcher> ManyToOneDispatcher = new Dictionary<CommIdentifier, ICommDispatcher>();
+        public static ICommDispatcher GetDispatcher(HardwareIdentifier id)
+        {
+            // Debug devices get a new dispatcher on every call instead of a cached one.
+            if (id.CommIdentifier.CommType == CommType.Debug) return new Driver.CommHandles.DebugDispatcher();
+            // M2O	Mover to One; More than one device on one interface
+            if (id.CommType == CommType.RFIDMover || id.CommType == CommType.RFIDReader)
+            {
+                // Mover KVAP Dongle:
+                if (ManyToOneDispatcher.TryGetValue(id.CommIdentifier, out var existingDispatcher)) return existingDispatcher;
+
+                // Only a vendor USB mover creates its entry here; an RFID reader with no entry
+                // falls through to USBDispatcher.
+                if (id.CommIdentifier.CommType == CommType.VendorUsb && id.CommType == CommType.RFIDMover)
+                {
+                    ManyToOneDispatcher.Add(id.CommIdentifier, new RFMagnetDispatcher(USBDispatcher));
+                    return ManyToOneDispatcher[id.CommIdentifier];
+                }
+            }
+            // Adapter FTDI - BLE
+            else if (id.CommType == CommType.FTDIAdapter)
+            {
+                // A FTDI device that is neither a BLE nor an RF adapter throws, rather than
+                // falling back to USB.
+                if (id.DeviceType == DRANOVEXDeviceType.BLE_ADAPTER) return FTDIDispatcher_BLE;
+                if (id.DeviceType == DRANOVEXDeviceType.RF_ADAPTER) return FTDIDispatcher_RF;
+                else throw new NotSupportedException($"{id.DeviceType}: not a valid FTDI Handle");
+            }
+            // Vendor USB
+            return USBDispatcher;
+
+        }
+        static ICommDispatcher addDispatcher(HardwareIdentifier id)
+        {
+            DRANOVEXDeviceType deviceType = id.DeviceType;
+            // CommIdentifier is needed for here
+            var c_id = id.CommIdentifier;
+
+            return ManyToOneDispatcher[c_id];
+        }
+        public static Failable<HardwareIdentifier> IsSynenexDevice(CommIdentifier commID)
+        {
+            if (!DRANOVEXProductID.TryIdentifyDevice(commID, out var deviceType)) return new DeviceDriverException($"{commID.ProductString} ({commID.CommType}) not recognized");
+
+            // Registering the adapter's many-to-one dispatcher during identification means
+            // GetDispatcher finds it later by CommIdentifier; the ContainsKey check stops
+            // duplicates when a port is scanned again.
+            if (deviceType == DRANOVEXDeviceType.BLE_ADAPTER && !ManyToOneDispatcher.ContainsKey(commID)) ManyToOneDispatcher.Add(commID, new BluetoothDispatcher(FTDIDispatcher_BLE, new BluetoothProtocols()));
+            else if (deviceType == DRANOVEXDeviceType.RF_ADAPTER && !ManyToOneDispatcher.ContainsKey(commID)) ManyToOneDispatcher.Add(commID, new RFMagnetDispatcher(FTDIDispatcher_RF));
+
+            return new HardwareIdentifier(commID.ProductID, deviceType, commID.CommType, commID);
+        }
+    }
+}

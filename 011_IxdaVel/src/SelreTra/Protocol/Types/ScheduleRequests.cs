@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using IxdaVel.Exceptions;
+using IxdaVel.Types;
+using NorleRo.Attributes;
+using NorleRo.Classes;
+
+namespace SelreTra.Protocol.Types
+{
+    [Wiki("http://wiki.example/index.php/TechWiki:Communication_Protocols#Configuration_Types")]
+    public static class ScheduleRequests
+    {
+
+        public static Int16 GetConfigType(DRANOVEXScheduleType type, Boolean isUser)
+        {
+            // Returns the first entry matching both kind and user flag; a kind with no entry for
+            // that flag throws rather than returning a default code.
+            scheduleConfigMap._schedule e = mapped.FirstOrDefault(s=>s.Type == type && s.IsUser == isUser);
+            if (e == null) { throw new DriverConfigException($"No schedule identified for {type}"); }
+            return e.ConfigCommand;
+        }
+
+        private static scheduleConfigMap mapped = new scheduleConfigMap{
+            { DRANOVEXScheduleType.GPS                 , 1 },
+            { DRANOVEXScheduleType.VHF                 , 2 },
+            { DRANOVEXScheduleType.Activity            , 2 },
+            { DRANOVEXScheduleType.Communication       , 4 },
+            { DRANOVEXScheduleType.Proximity           , 6 },
+            { DRANOVEXScheduleType.Camera              , 7 },
+            { DRANOVEXScheduleType.ExtSensors          , 8 },
+            { DRANOVEXScheduleType.VirtualFenceSchedule, 10 },
+            { DRANOVEXScheduleType.VirtualFencePolygon , 0x0B, false, true },
+        };
+
+        private class scheduleConfigMap : CompositeObject<scheduleConfigMap._schedule>
+        {
+            public void Add(DRANOVEXScheduleType type, Byte id)
+            {
+                // Shorthand that registers both a factory and a user entry.
+                this.Add(type, id, HasFactory: true, HasUser: true);
+            }
+
+            public void Add(DRANOVEXScheduleType type, Byte id, bool HasFactory, bool HasUser)
+            {
+                // Upper bits start clear, so the factory code equals the id, e.g. Camera gives 7.
+                Int16 base_config = 0b_0000_0000_00000000;
+                Int16 factory_config = (Int16)(base_config | id);
+                // Sets the top bit, so user codes are the factory code plus 0x8000 and read as
+                // negative as Int16, e.g. GPS factory 1, user -32767.
+                Int16 user_config = (Int16)((1 << 15) | factory_config);
+
+                if (HasFactory) { Add(new _schedule { Type = type, IsUser = false, ConfigCommand = factory_config }); }
+                if (HasUser) { Add(new _schedule { Type = type, IsUser = true, ConfigCommand = user_config }); }
+            }
+
+            public class _schedule
+            {
+                public required DRANOVEXScheduleType Type;
+                public required Boolean IsUser;
+                public required Int16 ConfigCommand;
+            }
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Diagnostics.CodeAnalysis;
+using NorleRo.Formatters;
+using NorleRo.Types;
+
+
+namespace LanmeDex;
+
+public class DRANOVEXDevice : HardwareIdentifier
+{
+    /// <summary>
+    /// Shared placeholder with ID 0 and INVALID types, for use where no real device exists.
+    /// </summary>
+    public static DRANOVEXDevice UNDEFINED { get; } = Mock(DRANOVEXDeviceType.INVALID, CommType.INVALID);
+
+    public static DRANOVEXDevice Mock(DRANOVEXDeviceType type, CommType commType) => new DRANOVEXDevice(new HardwareIdentifier(0, type, CommType: commType, new CommIdentifier()), new SoftwareIdentifier());
+    
+    public DRANOVEXDevice(DRANOVEXDevice device) : this(device, device.SoftwareIdentifier)
+    {
+    }
+
+    public SoftwareIdentifier SoftwareIdentifier { get; set; } = new SoftwareIdentifier();
+    public DRANOVEXDevice(HardwareIdentifier deviceID) : base(deviceID)
+    {
+    }
+
+    /// <summary>
+    /// Device type and ID come from the software identifier and override what deviceID carried.
+    /// </summary>
+    public DRANOVEXDevice(HardwareIdentifier deviceID, SoftwareIdentifier softwareID) : base(deviceID)
+    {
+        this.SoftwareIdentifier = softwareID;
+        this.DeviceType = this.SoftwareIdentifier.PCB.DeviceType;
+        this.DeviceID = this.SoftwareIdentifier.DeviceID;
+    }
+
+    /// <summary>
+    /// Equality uses only the hardware identity; the software identifier is ignored.
+    /// </summary>
+    public bool Equals([AllowNull] DRANOVEXDevice other)
+    {
+        return base.Equals(other as HardwareIdentifier);
+    }
+
+    public override string ToString()
+    {
+        return ((IDeviceIdentifier)this).FriendlyName();
+    }
+}

@@ -1,0 +1,24 @@
+namespace LanmeDex.Data
+{
+    using LanmeDex.DataModel;
+    using LanmeDex.Types.Attributes;
+    using NorleRo.Serializers;
+    using NorleRo.Serializers.ByteFields.Attributes;
+    using NorleRo.Serializers.ByteFields.Types;
+    using static LanmeDex.Data.CSQData;
+
+    /// <summary>
+    /// Five bytes: a four-byte time in seconds, then a one-byte code.
+    /// </summary>
+    public class CSQPageData : ByteField
+    {
+        [BytePosition(position: 0, position2: 3)]
+        public int csq_log_time;
+
+        /// <summary>
+        /// This maps to CSQData.CSQStatus.
+        /// </summary>
+        [BytePosition(position: 4)]
+        public byte csq_code;
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using LanmeDex.Types;
+using NorleRo.Attributes;
+
+namespace LanmeDex.Data
+{
+    /// <summary>
+    /// Debug log entry; all codes are passed through raw, with no lookup table.
+    /// </summary>
+    public class DebugLogData : DRANOVEXData<DebugLogPageData>
+    {
+        [Display("Log Time", "", "UTC time")]
+        public DateTime Time
+        {
+            // The time counts seconds and is converted by Date.FromSeconds.
+            get { return Date.FromSeconds(_data.log_time); }
+        }
+
+        [Display("Subsystem Code", "", "Log according Subsystem")]
+        public byte SubsystemCode
+        {
+            get { return _data.subsystem_code; }
+        }
+
+        [Display("Function Code", "", "Log according software function")]
+        public byte FunctionCode
+        {
+            get { return _data.function_code; }
+        }
+
+        [Display("Error Log Code", "", "Log according Error or Log Code")]
+        public byte ErrorLogCode
+        {
+            get { return _data.error_log_code; }
+        }
+
+        [Display("Info Code", "", "Log Additional Log Information")]
+        public byte InfoCode
+        {
+            get { return _data.log_info_code; }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using NorleRo.Attributes;
+using NorleRo.Classes;
+
+namespace LanmeDex.Data;
+
+
+
+/// <summary>
+/// GPS page with a trailing activity byte, kept in a second page object alongside the base one.
+/// </summary>
+public class GPSData_Activity : GPSData
+{
+    /// <summary>
+    /// Hides the base _data field; base properties still read the base class's copy.
+    /// </summary>
+    protected  GPSPageData.Activity _data=new();
+
+    [Display("Activity","","Absolute activity value of previous 256 sec. interval")]
+    public int Activity
+    {
+        get { return _data.activity; }
+    }
+
+
+    public override void SetPage(ByteField pagedata)
+    {
+        base.SetPage(pagedata);
+        // A plain GPS page leaves the default empty activity data in place.
+        if (pagedata is GPSPageData.Activity _sp)
+        {
+            _data = _sp;
+            // Decodes the channels again after base.SetPage.
+            DeserializeProperties();
+        }
+    }
+}

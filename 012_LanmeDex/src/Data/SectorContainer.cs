@@ -1,0 +1,25 @@
+using LanmeDex.Serialization;
+using NorleRo.Classes;
+
+namespace LanmeDex.Data
+{
+    public class SectorContainer
+    {
+        public List<Sector> sectors = new();
+
+        public SectorContainer() { }
+
+        /// <summary>
+        /// Each batch returned by the batcher becomes one Sector, in the batcher's order; the
+        /// batcher alone decides sector length.
+        /// </summary>
+        public SectorContainer(ByteArray input, ISectorBatcher SectorBatcher)
+        {
+            var Sectors = SectorBatcher.Batch(input);
+            foreach (var s in Sectors)
+            {
+                sectors.Add(new Sector() { SectorData = s });
+            }
+        }
+    }
+}

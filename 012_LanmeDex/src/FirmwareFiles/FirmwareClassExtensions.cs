@@ -1,0 +1,36 @@
+using LanmeDex.FirmwareFiles;
+using LanmeDex.Logging;
+using NorleRo;
+using NorleRo.Classes;
+
+
+using System.Runtime.CompilerServices;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+using IxdaVel;
+using NorleRo.Extensions;
+using NorleRo.Interfaces;
+using NorleRo.Modes;
+using NorleRo.Reflexion;
+using NorleRo.Types;
+using NorleRo.Observability;
+using NorleRo.Godot;
+using NorleRo.Connections;
+
+using LanmeDex.ManagerTypes;
+using LanmeDex.Communication;
+
+using IxdaVel.Communication;
+using IxdaVel.CommImplementation.HDLCImplementation;
+
+
+namespace LanmeDex.FirmwareFiles;
+
+public static class FirmwareClassExtensions {
+   /// <summary>
+   /// The class is the high byte and the version is the low byte, so 0x0501 gives 0x05 and 0x01.
+   /// </summary>
+   public static byte GetFirmwareClass(this FirmwareClass self) => (byte)((int)self >> 8);
+   public static byte GetFirmwareClassVersion(this FirmwareClass self) => (byte)((int)self & 0xFF);
+}

@@ -1,0 +1,64 @@
+using LanmeDex.Schedules;
+using LanmeDex.Serialization;
+using LanmeDex.Types;
+using NorleRo.Attributes;
+using NorleRo.Classes;
+using System.Linq;
+using LanmeDex.Data;
+using LanmeDex.DataSerializers;
+using LanmeDex.Validation;
+using IxdaVel.Types;
+
+namespace LanmeDex.Schedules;
+
+[Wiki("http://techwiki.example/index.php/TechWiki:GPS_Schedule")]
+/// <summary>
+/// Models GPS schedules, backed by respective serializers for headers and rules.
+/// </summary>
+public sealed class GPSSchedule : DRANOVEXSchedule {
+
+	public override DRANOVEXScheduleType Type => DRANOVEXScheduleType.GPS;
+
+	/// <summary>
+	/// Models a GPS schedule as defined in the Whitepaper
+	/// </summary>
+	static ScheduleHeaderSerializer<ModelFields.GPSFields.Header> headerSerializer = new();
+
+	/// <summary>
+	/// Defines the 'skipCount' rule format that extends <see cref="ScheduleFields.GPS.RuleHeaderSkipCount"/>
+	/// </summary>
+	static ScheduleRuleSerializer<ModelFields.GPSFields.RuleHeaderSkipCount, ModelFields.Rule> skipCountSerializer = new();
+
+	/// <summary>
+	/// Defines the 'no skipCount'rule format that extends <see cref="ScheduleFields.RuleHeader"/>
+	/// </summary>
+	static ScheduleRuleSerializer<ModelFields.RuleHeader, ModelFields.Rule> noSkipCountSerializer = new();
+
+	public override Validation<DRANOVEXData> DeserializeData(ByteArray input) {
+		// The header flag chooses which rule format the rest of the data is read with.
+		var withSkipCount = headerSerializer.CheckHeader(input, out var data);
+		
+		if (withSkipCount.Failed(out var reason))
+			throw new LanmeDex.Serialization.SerializationException(reason ?? "");
+
+		return new GPSSchedule() {
+			Rules = withSkipCount.Value.HasSkipCount ? 
+					skipCountSerializer.Deserialize(data) :
+					noSkipCountSerializer.Deserialize(data)
+		};
+	}
+
+	public override ByteArray SerializeData(DRANOVEXData data) {
+		// Ignore serializing non schedule-objects
+		if (data is not DRANOVEXSchedule schedule)
+			return new ByteArray();
+
+		// If any one rule has a skip count, all rules are written in the skip count format, with 0
+		// for the others.
+		var ruleData = schedule.Rules.Any(r => r.SkipCount.HasValue) ? 
+			skipCountSerializer.Serialize(schedule.Rules) :
+			noSkipCountSerializer.Serialize(schedule.Rules);
+
+		return headerSerializer.WithHeader(ruleData);
+	}
+}

@@ -1,0 +1,10 @@
+using LanmeDex.Schedules;
+
+namespace LanmeDex.Schedules;
+
+/// <summary>
+/// Models Virtual Fence schedules, backed by respective serializers for headers and rules.
+/// </summary>
+public sealed class VFSchedule : ScheduleSerializer<ModelFields.Header, ModelFields.RuleHeader, ModelFields.Rule> {
+	public override IxdaVel.Types.DRANOVEXScheduleType Type => IxdaVel.Types.DRANOVEXScheduleType.VirtualFence;
+}

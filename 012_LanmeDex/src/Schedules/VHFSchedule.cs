@@ -1,0 +1,26 @@
+using NorleRo.Attributes;
+using LanmeDex.Types;
+using LanmeDex.Schedules;
+using NorleRo.Classes;
+using Time = LanmeDex.Types.Time;
+using LanmeDex.DataSerializers;
+using LanmeDex.Serialization;
+using LanmeDex.Data;
+using LanmeDex.Validation;
+using System;
+using LanmeDex.Parameters;
+using NorleRo.SystemClassExtensions;
+using IxdaVel.Types;
+using BitMask = NorleRo.SystemClassExtensions.BitMask;
+using LanmeDex.Classes.Exceptions;
+using NorleRo.Classes.Exceptions;
+
+namespace LanmeDex.Schedules;
+
+[Wiki("http://techwiki.example/index.php/TechWiki:VHF_Schedule")]
+/// <summary>
+/// Models VHF schedules, backed by respective serializers for headers and rules.
+/// </summary>
+public class VHFSchedule : ScheduleSerializer<ModelFields.Header, ModelFields.RuleHeader, ModelFields.RuleNoValue> {
+	public override DRANOVEXScheduleType Type => DRANOVEXScheduleType.VHF;
+}

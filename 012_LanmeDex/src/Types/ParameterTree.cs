@@ -1,0 +1,86 @@
+namespace LanmeDex.Types;
+
+using NorleRo.Classes;
+using NorleRo.Extensions;
+using NorleRo.Interfaces;
+using NorleRo.Types;
+using LanmeDex.Parameters;
+
+// Structured Tree of Parameters
+public class ParameterTree : NullableTree<Parameter>
+{
+	/// <summary>
+	/// Lets a parameter tree be passed anywhere a plain Tree is expected.
+	/// </summary>
+	public static implicit operator Tree(ParameterTree pTree) => new(pTree);
+	public ParameterTree() : this(new List<NullableNode<Parameter>>()) { }
+	public ParameterTree(IEnumerable<NullableNode<Parameter>> data) : base(data) { }
+}
+public class ParameterTree<TValue>
+	: NullableTree<Parameter<TValue>>
+{
+	public ParameterTree(
+		IEnumerable<NullableNode<Parameter<TValue>>> data)
+		: base(data) { }
+}
+
+public static class ParameterTreeExtensions
+{
+	/// <summary>
+	/// One query instance is shared by every call to these extensions.
+	/// </summary>
+	static ParameterTreeQuery query { get; } = new ();
+	public static ParameterTree<TValue> AsTree<TValue>
+		(this Data.ParameterList<TValue> self)
+		=> query.FromParameter(self);
+	public static ParameterTree<TTarget> AsTree<TValue, TTarget>
+		(this Data.ParameterList<TValue> self, Cast<TValue, TTarget> cast)
+		=> query.FromParameter(self, cast);
+}
+
+public sealed class ParameterTreeQuery
+{
+	/// <summary>
+	/// A static empty tree shared by all instances; selections are applied to it, not to the lookup
+	/// root.
+	/// </summary>
+	static ParameterTree tree { get; } = new();
+	public static TreeQuery Query { get; } = new(tree);
+	private static ParameterNode Root => ParameterLookup.Tree;
+
+	public ParameterTree FromParameter(IEnumerable<Parameter> parameter)
+	{
+		// Adds the missing ancestors of the chosen parameters, so related parameters appear under
+		// their parents.
+		var selected = parameter.AsSelection();
+		var additional = Query.GetMissingParentSelection(selected);
+		var result = tree.ApplySelection<NullableNode<Parameter>>(additional);
+		return new ParameterTree(result);
+	}
+
+	public ParameterTree<TNew> FromParameter<TValue, TNew>(
+		IEnumerable<Parameter<TValue>> parameter,
+		Cast<TValue, TNew> cast)
+	{
+		// Maps each parameter ID to its converted value; duplicate IDs depend on AsDictionary's
+		// handling.
+		var dictionary = parameter.AsDictionary(
+			p => p.ID,
+			p => p.AddValue(cast(p.Value)));
+		// Ancestor nodes not in the input become empty nodes, keeping the tree shape without
+		// values.
+		var tree = Query.GetMissingParentNodes(parameter)
+			.Select(node => dictionary.TryGetValue(node, out var p)
+			? node.AsNullableNode(data: p)
+			: node.AsNullableNode());
+		return new ParameterTree<TNew>(tree);
+	}
+
+	public ParameterTree<TValue> FromParameter<TValue>(
+		IEnumerable<Parameter<TValue>> parameter)
+		=> FromParameter(parameter, v => v);
+	public ParameterTree BaseTree(Data.ParameterList list)
+		=> FromParameter(list.Select(p => (Parameter)p));
+	public Tree FromSelection(Selection parameterSelection)
+		=> new (Query.GetMissingParents(parameterSelection));
+}

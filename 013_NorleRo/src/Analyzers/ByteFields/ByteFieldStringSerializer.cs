@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection.Emit;
+using System.Reflection;
+using NorleRo.Types;
+using NorleRo.Classes;
+using Serilog;
+
+namespace NorleRo.Analyzers.ByteFields
+{
+    public static partial class ByteFieldStringSerializer
+    {
+        /// <summary>
+        /// Joins each public field as "name - value" with no separator between fields, so the
+        /// output is one continuous line.
+        /// </summary>
+        public static string Serialize(ByteField field)
+        {
+            var fields = field.GetType().GetFields().Select(f => (info: f, value: f.GetValue(field)));
+            
+            var serializedFields = "";
+
+            foreach(var (info, value) in fields)
+            {
+                serializedFields += $"{info.Name} - {value}";
+            }
+
+            return serializedFields;
+        }
+
+        public static TByteField Deserialize<TByteField>(IEnumerable<string> lines) where TByteField : ByteField, new()
+        {
+            // Each line is split on every '-'; only the first two parts are used, so a value
+            // containing '-' is cut short, and a line without '-' throws.
+            var values = lines
+                .Select(l => l.Split('-'))
+                .Select(l => (field: l[0], value: l[1]));
+
+            var fields = typeof(TByteField).GetFields().AsDictionary(f => f.Name, f => f);
+
+            var instance = new TByteField();
+
+            foreach(var (field, value) in values)
+            {
+                // Names that match no public field of TByteField are skipped, and fields that
+                // never appear keep their default values.
+                if(fields.TryGetValue(field, out FieldInfo? info))
+                {
+                    var parsedValue = deserializeValue(info, value);
+
+                    info.SetValue(instance, parsedValue);
+                }
+            }
+
+            return instance;
+        }
+    }
+}

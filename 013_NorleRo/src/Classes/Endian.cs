@@ -1,0 +1,7 @@
+namespace NorleRo.Classes;
+
+public enum Endian
+{
+    Big = 0,
+    Little,
+}

@@ -1,0 +1,6 @@
+namespace NorleRo.Classes;
+
+public interface IHasResult
+{
+    bool Success { get; }
+}

@@ -1,0 +1,6 @@
+namespace NorleRo.Classes;
+
+public interface IHasTimer
+{
+    PerformanceTimer Timer { get; }
+}

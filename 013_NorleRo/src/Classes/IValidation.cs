@@ -1,0 +1,6 @@
+namespace NorleRo.Classes;
+public interface IValidation : IHasResult
+{
+    string Message { get; }
+
+}

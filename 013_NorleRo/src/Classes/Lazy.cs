@@ -1,0 +1,23 @@
+using NorleRo.Generics;
+using NorleRo.Interfaces;
+
+namespace NorleRo.Classes
+{
+    public class Lazy<TValue> : IHasValue<TValue>
+    {
+        TValue value = default;
+        readonly Getter<TValue> constructor;
+        public static implicit operator TValue(Lazy<TValue> lazy) => lazy.Value;
+        public Lazy(Getter<TValue> Constructor) => constructor = Constructor;
+        public TValue Value => getValue();
+
+        private TValue getValue()
+        {
+            // Builds on the first read while the value is null; a null result makes the next read
+            // call constructor again.
+            if(value == null) 
+                value = constructor();
+            return value;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+using Serilog;
+using NorleRo.Interfaces;
+using NorleRo.Logging;
+
+namespace NorleRo.Classes;
+
+public record Progress<TData>(Progress Token, TData Value) : IHasValue<TData>;
+
+public record Progress
+{
+    public static Progress Empty { get; } = new();
+	public int Start { get; init; } = 0;
+	public int Current { get; set; } = 0;
+	public int End { get; init; } = 0;
+
+	public Progress<TData> Set<TData>(TData data) => new(this, data);
+}
+
+public static class ProgressExtensions
+{
+	public static double AsPercent(this Progress self)
+	{
+		// Yields 0 when End is not after Start, so an unset or zero-width range reads as 0%
+		// without dividing by zero.
+		var total = self.End - self.Start;
+		if (total <= 0) return 0;
+		var current = self.Start + self.Current;
+		// Snaps to 100% one step early: with Start 0, End 10, Current 9 the result is 100, not 90.
+		if (current >= (total - 1)) current = total;
+		var per = ((double)current / (double)total) * 100.0;
+		per = Math.Min(per, 100.0);
+		return per;
+	}
+	
+	public static string AsFriendlyPercent(this Progress self, int decimals = 0)
+	{
+		var format = $"n{decimals}";
+		var percent = self.AsPercent().ToString(format);
+		return $"{percent}%";
+	}
+}

@@ -1,0 +1,2 @@
+global using NorleRo.Extensions;
+global using MoreLinq;

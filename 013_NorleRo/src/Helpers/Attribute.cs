@@ -1,0 +1,3 @@
+using NorleRo.Reflexion;
+
+namespace NorleRo.Helpers;

@@ -1,0 +1,16 @@
+using NorleRo.Generics;
+using NorleRo.Parsers.Languages.JSON;
+using NorleRo.Reflexion;
+using NorleRo.Reflexion.TypeInformation;
+using static NorleRo.Attributes.Attributes;
+
+namespace NorleRo.Parsers;
+
+/// <summary>
+/// Serialize parses a string into TInput, and Deserialize turns TInput back into a string.
+/// </summary>
+public interface ISerializer<TInput>
+{
+    ParseResult<TInput> Serialize(string input);
+    string Deserialize(TInput input);
+}

@@ -1,0 +1,203 @@
+using NorleRo.FileSystem;
+
+namespace NorleRo.Parsers.RazorPages;
+
+public class RazorPageParserB : FileConsumer<SourceBlock>
+{
+	protected override ITextEnumerator GetEnumerator(FilePath file)
+	{
+		return new RazorTextEnumerator(file.ReadAllLines());
+	}
+
+	public override bool IsValid(FilePath file)
+	{
+		return file.GetExtension().Equals(".razor");
+	}
+
+	protected override bool TryConsume(ITextEnumerator input, out SourceBlock match)
+	{
+		ITextEnumerator rem = input.GetRemainder();
+		var matches = new List<SourceBlock>();
+		while(rem.Any())
+		{
+			// Taken before any consumer advances, so a loop's Expression is its header line.
+			string tmp = rem.CurrentLine;
+
+			//match Conditionals 
+			if(rem.NextLineStartsWith(@"@if", @"else") && conditional.TryConsume(rem, out var conMatch, out rem))
+			{
+				matches.Add(conMatch);
+				continue;
+			}
+			//match Code block
+			if(rem.NextLineStartsWith(@"@code") && block.TryConsume(rem, out var block1, out rem))
+			{
+				// The lines of a code block are parsed again with the same rules to find the
+				// structures inside it.
+				var crem = new RazorTextEnumerator(block1.Source);
+				if(TryConsume(crem, out var code, out var trailing))
+				{
+					matches.Add(code);
+				}
+				continue;
+			}
+
+			//match foreach block
+			if(rem.NextLineStartsWith(@"@foreach") && block.TryConsume(rem, out var block2, out rem))
+			{
+				matches.Add(new SourceBlock.Loop{
+					Expression = tmp,
+					Blocks = new List<SourceCode>(1){block2},
+					Source = block2.Source
+				});
+				continue;
+			}
+
+			//match fields/express chunk
+			if(rem.NextLineStartsWith("@"))
+			{
+				rem = rem.ConsumeLine();
+				continue;
+			}
+			if(html.TryConsume(rem, out var html1, out rem))
+			{
+				matches.Add(html1);
+				continue;
+			}
+			// Lines no consumer recognises are skipped, so each pass always advances.
+			rem = rem.ConsumeLine();
+		}
+		foreach(var m in matches){
+			if(m.Source.Length > 1)
+			{
+				var tmp = new RazorTextEnumerator(breakScope(m));
+			}
+		}
+
+		match = new SourceBlock();
+		return true;
+	}
+
+	private string[] breakScope(SourceCode code)
+	{
+		// Removes the wrapper lines. Tag and brace-first blocks lose their first and last lines;
+		// any other block also loses a second leading line.
+		if(code.Source[0].Contains('<'))
+		{
+			return code.Source.Skip(1).SkipLast(1).ToArray();
+		}
+		if(code.Source[0].Contains('{'))
+		{
+			return code.Source.Skip(1).SkipLast(1).ToArray();
+		}
+		return code.Source.Skip(2).SkipLast(1).ToArray();
+	}
+
+	private TagConsumer html = new TagConsumer();
+	private static BlockConsumer block = new BlockConsumer();
+	private static ConditionalConsumer conditional = new ConditionalConsumer();
+	private class ConditionalConsumer : TextConsumer<SourceBlock.Conditional>
+	{
+		public override bool TryConsume(ITextEnumerator input, out SourceBlock.Conditional match, out ITextEnumerator remainder)
+		{
+			SourceBlock.Conditional tmp = null;
+			while(input.Any())
+			{
+				string source = input.CurrentLine;
+				if(input.NextLineStartsWith(@"@if") && block.TryConsume(input, out var scope, out input))
+				{
+					tmp = new SourceBlock.Conditional{
+						Expression = source,
+						Source = scope.Source
+					};
+				}
+				else if(tmp == null){ break; }
+				else if(input.NextLineStartsWith(@"else if") && block.TryConsume(input, out var scope2, out input))
+				{
+					tmp.ELIF.Add(new SourceBlock.Scoped{
+						Expression = source,
+						Source = scope2.Source
+					});
+				}
+				else if(input.NextLineStartsWith(@"else") && block.TryConsume(input, out var scope3, out input))
+				{
+					// "else" is always last in the chain, so matching stops here.
+					tmp.ELSE = new SourceBlock{Source = scope3.Source};
+					break;
+				}
+				else break;
+			}
+			remainder = input.GetRemainder();
+			match = tmp;
+			return tmp != null;
+		}
+	}
+	public class TagConsumer : TextConsumer<SourceBlock>
+	{
+		public override bool TryConsume(ITextEnumerator input, out SourceBlock match, out ITextEnumerator remainder)
+		{
+			if(!input.NextLineStartsWith(@"<"))
+				return base.TryConsume(input, out match, out remainder);
+			
+			//early match for <tag/> format
+			if(input.NextLineStartsWith(@"<")
+			&& input.NextLineEndsWith(@"/>"))
+			{
+				// A self-closing tag on one line is a complete element by itself.
+				match = new SourceBlock();
+				match.Source = [input.CurrentLine];
+				remainder = input.ConsumeLine();
+				return true;
+			}
+
+			string start = input.CurrentLine.Split(' ')[0];
+			var end = "</"+start.TrimStart('<');
+			int s = 0, e = 0;
+			var lines = new List<string>();
+			// Nesting depth comes from lines that start with the same tag name. For "<div
+			// class=x>", start is "<div" and end is "</div", and the loop stops once the closers
+			// equal the openers.
+			while(s == 0 || s > e){
+				if(!input.Any())
+					return base.TryConsume(input, out match, out remainder);
+				if(input.NextLineStartsWith(start))
+				{
+					s++;
+					lines.Add(input.CurrentLine);
+				}
+				else if(input.NextLineStartsWith(end))
+				{
+					e++;
+					lines.Add(input.CurrentLine);
+				}
+				else lines.Add(input.CurrentLine);
+				input = input.ConsumeLine();
+			}
+			match = new SourceBlock{Source = lines.ToArray()};
+			remainder = input.GetRemainder();
+			return true;
+		}
+	}
+	private class BlockConsumer : TextConsumer<SourceBlock>
+	{
+		public override bool TryConsume(ITextEnumerator input, out SourceBlock match, out ITextEnumerator remainder)
+		{
+			var lines = new List<string>();
+			int s = 0, e = 0;
+			// One brace is counted per line, only from lines that start with "{" or "@code
+			// {"/"@code{" or end with "}"/"};". The loop keeps taking lines until at least one
+			// opener is seen and closers catch up, so the header line must carry the opening
+			// brace.
+			while(s == 0 || s > e)
+			{
+				if(input.NextLineStartsWith("{", "@code {", "@code{")){ s++; }
+				else if(input.NextLineEndsWith("}", "};")){ e++; }
+				lines.Add(input.CurrentLine);
+				input = input.ConsumeLine();
+			}
+			match = new SourceBlock{Source = lines.ToArray()};
+			remainder = input.GetRemainder();
+			return true;
+		}
+	}
+}

@@ -1,0 +1,5 @@
+namespace NorleRo;
+
+public delegate bool Predicate();
+
+public delegate bool EqualityPredicate<TCompare>(TCompare self, TCompare other);

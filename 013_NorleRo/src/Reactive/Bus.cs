@@ -1,0 +1,65 @@
+using System;
+using System.Diagnostics;
+using NorleRo.Interfaces;
+
+namespace NorleRo.Reactive;
+
+public static class IBusExtensions
+{
+    /// <summary>
+    /// Skips updates this subscriber made itself, so two-way bindings do not echo back.
+    /// </summary>
+    public static IDisposable Subscribe<TValue>(this IBus<TValue> self, object subscriber, Action<TValue> onValue)
+    {
+        return self.Subscribe((sender, value) =>
+        {
+            if (sender != subscriber)
+                onValue(value);
+        });
+    }
+}
+
+[DebuggerDisplay("{Value}")]
+public class Bus<TValue> : Changeable<TValue>, IBus<TValue>
+{
+    private readonly TValue empty;
+    private object sender;
+
+    public static implicit operator TValue(Bus<TValue> bus)
+    {
+        return bus.Value;
+    }
+
+    /// <summary>
+    /// Compares against the empty marker with Equals, so a null Value throws here.
+    /// </summary>
+    public bool HasValue => !Value.Equals(empty);
+
+    public Bus(TValue empty) : base(empty)
+    {
+        this.empty = empty;
+        sender = this;
+    }
+
+    public virtual void Reset(object sender)
+    {
+        Set(empty);
+    }
+
+    /// <summary>
+    /// Only an actual change records the sender and notifies; setting an equal value does nothing.
+    /// </summary>
+    public virtual void Set(object sender, TValue value)
+    {
+        if (!value.Equals(Value))
+        {
+            this.sender = sender;
+            Set(value);
+        }
+    }
+
+    public IDisposable Subscribe(Message<TValue> action)
+    {
+        return this.Subscribe(value => action(sender, value));
+    }
+}

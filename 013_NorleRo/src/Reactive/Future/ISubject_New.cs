@@ -1,0 +1,16 @@
+using NorleRo.Attributes;
+using NorleRo.CleanUp;
+using NorleRo.Interfaces;
+using NorleRo.Reactive.Future;
+using NorleRo.Threading;
+using static NorleRo.Attributes.Attributes;
+
+namespace NorleRo.Reactive.Future;
+
+/// <summary>
+/// Observable that values are pushed into through OnNext.
+/// </summary>
+public interface ISubject_New<TValue> : IObservable<TValue>
+{
+    void OnNext(TValue value);
+}

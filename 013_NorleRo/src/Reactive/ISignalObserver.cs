@@ -1,0 +1,18 @@
+using System.Reactive.Subjects;
+using System.Reactive.Threading.Tasks;
+using System.Reactive;
+using static NorleRo.Attributes.Attributes;
+using NorleRo.Interfaces;
+using NorleRo.Reactive.Additional;
+using System.Reactive.Linq;
+using NorleRo.CleanUp;
+
+namespace NorleRo.Reactive;
+
+/// <summary>
+/// Observer that is notified of a signal without any payload.
+/// </summary>
+public interface ISignalObserver:Future.IContentObserver, IHasName
+{
+    void OnSignal();
+}

@@ -1,0 +1,23 @@
+using NorleRo.CleanUp;
+
+namespace NorleRo.Reactive;
+
+/// <summary>
+/// A new subscription disposes the previous one, so at most one observer is attached at a time.
+/// </summary>
+public class Signal_OneObserver : Signal
+{
+    private readonly UniqueDisposable disposal = new();
+
+    public override IDisposable SubscribeObserver(ISignalObserver onSignal)
+    {
+        disposal.Value = base.SubscribeObserver(onSignal);
+        return disposal;
+    }
+
+    public override void Dispose()
+    {
+        disposal.Dispose();
+        base.Dispose();
+    }
+}

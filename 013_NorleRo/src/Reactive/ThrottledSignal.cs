@@ -1,0 +1,25 @@
+using System.Reactive.Subjects;
+
+namespace NorleRo.Reactive
+{
+    /// <summary>
+    /// Every Notify pushes the same shared object into the throttle, and how bursts within the span
+    /// are collapsed is left to ThrottledSubject.
+    /// </summary>
+    public class ThrottledSignal(TimeSpan span) : ISignal
+    {
+        private readonly ThrottledSubject<object> throttle = new(span);
+
+        public void Notify()
+        {
+            throttle.OnNext(empty);
+        }
+
+        public IDisposable SubscribeObserver(ISignalObserver subscriber)
+        {
+            return throttle.Subscribe(_ => subscriber.OnSignal());
+        }
+
+        private static readonly object empty = new();
+    }
+}

@@ -1,0 +1,14 @@
+using NorleRo.Extensions;
+using NorleRo.Generics;
+using NorleRo.Logging;
+using NorleRo.Reactive;
+
+namespace NorleRo.Threading;
+
+public interface ICancelTokenSource : ICancelRequest, ICancelation, ICanCancel, ITokenSource 
+{
+    /// <summary>
+    /// Hides the concrete CancelTokenSource; name is passed through.
+    /// </summary>
+    public static ICancelTokenSource Create(string name) => new CancelTokenSource(name);
+}

@@ -1,0 +1,46 @@
+using NorleRo.Attributes;
+using NorleRo.MetaProgramming.Documentations;
+using NorleRo.MetaProgramming.Documentations.Markdown;
+using static NorleRo.Attributes.Attributes;
+
+namespace NorleRo.Types;
+
+/// <summary>
+/// The Printer attribute documents each member through its CommSourceAttribute.
+/// </summary>
+[Printer<CommSourceAttribute>]
+public enum CommType
+{
+    /// <summary>
+    /// UNDEFINED is 0, the default value of the enum.
+    /// </summary>
+    [CommSourceAttribute.Null]
+    UNDEFINED,
+
+    /// <summary>
+    /// Each member's attribute groups the connection as Hardware, Remote, Helper or Null.
+    /// </summary>
+    [CommSourceAttribute.Hardware]
+    USB,
+
+    [CommSourceAttribute.Hardware]
+    FTDI,
+
+    [CommSourceAttribute.Remote]
+    UHF,
+
+    [CommSourceAttribute.Remote]
+    BLE,
+
+    [CommSourceAttribute.Hardware]
+    Terminal,
+
+    [CommSourceAttribute.Helper]
+    External,
+
+    [CommSourceAttribute.Hardware]
+    SerialPort,
+
+    [CommSourceAttribute.Helper]
+    DEBUG,
+}
