@@ -5,7 +5,6 @@ using Serilog;
 using LanmeDex.Types.Attributes;
 using NorleRo;
 using NorleRo.Analyzers.ByteFields;
-using NorleRo.BitLevel;
 using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.Linq;

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using System.Linq;
-using Marker;
+using static NorleRo.Classes.Marker;
 
 namespace NorleRo.Classes;
 

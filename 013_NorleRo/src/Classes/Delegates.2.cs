@@ -1,6 +1,5 @@
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Classes;
 

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using NorleRo.Testing.TestNote;
+using static NorleRo.Testing.TestNote;
 using SimpleResult = NorleRo.Classes.Failable;
 
 namespace NorleRo.Classes;

@@ -8,7 +8,6 @@ using NorleRo.Extensions;
 using NorleRo.FileSystem;
 using NorleRo.Generics;
 using NorleRo.Types;
-using Orientation = NorleRo.Comparer.Orientation;
 
 namespace NorleRo.Classes;
 

@@ -6,9 +6,7 @@ using Serilog.Events;
 using System.Collections;
 using System.Collections.Generic;
 using NorleRo.CRC;
-using NorleRo.Defintions;
 using NorleRo.Extensions;
-using NorleRo.Services;
 using NorleRo.Types;
 
 public interface ICache<TKey, TValue>
@@ -20,4 +18,12 @@ public interface ICache<TKey, TValue>
     void Update(TKey key, TValue value);
     void Remove(TKey key);
     IEnumerable<TKey> StoredKeys();
+}
+
+/// <summary>
+/// Two-level cache: the first key selects an inner cache, the second key a value in it.
+/// </summary>
+public interface ICache<TKey, TKey2, TValue> : ICache<TKey, ICache<TKey2, TValue>>
+{
+    void Update(TKey key, TKey2 key2, TValue value);
 }

@@ -11,3 +11,10 @@ public interface ICompletableTask : ICompletable, IHasResult,ICancelation,IMayFa
     bool CanStart { get; }
     void Start();
 }
+
+/// <summary>
+/// A task that completes with a value.
+/// </summary>
+public interface ICompletableTask<TValue> : ICompletableTask, ICompletable<TValue>
+{
+}

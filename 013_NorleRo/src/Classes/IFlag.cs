@@ -1,4 +1,3 @@
-using NorleRo.Exceptions;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 

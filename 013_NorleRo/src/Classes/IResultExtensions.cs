@@ -1,4 +1,3 @@
-using NorleRo.Types.Results;
 
 namespace NorleRo.Classes;
 

@@ -1,6 +1,6 @@
 namespace NorleRo.Classes
 {
-    public class ProgressTotal : Progress
+    public record ProgressTotal : Progress
     {
         public int Total { get; }
 
@@ -12,7 +12,7 @@ namespace NorleRo.Classes
         public override string ToString() => $"{Value} of {Total}";
     }
 
-    public class ProgressMessage : Progress
+    public record ProgressMessage : Progress
     {
         public string Message { get; init; } = "";
         public ProgressMessage(int value, string message) : base(value) => Message = message;

@@ -15,6 +15,13 @@ public record Progress
 	public int Current { get; set; } = 0;
 	public int End { get; init; } = 0;
 
+	public Progress() { }
+	/// <summary>
+	/// Starts at the given step; Value reads the current step.
+	/// </summary>
+	public Progress(int current) => Current = current;
+	public int Value => Current;
+
 	public Progress<TData> Set<TData>(TData data) => new(this, data);
 }
 

@@ -11,6 +11,8 @@ namespace NorleRo.Classes
         /// Only the first item's type is inspected, so a mixed list still reports true if the first
         /// item is a CompositeObject.
         /// </summary>
+        public void Add(params TInterface[] items) => AddRange(items);
+
         public bool ContainsSomeMore => items.Count() > 0 && items.First().GetType().HasBaseType<CompositeObject<TInterface>>();
 
         private bool deepCheck()

@@ -1,7 +1,6 @@
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
 
-using Orientation = NorleRo.Comparer.Orientation;
 
 namespace NorleRo.Classes;
 /// <summary>

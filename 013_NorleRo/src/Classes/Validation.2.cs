@@ -3,7 +3,6 @@ using System.Diagnostics;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Types;
-using NorleRo.Types.Results;
 using System.Collections.Concurrent;
 
 namespace NorleRo.Classes;

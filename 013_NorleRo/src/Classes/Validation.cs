@@ -1,6 +1,5 @@
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using NorleRo.Types.Results;
 using System.Collections.Concurrent;
 
 namespace NorleRo.Classes;

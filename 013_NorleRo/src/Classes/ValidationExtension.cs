@@ -1,6 +1,5 @@
 using NorleRo.Interfaces;
 using NorleRo.Linq;
-using NorleRo.Types.Results;
 
 namespace NorleRo.Classes;
 

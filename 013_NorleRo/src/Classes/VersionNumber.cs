@@ -2,8 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using NorleRo.Types;
 using NorleRo.Generics;
-using NorleRo.Types.ByteArrays;
-using NorleRo.Types.Results;
 
 namespace NorleRo.Classes;
 

@@ -22,6 +22,11 @@ public partial class VolatileCollection<TValue> : IEnumerable<TValue>
 
     public bool Remove(TValue item) => sempahore.Write(() => list.Remove(item));
 
+    /// <summary>
+    /// Enumerates a copy taken under the read lock.
+    /// </summary>
+    public IEnumerator<TValue> GetEnumerator() => sempahore.Read(() => list.ToList()).GetEnumerator();
+
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
     public TValue? FirstOrDefault() => sempahore.Read(() => list.FirstOrDefault());

@@ -2,7 +2,6 @@ using System.IO.Compression;
 
 using NorleRo.FileSystem;
 using NorleRo.Types;
-using NorleRo.Types.Results;
 
 
 namespace NorleRo.Classes;

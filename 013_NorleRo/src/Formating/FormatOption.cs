@@ -1,5 +1,4 @@
 using NorleRo.Attributes;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Formating;
 

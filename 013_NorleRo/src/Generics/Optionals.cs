@@ -17,7 +17,7 @@ public abstract class Optional : IOptional
     public static IOptional<T> Set<T>(T Value) => new Optional<T>(Value);
     public static IOptional<T> ConsumableSet<T>(T Value) => new ConsumableValue<T>(Value);
 
-    public bool HasValue { get; protected set; } 
+    public virtual bool HasValue { get; protected set; } 
 
     protected Optional() { }
 }

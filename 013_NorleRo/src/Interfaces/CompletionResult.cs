@@ -48,13 +48,13 @@ namespace NorleRo.Interfaces
             if( !HasCompleted )
             {
                 Success = result;
-                base.SetCompleted();
+                base.SetCompleted(result);
             }
         }
         /// <summary>
         /// A plain SetCompleted counts as success.
         /// </summary>
-        public override void SetCompleted() => SetCompleted( true );
+        public void SetCompleted() => SetCompleted( true );
     }
     /// <summary>
     /// Completes after TaskCount notifications. With BreakOnFailure, the first failure completes it

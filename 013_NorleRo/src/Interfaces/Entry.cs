@@ -3,7 +3,6 @@ using NorleRo.Generics;
 namespace NorleRo.Interfaces;
 
 
-using IDRef = Ref<int>;
 
 public record IDObject(int ID) : IHasID {
     /// <summary>

@@ -97,3 +97,9 @@ public class EntryFactory<TValue>(Func<TValue, string> name) {
     private IDGenerator idGen = new();
     public virtual Entry<TValue> Generate(TValue value) => new(idGen.Next, name(value), value);
 }
+
+/// <summary>
+/// An entry that carries a value.
+/// </summary>
+public interface IEntry<TValue> : IEntry, IHasValue<TValue> {
+}

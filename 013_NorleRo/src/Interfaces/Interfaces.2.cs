@@ -1,4 +1,3 @@
-using NorleRo.Exceptions;
 using NorleRo.Threading;
 
 namespace NorleRo.Interfaces;

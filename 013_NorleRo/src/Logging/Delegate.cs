@@ -2,7 +2,6 @@ using System.Reactive.Subjects;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
-using NorleRo.Patterns;
 using NorleRo.Threading;
 
 #nullable disable warnings

@@ -1,7 +1,5 @@
 using NorleRo.Attributes;
-using NorleRo.Parsers.Log;
 using System.Diagnostics;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Logging;
 

@@ -2,7 +2,6 @@ using Serilog;
 using Serilog.Core;
 using System;
 using System.Reflection.Metadata.Ecma335;
-using NorleRo.IDs;
 
 namespace NorleRo.Logging
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reactive.Linq;
 using NorleRo.Classes;
-using NorleRo.Collections;
 using NorleRo.Formatters;
 using NorleRo.Interfaces;
 

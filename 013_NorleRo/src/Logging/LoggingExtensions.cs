@@ -26,6 +26,7 @@ namespace NorleRo.Logging
         /// </summary>
         public static IOwner Anonymous => new Participant();
         public IOwner Owner { get; set; }
+        object IMayHaveOwner.Owner { get => Owner; set => Owner = (IOwner)value; }
         public string Name { get; set; } = "Participant";
         public Participant( IOwner owner )
         {

@@ -1,6 +1,5 @@
 using Serilog.Core;
 using NorleRo.Classes;
-using NorleRo.Collections;
 using NorleRo.Interfaces;
 
 namespace NorleRo.Logging

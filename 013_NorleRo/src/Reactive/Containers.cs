@@ -8,9 +8,7 @@ using NorleRo.Attributes;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using ICancelation = NorleRo.Threading.ICancelation;
-using static NorleRo.Attributes.Attributes;
 using NorleRo.CleanUp;
-using NorleRo.Generics.Unsafely;
 
 namespace NorleRo.Reactive;
 

@@ -1,9 +1,7 @@
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Reactive;
-using static NorleRo.Attributes.Attributes;
 using NorleRo.Interfaces;
-using NorleRo.Reactive.Additional;
 using System.Reactive.Linq;
 using NorleRo.CleanUp;
 

@@ -1,5 +1,4 @@
 using System;
-using NorleRo.Events;
 
 namespace NorleRo.Tracing;
 

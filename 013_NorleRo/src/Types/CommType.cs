@@ -1,7 +1,5 @@
 using NorleRo.Attributes;
 using NorleRo.MetaProgramming.Documentations;
-using NorleRo.MetaProgramming.Documentations.Markdown;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Types;
 

@@ -4,7 +4,6 @@ using NorleRo.Formatters;
 using NorleRo.Interfaces;
 using NorleRo.Parsers;
 using NorleRo.Threading;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Types;
 

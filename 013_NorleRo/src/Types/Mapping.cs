@@ -1,7 +1,6 @@
 using NorleRo.Attributes;
 using NorleRo.Classes;
 using NorleRo.Reflexion;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Types;
 

@@ -6,9 +6,7 @@ using NorleRo.Classes;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Reflexion;
-using NorleRo.Reflexion.TypeInformation;
 using NorleRo.StringFormating;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Parsers.Languages.JSON;
 

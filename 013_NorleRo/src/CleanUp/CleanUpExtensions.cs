@@ -1,0 +1,22 @@
+namespace NorleRo.CleanUp;
+
+public static class CleanUpExtensions
+{
+    /// <summary>
+    /// Ties self to the scope, so disposing the scope disposes self. Returns self.
+    /// </summary>
+    public static TType DisposeWith<TType>(this TType self, ICleanUp scope) where TType : IDisposable
+    {
+        scope.AddDisposable(self);
+        return self;
+    }
+
+    /// <summary>
+    /// Runs the action when the scope is disposed.
+    /// </summary>
+    public static TScope OnDisposal<TScope>(this TScope self, Action onDispose, string description = "") where TScope : ICleanUp
+    {
+        self.AddDisposable(Disposables.Do(onDispose));
+        return self;
+    }
+}
