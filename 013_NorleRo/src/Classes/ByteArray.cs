@@ -219,7 +219,7 @@ public static class ByteArrayExtensions
 			return _display( self );
 		}
 
-		var Lines = self.Batch( rowCount ).Select( b => _display( b ) );
+		var Lines = self.Batch( rowCount, false, true ).Select( b => _display( b ) );
 		return $"\n{String.Join( "\n", Lines )}";
 	}
 

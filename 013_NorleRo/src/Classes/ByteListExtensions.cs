@@ -1,8 +1,8 @@
-using NorleRo.Linq;
 using Debug = System.Diagnostics.Debug;
 using Debugger = System.Diagnostics.Debugger;
 
 namespace NorleRo.Classes;
+using NorleRo.Linq;
 
 public static class ByteListExtensions
 {

@@ -1,8 +1,8 @@
 using System.Collections;
-using NorleRo.Linq;
 using NorleRo.Testing;
 
 namespace NorleRo.Classes;
+using NorleRo.Linq;
 
 [System.Diagnostics.DebuggerStepThrough]
 [TestNote.UntestedDebuggerSkip]

@@ -290,7 +290,7 @@ public class SelectionEditor : ICanChange<Selection>
         if (Value.Count == 0) return;
         // Reports only the ids that were actually selected; requesting removal of unselected ids
         // raises nothing.
-        var in_this = Value.ApplySelection(selection); // Found in
+        var in_this = Value.IntersectSelections(selection); // Found in
         if (in_this.IsEmpty) return;
         _selected.Value = Value.Filter(selection);
         _changes.OnNext((in_this, false));

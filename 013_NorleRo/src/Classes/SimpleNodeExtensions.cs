@@ -11,7 +11,7 @@ namespace NorleRo.Classes
 	{
 		public static IEnumerable<TValue> FindValues<TValue>(this SimpleNode<TValue> root, 
 		                                                     System.Predicate<TValue> finder) =>
-			root.FindNodes(f => finder(f.Value)).SelectValues();
+			IHasValueSelectorExtensions.SelectValues(root.FindNodes(f => finder(f.Value)));
 		
 		/// <summary>
 		/// Visits depth-first, checking the node before its children, and returns matches in that

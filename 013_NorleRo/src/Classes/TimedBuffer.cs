@@ -56,7 +56,7 @@ namespace NorleRo.Classes
 
         public new IEnumerator<TValue> GetEnumerator()
         {
-            return Current.SelectValues().GetEnumerator();
+            return IHasValueSelectorExtensions.SelectValues(Current).GetEnumerator();
         }
 		
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()

@@ -46,7 +46,7 @@ public class TimedCollection<TValue>
         return false;
     }
 
-    public IEnumerable<TValue> GetValues => list.SelectValues();
+    public IEnumerable<TValue> GetValues => IHasValueSelectorExtensions.SelectValues(list);
 
     void cleanup()
     {

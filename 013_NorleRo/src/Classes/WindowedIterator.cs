@@ -1,7 +1,7 @@
 using System.Collections;
-using NorleRo.Linq;
 
 namespace NorleRo.Classes;
+using NorleRo.Linq;
 
 public static class WindowedIterator
 {

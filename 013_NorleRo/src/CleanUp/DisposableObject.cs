@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System;
-using NorleRo.Linq;
 
 namespace NorleRo.CleanUp
 {
+    using NorleRo.Linq;
     public class DisposableObject : ICleanUp
     {
         private List<IDisposable> disposables = new List<IDisposable>();

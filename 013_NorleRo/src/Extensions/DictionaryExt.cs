@@ -1,10 +1,10 @@
 using NorleRo.Classes;
 using NorleRo.Formatters;
-using NorleRo.Linq;
 using NorleRo.SystemClasses;
 using NorleRo.Types;
 
 namespace NorleRo.Extensions;
+using NorleRo.Linq;
 
 public static class DictionaryExt
 {

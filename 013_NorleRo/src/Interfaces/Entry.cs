@@ -1,6 +1,7 @@
 using NorleRo.Classes;
 using NorleRo.Generics;
 namespace NorleRo.Interfaces;
+using NorleRo.Linq;
 
 
 

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using NorleRo.Classes;
 using NorleRo.Generics;
-using NorleRo.Linq;
 using NorleRo.Reactive;
 
 namespace NorleRo.Interfaces;
+using NorleRo.Linq;
 
 
 public interface ICompletable : IHasResult

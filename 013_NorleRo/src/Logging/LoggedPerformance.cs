@@ -19,16 +19,16 @@ public class LoggedPerformance : PerformanceTimer
     {
         // The base class is disposed before the total time is logged.
         base.Dispose();
-        Log.Information(Name + " finished in [" + Value.TimerString() + "]");
+        NorleRo.Log.Information(Name + " finished in [" + Value.TimerString() + "]");
     }
     public override IDisposable Start()
     {
-        Log.Information(Name + " Started");
+        NorleRo.Log.Information(Name + " Started");
         return base.Start();
     }
     public void Flag(string name)
     {
-        Log.Information($"{Name} -> {name} finished in [{sinceLastFlag.TimePassed().TimerString()}]");
+        NorleRo.Log.Information($"{Name} -> {name} finished in [{sinceLastFlag.TimePassed().TimerString()}]");
         // Restarting here makes each Flag report only the span since the previous one.
         sinceLastFlag = new();
     }

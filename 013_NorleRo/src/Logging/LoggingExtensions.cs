@@ -75,7 +75,7 @@ namespace NorleRo.Logging
         {
             LogEvent msg = () => "Disposing " + Description();
             
-            logger.AddDisposable(() =>
+            logger.OnDisposal(() =>
             {
                 
             });

@@ -18,7 +18,7 @@ namespace NorleRo.Logging
         {
             // A participant is logged under its owner's name.
             if( sender is IMayHaveOwner has )
-                sender = has.Owner;
+                sender = has.Owner as IOwner ?? sender;
             return _friendlyName( sender );
         }
         string _friendlyName( IOwner sender ) => sender is IHasName named ? named.Name : sender.GetType().Name;

@@ -29,7 +29,7 @@ namespace NorleRo.Logging
                         // Example: five values within one window give one entry ending " (5
                         // changes)" that shows only the latest value.
                         var changes = calls > 1 ? $" ({calls} changes)" : "";
-                        logger(Owner.sender, () => Owner.Purpose + " <- " + Friendly.Anonymous(value) + changes);
+                        logger(Owner.sender as IOwner ?? IOwner.Fix(Owner.sender), () => Owner.Purpose + " <- " + Friendly.Anonymous(value) + changes);
                         calls = 0;
                     });
                 }

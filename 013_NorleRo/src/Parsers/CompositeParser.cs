@@ -24,7 +24,7 @@ namespace NorleRo.Parsers
                 if (extractClassKeys.AnyFailed(out var error))
                     return error + "in Array";
 
-                return extractClassKeys.SelectValues().ToList();
+                return IHasValueSelectorExtensions.SelectValues(extractClassKeys).ToList();
 
             });
         }

@@ -3,11 +3,11 @@ using Serilog;
 using System.Collections;
 using System.Data;
 using System.Reactive.Linq;
-using NorleRo.Linq;
 using NorleRo.Types;
 
 namespace NorleRo.Structures
 {
+    using NorleRo.Linq;
     /// <summary>
     /// READ ONLY SIMPLY LINKED TREE QUERY
     /// </summary>

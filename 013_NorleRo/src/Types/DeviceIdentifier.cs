@@ -133,7 +133,7 @@ internal class CommSourceAttribute : Attribute, DocumentationNote.Printer, Docum
 			$"           # Physically connected Hardware [{Traverse<Hardware>()}] Has a Vid&Pid and needs a driver (handle)\r\n" +
 			$"           # Remote Devices [{Traverse<Remote>()}] use an FTDI device as hardware proxy \r\n" +
 			$"           # Debug/Unused [{Traverse<Helper>()}] can be ignored ";
-		builder.CreateTopic(typeof(CommType));
+		builder.CreateTopic(typeof(CommType), out _);
 		builder.Parse(markdown);
 	};
 	}

@@ -152,6 +152,11 @@ public static class DeviceTypeQuery
 	public static string GetName(this DRANOVEXDeviceType type) => typeLookup[type].Name;
 
 	/// <summary>
+	/// True for the UNDEFINED placeholder type.
+	/// </summary>
+	public static bool IsUndefined(this DRANOVEXDeviceType type) => type == DRANOVEXDeviceType.UNDEFINED;
+
+	/// <summary>
 	/// Tensor form of DevCat attribute
 	/// </summary>
 	public static List<DRANOVEXDevCat> GetDeviceCategories(this DRANOVEXDeviceType type) => typeLookup[type].Categories;

@@ -92,7 +92,7 @@ public sealed class Tracer
         {
             // Duration is set first, so the node stops counting as running before its children are
             // closed.
-            Duration = this.TimePassed().Set();
+            Duration = IOptional.Set(this.TimePassed());
             base.Dispose();
             // Children still running are closed with their parent.
             foreach (var item in ChildTraces)

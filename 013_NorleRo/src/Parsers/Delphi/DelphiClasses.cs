@@ -5,11 +5,11 @@ using System.Linq;
 using NorleRo.FileSystem;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using NorleRo.Linq;
 using static NorleRo.Parsers.Delphi.DelphiClasses;
 
 namespace NorleRo.Parsers.Delphi
 {
+    using NorleRo.Linq;
     /// <summary>
     /// Entry point that turns a folder of Pascal sources into class inheritance trees, optionally
     /// cached in a file.
