@@ -4,7 +4,6 @@ using System.IO.Compression;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using NorleRo.CleanUp;
-using NorleRo.Frontend.Views.Pages;
 using NorleRo.Reactive;
 
 namespace NorleRo.Frontend;

@@ -3,8 +3,6 @@ using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using NorleRo.Reactive.Additional;
-using NorleRo.Reactive.Modifiers;
 using NorleRo.Threading;
 
 namespace NorleRo.Reactive;

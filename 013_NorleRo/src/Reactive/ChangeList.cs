@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reactive.Linq;
 using NorleRo.Classes;
-using NorleRo.SystemClasses.Enumerable;
 
 namespace NorleRo.Reactive;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reactive.Linq;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
-using NorleRo.SystemClasses.Enumerable;
 
 namespace NorleRo.Reactive;
 using System;

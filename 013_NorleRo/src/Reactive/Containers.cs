@@ -10,7 +10,6 @@ using NorleRo.Interfaces;
 using ICancelation = NorleRo.Threading.ICancelation;
 using static NorleRo.Attributes.Attributes;
 using NorleRo.CleanUp;
-using NorleRo.Generics.Unsafely;
 
 namespace NorleRo.Reactive;
 

@@ -4,7 +4,6 @@ using NorleRo.Classes;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.SystemClasses;
-using NorleRo.SystemClasses.Enumerable;
 
 namespace NorleRo.Reactive;
 

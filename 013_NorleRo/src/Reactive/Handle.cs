@@ -5,11 +5,8 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using NorleRo.Classes;
 using NorleRo.Extensions;
-using NorleRo.Patterns;
 using NorleRo.Processing;
 using NorleRo.Reactive;
-using NorleRo.Streams.AbstractClasses;
-using NorleRo.Streams.Sources;
 using NorleRo.Threading;
 
 namespace NorleRo.Reactive;

@@ -1,4 +1,3 @@
-using NorleRo.Abstract;
 using NorleRo.Extensions;
 using NorleRo.Linq;
 using NorleRo.Logging;

@@ -8,6 +8,14 @@ using static System.Net.Mime.MediaTypeNames;
 namespace NorleRo.Reactive;
 
 using System;
+
+/// <summary>
+/// A value whose changes are announced by Changed.
+/// </summary>
+public interface ICanChange<TValue> : ICanChange, NorleRo.Interfaces.IHasValue<TValue>
+{
+}
+
 public static class ICanChangeSubscriptionExtensions
 {
 	public static (T2, T1) SwapTuple<T1, T2>(this (T1, T2) self) => (self.Item2, self.Item1);

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using static NorleRo.Generics.Errors;
 
 namespace NorleRo.Reactive;
 

@@ -3,7 +3,6 @@ using System.Reactive.Threading.Tasks;
 using System.Reactive;
 using static NorleRo.Attributes.Attributes;
 using NorleRo.Interfaces;
-using NorleRo.Reactive.Additional;
 using System.Reactive.Linq;
 using NorleRo.CleanUp;
 

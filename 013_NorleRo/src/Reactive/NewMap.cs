@@ -6,7 +6,6 @@ using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using NorleRo.Reactive.Additional;
 
 namespace NorleRo.Reactive;
 

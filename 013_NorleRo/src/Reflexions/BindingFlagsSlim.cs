@@ -1,7 +1,6 @@
 using System.Reflection;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
-using NorleRo.Patterns;
 using NorleRo.Processing;
 using NorleRo.Types;
 

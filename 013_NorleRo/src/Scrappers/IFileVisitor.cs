@@ -1,7 +1,6 @@
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;
 using NorleRo.Parsers;
-using NorleRo.Parsers.Log;
 using NorleRo.SourceGenerators;
 
 namespace NorleRo.Scrappers;

@@ -1,7 +1,6 @@
 using NorleRo.Formating;
 using NorleRo.Formatters;
 using NorleRo.Parsers;
-using NorleRo.Parsers.Json;
 using NorleRo.Reflexion;
 using NorleRo.StringFormating;
 

@@ -1,13 +1,11 @@
 using NorleRo.Attributes;
 using NorleRo.Generics;
 using NorleRo.Logging;
-using NorleRo.pdfLib;
 using NorleRo.Reactive;
 using NorleRo.Reflexion;
 using NorleRo.Types;
 using System.Collections.Concurrent;
 using static NorleRo.Attributes.Attributes;
-using NorleRo.TextEncoderMapper;
 using NorleRo.Threading;
 
 namespace NorleRo.Testing;

@@ -1,7 +1,5 @@
-using NorleRo.Abstract;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
-using NorleRo.Patterns;
 using NorleRo.Reactive;
 using NorleRo.Types;
 

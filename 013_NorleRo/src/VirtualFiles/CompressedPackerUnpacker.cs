@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NorleRo.Network;
 using File = NorleRo.Network.File;
 using Path = NorleRo.Network.Path;
 

@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using NorleRo.Formatters;
 using NorleRo.Interfaces;
 using NorleRo.Parsers;
-using NorleRo.Parsers.AST;
 using NorleRo.Parsers.C;
 using NorleRo.Types;
 namespace DebugInterface.Models;

@@ -1,7 +1,6 @@
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
 using NorleRo.Logging;
-using NorleRo.MetaProgramming.Documentations.Markdown;
 using NorleRo.Types;
 
 namespace NorleRo.MetaProgramming.Documentations;

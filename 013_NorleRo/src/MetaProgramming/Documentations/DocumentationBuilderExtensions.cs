@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using NorleRo.MetaProgramming.Archiving;
 using NorleRo.Reflections;
 using NorleRo.Reflections.Structure;
 

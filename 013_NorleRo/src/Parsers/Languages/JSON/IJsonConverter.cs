@@ -6,7 +6,6 @@ using NorleRo.Classes;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Reflexion;
-using NorleRo.Reflexion.TypeInformation;
 using NorleRo.StringFormating;
 using static NorleRo.Attributes.Attributes;
 

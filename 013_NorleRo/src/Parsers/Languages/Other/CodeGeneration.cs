@@ -4,7 +4,6 @@ using System.Linq;
 using NorleRo.FileSystem;
 using NorleRo.Generics;
 using NorleRo.Linq;
-using NorleRo.Strings;
 
 namespace NorleRo.Parsers.Languages.Other
 {
