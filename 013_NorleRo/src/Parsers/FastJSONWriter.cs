@@ -1,3 +1,4 @@
+using System.Buffers;
 using System.Globalization;
 using System.Text;
 using System.Text.Json;
@@ -63,21 +64,21 @@ namespace NorleRo.Parsers
 
 	public sealed class JSONStream : DisposableObject
 	{
-		private BufferWriter<byte> stream;
+		private ArrayBufferWriter<byte> stream;
 
 		public Utf8JsonWriter Writer { get; }
 
 		/// <summary>
 		/// The writer is disposed together with this object; the buffer is not.
 		/// </summary>
-		public JSONStream(BufferWriter<byte> stream)
+		public JSONStream(ArrayBufferWriter<byte> stream)
 		{
 			this.stream = stream;
 			Writer = new Utf8JsonWriter(stream).DisposeWith(this);
 
 		}
 
-		public JSONStream(int intialBufferSize = 1000) : this(new BufferWriter<byte>(intialBufferSize))
+		public JSONStream(int intialBufferSize = 1000) : this(new ArrayBufferWriter<byte>(intialBufferSize))
 		{
 		}
 

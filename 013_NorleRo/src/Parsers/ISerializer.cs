@@ -1,7 +1,6 @@
 using NorleRo.Generics;
 using NorleRo.Parsers.Languages.JSON;
 using NorleRo.Reflexion;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Parsers;
 

@@ -7,9 +7,9 @@ namespace NorleRo.Processing;
 public class TransitiveEmitterSubject<TType>
     : SubjectDecorator<TType>, IEmitter<TType>
 {
-    public override System.Reactive.Subjects.ISubject<TType> Underlying { get; protected set; }
+    public override System.Reactive.Subjects.ISubject<TType> subject { get; }
 
-    public IObservable<TType> Stream => Underlying;
+    public IObservable<TType> Stream => subject;
 
     public TType LastElement { get; private set; }
 
@@ -25,9 +25,9 @@ public class TransitiveEmitterSubject<TType>
             });
         });
 
-        Underlying = new TransitiveSubject<TType>(handle, init);
+        subject = new TransitiveSubject<TType>(push => handle(value => push(value)));
         // Pushes init so the subject starts out with it.
-        Underlying.OnNext(init);
+        subject.OnNext(init);
     }
 
     public TransitiveEmitterSubject(IEmitter<TType> emitter)

@@ -6,7 +6,6 @@ using NorleRo.Attributes;
 using NorleRo.CleanUp;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Reactive;
 

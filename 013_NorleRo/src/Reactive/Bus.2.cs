@@ -17,8 +17,12 @@ public interface ISelector<TValue>
 /// <summary>
 /// Value bus that can be set or reset, reports changes, and may hold no value.
 /// </summary>
-public interface IBus<TValue> : ICanChange<TValue>, ISelector<TValue>, IOptional
+public interface IBus<TValue> : ICanChange<TValue>, ISelector<TValue>, IOptional, NorleRo.Logging.ITrack<Invoker<TValue>>
 {
+    /// <summary>
+    /// Read side of the bus.
+    /// </summary>
+    IChannel<TValue> Channel { get; }
     /// <summary>
     /// The sender is passed on to subscribers with the reset.
     /// </summary>

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using NorleRo.Formatters;
 using NorleRo.Interfaces;
+using NorleRo.Logging;
 
 namespace NorleRo.Reactive;
 
@@ -20,10 +22,14 @@ public static class IBusExtensions
 }
 
 [DebuggerDisplay("{Value}")]
-public class Bus<TValue> : Changeable<TValue>, IBus<TValue>
+public class Bus<TValue> : Changeable<TValue>, IBus<TValue>, IMayHaveOwner
 {
     private readonly TValue empty;
     private object sender;
+
+    public string Name { get; set; } = typeof(TValue).Name;
+    public object Owner { get; set; }
+    public IChannel<TValue> Channel { get; }
 
     public static implicit operator TValue(Bus<TValue> bus)
     {
@@ -39,6 +45,28 @@ public class Bus<TValue> : Changeable<TValue>, IBus<TValue>
     {
         this.empty = empty;
         sender = this;
+        Owner = this;
+        Channel = new Channel<TValue>(this);
+    }
+
+    public Bus() : this(default!)
+    {
+    }
+
+    /// <summary>
+    /// Posts through the returned invoker are set with the signature's sender, so subscribers can
+    /// tell them apart, and are logged under the signature.
+    /// </summary>
+    public Invoker<TValue> Sign(LogSigniature Owner)
+    {
+        var participant = Owner.sender as IOwner ?? IOwner.Empty;
+        return value =>
+        {
+            var (requested, log) = this.LoggingRequestedIn(participant);
+            if (requested)
+                log(participant, () => Owner.Purpose + " -> " + Friendly.Anonymous(value));
+            Set(Owner.sender, value);
+        };
     }
 
     public virtual void Reset(object sender)

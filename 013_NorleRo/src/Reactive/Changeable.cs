@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Reactive.Subjects;
 using NorleRo.Classes;
-using NorleRo.Collections.Lists;
 using NorleRo.Interfaces;
 using NorleRo.Threading;
 

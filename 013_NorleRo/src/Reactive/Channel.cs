@@ -1,4 +1,3 @@
-using NorleRo.Collections;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 

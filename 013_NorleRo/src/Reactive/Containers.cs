@@ -8,7 +8,6 @@ using NorleRo.Attributes;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using ICancelation = NorleRo.Threading.ICancelation;
-using static NorleRo.Attributes.Attributes;
 using NorleRo.CleanUp;
 
 namespace NorleRo.Reactive;

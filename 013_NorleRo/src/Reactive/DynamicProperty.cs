@@ -51,6 +51,8 @@ public class DynamicProperty<TValue> : Changeable, IDynamicProperty<TValue>
         doNotify = true;
     }
 
+    public void Set(TValue value) => Value = value;
+
     public virtual void Notify()
     {
         NotifyChanged();

@@ -1,7 +1,6 @@
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Reactive;
-using static NorleRo.Attributes.Attributes;
 using NorleRo.Interfaces;
 using System.Reactive.Linq;
 using NorleRo.CleanUp;

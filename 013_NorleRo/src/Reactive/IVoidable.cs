@@ -1,6 +1,5 @@
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Reactive;
 

@@ -1,5 +1,4 @@
 using System;
-using NorleRo.Collections;
 using NorleRo.Linq;
 using System.Linq;
 using System.Reflection;

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
-using NorleRo.Collections;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using NorleRo.Collections;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 

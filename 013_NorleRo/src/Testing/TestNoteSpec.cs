@@ -5,7 +5,6 @@ using NorleRo.Reactive;
 using NorleRo.Reflexion;
 using NorleRo.Types;
 using System.Collections.Concurrent;
-using static NorleRo.Attributes.Attributes;
 using NorleRo.Threading;
 
 namespace NorleRo.Testing;

@@ -17,7 +17,7 @@ public class CancelTokenSourceComposite : CompositeObject<ICancelTokenSource>, I
     /// <summary>
     /// True as soon as any single member is cancelled.
     /// </summary>
-    public bool IsCanceled => items.Any(i => i.IsCanceled);
+    public bool IsCanceled => items.Any(i => i.CancelationRequested);
 
     /// <summary>
     /// Cancels every member, then notifies Changed subscribers once.
@@ -30,8 +30,18 @@ public class CancelTokenSourceComposite : CompositeObject<ICancelTokenSource>, I
     private Signal changed = new Signal();
     public ISignal Changed => changed;
 
+    public bool CancelationRequested => IsCanceled;
+
     /// <summary>
-    /// Builds a new combined signal over the current members on every read.
+    /// Only another token source joins the composite; dispose takes it out again.
     /// </summary>
-    public ISignal CancelationRequested => new CompositeSignal { items.Select(i=>i.CancelationRequested).ToArray() };
+    public void AddCancelation(ICanCancel other, out Action dispose)
+    {
+        dispose = () => { };
+        if (other is ICancelTokenSource source)
+        {
+            Add(source);
+            dispose = () => Remove(source);
+        }
+    }
 }

@@ -1,7 +1,6 @@
 using NorleRo.Attributes;
 using NorleRo.CleanUp;
 using NorleRo.Reactive;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Threading;
 

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using File = NorleRo.Network.File;
-using Path = NorleRo.Network.Path;
+using File = NorleRo.VirtualFiles.Network.File;
+using Path = NorleRo.VirtualFiles.Network.Path;
+using static NorleRo.VirtualFiles.Network;
 
 namespace NorleRo.VirtualFiles;
 

@@ -3,7 +3,6 @@ using NorleRo.CleanUp;
 using NorleRo.Interfaces;
 using NorleRo.Reactive.Future;
 using NorleRo.Threading;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Reactive.Future;
 

@@ -1,6 +1,5 @@
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
-using static NorleRo.Attributes.Attributes;
 using ICancelation = NorleRo.Threading.ICancelation;
 
 namespace NorleRo.Reactive.Future;

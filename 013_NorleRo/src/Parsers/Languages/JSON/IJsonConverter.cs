@@ -7,7 +7,6 @@ using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Reflexion;
 using NorleRo.StringFormating;
-using static NorleRo.Attributes.Attributes;
 
 namespace NorleRo.Parsers.Languages.JSON;
 

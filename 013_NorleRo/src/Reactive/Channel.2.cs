@@ -1,0 +1,37 @@
+using NorleRo.Classes;
+using NorleRo.Logging;
+
+namespace NorleRo.Reactive;
+
+/// <summary>
+/// Channel over a getter and the signal that announces its changes: each signal pushes the value
+/// read at that moment.
+/// </summary>
+public class Channel<TValue> : IChannel<TValue>
+{
+    private readonly Getter<TValue> getValue;
+    private readonly ISignal changed;
+
+    public Channel(ICanChange<TValue> changable) : this(() => changable.Value, changable.Changed)
+    {
+    }
+
+    public Channel(Getter<TValue> valueGetter, ISignal changed)
+    {
+        getValue = valueGetter;
+        this.changed = changed;
+    }
+
+    public TValue Value => getValue();
+
+    /// <summary>
+    /// True for any non-null value, so value types always count as present.
+    /// </summary>
+    public bool HasValue => Value is not null;
+
+    public IObservable<TValue> Sign(LogSigniature Owner)
+    {
+        var stream = new TransitiveSubject<TValue>(onNext => changed.Subscribe(() => onNext(Value), Owner.Purpose));
+        return new ObservableLogger<TValue>(() => this.LoggingRequested(Owner.sender as IOwner ?? IOwner.Empty), stream, Owner);
+    }
+}
