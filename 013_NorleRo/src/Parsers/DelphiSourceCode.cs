@@ -49,7 +49,7 @@ namespace NorleRo.Parsers
 
 			var listable = source.GetType()
 				.GetFieldProps<SourceCode>(BindingFlagsSlim.Instance)
-				.Retrieve(source);
+				.Retrieve<SourceCode>(source);
 
 			foreach (SourceCode sc in listable)
 			{

@@ -12,7 +12,7 @@ public class ChangeListSource<TType> : ListDecorator<TType>, IChangeList<TType> 
 {
 	protected Signal changed = new ThrottledSignal(TimeSpan.FromMilliseconds(5));
 	public virtual ISignal Changed => changed;
-	public virtual IReadOnlyList<TType> Value => Underlying;
+	public virtual IReadOnlyList<TType> Value => _items;
 	public void NotifyChanged() => changed.Notify();
 
 	public override void Add(TType item)
@@ -36,7 +36,7 @@ public class ChangeListSource<TType> : ListDecorator<TType>, IChangeList<TType> 
 		int index = -1;
 		bool found = false;
 
-		foreach (TType item in Underlying)
+		foreach (TType item in _items)
 		{
 			index++;
 			if (finder(item))
@@ -63,7 +63,7 @@ public class ChangeListSource<TType> : ListDecorator<TType>, IChangeList<TType> 
 	public void UpdateSource(IEnumerable<TType> value)
 	{
 		base.Clear();
-		Underlying = value.ToList();
+		_items = value.ToList();
 		changed.Notify();
 	}
 

@@ -103,6 +103,19 @@ public static class ChangeableExtensions
     }
 
     /// <summary>
+    /// With callOnCreation the handler also runs once right away with the current value, null
+    /// included.
+    /// </summary>
+    public static IDisposable Subscribe<TValue>(this ICanChange<TValue> self, Action<TValue> onChanged,
+        bool callOnCreation, [CallerMemberName] string caller = "")
+    {
+        var disp = self.Changed.Subscribe(() => onChanged(self.Value), caller);
+        if (callOnCreation)
+            onChanged(self.Value);
+        return disp;
+    }
+
+    /// <summary>
     /// The transform runs lazily on every read of Value and shares the source's signal.
     /// </summary>
     public static ICanChange<TTarget> Select<TSource, TTarget>(this ICanChange<TSource> self,

@@ -11,21 +11,21 @@ using System.Linq;
 
 public class EntryChangeList<TType> : ChangeListSource<IEntry<TType>>, IEntryChangeList<TType>
 {
-	List<IEntry<TType>> IHasValue<List<IEntry<TType>>>.Value => Underlying;
+	List<IEntry<TType>> IHasValue<List<IEntry<TType>>>.Value => _items;
 
 	public ICanChange<IEnumerable<IEntry<TType>>> ToEnumerable() => new ReadOnlyChangingObject<IEnumerable<IEntry<TType>>>(Changed, () => Value);
 }
 
 public class EntryChangeListSource : ChangeListSource<IEntry>, IEntryChangeList
 {
-	List<IEntry> IHasValue<List<IEntry>>.Value => Underlying;
+	List<IEntry> IHasValue<List<IEntry>>.Value => _items;
 
 	/// <summary>
 	/// Removes by ID rather than by reference, always notifies and always reports success.
 	/// </summary>
 	public override bool Remove(IEntry item)
 	{
-		Underlying.RemoveID(item);
+		_items.RemoveID(item);
 		changed.Notify();
 		return true;
 	}

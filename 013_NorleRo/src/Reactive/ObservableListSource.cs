@@ -14,7 +14,7 @@ namespace NorleRo.Reactive;
 /// </summary>
 public class ObservableListSource<TItem>
     : ListDecorator<TItem>
-     , IObservableList<TItem>
+     , IObservableList<TItem>, IReadOnlyList<TItem>
     where TItem : IHasID
 {
     public IObservable<IEnumerable<TItem>> Added => content.Added.Select(sel => Value.ApplySelection(sel));

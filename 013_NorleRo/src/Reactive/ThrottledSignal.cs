@@ -6,16 +6,16 @@ namespace NorleRo.Reactive
     /// Every Notify pushes the same shared object into the throttle, and how bursts within the span
     /// are collapsed is left to ThrottledSubject.
     /// </summary>
-    public class ThrottledSignal(TimeSpan span) : ISignal
+    public class ThrottledSignal(TimeSpan span) : Signal
     {
         private readonly ThrottledSubject<object> throttle = new(span);
 
-        public void Notify()
+        public override void Notify()
         {
             throttle.OnNext(empty);
         }
 
-        public IDisposable SubscribeObserver(ISignalObserver subscriber)
+        public override IDisposable SubscribeObserver(ISignalObserver subscriber)
         {
             return throttle.Subscribe(_ => subscriber.OnSignal());
         }

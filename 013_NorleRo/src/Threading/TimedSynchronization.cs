@@ -9,7 +9,7 @@ namespace NorleRo.Threading
         public TimedSynchronization(TimeSpan timeout, Action actionWhenInTime)
         {
             // The action may run any number of times until the timeout clears it.
-            executable = actionWhenInTime.Set();
+            executable = IOptional.Set(actionWhenInTime);
             // After the timeout, TryExecute returns false and does nothing.
             Timers.Run(timeout, () => executable = Optional<Action>.Empty);
         }

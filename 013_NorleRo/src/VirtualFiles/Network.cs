@@ -144,7 +144,7 @@ namespace NorleRo.VirtualFiles
                 // The name keeps its extension; the ID is the full ID with the root prefix trimmed
                 // off.
                 return new(
-                    path.FileName(includeExt: true),
+                    path.FileName(withExtension: true),
                     createID(path)
                         .TrimStart(RootID)
                     );
@@ -155,7 +155,7 @@ namespace NorleRo.VirtualFiles
             public File EncodeFile(FilePath path)
             {
                 return new(
-                    path.FileName(includeExt: true),
+                    path.FileName(withExtension: true),
                     createID(path)
                         .TrimStart(RootID)
                     )
@@ -265,6 +265,10 @@ namespace NorleRo.VirtualFiles
         /// </summary>
         public partial class RelativePath : Path, IHasTimestamp
         {
+            public RelativePath(string Name, string PathID) : base(Name, PathID)
+            {
+            }
+
             /// <summary>
             /// The REAL path of the item if user has access. This path of this item. 
             /// The last item is the name of the file / folder.

@@ -55,5 +55,18 @@ namespace NorleRo.Analyzers.ByteFields
 
             return instance;
         }
+
+        /// <summary>
+        /// Reads the text Serialize wrote for a field back into the field's type; surrounding
+        /// spaces are dropped.
+        /// </summary>
+        private static object? deserializeValue(FieldInfo info, string value)
+        {
+            var text = value.Trim();
+            var type = Nullable.GetUnderlyingType(info.FieldType) ?? info.FieldType;
+            if (type.IsEnum)
+                return Enum.Parse(type, text);
+            return Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

@@ -213,7 +213,7 @@ public class SourceExpressionTokenizer : IAnalyzer<SourceToken.Scope, SourceToke
 		public void Add(IEnumerable<SourceToken.Item> items) => AddRange(items);
 	}
 	private class Iterator(IEnumerable<SourceToken.Item> items) {
-		public TokenList Source = [items];
+		public TokenList Source = [.. items];
 		public int Offset = 0;
 		public bool HasItems => Offset < Count;
 		public int Count => Source.Count;
@@ -224,7 +224,7 @@ public class SourceExpressionTokenizer : IAnalyzer<SourceToken.Scope, SourceToke
 			// exactly at the end of the list fails. Offset only moves forward when Consume is
 			// called.
 			if (count + Offset < Count) {
-				next = [Source.Slice(Offset, count)];
+				next = [.. Source.Slice(Offset, count)];
 				Consume = () => Offset += count;
 
 				return true;

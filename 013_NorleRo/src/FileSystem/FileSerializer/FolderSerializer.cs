@@ -28,7 +28,7 @@ public class FolderSerializer
         {
             File newFile = new File()
             {
-                Name = file.FriendlyName(withExtension: true),
+                Name = file.FriendlyName(useExtensions: true),
                 Content = file.ReadBytes()
             };
             files.Add(newFile);

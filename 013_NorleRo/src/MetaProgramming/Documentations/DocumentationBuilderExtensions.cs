@@ -38,7 +38,7 @@ namespace NorleRo.MetaProgramming.Documentations
                 // Skips compiler-generated types, whose names start with "<>", and everything
                 // nested within them.
                 if (i.Name.StartsWith("<>")) return;
-                using (builder.CreateTopic(new()
+                using (builder.CreateTopic(new DocumentationRender()
                 {
                     CSS = "Scope",
                     Header = new DocItem.Header.TypeRef()

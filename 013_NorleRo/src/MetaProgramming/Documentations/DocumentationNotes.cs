@@ -4,13 +4,6 @@ namespace NorleRo.MetaProgramming.Documentations
     public partial class DocumentationNote
     {
         /// <summary>
-        /// Marks the types whose notes the documentation interpreter collects.
-        /// </summary>
-        public interface Marker
-        {
-        }
-
-        /// <summary>
         /// Types that carry a static description.
         /// </summary>
         public interface Document : Marker

@@ -12,7 +12,7 @@ public class FunctionTokenizer
         // statements.
         if(function.Source.Length < 100) return function;
 
-        var input = new TextEnumerator(function.Source);
+        ITextEnumerator input = new TextEnumerator(function.Source);
         List<SourceCode> items = [];
         List<string> notablesource = [];
 
@@ -185,7 +185,7 @@ public class FunctionTokenizer
             if (blockParser.TryConsume(input, out var lines, out remainder) is false)
                 return false;
 
-            var block = new TextEnumerator(lines);
+            ITextEnumerator block = new TextEnumerator(lines);
             List<SourceCode> scope = [];
 
             while (block.Any())

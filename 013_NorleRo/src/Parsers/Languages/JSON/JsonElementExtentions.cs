@@ -26,7 +26,7 @@ namespace NorleRo.Parsers.Languages.JSON
             return System.Text.Encoding.UTF8.GetString(stream.ToArray());
         }
 
-        public static JSONElement ParseJsonElement(string input, string name = "")
+        public static JSONElement ParseJsonElement(this string input, string name = "")
         {
             var r = reader.Value;
             return r.ParseString(input);
