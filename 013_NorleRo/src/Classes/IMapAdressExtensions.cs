@@ -78,9 +78,9 @@ public static class IMapAdressExtensions
 				{
 					if (section is not null && section.Length == 2)
 					{
-						var prev = section[0];
+						var first = section[0];
 						var next = section[1];
-						if (prev.Overlaps(next, out var overlap))
+						if (first.Overlaps(next, out var overlap))
 						{
 							temp.Add((overlap, section));
 							stackIterator.MoveNext(1);

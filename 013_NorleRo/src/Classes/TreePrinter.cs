@@ -80,6 +80,16 @@ namespace NorleRo.Classes
 				printIndented(node, ref indentation);
 			}
 
+			// The node goes at the current indentation and each of its children one level deeper.
+			void printIndented(TNode node, ref int indentation)
+			{
+				nodePrinter(node, indentation);
+				indentation++;
+				foreach (var child in childEnumerator(node))
+					childPrinter(node, child, indentation);
+				indentation--;
+			}
+
 			return print;
 		}
 		

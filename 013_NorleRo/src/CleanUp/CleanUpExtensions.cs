@@ -19,4 +19,11 @@ public static class CleanUpExtensions
         self.AddDisposable(Disposables.Do(onDispose));
         return self;
     }
+
+    /// <summary>
+    /// One disposable for all of them.
+    /// </summary>
+    public static DisposableComposite Collect(this IEnumerable<IDisposable> self) => Disposables.Collect(self);
+
+    public static DisposableComposite Collect(this (IDisposable, IDisposable) self) => Disposables.Collect(self.Item1, self.Item2);
 }

@@ -19,4 +19,9 @@ public class UniqueDisposable : IDisposable
     }
 
     public void Dispose() => Value = Disposables.DoNothing;
+
+    /// <summary>
+    /// Disposes the held disposable; the holder stays usable.
+    /// </summary>
+    public void Clear() => Dispose();
 }

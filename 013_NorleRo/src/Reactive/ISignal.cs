@@ -27,7 +27,7 @@ public static class ISignalExtensions
     }
 }
 
-public class SignalObserver : ISignalObserver
+public class SignalObserver : ISignalObserver, IMayHaveName
 {
     public string? Name { get; set; }
 

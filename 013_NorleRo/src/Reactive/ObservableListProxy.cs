@@ -42,7 +42,7 @@ public class ObservableListProxy<TSource, TTarget>
                     items =>
                     {
                         var filtered = items.Select(cast)
-                                            .WhereNotEmpty()
+                                            .SelectValues()
                                             .WherePredicate(WhiteFilter);
                         TargetList.UpdateSource(filtered);
                     },

@@ -70,7 +70,7 @@ public sealed class PublicPropTreeParser
     {
         return input.Select(node =>
         {
-            return node.TransformContent(c =>
+            return node.TransformContent<INullableEntry<TOld>, INullableEntry<object>>(c =>
             {
                 if (!c.HasValue)
                     return new NullableEntry<object>(c.ID, c.Name);

@@ -9,7 +9,7 @@ namespace NorleRo.Structures;
 /// <summary>
 /// Tree node position: its own ID, its parent's ID, and a sibling index.
 /// </summary>
-public class NodeStruct : Entry, IEquatable<NodeStruct>{
+public class NodeStruct : DeviceConfigEntry, IEquatable<NodeStruct>{
 
     /// <summary>
     /// Each read returns a new node with ID 0 and parent 0.

@@ -12,7 +12,7 @@ namespace NorleRo.Structures;
 public class Tree : IEnumerable<NodeStruct>{
 
     public static int RootID;
-    public IEntry Get(IHasID id) => Data.TryGetID(id, out var node) ? node : Entry.Empty;
+    public IEntry Get(IHasID id) => Data.TryGetID(id, out var node) ? node : DeviceConfigEntry.Empty;
     public Tree() : this(new List<NodeStruct>()) { }
 
     List<NodeStruct> Data = new();

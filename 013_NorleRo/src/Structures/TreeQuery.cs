@@ -145,7 +145,7 @@ namespace NorleRo.Structures
             IEnumerable<NodeStruct<TContent>> result = new List<NodeStruct<TContent>>();
 
             foreach (var parentRoot in allowedParents)
-                result = result.Concat(GetSubtreeOfParent(parentRoot)).Distinct(match: (node1,node2) => node1.ID == node2.ID);
+                result = result.Concat(GetSubtreeOfParent(parentRoot)).DistinctByID();
 
             return result;
         }
@@ -204,7 +204,7 @@ namespace NorleRo.Structures
         public NodeStruct<TContent> GetNode(int nodeKey)
         {
             if (nodeKey == 0)
-                return new NodeStruct<TContent>(Interfaces.Entry.Empty, 0,default);
+                return new NodeStruct<TContent>(Interfaces.DeviceConfigEntry.Empty, 0,default);
 
             var query = items.Where(node => node.ID == nodeKey);
 

@@ -27,9 +27,9 @@ namespace NorleRo.Classes.DataArray
             // The shorter array is padded to the longer length, so All and Diff cover every
             // position of the longer input and the extra positions compare against padding bytes.
             if (first.Length < other.Length)
-                first = first.Edit().Pad(other.Length);
+                first = first.Edit().Pad(other.Length, 0x00);
             else if (other.Length < first.Length)
-                other = other.Edit().Pad(first.Length);
+                other = other.Edit().Pad(first.Length, 0x00);
             int n = 0;
             foreach ((byte First, byte Second) in first.ToArray().Zip(other.ToArray()))
             {
