@@ -17,8 +17,8 @@ namespace NorleRo.CRC
         }
         public short calculateCRC( IEnumerable<byte> input )
         {
-            // The CRC starts from zero, not from initialValue.
-            int crc = 0;
+            // The register starts from initialValue.
+            int crc = (ushort)initialValue;
             foreach( byte b in input )
             {
                 // Each byte is fed into the high byte of the 16-bit register.

@@ -1,0 +1,18 @@
+using NorleRo.Types;
+
+namespace FrontEndApps.Tests.NorleRo;
+
+public class DeviceTypeTests
+{
+    [Fact]
+    public void CategoriesComeFromTheDeviceCategoryAttribute()
+    {
+        Assert.Equal(new[] { DRANOVEXDevCat.Survey, DRANOVEXDevCat.Iridium }, DRANOVEXDeviceType.Survey_Iridium.GetDeviceCategories());
+        Assert.Empty(DRANOVEXDeviceType.UNDEFINED.GetDeviceCategories());
+
+        var surveyIridium = DeviceTypeQuery.FindAndMatches(new[] { DRANOVEXDevCat.Survey, DRANOVEXDevCat.Iridium });
+        Assert.Contains(DRANOVEXDeviceType.Survey_Iridium, surveyIridium);
+        Assert.DoesNotContain(DRANOVEXDeviceType.Survey_Globalstar, surveyIridium);
+        Assert.Contains(DRANOVEXDeviceType.Survey_Globalstar, DeviceTypeQuery.FindOrMatches(new[] { DRANOVEXDevCat.Globalstar }));
+    }
+}
