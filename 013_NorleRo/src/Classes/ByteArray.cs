@@ -181,6 +181,11 @@ public struct ByteArray
 
 public static class ByteArrayExtensions
 {
+	/// <summary>
+	/// Appends one byte; ByteArray is a value, so the variable gets the longer array.
+	/// </summary>
+	public static void Add( this ref ByteArray self, byte value ) => self = ByteArray.Concat( self, new ByteArray( new[] { value } ) );
+
 	public static DateOnly ToDateOnly( this ByteArray self )
 	{
 		try

@@ -3,7 +3,7 @@ using NorleRo.Interfaces;
 
 namespace NorleRo.Classes
 {
-    public class ValidationResult : IHasResult
+    public class ValidationResult : IHasResult, IValidation
     {
         /// <summary>
         /// Any string converts to a failure with that message.
