@@ -154,7 +154,7 @@ namespace NorleRo.Parsers.Languages.C
         public class TypeIndex : Dictionary<string, Solution.Type>
         {
             internal Dictionary<type, string> renamed = [];
-            public BiMap<Solution.Type, Solution.File> Origin { get; } = [];
+            public BiMap<Solution.Type, Solution.File> Origin { get; } = new();
         }
 
         /// <summary>
