@@ -56,10 +56,10 @@ public static class BusExtensions
 	/// from the sender itself.
 	/// </summary>
 	public static BusParticipantHandle<TValue> SubParticipant<TValue>(this IBus<TValue> self, LogSigniature participant) =>
-		new BusParticipantHandle<TValue>(self, (new Participant(participant.sender), participant.Purpose));
+		new BusParticipantHandle<TValue>(self, (new Participant((IOwner)participant.sender), participant.Purpose));
 
 	public static BusParticipantHandle<TValue> Participate<TValue>(this IBus<TValue> self, LogSigniature participant) =>
-		new BusParticipantHandle<TValue>(self, (new Participant(participant.sender), participant.Purpose));
+		new BusParticipantHandle<TValue>(self, (new Participant((IOwner)participant.sender), participant.Purpose));
 
 	public static BusParticipantHandle<TValue> Participate<TValue>(this IBus<TValue> self, IOwner sender, string Purpose) =>
 		self.Participate(new LogSigniature(sender, Purpose));

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 
 using NorleRo.FileSystem;
-using NorleRo.Linq;
 using NorleRo.Formatters;
 using NorleRo.Parsers.C;
 
 namespace NorleRo.Parsers.Languages.C
 {
+    using NorleRo.Linq;
     public class PragmaScanner
     {
         public class Pragma

@@ -10,12 +10,12 @@ using NorleRo.Extensions;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;
 using NorleRo.Interfaces;
-using NorleRo.Linq;
 using NorleRo.Parsers.C;
 using NorleRo.Types;
 
 namespace NorleRo.Parsers.Languages.C
 {
+    using NorleRo.Linq;
     public partial class SolutionParser : IAnalyzer<FileSystem.Folder, Solution>, IAnalyzer<string[], Solution.Symbol[]>
     {
         static BaseTokenizer.Preprocessor preprocessor = new BaseTokenizer.Preprocessor();
