@@ -67,9 +67,9 @@ namespace IxdaVel
     [System.AttributeUsage(System.AttributeTargets.All, Inherited = true, AllowMultiple = true)]
     public class ScheduleRequestAttribute : RequestAttribute
     {
-        DRANOVEXScheduleType datatype;
+        VASScheduleType datatype;
         AccessLevel accessLevel;
-        public ScheduleRequestAttribute(DRANOVEXScheduleType type, AccessLevel level) : base(SelreTra.Protocol.Types.RequestType.Schedule)
+        public ScheduleRequestAttribute(VASScheduleType type, AccessLevel level) : base(SelreTra.Protocol.Types.RequestType.Schedule)
         {
             accessLevel = level;
             datatype = type;
@@ -89,9 +89,9 @@ namespace IxdaVel
     [System.AttributeUsage(System.AttributeTargets.All, Inherited = true, AllowMultiple = true)]
     public class DataRequestAttribute : RequestAttribute
     {
-        DRANOVEXDataType dataType;
+        VASDataType dataType;
 
-        public DataRequestAttribute(DRANOVEXDataType type) : base(SelreTra.Protocol.Types.RequestType.Data)
+        public DataRequestAttribute(VASDataType type) : base(SelreTra.Protocol.Types.RequestType.Data)
         {
             dataType = type;
         }

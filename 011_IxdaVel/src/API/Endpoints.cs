@@ -15,23 +15,23 @@ namespace IxdaVel.API
     /// </summary>
     public sealed class DriverEndpoint : EndpointExecution
     {
-        public HardwareFunction<ByteArray> ReadSchedule(HardwareIdentifier deviceID, DRANOVEXScheduleType scheduleType, bool IsUser)
+        public HardwareFunction<ByteArray> ReadSchedule(HardwareIdentifier deviceID, VASScheduleType scheduleType, bool IsUser)
         {
             return execute(deviceID, (IHasScheduleProtocols prot) => prot.ReadSchedule(scheduleType,IsUser),nameof(ReadSchedule));
         }
-        public HardwareFunction WriteSchedule(HardwareIdentifier deviceID, ByteArray schedule, DRANOVEXScheduleType scheduleType, bool IsUser)
+        public HardwareFunction WriteSchedule(HardwareIdentifier deviceID, ByteArray schedule, VASScheduleType scheduleType, bool IsUser)
         {
             return execute<IHasScheduleProtocols>(deviceID, prot => prot.WriteSchedule(schedule,scheduleType,IsUser),nameof(WriteSchedule));
         }
-        public HardwareFunction<ByteArray> ReadData(HardwareIdentifier deviceID, DRANOVEXDataType dataType, int startSector, int amountSectors)
+        public HardwareFunction<ByteArray> ReadData(HardwareIdentifier deviceID, VASDataType dataType, int startSector, int amountSectors)
         {
             // On BLE release transmitters, Temperature requests are read as Separation data
             // instead.
             if (deviceID.CommType == CommType.BLE
                 && deviceID.DeviceType == DRANOVEXDeviceType.ReleaseTransmitterDevice
-                && dataType == DRANOVEXDataType.Temperature)
+                && dataType == VASDataType.Temperature)
             {
-                dataType = DRANOVEXDataType.Separation;
+                dataType = VASDataType.Separation;
             }
 
             return execute<IHasDataProtocols>(deviceID, prot => prot.ReadData(dataType, startSector, amountSectors), nameof(ReadData));

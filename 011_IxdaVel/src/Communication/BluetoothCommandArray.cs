@@ -25,7 +25,7 @@ namespace IxdaVel.Communication
         {
             return rfCommands.ReadParameter(RequestedParameters);   
         }
-        public ByteArray ReadData(DRANOVEXDataType dataType, int page, int amountPages)
+        public ByteArray ReadData(VASDataType dataType, int page, int amountPages)
         {
             // Byte 7 lies past the 7-byte length given to CommandArray; whether it grows depends
             // on CommandArray.Set.
@@ -34,12 +34,12 @@ namespace IxdaVel.Communication
                 .Set(7, 1, amountPages, Endian.Big);
         }
 
-        public ByteArray ReadSchedule(DRANOVEXScheduleType scheduleType,bool IsUser)
+        public ByteArray ReadSchedule(VASScheduleType scheduleType,bool IsUser)
         {
             return new CommandArray(7).Set(0, 1, getCommand(FTDICommand.ReadConfig), Endian.Big)
                 .Set(1, 2, ScheduleRequests.GetConfigType(scheduleType, IsUser), Endian.Big);
         }
-        public ByteArray WriteSchedule(byte[] scheduleBytes, DRANOVEXScheduleType scheduleType, bool IsUser)
+        public ByteArray WriteSchedule(byte[] scheduleBytes, VASScheduleType scheduleType, bool IsUser)
         {
             return new CommandArray(7).Set(0, 1, getCommand(FTDICommand.WriteConfig), Endian.Big)
                 .Set(1, 2, ScheduleRequests.GetConfigType(scheduleType, IsUser), Endian.Big)

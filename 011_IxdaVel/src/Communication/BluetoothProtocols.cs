@@ -84,7 +84,7 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
     #endregion
 
     #region Device Schedule
-    public ReadProtocol ReadSchedule(DRANOVEXScheduleType type, bool isUser)
+    public ReadProtocol ReadSchedule(VASScheduleType type, bool isUser)
     {
         var cmd = commands.ReadSchedule(type, isUser);
 
@@ -98,7 +98,7 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
     }
 
 
-    public Protocol WriteSchedule(ByteArray schedule, DRANOVEXScheduleType type, bool isUser)
+    public Protocol WriteSchedule(ByteArray schedule, VASScheduleType type, bool isUser)
     {
         var cmd = commands.WriteSchedule((byte[])schedule, type, isUser);
 
@@ -116,7 +116,7 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
     #region Device Data
     const int MAX_SECTORS = 32;
     const int SECTOR_SIZE = 1056;
-    public Protocol ReadData(DRANOVEXDataType dataType, int startSector, int amountPackets, Action<ByteArray> forwardOutput)
+    public Protocol ReadData(VASDataType dataType, int startSector, int amountPackets, Action<ByteArray> forwardOutput)
     {
         var cmd = commands.ReadData(dataType, startSector, amountPackets);
 

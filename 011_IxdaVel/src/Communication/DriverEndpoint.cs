@@ -55,7 +55,7 @@ namespace IxdaVel.Communication
         /// <summary>
         /// Sends DataProtocols to a device
         /// </summary>
-        public DeviceAccessToken<ByteArray> ReadData(HardwareIdentifier deviceID, DRANOVEXDataType dataType, int startSector, int amountSectors)
+        public DeviceAccessToken<ByteArray> ReadData(HardwareIdentifier deviceID, VASDataType dataType, int startSector, int amountSectors)
         {
             // Each command first looks up a protocol set for this identifier that has the needed
             // capability. If none is found, the command fails at once with a NotSupported token

@@ -9,6 +9,6 @@ namespace IxdaVel.Communication
         /// <summary>
         /// The output callback gets the data that is read.
         /// </summary>
-        Protocol ReadData(DRANOVEXDataType dataType, int startSector, int amountSectors, Action<ByteArray> forwardOutput);
+        Protocol ReadData(VASDataType dataType, int startSector, int amountSectors, Action<ByteArray> forwardOutput);
     }
 }

@@ -9,7 +9,7 @@ namespace IxdaVel.Communication
     /// </summary>
     public interface IHasScheduleProtocols : IHasProtocols
     {
-        ReadProtocol ReadSchedule(DRANOVEXScheduleType scheduleType, bool isUser);
-        Protocol WriteSchedule(ByteArray scheduleArray, DRANOVEXScheduleType scheduleType, bool isUser);
+        ReadProtocol ReadSchedule(VASScheduleType scheduleType, bool isUser);
+        Protocol WriteSchedule(ByteArray scheduleArray, VASScheduleType scheduleType, bool isUser);
     }
 }

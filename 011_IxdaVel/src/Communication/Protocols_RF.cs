@@ -53,13 +53,13 @@ public class RFConfigProtocols : IHasParameterProtocols, IHasScheduleProtocols
         return configProtocols.WriteConfig(WriteParameter, cmd).Named("Write Parameter RF");
     }
 
-    public ReadProtocol ReadSchedule(DRANOVEXScheduleType scheduleType, bool isUser)
+    public ReadProtocol ReadSchedule(VASScheduleType scheduleType, bool isUser)
     {
         var cmd = configWriter.Commands.ReadSchedule(scheduleType, isUser);
         return configProtocols.ReadConfig(cmd).Named("Read Schedule RF");
     }
 
-    public Protocol WriteSchedule(ByteArray scheduleArray, DRANOVEXScheduleType scheduleType, bool isUser)
+    public Protocol WriteSchedule(ByteArray scheduleArray, VASScheduleType scheduleType, bool isUser)
     {
         var configType = GetConfigType(scheduleType, isUser);
         var cmd = configProtocols.ConfigCommand(configType);

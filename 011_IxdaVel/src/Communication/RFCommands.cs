@@ -21,7 +21,7 @@ namespace IxdaVel.Communication
         /// Every sector is requested with its own command, with the sector in bytes 1-4 and the
         /// data type in bytes 5-6.
         /// </summary>
-        public ByteArray ReadData(DRANOVEXDataType dataType, int sector)
+        public ByteArray ReadData(VASDataType dataType, int sector)
         {
             return new CommandArray(7)
                 .Set(0, 1, getCommand(FTDICommand.ReadData))
@@ -33,11 +33,11 @@ namespace IxdaVel.Communication
         /// Read and write share the config-type field at bytes 1-2, and the writers later fill
         /// bytes 3-5 with packet number, last index and batch length.
         /// </summary>
-        public ByteArray ReadSchedule(DRANOVEXScheduleType scheduleType, bool IsUser) => new CommandArray(7)
+        public ByteArray ReadSchedule(VASScheduleType scheduleType, bool IsUser) => new CommandArray(7)
             .Set(0, 1, getCommand(FTDICommand.ReadConfig))
             .Set(1, 2, ScheduleRequests.GetConfigType(scheduleType, IsUser));
 
-        public ByteArray WriteSchedule(DRANOVEXScheduleType scheduleType, bool IsUser) => new CommandArray(7)
+        public ByteArray WriteSchedule(VASScheduleType scheduleType, bool IsUser) => new CommandArray(7)
             .Set(0, 1, getCommand(FTDICommand.WriteConfig))
             .Set(1, 2, ScheduleRequests.GetConfigType(scheduleType, IsUser));
 

@@ -48,7 +48,7 @@ namespace IxdaVel.Communication
             ).Named("Read Parameter RF").SetOutput(output);
         }
 
-        public ReadProtocol ReadSchedule(DRANOVEXScheduleType type, bool IsUser)
+        public ReadProtocol ReadSchedule(VASScheduleType type, bool IsUser)
         {
             ByteArray cmd = commands.ReadSchedule(type, IsUser);
 
@@ -59,7 +59,7 @@ namespace IxdaVel.Communication
             ).Named($"Read {type} Schedule RF").SetOutput(output);
         }
 
-        public Protocol WriteSchedule(ByteArray scheduleArray, DRANOVEXScheduleType scheduleType, bool isUser)
+        public Protocol WriteSchedule(ByteArray scheduleArray, VASScheduleType scheduleType, bool isUser)
         {
             var batches = ParameterBatcher.Batch(scheduleArray, PACKETSIZE);
             // packetNo is captured by the lambda and increments at construction, so batches must
@@ -132,7 +132,7 @@ namespace IxdaVel.Communication
             return protocol.Named("Write Parameter RF");
         }
 
-        public Protocol ReadData(DRANOVEXDataType dataType, int startSector, int amountSectors, Action<ByteArray> forwardOutput)
+        public Protocol ReadData(VASDataType dataType, int startSector, int amountSectors, Action<ByteArray> forwardOutput)
         {
             return ProtocolBuilders.Execute(async handle =>
             {

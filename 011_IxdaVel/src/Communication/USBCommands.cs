@@ -41,7 +41,7 @@ namespace IxdaVel.Communication
                 .Set(5, 2, ParameterList.Length);
         }
 
-        public ByteArray ReadData(DRANOVEXDataType dataType, int startSector, int amountSectors)
+        public ByteArray ReadData(VASDataType dataType, int startSector, int amountSectors)
         {
 
             // Frame of 11 bytes: 4-byte start sector at 1, 2-byte data type at 5, 4-byte sector
@@ -59,14 +59,14 @@ namespace IxdaVel.Communication
                 .Set(1, 2, ConfigType.FactUser_Params)//config type
                 .Set(5, 2, RequestedParameters.Length);
         }
-        public ByteArray ReadSchedule(DRANOVEXScheduleType scheduleType, bool IsUser)
+        public ByteArray ReadSchedule(VASScheduleType scheduleType, bool IsUser)
         {
             // Carries no length because the device sends back the whole schedule.
             return new CommandArray(7)
                 .Set(0, 1, DIDCommand(command.ReadConfig))
                 .Set(1, 2, ScheduleRequests.GetConfigType(scheduleType, IsUser));
         }
-        public ByteArray WriteSchedule(byte[] scheduleBytes, DRANOVEXScheduleType scheduleType, bool IsUser)
+        public ByteArray WriteSchedule(byte[] scheduleBytes, VASScheduleType scheduleType, bool IsUser)
         {
             return new CommandArray(7)
                 .Set(0, 1, DIDCommand(command.WriteConfig))

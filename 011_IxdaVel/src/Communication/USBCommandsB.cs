@@ -11,7 +11,7 @@ namespace IxdaVel.Communication
         /// Passes through to the shared protocol mapping so that this layout and USBCommands use
         /// the same config type codes.
         /// </summary>
-        public static Int16 GetConfigType(this DRANOVEXScheduleType type, bool isUser)
+        public static Int16 GetConfigType(this VASScheduleType type, bool isUser)
         {
             return SelreTra.Protocol.Types.ScheduleRequests.GetConfigType(type, isUser);
         }

@@ -63,7 +63,7 @@ namespace IxdaVel.Communication
             /// </summary>
             public static ReadProtocol ReadMortalityData()
             {
-                var cmd = commands.ReadData(DRANOVEXDataType.Mortality, 0, 0);
+                var cmd = commands.ReadData(VASDataType.Mortality, 0, 0);
                 return ProtocolBuilders.Run(
                     ProtocolBuilders.SetupCommand(cmd, 0),
                     ProtocolBuilders.ForwardOutput(ProtocolBuilders.ReceiveDataWithCRC(4096).Named("Receiving Payload"), out var output)
@@ -74,7 +74,7 @@ namespace IxdaVel.Communication
             /// The received bytes go to forwardOutput rather than a protocol output, and no CRC
             /// check or ACK is applied; with amountSectors zero the expected length is zero.
             /// </summary>
-            public Protocol ReadData(DRANOVEXDataType dataType, int startSector, int amountSectors, Action<ByteArray> forwardOutput)
+            public Protocol ReadData(VASDataType dataType, int startSector, int amountSectors, Action<ByteArray> forwardOutput)
             {
                 var cmd = commands.ReadData(dataType, startSector, amountSectors);
                 return ProtocolBuilders.Run(
@@ -94,7 +94,7 @@ namespace IxdaVel.Communication
             /// the reply length comes from the ACK header, so the payload read depends on that step
             /// running first.
             /// </summary>
-            public ReadProtocol ReadSchedule(DRANOVEXScheduleType type, bool isUser)
+            public ReadProtocol ReadSchedule(VASScheduleType type, bool isUser)
             {
                 var cmd = (CommandArray)(ByteField)new USBCommandsB.Config.ReadSchedule()
                 {
@@ -114,7 +114,7 @@ namespace IxdaVel.Communication
             /// The device echoes the command after the schedule payload arrives; that echo is the
             /// only confirmation of the write.
             /// </summary>
-            public Protocol WriteSchedule(ByteArray schedule, DRANOVEXScheduleType type, bool isUser)
+            public Protocol WriteSchedule(ByteArray schedule, VASScheduleType type, bool isUser)
             {
                 var cmd = commands.WriteSchedule((byte[])schedule, type, isUser);
                 return ProtocolBuilders.Run(

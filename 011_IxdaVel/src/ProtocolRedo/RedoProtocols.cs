@@ -109,7 +109,7 @@ namespace IxdaVel.ProtocolRedo
         public static void Hello()
         {
 
-            var inst = new IxdaVel.Communication.RFProtcols().ReadSchedule(Types.DRANOVEXScheduleType.GPS, true);
+            var inst = new IxdaVel.Communication.RFProtcols().ReadSchedule(Types.VASScheduleType.GPS, true);
 
             // The diagram string is built and then discarded, because the return value is not
             // used.

@@ -158,11 +158,11 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
     private const int InfoSize = 512;
 
-    public Protocol WriteCollarData(uint CollarID, DRANOVEXDataType type, byte flag, ByteArray Data)
+    public Protocol WriteCollarData(uint CollarID, VASDataType type, byte flag, ByteArray Data)
     {
       // Mortality data has a fixed size and is written in a single transfer, so it never takes the
       // paged path.
-      if (type == DRANOVEXDataType.Mortality)
+      if (type == VASDataType.Mortality)
         return WriteMortalityData(CollarID, flag, Data);
 
       // A 70000-byte buffer splits into blocks of 32768, 32768 and 4464 bytes.
@@ -219,7 +219,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
       {
         host_command = Collars.Command.WRITE_COLLAR_DATA,
         collar_id = (int)CollarID,
-        data_type = (byte)DRANOVEXDataType.Mortality,
+        data_type = (byte)VASDataType.Mortality,
         start_sector = 0,
         sector_count = 8,
         collar_type = flag,
@@ -231,10 +231,10 @@ public class TerminalFirmwareProtocol : TerminalProtocol
         .Named("Write Moratlity data");
     }
 
-    public ReadProtocol ReadCollarData(uint CollarID, DRANOVEXDataType type, int pageCount)
+    public ReadProtocol ReadCollarData(uint CollarID, VASDataType type, int pageCount)
       => ReadCollarData(CollarID, type, 0, pageCount);
 
-    public ReadProtocol ReadCollarData(uint CollarID, DRANOVEXDataType type, int start, int pageCount)
+    public ReadProtocol ReadCollarData(uint CollarID, VASDataType type, int start, int pageCount)
     {
       // More than 64 sectors is more than one 32 KB transfer carries, so the read is split. The
       // split path always starts at sector 0 and does not use start.
@@ -244,11 +244,11 @@ public class TerminalFirmwareProtocol : TerminalProtocol
       return readSingleBlock(CollarID, start, pageCount, type);
     }
 
-    private ReadProtocol readSingleBlock(uint CollarID, int start, int amount, DRANOVEXDataType type)
+    private ReadProtocol readSingleBlock(uint CollarID, int start, int amount, VASDataType type)
     {
       int payload_length = amount * InfoSize;
 
-      if (type == DRANOVEXDataType.Mortality)
+      if (type == VASDataType.Mortality)
       {
         // A mortality read asks for 0 sectors but still receives the whole 4 KB region.
         start = 0; amount = 0; payload_length = _4KBlock;
@@ -274,7 +274,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
             .SetOutput(PacketPayload);
     }
 
-    private ReadProtocol readIn32KBlocks(uint CollarID, int amount, DRANOVEXDataType type)
+    private ReadProtocol readIn32KBlocks(uint CollarID, int amount, VASDataType type)
     {
       ByteArrayVector v = new();
       ReadProtocol protocol = new(v.Flatten);

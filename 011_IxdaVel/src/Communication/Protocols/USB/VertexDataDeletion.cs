@@ -40,18 +40,18 @@ public sealed class VertexDataDeletion
 	/// Several data types share a subsystem and differ only by data index, for example ACC,
 	/// Mortality and Activity are indexes 0, 1 and 2 of subsystem 6.
 	/// </summary>
-	static Dictionary<DRANOVEXDataType, CmdMapping> cmdMap = new() 
+	static Dictionary<VASDataType, CmdMapping> cmdMap = new() 
 	{
-		{ DRANOVEXDataType.GPS,			(ssid.GPS, 0) },
-		{ DRANOVEXDataType.ACC,			(ssid.Mortality, 0) },
-		{ DRANOVEXDataType.Mortality,	(ssid.Mortality, 1) },
-		{ DRANOVEXDataType.Activity,		(ssid.Mortality, 2) },
-		{ DRANOVEXDataType.Proximity,	(ssid.Sensors, 1) },
-		{ DRANOVEXDataType.VIT,			(ssid.Sensors, 2) },
-		{ DRANOVEXDataType.Separation,	(ssid.Sensors, 3) },
-		{ DRANOVEXDataType.MIT,			(ssid.Sensors, 4) },
-		{ DRANOVEXDataType.CSQ,			(ssid.Iridium, 0) },
-		{ DRANOVEXDataType.DebugLog,		(ssid.System, 11) },
+		{ VASDataType.GPS,			(ssid.GPS, 0) },
+		{ VASDataType.ACC,			(ssid.Mortality, 0) },
+		{ VASDataType.Mortality,	(ssid.Mortality, 1) },
+		{ VASDataType.Activity,		(ssid.Mortality, 2) },
+		{ VASDataType.Proximity,	(ssid.Sensors, 1) },
+		{ VASDataType.VIT,			(ssid.Sensors, 2) },
+		{ VASDataType.Separation,	(ssid.Sensors, 3) },
+		{ VASDataType.MIT,			(ssid.Sensors, 4) },
+		{ VASDataType.CSQ,			(ssid.Iridium, 0) },
+		{ VASDataType.DebugLog,		(ssid.System, 11) },
 	};
 	
 	/// <summary>
@@ -91,7 +91,7 @@ public sealed class VertexDataDeletion
 		return protocol.Named("Delete all Collar data USB");
 	}
 
-	public Protocol DeleteData(DRANOVEXDataType dataType)
+	public Protocol DeleteData(VASDataType dataType)
 	{
 		// Unmapped types return a failing protocol instead of throwing.
 		if (!cmdMap.TryGetValue(dataType, out var command))

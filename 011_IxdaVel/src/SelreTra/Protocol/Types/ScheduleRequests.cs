@@ -11,7 +11,7 @@ namespace SelreTra.Protocol.Types
     public static class ScheduleRequests
     {
 
-        public static Int16 GetConfigType(DRANOVEXScheduleType type, Boolean isUser)
+        public static Int16 GetConfigType(VASScheduleType type, Boolean isUser)
         {
             // Returns the first entry matching both kind and user flag; a kind with no entry for
             // that flag throws rather than returning a default code.
@@ -21,26 +21,26 @@ namespace SelreTra.Protocol.Types
         }
 
         private static scheduleConfigMap mapped = new scheduleConfigMap{
-            { DRANOVEXScheduleType.GPS                 , 1 },
-            { DRANOVEXScheduleType.VHF                 , 2 },
-            { DRANOVEXScheduleType.Activity            , 2 },
-            { DRANOVEXScheduleType.Communication       , 4 },
-            { DRANOVEXScheduleType.Proximity           , 6 },
-            { DRANOVEXScheduleType.Camera              , 7 },
-            { DRANOVEXScheduleType.ExtSensors          , 8 },
-            { DRANOVEXScheduleType.VirtualFenceSchedule, 10 },
-            { DRANOVEXScheduleType.VirtualFencePolygon , 0x0B, false, true },
+            { VASScheduleType.GPS                 , 1 },
+            { VASScheduleType.VHF                 , 2 },
+            { VASScheduleType.Activity            , 2 },
+            { VASScheduleType.Communication       , 4 },
+            { VASScheduleType.Proximity           , 6 },
+            { VASScheduleType.Camera              , 7 },
+            { VASScheduleType.ExtSensors          , 8 },
+            { VASScheduleType.VirtualFenceSchedule, 10 },
+            { VASScheduleType.VirtualFencePolygon , 0x0B, false, true },
         };
 
         private class scheduleConfigMap : CompositeObject<scheduleConfigMap._schedule>
         {
-            public void Add(DRANOVEXScheduleType type, Byte id)
+            public void Add(VASScheduleType type, Byte id)
             {
                 // Shorthand that registers both a factory and a user entry.
                 this.Add(type, id, HasFactory: true, HasUser: true);
             }
 
-            public void Add(DRANOVEXScheduleType type, Byte id, bool HasFactory, bool HasUser)
+            public void Add(VASScheduleType type, Byte id, bool HasFactory, bool HasUser)
             {
                 // Upper bits start clear, so the factory code equals the id, e.g. Camera gives 7.
                 Int16 base_config = 0b_0000_0000_00000000;
@@ -55,7 +55,7 @@ namespace SelreTra.Protocol.Types
 
             public class _schedule
             {
-                public required DRANOVEXScheduleType Type;
+                public required VASScheduleType Type;
                 public required Boolean IsUser;
                 public required Int16 ConfigCommand;
             }
