@@ -17,7 +17,7 @@ namespace IxdaVel
     static class DRANOVEXCommDrivers
     {
         static ObservableListSource<CommPort> unknownCommPorts = new ObservableListSource<CommPort>();
-        static Timer ManualRescanTimer;
+        static System.Timers.Timer ManualRescanTimer;
         const int ManualRescanPeriod = 300_000; // 5 Minutes
 
         static ICommDriver[] drivers = new ICommDriver[] { new LibUSBDotNetAdapter() , new FTDIAdapter() };
@@ -36,7 +36,7 @@ namespace IxdaVel
             {
                 usbWatcher.DeviceChangedEvent += onDeviceChanged;
                 subscribedToWatcher = true;
-                ManualRescanTimer = new Timer(ManualRescanPeriod);
+                ManualRescanTimer = new System.Timers.Timer(ManualRescanPeriod);
                 ManualRescanTimer.AutoReset = true;
                 // The timer is never started here, so periodic rescans happen only if something
                 // else enables it.

@@ -28,7 +28,7 @@ namespace IxdaVel
 
         private class Endpoint : IDriverLibrary, IHardwareServices.Out
         {
-            public DriverEndpoint DeviceEndpoint { get; internal set; } = new DriverEndpoint();
+            public API.DriverEndpoint DeviceEndpoint { get; internal set; } = new API.DriverEndpoint();
             public HardwareFunctions Commands { get; internal set; } = new HardwareFunctions();
 
             private readonly CommIdentification commIdentification = new CommIdentification();

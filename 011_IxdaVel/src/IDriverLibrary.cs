@@ -15,7 +15,7 @@ namespace IxdaVel
     /// </summary>
     public interface IDriverLibrary : IHardwareServices.Out
     {
-        DriverEndpoint DeviceEndpoint { get; }
+        API.DriverEndpoint DeviceEndpoint { get; }
         HardwareFunctions Commands { get; }
     }
 

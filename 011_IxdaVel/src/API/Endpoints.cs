@@ -1,5 +1,5 @@
 using IxdaVel.Communication;
-using IxdaVel.Communication.USBProtocols;
+using static IxdaVel.Communication.USBProtocols;
 using IxdaVel.Driver;
 using IxdaVel.ProtocolFramework;
 using IxdaVel.Types;

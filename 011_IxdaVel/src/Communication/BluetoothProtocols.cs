@@ -10,7 +10,6 @@ using NorleRo.Linq;
 using static SelreTra.Protocol.Types.CollarListItem.Types.FormattedChipId;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
 using NorleRo.Types;
-using IxdaVel.Communication.Events;
 using IxdaVel.API;
 
 namespace IxdaVel.Communication;

@@ -7,7 +7,6 @@ using NorleRo.Generics;
 using NorleRo.Logging;
 using NorleRo.Reactive;
 using NorleRo.Types;
-using IxdaVel.Communication.Events;
 
 namespace IxdaVel.Communication;
 

@@ -84,6 +84,9 @@ namespace IxdaVel.Communication
 
         Win32USBWatcher()
         {
+            // WMI exists only on Windows; elsewhere no change events are raised and devices are
+            // found by the explicit scans alone.
+            if (!OperatingSystem.IsWindows()) return;
             // EventType 2 is device arrival and 3 is device removal in Win32_DeviceChangeEvent.
             startQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 2", _debouncer.eventType.arrived);
             startQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 3", _debouncer.eventType.removed);

@@ -35,6 +35,14 @@ namespace IxdaVel.Communication {
             .Set(0, 1, _commands.GetInfoPacket)
             .Set(1, 4, collarID);
 
+        /// <summary>
+        /// Collar commands through the terminal exist only for reading (above); writing the collar's
+        /// parameters and a collar's own device list have no command here.
+        /// </summary>
+        protected override ByteArray writeParameter(byte[] RequestedParameters) => throw new NotSupportedException("Writing collar parameters through the terminal");
+        protected override ByteArray addCollar(IDeviceIdentifier collarID) => throw new NotSupportedException("A collar keeps no device list");
+        protected override ByteArray removeCollar(IDeviceIdentifier collarID) => throw new NotSupportedException("A collar keeps no device list");
+
         enum _commands : byte {
             ReadConfig = 0x84,
             GetInfoPacket = 0x81

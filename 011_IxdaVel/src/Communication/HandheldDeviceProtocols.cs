@@ -1,4 +1,3 @@
-using IxdaVel.Configuration.IO;
 using IxdaVel.ProtocolFramework;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
@@ -70,6 +69,11 @@ namespace IxdaVel.Communication {
         private ArrayCheck HTTCommandCheck = new ArrayCheck(
             HeaderChecks.EchoResponse(cmd => cmd.Length),
             "HTT Response Check");
+
+        /// <summary>
+        /// As in HandheldProtocols: writing is not available through the terminal.
+        /// </summary>
+        public Protocol WriteParameter(byte[] WriteParameter) => Protocol.ReturnError(new NotImplementedException("not implemented"));
 
         public ReadProtocol GetInfoPacket(DRANOVEXDeviceType type) {
             var MAXDATA = 512;

@@ -1,5 +1,4 @@
 using System;
-using IxdaVel.Configuration.IO;
 using IxdaVel.ErrorHandling;
 using IxdaVel.ProtocolFramework;
 using NorleRo.Classes;
@@ -77,5 +76,17 @@ namespace IxdaVel.Communication {
         public Protocol RemoveDevice(IDeviceIdentifier collar) => Protocol.ReturnError(new NotImplementedException("not implemented"));
 
         public Protocol WriteParameter(byte[] WriteParameter) => Protocol.ReturnError(new NotImplementedException("not implemented"));
+
+        /// <summary>
+        /// The interface forms of the members above; the collar ID alone selects the collar.
+        /// </summary>
+        public ReadProtocol GetDeviceList() => GetDeviceList(DRANOVEXDeviceType.HandheldTransceiver);
+        public Protocol AddDevice(uint deviceID, int collarIdentifierField) => AddDevice(new DeviceIdentifier(deviceID, CommType));
+        public Protocol RemoveDevice(uint deviceID) => RemoveDevice(new DeviceIdentifier(deviceID, CommType));
+
+        /// <summary>
+        /// The terminal is wired, so there is no connect sequence.
+        /// </summary>
+        public Protocol Connect(HardwareIdentifier identifier) => Protocol.Empty;
     }
 }

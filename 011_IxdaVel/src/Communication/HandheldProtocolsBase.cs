@@ -1,4 +1,3 @@
-using IxdaVel.Configuration.IO;
 using IxdaVel.ErrorHandling;
 using IxdaVel.ProtocolFramework;
 using NorleRo.Classes;

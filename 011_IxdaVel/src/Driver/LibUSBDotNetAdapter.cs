@@ -132,7 +132,7 @@ namespace IxdaVel.Driver
             {
                 case ErrorCode.IoTimedOut: return CommErrorCode.Timeout;
                 case ErrorCode.IoNoDevice: return CommErrorCode.DeviceOffline;
-                default: throw new CommInterfaceException(interpret(code), $"Unhandled Exception {code}");
+                default: throw new CommInterfaceException(CommErrorCode.UnknownError, $"Unhandled Exception {code}");
             }
         }
 

@@ -115,11 +115,11 @@ namespace IxdaVel.ProtocolFramework
         /// With a readAction, this always reports success even when the read fails; the failure is
         /// kept only in LastResult and Output stays unchanged.
         /// </summary>
-        public override Failable Execute(ref ICommHandle handle)
+        public override async Task<Failable> Execute(ICommHandle handle)
         {
             if (readAction != null)
             {
-                LastResult = readAction.Execute(ref handle);
+                LastResult = await readAction.Execute(handle);
                 if (LastResult.Success) Output = readAction.Output;
                 return true;
             }
@@ -131,6 +131,12 @@ namespace IxdaVel.ProtocolFramework
                 if (result.Success) Output = result.Value;
                 return result;
             }
+        }
+
+        public async Task<Failable<ByteArray>> ExecuteRead(ICommHandle handle)
+        {
+            var result = await Execute(handle);
+            return result.Success ? Output : result.Exception;
         }
     }
     public static class HeaderChecks
@@ -208,6 +214,12 @@ namespace IxdaVel.ProtocolFramework
         public ReadProtocolComposite(IProtocolReadAction previous)
             : this(() => previous.Output)
         { }
+
+        public async Task<Failable<ByteArray>> ExecuteRead(ICommHandle handle)
+        {
+            var result = await Execute(handle);
+            return result.Success ? Output : result.Exception;
+        }
 
     }
 }

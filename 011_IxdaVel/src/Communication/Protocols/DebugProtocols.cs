@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using IxdaVel.Protocols;
 using IxdaVel.ProtocolFramework;
 using IxdaVel.Types;
 using NorleRo.Communication;

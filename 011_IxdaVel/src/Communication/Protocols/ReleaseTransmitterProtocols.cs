@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IxdaVel.ErrorHandling;
-using IxdaVel.Extensions;
 using IxdaVel.ProtocolFramework;
 using NorleRo.Classes;
 using NorleRo.Communication.USB;
@@ -87,6 +86,14 @@ namespace IxdaVel.Communication.Protocols
             }
 
             /// <summary>
+            /// The interface forms of the members above; the transmitter keeps team collars, as
+            /// the device list request says.
+            /// </summary>
+            public ReadProtocol GetDeviceList() => GetDeviceList(DRANOVEXDeviceType.TEAM_COLLAR);
+            public Protocol AddDevice(uint deviceID, int collarIdentifierField) => AddDevice(new DeviceIdentifier(deviceID, DRANOVEXDeviceType.TEAM_COLLAR, CommType));
+            public Protocol RemoveDevice(uint deviceID) => RemoveDevice(new DeviceIdentifier(deviceID, DRANOVEXDeviceType.TEAM_COLLAR, CommType));
+
+            /// <summary>
             /// Static, so all instances share one command builder.
             /// </summary>
             static RTTCommands commands = new RTTCommands();
@@ -129,6 +136,45 @@ namespace IxdaVel.Communication.Protocols
                 return ProtocolBuilders.SetupCommand(Command)
                     .Then(ProtocolBuilders.Do(() => Log.Information("Ereasing Firmware of Device")),
                     ProtocolBuilders.GetEchoACK(Command, FIRMWARE_EREASE_TIMEOUT).Named("Wait for result")).Named("Ereasing Firmware");
+            }
+
+            public Protocol EreaseFirmware(IDeviceIdentifier device) => EreaseFirmware();
+
+            /// <summary>
+            /// As the terminal bootloader: the write command with the image CRC, then 4096-byte
+            /// pages, each with its header ACK, its data with CRC and a data ACK, then the final ACK.
+            /// </summary>
+            public Protocol WriteFirmware(DeviceFirmware data, ProgressSink progress)
+            {
+                var command = commands.WriteFirmware(data.CRC);
+                var packets = new ByteArray(data.Payload).Batch(PAGE_SIZE).ToArray();
+
+                progress.SetTotal(packets.Length, "WriteFirmware");
+                return ProtocolBuilders.SetupCommand(command, 0)
+                    .Then(ProtocolBuilders.Execute(updateLoop(packets, progress), "WriteFirmware").Named("Sending Firmware Data"),
+                        ProtocolBuilders.Do(() => progress.Notify("Device is writing Firmware")),
+                        ProtocolBuilders.GetACK(command, FIRMWARE_WRITE_TIMEOUT).Named("Wait for result"))
+                    .Named("Write Firmware RTT Bootloader");
+            }
+
+            private ProtocolDelegate updateLoop(ByteArray[] packets, ProgressSink progress)
+            {
+                return async (handle) =>
+                {
+                    for (int pageno = 0; pageno < packets.Length; pageno++)
+                    {
+                        var cmd = commands.FWPageHeader(pageno, packets.Length - 1);
+                        Failable page = await new IProtocolAction[] {
+                            ProtocolBuilders.SendCommandGetACK(cmd, ACKNLOWLEDGE_TIMEOUT),
+                            ProtocolBuilders.SendDataWithCRC(packets[pageno]),
+                            ProtocolBuilders.GetACK(cmd, ACKNLOWLEDGE_TIMEOUT)
+                        }.Run().Execute(handle);
+
+                        if (page.Failed) return page.Exception;
+                        progress.Increment();
+                    }
+                    return true;
+                };
             }
 
             private int PAGE_SIZE = 4096;

@@ -1,4 +1,3 @@
-using IxdaVel.Attributes;
 using NorleRo.Attributes;
 using NorleRo.Classes;
 using LanmeDex.Types.Attributes;

@@ -1,4 +1,3 @@
-using IxdaVel.Attributes;
 using LanmeDex.Types.Attributes;
 using NorleRo.Attributes;
 using NorleRo.Classes;

@@ -1,5 +1,4 @@
 using IxdaVel.Communication;
-using IxdaVel.Communication.Native;
 using IxdaVel.Driver.Externals;
 using NorleRo.Classes;
 using NorleRo.Configuration;

@@ -15,7 +15,7 @@ namespace IxdaVel.Driver.CommHandles
         /// <summary>
         /// Creates a new debug interface using <see cref="DebugIdentifier.Rx"/>
         /// </summary>
-        public Task<Failable<ICommHandle>> CreateCommHandle(HardwareIdentifier deviceIdentifier, ICancelToken cancel)
+        public Task<Failable<ICommHandle>> CreateCommHandle(HardwareIdentifier deviceIdentifier, ICancelRequest cancel)
         {
             // The replay handle shares the identifier's Rx list, so responses added later are
             // still replayed. Tx starts empty.
@@ -23,6 +23,7 @@ namespace IxdaVel.Driver.CommHandles
                 return Task.FromResult(Failable.Ok<ICommHandle>(new ReplayCommHandle()
                 {
                     Rx = debugId.Rx,
+                    ConnectedDevice = debugId,
                 }));
             // Any identifier that is not a DebugIdentifier is rejected with an error result
             // instead of an exception.
@@ -38,6 +39,8 @@ namespace IxdaVel.Driver.CommHandles
     public class ReplayCommHandle : ICommHandle
     {
         public CommIdentifier CommIdentifier => new CommIdentifier();
+
+        public HardwareIdentifier ConnectedDevice { get; init; }
 
         public bool IsOpen => true;
 
@@ -101,5 +104,13 @@ namespace IxdaVel.Driver.CommHandles
 
         public void Dispose() { }
         public void ReadFlush() { }
+
+        Task<Failable> ICommHandle.Send(ByteArray cmd, string name) => Task.FromResult(Send(cmd, name));
+        Task<Failable<ByteArray>> ICommHandle.Receive(int cnt, string name, uint TimeoutMS) => Task.FromResult(Receive(cnt, name, TimeoutMS));
+        Task ICommHandle.ReadFlush()
+        {
+            ReadFlush();
+            return Task.CompletedTask;
+        }
     }
 }

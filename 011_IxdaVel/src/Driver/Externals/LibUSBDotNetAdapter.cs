@@ -15,7 +15,7 @@ namespace IxdaVel.Driver.Externals;
         {
             (ErrorCode)(-16371) => CommErrorCode.Timeout,
             (ErrorCode)(-16367) => CommErrorCode.DeviceOffline,
-            _ => throw new CommInterfaceException(interpret(code), $"Unhandled Exception {code}")
+            _ => throw new CommInterfaceException(CommErrorCode.UnknownError, $"Unhandled Exception {code}")
         };
     }
 

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using IxdaVel.Communication;
 using IxdaVel.Driver.Classes;
 using IxdaVel.HelperTypes;
-using IxdaVel.HelperTypes.SystemManagement;
+using static IxdaVel.HelperTypes.SystemManagement;
 using NorleRo.Classes;
 
 using NorleRo.Extensions;
@@ -15,6 +15,8 @@ namespace IxdaVel.Driver.Externals;
 
     public class SerialPortAdapter : ICommDriver
     {
+        public CommType CommType => CommType.COM;
+
         private readonly SynenexPortScanner portScanner = new();
         /// <summary>
         /// Static map from product string to COM port name, filled by scanning. OpenCommunication
