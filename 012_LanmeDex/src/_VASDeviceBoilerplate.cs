@@ -17,7 +17,7 @@ public abstract class _VASDeviceBoilerplate : IEntry, IDeviceIdentifier
 
     public uint DeviceID => deviceIdentifier.DeviceID;
 
-    public VASDeviceType DeviceType => deviceIdentifier.DeviceType;
+    public DRANOVEXDeviceType DeviceType => deviceIdentifier.DeviceType;
 
     public CommType CommType => deviceIdentifier.CommType;
 

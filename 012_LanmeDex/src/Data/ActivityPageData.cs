@@ -10,29 +10,29 @@ namespace LanmeDex.Data
     /// <summary>
     /// There is no date or temperature validator for this page type.
     /// </summary>
-    [SectorSize(pageSize: 64, dataSize: 512)]
+    [SectorSize(MinAmountPages: 64, DataSize: 512)]
     public class ActivityPageData : ByteField
     {
         /// <summary>
         /// The four-byte timestamp is in seconds and is turned into a date through
         /// Date.FromSeconds.
         /// </summary>
-        [BytePosition(position: 0, position2: 3)]
+        [BytePosition(LSByte: 0, MSByte: 3)]
         public int activity_time;
 
         /// <summary>
         /// Each activity count is one byte, from 0 to 255.
         /// </summary>
-        [BytePosition(position: 4)]
+        [BytePosition(SingleBytePosition: 4)]
         public byte activity_x;
 
-        [BytePosition(position: 5)]
+        [BytePosition(SingleBytePosition: 5)]
         public byte activity_y;
 
-        [BytePosition(position: 6)]
+        [BytePosition(SingleBytePosition: 6)]
         public byte activity_z;
 
-        [BytePosition(position: 7)]
+        [BytePosition(SingleBytePosition: 7)]
         public byte temperature;
     }
 }

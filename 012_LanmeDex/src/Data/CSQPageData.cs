@@ -12,13 +12,13 @@ namespace LanmeDex.Data
     /// </summary>
     public class CSQPageData : ByteField
     {
-        [BytePosition(position: 0, position2: 3)]
+        [BytePosition(LSByte: 0, MSByte: 3)]
         public int csq_log_time;
 
         /// <summary>
         /// This maps to CSQData.CSQStatus.
         /// </summary>
-        [BytePosition(position: 4)]
+        [BytePosition(SingleBytePosition: 4)]
         public byte csq_code;
     }
 }

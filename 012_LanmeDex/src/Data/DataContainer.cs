@@ -7,7 +7,7 @@ namespace LanmeDex.Data
 {
     public class DataContainer
     {
-        private DRANOVEXDataType DataType;
+        private VASDataType DataType;
         private Type DataModel;
         private List<ByteArray> _sectorData;
 

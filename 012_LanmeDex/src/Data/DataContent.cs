@@ -17,7 +17,7 @@ public class DataContentDecorator(IDataContent serialized) : IDataContent
     protected IDataContent serialized {get;set;} = serialized;
     public IDataContent.unit Unit       => serialized.Unit; 
     public IPageAlignment Alignment     => serialized.Alignment; 
-    public DRANOVEXDataType DataType         => serialized.DataType; 
+    public VASDataType DataType         => serialized.DataType; 
     public int Value                    => serialized.Value; 
 }
 
@@ -46,5 +46,5 @@ public sealed class DataContent : IDataContent
     public int Value                  {get; set;} = 0;
     public IDataContent.unit Unit     {get; set;} = IDataContent.unit.Pages;
     public IPageAlignment Alignment   {get; set;} = IPageAlignment.Empty; 
-    public DRANOVEXDataType DataType       {get; set;} = DRANOVEXDataType.UNKNOWN; 
+    public VASDataType DataType       {get; set;} = VASDataType.UNKNOWN; 
 }

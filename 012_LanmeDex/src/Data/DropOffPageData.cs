@@ -12,25 +12,25 @@ namespace LanmeDex.Data
         /// <summary>
         /// This spans two bytes and is held as an int.
         /// </summary>
-        [BytePosition(position: 0, position2: 1)]
+        [BytePosition(LSByte: 0, MSByte: 1)]
         public int fire_count;
 
         /// <summary>
         /// This is the bit register that DropOffData decodes into the fire and RF flags.
         /// </summary>
-        [BytePosition(position: 2)]
+        [BytePosition(SingleBytePosition: 2)]
         public byte status;
 
-        [BytePosition(position: 3)]
+        [BytePosition(SingleBytePosition: 3)]
         public byte count;
 
         /// <summary>
         /// Both the relative and absolute times are read by the drop-off time decoder.
         /// </summary>
-        [BytePosition(position: 4, position2: 7)]
+        [BytePosition(LSByte: 4, MSByte: 7)]
         public int relativeTime;
 
-        [BytePosition(position: 8, position2: 11)]
+        [BytePosition(LSByte: 8, MSByte: 11)]
         public int absoluteTime;
     }
 }

@@ -23,7 +23,7 @@ public interface IDataContent : IHasValue<int>
  
     public unit Unit                {get;}
     public IPageAlignment Alignment {get;}
-    public DRANOVEXDataType DataType     {get;}   
+    public VASDataType DataType     {get;}   
 
     // null pattern 
     public new static IDataContent Empty => new DataContent();  

@@ -16,41 +16,41 @@ using static LanmeDex.Parameters.ParameterTable;
 /// <para/> #2 Create a mapping with their parameter for reading the correct slices  
 /// </summary>
 [System.Diagnostics.DebuggerDisplay("{Parameter.Name} {Type}")]
-public record PageAmountParameter(DRANOVEXDataType Type, Parameter Parameter, IDataContent.unit Unit) : IEntry
+public record PageAmountParameter(VASDataType Type, Parameter Parameter, IDataContent.unit Unit) : IEntry
 {
     /// <summary>
     /// Contains various pre-definitions how data slices can be read by converting arrays into Parameters
     /// as well as the unit needed for that
     /// </summary>
-    private static factory definitions(DRANOVEXDataType type) => type switch
+    private static factory definitions(VASDataType type) => type switch
     {
-        DRANOVEXDataType.GPS                     => Fix(GPS._03_GPS),
-        DRANOVEXDataType.RECEIVER_PROXIMITY      => Pages(UHF_RECEIVER_EXTERNAL_SENSOR._0A_Proximity),
-        DRANOVEXDataType.RECEIVER_SEPERATION     => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._20_Separation_Receiver),
-        DRANOVEXDataType.RECEIVER_MIT            => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._1E_MIT_Receiver),
-        DRANOVEXDataType.SYSTEM_LOG              =>  OneOf(
+        VASDataType.GPS                     => Fix(GPS._03_GPS),
+        VASDataType.RECEIVER_PROXIMITY      => Pages(UHF_RECEIVER_EXTERNAL_SENSOR._0A_Proximity),
+        VASDataType.RECEIVER_SEPERATION     => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._20_Separation_Receiver),
+        VASDataType.RECEIVER_MIT            => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._1E_MIT_Receiver),
+        VASDataType.SYSTEM_LOG              =>  OneOf(
                                                     Pages(CAMERA_CONTROL._6C_Data_Pages_Cnt_),
                                                     Pages(SYSTEM._35_Debug_Log)
         ),
-        DRANOVEXDataType.RECEIVER_MAGNETOMETER   => Sectors(MAGNETOMETER._02_Magnetometer),
-        DRANOVEXDataType.RECEIVER_VIT            => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._1F_VIT_Receiver),
-        DRANOVEXDataType.TEMPERATURE             => Pages(TEMP_ACT._04_Temp__Act__Data_Count),
-        DRANOVEXDataType.ACTIVITY                => Pages(MOR_HIB_ACT._28_Activity),
-        DRANOVEXDataType.DOSIMETER               => OneOf(Pages(DOSIMETER._02_Data_Count)),
-        DRANOVEXDataType.SIGNAL_STRENGTH         => OneOf( 
+        VASDataType.RECEIVER_MAGNETOMETER   => Sectors(MAGNETOMETER._02_Magnetometer),
+        VASDataType.RECEIVER_VIT            => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._1F_VIT_Receiver),
+        VASDataType.TEMPERATURE             => Pages(TEMP_ACT._04_Temp__Act__Data_Count),
+        VASDataType.ACTIVITY                => Pages(MOR_HIB_ACT._28_Activity),
+        VASDataType.DOSIMETER               => OneOf(Pages(DOSIMETER._02_Data_Count)),
+        VASDataType.SIGNAL_STRENGTH         => OneOf( 
                                                     Pages(GLOBALSTAR._07_Globalstar_CSQ),
                                                     Pages(IRIDIUM._03_Iridium_CSQ),
                                                     Pages(GSM._06_GSM_CSQ),
                                                     Pages(NBIOT._14_IoT_CSQ)
         ),
-        DRANOVEXDataType.ACCELEROMETER           => Sectors(MOR_HIB_ACT._15_Acceleration),
+        VASDataType.ACCELEROMETER           => Sectors(MOR_HIB_ACT._15_Acceleration),
         _                                   => EMPTY
     }; 
 
     /// <summary>
     /// Collects multiple pre-definitions and flattens them into a single list
     /// </summary>
-    public static IEnumerable<PageAmountParameter> GetDeviceRequests(params DRANOVEXDataType[] types)
+    public static IEnumerable<PageAmountParameter> GetDeviceRequests(params VASDataType[] types)
     {
         // Each type expands to zero or more entries, joined in request order. Unknown types add
         // nothing, and a repeated type adds its entries again.
@@ -85,7 +85,7 @@ public record PageAmountParameter(DRANOVEXDataType Type, Parameter Parameter, ID
     /// <summary>
     /// Define union which decides how many pages and how to read them
     /// </summary>
-    private delegate PageAmountParameter[] factory(DRANOVEXDataType type); 
+    private delegate PageAmountParameter[] factory(VASDataType type); 
 
     /// <summary>
     /// ID and Name come from the wrapped parameter, so two entries sharing a parameter report the

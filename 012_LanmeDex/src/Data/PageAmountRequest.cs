@@ -10,7 +10,7 @@ public class PageAmountRequest : ParameterDeviceRequest
 {
     public PageAmountParameter[] PageAmountDefinitions {get;} = [];  
     
-    public static PageAmountRequest Create(params DRANOVEXDataType[] types)
+    public static PageAmountRequest Create(params VASDataType[] types)
         => new ([.. PageAmountParameter.GetDeviceRequests(types)]); 
 
     /// <summary>

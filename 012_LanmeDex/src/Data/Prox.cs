@@ -10,7 +10,7 @@ namespace LanmeDex.Data
     /// Each property maps one display field onto a ProxPageData field, so renaming a page field
     /// needs a matching change here.
     /// </summary>
-    public abstract class ProxData : DRANOVEXSerializableData<ProxPageData>
+    public abstract class ProxData : VASSerializableData<ProxPageData>
     {
         [DisplayAttribute("Proximity Receive Time", "", "UTC time")]
         public SecondsSinceMillenium Time
@@ -57,7 +57,7 @@ namespace LanmeDex.Data
         public Int32 tag_id;
         public byte rssi_value;
         public byte tag_mortality_state;
-        public override IxdaVel.Types.DRANOVEXDataType DataType => IxdaVel.Types.DRANOVEXDataType.Proximity;
+        public override IxdaVel.Types.VASDataType DataType => IxdaVel.Types.VASDataType.Proximity;
     }
     public abstract class ProxData<TPageDataType> : ProxData
         where TPageDataType : PageDataBaseType

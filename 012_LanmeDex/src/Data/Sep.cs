@@ -6,7 +6,7 @@ using NorleRo.Attributes;
 
 namespace LanmeDex.Data
 {
-    public abstract class SepData : DRANOVEXSerializableData<SepPageData>
+    public abstract class SepData : VASSerializableData<SepPageData>
     {
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace LanmeDex.Data
         [BytePosition(0, 3)]
         public Int32 sep_no_contact_time;
         public Int32 sep_id;
-        public override IxdaVel.Types.DRANOVEXDataType DataType => IxdaVel.Types.DRANOVEXDataType.Separation;
+        public override IxdaVel.Types.VASDataType DataType => IxdaVel.Types.VASDataType.Separation;
     }
 
     public abstract class SepData<TPageDataType> : SepData

@@ -21,11 +21,11 @@ public class VASDataPage : IHasTimestamp
     public int PageNo { get; }
     public VASDataType Type { get; }
     public Type SerializedType { get; }
-    public List<VASData> Data { get; }
+    public List<DRANOVEXData> Data { get; }
 
     public DateTime TimeStamp { get; } = DateTime.Now;
 
-    public VASDataPage(int pageNo, VASDataType type, Type serializedType, List<VASData> data)
+    public VASDataPage(int pageNo, VASDataType type, Type serializedType, List<DRANOVEXData> data)
     {
         PageNo = pageNo;
         Type = type;
@@ -36,19 +36,19 @@ public class VASDataPage : IHasTimestamp
 
 public static class VASDeviceDataExtensions
 {
-    public static int EntriesPerPage(this VASDataSerializer self)
+    public static int EntriesPerPage(this DRANOVEXDataSerializer self)
         => self.SectorSize / self.DataSize;
 
     /// <summary>
     /// Collects the newest amountEntries entries, walking the pages from last to first and
     /// returning them oldest first.
     /// </summary>
-    public static IEnumerable<VASData> TakeLastEntries(this VASDeviceData self, int amountEntries)
+    public static IEnumerable<DRANOVEXData> TakeLastEntries(this VASDeviceData self, int amountEntries)
     {
         var descendPageList = self.ToList();
         descendPageList.Reverse();
 
-        var entries = new List<IEnumerable<VASData>>();
+        var entries = new List<IEnumerable<DRANOVEXData>>();
 
         foreach(var page in descendPageList)
         {
@@ -86,13 +86,13 @@ public class VASDeviceData : CompositeObject<VASDataPage>, IHasTimestamp
 {
     public VASDevice Owner { get; }
     public VASDataType DataType { get; }
-    public VASDataSerializer Info { get; }
+    public DRANOVEXDataSerializer Info { get; }
 
     public int TotalPages {get;set;} = 0;
 
     public DateTime TimeStamp { get; } = DateTime.Now;
 
-    public VASDeviceData(VASDevice owner, VASDataType Type, VASDataSerializer info) : base()
+    public VASDeviceData(VASDevice owner, VASDataType Type, DRANOVEXDataSerializer info) : base()
     {
         Owner = owner;
         DataType = Type;

@@ -13,7 +13,7 @@ namespace LanmeDex.Data;
 /// Wraps a page data type that is laid out by BytePosition attributes and turns raw bytes into
 /// fresh instances of the concrete subclass.
 /// </summary>
-public abstract class VASSerializableData<TPageDataType> : VASData
+public abstract class VASSerializableData<TPageDataType> : DRANOVEXData
     where TPageDataType : PageDataBaseType, new()
 {
     protected TPageDataType ec;
@@ -52,7 +52,7 @@ public abstract class VASSerializableData<TPageDataType> : VASData
         ec = pageData;
     }
 
-    public override VASData Serialize(ByteArray array)
+    public override DRANOVEXData Serialize(ByteArray array)
     {
         // A buffer shorter than one entry gives null rather than a partial record.
         if (array.Count() < DataInfo.DataSize)
@@ -66,7 +66,7 @@ public abstract class VASSerializableData<TPageDataType> : VASData
 
         serializer.Serialize(ref data, (ByteArray)bytes, DataInfo.DataSize);
 
-        return (VASData)instance;
+        return (DRANOVEXData)instance;
     }
 
     private TPageDataType getDataField(Type type, object instance)
@@ -86,7 +86,7 @@ public abstract class VASSerializableData<TPageDataType> : VASData
     {
     }
 
-    public override ByteArray Deserialize(VASData data)
+    public override ByteArray Deserialize(DRANOVEXData data)
     {
         return new ByteArray();
     }

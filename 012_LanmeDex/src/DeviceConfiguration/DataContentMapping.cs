@@ -18,14 +18,14 @@ namespace LanmeDex.DeviceConfiguration;
 /// </summary>
 public class DataContentMapping
 {
-    public delegate Failable<MappedDataContent> Resolver(DRANOVEXDataType Type);
+    public delegate Failable<MappedDataContent> Resolver(VASDataType Type);
 
     /// <summary>
     /// The returned resolver considers only amount parameters whose Type matches the requested
     /// type. The result list must already hold the values from the device response.
     /// </summary>
     public static Resolver CreateResolver(HardwareIdentifier device, IEnumerable<PageAmountParameter> request, ParameterList result, DeviceDataMapper.Delegate typeMapping) =>
-    (DRANOVEXDataType type) => 
+    (VASDataType type) => 
     {
         //find model mapping
         Failable<Qualified> typeMap = typeMapping(device, type);
@@ -45,7 +45,7 @@ public class DataContentMapping
         };
     };
 
-    static Failable<MappedDataContent> multiple(DRANOVEXDataType type, Qualified typeMap, PageAmountParameter[] typeDef, ParameterList result)
+    static Failable<MappedDataContent> multiple(VASDataType type, Qualified typeMap, PageAmountParameter[] typeDef, ParameterList result)
     {
         foreach (PageAmountParameter pageAmount in typeDef)
         {
@@ -63,7 +63,7 @@ public class DataContentMapping
     /// Fails if the value is missing from the response, is not a number, or if the implementation's
     /// page alignment is not recognized.
     /// </summary>
-    static Failable<MappedDataContent> single(DRANOVEXDataType type, Qualified typeMap, PageAmountParameter pageAmountParameter, ParameterList result)
+    static Failable<MappedDataContent> single(VASDataType type, Qualified typeMap, PageAmountParameter pageAmountParameter, ParameterList result)
     {
         //get amount value from result
         if (result.TryGetID(pageAmountParameter, out Parameter<ParameterValue>? amountValue) == false)
@@ -92,20 +92,20 @@ public interface IDataContent : IHasValue<int>
 
     public unit Unit { get; }
     public IPageAlignment Alignment { get; }
-    public DRANOVEXDataType DataType { get; }
+    public VASDataType DataType { get; }
 
     /// <summary>
     /// A single shared default instance.
     /// </summary>
     public static IDataContent Empty { get; } = new DataContent();
 
-    public static IDataContent Create(int Value, DRANOVEXDataType Type, IPageAlignment alignment, unit unit = unit.Pages) =>
+    public static IDataContent Create(int Value, VASDataType Type, IPageAlignment alignment, unit unit = unit.Pages) =>
         new DataContent { Unit = unit, Alignment = alignment, Value = Value, DataType = Type };
 
     /// <summary>
     /// Takes the alignment from TType instead of from a model mapping.
     /// </summary>
-    public static Failable<IDataContent> Create<TType>(int Value, DRANOVEXDataType Type, unit unit = unit.Pages) where TType : DRANOVEXData
+    public static Failable<IDataContent> Create<TType>(int Value, VASDataType Type, unit unit = unit.Pages) where TType : DRANOVEXData
     {
         Validation<PageAlignment> mapAlignment = IPageAlignment.GetAlignment(typeof(TType));
         if (mapAlignment.Failed(out string error))

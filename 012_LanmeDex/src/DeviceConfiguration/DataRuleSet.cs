@@ -10,7 +10,7 @@ namespace LanmeDex.DeviceConfiguration
     abstract class DataRuleSet
     {
         protected abstract List<DeviceDataRule> Rules { get; }
-        public abstract DRANOVEXDataType DataType { get; }
+        public abstract VASDataType DataType { get; }
 
         /// <summary>
         /// The first matching rule in list order wins, so put the more specific rules first; more
@@ -60,7 +60,7 @@ namespace LanmeDex.DeviceConfiguration
 
         public class GPS : DataRuleSet
         {
-            public override DRANOVEXDataType DataType => DRANOVEXDataType.GPS;
+            public override VASDataType DataType => VASDataType.GPS;
             /// <summary>
             /// VertexPlus matches both entries, and the first entry, GPSData_Activity, is chosen.
             /// </summary>
@@ -73,7 +73,7 @@ namespace LanmeDex.DeviceConfiguration
 
         public class Mortality : DataRuleSet
         {
-            public override DRANOVEXDataType DataType => DRANOVEXDataType.Mortility;
+            public override VASDataType DataType => VASDataType.Mortility;
             /// <summary>
             /// A device matching both qualifiers takes the first entry, the 6-byte-agnostic
             /// MortilityData.
@@ -88,16 +88,16 @@ namespace LanmeDex.DeviceConfiguration
 
         public class Activity : DataRuleSet
         {
-            public override DRANOVEXDataType DataType => DRANOVEXDataType.Activity;
+            public override VASDataType DataType => VASDataType.Activity;
             protected override List<DeviceDataRule> Rules => new()
             {
-                DRANOVEXDataType.Activity.IsAlwaysImplementedBy<ActivityData>()
+                VASDataType.Activity.IsAlwaysImplementedBy<ActivityData>()
             };
         }
 
         public class Proximity : DataRuleSet
         {
-            public override DRANOVEXDataType DataType => DRANOVEXDataType.Proximity;
+            public override VASDataType DataType => VASDataType.Proximity;
             /// <summary>
             /// The two firmware ranges do not overlap, so exactly one rule matches any VertexPlus
             /// device.
@@ -110,7 +110,7 @@ namespace LanmeDex.DeviceConfiguration
         }
         public class Acceleration : DataRuleSet
         {
-            public override DRANOVEXDataType DataType => DRANOVEXDataType.Acceleration;
+            public override VASDataType DataType => VASDataType.Acceleration;
             protected override List<DeviceDataRule> Rules => new()
             {
                 (VertexPlus).IsImplementedBy<AccData>()
@@ -120,7 +120,7 @@ namespace LanmeDex.DeviceConfiguration
 
         public class LogData : DataRuleSet
         {
-            public override DRANOVEXDataType DataType => DRANOVEXDataType.LogData;
+            public override VASDataType DataType => VASDataType.LogData;
             /// <summary>
             /// Only camera devices have log data; every other device gets no serializer.
             /// </summary>

@@ -12,7 +12,7 @@ namespace LanmeDex.DeviceConfiguration
     /// </summary>
     public static class DataRules
     {
-        static DataMap IsImplementedWith<TData>(DRANOVEXDataType type, DataBatcher batcher = null)
+        static DataMap IsImplementedWith<TData>(VASDataType type, DataBatcher batcher = null)
         {
             return new DataMap() { DataType = type, Implementation = typeof(TData), DataBatcher = batcher };
         }    
@@ -31,14 +31,14 @@ namespace LanmeDex.DeviceConfiguration
             [Vertex(NorleRo.Types.DRANOVEXDevCat.SimpleProx)]
             [Vertex(NorleRo.Types.DRANOVEXDevCat.GPS_SIM)]
             [DeviceAttribute(CommonQualifier.SurveyV7)]
-            public static DataMap MoritalityVertex { get; } = IsImplementedWith<MortilityData>(DRANOVEXDataType.Mortality);
+            public static DataMap MoritalityVertex { get; } = IsImplementedWith<MortilityData>(VASDataType.Mortality);
 
             [LanmeDex.Qualifiers.DeviceType(
                 NorleRo.Types.DRANOVEXDeviceType.HY_COLLAR_3,
                 NorleRo.Types.DRANOVEXDeviceType.HY_COLLAR_PLUS,
                 NorleRo.Types.DRANOVEXDeviceType.HY_COLLAR_PLUS_V3
             )]
-            public static DataMap Moritality_8Byte { get; } = IsImplementedWith<MortilityData_8Byte>(DRANOVEXDataType.Mortality);
+            public static DataMap Moritality_8Byte { get; } = IsImplementedWith<MortilityData_8Byte>(VASDataType.Mortality);
         }
 
         public static class Proximity
@@ -49,26 +49,26 @@ namespace LanmeDex.DeviceConfiguration
             /// </summary>
             [Vertex(NorleRo.Types.DRANOVEXDevCat.SimpleProx)]
             [FirmwareMajor(1, 2)]
-            public static DataMap Proximity_2Byte { get; } = IsImplementedWith<ProxData_2ByteID>(DRANOVEXDataType.Proximity);
+            public static DataMap Proximity_2Byte { get; } = IsImplementedWith<ProxData_2ByteID>(VASDataType.Proximity);
 
 
             [Vertex(NorleRo.Types.DRANOVEXDevCat.GPS_SIM_Prox)]
             [Vertex(NorleRo.Types.DRANOVEXDevCat.SimpleProx)]
             [FirmwareMajor(">=", 3)]
-            public static DataMap Proximity_3Byte { get; } = IsImplementedWith<ProxData_3ByteID>(DRANOVEXDataType.Proximity);
+            public static DataMap Proximity_3Byte { get; } = IsImplementedWith<ProxData_3ByteID>(VASDataType.Proximity);
         }
 
         public static class Separation
         {
             [Vertex(NorleRo.Types.DRANOVEXDevCat.SimpleProx)]
             [FirmwareMajor(1, 2)]
-            public static DataMap Separation_2Byte { get; } = IsImplementedWith<ProxData_2ByteID>(DRANOVEXDataType.Separation);
+            public static DataMap Separation_2Byte { get; } = IsImplementedWith<ProxData_2ByteID>(VASDataType.Separation);
 
 
             [Vertex(NorleRo.Types.DRANOVEXDevCat.GPS_SIM_Prox)]
             [Vertex(NorleRo.Types.DRANOVEXDevCat.SimpleProx)]
             [FirmwareMajor(">=", 3)]
-            public static DataMap Separation_3Byte { get; } = IsImplementedWith<ProxData_3ByteID>(DRANOVEXDataType.Separation);
+            public static DataMap Separation_3Byte { get; } = IsImplementedWith<ProxData_3ByteID>(VASDataType.Separation);
 
 
         }
@@ -80,17 +80,17 @@ namespace LanmeDex.DeviceConfiguration
             /// the lookup to return one map.
             /// </summary>
             [Vertex(NorleRo.Types.DRANOVEXDevCat.GPS_SIM)]
-            public static DataMap GPS_RF { get; } = IsImplementedWith<GPSData>(DRANOVEXDataType.GPS_RF);
+            public static DataMap GPS_RF { get; } = IsImplementedWith<GPSData>(VASDataType.GPS_RF);
 
             [Vertex(NorleRo.Types.DRANOVEXDevCat.SimpleProx)]
-            public static DataMap GPS_Activity { get; } = IsImplementedWith<GPSData_Activity>(DRANOVEXDataType.GPS_RF);
+            public static DataMap GPS_Activity { get; } = IsImplementedWith<GPSData_Activity>(VASDataType.GPS_RF);
         }
 
         public static class Temperature
         {
             [LanmeDex.Qualifiers.DeviceType(NorleRo.Types.DRANOVEXDeviceType.HY_COLLAR_3)]
             [LanmeDex.Qualifiers.PCBMajor(">=", 4)]
-            public static DataMap VIT_TempActivity { get; } = IsImplementedWith<VITData>(DRANOVEXDataType.Temperature);
+            public static DataMap VIT_TempActivity { get; } = IsImplementedWith<VITData>(VASDataType.Temperature);
 
         }
 
@@ -102,27 +102,27 @@ namespace LanmeDex.DeviceConfiguration
             /// qualified rule for the same data type matches, and there must be at most one such
             /// default per type.
             /// </summary>
-            public static DataMap Activity { get; } = IsImplementedWith<ActivityData>(DRANOVEXDataType.Activity);
-            public static DataMap Acceleration { get; } = IsImplementedWith<AccData>(DRANOVEXDataType.Acceleration);
+            public static DataMap Activity { get; } = IsImplementedWith<ActivityData>(VASDataType.Activity);
+            public static DataMap Acceleration { get; } = IsImplementedWith<AccData>(VASDataType.Acceleration);
 
-            public static DataMap Magnetometer { get; } = IsImplementedWith<MagData>(DRANOVEXDataType.Magnetometer);
-            public static DataMap MIT { get; } = IsImplementedWith<MITData>(DRANOVEXDataType.MIT);
+            public static DataMap Magnetometer { get; } = IsImplementedWith<MagData>(VASDataType.Magnetometer);
+            public static DataMap MIT { get; } = IsImplementedWith<MITData>(VASDataType.MIT);
 
             [Vertex(NorleRo.Types.DRANOVEXDevCat.GPS_SIM)]
             [DeviceAttribute(CommonQualifier.SurveyV7)]
-            public static DataMap CSQ_Lite { get; } = IsImplementedWith<CSQData>(DRANOVEXDataType.CSQ, DataSerializers.DataBatchers.ItemBatcher(5, 260));
+            public static DataMap CSQ_Lite { get; } = IsImplementedWith<CSQData>(VASDataType.CSQ, DataSerializers.DataBatchers.ItemBatcher(5, 260));
 
             /// <summary>
             /// The default CSQ decoding. The CSQ_Lite rule above overrides it for qualifying
             /// GPS_SIM devices.
             /// </summary>
-            public static DataMap CSQ { get; } = IsImplementedWith<CSQData>(DRANOVEXDataType.CSQ);
+            public static DataMap CSQ { get; } = IsImplementedWith<CSQData>(VASDataType.CSQ);
 
             [Vertex(NorleRo.Types.DRANOVEXDevCat.SimpleProx)]
-            public static DataMap VertexDebugLog { get; } = IsImplementedWith<DebugLogData>(DRANOVEXDataType.DebugLog);
+            public static DataMap VertexDebugLog { get; } = IsImplementedWith<DebugLogData>(VASDataType.DebugLog);
 
 
-            public static DataMap VIT { get; } = IsImplementedWith<VITData>(DRANOVEXDataType.VIT);
+            public static DataMap VIT { get; } = IsImplementedWith<VITData>(VASDataType.VIT);
 
 
         }

@@ -20,7 +20,7 @@ public class DataConfigException : DeviceConfigException
     protected string message = "";
     public override string Message => message;
 
-    public DataConfigException(DRANOVEXDataType type, DRANOVEXDevice device)
+    public DataConfigException(VASDataType type, DRANOVEXDevice device)
     {
         this.message = $"{type} for {device} could not be configured.";
     }
@@ -30,7 +30,7 @@ public class EmptyDataConfigException : DataConfigException
 {
     public override string Message => message;
 
-    public EmptyDataConfigException(DRANOVEXDataType type, DRANOVEXDevice device) : base(type, device)
+    public EmptyDataConfigException(VASDataType type, DRANOVEXDevice device) : base(type, device)
     {
         this.message = $"No Definition found for {type}.";
     }
@@ -38,7 +38,7 @@ public class EmptyDataConfigException : DataConfigException
 
 public class AmbigousDataConfigException : DataConfigException
 {
-    public AmbigousDataConfigException(DRANOVEXDataType type, DRANOVEXDevice device) : base(type, device)
+    public AmbigousDataConfigException(VASDataType type, DRANOVEXDevice device) : base(type, device)
     {
         message += $"Mutliple Definitions for {type} found.";
     }

@@ -16,7 +16,7 @@ internal static class DataConfigExtensions
 
     public static IDeviceQualifier Or(this IDeviceQualifier self, IDeviceQualifier other) => new DeviceQualifierComposite(self, other) { ANDLogic = false };
 
-    public static DRANOVEXDataSerializer IsImplementedBy<TDataType>(this DRANOVEXDataType type)
+    public static DRANOVEXDataSerializer IsImplementedBy<TDataType>(this VASDataType type)
         where TDataType : DRANOVEXData
     {
         DRANOVEXData created = (DRANOVEXData)Activator.CreateInstance(typeof(TDataType))!;
@@ -31,7 +31,7 @@ internal static class DataConfigExtensions
         return new DeviceDataRule(serializer, self);
     }
 
-    public static DeviceDataRule IsAlwaysImplementedBy<TDataType>(this DRANOVEXDataType type)
+    public static DeviceDataRule IsAlwaysImplementedBy<TDataType>(this VASDataType type)
         where TDataType : DRANOVEXData
     {
         var serializer = type.IsImplementedBy<TDataType>();

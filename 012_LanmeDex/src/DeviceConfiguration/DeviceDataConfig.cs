@@ -32,7 +32,7 @@ namespace LanmeDex.DeviceConfiguration
         /// When several rule sets match, the first one wins and a warning is logged; returns false
         /// with a null definition when none match.
         /// </summary>
-        public static bool TryGetSerializer(DRANOVEXDataType datatype, DRANOVEXDevice device, out DRANOVEXDataSerializer definition)
+        public static bool TryGetSerializer(VASDataType datatype, DRANOVEXDevice device, out DRANOVEXDataSerializer definition)
         {
             var availableDefinitions = definitions
                 .Where(def => def.DataType == datatype);

@@ -17,7 +17,7 @@ namespace LanmeDex.DeviceConfiguration
 {
     public class DataMap : DocumentationNote.Printer, DocumentationNote.Marker
     {
-        public IxdaVel.Types.DRANOVEXDataType DataType { get; init; }
+        public IxdaVel.Types.VASDataType DataType { get; init; }
         public Type Implementation { get; init; }
         public DataBatcher DataBatcher { get; init; }
 
@@ -84,7 +84,7 @@ namespace LanmeDex.DeviceConfiguration
     /// </summary>
     public sealed class DeviceDataMapper : ITypeDocumentation
     {
-        public delegate Failable<DataMap.Qualified> Delegate(HardwareIdentifier device, DRANOVEXDataType type);
+        public delegate Failable<DataMap.Qualified> Delegate(HardwareIdentifier device, VASDataType type);
 
         public DataMap.Qualified[] Rules { get; }
 
@@ -99,7 +99,7 @@ namespace LanmeDex.DeviceConfiguration
                 .Select(q => q.ToString())
                 .ToArray();
 
-        public Failable<DataMap.Qualified> GetDataType(HardwareIdentifier hardware, DRANOVEXDataType type)
+        public Failable<DataMap.Qualified> GetDataType(HardwareIdentifier hardware, VASDataType type)
         {
             // With a single candidate, that rule is returned without checking its qualifiers at
             // all.

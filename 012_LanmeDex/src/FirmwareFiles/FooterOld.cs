@@ -69,19 +69,19 @@ public static class FirmwareFooterEditExtensions {
 public class FirmwareHeader : ByteField {
    private static ByteFieldCtor ctor = CreateConstructor<FirmwareHeader>();
    
-   [ByteCount(32, Endian.HostToSend)]
+   [ByteCount(32, Endian.Little)]
    public string DeviceModel;
-   [ByteCount(32, Endian.HostToSend)]
+   [ByteCount(32, Endian.Little)]
    public string FileType;
-   [ByteCount(3, Endian.HostToSend)]
+   [ByteCount(3, Endian.Little)]
    public ByteArray Version;
-   [ByteCount(16, Endian.HostToSend)]
+   [ByteCount(16, Endian.Little)]
    public string Description;
-   [ByteCount(4, Endian.HostToSend)]
+   [ByteCount(4, Endian.Little)]
    public Int32 Adress;
-   [ByteCount(39, Endian.HostToSend), Reserved]
+   [ByteCount(39, Endian.Little), Reserved]
    public ByteArray _reserved;
-   [ByteCount(2, Endian.HostToSend)]
+   [ByteCount(2, Endian.Little)]
    public Int16 CRC;
 
    /// <summary>

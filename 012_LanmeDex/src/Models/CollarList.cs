@@ -28,12 +28,12 @@ public class CollarList
             .ToList();
     }
 
-    private VASDeviceType getType(int deviceID)
+    private DRANOVEXDeviceType getType(int deviceID)
     {
         // The 0x100 bit is ORed onto the raw code to map it into the VASDeviceType range; for
         // example, code 0x05 becomes 0x105.
         int mask = 0x100 | deviceID;
-        return (VASDeviceType)mask;
+        return (DRANOVEXDeviceType)mask;
     }
 
     private IDeviceIdentifier asIdentifier(ByteArray arr, CommType source)

@@ -9,15 +9,15 @@ namespace LanmeDex.Models;
 [SectorSize(MinAmountPages: 128)]
 public class TemperaturePageData : ByteField
 {
-    [BytePosition(offset: 0, size: 3)]
+    [BytePosition(LSByte: 0, MSByte: 3)]
     public int vit_time;
-    [BytePosition(offset: 4)]
+    [BytePosition(SingleBytePosition: 4)]
     public byte extra_info;
-    [BytePosition(offset: 5)]
+    [BytePosition(SingleBytePosition: 5)]
     public byte data_page_number;
-    [BytePosition(offset: 7, size: 6)]
+    [BytePosition(LSByte: 7, MSByte: 6)]
     public UInt16 record_intervall;
-    [BytePosition(offset: 8, size: 127)]
+    [BytePosition(LSByte: 8, MSByte: 127)]
     public NorleRo.Classes.ByteArray samples;
 
     /// <summary>

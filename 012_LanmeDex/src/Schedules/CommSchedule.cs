@@ -8,5 +8,5 @@ namespace LanmeDex.Schedules;
 /// Models communication schedules, backed by respective serializers for headers and rules.
 /// </summary>
 public sealed class CommSchedule : ScheduleSerializer<ModelFields.Header, ModelFields.RuleHeader, ModelFields.Rule> {
-	public override IxdaVel.Types.DRANOVEXScheduleType Type => IxdaVel.Types.DRANOVEXScheduleType.Communication;
+	public override IxdaVel.Types.VASScheduleType Type => IxdaVel.Types.VASScheduleType.Communication;
 }

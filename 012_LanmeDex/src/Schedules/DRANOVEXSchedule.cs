@@ -22,7 +22,7 @@ namespace LanmeDex.Schedules;
 /// </summary>
 public abstract class DRANOVEXSchedule : DRANOVEXData, IScheduleSerializer {
 	public List<Schedule.Rule> Rules { get; set; }
-	public abstract DRANOVEXScheduleType Type {get;}
+	public abstract VASScheduleType Type {get;}
 	
 	public abstract Validation<DRANOVEXData> DeserializeData(ByteArray input);
 	public abstract ByteArray SerializeData(DRANOVEXData schedule);

@@ -17,7 +17,7 @@ namespace LanmeDex.Schedules;
 /// </summary>
 public sealed class GPSSchedule : DRANOVEXSchedule {
 
-	public override DRANOVEXScheduleType Type => DRANOVEXScheduleType.GPS;
+	public override VASScheduleType Type => VASScheduleType.GPS;
 
 	/// <summary>
 	/// Models a GPS schedule as defined in the Whitepaper

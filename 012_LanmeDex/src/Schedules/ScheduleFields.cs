@@ -19,10 +19,10 @@ public static class ScheduleFields {
     /// Each coordinate takes three big-endian bytes, so one point is six bytes.
     /// </summary>
     public class VFPolygon : ByteField {
-        [ByteCount(3, Endian.BIG)]
+        [ByteCount(3, Endian.Big)]
         public int Longitude;
         
-        [ByteCount(3, Endian.BIG)]
+        [ByteCount(3, Endian.Big)]
         public int Latitude;
     }
 
@@ -73,32 +73,32 @@ public static class ScheduleFields {
         /// <summary>
         /// CRC and Length are both big-endian, so the header is four bytes.
         /// </summary>
-        [ByteCount(2, Endian.BIG)]
+        [ByteCount(2, Endian.Big)]
         public short CRC = 0;
 
-        [ByteCount(2, Endian.BIG)]
+        [ByteCount(2, Endian.Big)]
         public short Length = 0;
     }
 
     public class Sequence : ByteField {
-        [ByteCount(2, Endian.BIG)]
+        [ByteCount(2, Endian.Big)]
         public ushort Offset;
 
-        [ByteCount(2, Endian.BIG)]
+        [ByteCount(2, Endian.Big)]
         public ushort Duration;
 
         /// <summary>
         /// Same as SequenceNoValue plus a three-byte value, seven bytes in all.
         /// </summary>
-        [ByteCount(3, Endian.BIG)]
+        [ByteCount(3, Endian.Big)]
         public int Value = 0;
     }
 
     public class SequenceNoValue : ByteField {
-        [ByteCount(2, Endian.BIG)]
+        [ByteCount(2, Endian.Big)]
         public ushort Offset;
 
-        [ByteCount(2, Endian.BIG)]
+        [ByteCount(2, Endian.Big)]
         public ushort Duration;
     }
 
@@ -106,16 +106,16 @@ public static class ScheduleFields {
     /// Seven bytes: one count byte followed by three big-endian shorts.
     /// </summary>
     public class RuleHeader : ByteField {
-        [ByteCount(1, Endian.BIG)]
+        [ByteCount(1, Endian.Big)]
         public byte SequenceCount = 0;
 
-        [ByteCount(2, Endian.BIG)]
+        [ByteCount(2, Endian.Big)]
         public short StartTime = 0;
     
-        [ByteCount(2, Endian.BIG)]
+        [ByteCount(2, Endian.Big)]
         public short EndTime = 0;
     
-        [ByteCount(2, Endian.BIG)]
+        [ByteCount(2, Endian.Big)]
         public short PeriodLength = 0;
     }
 
@@ -125,13 +125,13 @@ public static class ScheduleFields {
         /// the skip count.
         /// </summary>
         public class Header : ByteField {
-            [ByteCount(2, Endian.BIG)]
+            [ByteCount(2, Endian.Big)]
             public short CRC = 0;
 
-            [ByteCount(1, Endian.BIG)]
+            [ByteCount(1, Endian.Big)]
             public byte Length_LSB = 0;
 
-            [ByteCount(1, Endian.BIG)]
+            [ByteCount(1, Endian.Big)]
             public byte Length_MSB_SkipCount =0;
         }
 
@@ -140,19 +140,19 @@ public static class ScheduleFields {
         /// in all.
         /// </summary>
         public class RuleHeaderSkipCount : ByteField {
-            [ByteCount(1, Endian.BIG)]
+            [ByteCount(1, Endian.Big)]
             public byte SequenceCount = 0;
 
-            [ByteCount(2, Endian.BIG)]
+            [ByteCount(2, Endian.Big)]
             public short StartTime = 0;
         
-            [ByteCount(2, Endian.BIG)]
+            [ByteCount(2, Endian.Big)]
             public short EndTime = 0;
         
-            [ByteCount(1, Endian.BIG)]
+            [ByteCount(1, Endian.Big)]
             public byte SkipCount = 0;
         
-            [ByteCount(2, Endian.BIG)]
+            [ByteCount(2, Endian.Big)]
             public short PeriodLength = 0;
         }
     

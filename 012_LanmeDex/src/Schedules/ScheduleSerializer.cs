@@ -17,15 +17,15 @@ public sealed class ScheduleSerializer {
 	/// <summary>
 	/// Each serializer is created once per type; GPS and satellite GPS share the GPS format.
 	/// </summary>
-	static Dictionary<DRANOVEXScheduleType, Lazy<IScheduleSerializer>> mapping = new () {
-		{DRANOVEXScheduleType.GPS, 			new(new GPSSchedule())},
-		{DRANOVEXScheduleType.SatelliteGPS, 	new(new GPSSchedule())},
-		{DRANOVEXScheduleType.VHF, 			new(new VHFSchedule())},
-		{DRANOVEXScheduleType.Communication,	new(new CommSchedule())},
-		{DRANOVEXScheduleType.Camera, 		new(new CameraSchedule())},
-		{DRANOVEXScheduleType.ExternalSensor,new(new ExtSensorSchedule())},
-		{DRANOVEXScheduleType.Proximity,		new(new ProximitySchedule())},
-		{DRANOVEXScheduleType.VirtualFence,	new(new VFSchedule())}
+	static Dictionary<VASScheduleType, Lazy<IScheduleSerializer>> mapping = new () {
+		{VASScheduleType.GPS, 			new(new GPSSchedule())},
+		{VASScheduleType.SatelliteGPS, 	new(new GPSSchedule())},
+		{VASScheduleType.VHF, 			new(new VHFSchedule())},
+		{VASScheduleType.Communication,	new(new CommSchedule())},
+		{VASScheduleType.Camera, 		new(new CameraSchedule())},
+		{VASScheduleType.ExternalSensor,new(new ExtSensorSchedule())},
+		{VASScheduleType.Proximity,		new(new ProximitySchedule())},
+		{VASScheduleType.VirtualFence,	new(new VFSchedule())}
 	};
 
 	/// <summary>
@@ -33,7 +33,7 @@ public sealed class ScheduleSerializer {
 	/// </summary>
 	/// <param name="input">Binary data input</param>
 	/// <param name="type">Interpretation of data input</param>
-	public DRANOVEXData Deserialize(ByteArray input, DRANOVEXScheduleType type, bool isUser) {
+	public DRANOVEXData Deserialize(ByteArray input, VASScheduleType type, bool isUser) {
 		// Unknown types throw instead of returning empty data.
 		if (mapping.TryGetValue(type, out var impl))
 			return (DRANOVEXData)impl.Value.DeserializeData(input);

@@ -22,5 +22,5 @@ namespace LanmeDex.Schedules;
 /// Models VHF schedules, backed by respective serializers for headers and rules.
 /// </summary>
 public class VHFSchedule : ScheduleSerializer<ModelFields.Header, ModelFields.RuleHeader, ModelFields.RuleNoValue> {
-	public override DRANOVEXScheduleType Type => DRANOVEXScheduleType.VHF;
+	public override VASScheduleType Type => VASScheduleType.VHF;
 }

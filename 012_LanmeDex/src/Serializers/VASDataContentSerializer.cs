@@ -22,7 +22,7 @@ public record VASDataContentSerializer(Type SerializedType)
     /// <summary>
     /// The default yields no values, so a serializer built only from the type produces empty rows.
     /// </summary>
-    private readonly Func<VASData, IEnumerable<object>> rowSerializer = _ => Enumerable.Empty<object>();
+    private readonly Func<DRANOVEXData, IEnumerable<object>> rowSerializer = _ => Enumerable.Empty<object>();
 
     public Type SerializedType
     {
@@ -36,9 +36,9 @@ public record VASDataContentSerializer(Type SerializedType)
         init => properties = value;
     }
 
-    public IEnumerable<object> SerializeRow(VASData data) => RowSerializer(data);
+    public IEnumerable<object> SerializeRow(DRANOVEXData data) => RowSerializer(data);
 
-    internal Func<VASData, IEnumerable<object>> RowSerializer
+    internal Func<DRANOVEXData, IEnumerable<object>> RowSerializer
     {
         get => rowSerializer;
         init => rowSerializer = value;
@@ -47,7 +47,7 @@ public record VASDataContentSerializer(Type SerializedType)
 
 public static class VASDataContentSerializerExtensions
 {
-    public static VASDataContentSerializer GetContentSerializer(this VASData data) => analyzer.Analyze(data.GetType());
+    public static VASDataContentSerializer GetContentSerializer(this DRANOVEXData data) => analyzer.Analyze(data.GetType());
     static VASDataContentAnalyzer analyzer = new VASDataContentAnalyzer();
 }
 
@@ -58,7 +58,7 @@ public class VASDataContentAnalyzer
     public VASDataContentSerializer Analyze(Type someType)
     {
         // Types that are not VASData get no columns and no row values instead of an exception.
-        if (!someType.Is<VASData>()) return new VASDataContentSerializer(someType);
+        if (!someType.Is<DRANOVEXData>()) return new VASDataContentSerializer(someType);
 
         Type type = someType;
         IEnumerable<PropertyInfo> publicProps = type.GetProperties(BindingFlagsSlim.Public);
@@ -93,11 +93,11 @@ public class VASDataContentAnalyzer
 
     private rowSerializer constructSerializer(IEnumerable<PropertyInfo> props)
     {
-        Func<PropertyInfo, Func<VASData, object>> selector = info => data => info.GetValue(data);
+        Func<PropertyInfo, Func<DRANOVEXData, object>> selector = info => data => info.GetValue(data);
         var getters = props.Select(selector);
 
         // Lazy: the getters run through reflection each time the result is enumerated.
-        rowSerializer selector2 = (VASData data) => getters.Select(del => del(data));
+        rowSerializer selector2 = (DRANOVEXData data) => getters.Select(del => del(data));
         return selector2;
     }
 
@@ -106,5 +106,5 @@ public class VASDataContentAnalyzer
     /// </summary>
     private Predicate<PropertyInfo> structureProperties = info => info.PropertyType.Is<IPageAlignment>();
 
-    private delegate IEnumerable<object> rowSerializer(VASData data);
+    private delegate IEnumerable<object> rowSerializer(DRANOVEXData data);
 }

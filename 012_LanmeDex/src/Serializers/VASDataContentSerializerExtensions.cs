@@ -47,18 +47,18 @@ public record BatchedBytePage(int PageNo, ByteArray Value);
 
 public class DebugVASData
 {
-    public DebugVASData(ByteArray input, VASData serialized)
+    public DebugVASData(ByteArray input, DRANOVEXData serialized)
     {
         Input = input;
         Serialized = serialized;
     }
 
     public ByteArray Input { get; }
-    public VASData Serialized { get; }
+    public DRANOVEXData Serialized { get; }
 }
 public class VASDataArraySerializer
 {
-    #region Serializing Inputs to VASData objects
+    #region Serializing Inputs to DRANOVEXData objects
 
     public VASDataArraySerializer(IVASDataSerializer definition)
     {
@@ -71,10 +71,10 @@ public class VASDataArraySerializer
     /// dropped.
     /// </summary>
     public static List<DebugVASData> SerializeDebug<TVASData>(ByteArray input)
-    where TVASData : VASData
+    where TVASData : DRANOVEXData
     {
-        var data = (VASData)Activator.CreateInstance(typeof(TVASData));
-        VASDataSerializer serializer = new VASDataSerializer(data);
+        var data = (DRANOVEXData)Activator.CreateInstance(typeof(TVASData));
+        DRANOVEXDataSerializer serializer = new DRANOVEXDataSerializer(data);
         var pages = VASDataBatcher.Batch(0, serializer, input);
         var map = (ByteArray bytes) => VASDataBatcher.BatchPageEntries(bytes, serializer)
                                                      .SelectNotNull(arr => { var ret = serializer.Serialize(arr); return ret != null ? new DebugVASData(arr, ret) : null; });
@@ -85,10 +85,10 @@ public class VASDataArraySerializer
     }
 
     public static List<VASDataPage> Serialize<TVASData>(ByteArray input)
-        where TVASData: VASData 
+        where TVASData: DRANOVEXData 
     { 
-        var data = (VASData)Activator.CreateInstance(typeof(TVASData)); 
-        VASDataSerializer serializer = new VASDataSerializer(data);
+        var data = (DRANOVEXData)Activator.CreateInstance(typeof(TVASData)); 
+        DRANOVEXDataSerializer serializer = new DRANOVEXDataSerializer(data);
         return Serialize(startPage : 0, input, serializer).ToList();
     }
 
@@ -99,7 +99,7 @@ public class VASDataArraySerializer
     public static IEnumerable<VASDataPage> Serialize(int startPage, ByteArray Input, IVASDataSerializer definition)
     { 
         var batched = VASDataBatcher.Batch(startPage, definition, Input); //convert to batches
-        Cast<ByteArray, List<VASData>> serialize = bytes =>
+        Cast<ByteArray, List<DRANOVEXData>> serialize = bytes =>
         {
             var datas = VASDataBatcher.BatchPageEntries(bytes, definition)
                            .Where(b => !b.AllFF())

@@ -15,7 +15,7 @@ namespace LanmeDex.DeviceDataConfiguration.DataRules
         public IDeviceQualifier Qualifier { get; }
         public DRANOVEXDataSerializer Definition { get; }
 
-        public DRANOVEXDataType DataType => Definition.DataType;
+        public VASDataType DataType => Definition.DataType;
 
         public DeviceDataRule(DRANOVEXDataSerializer definition, IDeviceQualifier qualifier)
         {

@@ -30,12 +30,12 @@ public class StoredCollarData
         var values = typeof(TerminalCollarInfoPacket).GetFields()
             .Where(f => f.TryGetAttribute(out DataTypeAttribute _) && f.FieldType == typeof(int))
             .AsDictionary(f => f.GetCustomAttribute<DataTypeAttribute>().Type, f => (int)f.GetValue(field));
-        values.AddOrUpdate(DRANOVEXDataType.Advertise, 8);
-        if (values.TryGetValue(DRANOVEXDataType.GPSDelta, out int gps))
+        values.AddOrUpdate(VASDataType.Advertise, 8);
+        if (values.TryGetValue(VASDataType.GPSDelta, out int gps))
         {
             // Unlike StoredPageInfo, this uses 14 and rounds down: 100 / 14 gives 7.
             int gpsFix = 14;
-            values[DRANOVEXDataType.GPSDelta] = gps / gpsFix;
+            values[VASDataType.GPSDelta] = gps / gpsFix;
         }
         VersionNumber version = VersionNumber.Deserialize(field.SWVersion);
         var pageData = new StoredCollarData()
@@ -52,6 +52,6 @@ public class StoredCollarData
     /// Defaults stand for an empty record until Deserialize fills them.
     /// </summary>
     public VersionNumber FirmwareVersion { get; private set; } = new VersionNumber();
-    public Dictionary<DRANOVEXDataType, int> StoredData { get; private set; } = new Dictionary<DRANOVEXDataType, int>();
+    public Dictionary<VASDataType, int> StoredData { get; private set; } = new Dictionary<VASDataType, int>();
     public TerminalCollarInfoPacket InfoPacket { get; private set; } = new TerminalCollarInfoPacket();
 }

@@ -16,8 +16,8 @@ namespace DallaDex.Configuration.DeviceBuilders;
 /// </summary>
 public class DataTypeAttribute : Attribute
 {
-    public DRANOVEXDataType Type { get; }
-    public DataTypeAttribute(DRANOVEXDataType type)
+    public VASDataType Type { get; }
+    public DataTypeAttribute(VASDataType type)
     {
         Type = type;
     }
@@ -30,25 +30,25 @@ public class DataTypeAttribute : Attribute
 [FieldSizeAttribute(512)]
 public sealed class TerminalCollarInfoPacket : ByteField
 {
-    [BytePositionAttribute(0, sizeof(int) - 1),DataType(DRANOVEXDataType.GPSDelta)]
+    [BytePositionAttribute(0, sizeof(int) - 1),DataType(VASDataType.GPSDelta)]
     public int GPSFixes;
 
-    [BytePositionAttribute(sizeof(int), sizeof(int) * 2 - 1),DataType(DRANOVEXDataType.ActDelta)]
+    [BytePositionAttribute(sizeof(int), sizeof(int) * 2 - 1),DataType(VASDataType.ActDelta)]
     public int ACTSectors;
 
-    [BytePositionAttribute(sizeof(int) * 2, sizeof(int) * 3 - 1),DataType(DRANOVEXDataType.ActDelta)]
+    [BytePositionAttribute(sizeof(int) * 2, sizeof(int) * 3 - 1),DataType(VASDataType.ActDelta)]
     public int PRXSectors;
 
-    [BytePositionAttribute(sizeof(int) * 3, sizeof(int) * 4 - 1),DataType(DRANOVEXDataType.VitalsDelta)]
+    [BytePositionAttribute(sizeof(int) * 3, sizeof(int) * 4 - 1),DataType(VASDataType.VitalsDelta)]
     public int VITSectors;
 
-    [BytePositionAttribute(sizeof(int) * 4, sizeof(int) * 5 - 1),DataType(DRANOVEXDataType.MitalsDelta)]
+    [BytePositionAttribute(sizeof(int) * 4, sizeof(int) * 5 - 1),DataType(VASDataType.MitalsDelta)]
     public int MITSectors;
 
-    [BytePositionAttribute(sizeof(int) * 5, sizeof(int) * 6 - 1),DataType(DRANOVEXDataType.SepDelta)]
+    [BytePositionAttribute(sizeof(int) * 5, sizeof(int) * 6 - 1),DataType(VASDataType.SepDelta)]
     public int SEPSectors;
 
-    [BytePositionAttribute(sizeof(int) * 6, sizeof(int) * 7 - 1),DataType(DRANOVEXDataType.CSqDelta)]
+    [BytePositionAttribute(sizeof(int) * 6, sizeof(int) * 7 - 1),DataType(VASDataType.CSqDelta)]
     public int CSQSectors;
 
     [BytePositionAttribute(sizeof(int) * 7)]
@@ -82,7 +82,7 @@ public static class TerminalCollarInfoPacketExtension
     /// Writes the value into the first public int field tagged with the given type; if no field has
     /// that tag, nothing is written.
     /// </summary>
-    public static void SetActualValue(this TerminalCollarInfoPacket self, DRANOVEXDataType type, int value)
+    public static void SetActualValue(this TerminalCollarInfoPacket self, VASDataType type, int value)
     {
         foreach (FieldInfo f in typeof(TerminalCollarInfoPacket).GetFields<int>(BindingFlagsSlim.Public))
             if (f.TryGetAttribute<DataTypeAttribute>(out DataTypeAttribute attr) && attr.Type == type)
@@ -96,19 +96,19 @@ public static class TerminalCollarInfoPacketExtension
     /// Pairs each tagged count with its data type, adds a fixed Advertise entry of 8 and turns the
     /// GPS byte count into whole fixes.
     /// </summary>
-    public static IEnumerable<(DRANOVEXDataType type, int items)> StoredPageInfo(this TerminalCollarInfoPacket self)
+    public static IEnumerable<(VASDataType type, int items)> StoredPageInfo(this TerminalCollarInfoPacket self)
     {
-        Dictionary<DRANOVEXDataType, int> values = typeof(TerminalCollarInfoPacket).GetFields()
+        Dictionary<VASDataType, int> values = typeof(TerminalCollarInfoPacket).GetFields()
             .Where(f => f.TryGetAttribute(out DataTypeAttribute _) && f.FieldType == typeof(int))
             .AsDictionary(f => f.GetCustomAttribute<DataTypeAttribute>().Type, f => (int)f.GetValue(self));
-        values.AddOrUpdate(DRANOVEXDataType.Advertise, 8);
-        if (values.TryGetValue(DRANOVEXDataType.GPSDelta, out int gps))
+        values.AddOrUpdate(VASDataType.Advertise, 8);
+        if (values.TryGetValue(VASDataType.GPSDelta, out int gps))
         {
             int gpsFix = 36;
             // Rounds up, so a partial fix still counts: 100 bytes / 36 gives 2 remainder 28, so 3
             // fixes.
             int fixes = gps / gpsFix + (gps % gpsFix != 0 ? 1 : 0);
-            values[DRANOVEXDataType.GPSDelta] = fixes;
+            values[VASDataType.GPSDelta] = fixes;
         }
         return values.KeyValues().Select(kv => (kv.Key, kv.Value));
     }
