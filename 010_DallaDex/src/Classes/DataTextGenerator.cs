@@ -46,7 +46,7 @@ public abstract class DataTextGeneratorBase : TextGenerator<VASDeviceData>
     /// Static header for callers without a VASDeviceData. It uses the device type's friendly name
     /// rather than the DeviceName hook.
     /// </summary>
-    public static string Header(VASDevice device, string DataName)
+    public static string Header(DRANOVEXDevice device, string DataName)
     {
         var id = device;
         var info = device.DeviceType.FriendlyName();

@@ -90,7 +90,7 @@ public class DeviceDataCache
     /// </summary>
     private class pageCache : ICache<IPage, VASDeviceData>
     {
-        public LanmeDex.VASDevice Owner { get; init; }
+        public LanmeDex.DRANOVEXDevice Owner { get; init; }
         private TimedDictionary<int, DataPage> localCache { get; } = new();
         public int Count => localCache.Count;
 

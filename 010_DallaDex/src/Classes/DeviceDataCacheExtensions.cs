@@ -20,7 +20,7 @@ namespace DallaDex.Classes
         /// <summary>
         /// Wraps the pages in a new data object carrying the cache's owner, data type and info.
         /// </summary>
-        static private DRANOVEXDeviceData create(this DeviceDataCache self, IEnumerable<DRANOVEXDataPage> pages) {
+        static private DRANOVEXDeviceData create(this DeviceDataCache self, IEnumerable<VASDataPage> pages) {
             var result = new DRANOVEXDeviceData(self.Owner, self.DataType, self.Info);
             result.Add(pages.ToArray());
 
@@ -32,7 +32,7 @@ namespace DallaDex.Classes
         /// result may be partial or empty.
         /// </summary>
         public static DRANOVEXDeviceData GetAvailable(this DeviceDataCache self, IEnumerable<IPage> pageRequest) {
-            var pages = new List<DRANOVEXDataPage>();
+            var pages = new List<VASDataPage>();
 
             foreach (var page in pageRequest) {
                 if (self.TryGetData(page, out var data)) {
@@ -54,7 +54,7 @@ namespace DallaDex.Classes
                 dataResult = create(self, page.ToSingleElementList());
                 return true;
             } else if (pageRequest.IsRange(out IEnumerable<int> pages) && pages.All(self.IsCached)) {
-                Func<int, DRANOVEXDataPage?> selector = (no) => {
+                Func<int, VASDataPage?> selector = (no) => {
                     if (self.TryGetCache(no, out var p)) {
                         return p;
                     } else return null;

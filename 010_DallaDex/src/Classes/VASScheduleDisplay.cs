@@ -18,7 +18,7 @@ public class VASScheduleDisplay
     /// getRules picks which rule collection of the schedule is printed. Each rule becomes a
     /// numbered "Rules n" node under a root named after the schedule's runtime type.
     /// </summary>
-    public string Generate<TSchedule>(TSchedule schedule, Func<TSchedule, IEnumerable<VASData>> getRules) where TSchedule : VASSchedule
+    public string Generate<TSchedule>(TSchedule schedule, Func<TSchedule, IEnumerable<DRANOVEXData>> getRules) where TSchedule : DRANOVEXSchedule
     {
 
 
@@ -32,14 +32,14 @@ public class VASScheduleDisplay
     }
 
     /// <summary>
-    /// Anything that is not IEnumerable yields nothing. Each element is cast to VASData, so other
+    /// Anything that is not IEnumerable yields nothing. Each element is cast to DRANOVEXData, so other
     /// element types throw.
     /// </summary>
-    IEnumerable<VASData> enumerateValue(object value)
+    IEnumerable<DRANOVEXData> enumerateValue(object value)
     {
         if (value is IEnumerable rules)
         {
-            foreach (VASData rule in rules)
+            foreach (DRANOVEXData rule in rules)
                 yield return rule;
         }
     }
@@ -53,11 +53,11 @@ public class VASScheduleDisplay
 
         var t = prop.PropertyType;
 
-        // Lists of VASData become a nested "Sequences" node. An empty list returns no value, so
+        // Lists of DRANOVEXData become a nested "Sequences" node. An empty list returns no value, so
         // the property is left out of the tree.
         if(t.IsGenericList(out var type))
         {
-            if (type.Is<VASData>())
+            if (type.Is<DRANOVEXData>())
             {
                 var rules = enumerateValue(value);
                 if (rules.Empty())
@@ -100,7 +100,7 @@ public class VASScheduleDisplay
     /// Numbering starts at 1 and is lazy: nodes are built only while the result is being
     /// enumerated. Properties with no value are skipped.
     /// </summary>
-    IEnumerable<TextNode> GenerateValues(IEnumerable<VASData> rules, string Name)
+    IEnumerable<TextNode> GenerateValues(IEnumerable<DRANOVEXData> rules, string Name)
     {
         var i = 1;
         foreach (var rule in rules)

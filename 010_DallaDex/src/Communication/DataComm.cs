@@ -18,7 +18,7 @@ namespace DallaDex.Communication
         /// The read is reported on Accessed and logged through invoke, just like every other device
         /// access.
         /// </summary>
-        public Task<Failable<ByteArray>> ReadData(DRANOVEXDevice device, DRANOVEXDataType dataType, int startSector, int amountSectors)
+        public Task<Failable<ByteArray>> ReadData(DRANOVEXDevice device, VASDataType dataType, int startSector, int amountSectors)
         {
             var context = $"Reading page {startSector} ({dataType})";
             var result = api.ReadData(device.HardwareID, dataType, startSector, amountSectors);

@@ -13,7 +13,7 @@ namespace DallaDex.Communication;
 
 public class DeviceCommandComm : DeviceComm, IDeviceCommandComm
 {
-    public Task<Failable> SendDeviceCommand(VASDevice device, DeviceCommand Command, out IStream<Progress> progress)
+    public Task<Failable> SendDeviceCommand(DRANOVEXDevice device, DeviceCommand Command, out IStream<Progress> progress)
     {
         // Description passed to invoke for this access.
         var info = $"{Command.Name} -> {device}";
@@ -31,15 +31,15 @@ public static class DeviceCommandCommExtensions
 {
     static _logic logic = new();
 
-    public static Task<Failable> ExecuteSequence(this IDeviceCommandComm comm, VASDevice device, DeviceCommandSequence commands) => logic.CommandSequence(comm, device, commands);
+    public static Task<Failable> ExecuteSequence(this IDeviceCommandComm comm, DRANOVEXDevice device, DeviceCommandSequence commands) => logic.CommandSequence(comm, device, commands);
 
-    public static Task<Failable> ExecuteSequence(this IDeviceCommandComm comm, VASDevice device, IEnumerable<ITotallyADeviceCommand> commands) => logic.ExecuteMultipleCommands(comm, device, commands);
+    public static Task<Failable> ExecuteSequence(this IDeviceCommandComm comm, DRANOVEXDevice device, IEnumerable<ITotallyADeviceCommand> commands) => logic.ExecuteMultipleCommands(comm, device, commands);
 
     /// <summary>
     /// Results are pushed entry by entry; with breakOnFailure the stream completes right after the
     /// first failure, skipping the remaining commands.
     /// </summary>
-    public static IPromise<IEntry<Failable>> ExecuteSequenceStream(this IDeviceCommandComm comm, VASDevice device, IEnumerable<IEntry<ITotallyADeviceCommand>> commands, bool breakOnFailure = true)
+    public static IPromise<IEntry<Failable>> ExecuteSequenceStream(this IDeviceCommandComm comm, DRANOVEXDevice device, IEnumerable<IEntry<ITotallyADeviceCommand>> commands, bool breakOnFailure = true)
     {
         var subject = new Promise<IEntry<Failable>>();
 
@@ -73,7 +73,7 @@ public static class DeviceCommandCommExtensions
         /// Single commands must be valid; sequences are run command by command; anything else fails
         /// with an ArgumentException instead of throwing.
         /// </summary>
-        internal async Task<Failable> ExplicitExecute(IDeviceCommandComm comm, VASDevice device, ITotallyADeviceCommand cmd)
+        internal async Task<Failable> ExplicitExecute(IDeviceCommandComm comm, DRANOVEXDevice device, ITotallyADeviceCommand cmd)
         {
             if (cmd is DeviceCommand Command && Command.IsValid) return await comm.SendDeviceCommand(device, Command);
             if (cmd is DeviceCommandSequence comp) return await CommandSequence(comm, device, comp);
@@ -85,7 +85,7 @@ public static class DeviceCommandCommExtensions
         /// Stops at the first invalid or failing command; earlier commands have already been
         /// executed on the device.
         /// </summary>
-        public async Task<Failable> ExecuteMultipleCommands(IDeviceCommandComm comm, VASDevice device, IEnumerable<ITotallyADeviceCommand> commands)
+        public async Task<Failable> ExecuteMultipleCommands(IDeviceCommandComm comm, DRANOVEXDevice device, IEnumerable<ITotallyADeviceCommand> commands)
         {
             foreach (var cmd in commands)
             {
@@ -104,7 +104,7 @@ public static class DeviceCommandCommExtensions
             return true;
         }
 
-        public async Task<Failable> CommandSequence(IDeviceCommandComm comm, VASDevice device, DeviceCommandSequence Sequence)
+        public async Task<Failable> CommandSequence(IDeviceCommandComm comm, DRANOVEXDevice device, DeviceCommandSequence Sequence)
         {
             foreach (var cmd in Sequence)
             {

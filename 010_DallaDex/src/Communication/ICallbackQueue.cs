@@ -21,7 +21,7 @@ namespace DallaDex.Communication
     public interface IDataComm : IDeviceAccessor
     {
         public Task<Failable<ByteArray>> ReadData(DRANOVEXDevice device, DataRequestToken token);
-        public Task<Failable<ByteArray>> ReadData(DRANOVEXDevice device, DRANOVEXDataType dataType, int startSector, int amountSectors);
+        public Task<Failable<ByteArray>> ReadData(DRANOVEXDevice device, VASDataType dataType, int startSector, int amountSectors);
     }
 
     /// <summary>

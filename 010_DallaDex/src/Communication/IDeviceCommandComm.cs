@@ -14,7 +14,7 @@ public interface IDeviceCommandComm
     /// The progress stream is handed out alongside the task so callers can follow a running
     /// command.
     /// </summary>
-    Task<Failable> SendDeviceCommand(VASDevice device, DeviceCommand Command, out IStream<Progress> progress);
+    Task<Failable> SendDeviceCommand(DRANOVEXDevice device, DeviceCommand Command, out IStream<Progress> progress);
 }
 
 public static class IDeviceCommandCommExtension
@@ -22,5 +22,5 @@ public static class IDeviceCommandCommExtension
     /// <summary>
     /// Overload for callers that do not need the progress stream.
     /// </summary>
-    public static Task<Failable> SendDeviceCommand(this IDeviceCommandComm self, VASDevice device, DeviceCommand Command) => self.SendDeviceCommand(device, Command, out _);
+    public static Task<Failable> SendDeviceCommand(this IDeviceCommandComm self, DRANOVEXDevice device, DeviceCommand Command) => self.SendDeviceCommand(device, Command, out _);
 }

@@ -10,7 +10,7 @@ namespace DallaDex.Communication;
 /// </summary>
 public interface IDeviceParameterDry
 {
-    Task<Failable<ParameterList>> Read(VASDevice device, ParameterList list);
+    Task<Failable<ParameterList>> Read(DRANOVEXDevice device, ParameterList list);
 
-    Task<Failable> Write(VASDevice device, ParameterList list);
+    Task<Failable> Write(DRANOVEXDevice device, ParameterList list);
 }

@@ -14,7 +14,7 @@ namespace DallaDex.Communication;
 /// </summary>
 public sealed class ParameterComm : DeviceComm, IParameterComm
 {
-    public async Task<Failable<ParameterList>> Read(VASDevice device, ParameterList list)
+    public async Task<Failable<ParameterList>> Read(DRANOVEXDevice device, ParameterList list)
     {
         // The raw bytes are converted using the requested list's user/factory kind.
         var rawResult = await ReadRawResult(device, list);
@@ -23,14 +23,14 @@ public sealed class ParameterComm : DeviceComm, IParameterComm
         return convertToParameterList(list, rawResult.Value);
     }
 
-    public Task<Failable<ByteArray>> ReadRawResult(VASDevice device, ParameterList list)
+    public Task<Failable<ByteArray>> ReadRawResult(DRANOVEXDevice device, ParameterList list)
     {
         var info = $"Reading {list.Name} from {device}";
         var access = api.ReadParameter(device.HardwareID, list.Serialize());
         return invoke(access, device, info);
     }
 
-    public async Task<Failable> Write(VASDevice device, ParameterList list)
+    public async Task<Failable> Write(DRANOVEXDevice device, ParameterList list)
     {
         var info = $"Writing {list.Name} to {device}";
 

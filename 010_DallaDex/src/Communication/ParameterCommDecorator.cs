@@ -18,7 +18,7 @@ public class ParameterCommDecorator : DeviceComm, IParameterComm, IDecorator<IPa
         Underlying = comm;
     }
 
-    public virtual Task<Failable<ParameterList>> Read(VASDevice device, ParameterList list) => Underlying.Read(device, list);
+    public virtual Task<Failable<ParameterList>> Read(DRANOVEXDevice device, ParameterList list) => Underlying.Read(device, list);
 
-    public virtual Task<Failable> Write(VASDevice device, ParameterList list) => Underlying.Write(device, list);
+    public virtual Task<Failable> Write(DRANOVEXDevice device, ParameterList list) => Underlying.Write(device, list);
 }

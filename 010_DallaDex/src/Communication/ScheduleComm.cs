@@ -19,18 +19,18 @@ namespace DallaDex.Communication
     /// </summary>
     public class ScheduleResult
     {
-        public DRANOVEXScheduleType Type { get; set; }
+        public VASScheduleType Type { get; set; }
         public bool IsUser { get; set; }
         public ByteArray Data { get; set; }
     }
     public class ScheduleAccess : DeviceAccessControl
     {
-        public DeviceAccessFunction<ByteArray> ReadSchedule(DRANOVEXScheduleType type,bool IsUser)
+        public DeviceAccessFunction<ByteArray> ReadSchedule(VASScheduleType type,bool IsUser)
             => new ((access) =>
             {
                 return HardwareDeviceAccess.Access(access,api => api.ReadSchedule(access.Device, type, IsUser), nameof(ReadSchedule));
             });
-        public DeviceAccessFunction WriteSchedule(DRANOVEXScheduleType type, ByteArray schedule, bool IsUser)
+        public DeviceAccessFunction WriteSchedule(VASScheduleType type, ByteArray schedule, bool IsUser)
             => new((access) =>
             {
                 return HardwareDeviceAccess.Access(access,api => api.WriteSchedule(access.Device, schedule, type, IsUser), nameof(WriteSchedule));
@@ -44,7 +44,7 @@ namespace DallaDex.Communication
         => new (async access =>
         {
             List<DeviceBackup.Schedule> results = new();
-            foreach (var scheudleType in Enums.GetValues<DRANOVEXScheduleType>())
+            foreach (var scheudleType in Enums.GetValues<VASScheduleType>())
             {
                 var factory = await ReadSchedule(scheudleType, false).Invoke(access);
                 

@@ -9,7 +9,7 @@ namespace DallaDex.DataAccess
     /// Connection data read from the device, giving its protocol version, buffer sizes and a test
     /// memory location.
     /// </summary>
-    public class ConnectToken : VASData<ConnectTokenField>, IBufferLimits
+    public class ConnectToken : DRANOVEXData<ConnectTokenField>, IBufferLimits
     {
         public int ProtocolVersion { get => _data.ProtocolVersion; }
         public ushort InBufferSize => _data.InBufferSize;

@@ -7,4 +7,4 @@ namespace DallaDex.DataAccess;
 /// Used to store datafiles for project management storage
 /// </summary>
 /// <param name="Type">The type of device data</param>
-public record DataFile(DRANOVEXDataType Type, FilePath File);
+public record DataFile(VASDataType Type, FilePath File);

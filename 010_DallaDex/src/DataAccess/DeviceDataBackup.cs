@@ -101,8 +101,8 @@ public class DeviceDataBackup
                 {
                     switch (dataType)
                     {
-                        case DRANOVEXDataType.EventLog:
-                        case DRANOVEXDataType.StimLog:
+                        case VASDataType.EventLog:
+                        case VASDataType.StimLog:
                             continue;
                     }
                     if (content.Value <= 0) continue;
@@ -149,8 +149,8 @@ public class DeviceDataBackup
             {
                 switch (dataType)
                 {
-                    case DRANOVEXDataType.EventLog:
-                    case DRANOVEXDataType.StimLog:
+                    case VASDataType.EventLog:
+                    case VASDataType.StimLog:
                         continue;
                 }
                 if (content.Value <= 0) continue;

@@ -7,5 +7,5 @@ namespace DallaDex.DataAccess
     /// <summary>
     /// Maps a data type and a device to a file path.
     /// </summary>
-    public delegate FilePath FileProvider(DRANOVEXDataType Type, IDeviceIdentifier Device);
+    public delegate FilePath FileProvider(VASDataType Type, IDeviceIdentifier Device);
 }

@@ -174,7 +174,7 @@ public class TerminalBackupAccess
             // step records 2 pages.
             var data = result.Value.Batch(512, false, false).Where(b => !b.All00()).FlattenArray();
 
-            if (Type != DRANOVEXDataType.None)
+            if (Type != VASDataType.None)
             {
                // Overwrites the stored page count for this type with the number of non-empty
                // 512-byte blocks actually kept, so the saved info packet matches the saved data.
@@ -256,7 +256,7 @@ public class TerminalBackupAccess
 
          foreach (var data in collar.Data)
          {
-            var type = (DRANOVEXDataType)data.Type;
+            var type = (VASDataType)data.Type;
 
             report($"{collarID} : {type} data");
             // The write result is not examined, so one failed type does not stop the remaining

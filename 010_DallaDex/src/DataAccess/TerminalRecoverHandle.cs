@@ -9,7 +9,7 @@ namespace DallaDex.DataAccess;
 
 public class TerminalRecoverHandle
 {
-	public virtual async Task<Failable<TerminalBackup>> ProvideTerminalData(VASDevice terminal, FilePath backupFile)
+	public virtual async Task<Failable<TerminalBackup>> ProvideTerminalData(DRANOVEXDevice terminal, FilePath backupFile)
 	{
 		if (JsonFile.TryRead(backupFile, out TerminalBackup source))
 		{
@@ -33,7 +33,7 @@ public class TerminalRecoverHandle
 	/// <summary>
 	/// Reads the whole file as a single collar entry, not as a terminal backup.
 	/// </summary>
-	public virtual async Task<Failable<TerminalBackup.StoredCollar>> ProvideCollarData(VASDevice terminal, FilePath backupFile)
+	public virtual async Task<Failable<TerminalBackup.StoredCollar>> ProvideCollarData(DRANOVEXDevice terminal, FilePath backupFile)
 	{
 		if (JsonFile.TryRead(backupFile, out TerminalBackup.StoredCollar source))
 		{

@@ -93,7 +93,11 @@ namespace DallaDex.Devices
         }
 
 
-        public Filter<IDeviceIdentifier> DeviceFilter { get; set; }
+        /// <summary>
+        /// Shared by every registration; a program sets it once at start. By default every device
+        /// passes.
+        /// </summary>
+        public static Filter<IDeviceIdentifier> DeviceFilter { get; set; } = new();
         /// <summary>
         /// Removes by the device's own HardwareID; a device stored under a different key stays.
         /// </summary>

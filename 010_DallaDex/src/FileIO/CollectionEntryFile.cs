@@ -9,7 +9,7 @@ namespace DallaDex.FileIO
     /// <summary>
     /// File-backed named entries; UnusedID gives an id not yet taken.
     /// </summary>
-    public interface ICollectionEntryFile<TType> : IChangeableValue<IReadOnlyList<TType>> where TType : IEntry
+    public interface ICollectionEntryFile<TType> : ICanChange<IReadOnlyList<TType>> where TType : IEntry
     {
         public bool Contains(string name);
 
@@ -23,7 +23,7 @@ namespace DallaDex.FileIO
     /// <summary>
     /// Collection file that replaces its items in one save.
     /// </summary>
-    public interface IBulkCollectionFile<TType> : ICollectionFile<TType>, IChangeableValue<IReadOnlyList<IEntry<TType>>>
+    public interface IBulkCollectionFile<TType> : ICollectionFile<TType>, ICanChange<IReadOnlyList<IEntry<TType>>>
     {
         void Save(IReadOnlyList<TType> newItems);
     }

@@ -13,7 +13,7 @@ public class SerializableDeviceScope : SerializableContent
 	/// </summary>
 	public static implicit operator DeviceIdentifier(SerializableDeviceScope serialized) 
 	{
-		var devType = (VASDeviceType)(int)serialized.DeviceType;
+		var devType = (DRANOVEXDeviceType)(int)serialized.DeviceType;
 		var commType = (CommType)(int)serialized.CommType;
         return new(serialized.DeviceID, devType, commType);
 	}

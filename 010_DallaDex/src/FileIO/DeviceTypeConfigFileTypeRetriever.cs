@@ -10,7 +10,7 @@ public class DeviceTypeConfigTypeRetriever
     /// <summary>
     /// Reads the stored type list, or writes the given defaults and returns them the first time.
     /// </summary>
-    public (VASDeviceType, string)[] FileOrInit(params (VASDeviceType, string)[] init) 
+    public (DRANOVEXDeviceType, string)[] FileOrInit(params (DRANOVEXDeviceType, string)[] init) 
     {
         var file = new DeviceTypeConfigFile();
         if (file.Exists() && file.TryRead(out var defined))
@@ -23,7 +23,7 @@ public class DeviceTypeConfigTypeRetriever
 
 public class DeviceTypeConfigFile : FileBase
 {
-	public static (VASDeviceType, string)[] Cached(params (VASDeviceType, string)[] init) 
+	public static (DRANOVEXDeviceType, string)[] Cached(params (DRANOVEXDeviceType, string)[] init) 
     {
         var file = new DeviceTypeConfigFile();
         if (file.Exists() && file.TryRead(out var defined))
@@ -41,7 +41,7 @@ public class DeviceTypeConfigFile : FileBase
 	/// <summary>
 	/// Returns false only when the file is missing; parse errors are not caught here.
 	/// </summary>
-	public bool TryRead(out IEnumerable<(VASDeviceType, string)>? defined) 
+	public bool TryRead(out IEnumerable<(DRANOVEXDeviceType, string)>? defined) 
 	{
 		defined = null;
 		if (!Exists()) return false;
@@ -53,7 +53,7 @@ public class DeviceTypeConfigFile : FileBase
         return true;
 	}
 
-	public void Save(IEnumerable<(VASDeviceType, string)> defined) 
+	public void Save(IEnumerable<(DRANOVEXDeviceType, string)> defined) 
 	{
 		var lines = serializer.Serialize(defined);
 		

@@ -314,14 +314,14 @@ namespace DallaDex.FileIO
     public class DeviceTypeConfigFileSerializer
     {
         private string padded(char c) => $"{PADDING}{c}{PADDING}";
-        private string serialize(Types.VASDeviceType type, string name = "")
+        private string serialize(Types.DRANOVEXDeviceType type, string name = "")
         {
             if (name == "") name = type.FriendlyName() ?? "";
             // Example: a type with value 5, named Foo, with friendly name Bar, serializes to
             // "0x0005 - Foo = Bar".
             return $"0x{(int)type:X4}{padded('-')}{type}{padded('=')}{name}";
         }
-        public IEnumerable<string> Serialize(IEnumerable<(Types.VASDeviceType, string)> types)
+        public IEnumerable<string> Serialize(IEnumerable<(Types.DRANOVEXDeviceType, string)> types)
         {
             var lines = new List<string>();
             lines.AddRange(FileHeader);
@@ -335,10 +335,10 @@ namespace DallaDex.FileIO
             return lines;
         }
 
-        private Optional<(Types.VASDeviceType, string)> deserialize(string line)
+        private Optional<(Types.DRANOVEXDeviceType, string)> deserialize(string line)
         {
             var name = "";
-            var getname = new Types.Map<Types.VASDeviceType, string>(type => name == "" ? type.FriendlyName() ?? "" : name);
+            var getname = new Types.Map<Types.DRANOVEXDeviceType, string>(type => name == "" ? type.FriendlyName() ?? "" : name);
             // Only a line with exactly one "=" takes its name part. With no "=" or more than one,
             // the whole line is searched for an ID and the friendly name is used.
             var pair = line.Split('=').ToList();
@@ -359,7 +359,7 @@ namespace DallaDex.FileIO
             }
             return new();
         }
-        public IEnumerable<(Types.VASDeviceType, string)> Deserialize(IEnumerable<string> lines)
+        public IEnumerable<(Types.DRANOVEXDeviceType, string)> Deserialize(IEnumerable<string> lines)
         {
             return lines.Select(l => l.Trim())
                         .WhereNotPredicate(line => line == "" || line.StartsWith(COMMENT))
@@ -370,9 +370,9 @@ namespace DallaDex.FileIO
         private const string COMMENT = "//";
         private const char PADDING = ' ';
         static string[] FileHeader;
-        static List<Types.VASDeviceType> serializeableTypes;
-        static Dictionary<string, Types.VASDeviceType> typeNames;
-        static Dictionary<string, Types.VASDeviceType> typeIDs;
+        static List<Types.DRANOVEXDeviceType> serializeableTypes;
+        static Dictionary<string, Types.DRANOVEXDeviceType> typeNames;
+        static Dictionary<string, Types.DRANOVEXDeviceType> typeIDs;
         static DeviceTypeConfigFileSerializer()
         {
             MultiLineText fileHeader = new MultiLineText();
@@ -384,7 +384,7 @@ namespace DallaDex.FileIO
             FileHeader = fileHeader.ToArray();
             // Undefined is appended explicitly because the filter removes it, but it must still be
             // listed in the file.
-            serializeableTypes = Enums.GetValues<Types.VASDeviceType>().Where(type => type.IsDefined()).Concat(Types.VASDeviceType.Undefined.ToSingleElementList()).ToList();
+            serializeableTypes = Enums.GetValues<Types.DRANOVEXDeviceType>().Where(type => type.IsDefined()).Concat(Types.DRANOVEXDeviceType.Undefined.ToSingleElementList()).ToList();
             typeNames = serializeableTypes.ToDictionary(t => $"{t}", t => t);
             typeIDs = serializeableTypes.ToDictionary(t => $"0x{(int)t:X4}", t => t);
         }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LanmeDex.IO.FileIO.Interfaces;
 using NorleRo.Attributes;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;

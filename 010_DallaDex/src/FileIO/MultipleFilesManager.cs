@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LanmeDex.IO.FileIO.Interfaces;
 using NorleRo.Attributes;
 using NorleRo.EF;
 using NorleRo.Extensions;

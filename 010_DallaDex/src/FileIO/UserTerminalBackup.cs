@@ -50,7 +50,7 @@ namespace DallaDex.FileIO
                 return [];
             }
 
-            TerminalBackup createBackupFile(VASDevice device, DeviceTelemetry telemetry)
+            TerminalBackup createBackupFile(DRANOVEXDevice device, DeviceTelemetry telemetry)
             {
                 return new TerminalBackup();
             }
@@ -60,7 +60,7 @@ namespace DallaDex.FileIO
             /// Stops at the first failure of telemetry or the list call; a failure on one collar is
             /// only reported and the loop goes on.
             /// </summary>
-            public async Task<Failable<TerminalBackup>> BackupTerminal(VASDevice device, INotifications? notification = null)
+            public async Task<Failable<TerminalBackup>> BackupTerminal(DRANOVEXDevice device, INotifications? notification = null)
             {
                 notification ??= INotifications.Null;
                 notification.Notify("Backup Device Configuration");
@@ -108,7 +108,7 @@ namespace DallaDex.FileIO
                 return backup;
             }
 
-            public Task<TerminalBackup.StoredCollar> BackupUpStoredCollarData(VASDevice device, TerminalBackup.StoredCollar collar)
+            public Task<TerminalBackup.StoredCollar> BackupUpStoredCollarData(DRANOVEXDevice device, TerminalBackup.StoredCollar collar)
             {
                 return Task.FromResult(collar);
             }
@@ -121,12 +121,12 @@ namespace DallaDex.FileIO
         {
             static ParameterWriteAccess writeParameter = new ParameterWriteAccess();
 
-            async Task<Failable> StoreCollarID(VASDevice device, uint collarID)
+            async Task<Failable> StoreCollarID(DRANOVEXDevice device, uint collarID)
             {
                 return new Exception("help");
             }
 
-            async Task<Failable> VerifyCollarList(VASDevice device, uint[] collars)
+            async Task<Failable> VerifyCollarList(DRANOVEXDevice device, uint[] collars)
             {
                 return new Exception("help");
             }
@@ -142,7 +142,7 @@ namespace DallaDex.FileIO
             /// Factory config is written before user config; a factory failure ends the restore,
             /// while a user failure is only reported.
             /// </summary>
-            public async Task<Failable> RestoreTerminal(VASDevice device, TerminalBackup backup, Read.INotifications? notification = null)
+            public async Task<Failable> RestoreTerminal(DRANOVEXDevice device, TerminalBackup backup, Read.INotifications? notification = null)
             {
                 notification ??= Read.INotifications.Null;
 
@@ -174,7 +174,7 @@ namespace DallaDex.FileIO
                 return null;
             }
 
-            public async Task<Failable> RestoreCollarData(VASDevice device, DeviceBuilders.StoredCollarData collar, Read.INotifications? notification = null)
+            public async Task<Failable> RestoreCollarData(DRANOVEXDevice device, DeviceBuilders.StoredCollarData collar, Read.INotifications? notification = null)
             {
                 foreach (var item in collar.StoredData)
                 {

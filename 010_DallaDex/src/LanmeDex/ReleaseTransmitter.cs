@@ -16,7 +16,7 @@ public class ReleaseTransmitter : TerminalDevice, IMutableHardwareID, IHasBootlo
 {
 	public static ReleaseTransmitter Mock(uint id)  
 		=> new ReleaseTransmitter(
-			new HardwareIdentifier(id, VASDeviceType.Mock, CommType.Noop, new CommIdentifier()),
+			new HardwareIdentifier(id, DRANOVEXDeviceType.Mock, CommType.Noop, new CommIdentifier()),
 			new SoftwareIdentifier(CommType.Noop));
 
 	/// <summary>
@@ -46,7 +46,7 @@ public class ReleaseTransmitter : TerminalDevice, IMutableHardwareID, IHasBootlo
 	/// </summary>
 	private RFRemoteStick StickAlias() 
 	{
-		var device = new DeviceIdentifier(DeviceID, VASDeviceType.RemoteEBox, CommType.RFStick);
+		var device = new DeviceIdentifier(DeviceID, DRANOVEXDeviceType.RemoteEBox, CommType.RFStick);
 		var hwID = device.AsHardwareDevice(HardwareID.CommIdentifier);
 		return new RFRemoteStick(hwID, SoftwareID);
 	}
@@ -56,7 +56,7 @@ public class ReleaseTransmitter : TerminalDevice, IMutableHardwareID, IHasBootlo
 	public Optional<DeviceTime> SystemTime {get; } = new Optional<DeviceTime>();
 
 	public ReleaseTransmitter(HardwareIdentifier deviceID, SoftwareIdentifier softwareID) : base(deviceID, softwareID) {}
-	public override IDeviceIdentifier CreateDevice(uint dropOff) => new DeviceIdentifier(dropOff, VASDeviceType.HandCollar, CommType.SubG);
+	public override IDeviceIdentifier CreateDevice(uint dropOff) => new DeviceIdentifier(dropOff, DRANOVEXDeviceType.HandCollar, CommType.SubG);
 	/// <summary>
 	/// Any 'B' anywhere in the serial number marks the device as being in bootloader mode.
 	/// </summary>

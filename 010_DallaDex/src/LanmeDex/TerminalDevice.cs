@@ -25,7 +25,7 @@ public class TerminalDevice : ControlDevice
 	/// Only the first entry with the collar's ID is dropped; the registered device then goes to the
 	/// front.
 	/// </summary>
-	public void Replace(IDeviceIdentifier collar, VASDevice registratedDevice) 
+	public void Replace(IDeviceIdentifier collar, DRANOVEXDevice registratedDevice) 
 	{
 		storedDevices.RemoveFirstWhere(stored => stored.ID == collar.ID);
 		AddDevice(registratedDevice);
@@ -37,14 +37,14 @@ public class TerminalDevice : ControlDevice
     /// </summary>
     public void AddDevice(IDeviceIdentifier identifier) => storedDevices.Insert(0, identifier);
 
-	public virtual IDeviceIdentifier CreateDevice(uint collarID) => new DeviceIdentifier(collarID, VASDeviceType.HandCollar|VASDeviceType.ControlTerminal, CommType.RFRS);
+	public virtual IDeviceIdentifier CreateDevice(uint collarID) => new DeviceIdentifier(collarID, DRANOVEXDeviceType.HandCollar|DRANOVEXDeviceType.ControlTerminal, CommType.RFRS);
 }
 
 public static class TerminalDeviceExtensions
 {
 	/// <summary>
-	/// Returns only the stored entries that are registered VASDevice instances.
+	/// Returns only the stored entries that are registered DRANOVEXDevice instances.
 	/// </summary>
-	public static IEnumerable<VASDevice> RegistratedCollars(this TerminalDevice self) 
-		=> self.StoredDevices.SelectType<VASDevice>();
+	public static IEnumerable<DRANOVEXDevice> RegistratedCollars(this TerminalDevice self) 
+		=> self.StoredDevices.SelectType<DRANOVEXDevice>();
 }

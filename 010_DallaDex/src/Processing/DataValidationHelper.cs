@@ -26,7 +26,7 @@ public class DataValidationHelper
     const int HeaderSize = 512;
 
     public DRANOVEXDevice Device { get; private set; }
-    DRANOVEXDataType type => content.DataType;
+    VASDataType type => content.DataType;
     IPageAlignment alignment => content.Alignment;
 
     public bool HasHeader { get; private set; }

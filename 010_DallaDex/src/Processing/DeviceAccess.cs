@@ -21,10 +21,10 @@ namespace DallaDex.Processing;
 /// </summary>
 public interface IDeviceAccess : IEventSource, IEntry, IHasID, IScope, IMayHaveName, ICancelation
 {
-    VASDevice Device { get; }
-    void SetHardware(VASDevice mutation);
+    DRANOVEXDevice Device { get; }
+    void SetHardware(DRANOVEXDevice mutation);
 
-    public static IDeviceAccess Create(VASDevice device) =>
+    public static IDeviceAccess Create(DRANOVEXDevice device) =>
         new DeviceAccess(IEventSource.Create(""), device);
 
     public static IDeviceAccess Create(HardwareIdentifier device) =>
@@ -41,7 +41,7 @@ public class DeviceAccess : Traceable, IDeviceAccess, ICancelation
 {
     private readonly IEventSource source;
 
-    public VASDevice Device { get; set; }
+    public DRANOVEXDevice Device { get; set; }
     public bool CancelationRequested { get; set; }
 
 
@@ -50,11 +50,11 @@ public class DeviceAccess : Traceable, IDeviceAccess, ICancelation
     /// <summary>
     /// Without a source, cancelation is handled by the local composite.
     /// </summary>
-    public DeviceAccess(VASDevice Device) : base() {
+    public DeviceAccess(DRANOVEXDevice Device) : base() {
         this.Device = Device;
     }
 
-    public DeviceAccess(IEventSource source, VASDevice device) : base(source) 
+    public DeviceAccess(IEventSource source, DRANOVEXDevice device) : base(source) 
     {
         this.source = source;
         Device = device;
@@ -101,7 +101,7 @@ public class DeviceAccess : Traceable, IDeviceAccess, ICancelation
         cancelation.Cancel();
     }
 
-    public void SetHardware(VASDevice mutation) => Device = mutation;
+    public void SetHardware(DRANOVEXDevice mutation) => Device = mutation;
 
 }
 
@@ -111,7 +111,7 @@ public static class CrappyAccessBusExtension
     /// The new access is chained to self, so it shares self's cancelation but targets a different
     /// device.
     /// </summary>
-    public static IDeviceAccess AccessDevice(this IDeviceAccess self, VASDevice changeDevice) => 
+    public static IDeviceAccess AccessDevice(this IDeviceAccess self, DRANOVEXDevice changeDevice) => 
         new DeviceAccess(self, 
                          changeDevice);
 

@@ -22,11 +22,11 @@ public static class HardwareDeviceAccess
 
 
     /// <summary>
-    /// A HardwareIdentifier that is not a VASDevice is wrapped as an unregistered device, so an
+    /// A HardwareIdentifier that is not a DRANOVEXDevice is wrapped as an unregistered device, so an
     /// access can be built for any hardware.
     /// </summary>
     private static IDeviceAccess createLocalAccess(HardwareIdentifier device) => 
-            device is VASDevice localdevice 
+            device is DRANOVEXDevice localdevice 
                 ? IDeviceAccess.Create(localdevice)
                 : IDeviceAccess.Create(new UnregistratedDevice(device));
 
@@ -47,10 +47,10 @@ public static class HardwareDeviceAccess
                  .Invoke(self, token ?? IEventSource.Create(""));
 
 
-    public static Task<Failable> Invoke(this DeviceAccessFunction self, VASDevice device) => 
+    public static Task<Failable> Invoke(this DeviceAccessFunction self, DRANOVEXDevice device) => 
         self.Invoke(createLocalAccess(device));
 
-    public static Task<Failable<TResult>> Invoke<TResult>(this DeviceAccessFunction<TResult> self, VASDevice device) => 
+    public static Task<Failable<TResult>> Invoke<TResult>(this DeviceAccessFunction<TResult> self, DRANOVEXDevice device) => 
         self.Invoke(createLocalAccess(device));
 
     /// <summary>

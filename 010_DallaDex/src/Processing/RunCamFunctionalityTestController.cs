@@ -142,7 +142,7 @@ namespace DallaDex.Processing
             int diff = postAmount - preAmount;
             // A difference of zero yields a page with no entries.
             var diffDatas = postTestData.TakeLastEntries(diff);
-            DRANOVEXDataPage diffData = new DRANOVEXDataPage(postTestData.TotalPages, postTestData.DataType, postTestData.Info.SerializedType, diffDatas.ToList());
+            VASDataPage diffData = new VASDataPage(postTestData.TotalPages, postTestData.DataType, postTestData.Info.SerializedType, diffDatas.ToList());
             DRANOVEXDeviceData data= new DRANOVEXDeviceData(postTestData.Owner, postTestData.DataType, postTestData.Info);
             data.Add(diffData);
             return data;
@@ -153,7 +153,7 @@ namespace DallaDex.Processing
         /// </summary>
         DeviceAccessDelegate<DRANOVEXDeviceData> getLastPages(DRANOVEXDevice runCamm, int amount) =>  new DeviceAccessDelegate<DRANOVEXDeviceData>(async access =>
         {   
-            LastPageRequestToken dataRequest = new LastPageRequestToken(DRANOVEXDataType.FunctionalityTestResult, amount);
+            LastPageRequestToken dataRequest = new LastPageRequestToken(VASDataType.FunctionalityTestResult, amount);
             return await dataTask.readPages(runCamm, dataRequest).Invoke(access);
         });
         /// <summary>

@@ -24,14 +24,14 @@ namespace DallaDex.Communication.Data
         /// <summary>
         /// Only acceleration and magnetometer data files carry a binary header.
         /// </summary>
-        public static Predicate<DRANOVEXDataType> DataTypeWithHeader { get; } = type => type switch
+        public static Predicate<VASDataType> DataTypeWithHeader { get; } = type => type switch
         {
-            DRANOVEXDataType.Acceleration => true,
-            DRANOVEXDataType.Magnetometer => true,
+            VASDataType.Acceleration => true,
+            VASDataType.Magnetometer => true,
             _ => false
         };
 
-        public DeviceAccessFunction<ByteArray> GenerateDataHeader(DRANOVEXDataType dataType) => async access =>
+        public DeviceAccessFunction<ByteArray> GenerateDataHeader(VASDataType dataType) => async access =>
         {
             // Uses the firmware version already known on the device and only queries
             // identification when none is set.
@@ -59,12 +59,12 @@ namespace DallaDex.Communication.Data
             return headerSerializer.Value.Serializer(header);
         };
 
-        private static string FlavourText(BinDataFileHeader header, IDeviceIdentifier device, VersionNumber fwVersion, DRANOVEXDataType dataType)
+        private static string FlavourText(BinDataFileHeader header, IDeviceIdentifier device, VersionNumber fwVersion, VASDataType dataType)
         {
             string dataName = dataType switch
             {
-                DRANOVEXDataType.Acceleration => "Acceleration Data File",
-                DRANOVEXDataType.Magnetometer => "Magnetometer Data File",
+                VASDataType.Acceleration => "Acceleration Data File",
+                VASDataType.Magnetometer => "Magnetometer Data File",
                 _ => $"{dataType} Data File"
             };
 

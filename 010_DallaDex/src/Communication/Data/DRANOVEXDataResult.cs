@@ -11,6 +11,6 @@ namespace DallaDex.Communication.Data
     public class DRANOVEXDataResult
     {
         public DRANOVEXDevice Owner { get; }
-        public DRANOVEXDataPage Data { get; }
+        public VASDataPage Data { get; }
     }
 }

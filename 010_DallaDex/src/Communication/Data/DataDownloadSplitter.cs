@@ -116,7 +116,7 @@ public sealed class DataDownloadSplitter
     private int preferedPageCount(IDataContent content)
     {
         var multiplier = PreferedAmountPages / SECTOR_MINIMUM;
-        if (content.DataType == DRANOVEXDataType.DATABASE && multiplier > 10)
+        if (content.DataType == VASDataType.DATABASE && multiplier > 10)
         {
             multiplier = 10;
         }

@@ -55,7 +55,7 @@ public class DataAccess
             request = rel.ToAbsolute(content.NormalizeToPages());
         }
 
-        if (access.Device is not VASDevice device)
+        if (access.Device is not DRANOVEXDevice device)
         {
             return new Exception($"{access.Device} not a registrated device");
         }

@@ -7,7 +7,7 @@ namespace DallaDex.Communication.Data;
 /// </summary>
 public class DeviceDataContent : Dictionary<VASDataType, IDataContent>
 {
-    public NorleRo.Types.HardwareIdentifier Owner { get; set; } = LanmeDex.VASDevice.UNDEFINED;
+    public NorleRo.Types.HardwareIdentifier Owner { get; set; } = LanmeDex.DRANOVEXDevice.UNDEFINED;
 }
 /// <summary>
 /// Marks a data type whose content failed to resolve; GetDataContent turns it into its Error

@@ -11,7 +11,7 @@ namespace DallaDex.Configuration.DeviceBuilders;
 
 public class CollarList : List<IDeviceIdentifier>
 {
-    public VASDevice Owner { get; init; } = VASDevice.UNDEFINED;
+    public DRANOVEXDevice Owner { get; init; } = DRANOVEXDevice.UNDEFINED;
 
 
     #region Factory
@@ -56,7 +56,7 @@ public class CollarList : List<IDeviceIdentifier>
     /// Matching is by ID, and only the first stored match is removed; the registered device is then
     /// placed at the front.
     /// </summary>
-    public void Replace(IDeviceIdentifier collar, VASDevice registratedDevice)
+    public void Replace(IDeviceIdentifier collar, DRANOVEXDevice registratedDevice)
     {
         this.RemoveFirstWhere((stored) => stored.ID == collar.ID);
         AddDevice(registratedDevice);

@@ -30,8 +30,8 @@ public abstract class CollarListBuilderBase
     /// <summary>
     /// Type codes that are not recognised map to the Undefined type instead of failing.
     /// </summary>
-    protected VASDeviceType findType(int value)
-        => DeviceTypeQuery.TryFindType(value, out VASDeviceType type)
+    protected DRANOVEXDeviceType findType(int value)
+        => DeviceTypeQuery.TryFindType(value, out DRANOVEXDeviceType type)
             ? type
             : DeviceTypeQuery.Undefined;
     #endregion

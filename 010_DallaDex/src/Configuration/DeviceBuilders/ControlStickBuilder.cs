@@ -25,13 +25,13 @@ public class ControlStickBuilder : DeviceBuilder<ControlDevice>
         if (packet.Failed)
         { return packet.Exception; }
 
-        VASDeviceType type = access.Device.DeviceType;
+        DRANOVEXDeviceType type = access.Device.DeviceType;
 
         // Each stick type has its own info packet layout; other types give null.
         ParameterList? parameterList = type switch
         {
-            VASDeviceType.RFRemoteStick => (RFStickInfoPacket.Create(packet)).ParameterList,
-            VASDeviceType.BluetoothLE_Stick => (BLEStickInfoPacket.Create(packet)).ParameterList,
+            DRANOVEXDeviceType.RFRemoteStick => (RFStickInfoPacket.Create(packet)).ParameterList,
+            DRANOVEXDeviceType.BluetoothLE_Stick => (BLEStickInfoPacket.Create(packet)).ParameterList,
             _ => null
         };
 
@@ -45,8 +45,8 @@ public class ControlStickBuilder : DeviceBuilder<ControlDevice>
         // the two differ.
         return type switch
         {
-            VASDeviceType.RFRemoteStick => new RFRemoteStick(access.Device, softwareIdentifier),
-            VASDeviceType.BluetoothLE_Stick => new BLE_Stick(access.Device, softwareIdentifier),
+            DRANOVEXDeviceType.RFRemoteStick => new RFRemoteStick(access.Device, softwareIdentifier),
+            DRANOVEXDeviceType.BluetoothLE_Stick => new BLE_Stick(access.Device, softwareIdentifier),
             _ => new DeviceBuilderException($"{type} is not a supported control device")
         };
     }

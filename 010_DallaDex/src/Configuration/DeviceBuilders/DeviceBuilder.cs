@@ -7,15 +7,15 @@ using NorleRo.Types;
 
 namespace DallaDex.Configuration.DeviceBuilders;
 
-public abstract class DeviceBuilder<TDevice> : IDeviceBuilder where TDevice : VASDevice
+public abstract class DeviceBuilder<TDevice> : IDeviceBuilder where TDevice : DRANOVEXDevice
 {
-    #region VASDevice Builder
+    #region DRANOVEXDevice Builder
     #region Factory
     /// <summary>
     /// Traced under the builder type and the device's comm identifier; the typed result is widened
-    /// to VASDevice.
+    /// to DRANOVEXDevice.
     /// </summary>
-    public async Task<Failable<VASDevice>> BuildDevice(IDeviceAccess access)
+    public async Task<Failable<DRANOVEXDevice>> BuildDevice(IDeviceAccess access)
     {
         using var _ = Trace.StartActivity(access, $"{GetType().Name}({access.Device.CommIdentifier})");
 
@@ -24,7 +24,7 @@ public abstract class DeviceBuilder<TDevice> : IDeviceBuilder where TDevice : VA
         if (deviceResult.Failed)
         { return deviceResult.Exception; }
 
-        return (VASDevice)deviceResult.Value;
+        return (DRANOVEXDevice)deviceResult.Value;
     }
     #endregion
     #endregion

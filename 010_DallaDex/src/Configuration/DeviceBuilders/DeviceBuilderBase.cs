@@ -10,7 +10,7 @@ namespace DallaDex.Configuration.DeviceBuilders;
 
 public abstract class DeviceBuilderBase : IDeviceBuilder
 {
-    #region VASDevice Builder
+    #region DRANOVEXDevice Builder
     #region Fields
 
     static IdentificationBuilder identificationBuilder = new IdentificationBuilder();
@@ -19,12 +19,12 @@ public abstract class DeviceBuilderBase : IDeviceBuilder
 
     #region Factory
     /// <summary>
-    /// An access that is already a VASDevice skips identification; any other access is identified
+    /// An access that is already a DRANOVEXDevice skips identification; any other access is identified
     /// first, and a failed identification ends the build.
     /// </summary>
-    public async Task<Failable<VASDevice>> BuildDevice(IDeviceAccess hardware)
+    public async Task<Failable<DRANOVEXDevice>> BuildDevice(IDeviceAccess hardware)
     {
-        VASDevice? device = hardware as VASDevice;
+        DRANOVEXDevice? device = hardware as DRANOVEXDevice;
 
         if (device is null)
         {
@@ -33,7 +33,7 @@ public abstract class DeviceBuilderBase : IDeviceBuilder
             if (identityResult.Failed)
             { return identityResult.Exception; }
 
-            device = (VASDevice)identityResult;
+            device = (DRANOVEXDevice)identityResult;
         }
 
         return await Build(hardware, device);
@@ -46,7 +46,7 @@ public abstract class DeviceBuilderBase : IDeviceBuilder
     /// <summary>
     /// Gets the identified device together with the access used to reach the hardware.
     /// </summary>
-    public abstract Task<Failable<VASDevice>> Build(IDeviceAccess access, VASDevice device);
+    public abstract Task<Failable<DRANOVEXDevice>> Build(IDeviceAccess access, DRANOVEXDevice device);
 
     public abstract bool CanBuild(HardwareIdentifier id);
     #endregion
@@ -56,14 +56,14 @@ public abstract class DeviceBuilderBase : IDeviceBuilder
     /// <summary>
     /// Wraps the message in a DeviceBuilderException as a failed result.
     /// </summary>
-    protected Failable<VASDevice> _fail(string msg)
-        => Failable.Error<VASDevice>(new DeviceBuilderException(msg));
+    protected Failable<DRANOVEXDevice> _fail(string msg)
+        => Failable.Error<DRANOVEXDevice>(new DeviceBuilderException(msg));
 
     /// <summary>
     /// Keeps the original exception as the inner exception and reuses its message.
     /// </summary>
-    protected Failable<VASDevice> _fail(Failable fail)
-        => Failable.Error<VASDevice>(new DeviceBuilderException(fail.Exception.Message, fail.Exception));
+    protected Failable<DRANOVEXDevice> _fail(Failable fail)
+        => Failable.Error<DRANOVEXDevice>(new DeviceBuilderException(fail.Exception.Message, fail.Exception));
 
     #endregion
 }

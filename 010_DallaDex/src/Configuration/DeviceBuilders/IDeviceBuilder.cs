@@ -13,7 +13,7 @@ public interface IDeviceBuilder
 {
     public bool CanBuild(HardwareIdentifier id);
 
-    Task<Failable<VASDevice>> BuildDevice(IDeviceAccess device);
+    Task<Failable<DRANOVEXDevice>> BuildDevice(IDeviceAccess device);
 }
 
 
@@ -23,7 +23,7 @@ public static class IDeviceBuilderExtensions
     /// Checks CanBuild first and returns a failure instead of calling the builder for hardware it
     /// does not support.
     /// </summary>
-    public static async Task<Failable<VASDevice>> BuildDevice(this IDeviceBuilder self, IDeviceAccess device)
+    public static async Task<Failable<DRANOVEXDevice>> BuildDevice(this IDeviceBuilder self, IDeviceAccess device)
         => !self.CanBuild(device.Device)
         ? new DeviceBuilderException($"{device} not supported {self.GetType().Name}")
         : await self.BuildDevice(device);

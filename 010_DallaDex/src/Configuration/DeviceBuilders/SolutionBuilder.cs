@@ -20,9 +20,9 @@ public sealed class SolutionBuilder : EnumerableObject<IDeviceBuilder>, IDeviceB
     /// Uses the first builder that accepts the device; if none does, the result is a failure, not
     /// an exception.
     /// </summary>
-    public Task<Failable<VASDevice>> BuildDevice(IDeviceAccess device)
+    public Task<Failable<DRANOVEXDevice>> BuildDevice(IDeviceAccess device)
         => items.TryGet((builder) => builder.CanBuild(device.Device), out IDeviceBuilder builder)
             ? builder.BuildDevice(device)
-            : Task.FromResult(Failable.Error<VASDevice>(new DeviceBuilderException($"{device} not supported")));
+            : Task.FromResult(Failable.Error<DRANOVEXDevice>(new DeviceBuilderException($"{device} not supported")));
 
 }

@@ -11,14 +11,14 @@ namespace DallaDex.Configuration.DeviceLists;
 /// </summary>
 internal static class DeviceListSelector
 {
-    static IDeviceList<VASDevice> SourceList => ContentLibrary.DeviceList;
+    static IDeviceList<DRANOVEXDevice> SourceList => ContentLibrary.DeviceList;
 
 
     public class Select<TOther>
         : DeviceList<TOther>
-        where TOther : VASDevice
+        where TOther : DRANOVEXDevice
     {
-        public Select(Predicate<VASDevice>? filter = null)
+        public Select(Predicate<DRANOVEXDevice>? filter = null)
         {
             // A null filter selects every device.
             filter = filter ?? ((_) => true);
@@ -42,9 +42,9 @@ internal static class DeviceListSelector
         }
     }
 
-    public class Where : DeviceList<VASDevice>
+    public class Where : DeviceList<DRANOVEXDevice>
     {
-        public Where(Predicate<VASDevice> clause)
+        public Where(Predicate<DRANOVEXDevice> clause)
         {
             SourceList
                 .Subscribe((devices) =>
@@ -58,12 +58,12 @@ internal static class DeviceListSelector
     }
 
     public class Single<TOther> : Voidable<TOther>, IDisposable
-        where TOther : VASDevice
+        where TOther : DRANOVEXDevice
     {
         /// <summary>
         /// Holds one device of the requested type, chosen from the library-wide device list.
         /// </summary>
-        public Single(Predicate<VASDevice>? filter = null)
+        public Single(Predicate<DRANOVEXDevice>? filter = null)
         {
             filter = filter ?? ((_) => true);
 

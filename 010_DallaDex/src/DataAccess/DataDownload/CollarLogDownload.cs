@@ -40,7 +40,7 @@ public sealed class CollarLogDownload {
         return new DeviceAccessFunction(async (IDeviceAccess access) => {
             LanmeDex.DRANOVEXDevice device = access.Device;
             Failable<DeviceDataContent> dataContent = await HardwareDeviceAccess.InvokeTraced<DeviceDataContent>(access, (DeviceAccessAPI api) => {
-                return api.Data.DataContent.GetDataContent(new DRANOVEXDataType[] { DRANOVEXDataType.CSQLog, DRANOVEXDataType.DebugLog });
+                return api.Data.DataContent.GetDataContent(new VASDataType[] { VASDataType.CSQLog, VASDataType.DebugLog });
             }, "Download","access");
             if (dataContent.Failed) {
                 return dataContent.Exception;
@@ -50,13 +50,13 @@ public sealed class CollarLogDownload {
 
             // A log type missing from the content leaves its page list empty, so that type
             // contributes no pages and no progress steps.
-            if (dataContent.Value.TryGetValue(DRANOVEXDataType.CSQLog, out logHeaders)) {
+            if (dataContent.Value.TryGetValue(VASDataType.CSQLog, out logHeaders)) {
                 csqPages = splitter.SplitRequest(logHeaders, device.CommType);
             }
 
             List<IPage> debugPages = new List<LanmeDex.Data.IPage>();
             IDataContent debugHeaders;
-            if (dataContent.Value.TryGetValue(DRANOVEXDataType.DebugLog, out debugHeaders)) {
+            if (dataContent.Value.TryGetValue(VASDataType.DebugLog, out debugHeaders)) {
                 debugPages = splitter.SplitRequest(debugHeaders, device.CommType);
             }
 
@@ -66,14 +66,14 @@ public sealed class CollarLogDownload {
 
             // Debug log pages are downloaded before CSQ pages; if any debug page fails, the CSQ
             // log is never requested.
-            Failable debugLogDownload = await download(DRANOVEXDataType.DebugLog, access, debugPages, action ?? delegate (ByteArray data) {
+            Failable debugLogDownload = await download(VASDataType.DebugLog, access, debugPages, action ?? delegate (ByteArray data) {
                 sink.Increment(CollarLog.FromDebugLog.Serialize(data));
                 return;
             });
             if (debugLogDownload.Failed) {
                 return debugLogDownload.Exception;
             }
-            return await download(DRANOVEXDataType.CSQLog, access, csqPages, forwardCSQ ?? delegate (ByteArray data) {
+            return await download(VASDataType.CSQLog, access, csqPages, forwardCSQ ?? delegate (ByteArray data) {
                 sink.Increment(CollarLog.FromCSQ.Serialize(data));
                 return;
             });
@@ -88,7 +88,7 @@ public sealed class CollarLogDownload {
     /// Reads pages in order and forwards each as it arrives; it stops at the first failed page, so
     /// earlier pages are already forwarded. An empty page list succeeds.
     /// </summary>
-    private async Task<Failable> download(DRANOVEXDataType type, IDeviceAccess access, IEnumerable<IPage> pages, Action<ByteArray> forward) {
+    private async Task<Failable> download(VASDataType type, IDeviceAccess access, IEnumerable<IPage> pages, Action<ByteArray> forward) {
         foreach (IPage curr in pages) {
             Failable<ByteArray> failable = await HardwareDeviceAccess.Access<ByteArray>(access, (DriverEndpoint api) => {
                 return api.ReadData(access.Device, type, curr.PageNumber, curr.AmountPages);

@@ -64,7 +64,7 @@ namespace LanmeDex.Data
     [DebuggerDisplay("{debuggerDisplay}")]
     public class DRANOVEXDeviceData : DataPage
     {
-        public DRANOVEXDataType       DataType     { get; init; }
+        public VASDataType       DataType     { get; init; }
         public DRANOVEXDevice         Owner        { get; init; } = DRANOVEXDevice.UNDEFINED;
 
         public IDataDeserializer Deserializer { get; }
@@ -74,9 +74,9 @@ namespace LanmeDex.Data
         /// Shared instance with no bytes, page 1, and the undefined owner and type.
         /// </summary>
         public static DRANOVEXDeviceData Empty { get; } =
-            new DRANOVEXDeviceData(1, DRANOVEXDataType.Undefined, IDataDeserializer.Empty, new ByteArray());
+            new DRANOVEXDeviceData(1, VASDataType.Undefined, IDataDeserializer.Empty, new ByteArray());
 
-        public DRANOVEXDeviceData(int pageNumber, DRANOVEXDataType type, IDataDeserializer deserializer, ByteArray data)
+        public DRANOVEXDeviceData(int pageNumber, VASDataType type, IDataDeserializer deserializer, ByteArray data)
             : base(pageNumber, data)
         {
             AmountPages     = data.Length % 512;

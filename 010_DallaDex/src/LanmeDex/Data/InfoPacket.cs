@@ -71,7 +71,7 @@ public class RFStickInfoPacket : InfoPacketBase
 
 		// Reads the raw board bytes as a version and tags them as a RemoteEBox PCB, then turns
 		// that back into bytes for the parameter.
-		var parsedPCB = new PCBType(VASDeviceType.RemoteEBox, versionSerializer.ToTarget(BoardType)); 
+		var parsedPCB = new PCBType(DRANOVEXDeviceType.RemoteEBox, versionSerializer.ToTarget(BoardType)); 
 
 		addParameter(ParameterDefinitions.SYSTEM._03_PCBType, pcbSerializer.FromTarget(parsedPCB));
 		addParameter(ParameterDefinitions.SYSTEM._08_FWVersion, FWVersion);
