@@ -1,7 +1,6 @@
 using System.Reactive.Subjects;
 using Microsoft.AspNetCore.Components;
 using NorleRo.Extensions;
-using NorleRo.Models;
 
 namespace FrontEnd.Razor.Base;
 

@@ -1,7 +1,6 @@
 using FrontEnd.Razor.Base;
 using System.Diagnostics;
 using NorleRo.CleanUp;
-using NorleRo.ListExhange;
 
 namespace FrontEnd.Razor.Base;
 

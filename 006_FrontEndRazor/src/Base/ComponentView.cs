@@ -1,4 +1,3 @@
-using FrontEnd.Razor.Utils;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using System.Reactive.Disposables;

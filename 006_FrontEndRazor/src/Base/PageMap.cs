@@ -1,5 +1,4 @@
 using System.Reflection;
-using FrontEnd.Razor.Utils;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using NorleRo.Classes;

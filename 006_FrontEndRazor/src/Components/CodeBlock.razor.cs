@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using NorleRo.Parsers.CodeFormatting;
+using static NorleRo.Parsers.CodeFormatting;
 using static FrontEnd.Razor.Base.ComponentView;
 
 namespace FrontEnd.Razor.Components;

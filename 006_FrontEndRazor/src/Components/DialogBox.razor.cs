@@ -5,7 +5,6 @@ using System.Reactive.Subjects;
 using System.Reactive.Linq;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
-using NorleRo.Utilities;
 
 namespace FrontEnd.Razor.Components;
 

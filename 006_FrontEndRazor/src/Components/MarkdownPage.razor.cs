@@ -4,10 +4,9 @@ using Microsoft.AspNetCore.Components.Rendering;
 using System.Collections;
 using System.Xml.Linq;
 using NorleRo.Interfaces;
-using NorleRo.Parsers.CodeFormatting;
+using static NorleRo.Parsers.CodeFormatting;
 using NorleRo.Parsers.MD;
 using NorleRo.Reactive;
-using NorleRo.Utilities;
 using static NorleRo.Parsers.MD.Markdown;
 
 namespace FrontEnd.Razor.Components;

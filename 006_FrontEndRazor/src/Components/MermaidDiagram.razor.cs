@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
-using NorleRo.Parsers.MD.Plugins;
 
 namespace FrontEnd.Razor.Components;
 

@@ -11,7 +11,7 @@ namespace Fronend.Modules;
 
 public interface IDeviceService
 {
-    IDeviceList<LanmeDex.VASDevice> ConnectedDevices { get; }
+    IDeviceList<LanmeDex.DRANOVEXDevice> ConnectedDevices { get; }
 }
 
 public class DeviceServices : AppModule, IDeviceService
@@ -20,7 +20,7 @@ public class DeviceServices : AppModule, IDeviceService
 
     public SolutionBuilder SolutionBuilder { get; init; } = new();
 
-    public IDeviceList<LanmeDex.VASDevice> ConnectedDevices { get; private set; }
+    public IDeviceList<LanmeDex.DRANOVEXDevice> ConnectedDevices { get; private set; }
 
     /// <summary>
     /// The content library must be enabled before DeviceList.AllDevices is read.

@@ -1,7 +1,7 @@
 using IxdaVel.Driver;
 using IxdaVel.Driver.Classes;
 using IxdaVel.Driver.Externals;
-using IxdaVel.IHardwareServices;
+using static IxdaVel.IHardwareServices;
 using IxdaVel.HelperTypes;
 using NorleRo.Classes;
 using NorleRo.Reactive;

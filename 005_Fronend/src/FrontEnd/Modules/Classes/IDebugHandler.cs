@@ -4,6 +4,11 @@ using FrontEnd.Razor.Components;
 namespace FrontEnd.Modules.Classes;
 
 /// <summary>
+/// A simulation or watcher that a DebugModule hands its binding to.
+/// </summary>
+public interface IDebugHandler { }
+
+/// <summary>
 /// Handlers that need only the app binding.
 /// </summary>
 public interface IDebugHandler<TAppBinding> : IDebugHandler

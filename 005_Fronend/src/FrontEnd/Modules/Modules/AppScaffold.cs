@@ -19,8 +19,6 @@ namespace FrontEnd.Modules.Modules
 
 	using IxdaVel;
 
-	using LanmeDex.Database;
-	using LanmeDex.Database.Classes;
 
 	using NorleRo.CleanUp;
 	using NorleRo.Extensions;
@@ -28,7 +26,6 @@ namespace FrontEnd.Modules.Modules
 	using NorleRo.Interfaces;
 	using NorleRo.Linq;
 	using NorleRo.MetaProgramming.Reflection;
-	using NorleRo.MetaProgramming.Sourcecode;
 	using NorleRo.Parsers;
 	using NorleRo.Reactive;
 	using NorleRo.Reflexion;

@@ -1,5 +1,5 @@
 using FrontEnd.Razor.Components;
-using FrontEnd.Razor.Components.SoftwareUpdate;
+using static FrontEnd.Razor.Components.SoftwareUpdate;
 using Fronend.Modules;
 using FrontEnd.Razor.Base;
 using Microsoft.Extensions.DependencyInjection;
