@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 using DevUI.Dependencies;
 using NorleRo.Generics;
 

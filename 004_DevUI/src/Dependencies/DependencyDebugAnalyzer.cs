@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 using System.Diagnostics;
 using System.Reflection;
 using NorleRo.Classes;

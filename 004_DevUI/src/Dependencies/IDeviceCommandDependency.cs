@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 using DallaDex.Communication;
 
 namespace DevUI.Dependencies

@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 namespace DevUI.Dependencies
 {
     public interface IScopeDependency : IDependency

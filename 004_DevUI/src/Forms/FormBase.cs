@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

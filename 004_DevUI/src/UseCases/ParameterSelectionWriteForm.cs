@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 using NorleRo.Types;
 
 namespace DevUI.UseCases; 

@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 using DevUI.Controls;
 using DevUI.Dependencies;
 using NorleRo.CleanUp;

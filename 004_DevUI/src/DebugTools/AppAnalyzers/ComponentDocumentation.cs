@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Aga.Controls.Tree;
-using DebugHelper;
 using DevUI.Bindings;
 using NorleRo.Classes;
 using NorleRo.CleanUp;

@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 using NorleRo.Types;
 using NorleRo.Classes;
 using NorleRo.Interfaces;

@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 namespace DevUI.UserControls.DeviceSearch;
 
 using System;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Subjects;
-using DebugHelper;
 using DevUI.Formating;
 using DevUI.Interface_Extensions;
 using LanmeDex.Data;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Aga.Controls.Tree.NodeControls;
-using DebugHelper;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Generics;

@@ -1,4 +1,3 @@
-using DebugHelper;
 using NorleRo.CleanUp;
 
 namespace DevUI.GUI_Elements.TreeView.Types;
