@@ -1,3 +1,4 @@
+using WF = System.Windows.Forms;
 using DevUI.Controls;
 using DevUI.Controls.Forms;
 using DevUI.Logging;
@@ -72,6 +73,13 @@ namespace DevUI.FormBuilders
 
             private Action<Action> Invoke;
 
+            public mainForm(Form form)
+            {
+                Form = form;
+                Handle = form.Handle;
+                Invoke = form.InvokeOrCallOrWhatever;
+            }
+
             public void ShowDialog(Form other) => Invoke(() => other.ShowDialog(this));
 
             public void Show(Form other) => Invoke(() => other.Show(this));
@@ -110,6 +118,35 @@ namespace DevUI.FormBuilders
         #region private stuff
 
         private SyncFlag closingFlag = new SyncFlag(nameof(closingFlag)); // the first scope to claim the sync flag will dispose after close
+
+        /// <summary>
+        /// The first form launched becomes the main form and runs the message loop until it closes;
+        /// later forms are shown owned by the main form, as a dialog when the options ask for one.
+        /// </summary>
+        private void launchForm(FormHandle handle, FormLaunchOptions options)
+        {
+            var form = handle.FormControl;
+            saveAndRestoreWindowState(handle);
+
+            if (MainIsRunning)
+            {
+                if (options.AsDialog)
+                    main.Value.ShowDialog(form);
+                else
+                    main.Value.Show(form);
+                return;
+            }
+
+            main = IOptional.Set(new mainForm(form));
+            try
+            {
+                WF.Application.Run(form);
+            }
+            finally
+            {
+                main = IOptional.Empty<mainForm>();
+            }
+        }
 
         /// <summary>not saving if it is maximized or minimized</summary>
         private void saveAndRestoreWindowState(FormHandle handle)

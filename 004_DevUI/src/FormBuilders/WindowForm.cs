@@ -1,3 +1,4 @@
+using WF = System.Windows.Forms;
 using DevUI.Controls;
 using DevUI.Controls.Forms;
 using DevUI.WinForms.Forms;

@@ -82,6 +82,20 @@ namespace DevUI.Forms
             preconstructed.Value = panel;
         }
 
+        /// <summary>
+        /// Builds the predefined panel, else a new TPanel; the launcher runs once the hosting form
+        /// exists, so Info reaches that form.
+        /// </summary>
+        public override Control BuildPanel()
+        {
+            Control panel = preconstructed.HasValue ? preconstructed.Value : Activator.CreateInstance<TPanel>();
+            FormCreated.WaitOne(() => COMPILE_MIDDLEWARE_MAGIC((TPanelInterface)(object)panel));
+
+            var constructed = generatePanel(panel);
+            constructed.Panel.MinimumSize = constructed.MinimumSize;
+            return constructed.Panel;
+        }
+
         private ConstructedPanel generatePanel(Control panel)
         {
             // Without a processing bar the panel is returned unwrapped.

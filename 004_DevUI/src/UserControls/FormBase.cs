@@ -24,9 +24,25 @@ public abstract class FormBase : Component, IFormConstructor
 {
     internal FormBindingHandle Binding { get; } = new ();
     protected ParentInfo Info => Binding.FormInfo;
-    public abstract ConstructedPanel BuildPanel();
+    public abstract Control BuildPanel();
+    ConstructedPanel IFormConstructor.BuildPanel() => BuildPanel();
+    public virtual Size? FormSize => null;
     public virtual bool IsDialog => false;
     public virtual string FormTitle { get; }
+
+    /// <summary>
+    /// Notified once the hosting form has been created and shown.
+    /// </summary>
+    protected Signal FormCreated => Binding.FormCreated;
+
+    /// <summary>
+    /// Centre of the hosting form on the screen, read at the time of the call.
+    /// </summary>
+    public Point LocationCenterParent()
+    {
+        var form = Binding.FormInfo.ParentForm;
+        return new Point(form.Left + form.Width / 2, form.Top + form.Height / 2);
+    }
 
     /// <summary>
     /// The callback runs only after OnFormCreated fires, through the parent form's invoke helper.

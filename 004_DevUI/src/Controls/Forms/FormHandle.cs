@@ -30,6 +30,20 @@ public partial class FormHandle : Scope
             FormControl.InvokeOrCallOrWhatever(FormControl.Close);
             Dispose();
         });
+    /// <summary>
+    /// The handle ends with its form: a close that is not cancelled disposes the scope.
+    /// </summary>
+    private void onFormClosing(object? sender, FormClosingEventArgs e)
+    {
+        if (!e.Cancel)
+            Dispose();
+    }
+
+    /// <summary>
+    /// Runs once, when the form first becomes visible.
+    /// </summary>
+    private void onVisibilityChanged() => formActive.Notify();
+
     public override void Dispose()
     {
         base.Dispose();

@@ -54,5 +54,32 @@ namespace DevUI.WinForms.Forms
 
             return handle;
         }
+
+        /// <summary>
+        /// Hands the form to the constructor's binding: the form's ParentInfo, close requests, dropped
+        /// files, and the created signal once the form is shown.
+        /// </summary>
+        private void setUpMiddleWare(FormHandle handle, FormBindingHandle binding)
+        {
+            var form = handle.FormControl;
+            binding.FormInfo = new ParentInfo(form);
+            binding.CloseRequest.Subscribe(handle.Close).DisposeWith(handle);
+
+            if (binding.DragAndDrop.HasValue)
+            {
+                var onDrop = binding.DragAndDrop.Value;
+                form.AllowDrop = true;
+                form.DragEnter += (ss, ee) => ee.Effect = ee.Data.GetDataPresent(System.Windows.Forms.DataFormats.FileDrop)
+                    ? System.Windows.Forms.DragDropEffects.Copy
+                    : System.Windows.Forms.DragDropEffects.None;
+                form.DragDrop += (ss, ee) =>
+                {
+                    if (ee.Data.GetData(System.Windows.Forms.DataFormats.FileDrop) is string[] paths)
+                        onDrop(paths);
+                };
+            }
+
+            form.Shown += (ss, ee) => binding.FormCreated.Notify();
+        }
     }
 }
