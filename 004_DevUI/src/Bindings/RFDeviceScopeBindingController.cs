@@ -22,10 +22,10 @@ namespace DevUI.Bindings {
     /// </summary>
     public class RFDeviceScopeBindingController : DisposableObject {
 
-        private BindingProviderSource<VASDeviceType> typeSource;
+        private BindingProviderSource<DRANOVEXDeviceType> typeSource;
         private BindingProviderSource<IDeviceIdentifier> scopeSource;
 
-        public IBindingProvider<VASDeviceType> DeviceTypeBinding => typeSource;
+        public IBindingProvider<DRANOVEXDeviceType> DeviceTypeBinding => typeSource;
 
         public IBindingProvider<IDeviceIdentifier> DeviceScopeBinding => scopeSource;
 
@@ -42,31 +42,31 @@ namespace DevUI.Bindings {
         /// </summary>
         private ManualResetEventSlim updateLock = new ManualResetEventSlim(true);
 
-        private Dictionary<VASDeviceType, List<IEntry<IDeviceIdentifier>>> lookup
-            = new Dictionary<VASDeviceType, List<IEntry<IDeviceIdentifier>>>();
+        private Dictionary<DRANOVEXDeviceType, List<IEntry<IDeviceIdentifier>>> lookup
+            = new Dictionary<DRANOVEXDeviceType, List<IEntry<IDeviceIdentifier>>>();
 
         private RFDeviceScopeBindingController()
         {
-            typeSource = new BindingProviderSource<VASDeviceType>(default(VASDeviceType));
+            typeSource = new BindingProviderSource<DRANOVEXDeviceType>(default(DRANOVEXDeviceType));
             // Until the first update, the ID list holds one "Any ID" entry for the default device
             // type.
-            scopeSource = new BindingProviderSource<IDeviceIdentifier>(anyIDEntry(default(VASDeviceType)));
+            scopeSource = new BindingProviderSource<IDeviceIdentifier>(anyIDEntry(default(DRANOVEXDeviceType)));
         }
 
         public RFDeviceScopeBindingController(ICollectionFile<IDeviceIdentifier> scopes,
-                                              IObservableList<VASDevice> deviceList) : this()
+                                              IObservableList<DRANOVEXDevice> deviceList) : this()
         {
             void _update(IEnumerable<IDeviceIdentifier> available)
             {
                 AvailableScopes = available.ToList();
-                updateBindings(AvailableScopes, out List<IEntry<VASDeviceType>> groupBindings, out lookup);
+                updateBindings(AvailableScopes, out List<IEntry<DRANOVEXDeviceType>> groupBindings, out lookup);
                 typeSource.UpdateSource(groupBindings);
             }
 
             /////
             /// When the device type is updated, we update the available bindings in selectList from field.
             /////
-            void _typeChanged(VASDeviceType type)
+            void _typeChanged(DRANOVEXDeviceType type)
             {
                 // This relies on updateBindings adding a lookup key for every type entry it
                 // creates, ANY_DEVICE included. Any other type throws KeyNotFoundException.
@@ -97,7 +97,7 @@ namespace DevUI.Bindings {
 
             var sourceChanges = Disposables.Collect(
                 scopes.Value.OnChanged(_fetchAndUpdate, true),
-                ((ICanChange<IReadOnlyList<VASDevice>>)deviceList).Subscribe(devices => _fetchAndUpdate(), true));
+                ((ICanChange<IReadOnlyList<DRANOVEXDevice>>)deviceList).Subscribe(devices => _fetchAndUpdate(), true));
 
             var scopeSelect = typeSource.Selected.Select(p => p.Value).Subscribe(_typeChanged, true);
             var typeSelect = scopeSource.Selected.Subscribe(_selChange, true);
@@ -105,21 +105,21 @@ namespace DevUI.Bindings {
             Disposables.Collect(sourceChanges, scopeSelect, typeSelect).DisposeWith(this);
         }
 
-        private IEntry<VASDeviceType> typeEntry(VASDeviceType type)
-            => new Entry<VASDeviceType>((int)type, type == VASDeviceType.ANY_DEVICE ? "Any Device" : type.ToString(), type);
+        private IEntry<DRANOVEXDeviceType> typeEntry(DRANOVEXDeviceType type)
+            => new Entry<DRANOVEXDeviceType>((int)type, type == DRANOVEXDeviceType.ANY_DEVICE ? "Any Device" : type.ToString(), type);
 
-        private IEntry<IDeviceIdentifier> anyIDEntry(VASDeviceType type)
+        private IEntry<IDeviceIdentifier> anyIDEntry(DRANOVEXDeviceType type)
             => ((IDeviceIdentifier)new DeviceIdentifier(0, type, CommType.ANY_TYPE)).AsEntry("Any ID");
 
         private void updateBindings(IEnumerable<IDeviceIdentifier> fileScopes,
-                                    out List<IEntry<VASDeviceType>> groupBindings,
-                                    out Dictionary<VASDeviceType, List<IEntry<IDeviceIdentifier>>> lookup)
+                                    out List<IEntry<DRANOVEXDeviceType>> groupBindings,
+                                    out Dictionary<DRANOVEXDeviceType, List<IEntry<IDeviceIdentifier>>> lookup)
 
         {
             // Device types appear in the order each one is first seen in the input, and ANY_DEVICE
             // comes ahead of them all.
             var grouping = fileScopes.GroupBy(scope => scope.DeviceType);
-            groupBindings = new List<IEntry<VASDeviceType>>() { typeEntry(VASDeviceType.ANY_DEVICE) };
+            groupBindings = new List<IEntry<DRANOVEXDeviceType>>() { typeEntry(DRANOVEXDeviceType.ANY_DEVICE) };
             groupBindings.AddRange(grouping.Select(gr => typeEntry(gr.Key)));
 
             lookup = grouping
@@ -132,7 +132,7 @@ namespace DevUI.Bindings {
 
             // This throws if an input scope already has DeviceType ANY_DEVICE, because grouping
             // has already created that key.
-            lookup.Add(VASDeviceType.ANY_DEVICE, new List<IEntry<IDeviceIdentifier>>() { anyIDEntry(VASDeviceType.ANY_DEVICE) });
+            lookup.Add(DRANOVEXDeviceType.ANY_DEVICE, new List<IEntry<IDeviceIdentifier>>() { anyIDEntry(DRANOVEXDeviceType.ANY_DEVICE) });
 
         }
 

@@ -1,5 +1,4 @@
 using DevUI.Bindings;
-using DevUI.Entities;
 using System;
 using System.Reactive.Linq;
 using DallaDex.Configuration.DeviceLists;

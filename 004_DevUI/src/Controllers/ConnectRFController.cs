@@ -1,5 +1,4 @@
 using DevUI.Bindings;
-using DevUI.Entities;
 using DevUI.Extensions;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DevUI;
 using DevUI.UserControls.ReadData;
-using DevUI.Reflection;
 using System;
 using System.Data;
 using System.Reflection;

@@ -1,7 +1,6 @@
 #nullable enable
 using System.ComponentModel;
 using DevUI.Bindings;
-using DevUI.Controls.Bindings;
 using DevUI.GUI_Elements;
 using DevUI.GUI_Elements.TreeView;
 using DevUI.GUI_Elements.TreeView.NodeControls;

@@ -1,4 +1,3 @@
-using DevUI.Reflection;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,15 +1,8 @@
 using System.Security.Policy;
-using VAS.Live.Common.Context;
-using VAS.Live.Common.Task;
-using VAS.Live.Common.Data;
-using VAS.Live.Common.ConfigurationUtilities;
 using System.Windows.Forms;
-using VAS.Live.Gui.Forms;
-using DevProject.Configuration;
 using NorleRo.Attributes;
 using System.Threading.Tasks;
 using DevUI.Controls;
-using VAS.Live.Common.Views;
 using DevUI.Controls.Forms;
 
 namespace DevUI.Controls

@@ -1,4 +1,3 @@
-using DevUI.Attributes.Disp;
 using Serilog;
 using System;
 using System.Collections.Generic;

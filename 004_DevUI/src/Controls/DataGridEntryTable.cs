@@ -1,4 +1,3 @@
-using DevUI.Attributes.Disp;
 using System;
 using System.Collections.Generic;
 using System.Linq;

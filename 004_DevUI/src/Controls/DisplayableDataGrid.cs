@@ -1,5 +1,4 @@
 using DevUI.Controls.Panels;
-using DevUI.Reflection;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using DevUI.Reflection;
 using System.Windows.Forms;
 using NorleRo.Linq;
 

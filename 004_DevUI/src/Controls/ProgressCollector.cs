@@ -9,7 +9,6 @@ using static NorleRo.Extensions.EnumerableExtensions;
 using static NorleRo.Threading.Timers;
 using static DevUI.Tracing.TraceGUI;
 using DevUI.UserControls;
-using DevUI.Components.Actions;
 using static DallaDex.ModelHelper;
 using NorleRo.CleanUp;
 using DallaDex.Tasks.BadBlocks;

@@ -1,5 +1,3 @@
-using DevUI.Sequencing.Devices.Controller;
-using DevUI.Services;
 using DevUI.UserControls;
 using DevUI.WinForms;
 using LanmeDex.Data;

@@ -87,7 +87,7 @@ public class DataDisplayView : BaseView, IDataDisplay
     };
   }
 
-  _handle createHandle(IGridView gridView, VASDataSerializer info)
+  _handle createHandle(IGridView gridView, DRANOVEXDataSerializer info)
   {
     var type = info.SerializedType;
     var analyzedContent = anaylzer.Analyze(info.SerializedType);
@@ -134,7 +134,7 @@ public class DataDisplayView : BaseView, IDataDisplay
   
   {
     
-    Func<VASData, List<string>> serialize = n =>
+    Func<DRANOVEXData, List<string>> serialize = n =>
       serializer.SerializeRow(n).Select(d => d.ToString()).ToList();
 
     var idMap = new List<IDValue<List<string>>>();

@@ -21,10 +21,10 @@ public class TracedScope : DeviceScope
 
 public class DeviceScope : Changeable, IDeviceScope
 {
-    public IOptional<LanmeDex.VASDevice> IdentifiedDevice { get; }
+    public IOptional<LanmeDex.DRANOVEXDevice> IdentifiedDevice { get; }
     public IDeviceIdentifier Value { get; private set; } 
     /// <summary>
-    /// Defined needs both a real VASDevice and an identifier that is not undefined.
+    /// Defined needs both a real DRANOVEXDevice and an identifier that is not undefined.
     /// </summary>
     public virtual bool IsDefined => IdentifiedDevice.HasValue && !Value.IsUndefined();
     public IDeviceIdentifier DefaultDevice { get; init; } = DeviceIdentifier.UNDEFINED;
@@ -59,24 +59,24 @@ public class DeviceScope : Changeable, IDeviceScope
         return subject.Subscribe(item => observer(item.caller, item.device));
     }
 
-    class optional : IOptional<VASDevice>
+    class optional : IOptional<DRANOVEXDevice>
     {
         public IHasValue<IDeviceIdentifier> scope { init; get; }
         public bool HasValue 
         {
             get
             {
-                // Only a VASDevice that is not UNDEFINED counts; other identifier types report no
+                // Only a DRANOVEXDevice that is not UNDEFINED counts; other identifier types report no
                 // value.
-                return scope.Value is VASDevice device && !device.Equals(VASDevice.UNDEFINED);
+                return scope.Value is DRANOVEXDevice device && !device.Equals(DRANOVEXDevice.UNDEFINED);
             }
         }
-        public VASDevice Value
+        public DRANOVEXDevice Value
         {
             get
             {
                 // Non-device identifiers give UNDEFINED instead of throwing.
-                if (scope.Value is not VASDevice device) return VASDevice.UNDEFINED;
+                if (scope.Value is not DRANOVEXDevice device) return DRANOVEXDevice.UNDEFINED;
                 return device;
             }
         }

@@ -8,6 +8,6 @@ namespace DevUI.Dependencies
         /// <summary>
         /// Bus carrying the currently selected device.
         /// </summary>
-        IBus<VASDevice> SelectedDevice { get; }
+        IBus<DRANOVEXDevice> SelectedDevice { get; }
     }
 }

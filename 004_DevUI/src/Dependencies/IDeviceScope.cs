@@ -18,7 +18,7 @@ namespace DevUI.Dependencies;
 public interface IDeviceScope : ICanChange<IDeviceIdentifier>, IHasValue<NorleRo.Types.IDeviceIdentifier>
 {
     bool IsDefined { get; }
-    IOptional<LanmeDex.VASDevice> IdentifiedDevice { get; }
+    IOptional<LanmeDex.DRANOVEXDevice> IdentifiedDevice { get; }
     void Set(object caller, IDeviceIdentifier device);
     /// <summary>
     /// Resetting is a Set to the undefined identifier, so subscribers receive it as a normal
@@ -36,7 +36,7 @@ public static class IDeviceScopeExtensions
         return self.Subscribe(_ => isRegistrated(self.IdentifiedDevice.HasValue));
     }
 
-    public static IDisposable SubscribeIdentified(this IDeviceScope self, Action<VASDevice> handler)
+    public static IDisposable SubscribeIdentified(this IDeviceScope self, Action<DRANOVEXDevice> handler)
     {
         // The handler runs only when the new value is an identified device; undefined selections
         // are skipped.

@@ -9,7 +9,6 @@ using DevUI.Extensions;
 using DevUI.GUI_Elements.LayoutPanels;
 using DevUI.UserControls;
 using DevUI.UserControls.ApplyMagnet;
-using DevUI.UserControls.ExternalResources;
 using DallaDex.Communication;
 using DallaDex.UIBindings;
 using NorleRo.CleanUp;

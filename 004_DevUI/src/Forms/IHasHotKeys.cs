@@ -2,7 +2,6 @@ using NorleRo.Classes;
 using NorleRo.Interfaces;
 using LanmeDex;
 using DevUI.Classes;
-using DevUI.Commands;
 using DevUI.WinForms;
 
 namespace DevUI.Forms

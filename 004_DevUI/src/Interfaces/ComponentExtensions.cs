@@ -23,11 +23,11 @@ public static class ComponentDisplayExtensions
     } 
 
     /// <summary>
-    /// Values whose owner is not a VASDevice are dropped without any handler running.
+    /// Values whose owner is not a DRANOVEXDevice are dropped without any handler running.
     /// </summary>
     public static void PushDisplay<TKey>(this ComponentDisplay<TKey> self, TKey value) where TKey: IHasOwner
     {
-        if (value.Owner is not VASDevice device) return;
+        if (value.Owner is not DRANOVEXDevice device) return;
         self.PushDisplay(device, value);
     }
 }
@@ -113,7 +113,7 @@ public class ComponentDisplay<TKey>
         this.rootComponent = rootComponent;
     }
 
-    public void PushDisplay(VASDevice device, TKey value)
+    public void PushDisplay(DRANOVEXDevice device, TKey value)
     {
         foreach(var handler in handlers)
         {
@@ -125,7 +125,7 @@ public class ComponentDisplay<TKey>
     /// Displays are looked up once, here; components added to the tree later are not reached by
     /// this rule.
     /// </summary>
-    public ComponentDisplay<TKey> AddRule<TDeviceDisplay, TSearchKey>(Action<VASDevice, TDeviceDisplay, TSearchKey> handler) where TDeviceDisplay : IDeviceDisplay where TSearchKey:TKey
+    public ComponentDisplay<TKey> AddRule<TDeviceDisplay, TSearchKey>(Action<DRANOVEXDevice, TDeviceDisplay, TSearchKey> handler) where TDeviceDisplay : IDeviceDisplay where TSearchKey:TKey
     {
         List<TDeviceDisplay> displays = findDisplays<TDeviceDisplay>(rootComponent);
         displayHandler innerhandler = (id, key) => 
@@ -156,7 +156,7 @@ public class ComponentDisplay<TKey>
         }
         return results;
     }
-    delegate void displayHandler(VASDevice id, TKey key);
+    delegate void displayHandler(DRANOVEXDevice id, TKey key);
 }
 
 public class MessageDisplay : ComponentDisplay<EventMessage>
@@ -164,7 +164,7 @@ public class MessageDisplay : ComponentDisplay<EventMessage>
     public MessageDisplay(IComponent rootComponent) : base(rootComponent)
     {
         // An empty message clears every display in the tree.
-        this.AddRule((VASDevice dev, IDeviceDisplay display, EventMessage.Empty _) => 
+        this.AddRule((DRANOVEXDevice dev, IDeviceDisplay display, EventMessage.Empty _) => 
         {
             display.ClearData();
         });

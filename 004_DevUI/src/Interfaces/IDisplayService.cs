@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using DallaDex.Communication;
 using DallaDex.Communication.Data;
 using NorleRo.Logging;
-using DevUI.Commands.DeviceCommand;
 using LanmeDex.Data;
 using IxdaVel.Types;
 

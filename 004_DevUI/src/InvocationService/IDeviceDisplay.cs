@@ -1,4 +1,3 @@
-using DevUI.Commands.DeviceCommand;
 using DallaDex.Communication;
 using DallaDex.Communication.Data;
 using LanmeDex;

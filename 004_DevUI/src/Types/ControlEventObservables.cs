@@ -1,4 +1,3 @@
-using DevUI.Programs;
 using NorleRo;
 using NorleRo.CleanUp;
 

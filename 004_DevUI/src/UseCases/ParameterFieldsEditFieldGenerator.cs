@@ -1,6 +1,5 @@
 using Aga.Controls.Tree;
 using DevUI.Bindings;
-using DevUI.ElementAdapter;
 using DevUI.Formating;
 using DevUI.WinForms;
 using System;

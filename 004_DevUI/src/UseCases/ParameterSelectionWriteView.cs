@@ -24,7 +24,7 @@ public class ParameterSelectionWriteView : BaseView {
         var editView = new ParameterTableEditView(panel.EditPanel);
         IParameterEdit edit = editView;
     #region search
-        var searchView = new DeviceSearchView(panel.DeviceSearch, new() {Available = ScopeSettings.SelectableScopes, SearchDevice = (_, id) => new Mission<LanmeDex.VASDevice>(() => handle.DeviceSearch.SearchDevice(id))});
+        var searchView = new DeviceSearchView(panel.DeviceSearch, new() {Available = ScopeSettings.SelectableScopes, SearchDevice = (_, id) => new Mission<LanmeDex.DRANOVEXDevice>(() => handle.DeviceSearch.SearchDevice(id))});
         var scope = searchView.Scope;
         // Writing needs a defined scope and at least one listed change. This is re-checked
         // whenever the scope or the write list changes.

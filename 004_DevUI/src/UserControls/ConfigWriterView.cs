@@ -32,13 +32,13 @@ namespace DevUI.UserControls;
 
 public partial class ConfigWriterView : BaseView, IMayLog
 {
-    public VASDeviceType TempDeviceType { get; set; }
+    public DRANOVEXDeviceType TempDeviceType { get; set; }
 
     public IObservable<ConfigWriteCompletion> Completed => completed;
 
     private Subject<ConfigWriteCompletion> completed = new Subject<ConfigWriteCompletion>();
     public Action<LogItem> WriteLog { get; init; } = (_) => { };
-    private Action<VASDevice> SetLastDevice = dev => { };
+    private Action<DRANOVEXDevice> SetLastDevice = dev => { };
 
     public bool SummerizeTarget { get; set; } = true;
 
@@ -89,7 +89,7 @@ public partial class ConfigWriterView : BaseView, IMayLog
                 }
 
                 // A new board with TempDeviceType still UNKNOWN is not written.
-                if (id.DeviceType == VASDeviceType.UNKNOWN) return;
+                if (id.DeviceType == DRANOVEXDeviceType.UNKNOWN) return;
 
                 var p = configValidation.Value;
                 // Validation is read again at click time; a failed result aborts without logging.

@@ -272,7 +272,7 @@ namespace DevUI.UserControls
             DisplayPreset(EmptyPreset);
         }
 
-        public void Display(VASDevice device, ITelemetryConfig Configuration)
+        public void Display(DRANOVEXDevice device, ITelemetryConfig Configuration)
         {
             DisplayConfig(Configuration.Telemetry);
         }

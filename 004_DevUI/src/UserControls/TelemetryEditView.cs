@@ -182,7 +182,7 @@ namespace DevUI.UserControls
 			return $"Displaying Configuration of {Telemetry.Owner} [{Telemetry.FactoryParameter.Count} Factory/{Telemetry.UserParamter.Count} User], readout time: {Telemetry.TimeStamp.ToString("HH:mm:ss")}";
         }
 
-        public void Display(LanmeDex.VASDevice device, DallaDex.Configuration.ITelemetryConfig Configuration) => this.DisplayConfig(Configuration.Telemetry);
+        public void Display(LanmeDex.DRANOVEXDevice device, DallaDex.Configuration.ITelemetryConfig Configuration) => this.DisplayConfig(Configuration.Telemetry);
 
 		Action<DeviceTelemetry> _displayConfigHandler = (_) => { };
 

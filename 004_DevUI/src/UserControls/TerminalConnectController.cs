@@ -136,8 +136,8 @@ public class TerminalConnectController : ConnectController {
     /// </summary>
     public void ConnectCollar(IDeviceIdentifier id) {
         if (connecting || !maybeTerminal.HasValue) return;
-        // A VASDevice that is already the selected collar needs no new connection.
-        if (id is VASDevice && ConnectedTerminalCollars.Selected.Value.ID == id.ID) return;
+        // A DRANOVEXDevice that is already the selected collar needs no new connection.
+        if (id is DRANOVEXDevice && ConnectedTerminalCollars.Selected.Value.ID == id.ID) return;
         connecting = true;
         connectCollar(id);
         connecting = false;
@@ -148,9 +148,9 @@ public class TerminalConnectController : ConnectController {
             var terminal = maybeTerminal.Value;
             if (terminal.StoredDevices.ContainsID(id, out var device)) {
                 switch (device) {
-                // A stored VASDevice is only selected; any other stored device is first registered
+                // A stored DRANOVEXDevice is only selected; any other stored device is first registered
                 // through the terminal's proxy identifier.
-                case VASDevice vasDevice:
+                case DRANOVEXDevice vasDevice:
                     break;
                 default: {
                     var proxyHardware = terminal.GetProxyIdentifier(device);

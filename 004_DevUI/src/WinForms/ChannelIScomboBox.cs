@@ -24,11 +24,11 @@ namespace DevUI.WinForms
         }
 
         public static IDisposable BindCombobox(
-           this IObservableList<VASDevice> self,
+           this IObservableList<DRANOVEXDevice> self,
            IComboBox target,
-           out IBus<VASDevice> selection)
+           out IBus<DRANOVEXDevice> selection)
         {
-            return self.BindCombobox(target, dev => $"{dev}", VASDevice.UNDEFINED, out selection);
+            return self.BindCombobox(target, dev => $"{dev}", DRANOVEXDevice.UNDEFINED, out selection);
         }
 
 

@@ -5,7 +5,6 @@ using NorleRo.CleanUp;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 using DevUI.Formating;
-using DevUI.Commands.GUI;
 using DevUI.GUI_Elements;
 
 namespace DevUI.WinForms

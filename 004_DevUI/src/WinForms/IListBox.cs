@@ -1,4 +1,3 @@
-using DevUI.Commands.GUI;
 using System;
 using System.Collections.Generic;
 using NorleRo.Classes;

@@ -3,7 +3,6 @@ using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Reactive;
 using DevUI.Formating;
-using DevUI.Commands.GUI;
 
 namespace DevUI.WinForms
 {

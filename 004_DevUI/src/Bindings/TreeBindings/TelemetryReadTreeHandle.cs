@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DallaDex.Communication;
 using DallaDex.Configuration;
-using DevUI.Services.Injection;
 using LanmeDex;
 using LanmeDex.Data;
 using LanmeDex.Types;
@@ -144,7 +143,7 @@ namespace DevUI.Bindings.TreeBindings
 		{
 			_displayTelemetry(Telemetry);
 		}
-		public void Display(VASDevice device, ITelemetryConfig Configuration)
+		public void Display(DRANOVEXDevice device, ITelemetryConfig Configuration)
 		{
 			DisplayConfig(Configuration.Telemetry);
 		}

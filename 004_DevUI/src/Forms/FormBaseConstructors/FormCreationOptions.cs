@@ -1,4 +1,3 @@
-using DevUI.WinForms.General;
 using LanmeDex;
 using NorleRo.Logging;
 using NorleRo.Reactive;
@@ -97,9 +96,9 @@ public class DeviceSearchResult
 
     /// <summary>
     /// A non-specific search is always valid; a specific one only once the identifier is a concrete
-    /// VASDevice.
+    /// DRANOVEXDevice.
     /// </summary>
-    public bool IsValid => !isSpecific || (isSpecific && Device is VASDevice);
+    public bool IsValid => !isSpecific || (isSpecific && Device is DRANOVEXDevice);
     public IDeviceIdentifier Device { get; }
 
     public DeviceSearchResult(bool isSpecific, IDeviceIdentifier identifier)
@@ -122,7 +121,7 @@ public class DeviceSearchResult
         if(!isSpecific)
             return $"Any {Device.DeviceType.FriendlyName()} Device";
 
-        if(Device is VASDevice device)
+        if(Device is DRANOVEXDevice device)
             return $"[{device.DeviceID}] {device.SoftwareID.PCB}";
 
         return "Search a " + Device.DeviceType.FriendlyName();

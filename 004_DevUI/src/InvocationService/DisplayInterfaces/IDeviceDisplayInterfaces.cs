@@ -12,7 +12,7 @@ public interface IDeviceDisplay<TConfig>: IDeviceDisplay
     /// <summary>
     /// Shows a device together with a configuration of the display's type.
     /// </summary>
-    void Display(VASDevice device, TConfig Configuration);
+    void Display(DRANOVEXDevice device, TConfig Configuration);
 }
 
 public interface IPresetDisplay: IDeviceDisplay
@@ -30,5 +30,5 @@ public interface IDataAmountDisplay: IDeviceDisplay
     /// <summary>
     /// Shows the data content read from the device.
     /// </summary>
-    void Display(VASDevice device, DeviceDataContent content);
+    void Display(DRANOVEXDevice device, DeviceDataContent content);
 }

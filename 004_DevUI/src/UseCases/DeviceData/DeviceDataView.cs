@@ -120,13 +120,13 @@ namespace DevUI.UseCases.DeviceData
 
 
         public void DisplayData(VASDeviceData devicedata) => pushViews(devicedata);
-        public void Display(LanmeDex.VASDevice device, IDataContent content) => Events.PageDisplay.Value = (device, content);
+        public void Display(LanmeDex.DRANOVEXDevice device, IDataContent content) => Events.PageDisplay.Value = (device, content);
         private class updateEvents
         {
             /// <summary>
             /// Starts with an undefined device and empty content until Display is called.
             /// </summary>
-            public Changeable<(VASDevice, IDataContent)> PageDisplay { get; } = new((VASDevice.UNDEFINED, IDataContent.Empty));
+            public Changeable<(DRANOVEXDevice, IDataContent)> PageDisplay { get; } = new((DRANOVEXDevice.UNDEFINED, IDataContent.Empty));
             public VASDataType DataType => PageDisplay.Value.Item2.DataType;
             public Changeable<IPage> Requests { get; } = new(Page.Create(0));
         }

@@ -19,8 +19,8 @@ namespace DevUI.UserControls.Data
         private IEnumerable<VASDataType> onlyAllow;
 
         protected DisposableComposite _cleanUp = new DisposableComposite();
-        public VASDevice Device { get; }
-        public List<IEntry<VASDevice>> DeviceDataBinding { get; private set; }
+        public DRANOVEXDevice Device { get; }
+        public List<IEntry<DRANOVEXDevice>> DeviceDataBinding { get; private set; }
         public IEnumerable<VASDataType> AllowedDataTypes
         {
             get => onlyAllow;
@@ -37,14 +37,14 @@ namespace DevUI.UserControls.Data
         /// </summary>
         private IOptional<IEnumerable<VASDataType>> allowedTypes = Optional<IEnumerable<VASDataType>>.Empty;
 
-        public DataController(VASDevice device, IDataComm comm)
+        public DataController(DRANOVEXDevice device, IDataComm comm)
         {
             Device = device;
             this.comm = comm;
             DeviceDataBinding = dataBinding(device);
         }
 
-        public DataController(VASDevice device, IDataComm comm, IEnumerable<VASDataType> allowed):this(device,comm)
+        public DataController(DRANOVEXDevice device, IDataComm comm, IEnumerable<VASDataType> allowed):this(device,comm)
         {
             // Runs after the base constructor, so the binding is built twice: once unfiltered,
             // then filtered.
@@ -55,7 +55,7 @@ namespace DevUI.UserControls.Data
             allowedTypes = Optional.Set(allowed);
             DeviceDataBinding = dataBinding(Device);
         }
-        private List<IEntry<VASDevice>> dataBinding(VASDevice device)
+        private List<IEntry<DRANOVEXDevice>> dataBinding(DRANOVEXDevice device)
         {
             return null;
         }

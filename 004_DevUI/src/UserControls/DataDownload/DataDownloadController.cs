@@ -18,12 +18,12 @@ namespace DevUI.UserControls.DataDownload
     {
         private readonly IFileSink<ByteArray> sink;
 
-        public DataDownloadController(VASDevice device, IDataComm comm, IFileSink<ByteArray> sink) : base(device, comm)
+        public DataDownloadController(DRANOVEXDevice device, IDataComm comm, IFileSink<ByteArray> sink) : base(device, comm)
         {
             this.sink = sink;
         }
 
-        public DataDownloadController(VASDevice device, IDataComm comm) : base(device, comm)
+        public DataDownloadController(DRANOVEXDevice device, IDataComm comm) : base(device, comm)
         {
         }
 
@@ -32,7 +32,7 @@ namespace DevUI.UserControls.DataDownload
         {
             // An entry that does not resolve to a device entry fails here, before any device
             // communication happens.
-            if (!DeviceDataBinding.TryGetID(entry, out IEntry<VASDevice> deviceEntry)) return new ArgumentNullException("Data type not recognized.");
+            if (!DeviceDataBinding.TryGetID(entry, out IEntry<DRANOVEXDevice> deviceEntry)) return new ArgumentNullException("Data type not recognized.");
             // The data type is fixed to ACCData whatever the entry holds; the entry only gates the
             // check.
             return await new BinFileValidation(Device, comm).Validate(IxdaVel.Types.VASDataType.ACCData, path);

@@ -1,4 +1,3 @@
-using DevUI.Services;
 using DallaDex.Communication;
 using DallaDex.Data;
 using DallaDex.Processing;
@@ -34,7 +33,7 @@ namespace DevUI.UserControls.DataDownload
         public bool IsCompleted => currentProgress.Percent == 100;
 
         private DataRequestToken totalToken;
-        private readonly VASDevice device;
+        private readonly DRANOVEXDevice device;
         private readonly ICollector<ByteArray> collector;
         private Progress currentProgress;
 
@@ -45,7 +44,7 @@ namespace DevUI.UserControls.DataDownload
         public VASDataType Type => default;
         public bool HasCompleted => false;
 
-        public DataDownloadManager(IDataComm comm, VASDevice device, VASDeviceData data, ICollector<ByteArray> collector)
+        public DataDownloadManager(IDataComm comm, DRANOVEXDevice device, VASDeviceData data, ICollector<ByteArray> collector)
         {
             downloader = new DataDownloader(device, comm);
             this.device = device;

@@ -1,4 +1,3 @@
-using DevUI.WinForms.Extensions;
 using LanmeDex.Layout.LayoutManager;
 using LanmeDex.Layout.LayoutModel;
 using NorleRo;

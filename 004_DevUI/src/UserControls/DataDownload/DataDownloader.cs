@@ -18,10 +18,10 @@ namespace DevUI.UserControls.DataDownload
         public bool CanAbort => false;
         public void AbortDownload() { }
 
-        private readonly VASDevice device;
+        private readonly DRANOVEXDevice device;
         private readonly IDataComm comm;
 
-        public DataDownloader(VASDevice device, IDataComm comm)
+        public DataDownloader(DRANOVEXDevice device, IDataComm comm)
         {
             this.device = device;
             this.comm = comm;

@@ -1,6 +1,5 @@
 using DevUI.Forms;
 using DevUI.GUI_ControlTypes;
-using DevUI.Helpers;
 using DallaDex;
 using DallaDex.Processing;
 using NorleRo.Reactive;

@@ -83,7 +83,7 @@ public class DeviceConnectPanelView : BaseView
 
 	public interface dependency : IDeviceSearchDependency
 	{
-		IObservableList<VASDevice> UsbDevices { get; }
+		IObservableList<DRANOVEXDevice> UsbDevices { get; }
 		IBluetoothDeviceList BluetoothDevices { get; }
 	}
 }

@@ -37,11 +37,11 @@ public class DeviceSearchView : BaseView, IHasHotKeys
                 return;
             }
 
-            // Only a concrete VASDevice is kept as the found device; a bare identifier changes the
+            // Only a concrete DRANOVEXDevice is kept as the found device; a bare identifier changes the
             // selected type but keeps the previous found device.
-            if (id is VASDevice device)
+            if (id is DRANOVEXDevice device)
             {
-                foundDevice = new Optional<VASDevice>(device);
+                foundDevice = new Optional<DRANOVEXDevice>(device);
             }
 
             selectedDeviceType.Value = id.DeviceType;
@@ -71,7 +71,7 @@ public class DeviceSearchView : BaseView, IHasHotKeys
     }
 
 
-    private Optional<VASDevice> foundDevice = new Optional<VASDevice>();
+    private Optional<DRANOVEXDevice> foundDevice = new Optional<DRANOVEXDevice>();
 
     public HotKey HotKeys { get; }
 
@@ -89,7 +89,7 @@ public class DeviceSearchView : BaseView, IHasHotKeys
     {
         // The found device is reset to an empty Optional, and subscribers are told through
         // deviceChanged.
-        foundDevice = new Optional<VASDevice>();
+        foundDevice = new Optional<DRANOVEXDevice>();
         deviceChanged.Notify();
     }
 
@@ -102,7 +102,7 @@ public class DeviceSearchView : BaseView, IHasHotKeys
     /// Any change of device type, of the specific flag or of the found device triggers pushScope.
     /// </summary>
     private IDisposable initScopeValidation(
-        ICanChange<VASDeviceType> type,
+        ICanChange<DRANOVEXDeviceType> type,
         ICanChange<bool> IsSpecific,
         out DeviceScope scopeValidation
     )
@@ -122,16 +122,16 @@ public class DeviceSearchView : BaseView, IHasHotKeys
         /// <summary>
         /// By default only the "Any" device type is offered.
         /// </summary>
-        public (VASDeviceType, string)[] Available { get; init; } = new[]
+        public (DRANOVEXDeviceType, string)[] Available { get; init; } = new[]
         {
-            (VASDeviceType.Any, "Any Device Type")
+            (DRANOVEXDeviceType.Any, "Any Device Type")
         };
 
         /// <summary>
         /// The default search returns a null device.
         /// </summary>
-        public Quest<IDeviceIdentifier, VASDevice> SearchDevice { get; init; } =
-            (_, _) => new Mission<VASDevice>(() => null);
+        public Quest<IDeviceIdentifier, DRANOVEXDevice> SearchDevice { get; init; } =
+            (_, _) => new Mission<DRANOVEXDevice>(() => null);
     }
 }
 
@@ -170,7 +170,7 @@ public partial class StaticDeviceSearchView : BaseView, IHasHotKeys
         var _1 = panel.DeviceSearch.OnClick(() =>
         {
             var target = DeviceIdentifier.Create(DeviceType, CommType.SERIAL);
-            var mission = new Mission<VASDevice>(() => handle.DeviceSearch.SearchDevice(target));
+            var mission = new Mission<DRANOVEXDevice>(() => handle.DeviceSearch.SearchDevice(target));
             _ = GuiTracer.Call(this, mission, target, "searchDevice")
                 .DisableButton(panel.DeviceSearch)
                 .OnSuccess(dev => handle.Scope.Set(this, dev));
@@ -187,7 +187,7 @@ public partial class StaticDeviceSearchView : BaseView, IHasHotKeys
         Disposables.Collect(_0, _1);
     }
 
-    public VASDeviceType DeviceType { get; init; }
+    public DRANOVEXDeviceType DeviceType { get; init; }
 
     public HotKey HotKeys { get; }
 }
@@ -220,7 +220,7 @@ public class SearchScopeValidation
     /// <summary>
     /// Builds a serial identifier for the given type.
     /// </summary>
-    public SearchScopeValidation(bool specific, VASDeviceType Type) : this(specific,
+    public SearchScopeValidation(bool specific, DRANOVEXDeviceType Type) : this(specific,
         DeviceIdentifier.Create(Type, CommType.SERIAL))
     {
     }
@@ -242,7 +242,7 @@ public class SearchScopeValidation
             return $"Any {Scope} Device";
         }
 
-        return Scope is VASDevice device
+        return Scope is DRANOVEXDevice device
             ? $"[{refactorFFID(device.DeviceID)}] {device.SoftwareIdentifier.PCB}"
             : $"Search a {Scope}";
     }

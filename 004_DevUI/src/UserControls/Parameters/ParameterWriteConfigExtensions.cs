@@ -1,4 +1,3 @@
-using DevUI.Presets;
 using LanmeDex.Data;
 
 namespace DevUI.UserControls.Parameters;

@@ -2,7 +2,6 @@ using DevUI.Bindings;
 using DevUI.Classes;
 using DevUI.Formating;
 using DevUI.GUI_Elements;
-using DevUI.Showing;
 using DevUI.WinForms;
 using System.Drawing;
 

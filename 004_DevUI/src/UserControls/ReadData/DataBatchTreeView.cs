@@ -5,7 +5,6 @@ using DevUI.Classes;
 using DevUI.Formating;
 using DevUI.GUI_ControlTypes;
 using DevUI.GUI_Elements;
-using DevUI.Showing;
 using DevUI.WinForms;
 
 using DallaDex.Data;

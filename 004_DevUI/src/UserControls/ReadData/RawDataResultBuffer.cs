@@ -67,7 +67,7 @@ namespace DevUI.UserControls.ReadData
         /// The ID is set only after the task, so PushData ignores this buffer while processing is
         /// running.
         /// </summary>
-        public Task ProcessValue(int currentDataID, ReadDataResult_Old request, VASDataSerializer definition) =>
+        public Task ProcessValue(int currentDataID, ReadDataResult_Old request, DRANOVEXDataSerializer definition) =>
             Task.Run(() => 
             {
 

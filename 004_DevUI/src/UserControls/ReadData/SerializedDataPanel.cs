@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevUI.Controls;
 using DevUI.GUI_ControlTypes;
 using DevUI.GUI_Elements;
-using DevUI.UserControls.ReadData.BinaryData;
 using LanmeDex.VASDeviceData.BaseTypes;
 using NorleRo.Linq;
 

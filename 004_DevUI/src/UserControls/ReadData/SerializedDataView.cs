@@ -15,7 +15,6 @@ using NorleRo.Patterns;
 using LanmeDex.DeviceModels.BaseTypes;
 using LanmeDex.VASDeviceData.BaseTypes;
 using NorleRo;
-using DevUI.UserControls.ReadData.BinaryData;
 using DevUI.Bindings;
 
 namespace DevUI.UserControls.ReadData
@@ -49,7 +48,7 @@ namespace DevUI.UserControls.ReadData
             panel.SetBinding(DataTable.Value);
         }
 
-        private TableDataBinding processDataTable(ReadDataResult_Old request, VASDataSerializer definition)
+        private TableDataBinding processDataTable(ReadDataResult_Old request, DRANOVEXDataSerializer definition)
         {
             return new TableDataBinding(null, null);
 

@@ -9,7 +9,7 @@ namespace DevUI.UserControls.ReadData
 {
     public class VASDataDisplayParser : FieldDisplayParserBase
     {
-        public ValueDisplayableCollection Parse(VASData data) => ParseObject(data);
+        public ValueDisplayableCollection Parse(DRANOVEXData data) => ParseObject(data);
     }
 
     public abstract class FieldDisplayParserBase

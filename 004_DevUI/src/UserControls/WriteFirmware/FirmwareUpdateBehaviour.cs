@@ -16,7 +16,7 @@ public class FirmwareUpdateBehaviour : DeviceTaskBehaviour
     protected readonly IFirmwareUpdatePanel firmwarePanel;
     private FileSelectBehaviour fileSelect;
     public Voidable<Firmware> FirmwareFile { get; } = new Voidable<Firmware>();
-    public Voidable<VASDevice> Bootloader { get; } = new Voidable<VASDevice>();
+    public Voidable<DRANOVEXDevice> Bootloader { get; } = new Voidable<DRANOVEXDevice>();
     public Changeable<FilePath> SelectedPath => fileSelect.SelectedPath;
     protected (ByteArray, FilePath) file = (new(), "");
 
@@ -45,7 +45,7 @@ public class FirmwareUpdateBehaviour : DeviceTaskBehaviour
     protected virtual Validation<Firmware> ValidateFirmware(ByteArray bytes)
     {
         // Called only after validateFirmware has confirmed Bootloader has a value.
-        VASDevice device = Bootloader.Value.Value;
+        DRANOVEXDevice device = Bootloader.Value.Value;
         return Firmware.ValidateFirmware(device, bytes);
     }
 
@@ -76,7 +76,7 @@ public class FirmwareUpdateBehaviour : DeviceTaskBehaviour
     /// <summary>
     /// Setting the path to its own value reruns validation against the new target.
     /// </summary>
-    private void onBootloaderChanged(VASDevice a)
+    private void onBootloaderChanged(DRANOVEXDevice a)
     {
         SelectedPath.Set(SelectedPath);
     }
