@@ -29,8 +29,8 @@ namespace RTA.Panels
             
             // The reader location must be set before LoadFile, which starts the reader from this
             // folder and file.
-            control.SumatraPDFPath = PDFManualRuntime.PDFReaderPath.folder;
-            control.SumatraPDFExe = PDFManualRuntime.PDFReaderPath.file;
+            control.SumatraPDFPath = PDFManualRuntime.PDFReaderPath.Folder;
+            control.SumatraPDFExe = PDFManualRuntime.PDFReaderPath.File;
             control.LoadFile(manual, 1);
             control.Visible = true;
         }
