@@ -1,5 +1,6 @@
 using RTA.Handles;
 using RTA.HardwareComm;
+using RTA.Simulation;
 using DallaDex.Communication;
 using DallaDex.Configuration.DeviceLists;
 using DallaDex.Configuration.Devices;
@@ -64,6 +65,20 @@ public partial class AppContext : IOwner
          return changed.Notify;
       
       return () => { };
+   }
+
+   /// <summary>
+   /// Real terminals talk through the terminal comm; with virtual devices injected, virtual
+   /// transmitters are sent to the simulation, which notifies the device list on every change.
+   /// </summary>
+   private ITerminalCommSlim createTerminalComm()
+   {
+      var real = new TerminalComm();
+      if (!SimulationSettings.InjectVirtualDevices)
+         return real;
+
+      var simulated = new VirtualReleaseTransmitterComm(() => TransmitterHandle.NotifyChanged());
+      return new TerminalCommSwitch(device => device is VirtualReleaseTransmitter ? simulated : real);
    }
 
    private void dirtyDeviceFilters()

@@ -51,7 +51,7 @@ public class DropOffFireSettingsView : BaseView
 
         InfoLabel.Caption = "";
         // "none" is not offered in the selector. It is handled further down only as a fallback.
-        var allModes = EnumHelpers.Enums.GetValues<DropOffUserSettings.mode>().Where(mode => mode != DropOffUserSettings.mode.none).ToArray();
+        var allModes = EnumHelpers.Enums.GetValues<DropOffUserSettings.mode>().Where(mode => mode != DropOffUserSettings.mode.Off).ToArray();
         var modeSelector = this.settings.FireMode.CreateBinding(out var modeSelection, out var modeSelect, allModes);
         // Reads and writes go through the selector binding, so setting currentMode also updates
         // the mode control.
@@ -75,8 +75,8 @@ public class DropOffFireSettingsView : BaseView
             {
                 var toPanel = mode switch
                 {
-                    DropOffUserSettings.mode.absolute => this.settings.DisplayState.ShowAbsolute,
-                    DropOffUserSettings.mode.relative => this.settings.DisplayState.ShowRelative,
+                    DropOffUserSettings.mode.Absolute => this.settings.DisplayState.ShowAbsolute,
+                    DropOffUserSettings.mode.Relative => this.settings.DisplayState.ShowRelative,
                     _ => this.settings.DisplayState.ShowRelative
                 };
                 toPanel();
@@ -92,10 +92,10 @@ public class DropOffFireSettingsView : BaseView
             modeSelection.Subscribe(mode => {
                 // Switching mode validates the newly visible inputs at once, without waiting for a
                 // keystroke.
-                if (mode == DropOffUserSettings.mode.relative)
+                if (mode == DropOffUserSettings.mode.Relative)
                     applyValidation(validateRelative);
 
-                else if (mode == DropOffUserSettings.mode.absolute)
+                else if (mode == DropOffUserSettings.mode.Absolute)
                     applyValidation(validateAbsolute);
 
                 else
@@ -138,13 +138,13 @@ public class DropOffFireSettingsView : BaseView
             var dateNow = DateTime.Now.ToUniversalTime();
             var question = "";
 
-            if (newSettings.Mode == DropOffUserSettings.mode.relative)
+            if (newSettings.Mode == DropOffUserSettings.mode.Relative)
             {
                 // Exactly 24 hours also asks for confirmation, because the check is <= 1 day.
                 if (newSettings.RelativeTime!.Value.TotalDays <= 1.0)
                     question = MultiLineText.Create("Relative time period is set to less than 24 hours.");
             }
-            else if (newSettings.Mode == DropOffUserSettings.mode.absolute)
+            else if (newSettings.Mode == DropOffUserSettings.mode.Absolute)
             {
                 var atDateTimeUTC = newSettings.AbsoluteTime!.Value;
                 // A past time and a time within the next day get different warnings. Later times
@@ -202,7 +202,7 @@ public class DropOffFireSettingsView : BaseView
     /// </summary>
     bool stillTyping()
     {
-        if(currentMode.Value== DropOffUserSettings.mode.absolute)
+        if(currentMode.Value== DropOffUserSettings.mode.Absolute)
         {
             var text = settings.OnAbsolute.Date.Text();
             var temp = settings.OnAbsolute.Time.Text();

@@ -44,13 +44,13 @@ namespace RTA.Behaviour
             {
                 // A mode without its time value is reported as not set before any range check
                 // runs.
-                case DropOffUserSettings.mode.relTime:
+                case DropOffUserSettings.mode.Relative:
                     if (!settings.RelativeTime.HasValue) return (false, "Relative Time not set.");
                     // Valid only when strictly above 24 hours; exactly 24:00:00 is rejected. The
                     // message is returned whether or not the check passes, so callers must test
                     // the flag first.
                     return (settings.RelativeTime.Value.TotalHours > 24, "Relative Time can not be less than 24 Hours.");
-                case DropOffUserSettings.mode.absTime:
+                case DropOffUserSettings.mode.Absolute:
                     if (!settings.AbsoluteTime.HasValue) return (false, "Absolute Time not set.");
                     // The limit is measured from the current UTC time, so a value entered in local
                     // time is compared as UTC. A time exactly six days from now fails because the
@@ -117,8 +117,8 @@ namespace RTA.Behaviour
             {
                 return dropOff.UserSettings.Mode switch
                 {
-                    DropOffUserSettings.mode.absTime => new MultiLineText((string)("Time Mode :\t'Absolute'"), "Release Time:\t" + (dropOff.UserSettings.AbsoluteTime.FriendlyDateTillSeconds() + " (UTC)")),
-                    DropOffUserSettings.mode.relTime => new MultiLineText((string)("Time Mode :\t'Relative'"), "Release Time:\t" + (dropOff.UserSettings.RelativeTime.Friendly24String()), "(after Magnet has been applied)"),
+                    DropOffUserSettings.mode.Absolute => new MultiLineText((string)("Time Mode :\t'Absolute'"), "Release Time:\t" + (dropOff.UserSettings.AbsoluteTime.FriendlyDateTillSeconds() + " (UTC)")),
+                    DropOffUserSettings.mode.Relative => new MultiLineText((string)("Time Mode :\t'Relative'"), "Release Time:\t" + (dropOff.UserSettings.RelativeTime.Friendly24String()), "(after Magnet has been applied)"),
                     _ => "",
                 };
             });

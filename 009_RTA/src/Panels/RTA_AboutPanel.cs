@@ -1,6 +1,6 @@
 using DevUI.Formating;
 using DevUI.WinForms;
-using RTA.Properties;
+using ReleaseTransmitterApp.Properties;
 using System;
 using System.ComponentModel;
 using System.Drawing;
