@@ -61,11 +61,11 @@ namespace IxdaVel
                     // First entry that needs to be broadcasted..
                     if (id) devices.Add(id);
                     // COM Ports
-                    else if(commIdentifier.CommType == CommType.FTDIAdapter)
+                    else if(commIdentifier.CommType == CommType.FTDI)
                     {
                         // FTDI ports that are not recognised as devices are exposed as plain comm
                         // ports instead.
-                        commPorts.Add(new CommPort(commIdentifier, driver));
+                        commPorts.Add(new CommPort(commIdentifier));
                     }
                 }
             }

@@ -32,7 +32,7 @@ namespace IxdaVel
         public static ICommDispatcher GetDispatcher(HardwareIdentifier id)
         {
             // Debug devices get a new dispatcher on every call instead of a cached one.
-            if (id.CommIdentifier.CommType == CommType.Debug) return new Driver.CommHandles.DebugDispatcher();
+            if (id.CommIdentifier.CommType == CommType.DEBUG) return new Driver.CommHandles.DebugDispatcher();
             // M2O	Mover to One; More than one device on one interface
             if (id.CommType == CommType.RFIDMover || id.CommType == CommType.RFIDReader)
             {
@@ -48,7 +48,7 @@ namespace IxdaVel
                 }
             }
             // Adapter FTDI - BLE
-            else if (id.CommType == CommType.FTDIAdapter)
+            else if (id.CommType == CommType.FTDI)
             {
                 // A FTDI device that is neither a BLE nor an RF adapter throws, rather than
                 // falling back to USB.
@@ -75,7 +75,7 @@ namespace IxdaVel
             // Registering the adapter's many-to-one dispatcher during identification means
             // GetDispatcher finds it later by CommIdentifier; the ContainsKey check stops
             // duplicates when a port is scanned again.
-            if (deviceType == DRANOVEXDeviceType.BLE_ADAPTER && !ManyToOneDispatcher.ContainsKey(commID)) ManyToOneDispatcher.Add(commID, new BluetoothDispatcher(FTDIDispatcher_BLE, new BluetoothProtocols()));
+            if (deviceType == DRANOVEXDeviceType.BLE_ADAPTER && !ManyToOneDispatcher.ContainsKey(commID)) ManyToOneDispatcher.Add(commID, new BluetoothDispatcher(FTDIDispatcher_BLE));
             else if (deviceType == DRANOVEXDeviceType.RF_ADAPTER && !ManyToOneDispatcher.ContainsKey(commID)) ManyToOneDispatcher.Add(commID, new RFMagnetDispatcher(FTDIDispatcher_RF));
 
             return new HardwareIdentifier(commID.ProductID, deviceType, commID.CommType, commID);

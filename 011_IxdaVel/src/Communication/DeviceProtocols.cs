@@ -210,7 +210,7 @@ namespace IxdaVel.Communication
         /// Grows the frame to cover position plus length. For example, Set(11, 1, 0x10) on an
         /// 11-byte frame makes it 12 bytes with 0x10 at index 11.
         /// </summary>
-        public CommandArray Set(int position, int length, int value, Endian endian = Endian.LittleEndian)
+        public CommandArray Set(int position, int length, int value, Endian endian = Endian.Little)
         {
             cmd.SetLength(position + length);
             cmd.SetFromIndex(position, value.ToByteArray(length, endian));

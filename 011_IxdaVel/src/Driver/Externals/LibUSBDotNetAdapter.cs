@@ -21,7 +21,7 @@ namespace IxdaVel.Driver.Externals;
 
     public class LibUSBDotNetAdapter : ICommDriver
     {
-        public CommType CommType => CommType.LibUSB;
+        public CommType CommType => CommType.USB;
 
         public Failable<ICommHandle> OpenCommunication(CommIdentifier identifier)
         {
@@ -81,7 +81,7 @@ namespace IxdaVel.Driver.Externals;
                 {
                     devices.Add(new CommIdentifier()
                     {
-                        CommType = CommType.LibUSB,
+                        CommType = CommType.USB,
                         VendorID = (uint)usbRegistry.Vid,
                         ProductID = (uint)usbRegistry.Pid,
                         ProductString = openUsbDev.Info.ProductString ?? "",
