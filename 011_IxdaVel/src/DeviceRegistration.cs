@@ -7,6 +7,7 @@ using IxdaVel.Driver;
 using IxdaVel.Driver.CommDispatcher;
 using IxdaVel.Types;
 using SelreTra.Protocol.Types;
+using NorleRo.Classes;
 using NorleRo.Linq;
 using NorleRo.Types;
 

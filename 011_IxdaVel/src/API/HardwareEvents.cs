@@ -7,7 +7,6 @@ using NorleRo.Logging;
 using IxdaVel.Types;
 using NorleRo.Threading;
 using NorleRo.Tracing;
-using NorleRo.Tracing.Identifiers;
 using NorleRo.Types;
 
 namespace IxdaVel.API

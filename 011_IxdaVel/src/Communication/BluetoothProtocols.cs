@@ -7,7 +7,6 @@ using NorleRo.Logging;
 using SelreTra;
 using NorleRo.CleanUp;
 using NorleRo.Linq;
-using static SelreTra.Protocol.Types.CollarListItem.Types.FormattedChipId;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
 using NorleRo.Types;
 using IxdaVel.API;

@@ -7,13 +7,12 @@ using System.Runtime.CompilerServices;
 using System.Management;
 using NorleRo.Classes;
 using NorleRo.Linq;
-using NorleRo.MetaProgramming.Documentations.DocumentationNote;
+using static NorleRo.MetaProgramming.Documentations.DocumentationNote;
 using NorleRo.Reflexion;
 using NorleRo.Reactive;
 using NorleRo.Threading;
 using NorleRo.Types;
 using IxdaVel.Communication;
-using NorleRo.Exceptions;
 using NorleRo.Logging;
 
 namespace IxdaVel.Communication

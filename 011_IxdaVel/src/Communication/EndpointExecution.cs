@@ -6,7 +6,6 @@ using IxdaVel.ProtocolFramework;
 using NorleRo.Classes;
 using NorleRo.Linq;
 using NorleRo.Reflexion;
-using NorleRo.Reflexion.TypeFilter;
 using NorleRo.Tracing;
 using NorleRo.Types;
 

@@ -2,7 +2,6 @@ using IxdaVel.Types;
 using SelreTra.Protocol.Types;
 
 using NorleRo.Classes;
-using NorleRo.Types.Attributes;
 
 using static NorleRo.EnumHelpers.Enums;
 namespace IxdaVel.Communication

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using IxdaVel.Communication;
 using IxdaVel.Communication.ErrorHandling;
 using NorleRo.Classes;
+using NorleRo.Interfaces;
 using NorleRo.Threading;
 using NorleRo.Types;
 using FTD2XX_NET;

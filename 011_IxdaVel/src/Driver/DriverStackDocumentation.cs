@@ -1,4 +1,4 @@
-using NorleRo.MetaProgramming.Documentations.DocumentationNote;
+using static NorleRo.MetaProgramming.Documentations.DocumentationNote;
 
 namespace IxdaVel.Driver;
 

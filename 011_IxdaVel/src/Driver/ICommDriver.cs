@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NorleRo.Classes;
-using NorleRo.Errors;
 using NorleRo.Logging;
 using NorleRo.Types;
 

@@ -4,7 +4,6 @@ using NorleRo.Linq;
 using IxdaVel.ProtocolFramework;
 using IxdaVel.Driver;
 using NorleRo.Types;
-using NorleRo.Tasks;
 
 namespace IxdaVel.Communication.Protocols;
 

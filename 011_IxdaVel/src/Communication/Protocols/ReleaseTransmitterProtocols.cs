@@ -4,8 +4,6 @@ using System.Linq;
 using IxdaVel.ErrorHandling;
 using IxdaVel.ProtocolFramework;
 using NorleRo.Classes;
-using NorleRo.Communication.USB;
-using NorleRo.Errors;
 using NorleRo.Interfaces;
 using NorleRo.Types;
 using Serilog;

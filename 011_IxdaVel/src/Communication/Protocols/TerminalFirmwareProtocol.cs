@@ -1,10 +1,12 @@
+using IxdaVel.ProtocolFramework;
+using IxdaVel.Types;
+using NorleRo.Classes;
+using NorleRo.Types;
 using System.Reactive.Linq;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
 using static IxdaVel.ProtocolFramework.ReadProtocol;
 using static IxdaVel.ProtocolFramework.ResponseChecks;
-using static IxdaVel.ProtocolFramework.ResultBuilders;
 using static NorleRo.Classes.FailableExtensions;
-using static NorleRo.Types.CollarStatusBits;
 
 namespace IxdaVel.Communication.Protocols;
 

@@ -1,5 +1,7 @@
+using IxdaVel.ProtocolFramework;
+using NorleRo.Classes;
+using NorleRo.Types;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
-using static NorleRo.Functions;
 
 namespace IxdaVel.Communication.Protocols;
 

@@ -1,4 +1,6 @@
-using static NorleRo.Functions;
+using IxdaVel.ProtocolFramework;
+using NorleRo.Classes;
+using NorleRo.Types;
 
 namespace IxdaVel.Communication.Protocols;
 

@@ -1,4 +1,4 @@
-using DRANOVEXPort;
+using static IxdaVel.Configuration.Devices.DRANOVEXPort;
 
 namespace IxdaVel.Configuration.Devices
 {

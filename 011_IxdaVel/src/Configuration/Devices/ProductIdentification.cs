@@ -64,7 +64,7 @@ public static class ProductIdentification
     /// Built once on first use; every product enum value must carry a PortID attribute, otherwise
     /// the first lookup throws.
     /// </summary>
-    private readonly static Lazy<port[]> productMap = new(() => NorleRo.EnumHelpers.Enums.GetValues<DRANOVEXProduct>()
+    private readonly static NorleRo.Classes.Lazy<port[]> productMap = new(() => NorleRo.EnumHelpers.Enums.GetValues<DRANOVEXProduct>()
         .Select(v => v.TryGetAttribute<DRANOVEXPort.PortIDAttribute, DRANOVEXProduct>(out var attribute)
         ? new port(attribute.PortName, v, attribute.Product)
         : throw new Exception($"{v} has no PortID")).ToArray());

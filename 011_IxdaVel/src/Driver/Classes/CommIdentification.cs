@@ -1,8 +1,6 @@
 using IxdaVel.Communication;
 using IxdaVel.Driver.Externals;
 using NorleRo.Classes;
-using NorleRo.Configuration;
-using NorleRo.Eventing;
 using NorleRo.Reactive;
 using NorleRo.Threading;
 using NorleRo.Types;

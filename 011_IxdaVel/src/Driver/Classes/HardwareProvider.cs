@@ -1,8 +1,6 @@
 using IxdaVel.Communication;
 using IxdaVel.Driver.Externals;
 using NorleRo.CleanUp;
-using NorleRo.Configuration;
-using NorleRo.Events.Generic;
 using NorleRo.Reactive;
 using NorleRo.Threading;
 using NorleRo.Types;

@@ -5,7 +5,6 @@ using NorleRo.Generics;
 
 using NorleRo.Threading;
 using NorleRo.Types;
-using NorleRo.EventLog;
 
 namespace IxdaVel.Driver.CommHandles;
 
