@@ -52,7 +52,7 @@ namespace IxdaVel.Communication
     /// Process-wide singleton that raises NotifyChanged when Windows reports a device arrival or
     /// removal through WMI.
     /// </summary>
-    class Win32USBWatcher : Changeable
+    class Win32USBWatcher : Changeable, IUSBWatcher
     {
         /// <summary>
         /// Built eagerly, so both WMI watchers start as soon as the type is first touched.
@@ -112,9 +112,12 @@ namespace IxdaVel.Communication
             }            
         }
 
+        public event EventHandler DeviceChangedEvent;
+
         public override void NotifyChanged()
         {
             base.NotifyChanged();
+            DeviceChangedEvent?.Invoke(this, EventArgs.Empty);
         }
     }
 
