@@ -318,6 +318,16 @@ namespace IxdaVel.Communication
         }
 
         /// <summary>
+        /// Collections that serve several devices on one link (HandheldProtocols,
+        /// ReleaseTransmitterProtocols) hand out a protocol set per device.
+        /// </summary>
+        List<ManyDeviceProtocolCollection> manyDeviceProtocols { get; } = [];
+        public ProtocolManager(ProtocolCollection[] collections, params ManyDeviceProtocolCollection[] manyDevice) : this(collections)
+        {
+            manyDeviceProtocols = manyDevice.ToList();
+        }
+
+        /// <summary>
         /// Lookup order is: Bluetooth protocols for BLE terminals, then versioned collections, then
         /// the default for the device CommType. The first match wins.
         /// </summary>
@@ -340,6 +350,15 @@ namespace IxdaVel.Communication
 
             if (IsVersionedDevice(deviceID, out Interface))
                 return true;
+
+            foreach (var many in manyDeviceProtocols.Where(m => m.Supports(deviceID)))
+            {
+                if (many.GetProtocols(deviceID) is TProtolInterface intf)
+                {
+                    Interface = intf;
+                    return true;
+                }
+            }
 
             if (TryGetDefaultProtocol(deviceID.CommType, out Interface))
                 return true;

@@ -11,11 +11,11 @@ namespace IxdaVel.Communication
 {
     public class DriverEndpoint
     {
-        ProtocolManager manager = new ProtocolManager(
+        ProtocolManager manager = new ProtocolManager([
             new USBProtocols(),
             new RFProtcols(),
             new FTDIProtocols(),
-            new BluetoothProtocols(),
+            new BluetoothProtocols()],
             new HandheldProtocols(),
             new ReleaseTransmitterProtocols()
             );
