@@ -7,13 +7,12 @@ using System.Runtime.CompilerServices;
 using System.Management;
 using NorleRo.Classes;
 using NorleRo.Linq;
-using NorleRo.MetaProgramming.Documentations.DocumentationNote;
+using static NorleRo.MetaProgramming.Documentations.DocumentationNote;
 using NorleRo.Reflexion;
 using NorleRo.Reactive;
 using NorleRo.Threading;
 using NorleRo.Types;
 using IxdaVel.Communication;
-using NorleRo.Exceptions;
 using NorleRo.Logging;
 
 namespace IxdaVel.Communication
@@ -53,7 +52,7 @@ namespace IxdaVel.Communication
     /// Process-wide singleton that raises NotifyChanged when Windows reports a device arrival or
     /// removal through WMI.
     /// </summary>
-    class Win32USBWatcher : Changeable
+    class Win32USBWatcher : Changeable, IUSBWatcher
     {
         /// <summary>
         /// Built eagerly, so both WMI watchers start as soon as the type is first touched.
@@ -113,9 +112,12 @@ namespace IxdaVel.Communication
             }            
         }
 
+        public event EventHandler DeviceChangedEvent;
+
         public override void NotifyChanged()
         {
             base.NotifyChanged();
+            DeviceChangedEvent?.Invoke(this, EventArgs.Empty);
         }
     }
 
@@ -210,7 +212,7 @@ namespace IxdaVel.Communication
         /// Grows the frame to cover position plus length. For example, Set(11, 1, 0x10) on an
         /// 11-byte frame makes it 12 bytes with 0x10 at index 11.
         /// </summary>
-        public CommandArray Set(int position, int length, int value, Endian endian = Endian.LittleEndian)
+        public CommandArray Set(int position, int length, int value, Endian endian = Endian.Little)
         {
             cmd.SetLength(position + length);
             cmd.SetFromIndex(position, value.ToByteArray(length, endian));
@@ -316,6 +318,16 @@ namespace IxdaVel.Communication
         }
 
         /// <summary>
+        /// Collections that serve several devices on one link (HandheldProtocols,
+        /// ReleaseTransmitterProtocols) hand out a protocol set per device.
+        /// </summary>
+        List<ManyDeviceProtocolCollection> manyDeviceProtocols { get; } = [];
+        public ProtocolManager(ProtocolCollection[] collections, params ManyDeviceProtocolCollection[] manyDevice) : this(collections)
+        {
+            manyDeviceProtocols = manyDevice.ToList();
+        }
+
+        /// <summary>
         /// Lookup order is: Bluetooth protocols for BLE terminals, then versioned collections, then
         /// the default for the device CommType. The first match wins.
         /// </summary>
@@ -338,6 +350,15 @@ namespace IxdaVel.Communication
 
             if (IsVersionedDevice(deviceID, out Interface))
                 return true;
+
+            foreach (var many in manyDeviceProtocols.Where(m => m.Supports(deviceID)))
+            {
+                if (many.GetProtocols(deviceID) is TProtolInterface intf)
+                {
+                    Interface = intf;
+                    return true;
+                }
+            }
 
             if (TryGetDefaultProtocol(deviceID.CommType, out Interface))
                 return true;
