@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using LanmeDex.Data;
 using LanmeDex.Parameters;
 using LanmeDex.Types;
-using LanmeDex.Types.ParamType;
+using static LanmeDex.Types.ParamType;
 using NorleRo.Classes;
 using NorleRo.Formatters;
 using NorleRo.Types;

@@ -1,10 +1,7 @@
-using IxdaVel.Data;
 using LanmeDex.DataModel;
 using LanmeDex.DataSerializers;
 using LanmeDex.Types;
 using NorleRo.Attributes;
-using NorleRo.Formatters.Headers;
-using NorleRo.DataFormat.WriteableData;
 using NorleRo.Extensions;
 using System.Collections.Generic;
 

@@ -1,8 +1,5 @@
-using IxdaVel.Data;
-using LanmeDex.Parsers;
 using LanmeDex.Types;
 using NorleRo.Classes;
-using NorleRo.Field;
 using NorleRo.FileSystem;
 
 namespace LanmeDex.Data

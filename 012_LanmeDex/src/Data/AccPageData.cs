@@ -3,7 +3,6 @@ namespace LanmeDex.Data
     using LanmeDex.DataModel;
     using LanmeDex.Types.Attributes;
     using NorleRo.Classes;
-    using NorleRo.Serializers;
 
     [SectorSize(MinAmountPages: 64, DataSize: 512)]
     public class AccPageData : ByteField

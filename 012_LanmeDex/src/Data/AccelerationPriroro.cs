@@ -1,14 +1,10 @@
 using System.Collections.Generic;
-using IxdaVel.Data;
 using LanmeDex.DataModel;
 using LanmeDex.DataSerializers;
 using LanmeDex.Types;
 using NorleRo.Attributes;
 using NorleRo.Classes;
-using NorleRo.DataFormat.ImportData;
-using NorleRo.DataFormat.WriteableData;
 using NorleRo.Extensions;
-using NorleRo.Serializers;
 
 namespace LanmeDex.Data
 {

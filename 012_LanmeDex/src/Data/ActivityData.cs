@@ -1,8 +1,6 @@
-using IxdaVel.Data;
 using LanmeDex.DataModel;
 using LanmeDex.Types;
 using NorleRo.Attributes;
-using NorleRo.Formatters.Headers;
 
 namespace LanmeDex.Data
 {

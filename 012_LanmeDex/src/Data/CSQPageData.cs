@@ -2,9 +2,6 @@ namespace LanmeDex.Data
 {
     using LanmeDex.DataModel;
     using LanmeDex.Types.Attributes;
-    using NorleRo.Serializers;
-    using NorleRo.Serializers.ByteFields.Attributes;
-    using NorleRo.Serializers.ByteFields.Types;
     using static LanmeDex.Data.CSQData;
 
     /// <summary>

@@ -3,7 +3,6 @@ using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
 using System.Collections.Generic;
-using IxdaVel.Messanging;
 
 namespace LanmeDex.Data;
 

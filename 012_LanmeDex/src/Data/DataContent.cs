@@ -1,4 +1,3 @@
-using IxdaVel.Messanging;
 using IxdaVel.Types;
 using NorleRo.Interfaces;
 

@@ -1,8 +1,6 @@
 using LanmeDex.DataModel;
 using LanmeDex.Types;
 using NorleRo.Attributes;
-using NorleRo.Formatters.Headers;
-using NorleRo.DataFormat.WriteableData;
 using NorleRo.Extensions;
 
 namespace LanmeDex.Data

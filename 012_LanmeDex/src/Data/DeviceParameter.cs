@@ -1,5 +1,4 @@
 using NorleRo.Attributes;
-using NorleRo.Constraints;
 using NorleRo.Extensions;
 using LanmeDex.Types;
 

@@ -1,9 +1,6 @@
-using IxdaVel.Data;
 using LanmeDex.DataModel;
 using LanmeDex.Types;
 using NorleRo.Attributes;
-using NorleRo.Formatters.Headers;
-using NorleRo.DataFormat.WriteableData;
 using NorleRo.Extensions;
 
 namespace LanmeDex.Data

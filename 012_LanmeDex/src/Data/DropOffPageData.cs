@@ -3,9 +3,6 @@ namespace LanmeDex.Data
     using LanmeDex.DataModel;
     using LanmeDex.Types.Attributes;
     using NorleRo.Classes;
-    using NorleRo.Serializers;
-    using NorleRo.Serializers.ByteFields.Attributes;
-    using NorleRo.Serializers.ByteFields.Types;
 
     public class DropOffPageData : ByteField
     {

@@ -19,7 +19,7 @@ public class GPSData : DRANOVEXData<GPSPageData>
     public DateTime Time
     {
         // The raw time counts seconds and is converted by Date.FromSeconds.
-        get { return Date.FromSeconds(_data.time); }
+        get { return Date.FromSeconds(fu.time); }
     }
      
     
@@ -28,40 +28,40 @@ public class GPSData : DRANOVEXData<GPSPageData>
     {
         // The signed page field is cast to uint, so a negative coordinate shows as a large
         // positive number.
-        get { return (uint)_data.ecef_X; }
+        get { return (uint)fu.ecef_X; }
     }
 
     [Display("ECEF Y", "m", "ECEF Y coordinate")]
     public uint ecef_Y
     {
-        get { return (uint)_data.ecef_Y; }
+        get { return (uint)fu.ecef_Y; }
     }
     [Display("ECEF Z", "m", "ECEF Z coordinate")]
     public uint ecef_Z
     {
-        get { return (uint)_data.ecef_Z; }
+        get { return (uint)fu.ecef_Z; }
     }
 
     [Display("Fix Type", "", "GPS fix type ")]
     public GPSFixType gps_status
     {
-        get { return (GPSFixType)_data.gps_status; }
-        set { _data.gps_status = (byte)value; }
+        get { return (GPSFixType)fu.gps_status; }
+        set { fu.gps_status = (byte)value; }
     }
 
     [Display("GPS Delution", "", "Delution of GPS Position")]
     public float Gps_pdop
     {
         // Stored in fifths; raw 12 reads as 2.4. The setter truncates, so 2.45 stores as 12.
-        get { return _data.gps_pdop / 5f; }
-        set { _data.gps_pdop = (byte)(value * 5); }
+        get { return fu.gps_pdop / 5f; }
+        set { fu.gps_pdop = (byte)(value * 5); }
     }
 
     [Display("GPS 3D Error","", "GPS 3D error")]
     public int Gps_Error_3D
     {
-        get { return _data.gps_error_3d; }
-        set { _data.gps_error_3d = (byte)(value); }
+        get { return fu.gps_error_3d; }
+        set { fu.gps_error_3d = (byte)(value); }
     }
 
     [Display("Main Voltage", "mV", "Voltage of main collar battery")]
@@ -69,8 +69,8 @@ public class GPSData : DRANOVEXData<GPSPageData>
     {
         // Stored in 20 mV steps; raw 185 reads as 3700 mV. Writing drops the remainder, and
         // anything above 5100 mV overflows the byte.
-        get { return _data.mainVoltage * 20; }
-        set { _data.mainVoltage = (byte)(value / 20); }
+        get { return fu.mainVoltage * 20; }
+        set { fu.mainVoltage = (byte)(value / 20); }
 
     }
 
@@ -78,8 +78,8 @@ public class GPSData : DRANOVEXData<GPSPageData>
     [Display("Backup Voltage", "mV", "Voltage of collar's backup battery")]
     public int BackupVoltage
     {
-        get { return _data.backupVoltage * 20; }
-        set { _data.backupVoltage = (byte)(value / 20); }
+        get { return fu.backupVoltage * 20; }
+        set { fu.backupVoltage = (byte)(value / 20); }
     }
 
     [Display("Temperature", "°C", "Temperature range -128 to 127 degree celsius ")]
@@ -88,7 +88,7 @@ public class GPSData : DRANOVEXData<GPSPageData>
         get
         {
             // The raw byte is read as two's complement, so 0xF6 gives -10 °C.
-            return (sbyte)_data.temperature;
+            return (sbyte)fu.temperature;
         }
     }
 
@@ -107,7 +107,7 @@ public class GPSData : DRANOVEXData<GPSPageData>
     public override void DeserializeProperties()
     {
         SatChannels.Clear();
-        BitArrayEnumerator enumerator = new BitArrayEnumerator(_data.sat_channels);
+        BitArrayEnumerator enumerator = new BitArrayEnumerator(fu.sat_channels);
         int channel, strength;
         // Each entry is 7 bits of channel, then 3 bits of strength. The loop stops when fewer bits
         // remain than the next field needs.

@@ -11,7 +11,7 @@ namespace LanmeDex.Data;
 public class GPSData_Activity : GPSData
 {
     /// <summary>
-    /// Hides the base _data field; base properties still read the base class's copy.
+    /// Kept beside the base page field fu; base properties still read fu.
     /// </summary>
     protected  GPSPageData.Activity _data=new();
 

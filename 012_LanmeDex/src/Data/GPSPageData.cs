@@ -1,5 +1,4 @@
 using System.Text.Json;
-using IxdaVel.Connect.devices;
 using LanmeDex.Types.Attributes;
 using NorleRo.Attributes;
 using NorleRo.Classes;

@@ -1,6 +1,5 @@
 using System;
 using NorleRo.Classes;
-using NorleRo.Message;
 
 namespace LanmeDex.Data
 {

@@ -1,7 +1,7 @@
 using System.Text.Json;
 using LanmeDex.Types;
 using NorleRo.Classes;
-using static NorleRo.SystemClassExtensions;
+using NorleRo.SystemClassExtensions;
 
 namespace LanmeDex.Data;
 

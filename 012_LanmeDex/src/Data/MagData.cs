@@ -16,7 +16,7 @@ namespace LanmeDex.Data
         [Display("Relative Collar Time", "", "UTC time")]
         public DateTime Time
         {
-            get { return Date.FromSeconds(_data.time); }
+            get { return Date.FromSeconds(fu.time); }
         }
 
 
@@ -24,29 +24,29 @@ namespace LanmeDex.Data
         public short Runtime
         {
             // Four bytes are mapped onto a short field.
-            get { return _data.runtime; }
-            set { _data.runtime = value; }
+            get { return fu.runtime; }
+            set { fu.runtime = value; }
         }
 
 
         [Display("RTC Counter", "ms", "Magnetometer Sample relative to collar time")]
         public short RTC_counter
         {
-            get { return _data.rtc_counter; }
+            get { return fu.rtc_counter; }
         }
 
 
         [Display("Sample Rate Value", "Hz", "Magnetometer sample rate")]
         public short SampleRateValue
         {
-            get { return _data.sample_rate_value; }
+            get { return fu.sample_rate_value; }
         }
 
         [Display("Temperature", "°C", "Temperature range -128 to 127 degree celsius ")]
         public int Temperature
         {
-            get { return _data.temperature; }
-            set { _data.temperature = (byte) value; }
+            get { return fu.temperature; }
+            set { fu.temperature = (byte) value; }
         }
 
 
@@ -85,19 +85,19 @@ namespace LanmeDex.Data
             [Display("Magnometer X")]
             public double MagnometerX
             {
-                get { return miliGauss(_data.Magnometer_X); }
+                get { return miliGauss(fu.Magnometer_X); }
             }
 
             [Display("Magnometer Y")]
             public double MagnometerY
             {
-                get { return miliGauss(_data.Magnometer_Y); }
+                get { return miliGauss(fu.Magnometer_Y); }
             }
 
             [Display("Magnometer Z")]
             public double MagnometerZ
             {
-                get { return miliGauss(_data.Magnometer_Z); }
+                get { return miliGauss(fu.Magnometer_Z); }
             }
         }
 
@@ -113,7 +113,7 @@ namespace LanmeDex.Data
             int samplingMS=1000/ (SampleRateValue+1);
 
             // The sample region is split into 6-byte X/Y/Z entries.
-            var samples = MagData.sampler.Value.Deserialize(_data.Samples, DataBatchers.DefaultBatcher(sampler.Value));
+            var samples = MagData.sampler.Value.Deserialize(fu.Samples, DataBatchers.DefaultBatcher(sampler.Value));
 
             foreach (MagSample s in samples) {
                 s.Time = time;

@@ -5,8 +5,8 @@ using NorleRo.Attributes;
 namespace LanmeDex.Data
 {
     /// <summary>
-    /// Lets a subtype use an extended page layout, held in its own _data field that hides the base
-    /// one.
+    /// Lets a subtype use an extended page layout, held in its own _data field beside the base
+    /// page field fu.
     /// </summary>
     public abstract class MortilityData<TOverridePageData>:MortilityData
          where TOverridePageData : NorleRo.Classes.ByteField
@@ -25,8 +25,8 @@ namespace LanmeDex.Data
         [Display("Date", "", "UTC time")]
         public System.DateTime Time
         {
-            // Reads the base page, not the subtype's _data field.
-            get { return Date.FromSeconds(_data.mortility_time); }
+            // Reads the base page fu, not the subtype's _data field.
+            get { return Date.FromSeconds(fu.mortility_time); }
         }
 
       

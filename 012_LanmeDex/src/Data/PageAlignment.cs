@@ -1,10 +1,8 @@
 using System.Linq;
 using System.Reflection;
-using IxdaVel.Data;
 using NorleRo.Analyzers.ByteFields;
 using NorleRo.Attributes;
 using NorleRo.Classes;
-using NorleRo.DataFormat.WriteableData;
 using NorleRo.Extensions;
 using NorleRo.Formatters;
 using NorleRo.Reflexion;

@@ -1,5 +1,3 @@
-using IxdaVel.Adapter;
-using IxdaVel.Messanging;
 using IxdaVel.Types;
 using LanmeDex.Types;
 using NorleRo.Interfaces;

@@ -1,4 +1,3 @@
-using IxdaVel.Messanging;
 using IxdaVel.Types;
 using LanmeDex.Types;
 using NorleRo.Classes;

@@ -5,8 +5,6 @@ using LanmeDex.DataTypes;
 using LanmeDex.Parameters;
 using System.Collections;
 using NorleRo.Interfaces;
-using NorleRo.Enums;
-using LanmeDex.Logfile;
 using NorleRo.Extensions;
 using NorleRo.Linq;
 using LanmeDex.Serialization;

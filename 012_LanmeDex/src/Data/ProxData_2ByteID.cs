@@ -1,6 +1,6 @@
 using LanmeDex.Types;
 using NorleRo.Attributes;
-using static NorleRo.SystemClassExtensions;
+using NorleRo.SystemClassExtensions;
 
 namespace LanmeDex.Data;
 

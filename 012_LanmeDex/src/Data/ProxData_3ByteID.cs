@@ -1,7 +1,7 @@
 using LanmeDex.Types;
 using NorleRo.Attributes;
 using NorleRo.Formatters;
-using static NorleRo.SystemClassExtensions;
+using NorleRo.SystemClassExtensions;
 
 namespace LanmeDex.Data;
 

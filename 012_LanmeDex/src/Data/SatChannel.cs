@@ -1,8 +1,6 @@
 using LanmeDex.DataModel;
 using LanmeDex.Models.Data;
 using LanmeDex.Serialization;
-using LanmeDex.DRANOVEXDeviceData.BaseTypes;
-using LanmeDex.DRANOVEXDeviceData.PageData;
 
 namespace LanmeDex.Data
 {

@@ -5,7 +5,6 @@ using LanmeDex.Data;
 using NorleRo.Classes;
 using NorleRo.Extensions;
 using LanmeDex.DataModel;
-using NorleRo.Models;
 
 namespace LanmeDex.Data;
 

@@ -3,7 +3,6 @@ using LanmeDex.Serialization;
 using NorleRo.Attributes;
 using NorleRo.Classes;
 using NorleRo.Extensions;
-using NorleRo.Models;
 
 namespace LanmeDex.Data;
 

@@ -84,7 +84,7 @@ public static class VASDeviceDataExtensions
 
 public class VASDeviceData : CompositeObject<VASDataPage>, IHasTimestamp
 {
-    public VASDevice Owner { get; }
+    public DRANOVEXDevice Owner { get; }
     public VASDataType DataType { get; }
     public DRANOVEXDataSerializer Info { get; }
 
@@ -92,7 +92,7 @@ public class VASDeviceData : CompositeObject<VASDataPage>, IHasTimestamp
 
     public DateTime TimeStamp { get; } = DateTime.Now;
 
-    public VASDeviceData(VASDevice owner, VASDataType Type, DRANOVEXDataSerializer info) : base()
+    public VASDeviceData(DRANOVEXDevice owner, VASDataType Type, DRANOVEXDataSerializer info) : base()
     {
         Owner = owner;
         DataType = Type;

@@ -1,4 +1,3 @@
-using NorleRo.Basics.Extensions;
 using NorleRo.Linq;
 
 namespace LanmeDex.DevCommands;

@@ -1,7 +1,7 @@
 using System.Linq;
 using IxdaVel.Types;
 using LanmeDex.Data;
-using LanmeDex.DeviceConfiguration.DataMap;
+using static LanmeDex.DeviceConfiguration.DataMap;
 using LanmeDex.Parameters;
 using LanmeDex.Types;
 using NorleRo.Classes;

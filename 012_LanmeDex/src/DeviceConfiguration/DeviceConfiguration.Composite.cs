@@ -1,6 +1,5 @@
 using System;
 
-using NorleRo.Basics;
 using NorleRo.Classes;
 
 namespace LanmeDex.DeviceConfiguration;

@@ -3,11 +3,9 @@ using System.Text;
 using System.Linq;
 using System.IO;
 
-using NorleRo.Basics.Extensions;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Parsers;
-using NorleRo.Text.Extensions;
 using NorleRo.Threading;
 
 namespace LanmeDex.DeviceConfiguration;

@@ -1,5 +1,5 @@
 using LanmeDex.Qualifiers;
-using LanmeDex.Qualifiers.CategoryQualifiers;
+using static LanmeDex.Qualifiers.CategoryQualifiers;
 using NorleRo.Attributes;
 using NorleRo.Types;
 namespace LanmeDex.FirmwareFiles;

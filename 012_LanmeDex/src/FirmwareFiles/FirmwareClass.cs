@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using IxdaVel.CommImplementation.HDLCImplementation;
 using LanmeDex.Qualifiers;
 using NorleRo;
 using NorleRo.Attributes;

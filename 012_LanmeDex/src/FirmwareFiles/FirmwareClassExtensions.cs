@@ -11,18 +11,11 @@ using System.Text.Json.Nodes;
 using IxdaVel;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
-using NorleRo.Modes;
 using NorleRo.Reflexion;
 using NorleRo.Types;
-using NorleRo.Observability;
-using NorleRo.Godot;
-using NorleRo.Connections;
 
-using LanmeDex.ManagerTypes;
-using LanmeDex.Communication;
 
 using IxdaVel.Communication;
-using IxdaVel.CommImplementation.HDLCImplementation;
 
 
 namespace LanmeDex.FirmwareFiles;

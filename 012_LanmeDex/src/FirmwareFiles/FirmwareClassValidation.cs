@@ -4,7 +4,6 @@ using NorleRo.Generics;
 
 namespace LanmeDex.FirmwareFiles;
 
-using IxdaVel.CommImplementation.HDLCImplementation;
 
 /// <summary>
 /// Parsing always runs. The class check runs only when StrictValidation is set, and that flag is

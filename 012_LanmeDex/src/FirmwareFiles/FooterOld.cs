@@ -1,5 +1,4 @@
 using System;
-using IxdaVel.CommImplementation.HDLCImplementation;
 using LanmeDex.Types.Attributes;
 using NorleRo;
 using NorleRo.Classes;

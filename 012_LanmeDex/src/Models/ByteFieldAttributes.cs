@@ -1,7 +1,4 @@
 using LanmeDex.Types.Attributes;
-using NorleRo.Converter;
-using NorleRo.DeepSearch;
-using NorleRo.Extentions;
 using NorleRo.Linq;
 using NorleRo.Reflexion;
 

@@ -7,7 +7,6 @@ using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Parsers;
 using NorleRo.Types;
-using NorleRo.Units;
 
 namespace LanmeDex.Parameters
 {

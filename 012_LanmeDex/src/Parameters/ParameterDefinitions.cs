@@ -1,15 +1,12 @@
 using LanmeDex.Types;
 using LanmeDex.Types.Attributes;
-using LanmeDex.Tools;
 using NorleRo.Parsers;
 using NorleRo.Extensions;
-using NorleRo.Tools;
 using NorleRo.Types;
 using static LanmeDex.Types.ParameterValueNumberFactoryExtension;
 using static LanmeDex.Types.ParameterValueDecimalFactoryExtension;
 using static LanmeDex.Types.ParameterSpecialValueExtensions;
 using static LanmeDex.Types.ParameterEnumValueExtensions;
-using LanmeDex.Parameters.Tools;
 
 namespace LanmeDex.Parameters
 {

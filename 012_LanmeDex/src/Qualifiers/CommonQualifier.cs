@@ -1,4 +1,4 @@
-using LanmeDex.Qualifiers.CategoryQualifiers;
+using static LanmeDex.Qualifiers.CategoryQualifiers;
 using NorleRo.Types;
 namespace LanmeDex.Qualifiers;
 

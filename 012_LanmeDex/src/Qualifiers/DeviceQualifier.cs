@@ -6,7 +6,6 @@ using LanmeDex.Types;
 using NorleRo;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
-using NorleRo.Serialization.Xml;
 using NorleRo.Types;
 using static LanmeDex.Qualifiers.DeviceQualifier.Composite;
 

@@ -1,11 +1,9 @@
-using IxdaVel.Parser;
 using LanmeDex.Data;
 using LanmeDex.DataSerializers;
 using LanmeDex.Parameters;
 using LanmeDex.Schedules;
 using LanmeDex.Serialization;
 using LanmeDex.Types;
-using LanmeDex.Validation;
 using NorleRo.Attributes;
 using NorleRo.Classes;
 using NorleRo.SystemClassExtensions;

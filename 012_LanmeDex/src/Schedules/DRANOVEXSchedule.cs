@@ -7,7 +7,6 @@ using NorleRo;
 using NorleRo.Attributes;
 using NorleRo.Classes;
 using NorleRo.SystemClassExtensions;
-using NorleRo.Validation;
 using NorleRo.Formatters;
 using NorleRo.Reflexion;
 using IxdaVel.Types;

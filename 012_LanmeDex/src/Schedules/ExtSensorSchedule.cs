@@ -6,7 +6,6 @@ using LanmeDex.DataSerializers;
 using LanmeDex.Serialization;
 using LanmeDex.Data;
 using LanmeDex.Parameters;
-using NorleRo.Validation;
 using IxdaVel.Types;
 
 namespace LanmeDex.Schedules;

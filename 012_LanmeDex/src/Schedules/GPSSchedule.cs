@@ -6,7 +6,6 @@ using NorleRo.Classes;
 using System.Linq;
 using LanmeDex.Data;
 using LanmeDex.DataSerializers;
-using LanmeDex.Validation;
 using IxdaVel.Types;
 
 namespace LanmeDex.Schedules;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using NorleRo;
 using NorleRo.Classes;
-using NorleRo.Message;
 using LanmeDex.Data;
 using NorleRo.CRC;
 using System.Diagnostics.Tracing;

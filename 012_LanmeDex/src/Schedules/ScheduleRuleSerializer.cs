@@ -4,7 +4,6 @@ using System.Linq;
 using NorleRo;
 using NorleRo.Types;
 using NorleRo.CRC;
-using NorleRo.Message;
 using LanmeDex.Serialization;
 using NorleRo.Classes;
 using LanmeDex.Classes;

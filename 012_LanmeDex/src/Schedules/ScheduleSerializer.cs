@@ -1,11 +1,9 @@
-using LanmeDex.Classes.Exceptions;
 using LanmeDex.Data;
 using LanmeDex.Schedules;
 using LanmeDex.Serialization;
 using LanmeDex.Types;
 using NorleRo.Classes;
 
-using IxdaVel.Parser;
 using IxdaVel.Types;
 using System;
 using System.Collections.Generic;

@@ -6,14 +6,11 @@ using Time = LanmeDex.Types.Time;
 using LanmeDex.DataSerializers;
 using LanmeDex.Serialization;
 using LanmeDex.Data;
-using LanmeDex.Validation;
 using System;
 using LanmeDex.Parameters;
 using NorleRo.SystemClassExtensions;
 using IxdaVel.Types;
 using BitMask = NorleRo.SystemClassExtensions.BitMask;
-using LanmeDex.Classes.Exceptions;
-using NorleRo.Classes.Exceptions;
 
 namespace LanmeDex.Schedules;
 

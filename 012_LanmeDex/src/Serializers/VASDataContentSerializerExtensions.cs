@@ -6,7 +6,6 @@ using LanmeDex.Data;
 using LanmeDex.VASDeviceData.BaseTypes;
 using NorleRo.Attributes;
 using NorleRo.Classes;
-using NorleRo.Collections;
 using NorleRo.Linq;
 using NorleRo.Parsers;
 using NorleRo.Reflexion;

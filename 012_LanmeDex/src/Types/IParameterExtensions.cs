@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeDex.Data;
 using LanmeDex.Parameters;
-using NorleRo.Misc;
 
 namespace LanmeDex.Types
 {

@@ -1,5 +1,4 @@
 using System;
-using NorleRo.Data;
 using NorleRo.EnumHelpers;
 using NorleRo.Interfaces;
 using static NorleRo.EnumHelpers.EnumList;

@@ -1,6 +1,6 @@
 using LanmeDex.Data;
 using LanmeDex.Parameters;
-using LanmeDex.Parameters.SerializerFeatures;
+using static LanmeDex.Parameters.SerializerFeatures;
 using LanmeDex.Serialization;
 using NorleRo.Classes;
 using NorleRo.EnumHelpers;

@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 
 using NorleRo.Interfaces;
 using NorleRo.Types;
-using NorleRo.Extensions.StructExtensions;
 using NorleRo.Structures;
 using NorleRo.Extensions;
 

@@ -4,9 +4,6 @@ using System.Linq;
 
 using NorleRo.Interfaces;
 using NorleRo.Types;
-using NorleRo.Extensions.StructExtensions;
-using NorleRo.Exceptions.GeneralException;
-using NorleRo.Exceptions.SpecializedException;
 using NorleRo.Extensions;
 using NorleRo.Parsers;
 

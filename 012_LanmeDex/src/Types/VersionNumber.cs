@@ -1,7 +1,6 @@
 using System;
 
 using NorleRo.Classes;
-using NorleRo.Classes.Access;
 using NorleRo.Generics;
 
 namespace LanmeDex.Types

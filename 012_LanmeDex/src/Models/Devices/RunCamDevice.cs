@@ -1,15 +1,14 @@
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using IxdaVel.Interfaces;
 using LanmeDex.Models;
 
 namespace LanmeDex.Models.Devices
 {
-    public class RunCamDevice : VASDevice , IDataDevice
+    public class RunCamDevice : DRANOVEXDevice , IDataDevice
     {
-        public List<VASDataToken> AvailableData { get; set; } = new List<VASDataToken>();
+        public List<DRANOVEXDataToken> AvailableData { get; set; } = new List<DRANOVEXDataToken>();
 
-        public RunCamDevice(VASDevice device): base(device)
+        public RunCamDevice(DRANOVEXDevice device): base(device)
         {
 
         }

@@ -1,6 +1,6 @@
-using PriroroDtos;
+using static LanmeDex.Models.PriroroModels.PriroroDtos;
 using LanmeDex.Parameters;
-using LanmeDex.Parameters.SerializerFeatures;
+using static LanmeDex.Parameters.SerializerFeatures;
 using NorleRo.Classes;
 
 namespace LanmeDex.Models.PriroroModels;

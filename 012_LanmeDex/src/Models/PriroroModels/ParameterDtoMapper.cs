@@ -1,10 +1,10 @@
 using System.Runtime.Versioning;
-using PriroroDtos;
+using static LanmeDex.Models.PriroroModels.PriroroDtos;
 using LanmeDex.DataTypes;
 using LanmeDex.Models.PriroroModels;
 using LanmeDex.Parameters;
 using LanmeDex.Parameters.PriroroModels;
-using LanmeDex.Parameters.SerializerFeatures;
+using static LanmeDex.Parameters.SerializerFeatures;
 using LanmeDex.Types;
 using NorleRo;
 using NorleRo.Extensions;

@@ -1,4 +1,4 @@
-using PriroroDtos;
+using static LanmeDex.Models.PriroroModels.PriroroDtos;
 using LanmeDex.Parameters;
 using LanmeDex.Types;
 using NorleRo.Interfaces;

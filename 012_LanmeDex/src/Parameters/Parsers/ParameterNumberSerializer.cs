@@ -1,4 +1,3 @@
-using LanmeDex.Validation;
 using NorleRo.Classes;
 using NorleRo.Parsers;
 using NorleRo.Types;

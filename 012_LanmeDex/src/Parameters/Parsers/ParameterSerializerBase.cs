@@ -1,6 +1,5 @@
 using System;
 using NorleRo.Classes;
-using NorleRo.Constraints;
 using NorleRo.Parsers;
 using NorleRo.Types;
 

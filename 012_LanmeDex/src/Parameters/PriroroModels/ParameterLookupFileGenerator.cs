@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using NorleRo.Formatters;
 using NorleRo;
-using LanmeDex.Formatters;
 using LanmeDex.Types;
 using System.Linq;
 using NorleRo.SourceGenerators;

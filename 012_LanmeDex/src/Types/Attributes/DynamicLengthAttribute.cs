@@ -12,7 +12,7 @@ namespace LanmeDex.Types.Attributes
         /// The (0,0) base call is overwritten at once; a ByteCount of -1 marks a length known only
         /// at run time.
         /// </summary>
-        public DynamicLengthAttribute(Int32 StartByte, Endian endian = Endian.lsb)
+        public DynamicLengthAttribute(Int32 StartByte, Endian endian = Endian.Little)
             :base(0,0)
         {
             this.StartByte = StartByte;

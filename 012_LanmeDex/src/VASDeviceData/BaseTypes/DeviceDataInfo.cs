@@ -1,7 +1,6 @@
 using System;
 
 using IxdaVel.Types;
-using NorleRo.Collections;
 using NorleRo.Interfaces;
 
 namespace LanmeDex.VASDeviceData.BaseTypes;

@@ -1,0 +1,10 @@
+namespace LanmeDex.DeviceCommands
+{
+    /// <summary>
+    /// Marks a group of device command definitions whose public properties are factories or further
+    /// groups (read by DeviceCommandDefinitionExtensions.GetDefined).
+    /// </summary>
+    public interface IDeviceCommandDefinitions
+    {
+    }
+}
