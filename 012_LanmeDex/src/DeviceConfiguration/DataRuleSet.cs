@@ -1,3 +1,4 @@
+using LanmeDex.Qualifiers;
 using Serilog;
 using IxdaVel.Types;
 using LanmeDex.Data;

@@ -1,3 +1,4 @@
+using LanmeDex.Qualifiers;
 using System;
 
 using NorleRo.Classes;

@@ -1,3 +1,4 @@
+using LanmeDex.Qualifiers;
 using System;
 using LanmeDex.DeviceConfiguration;
 using NorleRo.Types;

@@ -135,7 +135,7 @@ namespace LanmeDex.Serialization
         /// Only subsystem and parameter bytes are written, two bytes per parameter, with no header
         /// or value.
         /// </summary>
-        public ByteArray Serialize(bool isUserSettings, IEnumerable<DeviceParameter> input)
+        public ByteArray Serialize(bool isUserSettings, IEnumerable<Types.DeviceParameter> input)
         {
             // The user flag is ORed into the top bit of every subsystem byte, e.g. 0x05 becomes
             // 0x85.

@@ -1,3 +1,4 @@
+using LanmeDex.Qualifiers;
 using IxdaVel.Types;
 using LanmeDex.Data;
 using LanmeDex.DeviceConfiguration;
