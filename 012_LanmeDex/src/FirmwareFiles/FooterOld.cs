@@ -56,7 +56,7 @@ public static class FirmwareFooterEditExtensions {
    /// The year is stored as an offset from 2000 in one byte, so 2024-05-17 is stored as 24, 5, 17.
    /// </summary>
    public static void SetDate(this FirmwareFooter self, DateTime Date) => self.Date = ByteArray.Create(Date.Year - 2000, Date.Month, Date.Day);
-   public static void SetVersion(this FirmwareFooter self, VersionNumber version) => self.Version = ByteArray.Create(version.Major, version.Minor, version.Bug);
+   public static void SetVersion(FirmwareFooter self, VersionNumber version) => self.Version = ByteArray.Create(version.Major, version.Minor, version.Bug);
 }
 
 

@@ -20,15 +20,13 @@ namespace LanmeDex.FirmwareFiles
         public LazyFirmware(FilePath path)
         {
             Location = path;
-            var head = new DeserializedFirmwareHeader();
-            // Reads exactly ByteCount bytes, which is 128, from the start of the file.
-            ByteArray fullHeader = path.ReadBytes(head.ByteCount);
-            if (head.Serialize(fullHeader, out var payload))
+            // Reads the 128 header bytes from the start of the file.
+            ByteArray fullHeader = path.ReadBytes(128);
+            if (FirmwareHeader.HasFirmwareHeader(fullHeader, out var firmwareHeader, out var payload))
             {
-                FirmwareHeader firmwareHeader = new(head);
                 // Header stays Empty when parsing the header fails.
                 if (valid(firmwareHeader))
-                    Header = Optional.Set(new FirmwareHeader(head));
+                    Header = Optional.Set(firmwareHeader);
             }
 
 

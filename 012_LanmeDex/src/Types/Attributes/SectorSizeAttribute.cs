@@ -17,12 +17,12 @@ public abstract class SectorInfoAttribute : Attribute,IPageAlignment
 public class SectorSizeAttribute : SectorInfoAttribute
 {
     /// <summary>
-    /// The PageSize argument is not applied, so the default page size remains; a DataSize of 0
-    /// leaves DataSize unchanged.
+    /// A DataSize of 0 leaves DataSize unchanged.
     /// </summary>
     public SectorSizeAttribute(int MinAmountPages, int PageSize = 512,int DataSize = 0)
     {
         this.MinAmountPages = MinAmountPages;
+        this.PageSize = PageSize;
         if (DataSize != 0)
             this.DataSize = DataSize;
     }
