@@ -1,9 +1,9 @@
 using NorleRo.Classes;
 using NorleRo.Generics;
 namespace NorleRo.Interfaces;
+using NorleRo.Linq;
 
 
-using IDRef = Ref<int>;
 
 public record IDObject(int ID) : IHasID {
     /// <summary>
