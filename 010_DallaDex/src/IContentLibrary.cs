@@ -1,4 +1,3 @@
-using DallaDex.Appoinment;
 using LanmeDex;
 
 namespace DallaDex

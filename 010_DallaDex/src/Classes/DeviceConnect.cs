@@ -1,6 +1,5 @@
 using Microsoft.Win32;
 using static DallaDex.Classes.ProxyConnect;
-using DallaDex.Session;
 using IxdaVel.API;
 using IxdaVel.Communication;
 using IxdaVel.Endpoints;

@@ -1,5 +1,4 @@
 using DallaDex.Configuration.Devices;
-using DallaDex.Configuration.Library;
 using DallaDex.Exceptions;
 using IxdaVel;
 using IxdaVel.API;

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using DallaDex.FileIO.Services;
 using IxdaVel.Communication;
 using LanmeDex;
 using LanmeDex.Data;

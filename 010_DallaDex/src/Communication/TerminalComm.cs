@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 
 using DallaDex.Configuration.DeviceBuilders;
-using DallaDex.DataLinkLayerConfiguration;
 using LanmeDex;
 using LanmeDex.FirmwareFiles;
 using LanmeDex.Specifications;

@@ -6,7 +6,6 @@ using NorleRo.Interfaces;
 using LanmeDex;
 
 using DallaDex.Configuration.DeviceBuilders;
-using DallaDex.DataLinkLayerConfiguration;
 using DallaDex.Devices;
 
 namespace DallaDex.Communication

@@ -3,7 +3,6 @@ using System.Reactive.Subjects;
 using DallaDex.Communication;
 using DallaDex.Communication.Data;
 using DallaDex.FileIO;
-using DallaDex.Logging;
 using DallaDex.Processing;
 using IxdaVel.Communication;
 using IxdaVel.Enumeration;

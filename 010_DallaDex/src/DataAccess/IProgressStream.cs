@@ -1,5 +1,4 @@
 using DallaDex.Processing;
-using DallaDex.Threading;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Tracing;

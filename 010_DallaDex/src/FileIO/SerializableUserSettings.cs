@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DallaDex.DisplayableSerialization;
 using NorleRo.EF;
 using NorleRo.Types;
 

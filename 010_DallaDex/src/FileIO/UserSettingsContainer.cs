@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DallaDex.FileIO;
-using DallaDex.StorableDisplayable;
 using NorleRo.Attributes;
 using NorleRo.EF;
 using NorleRo.Interfaces;

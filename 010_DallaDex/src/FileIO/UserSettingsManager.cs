@@ -1,4 +1,3 @@
-using DallaDex.DisplayableSerialization;
 using NorleRo.Attributes;
 using NorleRo.EF;
 using NorleRo.Interfaces;

@@ -1,6 +1,5 @@
 using DallaDex.Communication;
 using DallaDex.Configuration;
-using DallaDex.Operations;
 using DallaDex.Processing;
 using IxdaVel.API;
 using IxdaVel.Communication.Protocols.TerminalFirmwareProtocol;

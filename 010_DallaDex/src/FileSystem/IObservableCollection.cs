@@ -2,7 +2,6 @@ using System.Collections.Frozen;
 using System.Collections.Immutable;
 using DallaDex.DataAccess;
 using DallaDex.Processing;
-using DallaDex.Threading;
 using IxdaVel.Parametrics;
 using IxdaVel.Types;
 using LanmeDex;

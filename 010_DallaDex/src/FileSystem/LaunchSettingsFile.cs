@@ -1,4 +1,3 @@
-using DallaDex.Extensions;
 using NorleRo.Extensions;
 using NorleRo.FileSystem;
 using NorleRo.Parsers;

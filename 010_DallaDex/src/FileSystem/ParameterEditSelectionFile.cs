@@ -1,5 +1,4 @@
 using System.Linq;
-using DallaDex.Extensions;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;

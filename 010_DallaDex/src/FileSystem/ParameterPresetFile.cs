@@ -1,6 +1,4 @@
 using System.Linq;
-using DallaDex.Extensions;
-using DallaDex.FileSystem.Extension;
 using LanmeDex.Data;
 using LanmeDex.Serialization;
 using LanmeDex.Types;

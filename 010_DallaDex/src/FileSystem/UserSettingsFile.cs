@@ -1,4 +1,3 @@
-using DallaDex.FileSystem.Extension;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Extensions;

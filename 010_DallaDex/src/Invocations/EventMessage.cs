@@ -1,5 +1,4 @@
 using NorleRo.Interfaces;
-using DallaDex.Payloads;
 using NorleRo.Threading;
 
 namespace DallaDex.Invocations;

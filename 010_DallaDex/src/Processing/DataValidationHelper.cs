@@ -1,5 +1,4 @@
 using System.Collections.Frozen;
-using DallaDex.IO;
 using IxdaVel.API;
 using IxdaVel.Types;
 using LanmeDex;

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using DallaDex.Communication;
 using DallaDex.Data;
 using DallaDex.Exceptions;
-using DallaDex.Types;
 using IxdaVel;
 using IxdaVel.API;
 using IxdaVel.Communication;

@@ -1,6 +1,5 @@
 using DallaDex.Communication;
 using DallaDex.Data;
-using DallaDex.Types;
 using IxdaVel.API;
 using IxdaVel.Communication;
 using IxdaVel.Data;

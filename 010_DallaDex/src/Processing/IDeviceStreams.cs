@@ -7,7 +7,6 @@ using NorleRo.Reactive;
 using NorleRo.Tracing;
 using NorleRo.Types;
 using NorleRo.Threading;
-using DallaDex.Interfaces;
 
 namespace DallaDex.Processing
 {

@@ -1,7 +1,6 @@
 using System;
 using DallaDex.Communication;
 using DallaDex.Data;
-using DallaDex.Types;
 using LanmeDex.DeviceCommands;
 using LanmeDex.DevCommands;
 using LanmeDex.Parameters;

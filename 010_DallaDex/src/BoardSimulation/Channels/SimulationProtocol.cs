@@ -1,4 +1,3 @@
-using CoreLib.Extensions;
 using LanmeDex.Types.Attributes;
 using NorleRo.Classes;
 

@@ -1,7 +1,5 @@
 using System.Threading.Channels;
-using DallaDex.Connection;
 using DallaDex.Processing;
-using DallaDex.Threading;
 using IxdaVel;
 using NorleRo;
 using NorleRo.CleanUp;

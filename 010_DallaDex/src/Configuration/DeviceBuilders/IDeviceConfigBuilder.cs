@@ -1,6 +1,4 @@
 using DallaDex.Processing;
-using DallaDex.Signaling;
-using DallaDex.Threading;
 using LanmeDex;
 using NorleRo;
 using NorleRo.CleanUp;

@@ -1,9 +1,7 @@
 using System.Reactive;
 using DallaDex.Data;
 using DallaDex.FileSystem;
-using DallaDex.Interfaces;
 using DallaDex.Processing;
-using DallaDex.Usr;
 using LanmeDex;
 using NorleRo;
 using NorleRo.CleanUp;

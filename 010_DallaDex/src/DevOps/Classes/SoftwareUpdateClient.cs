@@ -12,8 +12,6 @@ using NorleRo.FileSystem;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Command;
-using DallaDex.Runtime.LogMessages;
-using DallaDex.Content;
 using CoreLib.Networking;
 
 namespace DallaDex.DevOps.Classes;
