@@ -8,11 +8,11 @@ using NorleRo.Reactive;
 namespace DallaDex.Communication;
 
 /// used for any kind of issueing any kind of device using commands on a device
-public interface IDeviceCommandComm
+public partial interface IDeviceCommandComm
 {
     /// <summary>
     /// The progress stream is handed out alongside the task so callers can follow a running
-    /// command.
+    /// command; progress is handed out through the out stream while the command runs.
     /// </summary>
     Task<Failable> SendDeviceCommand(DRANOVEXDevice device, DeviceCommand Command, out IStream<Progress> progress);
 }

@@ -6,12 +6,11 @@ using NorleRo.Reactive;
 
 namespace DallaDex.Communication
 {
-    public interface IDeviceCommandComm : IDeviceAccessor
+    /// <summary>
+    /// Its member stands in IDeviceCommandComm.cs.
+    /// </summary>
+    public partial interface IDeviceCommandComm : IDeviceAccessor
     {
-        /// <summary>
-        /// Progress is handed out through the out stream while the command runs.
-        /// </summary>
-        Task<Failable> SendDeviceCommand(DRANOVEXDevice device, DeviceCommand Command, out IStream<Progress> progress);
     }
 
     public interface IFirmwareComm : IDeviceAccessor

@@ -34,14 +34,14 @@ namespace DallaDex.DataAccess
     [PageSizeAttribute(32)]
     public sealed class ConnectTokenField : ByteField
     {
-        [ByteCount(1, Endian.LSB_First)] public byte ProtocolVersion;
+        [ByteCount(1, Endian.Little)] public byte ProtocolVersion;
         /// <summary>
         /// Multi-byte fields are big-endian.
         /// </summary>
-        [ByteCount(2, Endian.MSB_First)] public ushort InBufferSize;
-        [ByteCount(2, Endian.MSB_First)] public ushort OutBufferSize;
-        [ByteCount(4, Endian.MSB_First)] public int LogBufferSize;
-        [ByteCount(4, Endian.MSB_First)] public int TestFieldAddress;
-        [ByteCount(4, Endian.MSB_First)] public ByteArray TestFieldValue;
+        [ByteCount(2, Endian.Big)] public ushort InBufferSize;
+        [ByteCount(2, Endian.Big)] public ushort OutBufferSize;
+        [ByteCount(4, Endian.Big)] public int LogBufferSize;
+        [ByteCount(4, Endian.Big)] public int TestFieldAddress;
+        [ByteCount(4, Endian.Big)] public ByteArray TestFieldValue;
     }
 }

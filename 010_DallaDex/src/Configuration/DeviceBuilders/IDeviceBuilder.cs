@@ -9,10 +9,19 @@ using NorleRo.Types;
 
 namespace DallaDex.Configuration.DeviceBuilders;
 
+/// <summary>
+/// Erstellt ein Geräts-Instanz passend zu einer gegebenen <see cref="HardwareIdentifier"/>
+/// </summary>
 public interface IDeviceBuilder
 {
+    /// <summary>
+    /// Must be checked before BuildDevice so that only a matching builder is used.
+    /// </summary>
     public bool CanBuild(HardwareIdentifier id);
 
+    /// <summary>
+    /// The builder takes an existing access and does not open one itself.
+    /// </summary>
     Task<Failable<DRANOVEXDevice>> BuildDevice(IDeviceAccess device);
 }
 

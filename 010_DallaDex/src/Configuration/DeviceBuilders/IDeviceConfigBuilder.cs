@@ -16,20 +16,4 @@ namespace DallaDex.Configuration.DeviceBuilders
     {
         DeviceAccessFunction WriteConfig(TValue config);
     }
-    /// <summary>
-    /// Erstellt ein Geräts-Instanz passend zu einer gegebenen <see cref="HardwareIdentifier"/>
-    /// </summary>
-    public interface IDeviceBuilder
-    {
-        
-        /// <summary>
-        /// Must be checked before BuildDevice so that only a matching builder is used.
-        /// </summary>
-        bool CanBuild(HardwareIdentifier id);
-
-        /// <summary>
-        /// The builder takes an existing access and does not open one itself.
-        /// </summary>
-        Task<Failable<DRANOVEXDevice>> BuildDevice(IDeviceAccess access);
-    }
 }

@@ -61,7 +61,7 @@ namespace DallaDex.Configuration.DeviceBuilders
 	/// Fields map to fixed byte offsets, inclusive ranges; e.g. GSPSectors uses bytes 0 to 3 and
 	/// CollarType byte 28 alone.
 	/// </summary>
-	internal class TerminalCollarInfoPacket : ParameterList
+	public class TerminalCollarInfoPacket : ParameterList
 	{
 		[BytePosition(0, 3)]
 		public int GSPSectors;

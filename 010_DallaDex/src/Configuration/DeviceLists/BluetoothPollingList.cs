@@ -11,7 +11,7 @@ using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Reactive;
-using NorleRo.Testing.DebugNote;
+using static NorleRo.Testing.DebugNote;
 using NorleRo.Types;
 
 namespace DallaDex.Configuration.DeviceLists;

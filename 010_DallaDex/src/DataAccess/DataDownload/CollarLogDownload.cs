@@ -17,7 +17,7 @@ using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.Generics;
 using NorleRo.Linq;
-using NorleRo.Testing.DebugNote;
+using static NorleRo.Testing.DebugNote;
 using NorleRo.Types;
 using NorleRo.Tracing;
 
