@@ -90,6 +90,8 @@ namespace Aga.Controls.Tree
             }
         }
 
+        internal void SetExpanded(bool value) => isExpanded = value;
+
         public void Expand() => IsExpanded = true;
         public void Collapse() => IsExpanded = false;
 
@@ -208,12 +210,12 @@ namespace Aga.Controls.Tree
             refresh();
         }
 
+        /// <summary>Opens every row at once; the Expanded events are for single rows, so none is raised.</summary>
         public void ExpandAll()
         {
-            BeginUpdate();
             foreach (var node in all(Root))
-                node.Expand();
-            EndUpdate();
+                node.SetExpanded(true);
+            refresh();
         }
 
         private static IEnumerable<TreeNodeAdv> all(TreeNodeAdv node)
@@ -327,6 +329,19 @@ namespace Aga.Controls.Tree
                 }
             }
             base.OnPaint(e);
+        }
+
+        /// <summary>Row bounds of a node in client coordinates; empty when the node is not in view.</summary>
+        public Rectangle GetNodeBounds(TreeNodeAdv node)
+        {
+            int y = ColumnHeaderHeight;
+            foreach (var row in visibleRows(Root).Skip(scrollBar.Value))
+            {
+                if (y > Height) break;
+                if (row == node) return new Rectangle(0, y, contentWidth, rowHeight);
+                y += rowHeight;
+            }
+            return Rectangle.Empty;
         }
 
         private (TreeNodeAdv node, Rectangle row) rowAt(Point p)

@@ -220,6 +220,71 @@ public partial class BindableTreeView : TreeViewAdv, ITreeView
         {
         }
     }
+    /// <summary>
+    /// Shows the definition's columns and every tree the binding holds; a click off any row goes
+    /// to the binding's EmptyCellClick. Disposing ends the updates and the empty-cell forwarding.
+    /// </summary>
+    public IDisposable Bind(TreeViewBinding binding, TreeViewDefinition definition)
+    {
+        SetDefinition(definition);
+        emptyClick = () => binding.EmptyCellClick.Notify();
+        Push(binding.Binding.Value);
+        var updates = binding.Binding.Subscribe(Push);
+
+        return NorleRo.CleanUp.Disposables.Do(() =>
+        {
+            updates.Dispose();
+            emptyClick = () => { };
+        });
+    }
+
+    /// <summary>
+    /// One tree column and node control per definition column, in order: a check box column toggles
+    /// its selection on click, a text column reports clicks through IsClicked and lays panels over
+    /// its cells through DisplayPanel.
+    /// </summary>
+    private void _setDefinition(TreeViewDefinition definition)
+    {
+        BeginUpdate();
+        NodeControls.Clear();
+        Columns.Clear();
+        columnIndices.Clear();
+        ClickHandlers.Clear();
+        _showNode = definition.ShowNodePredicate;
+
+        foreach (var column in definition.Columns)
+        {
+            var index = ClickHandlers.Count;
+            BindableControl control;
+            switch (column)
+            {
+                case TreeColumnCheckboxHandle checkbox:
+                    var box = new NodeCheckBoxFixed(this, index);
+                    box.SetHandle(checkbox);
+                    ClickHandlers.Add(box.ToogleCheckState);
+                    control = box;
+                    break;
+                case TreeColumnHandle handle:
+                    var text = new NodeEditControl(this, boundaryProvider, index) { ContentProvider = handle.contentProvider };
+                    handle.DisplayPanel = text.DisplayPanel;
+                    ClickHandlers.Add(id => handle.IsClicked.OnNext(id));
+                    control = text;
+                    break;
+                default:
+                    continue;
+            }
+
+            var treeColumn = new TreeColumn(column.Name, column.Width);
+            Columns.Add(treeColumn);
+            control.ParentColumn = treeColumn;
+            NodeControls.Add(control);
+            columnIndices[control] = index;
+        }
+
+        resizeColumns();
+        EndUpdate();
+    }
+
     public void RefreshTree()
     {
         Invoke(()=>Refresh());

@@ -111,7 +111,10 @@ public partial class NodeCheckBoxFixed : NodeCheckBox
         currentHandleSubscription = _handle.CheckedSelection.OnChanged(ww, true);
     }
 
-    
+    /// <summary>
+    /// Redraws the tree when the checked selection changes.
+    /// </summary>
+    private void ww() => parentTree?.RefreshTree();
 
     private IContainer components = null;
  
