@@ -6,7 +6,6 @@ using System.Security.Principal;
 using BrendanGrant.Helpers.FileAssociation;
 using Microsoft.Win32;
 using DallaDex.FileSystem;
-using NorleRo.LINQ.EnumHelpers;
 using NorleRo.Reflexion;
 
 namespace DevUI

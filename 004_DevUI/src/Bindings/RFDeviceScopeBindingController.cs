@@ -7,7 +7,6 @@ using DallaDex.FileIO;
 using LanmeDex;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
-using NorleRo.Events;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
 using NorleRo.Linq;

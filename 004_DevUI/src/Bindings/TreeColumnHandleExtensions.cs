@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reactive.Linq;
 using DevUI.GUI_Elements;
-using NorleRo.Bindings;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;

@@ -8,7 +8,6 @@ using DevUI.GUI_Elements.TreeView.Types;
 using DevUI.Logging;
 using DevUI.UserControls;
 using NorleRo.Classes;
-using NorleRo.Exceptions;
 using NorleRo.Extensions;
 using NorleRo.Helpers;
 using NorleRo.Interfaces;

@@ -2,14 +2,12 @@ using DevUI.WinForms;
 using MoreLinq;
 using System;
 using System.Collections.Generic;
-using DallaDex.CurvesTypes.TimeValue;
 using NorleRo.Classes;
 using NorleRo.Linq;
 using System.Reactive.Linq;
 using System.Reactive.PlatformServices;
 using System.Reflection.Metadata;
 using System.Threading.Tasks;
-using NorleRo.Extensions.SystemExtensions;
 using NorleRo.Interfaces;
 using NorleRo.Threading;
 

@@ -1,7 +1,6 @@
 using System;
 using DevUI.GUI_Elements;
 using DallaDex.Processing;
-using LanmeDex.Composition;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Threading;
@@ -11,8 +10,6 @@ using static DevUI.Tracing.TraceGUI;
 using DevUI.UserControls;
 using static DallaDex.ModelHelper;
 using NorleRo.CleanUp;
-using DallaDex.Tasks.BadBlocks;
-using DallaDex.Helper;
 
 namespace DevUI.Controls
 {

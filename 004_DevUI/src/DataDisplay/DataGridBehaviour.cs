@@ -7,7 +7,6 @@ using DallaDex.Classes;
 using DevUI.WinForms;
 using DevUI.UserControls;
 using NorleRo.Interfaces;
-using NorleRo.Enumerables;
 using System.Windows.Forms;
 
 namespace DevUI.DataDisplay

@@ -4,9 +4,7 @@ using DevUI.InvocationService;
 using DevUI.InvocationService.DisplayInterfaces;
 using DevUI.UserControls;
 using DevUI.WinForms;
-using DallaDex.TextGenerators.DataText.Raw;
 using LanmeDex.Data;
-using LanmeDex.Properties;
 using NorleRo.Reactive;
 
 namespace DevUI.DataDisplay

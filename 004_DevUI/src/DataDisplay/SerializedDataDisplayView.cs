@@ -8,7 +8,6 @@ using System.Resources;
 using System.Threading.Channels;
 using DallaDex.Classes;
 using LanmeDex.Data;
-using LanmeDex.Properties;
 using NorleRo.CleanUp;
 
 namespace DevUI.DataDisplay

@@ -1,8 +1,6 @@
 using DevUI.DataDisplay;
 using DevUI.WinForms;
-using DallaDex.TextGenerators.DataText.Entry;
 using LanmeDex.Data;
-using LanmeDex.Properties;
 
 namespace DevUI.DataDisplay
 {

@@ -10,12 +10,10 @@ using DevUI.GUI_Elements.LayoutPanels;
 using DevUI.UserControls;
 using DevUI.UserControls.ApplyMagnet;
 using DallaDex.Communication;
-using DallaDex.UIBindings;
 using NorleRo.CleanUp;
 using NorleRo.Generics;
 using NorleRo.Linq;
 using DevUI.Logging;
-using DallaDex.Ressources.Workspace;
 using NorleRo.Reactive;
 
 namespace DevUI.Forms

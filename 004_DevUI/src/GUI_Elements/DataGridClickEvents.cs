@@ -3,7 +3,6 @@ using System.Reactive.Subjects;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
-using NorleRo.Wrappers;
 
 namespace DevUI.GUI_Elements;
 

@@ -11,8 +11,6 @@ using NorleRo.Linq;
 using NorleRo.Reactive;
 using NorleRo.Interfaces;
 using NorleRo.Types;
-using IxdaVel.Filter;
-using NorleRo.Models.Interfaces;
 
 namespace DevUI.GUI_Elements
 {

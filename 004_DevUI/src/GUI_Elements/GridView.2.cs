@@ -1,4 +1,3 @@
-using Aga.Controls;
 using Aga.Controls.Tree;
 using DevUI.Controls;
 using DevUI.WinForms;
@@ -19,13 +18,10 @@ using NorleRo.Classes;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
-using NorleRo.Tree;
-using NorleRo.Interfaces.UI;
 using NorleRo.Linq;
 using NorleRo.Logging;
 
 namespace DevUI.GUI_Elements {
-  using static DataBinding.BindingExtensions;
   using static NorleRo.CleanUp.Disposables;
 
   /// <summary>

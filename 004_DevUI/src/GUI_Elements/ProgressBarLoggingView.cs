@@ -5,9 +5,8 @@ using NorleRo.Interfaces;
 using NorleRo.CleanUp;
 using DevUI.UserControls;
 
-using IProcessingPanel = DevUI.UserControls.IProcessingPanel;
+using IProcessingPanel = DevUI.GUI_Elements.IProcessingPanel;
 using BaseView = DevUI.UserControls.BaseView;
-using NorleRo.Commands;
 
 namespace DevUI.GUI_Elements
 {

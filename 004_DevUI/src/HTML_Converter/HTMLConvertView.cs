@@ -9,10 +9,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Text;
 using DallaDex;
-using IxdaVel.MiscCode;
-using LanmeDex.Entities.MiscCode.PeriodCode.DefinitionCode;
-using LanmeDex.Entities.MiscCode.PeriodCode.PeriodDefinitionCode;
-using LanmeDex.Entities.MiscCode.PeriodCode.PeriodFilterCode;
 using NorleRo.Generics;
 
 namespace DevUI.HTML_Converter {

@@ -4,7 +4,6 @@ using LanmeDex;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Types;
-using NorleRo.Communication;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Reflexion;

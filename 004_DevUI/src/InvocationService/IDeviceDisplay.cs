@@ -2,7 +2,6 @@ using DallaDex.Communication;
 using DallaDex.Communication.Data;
 using LanmeDex;
 using LanmeDex.Data;
-using LanmeDex.Graphing;
 
 namespace DevUI.InvocationService
 {

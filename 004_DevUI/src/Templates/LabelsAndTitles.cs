@@ -1,4 +1,3 @@
-using DallaDex.FileSystem.AppUpdater;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;

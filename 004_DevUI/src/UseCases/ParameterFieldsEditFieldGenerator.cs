@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reactive.Subjects;
 using LanmeDex.DataTypes;
 using LanmeDex.Parameters.Parsers;
-using LanmeDex.Services;
 using LanmeDex.Types;
 using NorleRo.CleanUp;
 using NorleRo.Formatters;

@@ -5,7 +5,6 @@ using DevUI.UserControls.DeviceSearch;
 using DevUI.WinForms;
 using DallaDex.Communication;
 using DallaDex.Settings;
-using LanmeDex.Identifier;
 using NorleRo;
 using NorleRo.CleanUp;
 using NorleRo.Reactive;
@@ -13,7 +12,6 @@ using NorleRo.Reactive;
 namespace DevUI.UseCases; 
 
 using System.Linq;
-using DataDisplay.Dialogue;
 using Dependencies;
 using UserControls.Parameters;
 using LanmeDex.Types;

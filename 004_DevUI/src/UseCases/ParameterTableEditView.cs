@@ -3,7 +3,6 @@ using DevUI.UserControls.Parameters;
 using DevUI.WinForms;
 using System;
 using System.Collections.Generic;
-using DallaDex.FileSystem.AppFilesOld.EditSelection;
 using LanmeDex.Data;
 using LanmeDex.Types;
 using NorleRo;

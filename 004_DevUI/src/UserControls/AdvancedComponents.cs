@@ -1,15 +1,11 @@
 using DevUI.Controls;
 using DevUI.Dependencies;
-using DallaDex.Clients;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Reactive;
-using NorleRo.Reactive.Builder;
-using NorleRo.Reactive.Dispatchers;
-using NorleRo.Reactive.Types;
 
 namespace DevUI.UserControls;
 

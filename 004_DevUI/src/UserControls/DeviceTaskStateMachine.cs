@@ -7,8 +7,6 @@ using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 using NorleRo.Threading;
-using static DevUI.Logging.GuiLogger;
-using static DevUI.WinForms.ControlDeclarations;
 
 namespace DevUI.UserControls;
 

@@ -8,8 +8,7 @@ using NorleRo.Processing;
 using NorleRo.Reactive;
 
 using static DevUI.Bindings.BindingControllerExtensions;
-using static DevUI.Bindings.ListBindingExtensions;
-using static DevUI.UserControls.TaskUtility;
+using static DevUI.WinForms.ListBindingExtensions;
 
 namespace DevUI.UserControls;
 public class DownloadTaskPanelView : BaseView, IDownloadTaskPanelView {

@@ -7,7 +7,6 @@ using NorleRo.CleanUp;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 using NorleRo.Threading;
-using NorleRo.Units;
 using static DevUI.Dependencies.IDeviceScopeExtensions;
 
 namespace DevUI.UserControls;

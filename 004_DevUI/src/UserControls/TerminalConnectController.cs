@@ -16,7 +16,6 @@ using NorleRo.Types;
 using static DallaDex.FileIO.Services;
 using static LanmeDex.TerminalDeviceExtensions;
 using static NorleRo.Types.DeviceNamingExtensions;
-using DallaDex.Watchers;
 
 namespace DevUI.UserControls;
 

@@ -3,7 +3,6 @@ using DevUI.Formating;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using IxdaVel.FileSystem;
 using NorleRo;
 using NorleRo.Classes;
 using NorleRo.Generics;

@@ -2,8 +2,6 @@ using DevUI.Controls;
 using DevUI.Extensions;
 using DevUI.Formating;
 using DevUI.GUI_ControlTypes;
-using DevUI.GUI_Extensions.TabControlExtension;
-using DevUI.GUI_help_libraries;
 using Serilog;
 using System;
 using System.Collections;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LanmeDex.Types;
 using NorleRo;
-using NorleRo.Bindings;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Generics;

@@ -1,7 +1,6 @@
 using DevUI.UserControls;
 using DevUI.Controls.LayoutPanels;
 using DevUI.Forms;
-using LanmeDex.Device;
 using DevUI.WinForms;
 using NorleRo.CleanUp;
 using NorleRo.Threading;

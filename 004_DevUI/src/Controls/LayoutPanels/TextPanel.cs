@@ -1,7 +1,5 @@
 using DevUI.Extensions;
 using DevUI.WinForms;
-using NorleRo.Interfaces.Factory;
-using NorleRo.Services;
 
 namespace DevUI.Controls.LayoutPanels
 {

@@ -2,7 +2,6 @@ using DevUI.ComponentMarkers;
 using NorleRo.Types;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
-using NorleRo.Communication;
 using NorleRo.Generics;
 using NorleRo.Reflexion;
 using NorleRo.Reactive;

@@ -3,7 +3,6 @@ using DevUI.UserControls.ReadData;
 using DevUI.WinForms;
 using DallaDex;
 using NorleRo.Classes;
-using NorleRo.Serialization;
 
 namespace DevUI.UseCases.DeviceData
 {

@@ -5,9 +5,7 @@ using DevUI.WinForms;
 using System.Reactive.Subjects;
 using System.Windows.Forms;
 using DallaDex.Data;
-using DallaDex.FileSystem.AppFilesOld.DeviceDataContent;
 using LanmeDex.Data;
-using LanmeDex.Device;
 using LanmeDex.Serialization;
 using LanmeDex.Types;
 using NorleRo;
@@ -15,7 +13,6 @@ using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Linq;
 using NorleRo.Reactive;
-using NorleRo.Serialization;
 using NorleRo.Types;
 
 

@@ -6,7 +6,6 @@ using System;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using DallaDex.Data;
-using DallaDex.FileSystem.AppFilesOld.DeviceDataContent;
 using IxdaVel.Types;
 using LanmeDex;
 using LanmeDex.Data;

@@ -1,5 +1,3 @@
-using LanmeDex.Layout.Interfaces;
-using LanmeDex.Layout.LayoutModel;
 using NorleRo;
 using NorleRo.Interfaces;
 using NorleRo.Threading;

@@ -1,5 +1,3 @@
-using LanmeDex.Layout.LayoutManager;
-using LanmeDex.Layout.LayoutModel;
 using NorleRo;
 using NorleRo.Extensions;
 using NorleRo.Logging;

@@ -63,7 +63,7 @@ namespace DevUI.UserControls.DeviceSearch
         /// <summary>
         /// view for DeviceSearch
         /// </summary>
-        public DevUI.BaseView View { get; init; }
+        public DevUI.UserControls.BaseView View { get; init; }
 
     }
 

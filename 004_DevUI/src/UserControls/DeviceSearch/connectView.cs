@@ -19,7 +19,6 @@ using NorleRo.Threading;
 using NorleRo.Types;
 using NorleRo.Linq;
 using DevUI.Formating;
-using NorleRo.Collections;
 
 namespace DevUI.UserControls.DeviceSearch
 { 

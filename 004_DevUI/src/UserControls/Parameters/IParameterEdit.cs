@@ -1,4 +1,3 @@
-using DevUI.DevEdit_ParameterWriteTable;
 using LanmeDex.Data;
 using LanmeDex.Types;
 using NorleRo.Interfaces;

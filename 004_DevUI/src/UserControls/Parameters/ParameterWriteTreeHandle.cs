@@ -10,14 +10,12 @@ using LanmeDex.Serialization;
 using LanmeDex.Types;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
-using NorleRo.Errors;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Reactive;
 using NorleRo.Threading;
 using NorleRo.Types;
-using DallaDex.ICD;
 
 namespace DevUI.UserControls.Parameters;
 

@@ -10,9 +10,7 @@ using DallaDex.Communication;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
-using NorleRo.Patterns;
 using NorleRo.Types;
-using DallaDex.Model;
 using DevUI.Formating;
 using DevUI.WinForms;
 

@@ -1,7 +1,6 @@
 using DevUI.WinForms;
 using LanmeDex.Data;
 using LanmeDex.Types;
-using NorleRo.Errors;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 
