@@ -5,7 +5,7 @@ using NorleRo.Interfaces;
 
 namespace DevUI.Controls
 {
-    public interface IProgressBar : IControl
+    public interface IProgressBar : IProgressBarNew
     {
         /// <summary>
         /// Starts marquee mode for progress of unknown length.

@@ -31,7 +31,7 @@ namespace DevUI.WinForms
         public static ILinkLabel AsInterface(this LinkLabel self) => new LinkLabelBehaviour(self);
         public static ITextField AsInterface(this RichTextBox self) => new RichtTextBehaviour(self);
 
-        public static IComboBox AsInterface(this ComboBox self) => new ComboBoxBinding(self);
+        public static IBusComboBox AsInterface(this ComboBox self) => new ComboBoxBinding(self);
         public static IComboBox AsInterfaceOld(this ComboBox self) => new ComboBoxBinding(self);
         public static IListBox AsInterface(this ListBox self) => new ListBoxBehaviour(self);
         public static IFlowPanel AsInterface(this FlowLayoutPanel self) => new FlowControlBehaviour(self);

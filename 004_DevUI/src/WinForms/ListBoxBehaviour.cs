@@ -265,6 +265,11 @@ namespace DevUI.WinForms
             });
         }
 
+        /// <summary>
+        /// Shows the step out of the total, e.g. 3 of 10.
+        /// </summary>
+        public void SetProgress(NorleRo.Classes.ProgressTotal progress) => SetPosition(progress.Value, progress.Total);
+
         public void StartMaquee()
         {
             invoke(() =>

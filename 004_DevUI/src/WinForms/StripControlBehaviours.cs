@@ -75,6 +75,11 @@ namespace DevUI.WinForms
             SetPosition(progress.Current, progress.End - progress.Start);
         }
 
+        /// <summary>
+        /// Shows the step out of the total, e.g. 3 of 10.
+        /// </summary>
+        public void SetProgress(ProgressTotal progress) => SetPosition(progress.Value, progress.Total);
+
         public void SetPosition(int current, int total)
         {
             Invoke(() =>

@@ -1,0 +1,93 @@
+using System.Windows.Forms;
+using DevUI.GUI_Elements;
+using NorleRo.CleanUp;
+using NorleRo.Classes;
+using NorleRo.Interfaces;
+using NorleRo.Reactive;
+
+namespace DevUI.WinForms
+{
+    /// <summary>
+    /// Combo box showing the items of a list stream by their display text; the item the user picks
+    /// is set on the selection bus, and the bus's item is picked in the box. Items are matched by ID,
+    /// so the selection survives a new list.
+    /// </summary>
+    public class ComboBoxBinding : ControlBehaviourBase, IBusComboBox
+    {
+        private readonly ComboBox comboBox;
+
+        /// <summary>
+        /// When set and it returns true, the item with the returned display text is picked first
+        /// instead of the first item.
+        /// </summary>
+        public PredicateGetter<string>? DefaultFirstEntry { set; get; }
+
+        public ComboBoxBinding(ComboBox comboBox) : base(comboBox)
+        {
+            this.comboBox = comboBox;
+        }
+
+        public IDisposable Bind<TValue>(IObservable<IEnumerable<TValue>> source, TextProvider<TValue> displayText, IBus<TValue> selection) where TValue : IHasID
+        {
+            List<TValue> items = new();
+            bool updating = false;
+
+            void show(int index)
+            {
+                updating = true;
+                comboBox.SelectedIndex = index;
+                updating = false;
+            }
+
+            int indexOf(TValue value) => value is null ? -1 : items.FindIndex(i => i.ID == value.ID);
+
+            int firstIndex(List<string> texts)
+            {
+                if (DefaultFirstEntry is not null && DefaultFirstEntry() is (true, var text) && texts.IndexOf(text) is var index and >= 0)
+                    return index;
+                return 0;
+            }
+
+            void fill(IEnumerable<TValue> values)
+            {
+                var list = values.ToList();
+                var texts = list.Select(i => (string)displayText(i)).ToList();
+                Invoke(() =>
+                {
+                    items = list;
+                    updating = true;
+                    comboBox.Items.Clear();
+                    comboBox.Items.AddRange(texts.Cast<object>().ToArray());
+                    updating = false;
+
+                    var index = selection.HasValue ? indexOf(selection.Value) : -1;
+                    if (index < 0 && items.Count > 0)
+                    {
+                        index = firstIndex(texts);
+                        selection.Set(this, items[index]);
+                    }
+                    show(index);
+                });
+            }
+
+            EventHandler picked = (ss, ee) =>
+            {
+                var index = comboBox.SelectedIndex;
+                if (!updating && index >= 0 && index < items.Count)
+                    selection.Set(this, items[index]);
+            };
+            comboBox.SelectedIndexChanged += picked;
+
+            return Disposables.Collect(
+                source.Subscribe(fill),
+                selection.Subscribe(this, value => Invoke(() => show(indexOf(value)))),
+                Disposables.Do(() => comboBox.SelectedIndexChanged -= picked));
+        }
+
+        public IDisposable BindCombobox<TValue>(IChannel<TValue> source, TextProvider<TValue> displayText) where TValue : IHasID
+        {
+            var lists = new TransitiveSubject<IEnumerable<TValue>>(onNext => source.Subscribe(changed => onNext(source), true));
+            return Bind(lists, displayText, source.Selected);
+        }
+    }
+}
