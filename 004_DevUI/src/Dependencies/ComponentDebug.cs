@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using DevUI.Dependencies;
 using DevUI.Interfaces;
 using DevUI.Interfaces.Components;

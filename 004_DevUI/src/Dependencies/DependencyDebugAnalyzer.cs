@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using System.Diagnostics;
 using System.Reflection;
 using NorleRo.Classes;

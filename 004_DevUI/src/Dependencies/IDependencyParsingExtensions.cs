@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using DallaDex.Communication;
 
 namespace DevUI.Dependencies

@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using DallaDex.Processing;
 
 namespace DevUI.Dependencies

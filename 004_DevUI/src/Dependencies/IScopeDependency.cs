@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 namespace DevUI.Dependencies
 {
     public interface IScopeDependency : IDependency

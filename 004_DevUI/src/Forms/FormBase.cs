@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using System;
 using System.Collections.Generic;
 using System.Linq;

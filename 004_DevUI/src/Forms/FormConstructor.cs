@@ -27,6 +27,10 @@ public class FormConstructor : IFormConstructor
         var control = buildControl();
         return control;
     }
+    ConstructedPanel IFormConstructor.BuildPanel() => BuildPanel();
+    public void OnFormCreated()
+    {
+    }
     public void Dispose()
     {
     }

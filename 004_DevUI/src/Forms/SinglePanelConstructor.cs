@@ -20,6 +20,10 @@ public class SinglePanelConstructor : IFormConstructor
         PanelLayout = new FixedSizeLayout(panel);
     }
     public Control BuildPanel() => panel;
+    ConstructedPanel IFormConstructor.BuildPanel() => BuildPanel();
+    public void OnFormCreated()
+    {
+    }
     public void Dispose()
     {
     }

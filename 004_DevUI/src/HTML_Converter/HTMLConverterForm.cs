@@ -30,6 +30,8 @@ namespace DevUI.HTML_Converter {
 
 			return panel;
 		}
+		ConstructedPanel IFormConstructor.BuildPanel() => BuildPanel();
+		public void OnFormCreated() { }
 		public void Dispose() {}
 	}
 }

@@ -43,6 +43,13 @@ public partial class ConfigWriterView : BaseView, IMayLog
     public bool SummerizeTarget { get; set; } = true;
 
     /// <summary>
+    /// What the view needs: the device scope written to, the presets offered, and the write task.
+    /// </summary>
+    public interface dependency : DevUI.Dependencies.IScopeDependency, DevUI.Dependencies.IPresetDependency, DevUI.Dependencies.IConfigDependency
+    {
+    }
+
+    /// <summary>
     /// When overWrite is given it replaces the handle's scope as the write target.
     /// </summary>
     public ConfigWriterView(IConfigWriterPanel panel, ConfigWriterView.dependency handle,

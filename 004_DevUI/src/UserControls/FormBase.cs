@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using DevUI.Controls;
 using DevUI.Dependencies;
 using NorleRo.CleanUp;

@@ -15,6 +15,13 @@ namespace DevUI.UserControls;
 public partial class ReceptionTestView : BaseView
 {
 	/// <summary>
+	/// What the view needs: the device scope and the reception test controller.
+	/// </summary>
+	public interface dependency : DevUI.Dependencies.IScopeDependency, DevUI.Dependencies.IReceptionDependency
+	{
+	}
+
+	/// <summary>
 	/// Wires a serial port to the reception test panel. The live value display clears itself after
 	/// ten seconds without a report or when the stream closes.
 	/// </summary>

@@ -14,6 +14,13 @@ namespace DevUI.UserControls;
 public partial class SensibilityTestView : BaseView
 {
   /// <summary>
+  /// What the view needs: the device scope and the reception test controller.
+  /// </summary>
+  public interface dependency : DevUI.Dependencies.IScopeDependency, DevUI.Dependencies.IReceptionDependency
+  {
+  }
+
+  /// <summary>
   /// Shows live reception reports from the selected serial port and starts the device's reception
   /// test on demand.
   /// </summary>

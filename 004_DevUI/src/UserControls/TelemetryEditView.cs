@@ -35,6 +35,13 @@ namespace DevUI.UserControls
 					(context.User, "User Configuration"),
 					];
         }
+		/// <summary>
+		/// What the view needs: the device scope and the configuration read and write tasks.
+		/// </summary>
+		public interface dependency : DevUI.Dependencies.IScopeDependency, DevUI.Dependencies.IConfigDependency
+		{
+		}
+
 		public TelemetryEditView(ITelemetryEditPanel panel, dependency handle) 
 		{
 

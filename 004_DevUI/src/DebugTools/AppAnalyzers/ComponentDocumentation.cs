@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;

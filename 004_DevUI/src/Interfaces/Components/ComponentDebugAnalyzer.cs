@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using NorleRo.Types;
 using NorleRo.Classes;
 using NorleRo.Interfaces;

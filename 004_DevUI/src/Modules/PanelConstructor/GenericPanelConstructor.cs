@@ -36,5 +36,8 @@ namespace DevUI.Modules.PanelConstructor
         public void onCreate() {
           
         }
+
+        ConstructedPanel IFormConstructor.BuildPanel() => BuildPanel();
+        public void OnFormCreated() => onCreate();
     }
 }

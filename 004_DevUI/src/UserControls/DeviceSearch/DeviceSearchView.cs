@@ -1,4 +1,4 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 namespace DevUI.UserControls.DeviceSearch;
 
 using System;
@@ -142,6 +142,13 @@ public record StaticDeviceSearchPanel(ICheckBox OnlySpecific, ILabel FoundTarget
 
 public partial class StaticDeviceSearchView : BaseView, IHasHotKeys
 {
+    /// <summary>
+    /// What the view needs: the device scope to fill and the device search task.
+    /// </summary>
+    public interface dependency : DevUI.Dependencies.IScopeDependency, DevUI.Dependencies.IDeviceSearchDependency
+    {
+    }
+
     public StaticDeviceSearchView(IStaticDeviceSearchPanel panel, dependency handle)
     {
         void updateDisplay(IDeviceIdentifier device)
