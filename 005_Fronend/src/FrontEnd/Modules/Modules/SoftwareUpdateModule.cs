@@ -6,6 +6,7 @@ using Microsoft.Extensions.DependencyInjection;
 using System.Diagnostics;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
+using NorleRo.Frontend;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
@@ -35,9 +36,19 @@ public class SoftwareUpdateModule : AppModule, ISoftwareUpdateBinding
     Completable formStarted = new();
 
     /// <summary>
-    /// Empty default, so StartUpdate gets a no-op when it asks the application to close.
+    /// A no-op until a form has started; then StartUpdate can close the host form.
     /// </summary>
     static Action killApplication = () => { };
+
+    /// <summary>
+    /// The update check waits for the form, and the updater may close it.
+    /// </summary>
+    public override void OnFormStarted(IWebForm form)
+    {
+        base.OnFormStarted(form);
+        killApplication = () => form.HostControl.CloseHost();
+        formStarted.SetCompleted();
+    }
 
     public override void OnServiceInitialized(IServiceCollection services)
     {
