@@ -1,3 +1,4 @@
+using DevUI.ComponentMarkers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +9,6 @@ using DevUI.Extensions;
 using DevUI.GUI_Elements.LayoutPanels;
 using DevUI.UserControls;
 using DevUI.UserControls.ApplyMagnet;
-using DevUI.UserControls.ExternalResources;
 using DallaDex.Communication;
 using DallaDex.UIBindings;
 using NorleRo.CleanUp;
@@ -79,6 +79,20 @@ namespace DevUI.Forms
         protected void PredefinePanel(Control panel)
         {
             preconstructed.Value = panel;
+        }
+
+        /// <summary>
+        /// Builds the predefined panel, else a new TPanel; the launcher runs once the hosting form
+        /// exists, so Info reaches that form.
+        /// </summary>
+        public override Control BuildPanel()
+        {
+            Control panel = preconstructed.HasValue ? preconstructed.Value : Activator.CreateInstance<TPanel>();
+            FormCreated.WaitOne(() => COMPILE_MIDDLEWARE_MAGIC((TPanelInterface)(object)panel));
+
+            var constructed = generatePanel(panel);
+            constructed.Panel.MinimumSize = constructed.MinimumSize;
+            return constructed.Panel;
         }
 
         private ConstructedPanel generatePanel(Control panel)
