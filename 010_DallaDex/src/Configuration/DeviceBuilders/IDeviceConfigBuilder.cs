@@ -1,6 +1,4 @@
 using DallaDex.Processing;
-using DallaDex.Signaling;
-using DallaDex.Threading;
 using LanmeDex;
 using NorleRo;
 using NorleRo.CleanUp;
@@ -17,21 +15,5 @@ namespace DallaDex.Configuration.DeviceBuilders
     public interface IConfigWriter<TValue>
     {
         DeviceAccessFunction WriteConfig(TValue config);
-    }
-    /// <summary>
-    /// Erstellt ein Geräts-Instanz passend zu einer gegebenen <see cref="HardwareIdentifier"/>
-    /// </summary>
-    public interface IDeviceBuilder
-    {
-        
-        /// <summary>
-        /// Must be checked before BuildDevice so that only a matching builder is used.
-        /// </summary>
-        bool CanBuild(HardwareIdentifier id);
-
-        /// <summary>
-        /// The builder takes an existing access and does not open one itself.
-        /// </summary>
-        Task<Failable<DRANOVEXDevice>> BuildDevice(IDeviceAccess access);
     }
 }
