@@ -36,6 +36,43 @@ namespace RTA.Behaviour
         };
 
         /// <summary>
+        /// Shows the configuration of the drop-off handed to displayConfig: its parameters, device
+        /// time, fire settings and info file. The write button validates the fire settings first
+        /// and writes them only when they are valid.
+        /// </summary>
+        public DropOffSettingsView(IDropOffSettingsPanel panel, DropOffViewHandle handle, out Action<TransmitterDevice> displayConfig)
+        {
+            this.handle = handle;
+            var fireSettings = new DropOffFireSettingsView(panel.Config.FireSettings, out var settings);
+            var tree = new StylizedParameterTree(panel.Config.ConfigTree, out var displayParameterList);
+            var timeSubscription = deviceTime(panel.Config.Time, out var setDeviceTime);
+            new RTA.Panels.InfoFileView(panel.Info, () => selectedDevice.Device);
+
+            var writeSubscription = panel.Config.FireSettings.WriteButton.OnClick(() =>
+            {
+                if (!selectedDevice.HasValue)
+                    return;
+                var (valid, message) = validateUserSettings(settings.Value);
+                panel.Config.FireSettings.WriteInfo.Caption = message;
+                if (valid)
+                    handle.WriteFireConfiguration(selectedDevice.Device, selectedDevice.Transmitter, settings.Value);
+            });
+
+            displayConfig = device =>
+            {
+                selectedDevice = device;
+                if (!device.HasValue || device.Device is not DRANOVEXDropOff dropOff || !dropOff.Telemetry.HasValue)
+                    return;
+                displayParameterList(dropOff.Telemetry.Value);
+                setDeviceTime(dropOff.SystemTime.Value);
+                settings.Value = dropOff.UserSettings;
+                displayInfoFile(panel.Info.InfoText, dropOff.Telemetry.Value, dropOff, device.Transmitter);
+            };
+
+            Disposables.Collect(fireSettings, tree, timeSubscription, writeSubscription);
+        }
+
+        /// <summary>
         /// Validation before Drop Off writen to transmitter. At the moment only Relative and Absolute Mode Need Validation.
         /// </summary>
         private (bool valid, string message) validateUserSettings(DropOffUserSettings settings)

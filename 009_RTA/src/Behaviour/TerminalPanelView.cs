@@ -18,6 +18,46 @@ namespace RTA.Behaviour
 	{
 		private IDisposable? currentTimer;
 		public Selection IgnoredTelemetryParameter { get; set; }
+		/// <summary>
+		/// Shows the transmitter that the display bus opens in the terminal context: it is
+		/// configured first, then its telemetry, info file and device time are shown. The time
+		/// button writes the PC time and shows the transmitter again on success.
+		/// </summary>
+		public TerminalPanelView(ITerminalPanel panel, _handle handle)
+		{
+			ReleaseTransmitter? current = null;
+			var tree = new StylizedParameterTree(panel.ConfigTree, out var displayParameterList);
+			new RTA.Panels.InfoFileView(panel.Info, () => current);
+
+			void display(ReleaseTransmitter transmitter)
+			{
+				if (!transmitter.Telemetry.HasValue)
+					return;
+				displayParameterList(transmitter.Telemetry.Value);
+				displayConfigInfo(panel.Info.InfoText, transmitter.Telemetry.Value, transmitter);
+				if (transmitter.SystemTime.HasValue)
+					setDeviceTime(transmitter.SystemTime.Value, panel.Time.Time);
+			}
+
+			var displayBus = handle.DisplayBus.Participate<DeviceDisplayContext>((this, "Terminal Panel"));
+			var subscription = displayBus.Subscribe(context =>
+			{
+				if (context.Context != DisplayContext.Terminal || context.Device is not ReleaseTransmitter transmitter)
+					return;
+				current = transmitter;
+				panel.Title.Caption = $"Release Transmitter {transmitter.DeviceID}";
+				handle.Configurate(transmitter).OnSuccess(() => display(transmitter));
+			});
+
+			var setTime = panel.Time.Set.OnClick(() =>
+			{
+				if (current is ReleaseTransmitter transmitter)
+					handle.SetDeviceTime(transmitter).OnSuccess(() => display(transmitter));
+			});
+
+			Disposables.Collect(tree, subscription, setTime);
+		}
+
 		private void setDeviceTime(DeviceTime time, ILabel timeLabel)
 		{
 			void displayDeviceTime(DateTime tick)
@@ -26,9 +66,8 @@ namespace RTA.Behaviour
 				timeLabel.Caption = tick.ToString("dd.MM.yyyy, HH:mm:ss");
 			}
 			// The previous clock subscription must be disposed before it is replaced, or both
-			// would keep writing to the label. The null-forgiving operator assumes a timer already
-			// exists.
-			this.currentTimer!.Dispose();
+			// would keep writing to the label. The first call has no timer yet.
+			this.currentTimer?.Dispose();
 			this.currentTimer = time.AsClock(displayDeviceTime);
 			// Shows the time at once instead of leaving the label stale until the clock first
 			// ticks.

@@ -23,8 +23,8 @@ namespace RTA.Panels
             // Time binds the device-time label and write button; both exist only after
             // InitializeComponent.
             Time = new(
-               labTime: lab_time.AsInterface(),
-               btnTimeWrite: btn_writeTime.AsInterface()
+               Time: lab_time.AsInterface(),
+               Set: btn_writeTime.AsInterface()
             );
 
             doSomeLayout();
