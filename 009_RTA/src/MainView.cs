@@ -55,7 +55,7 @@ public class MainView : BaseView
          RemoveFolder = context.Keyfiles.RemoveFolders
       };
       IDisposable keyfiles = new KeyFilesManagementView(panel.KeyFilesPanel, keyfilehandle);
-      IDisposable transfer = new TransferKeyfilesView(panel.TransferPanel, keyfilehandle);
+      IDisposable transfer = new TransferKeyfilesView(panel.TransferPanel, keyfilehandle, out _);
 
       var terminalHandle = new TerminalPanelView._handle(_handle)
       { 
