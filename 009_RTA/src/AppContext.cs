@@ -5,7 +5,6 @@ using DallaDex.Communication;
 using DallaDex.Configuration.DeviceLists;
 using DallaDex.Configuration.Devices;
 using DallaDex.Devices;
-using DallaDex.FileIO.Services;
 using IxdaVel;
 using LanmeDex;
 using NorleRo.Classes;

@@ -8,7 +8,6 @@ using NorleRo.CleanUp;
 using DallaDex.Communication;
 using System.Linq;
 using NorleRo.FileSystem;
-using RTA.Panels.RTA_Elements;
 using NorleRo.Logging;
 using NorleRo.Reactive;
 

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Reactive.Subjects;
 using DevUI.UserControls;
 using DevUI.WinForms;
-using RTA.Panels.RTA_Elements;
 using NorleRo.Logging;
 using LanmeDex;
 using NorleRo.Types;

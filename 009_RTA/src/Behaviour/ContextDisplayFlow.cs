@@ -166,7 +166,7 @@ public class ContextDisplayFlow : DisposableObject, IOwner
             {
                 if (transmitterBus.Channel.HasValue(out var tm))
                 {
-                    var child = id as VASDevice ?? id as IDeviceIdentifier ?? DeviceIdentifier.UNDEFINED;
+                    var child = id as DRANOVEXDevice ?? id as IDeviceIdentifier ?? DeviceIdentifier.UNDEFINED;
                     return tm.StoredDevices.ContainsID(child);
                 }
                 else

@@ -1,4 +1,3 @@
-using DevUI.Drawing;
 using DevUI.Forms;
 using DevUI.Formating;
 using DevUI.GUI_ControlTypes;
@@ -6,8 +5,6 @@ using DevUI.UserControls;
 using DevUI.WinForms;
 using RTA.Panels;
 using DallaDex.Configuration.Devices;
-using DallaDex.Controllers;
-using LanmeDex.Database;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.EnumHelpers;
@@ -38,7 +35,7 @@ public class DropOffFireSettingsView : BaseView
     private ILabel InfoLabel    => panel.WriteInfo;
     
 
-    private Optional<VASDropOff> maybeDropOff = new();
+    private Optional<DRANOVEXDropOff> maybeDropOff = new();
 
     private Dictionary<int, DropOffUserSettings> userEdited = new();
     private IDisposable currentEdit = Disposables.DoNothing;
@@ -292,13 +289,13 @@ public class DropOffFireSettingsView : BaseView
     }
 
 
-    public void DisplayDropOff(VASDropOff dropOff) => displayDropOff(dropOff, true);
+    public void DisplayDropOff(DRANOVEXDropOff dropOff) => displayDropOff(dropOff, true);
 
     /// <summary>
     /// Disposing currentEdit runs the callback from the previous displaySettings, which files the
     /// previous device's unsaved edits in userEdited before the view switches.
     /// </summary>
-    private void displayDropOff(VASDropOff dropOff, bool saveCurrentEdits)
+    private void displayDropOff(DRANOVEXDropOff dropOff, bool saveCurrentEdits)
     {
         if (saveCurrentEdits)
             currentEdit.Dispose();
@@ -369,7 +366,7 @@ public class DropOffFireSettingsView : BaseView
         currentMode.Value = settings.Mode;
     }
 
-    private IDisposable displaySettings(DropOffUserSettings settings, VASDropOff dropOff)
+    private IDisposable displaySettings(DropOffUserSettings settings, DRANOVEXDropOff dropOff)
     {
         displaySettings(settings);
 
@@ -384,7 +381,7 @@ public class DropOffFireSettingsView : BaseView
         });
     }
 
-    private void infoRestore(IFlowPanel controls, VASDropOff dropOff)
+    private void infoRestore(IFlowPanel controls, DRANOVEXDropOff dropOff)
     {
         controls.AddText("Changes have been made.")
             .AddLinkLabel("Clear inputs", () =>

@@ -71,7 +71,7 @@ namespace RTA.Behaviour
 
         private IDisposable createDeviceFinder(DropOffViewHandle handle, out findDeviceDelegate finder)
         {
-            Getter<IReadOnlyList<VASDropOff>> configuredDropOffs = () => handle.ConfiguredDropOffs;
+            Getter<IReadOnlyList<DRANOVEXDropOff>> configuredDropOffs = () => handle.ConfiguredDropOffs;
             IOptional<ReleaseTransmitter> current = _transmitterHandle;
             configuredDelegate maybeConfigure = createConfiguredDelegate(configuredDropOffs);
             var transmitters = new IDLookup<ReleaseTransmitter>();
@@ -113,11 +113,11 @@ namespace RTA.Behaviour
             }
         }
 
-        private configuredDelegate createConfiguredDelegate(Getter<IReadOnlyList<VASDropOff>> configuredDropOffs)
+        private configuredDelegate createConfiguredDelegate(Getter<IReadOnlyList<DRANOVEXDropOff>> configuredDropOffs)
         {
             // Use the configured instance with the same ID when one exists. Otherwise fall back to
             // the device that was passed in.
-            return device => configuredDropOffs().TryGetID(device, out VASDropOff configured) ? configured : device;
+            return device => configuredDropOffs().TryGetID(device, out DRANOVEXDropOff configured) ? configured : device;
         }
 
         private IDisposable bindDropOffCombobox(IBusComboBox combobox, out BusParticipantHandle<IDeviceIdentifier> handle)

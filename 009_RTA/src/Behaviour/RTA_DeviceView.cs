@@ -8,7 +8,6 @@ using RTA.Handles;
 using DallaDex;
 using LanmeDex;
 using NorleRo.Reactive;
-using DevUI.Views;
 using DevUI.Formating;
 using DevUI.Classes;
 using NorleRo.Structures;

@@ -27,7 +27,7 @@ namespace RTA.Handles
                 = (NorleRo.Types.IDeviceIdentifier dev, LanmeDex.ReleaseTransmitter set, DallaDex.Configuration.Devices.DropOffUserSettings tm) => NorleRo.Logging.MissionLog.Failed("DropOffView", "ReadConfiguration");
         public System.Func<IDeviceIdentifier, ReleaseTransmitter, ICompletableResult> SetDeviceTime { get; init; }
                 = (NorleRo.Types.IDeviceIdentifier dev, LanmeDex.ReleaseTransmitter tm) => NorleRo.Logging.MissionLog.Failed("DropOffView", "ReadConfiguration");
-        public IReadOnlyList<VASDropOff> ConfiguredDropOffs { get; init; } = new List<VASDropOff>();
+        public IReadOnlyList<DRANOVEXDropOff> ConfiguredDropOffs { get; init; } = new List<DRANOVEXDropOff>();
 
         public DropOffViewHandle(IAppHandle other) : base(other)
         {
@@ -55,12 +55,12 @@ namespace RTA.Handles
 
     public class KeyFileHandle : NorleRo.CleanUp.DisposableObject, IOwner, IKeyFileHandle
     {
-        private DallaDex.FileIO.KeyFiles.UserKeyfileFolder storedFolders;
+        private DallaDex.FileSystem.KeyFiles.UserKeyfileFolder storedFolders;
 
         public IListChannel<DallaDex.KeyFiles.KeyFile> Keyfiles { get; }
         public IListChannel<DallaDex.KeyFiles.KeyFileFolder> KeyFileFolders { get; }
 
-        private DallaDex.FileIO.KeyfileManagementService service = new();
+        private DallaDex.FileSystem.KeyFiles.KeyfileManagementService service = new();
 
         public KeyFileHandle(string ApplicationName)
         {

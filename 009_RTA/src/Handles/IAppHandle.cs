@@ -1,4 +1,3 @@
-using RTA.Contents;
 using LanmeDex;
 using NorleRo.Reactive;
 

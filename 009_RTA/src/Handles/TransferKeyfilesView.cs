@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using DevUI.Classes;
-using DevUI.Exporting;
 using DevUI.Formating;
 using DevUI.GUI_ControlTypes;
 using DevUI.GUI_Elements;

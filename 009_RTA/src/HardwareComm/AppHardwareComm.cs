@@ -33,6 +33,6 @@ namespace RTA.HardwareComm
         /// <summary>
         /// Reconnect to same Device by using same Communication Port
         /// </summary>
-        public Task<Failable> ReConnect(VASDropOff dropOff) => Connect.Connect(dropOff);
+        public Task<Failable> ReConnect(DRANOVEXDropOff dropOff) => Connect.Connect(dropOff);
     }
 }

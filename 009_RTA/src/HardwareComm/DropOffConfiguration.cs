@@ -26,9 +26,9 @@ namespace RTA.HardwareComm
         /// Cache of drop-offs already configured in this session; filled only by
         /// configurateDropOff.
         /// </summary>
-        List<VASDropOff> dropOffs { get; } = new List<VASDropOff>();
+        List<DRANOVEXDropOff> dropOffs { get; } = new List<DRANOVEXDropOff>();
 
-        public IReadOnlyList<VASDropOff> RecentDropOffs => dropOffs;
+        public IReadOnlyList<DRANOVEXDropOff> RecentDropOffs => dropOffs;
         #endregion
 
         #region Attributes
@@ -115,7 +115,7 @@ namespace RTA.HardwareComm
         /// Reads the device configuration into the drop-off and caches it; on failure the cache is
         /// left unchanged.
         /// </summary>
-        private async Task<Failable<VASDropOff>> configurateDropOff(IDeviceAccessControl Comm, VASDropOff dropOff)
+        private async Task<Failable<DRANOVEXDropOff>> configurateDropOff(IDeviceAccessControl Comm, DRANOVEXDropOff dropOff)
         {
             // New parameter and data channels are registered with the access control for this
             // configuration read.
@@ -131,7 +131,7 @@ namespace RTA.HardwareComm
 
             return dropOff;
         }
-        private async Task<Failable<VASDropOff>> getCachedOrConnect(IDeviceIdentifier ID, ReleaseTransmitter transmitter, IConnectComm comm)
+        private async Task<Failable<DRANOVEXDropOff>> getCachedOrConnect(IDeviceIdentifier ID, ReleaseTransmitter transmitter, IConnectComm comm)
         {
             // Freshly connected drop-offs are not cached here; they enter the cache only after
             // configuration succeeds.
@@ -141,9 +141,9 @@ namespace RTA.HardwareComm
                 if (dropOffResult.Failed) return dropOffResult.Exception;
                 // The connection can return another device type; anything that is not a drop-off
                 // is returned as a failure.
-                if (!(dropOffResult.Value is VASDropOff)) return new Exception($"{dropOffResult.Value} is not a Drop Off");
+                if (!(dropOffResult.Value is DRANOVEXDropOff)) return new Exception($"{dropOffResult.Value} is not a Drop Off");
 
-                return (VASDropOff)dropOffResult.Value;
+                return (DRANOVEXDropOff)dropOffResult.Value;
             }
             else
             {

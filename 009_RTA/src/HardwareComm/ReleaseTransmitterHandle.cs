@@ -9,7 +9,6 @@ using NorleRo.Interfaces;
 using DallaDex.Configuration;
 using NorleRo.FileSystem;
 using DallaDex.Configuration.Devices;
-using NorleRo.Unions;
 using DallaDex.Configuration.DeviceBuilders;
 
 namespace RTA.HardwareComm;

@@ -1,7 +1,6 @@
 namespace RTA.Panels;
 using DevUI.Forms;
 using DevUI.WinForms;
-using DallaDex.VASFiles.XmlFormats;
 using LanmeDex;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
@@ -20,7 +19,7 @@ public class InfoFileView
             // transmitter gets "Transmitter_".
             string deviceName = deviceContext() switch
             {
-                DallaDex.Configuration.Devices.VASDropOff device => $"DropOff_{device.DeviceID}",
+                DallaDex.Configuration.Devices.DRANOVEXDropOff device => $"DropOff_{device.DeviceID}",
                 ReleaseTransmitter transmitter => $"Transmitter_{transmitter.DeviceID}",
                 var other => $"Device_{other.DeviceID}"
             };

@@ -1,7 +1,6 @@
 using DevUI.GUI_ControlTypes;
 using DevUI.WinForms;
 using System.Windows.Forms;
-using IxdaVel.Content.OffBoardTriggering.Configurations;
 
 namespace RTA.Panels
 {

@@ -2,7 +2,6 @@ using System.Reactive.Linq;
 using System.Windows.Forms;
 using RTA.Behaviour;
 using DevUI.Extensions;
-using DevUI.Extensions.ReactiveExtensions;
 using DevUI.Controls;
 using DevUI.WinForms;
 using System.Reactive.Disposables;

@@ -1,6 +1,5 @@
 using System;
 using LanmeDex;
-using LanmeDex.Communication;
 using LanmeDex.Data;
 using LanmeDex.Types;
 using NorleRo.Types;

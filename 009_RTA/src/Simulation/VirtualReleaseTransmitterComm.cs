@@ -4,7 +4,6 @@ using DallaDex.Communication;
 using DallaDex.Configuration.DeviceBuilders;
 using LanmeDex;
 using NorleRo.Classes;
-using NorleRo.Errors;
 using NorleRo.Types;
 
 namespace RTA.Simulation

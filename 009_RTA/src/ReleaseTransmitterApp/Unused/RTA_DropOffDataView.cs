@@ -25,11 +25,11 @@ namespace ReleaseTransmitterApp.Unused
 
         private delegate string convert( _dropDateEntry data );
         private Dictionary<int, _dropDateEntry> lookup = new Dictionary<int, _dropDateEntry>();
-        public RTA_DropOffDataView( IGridView gridView, out Action<VASDropOff> displayData )
+        public RTA_DropOffDataView( IGridView gridView, out Action<DRANOVEXDropOff> displayData )
         {
             var binding = createTableBinding( gridView );
 
-            displayData = ( VASDropOff dropOff ) =>
+            displayData = ( DRANOVEXDropOff dropOff ) =>
             {
                 var data = dropOff.Data.HasValue ? dropOff.Data.Value : new List<DropOffData>();
                 createLookup( data, out var dropEntries );
@@ -37,11 +37,11 @@ namespace ReleaseTransmitterApp.Unused
             };
         }
 
-        public RTA_DropOffDataView( ITreeView dataTree, out Action<VASDropOff> displayData )
+        public RTA_DropOffDataView( ITreeView dataTree, out Action<DRANOVEXDropOff> displayData )
         {
             var binding = this.binding = createBinding( dataTree );
 
-            displayData = ( VASDropOff dropOff ) =>
+            displayData = ( DRANOVEXDropOff dropOff ) =>
             {
                 var data = dropOff.Data.HasValue ? dropOff.Data.Value : new List<DropOffData>();
                 createLookup( data, out var dropEntries );
@@ -112,7 +112,7 @@ namespace ReleaseTransmitterApp.Unused
             return new TreeViewBinding( definition, dataTree );
         }
 
-        public void DisplayData( VASDropOff drop )
+        public void DisplayData( DRANOVEXDropOff drop )
         {
             var data = drop.Data.HasValue ? drop.Data.Value : new List<DropOffData>();
             // This path pushes only through the tree binding field; a view built from a grid
