@@ -3,6 +3,7 @@ using IxdaVel.Configuration.Commands;
 using IxdaVel.ProtocolFramework;
 using IxdaVel.Types;
 using NorleRo.Classes;
+using NorleRo.Interfaces;
 using NorleRo.Logging;
 using SelreTra;
 using NorleRo.CleanUp;
@@ -56,7 +57,7 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
         var protocol = Run(
                         SetupCommand(cmd),
                         ReceivePacketHeaderACK(cmd, PCK_ACK_TIMOUT, 5, out var recieveSize),
-                        ForwardOutput(ReceiveDataWithCRC(recieveSize, PCK_ACK_TIMOUT), out var output)
+                        ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(recieveSize, PCK_ACK_TIMOUT), out var output)
                        ).SetOutput(output).Named("Read DeviceList");
 
         return protocol;
@@ -89,7 +90,7 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
         var protocol = Run(
                 SetupCommand(cmd),
                 ReceivePacketHeaderACK(cmd, ACKNLOWLEDGE_TIMEOUT, 3, out var scheduleLength),
-                ForwardOutput(ReceiveDataWithCRC(scheduleLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out var schedule)
+                ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(scheduleLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out var schedule)
                ).Named($"Read {type} Schedule BLE")
                 .SetOutput(schedule);
         return protocol;

@@ -155,7 +155,7 @@ namespace IxdaVel.Communication
                     else if (result == state.NoHandshake)
                         return new DeviceConnectException("Handshake failure.", DeviceConnectException.Code.Handshake);
                     else if (result == state.InvalidIDType)
-                        return new DeviceConnectException($"Error: {ResponseCodes.Default.NO_VALID_ID_TYPE}", DeviceConnectException.Code.Error);
+                        return new DeviceConnectException($"Error: {ErrorHandling.ResponseCodes.Default.NO_VALID_ID_TYPE}", DeviceConnectException.Code.Error);
                     break;
                 }
             }
@@ -185,13 +185,13 @@ namespace IxdaVel.Communication
                     // the upper type byte.
                     if (arr.Length != 8) return new Exception("Invalid FTDI response length");
 
-                    var result = (ResponseCodes.Default)arr[7] switch
+                    var result = (ErrorHandling.ResponseCodes.Default)arr[7] switch
                                  {
-                                     ResponseCodes.Default.SUCCESS => state.Success,
-                                     ResponseCodes.Default.NO_HELLO_PACKET => state.NothingReceived,
-                                     ResponseCodes.Default.CONNECT_ERROR => state.NoHandshake,
-                                     ResponseCodes.Default.DEV_CONFIG_ACKN_TIMEOUT => state.Timout,
-                                 ResponseCodes.Default.NO_VALID_ID_TYPE => state.InvalidIDType,
+                                     ErrorHandling.ResponseCodes.Default.SUCCESS => state.Success,
+                                     ErrorHandling.ResponseCodes.Default.NO_HELLO_PACKET => state.NothingReceived,
+                                     ErrorHandling.ResponseCodes.Default.CONNECT_ERROR => state.NoHandshake,
+                                     ErrorHandling.ResponseCodes.Default.DEV_CONFIG_ACKN_TIMEOUT => state.Timout,
+                                 ErrorHandling.ResponseCodes.Default.NO_VALID_ID_TYPE => state.InvalidIDType,
                                      _ => state.UNDEFINED_CODE
                                  };
                     // A successful reply whose upper type byte is 128 means the device answered

@@ -1,4 +1,5 @@
 using NorleRo.Classes;
+using NorleRo.Interfaces;
 
 using IxdaVel.ProtocolFramework;
 using NorleRo.CleanUp;

@@ -125,7 +125,7 @@ namespace IxdaVel.Communication
             packetNo = 0;
 
             var protocol = new DynamicProtocol(first);
-            protocol.Add(
+            protocol.AddRange(
                 batches.Select(commandConstructor)
             );
 

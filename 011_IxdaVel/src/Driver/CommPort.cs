@@ -20,6 +20,7 @@ public sealed class CommPort : Entry
     public bool IsOpen { get; internal set; } = false;
     public CommIdentifier CommIdentifier { get; }
 
+    [System.Diagnostics.CodeAnalysis.SetsRequiredMembers]
     internal CommPort(CommIdentifier comm)
     {
         ID = createID(comm);

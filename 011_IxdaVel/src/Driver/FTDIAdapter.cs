@@ -52,7 +52,7 @@ namespace IxdaVel.Driver
                 mDevice.SetTimeouts(3000, 3000);
                 // The FTDI object is passed by reference, so the handle owns the open device from
                 // here on.
-                return new FTDIHandle(ref mDevice, identifier);
+                return new FTDIHandle(ref mDevice, new HardwareIdentifier(DeviceIdentifier.UNDEFINED, identifier));
             }
             else
                 return new DeviceDriverException($"Handle can not be created. FTDI {status}");

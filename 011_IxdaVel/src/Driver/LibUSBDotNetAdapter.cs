@@ -20,7 +20,7 @@ namespace IxdaVel.Driver
             // to VID, PID and product string.
             if (TryOpen(identifier, out var device)
              || TryOpenWithProductString(identifier, out device))
-                return new LibUSBHandle(device, identifier);
+                return new LibUSBHandle(device, new HardwareIdentifier(DeviceIdentifier.UNDEFINED, identifier));
             else
                 return new CommInterfaceException(CommErrorCode.DeviceNotFound);
         }

@@ -137,7 +137,7 @@ public static class ProtocolBuilders
     public static IProtocolAction Steps(params IProtocolAction[] steps)
     {
         var action = new ProtocolActionComposite();
-        action.Add(steps.ToArray());
+        action.AddRange(steps.ToArray());
         return action;
     }
 
@@ -174,12 +174,17 @@ public static class ProtocolBuilders
     public static IProtocolAction Then(this IProtocolAction self, params IProtocolAction[] next)
         => Run([self, .. next]);
 
+    /// <summary>
+    /// The same for a list of steps written as an array: <c>new IProtocolAction[] { ... }.Run()</c>.
+    /// </summary>
+    public static Protocol Run(this IEnumerable<IProtocolAction> steps) => Run(steps.ToArray());
+
     public static Protocol Run(params IProtocolAction[] steps)
     {
         var protocol = new Protocol();
         // The spread copies the params array, so later changes by the caller to that array do not
         // reach the protocol.
-        protocol.Add([.. steps]);
+        protocol.AddRange([.. steps]);
         return protocol;
     }
 

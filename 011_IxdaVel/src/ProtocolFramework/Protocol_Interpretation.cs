@@ -189,7 +189,7 @@ namespace IxdaVel.ProtocolFramework
             composite.Add(self);
             // The functions are called immediately, so they receive self when the composite is
             // built, not when it runs.
-            composite.Add(stuff.Select(doStuff => doStuff(self)).ToArray());
+            composite.AddRange(stuff.Select(doStuff => doStuff(self)).ToArray());
             return composite;
         }
     }

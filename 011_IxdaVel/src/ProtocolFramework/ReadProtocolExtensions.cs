@@ -43,7 +43,7 @@ public static class ReadProtocolExtensions
     public static ReadProtocol SetOutput(this Protocol self, Getter<ByteArray> ouput)
     {
         var readprotocol = new ReadProtocol(ouput);
-        readprotocol.Add(self.ToList());
+        readprotocol.AddRange(self.ToList());
         return readprotocol.Named(self.Name);
     }
 
@@ -65,7 +65,7 @@ public static class ReadProtocolExtensions
     /// </summary>
     public static Protocol Then(this Protocol self, params IProtocolAction[] steps)
     {
-        self.Add(steps);
+        self.AddRange(steps);
         return self;
     }
 }

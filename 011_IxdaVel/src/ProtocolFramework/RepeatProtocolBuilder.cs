@@ -24,7 +24,7 @@ public static class RepeatProtocolExtensions
     public static IProtocolAction Until(this RepeatProtocolBuilder self, Predicate BreakCondition)
     {
         var instance = new RepeatActionComposite(BreakCondition);
-        instance.Add(self.Steps);
+        instance.AddRange(self.Steps);
         return instance;
     }
 }

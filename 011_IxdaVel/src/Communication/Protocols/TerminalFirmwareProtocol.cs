@@ -1,6 +1,7 @@
 using IxdaVel.ProtocolFramework;
 using IxdaVel.Types;
 using NorleRo.Classes;
+using NorleRo.Interfaces;
 using NorleRo.Types;
 using System.Reactive.Linq;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
@@ -46,7 +47,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
         .Then(
           SendDataWithCRC(RequestedParameters).Named("Sending Parameter Arguments"),
           ReceivePacketHeaderACK(cmd_str, ACKNLOWLEDGE_TIMEOUT, 5, out PacketLength),
-          ForwardOutput(
+          ProtocolBuilders.ForwardOutput(
             ReceiveDataWithCRC(PacketLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"),
             out PacketPayload
           )
@@ -123,7 +124,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
       return DIDCommand(Command)
             .Then(ReceivePacketHeaderACK(Command, ACKNLOWLEDGE_TIMEOUT, 5, out PacketLength),
-              ForwardOutput(ReceiveDataWithCRC(() => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
+              ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(() => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
             )
             .Named("Read Device List")
             .SetOutput(PacketPayload);
@@ -147,7 +148,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
         return DIDCommand(Command)
               .Then(ReceivePacketHeaderACK(Command, ACKNLOWLEDGE_TIMEOUT, 5, out PacketLength),
-                ForwardOutput(ReceiveDataWithCRC(() => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
+                ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(() => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
               )
               .Named("Read Device List")
               .SetOutput(PacketPayload);
@@ -271,7 +272,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
       return DIDCommand(Command)
             .Then(
               GetDIDAck(Command, ACKNLOWLEDGE_TIMEOUT),
-              ForwardOutput(ReceiveDataWithCRC(payload_length, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
+              ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(payload_length, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
             )
             .SetOutput(PacketPayload);
     }
@@ -290,7 +291,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
       for (int i = 0; i < fat32k; i++)
       {
-        IProtocolAction action = ForwardOutput(
+        IProtocolAction action = ProtocolBuilders.ForwardOutput(
           readSingleBlock(CollarID, start, 64, type),
           v.Add)
           .Named("Read Packet");
@@ -302,7 +303,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
       if (rest != 0)
       {
-        IProtocolAction action = ForwardOutput(
+        IProtocolAction action = ProtocolBuilders.ForwardOutput(
           readSingleBlock(CollarID, start, rest, type),
           v.Add)
           .Named("Read Packet");
@@ -331,7 +332,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
       return
         DIDCommand(command)
-        .Then(GetACK(command, ACKNLOWLEDGE_TIMEOUT), ForwardOutput(ReceiveDataWithCRC(InfoSize).Named("Read info Packet"), out PacketPayload))
+        .Then(GetACK(command, ACKNLOWLEDGE_TIMEOUT), ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(InfoSize).Named("Read info Packet"), out PacketPayload))
         .Named($"Read {CollarID} Collar Info")
         .SetOutput(PacketPayload)
         ;

@@ -1,5 +1,6 @@
 using IxdaVel.ProtocolFramework;
 using NorleRo.Classes;
+using NorleRo.Interfaces;
 using NorleRo.Types;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
 
