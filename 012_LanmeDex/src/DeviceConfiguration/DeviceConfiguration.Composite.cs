@@ -1,6 +1,6 @@
+using LanmeDex.Qualifiers;
 using System;
 
-using NorleRo.Basics;
 using NorleRo.Classes;
 
 namespace LanmeDex.DeviceConfiguration;
