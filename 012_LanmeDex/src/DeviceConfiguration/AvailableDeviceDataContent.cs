@@ -20,7 +20,7 @@ namespace LanmeDex.DeviceConfiguration
 
             list.TrySetFrom(ParameterDefinitions.GPS._03_MEMORY_COUNTER, value => set(VASDataType.GPS, value));
 
-            list.TrySetFrom(ParameterDefinitions.MOR_HIB_ACT._15_ACC_DataBlocks, value => set(VASDataType.Acceleration, value));
+            list.TrySetFrom(ParameterDefinitions.MOR_HIB_ACT._15_ACC_DataBlocks, value => set(VASDataType.ACC, value));
         }
     }
 }

@@ -74,7 +74,7 @@ namespace LanmeDex.DeviceConfiguration
 
         public class Mortality : DataRuleSet
         {
-            public override VASDataType DataType => VASDataType.Mortility;
+            public override VASDataType DataType => VASDataType.Mortality;
             /// <summary>
             /// A device matching both qualifiers takes the first entry, the 6-byte-agnostic
             /// MortilityData.
@@ -111,7 +111,7 @@ namespace LanmeDex.DeviceConfiguration
         }
         public class Acceleration : DataRuleSet
         {
-            public override VASDataType DataType => VASDataType.Acceleration;
+            public override VASDataType DataType => VASDataType.ACC;
             protected override List<DeviceDataRule> Rules => new()
             {
                 (VertexPlus).IsImplementedBy<AccData>()

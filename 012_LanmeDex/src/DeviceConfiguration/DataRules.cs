@@ -103,9 +103,9 @@ namespace LanmeDex.DeviceConfiguration
             /// default per type.
             /// </summary>
             public static DataMap Activity { get; } = IsImplementedWith<ActivityData>(VASDataType.Activity);
-            public static DataMap Acceleration { get; } = IsImplementedWith<AccData>(VASDataType.Acceleration);
+            public static DataMap Acceleration { get; } = IsImplementedWith<AccData>(VASDataType.ACC);
 
-            public static DataMap Magnetometer { get; } = IsImplementedWith<MagData>(VASDataType.Magnetometer);
+            public static DataMap Magnetometer { get; } = IsImplementedWith<MagData>(VASDataType.MAG);
             public static DataMap MIT { get; } = IsImplementedWith<MITData>(VASDataType.MIT);
 
             [Vertex(NorleRo.Types.DRANOVEXDevCat.GPS_SIM)]

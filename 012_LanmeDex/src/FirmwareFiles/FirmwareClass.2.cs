@@ -41,7 +41,7 @@ public enum FirmwareClass : int
     [Qualifiers.CategoryQualifiers.Category(DRANOVEXDevCat.VertexMicro)]
     VertexMicroV1 = 0x0501,
     #endregion
-    [DeviceType(DRANOVEXDeviceType.SolexGPS)]
+    [DeviceType(DRANOVEXDeviceType.Solex)]
     SolexV1 = 0x0601,
     #region external sensor
     /// <summary>
@@ -56,7 +56,7 @@ public enum FirmwareClass : int
     ExternalSensorV4 = 0x0704,
     #endregion
     #region implants
-    [DeviceType(DRANOVEXDeviceType.MortalityImplant)]
+    [DeviceType(DRANOVEXDeviceType.Mortility_Implant)]
     MortalityImplantV2 = 0x0801,
     #endregion
     #region camera
@@ -64,13 +64,13 @@ public enum FirmwareClass : int
     /// GoPro and Foxeer both need PCB major 2 and the same device type, so these attributes do not
     /// tell them apart.
     /// </summary>
-    [DeviceType(DRANOVEXDeviceType.VertexCamera)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Camera)]
     [PCBMajor(2)]
     VertexCamera_GoPro = 0x0901,
-    [DeviceType(DRANOVEXDeviceType.VertexCamera)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Camera)]
     [PCBMajor(2)]
     VertexCamera_Foxeer = 0x0902,
-    [DeviceType(DRANOVEXDeviceType.VertexCamera)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Camera)]
     [PCBMajor(1)]
     VertexCamera_Vision = 0x0903,
     #endregion
@@ -102,10 +102,10 @@ public enum FirmwareClass : int
     TrapTransmitterTT5 = 0x0d03,
     #endregion
     #region vertex Motion 2
-    [DeviceType(DRANOVEXDeviceType.VertexMotion)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Motion)]
     [PCBMajor(1)]
     VertexMotionV1 = 0x0e01,
-    [DeviceType(DRANOVEXDeviceType.VertexMotion)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Motion)]
     [PCBMajor(2)]
     VertexMotionV2 = 0x0e02,
     #endregion

@@ -14,18 +14,18 @@ public enum CommonQualifier
     /// <summary>
     /// MortalityImplant is grouped here with the external sensors.
     /// </summary>
-    [DeviceType(DRANOVEXDeviceType.ExternalSensorV2, DRANOVEXDeviceType.ExternalSensorV3, DRANOVEXDeviceType.MortalityImplant, DRANOVEXDeviceType.ExternalSensorV3LTE)]
+    [DeviceType(DRANOVEXDeviceType.ExternalSensorV2, DRANOVEXDeviceType.ExternalSensorV3, DRANOVEXDeviceType.Mortility_Implant, DRANOVEXDeviceType.ExternalSensorV3LTE)]
     ExternalSensors,
-    [DeviceType(DRANOVEXDeviceType.HandheldTerminal)]
+    [DeviceType(DRANOVEXDeviceType.Handheld_Terminal)]
     [PCBMajor(6)]
     TerminalV6,
-    [DeviceType(DRANOVEXDeviceType.HandheldTerminal)]
+    [DeviceType(DRANOVEXDeviceType.Handheld_Terminal)]
     [PCBMajor(7)]
     TerminalV7,
-    [DeviceType(DRANOVEXDeviceType.ReleaseTransmitter)]
+    [DeviceType(DRANOVEXDeviceType.Release_Transmitter)]
     [PCBMajor(6)]
     RTTV6,
-    [DeviceType(DRANOVEXDeviceType.ReleaseTransmitter)]
+    [DeviceType(DRANOVEXDeviceType.Release_Transmitter)]
     [PCBMajor(7)]
     RTTV7,
     /// <summary>

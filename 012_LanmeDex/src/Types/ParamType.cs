@@ -12,10 +12,8 @@ using static NorleRo.Parsers.BaseTypeParser;
 using static NorleRo.Parsers.Tokenizer;
 using static NorleRo.Generics.IOptionalExtensions;
 using static NorleRo.Classes.ValidationExtension;
-using static NorleRo.Classes.ListDecorator;
 using LanmeDex.DataTypes;
 using NorleRo.Types;
-using static LanmeDex.Types.Limits.Limit;
 using static System.String;
 using NorleRo.Formating;
 
