@@ -34,7 +34,7 @@ namespace LanmeDex.DRANOVEXDeviceData
             /// </summary>
             private const int SYSTEM_MESSAGE_THESHOLD = 20; // CSQ CODES 0-19 are transmission logs, 20-255 are system logs
 
-            private static Lazy<ByteFieldCtor> ctor = new Lazy<ByteFieldCtor>(ByteField.CreateConstructor<CSQPageData>().Value);
+            private static System.Lazy<ByteFieldCtor> ctor = new System.Lazy<ByteFieldCtor>(ByteField.CreateConstructor<CSQPageData>().Value);
 
             /// <summary>
             /// Holds the byte values 65 through 136 (Range takes a start and a count of 72); a code
@@ -139,7 +139,7 @@ namespace LanmeDex.DRANOVEXDeviceData
 
         public class FromDebugLog : DebugLogPageData, IDataSerializerB<CollarLog>
         {
-            static Lazy<ByteFieldCtor> ctor = new Lazy<ByteFieldCtor>(ByteField.CreateConstructor<DebugLogPageData>().Value);
+            static System.Lazy<ByteFieldCtor> ctor = new System.Lazy<ByteFieldCtor>(ByteField.CreateConstructor<DebugLogPageData>().Value);
 
 
             static CollarLog convert(DebugLogPageData data)

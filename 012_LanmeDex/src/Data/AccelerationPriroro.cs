@@ -26,7 +26,7 @@ namespace LanmeDex.Data
         [Wiki("http://wiki.example/index.php/TechWiki:Data_Formats#Acceleration_Data")]
         public class Sampler : AccPageData, IFieldData.Samples
         {
-            private static Lazy<ByteFieldCtor> sampler = new Lazy<ByteFieldCtor>(ByteField.CreateConstructor<Sample>().Value);
+            private static System.Lazy<ByteFieldCtor> sampler = new System.Lazy<ByteFieldCtor>(ByteField.CreateConstructor<Sample>().Value);
 
             /// <summary>
             /// The RTC counts 32768 ticks per second, so 16384 works out to 500 ms.

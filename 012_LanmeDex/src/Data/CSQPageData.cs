@@ -2,6 +2,7 @@ namespace LanmeDex.Data
 {
     using LanmeDex.DataModel;
     using LanmeDex.Types.Attributes;
+    using NorleRo.Classes;
     using static LanmeDex.Data.CSQData;
 
     /// <summary>

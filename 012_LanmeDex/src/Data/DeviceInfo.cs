@@ -23,7 +23,7 @@ namespace LanmeDex.Data
         [BytePositionAttribute(40, 42)] public ByteArray BLVersion;
 
 
-        static Lazy<ByteFieldCtor> serializer = new Lazy<ByteFieldCtor>(ByteField.CreateConstructor<BLEStickInfoPacket>().Value);
+        static System.Lazy<ByteFieldCtor> serializer = new System.Lazy<ByteFieldCtor>(ByteField.CreateConstructor<BLEStickInfoPacket>().Value);
         
         public static BLEStickInfoPacket Create(ByteArray array)
         {
@@ -69,7 +69,7 @@ namespace LanmeDex.Data
         [BytePositionAttribute(26, 28)] public ByteArray FWVersion;
         [BytePositionAttribute(40, 42)] public ByteArray BLVersion;
       
-        static Lazy<ByteFieldCtor> serializer = new Lazy<ByteFieldCtor>(ByteField.CreateConstructor<RFStickInfoPacket>().Value);
+        static System.Lazy<ByteFieldCtor> serializer = new System.Lazy<ByteFieldCtor>(ByteField.CreateConstructor<RFStickInfoPacket>().Value);
 
         public static RFStickInfoPacket Create(ByteArray data)
         {

@@ -18,6 +18,16 @@ namespace LanmeDex.Data
             // Requires a public parameterless constructor on the page type.
             _data = (TOverridePageData)System.Activator.CreateInstance(typeof(TOverridePageData))!;
         }
+
+        /// <summary>
+        /// The page that base.SetPage stores in fu is the extended layout too, so _data reads it.
+        /// </summary>
+        public override void SetPage(NorleRo.Classes.ByteField pagedata)
+        {
+            base.SetPage(pagedata);
+            if (pagedata is TOverridePageData page)
+                _data = page;
+        }
     }
 
     public class MortilityData : DRANOVEXData<MortilityPageData>

@@ -8,7 +8,7 @@ public class VITData : DRANOVEXData<VITPageData>
     /// <summary>
     /// Built once on first use and shared by all instances; a Sample is 12 bytes long.
     /// </summary>
-    static Lazy<ByteFieldCtor> sampleSerializer = new(ByteField.CreateConstructor<VITPageData.Sample>().Value);
+    static System.Lazy<ByteFieldCtor> sampleSerializer = new(ByteField.CreateConstructor<VITPageData.Sample>().Value);
 
     public List<VitSample> Samples { get; set; } = new();
     

@@ -141,7 +141,7 @@ public sealed class Firmware : DeviceFirmware, IHasName {
 
 
 public class FirmwareArrayValidation {
-   static Lazy<ByteFieldCtor> firmwareFooter = new(() => ByteField.CreateConstructor<FirmwareFooter>().Value);
+   static System.Lazy<ByteFieldCtor> firmwareFooter = new(() => ByteField.CreateConstructor<FirmwareFooter>().Value);
 
    public static Validation Validate(ByteArray bytes, out FirmwareFooter footer) {
       footer = new();

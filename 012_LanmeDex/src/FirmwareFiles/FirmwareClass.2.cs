@@ -32,13 +32,13 @@ public enum FirmwareClass : int
     /// One firmware class serves several PCB major revisions.
     /// </summary>
     [PCBMajor(1, 2, 3, 4)]
-    [Vertex(DRANOVEXDevCat.VertexPlus)]
+    [Vertex(DRANOVEXDevCat.Plus)]
     VertexPlusV1 = 0x0301,
     [PCBMajor(1, 2, 7, 8)]
-    [Vertex(DRANOVEXDevCat.VertexLite_REXT, DRANOVEXDevCat.VertexLite, DRANOVEXDevCat.VertexLite_PRO)]
+    [Vertex(DRANOVEXDevCat.VertexLite_REXT, DRANOVEXDevCat.Lite, DRANOVEXDevCat.VertexLite_PRO)]
     VertexLiteV1 = 0x0401,
     [PCBMajor(1, 2)]
-    [Qualifiers.CategoryQualifiers.Category(DRANOVEXDevCat.VertexMicro)]
+    [Qualifiers.CategoryQualifiers.Category(DRANOVEXDevCat.Micro)]
     VertexMicroV1 = 0x0501,
     #endregion
     [DeviceType(DRANOVEXDeviceType.Solex)]
@@ -83,7 +83,7 @@ public enum FirmwareClass : int
     /// </summary>
     [DeviceType(DRANOVEXDeviceType.FireFlyStick)]
     BluetoothStickV1 = 0x0b01,
-    [Category(DRANOVEXDevCat.BluetoothDropoff)]
+    [CategoryQualifiers.Category(DRANOVEXDevCat.BluetoothDropoff)]
     [PCBMajor(2)]
     DropOffV2 = 0x0b02,
     #endregion

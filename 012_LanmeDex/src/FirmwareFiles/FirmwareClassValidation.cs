@@ -13,7 +13,7 @@ public class FirmwareClassValidation {
    public static bool StrictValidation { get; set;} //if true, checks if the firmware fits the device
 
 
-   Lazy<FirmwareClassInfo[]> firmwareClasses = new(FirmwareClassAnalyzer.Analyze);
+   System.Lazy<FirmwareClassInfo[]> firmwareClasses = new(FirmwareClassAnalyzer.Analyze);
 
 
    /// <summary>

@@ -1,3 +1,4 @@
+using NorleRo.Generics;
 using LanmeDex.Types;
 using NorleRo.Classes;
 using NorleRo.Formatters;

@@ -8,7 +8,7 @@ namespace LanmeDex.Qualifiers;
 /// </summary>
 public enum CommonQualifier
 {
-    [Category(DRANOVEXDevCat.Survey)]
+    [CategoryQualifiers.Category(DRANOVEXDevCat.Survey)]
     [PCBMajor(7)]
     SurveyV7,
     /// <summary>

@@ -18,7 +18,7 @@ namespace LanmeDex.Schedules;
 /// </summary>
 public class CameraSchedule : DRANOVEXData, IScheduleSerializer {
 
-	private static Lazy<DRANOVEXDataSerializer> ruleSerializer = new(IDataDeserializer.GetSerializer<Rule>().Value);
+	private static System.Lazy<DRANOVEXDataSerializer> ruleSerializer = new(IDataDeserializer.GetSerializer<Rule>().Value);
 	private static ScheduleHeaderSerializer<ModelFields.Header> headerSerializer = new();
 
 	public Validation<DRANOVEXData> DeserializeData(ByteArray data) {

@@ -12,7 +12,7 @@ namespace LanmeDex.Schedules
 {
     public sealed class ScheduleHeaderSerializer<THeader> where THeader : ByteField, IScheduleHeader, new()
     {
-        private static Lazy<ByteFieldCtor> headerSerializer = new Lazy<ByteFieldCtor>(ByteField.CreateConstructor<THeader>().Value);
+        private static System.Lazy<ByteFieldCtor> headerSerializer = new System.Lazy<ByteFieldCtor>(ByteField.CreateConstructor<THeader>().Value);
 
         /// <summary>
         /// Splits the input into a checked header and its payload. Fails on empty or all-0xFF input

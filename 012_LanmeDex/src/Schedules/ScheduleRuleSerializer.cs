@@ -15,8 +15,8 @@ namespace LanmeDex.Schedules
     where TSequence : ByteField, ISettable<Schedule.Sequence>, new()
     {
 
-        private static Lazy<ByteFieldCtor> headerSerializer = new Lazy<ByteFieldCtor>(ByteField.CreateConstructor<THeader>().Value);
-        private static Lazy<ByteFieldCtor> ruleSerializer = new Lazy<ByteFieldCtor>(ByteField.CreateConstructor<TSequence>().Value);
+        private static System.Lazy<ByteFieldCtor> headerSerializer = new System.Lazy<ByteFieldCtor>(ByteField.CreateConstructor<THeader>().Value);
+        private static System.Lazy<ByteFieldCtor> ruleSerializer = new System.Lazy<ByteFieldCtor>(ByteField.CreateConstructor<TSequence>().Value);
 
         /// <summary>
         /// Reads rules back to back until the payload is used up. A truncated rule throws a

@@ -15,7 +15,7 @@ public sealed class ScheduleSerializer {
 	/// <summary>
 	/// Each serializer is created once per type; GPS and satellite GPS share the GPS format.
 	/// </summary>
-	static Dictionary<VASScheduleType, Lazy<IScheduleSerializer>> mapping = new () {
+	static Dictionary<VASScheduleType, System.Lazy<IScheduleSerializer>> mapping = new () {
 		{VASScheduleType.GPS, 			new(new GPSSchedule())},
 		{VASScheduleType.SatelliteGPS, 	new(new GPSSchedule())},
 		{VASScheduleType.VHF, 			new(new VHFSchedule())},

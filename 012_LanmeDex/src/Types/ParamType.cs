@@ -85,7 +85,7 @@ public static class ParamType {
         /// The expression body builds a new Lazy on every read, so each access makes a new
         /// serializer using the current Length.
         /// </summary>
-        private Lazy<ParameterNumberSerializer> _numbers => new(new ParameterNumberSerializer(unsigned:false, length:this.Length));
+        private System.Lazy<ParameterNumberSerializer> _numbers => new(new ParameterNumberSerializer(unsigned:false, length:this.Length));
 
         public ParameterNumberSerializer NumberSerializer => _numbers.Value;
 

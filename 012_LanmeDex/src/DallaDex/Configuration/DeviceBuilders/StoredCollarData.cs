@@ -14,7 +14,7 @@ namespace DallaDex.Configuration.DeviceBuilders;
 
 public class StoredCollarData
 {
-    private static Lazy<ByteFieldCtor> serializer = new Lazy<ByteFieldCtor>(ByteField.CreateConstructor<TerminalCollarInfoPacket>().Value);
+    private static System.Lazy<ByteFieldCtor> serializer = new System.Lazy<ByteFieldCtor>(ByteField.CreateConstructor<TerminalCollarInfoPacket>().Value);
 
     /// <summary>
     /// Reads only the info packet and builds the stored-data counts and firmware version from it; a
