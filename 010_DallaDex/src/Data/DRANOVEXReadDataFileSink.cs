@@ -1,5 +1,4 @@
 using NorleRo.Classes;
-using NorleRo.Enumeration;
 using NorleRo.Reactive;
 
 namespace DallaDex.Data

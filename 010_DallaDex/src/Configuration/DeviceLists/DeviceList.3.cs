@@ -47,6 +47,13 @@ namespace DallaDex.Configuration.DeviceLists
     {
         static Optional<TDevice> defaultCast(DRANOVEXDevice device)
             => device is TDevice dranovexDevice ? dranovexDevice : new Optional<TDevice>();
+
+        /// <summary>
+        /// Follows the source list, keeping the devices of type TDevice that pass the white filter.
+        /// </summary>
+        public DeviceListBase(IObservableList<DRANOVEXDevice> source) : base(source, defaultCast)
+        {
+        }
         public ICanChange<Optional<TDevice>> MostRecent { get; }
     }
 
@@ -66,5 +73,20 @@ namespace DallaDex.Configuration.DeviceLists
         /// </summary>
         private Predicate<TDevice> getPredicate() => dev => WhiteList(dev) && !BlackList(dev);
         public IOptional<TDevice> Value { get; private set; }
+
+        public DeviceListener(IObservableList<DRANOVEXDevice> source)
+        {
+            var changed = new Signal();
+            Changed = changed;
+            Value = new Optional<TDevice>();
+            source.Subscribe(devices =>
+                {
+                    var predicate = getPredicate();
+                    var last = devices.OfType<TDevice>().LastOrDefault(dev => predicate(dev));
+                    Value = last is null ? new Optional<TDevice>() : (Optional<TDevice>)last;
+                    changed.Notify();
+                }, true)
+                .DisposeWith(this);
+        }
     }
 }
