@@ -1,8 +1,7 @@
-using DevUI.ComponentMarkers;
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using NorleRo.Types;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
-using NorleRo.Communication;
 using NorleRo.Generics;
 using NorleRo.Reflexion;
 using NorleRo.Reactive;
