@@ -1,8 +1,8 @@
 namespace NorleRo.MetaProgramming.Documentations;
 
 /// <summary>
-/// A document builder that writes one topic; disposing it ends the topic.
+/// Builds one topic; the topic ends when the builder is disposed.
 /// </summary>
-public interface ITopicBuilder : IDocumentBuilder, IDisposable
+public interface ITopicBuilder : IDocumentBuilder
 {
 }
