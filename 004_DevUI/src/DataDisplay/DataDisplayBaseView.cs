@@ -36,11 +36,11 @@ namespace DevUI.DataDisplay
         }
 
 
-        public virtual void DisplayDeviceData(VASDeviceData data)
+        public virtual void DisplayDeviceData(DRANOVEXDeviceData data)
         {
             // Empty data is not remembered, so Refresh after ClearData shows the last real data
             // again.
-            if (!data.Equals(VASDeviceData.Empty))
+            if (!data.Equals(DRANOVEXDeviceData.Empty))
             {
                 refresh = () => DisplayDeviceData(data);
             }
@@ -69,17 +69,17 @@ namespace DevUI.DataDisplay
 
         public void ClearData()
         {
-            DisplayDeviceData(VASDeviceData.Empty);
+            DisplayDeviceData(DRANOVEXDeviceData.Empty);
         }
 
 
         protected class TextDataDisplay : IDataDisplay, IDeviceDisplay
         {
             readonly ITextField target;
-            Action<VASDeviceData> display = _ => { };
+            Action<DRANOVEXDeviceData> display = _ => { };
             public FontFormat Font { get; init; }
 
-            public TextDataDisplay(TextGenerator<VASDeviceData> generator, ITextField target)
+            public TextDataDisplay(TextGenerator<DRANOVEXDeviceData> generator, ITextField target)
             {
                 this.target = target;
 
@@ -91,7 +91,7 @@ namespace DevUI.DataDisplay
 
             }
 
-            public void DisplayDeviceData(VASDeviceData data)
+            public void DisplayDeviceData(DRANOVEXDeviceData data)
             {
                 display(data);
             }

@@ -27,7 +27,7 @@ public class DataDisplayView : BaseView, IDataDisplay
       Binding?.Dispose();
     }
 
-    public Action<VASDeviceData> PushData { get; init; } = data => {};
+    public Action<DRANOVEXDeviceData> PushData { get; init; } = data => {};
   }
 
   /// <summary>
@@ -45,7 +45,7 @@ public class DataDisplayView : BaseView, IDataDisplay
     anaylzer = Analyzer;
   }
   
-  public DataDisplayView(IGridView grid, VASDeviceData data) : this(grid)
+  public DataDisplayView(IGridView grid, DRANOVEXDeviceData data) : this(grid)
   {
     DisplayData(data);
   }
@@ -55,7 +55,7 @@ public class DataDisplayView : BaseView, IDataDisplay
     this.grid = grid;
   }
 
-  public void DisplayData(VASDeviceData data)
+  public void DisplayData(DRANOVEXDeviceData data)
   {
     // Columns depend on the type, so a type change disposes the old binding and rebuilds the grid
     // definition.
@@ -115,7 +115,7 @@ public class DataDisplayView : BaseView, IDataDisplay
 
     clear = () => binding.Push(new List<IHasID>());
 
-    var DataPush = (VASDeviceData data) =>
+    var DataPush = (DRANOVEXDeviceData data) =>
     {
       // Ignores data of another type reaching this handle after a type switch.
       if(data.Info.SerializedType == type)
@@ -129,7 +129,7 @@ public class DataDisplayView : BaseView, IDataDisplay
 
   public void Clear() => clear.Invoke();
 
-  void PushData(VASDeviceData data, VASDataContentSerializer serializer,
+  void PushData(DRANOVEXDeviceData data, VASDataContentSerializer serializer,
                 DataGridBinding binding)
   
   {

@@ -13,7 +13,7 @@ namespace DevUI.DataDisplay
 {
     public class DataGridBehaviour : DataGridBehaviourBase
     {
-        public DataGridBehaviour(IGridView grid, VASDeviceData data)
+        public DataGridBehaviour(IGridView grid, DRANOVEXDeviceData data)
             : this(grid)
         {
             // The data is shown right after the base setup.
@@ -55,7 +55,7 @@ namespace DevUI.DataDisplay
         #region ------ Displaying ------
 
 
-        public void DisplayDeviceData(VASDeviceData data)
+        public void DisplayDeviceData(DRANOVEXDeviceData data)
         {
           
         }

@@ -14,7 +14,7 @@ namespace DevUI.DataDisplay
         /// <summary>
         /// Starts with empty data, so the first output comes from the empty value.
         /// </summary>
-        Changeable<VASDeviceData> currentData = new(VASDeviceData.Empty);
+        Changeable<DRANOVEXDeviceData> currentData = new(DRANOVEXDeviceData.Empty);
         /// <summary>
         /// The default interpreter produces an empty string until a page choice is bound.
         /// </summary>
@@ -56,12 +56,12 @@ namespace DevUI.DataDisplay
         /// <summary>
         /// Setting the value triggers a redraw through the refresh subscription.
         /// </summary>
-        public void DisplayDeviceData(VASDeviceData data) { currentData.Value = data; }
+        public void DisplayDeviceData(DRANOVEXDeviceData data) { currentData.Value = data; }
 
         public void ClearData()
         {
             // Clearing means showing empty data, not blanking the output field.
-            DisplayDeviceData(VASDeviceData.Empty);
+            DisplayDeviceData(DRANOVEXDeviceData.Empty);
         }
 
         enum visualisation
@@ -70,7 +70,7 @@ namespace DevUI.DataDisplay
         }
 
 
-        delegate string textGenerator(VASDeviceData data);
+        delegate string textGenerator(DRANOVEXDeviceData data);
 
         partial class interpreters
         {

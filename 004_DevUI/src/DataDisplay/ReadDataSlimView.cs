@@ -27,7 +27,7 @@ public class ReadDataSlimView : BaseView, IDataDisplay
     /// <summary>
     /// Default mission reports failure, so a view without a handle never reads.
     /// </summary>
-    public DataRequestMission ReadData = (id,pages) => MissionLog.Failed<VASDeviceData>(nameof(ReadDataSlimView), "ReadData");
+    public DataRequestMission ReadData = (id,pages) => MissionLog.Failed<DRANOVEXDeviceData>(nameof(ReadDataSlimView), "ReadData");
   }
   IDataDisplay dataDisplay;
   private readonly IReadDataSlimPanel panel;
@@ -93,7 +93,7 @@ public class ReadDataSlimView : BaseView, IDataDisplay
     );
   }
 
-  public void DisplayData(VASDeviceData data)
+  public void DisplayData(DRANOVEXDeviceData data)
   {
     lastDevice = data.Owner;
     dataDisplay.DisplayData(data);
@@ -110,7 +110,7 @@ public class ReadDataSlimView : BaseView, IDataDisplay
 
   }
 
-  public void DisplayData(DeviceDataInfo info, VASDeviceData data)
+  public void DisplayData(DeviceDataInfo info, DRANOVEXDeviceData data)
   {
     // The batch tree is rebuilt only when the page count changes; the old tree and its
     // subscription are disposed first.

@@ -84,7 +84,7 @@ namespace DevUI.DataDisplay
         /// <summary>
         /// Async void: the caller cannot await this call or observe its exceptions.
         /// </summary>
-        public async void DisplayDeviceData(VASDeviceData data)
+        public async void DisplayDeviceData(DRANOVEXDeviceData data)
         {
             displayData display = doSamples => Task.Run(() =>
                 {
@@ -95,7 +95,7 @@ namespace DevUI.DataDisplay
         public void ClearData()
         {
             // Clearing displays empty data.
-            DisplayDeviceData(VASDeviceData.Empty);
+            DisplayDeviceData(DRANOVEXDeviceData.Empty);
         }
 
 
@@ -117,11 +117,11 @@ namespace DevUI.DataDisplay
         protected class TextDataDisplay : IDataDisplay, IDeviceDisplay
         {
             readonly ITextField target;
-            Action<VASDeviceData> display = _ => { };
+            Action<DRANOVEXDeviceData> display = _ => { };
             public FontFormat Font { get; init; }
 
 
-            public TextDataDisplay(TextGenerator<VASDeviceData> generator, ITextField target)
+            public TextDataDisplay(TextGenerator<DRANOVEXDeviceData> generator, ITextField target)
             {
                 this.target = target;
 
@@ -134,7 +134,7 @@ namespace DevUI.DataDisplay
 
             }
 
-            public void DisplayDeviceData(VASDeviceData data)
+            public void DisplayDeviceData(DRANOVEXDeviceData data)
             {
                 display(data);
             }

@@ -15,6 +15,6 @@ public class GridDataDisplayBehaviour : Component {
         Binding = view.BindTable(GridDefinition, nameof(GridDefinition)).DisposeWith(this);
     }
 
-    public virtual void DisplayData(VASDeviceData data) {
+    public virtual void DisplayData(DRANOVEXDeviceData data) {
         }
     }

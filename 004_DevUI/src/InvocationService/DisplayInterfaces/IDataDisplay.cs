@@ -18,12 +18,12 @@ namespace DevUI.InvocationService.DisplayInterfaces
     /// </para></remarks>
     public interface IDataDisplay : IDeviceDisplay
     {
-        void DisplayDeviceData(VASDeviceData data);
+        void DisplayDeviceData(DRANOVEXDeviceData data);
 
         /// <summary>
         /// Clearing means displaying the empty data set, so implementers only handle
         /// DisplayDeviceData.
         /// </summary>
-        void ClearData() => DisplayDeviceData(VASDeviceData.Empty);
+        void ClearData() => DisplayDeviceData(DRANOVEXDeviceData.Empty);
     }
 }

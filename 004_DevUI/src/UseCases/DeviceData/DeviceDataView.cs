@@ -62,7 +62,7 @@ namespace DevUI.UseCases.DeviceData
             }
 
         }
-        private Action<VASDeviceData> pushViews { get; } = (_) => { };
+        private Action<DRANOVEXDeviceData> pushViews { get; } = (_) => { };
         private batchTree currentBatchTree = new batchTree();
         private updateEvents Events { get; } = new updateEvents();
 
@@ -72,7 +72,7 @@ namespace DevUI.UseCases.DeviceData
             var serialized = new SerializedDataDisplayView(panel.DataDisplay.SerializedDataPanel);
             // Each display is filled on a background task so a slow decode does not block the
             // caller.
-            var asThread = new Action<IDataDisplay, VASDeviceData>((display, data) => Task.Run(() => display.DisplayDeviceData(data)));
+            var asThread = new Action<IDataDisplay, DRANOVEXDeviceData>((display, data) => Task.Run(() => display.DisplayDeviceData(data)));
             pushViews = (data) =>
             {
                 asThread(raw, data);
@@ -118,7 +118,7 @@ namespace DevUI.UseCases.DeviceData
         }
 
 
-        public void DisplayData(VASDeviceData devicedata) => pushViews(devicedata);
+        public void DisplayData(DRANOVEXDeviceData devicedata) => pushViews(devicedata);
         public void Display(LanmeDex.DRANOVEXDevice device, IDataContent content) => Events.PageDisplay.Value = (device, content);
         private class updateEvents
         {

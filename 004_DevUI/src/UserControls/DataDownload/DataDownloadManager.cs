@@ -44,7 +44,7 @@ namespace DevUI.UserControls.DataDownload
         public VASDataType Type => default;
         public bool HasCompleted => false;
 
-        public DataDownloadManager(IDataComm comm, DRANOVEXDevice device, VASDeviceData data, ICollector<ByteArray> collector)
+        public DataDownloadManager(IDataComm comm, DRANOVEXDevice device, DRANOVEXDeviceData data, ICollector<ByteArray> collector)
         {
             downloader = new DataDownloader(device, comm);
             this.device = device;

@@ -22,7 +22,7 @@ namespace DevUI.UserControls.ReadData
     /// </summary>
     public abstract class DataViewBase : BaseView
     {
-        protected readonly VASDeviceData dataType;
+        protected readonly DRANOVEXDeviceData dataType;
         bool isVisible = false;
         protected Action PushAction = () => { };
         protected int CurrentDataID = 0;
@@ -38,10 +38,10 @@ namespace DevUI.UserControls.ReadData
                     PushAction();
             }
         }
-        public DataViewBase(VASDeviceData dataType)
+        public DataViewBase(DRANOVEXDeviceData dataType)
             : this(dataType, new Changable<ReadDataResult_Old>())
         { }
-        public DataViewBase(VASDeviceData dataType, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request)
+        public DataViewBase(DRANOVEXDeviceData dataType, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request)
         {
             this.dataType = dataType;
             request.Subscribe((req) =>
@@ -55,7 +55,7 @@ namespace DevUI.UserControls.ReadData
             }, true)
                 .DisposeWith(this);
         }
-        public DataViewBase(VASDeviceData dataType, IEmitter<ReadDataResult_Old> request)
+        public DataViewBase(DRANOVEXDeviceData dataType, IEmitter<ReadDataResult_Old> request)
         {
             this.dataType = dataType;
             // Same filter and order as the constructor above, built as a stream pipeline.

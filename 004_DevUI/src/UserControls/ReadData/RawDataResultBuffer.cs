@@ -82,7 +82,7 @@ namespace DevUI.UserControls.ReadData
 
         RawDataResultBuffer buffer = new RawDataResultBuffer();
 
-        public RawDataView(IRawDataPanel panel, IPageAlignment info, VASDeviceData dataType) : base(dataType)
+        public RawDataView(IRawDataPanel panel, IPageAlignment info, DRANOVEXDeviceData dataType) : base(dataType)
         {
             this.panel = panel;
             this.info = info;

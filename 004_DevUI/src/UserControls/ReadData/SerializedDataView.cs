@@ -21,12 +21,12 @@ namespace DevUI.UserControls.ReadData
         readonly ISerializedDataPanel panel;
         ResultBuffer<TableDataBinding> DataTable = new ResultBuffer<TableDataBinding>();
 
-        public SerializedDataView(ISerializedDataPanel panel, VASDeviceData dataType) : base(dataType)
+        public SerializedDataView(ISerializedDataPanel panel, DRANOVEXDeviceData dataType) : base(dataType)
         {
             this.panel = panel;
         }
 
-        public SerializedDataView(ISerializedDataPanel panel, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request, VASDeviceData dataType) : base(dataType, request)
+        public SerializedDataView(ISerializedDataPanel panel, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request, DRANOVEXDeviceData dataType) : base(dataType, request)
         {
             this.panel = panel;
         }
