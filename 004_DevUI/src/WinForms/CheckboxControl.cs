@@ -30,6 +30,18 @@ namespace DevUI.WinForms
         public bool IsChecked { get => checkbox.Checked; set => Invoke(() => {changing = true; checkbox.Checked = value; changing = false;}); }
         public IObservable<bool> CheckedChanged => subject;
 
+        /// <summary>
+        /// As in RadioButtonBehaviour: the value is published only when sendEvent is true.
+        /// </summary>
+        public void SetChecked(bool isChecked, bool sendEvent = true)
+        {
+            this.IsChecked = isChecked;
+            if (sendEvent)
+            {
+                this.subject.OnNext(isChecked);
+            }
+        }
+
         public RadioButtonControl(RadioButton checkbox) : base(checkbox)
         {
             this.checkbox = checkbox;
