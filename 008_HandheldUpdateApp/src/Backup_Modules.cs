@@ -2,27 +2,20 @@ using DevUI.Classes;
 using FrontEnd.Razor.WinForms;
 using Fronend.Modules;
 using Fronend.Modules.Classes;
-using Fronend.Modules.Debugging.Window;
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.Domain;
 using HandheldUpdateApp.Modules;
 using HandheldUpdateApp.Modules.Debugging;
 using HandheldUpdateApp.UI;
 using HandheldUpdateApp.UI.Components;
-using HandheldUpdateApp.UI.Components.DebugHandles;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
-using Microsoft.Extensions.Hosting;
 using DallaDex.Configuration;
 using DallaDex.Configuration.DeviceBuilders;
-using DallaDex.Connections;
 using DallaDex.DataAccess;
-using DallaDex.Firmware;
 using DallaDex.Processing;
 using NorleRo.Classes;
-using NorleRo.Devices;
 using NorleRo.FileSystem;
-using NorleRo.Sessions;
 
 namespace HandheldUpdateApp;
 

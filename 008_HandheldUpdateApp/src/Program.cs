@@ -1,6 +1,5 @@
 using FrontEnd.Razor.WinForms;
 using Fronend.Modules;
-using Fronend.Modules.Debugging;
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.ErrorLogDB;
 using HandheldUpdateApp.Modules;

@@ -1,43 +1,24 @@
 using FrontEnd.Razor.WinForms;
 using HandheldUpdateApp.Modules.Debugging;
-using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 using System.Numerics;
-using Windows.Devices.WiFi;
 using Fronend.Modules.Classes;
-using NorleRo.Jobs;
-using Fronend.Modules.Debugging;
 using HandheldUpdateApp.Domain;
-using DallaDex.Failures;
 using HandheldUpdateApp.Classes;
 using System.Xml.Schema;
 using NorleRo.Classes;
-using NorleRo.Devices;
 using NorleRo.Formating;
-using HandheldUpdateApp.Resource.Failures;
-using Simulation;
-using DallaDex.Connections;
 using DallaDex.FileIO;
-using DallaDex.Firmware;
 using DallaDex.Processing;
 using LanmeDex;
 using NorleRo.Interfaces;
 using HandheldUpdateApp.UI;
-using DallaDex.Content;
 using DallaDex.DataAccess;
 using NorleRo.Extensions;
 using DallaDex.Configuration;
 using NorleRo.Linq;
 using NorleRo.FileSystem;
-using NorleRo.Diagrams;
-using FrontEnd.Modules.Components;
-using CommunityToolkit.Diagnostics;
-using NorleRo.UI.WithAdornment;
 using Fronend.Modules;
-using Protobuf.Backup.Terminal;
-using HandheldUpdateApp.Modules.Backup;
-using NorleRo.Async;
-using FrontEnd.Modules.Components.Carousel;
 using System.CodeDom.Compiler;
 
 
@@ -60,7 +41,7 @@ internal sealed class BackupProvider : IBackupProvider
 
 	public required BackupRepository.IResult repository;
 
-	public NorleRo.Classes.Failable<IBackupProvider.Files> GetBackup(LanmeDex.VASDevice device)
+	public NorleRo.Classes.Failable<IBackupProvider.Files> GetBackup(LanmeDex.DRANOVEXDevice device)
 	{
 		// Takes the first matching entry, so with several backups for one terminal the repository
 		// order decides which is used.

@@ -1,18 +1,14 @@
 using HandheldUpdateApp.Classes;
 using NorleRo.Classes;
-using NorleRo.Database;
-using NorleRo.Diagrams;
 using NorleRo.FileSystem;
 using NorleRo.Formating;
 using NorleRo.Interfaces;
-using NorleRo.Mathematics;
 using DallaDex.FileIO;
 using System.Drawing.Text;
 using System.Linq;
 using System.ComponentModel.Design.Serialization;
 using static System.Runtime.InteropServices.JavaScript.JSType;
 using Microsoft.Extensions.DependencyInjection;
-using NorleRo.Sessions;
 using NorleRo.Types;
 using System.Linq.Expressions;
 

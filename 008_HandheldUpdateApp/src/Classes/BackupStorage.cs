@@ -1,29 +1,18 @@
 using HandheldUpdateApp.Classes;
-using Microsoft.Extensions.Hosting;
 using DallaDex.FileIO;
 using DallaDex.DataAccess;
 using LanmeDex;
 using NorleRo.Classes;
-using NorleRo.Database;
-using NorleRo.Diagrams;
 using NorleRo.FileSystem;
 using NorleRo.Formating;
 using NorleRo.Interfaces;
-using NorleRo.Mathematics;
-using NorleRo.Devices;
 using System.Security.Cryptography.X509Certificates;
 using System.Collections.Concurrent;
 using NorleRo.Extensions;
-using Tmds.DBus.Protocol;
-using CommunityToolkit.Diagnostics;
-using DallaDex.Firmware;
 using System.ComponentModel.Design.Serialization;
 using System.Text.Json.Serialization;
 using System.Text.Json;
-using DallaDex.DataAccess.Encoding;
-using FrontEnd.Razor.WinForms.Interfaces;
 using FrontEnd.Razor.WinForms;
-using HandheldUpdateApp.Modules.Backup;
 
 namespace HandheldUpdateApp.Classes;
 
@@ -44,7 +33,7 @@ internal sealed class BackupStorage : IBackupStorage
 
 
 
-	FileSystem.Folder BackupFolder(LanmeDex.VASDevice device)
+	FileSystem.Folder BackupFolder(LanmeDex.DRANOVEXDevice device)
 	{
 		var root = StorageRoot;
 		// The name is stamped at creation and create is false, so no folder exists until the first
@@ -55,7 +44,7 @@ internal sealed class BackupStorage : IBackupStorage
 
 
 
-	public IBackupStorage.Delegate Create(VASDevice terminal, TerminalBackup backup)
+	public IBackupStorage.Delegate Create(DRANOVEXDevice terminal, TerminalBackup backup)
 	{
 		var backupFolder = BackupFolder(terminal);
 		// The list is rebuilt from collars written in this session only.
@@ -103,7 +92,7 @@ internal sealed class BackupStorage : IBackupStorage
 	}
 
 
-	public bool HasPreviousAttempt(VASDevice termin, 
+	public bool HasPreviousAttempt(DRANOVEXDevice termin, 
 			out TerminalBackup? backup, out Selection? alreadySaved)
 	{
 		backup = null;

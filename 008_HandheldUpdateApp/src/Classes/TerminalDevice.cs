@@ -13,9 +13,7 @@ using DallaDex;
 using DallaDex.Communication;
 using DallaDex.Processing;
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.UI.Controls;
 using static HandheldUpdateApp.Domain.Manager;
-using HandheldUpdateApp.UI.Architecture;
 
 namespace HandheldUpdateApp.Classes
 {
@@ -25,7 +23,7 @@ namespace HandheldUpdateApp.Classes
 	/// utilities for constructing terminal devices from generic VASDevice instances. This class enhances generic device functionalities with
 	/// specific features required for updating and managing terminal hardware.
 	/// </summary>
-	public class TerminalDevice : VASDevice
+	public class TerminalDevice : DRANOVEXDevice
 	{
 
 		/// <summary>
@@ -43,7 +41,7 @@ namespace HandheldUpdateApp.Classes
 		/// </summary>
 		public TerminalUpdateState State { get; set; } = new TerminalUpdateState();
 
-		public TerminalDevice(VASDevice device) : base(device)
+		public TerminalDevice(DRANOVEXDevice device) : base(device)
 		{
 		}
 
@@ -81,20 +79,20 @@ namespace HandheldUpdateApp.Classes
 			/// </summary>
 			/// <param name="access">Data access link to the device</param>
 			/// <returns>Terminal Device</returns>
-			public async Task<Failable<VASDevice>> BuildDevice(IDeviceAccess access)
+			public async Task<Failable<DRANOVEXDevice>> BuildDevice(IDeviceAccess access)
 			{
 
 				var hardware = access.Device;
-				if (hardware.CommType == CommType.HHTSerial)
+				if (hardware.CommType == CommType.SerialPort)
 				{
 					// A serial bootloader unit cannot report its configuration, so its identity is
 					// fixed here as a version 6 handheld PCB.
 					var software = new SoftwareIdentifier(hardware.DeviceID)
 					{
-						PCB = new PCBType { DeviceType = VASDeviceType.Handheld, Version = new VersionNumber(6) },
+						PCB = new PCBType { DeviceType = DRANOVEXDeviceType.Handheld, Version = new VersionNumber(6) },
 					};
 
-					var serial = new VASDevice(hardware, software);
+					var serial = new DRANOVEXDevice(hardware, software);
 
 					// Firmware version stays null because it cannot be read in bootloader mode,
 					// which makes HasFirmwareBug report true for this device.
@@ -117,21 +115,21 @@ namespace HandheldUpdateApp.Classes
 					return configTest.Exception;
 
 				// we need to do this since there is no seperation between HHT and RT from the first byte only if we see a 4 "REMOTE" we know its a RT
-				if(configTest.Value.PCB.DeviceType == VASDeviceType.HandheldTerminal)
-					configTest.Value.PCB.DeviceType = VASDeviceType.Handheld;
+				if(configTest.Value.PCB.DeviceType == DRANOVEXDeviceType.HandheldTerminal)
+					configTest.Value.PCB.DeviceType = DRANOVEXDeviceType.Handheld;
 
 				// Only major versions 6 and 7 are mapped; any other major version, or another
 				// device type, yields unknown.
 				var deviceType = configTest.Value.PCB.DeviceType switch
 				{
-					VASDeviceType.Handheld when configTest.Value.PCB.Version.Major == 6 => TypePCB.HHTV6,
-					VASDeviceType.Handheld when configTest.Value.PCB.Version.Major == 7 => TypePCB.HHTV7,
-					VASDeviceType.ReleaseTransmitter when configTest.Value.PCB.Version.Major == 6 => TypePCB.RTV6,
-					VASDeviceType.ReleaseTransmitter when configTest.Value.PCB.Version.Major == 7 => TypePCB.RTV7,
+					DRANOVEXDeviceType.Handheld when configTest.Value.PCB.Version.Major == 6 => TypePCB.HHTV6,
+					DRANOVEXDeviceType.Handheld when configTest.Value.PCB.Version.Major == 7 => TypePCB.HHTV7,
+					DRANOVEXDeviceType.ReleaseTransmitter when configTest.Value.PCB.Version.Major == 6 => TypePCB.RTV6,
+					DRANOVEXDeviceType.ReleaseTransmitter when configTest.Value.PCB.Version.Major == 7 => TypePCB.RTV7,
 					_ => TypePCB.unknown
 				};
 
-				var device = new VASDevice(hardware, configTest);
+				var device = new DRANOVEXDevice(hardware, configTest);
 
 				var terminal = new TerminalDevice(device)
 				{
@@ -153,7 +151,7 @@ namespace HandheldUpdateApp.Classes
 			/// </summary>
 			private Dictionary<uint, TerminalUpdateState> serialState = new();
 
-			private TerminalUpdateState createState(VASDevice device)
+			private TerminalUpdateState createState(DRANOVEXDevice device)
 			{
 				// The firmware bug flag is computed only when the entry is first created;
 				// UpdateConfig refreshes it later.

@@ -36,10 +36,10 @@ namespace HandheldUpdateApp.Classes
 		/// </summary>
 		/// <param name="device">Device to query</param>
 		/// <returns>TRUE if device firmware contains the bug</returns>
-		public static bool HasFirmwareBug(this VASDevice device)
+		public static bool HasFirmwareBug(this DRANOVEXDevice device)
 		{
 			// RT does not have a firmware version, but since it also always writes on 16 we should say it has no bug by always returning false.
-			if (device.DeviceType == VASDeviceType.ReleaseTransmitter)
+			if (device.DeviceType == DRANOVEXDeviceType.ReleaseTransmitter)
 				return false;
 
 			// Transmitters return false above, before this version lookup.

@@ -1,6 +1,5 @@
 using System.Text.Json.Serialization;
 using FrontEnd.Razor.Base;
-using HandheldUpdateApp.UI.Controls.DeviceProgress;
 using LanmeDex;
 using LanmeDex.FirmwareFiles;
 using NorleRo.Classes;

@@ -1,14 +1,12 @@
+using static IxdaVel.Communication.TerminalCommands;
 using DallaDex.Processing;
 using IxdaVel.Driver;
-using LanmeDex.Interfaces;
 using NorleRo.SystemClasses;
 using NorleRo.FileSystem;
 using LanmeDex.FirmwareFiles;
 using IxdaVel.Driver.Externals;
 using NorleRo.Classes;
 using IxdaVel.ProtocolFramework;
-using IxdaVel.Communication.TerminalCommands;
-using NorleRo.Debugging;
 using IxdaVel.Communication;
 using NorleRo.Linq;
 using NorleRo.Tracing;

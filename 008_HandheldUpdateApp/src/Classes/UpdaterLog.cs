@@ -8,28 +8,19 @@ using Microsoft.AspNetCore.Components;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 using NorleRo.Linq;
-using NorleRo.Debugging;
 using NorleRo.Tracing;
 using NorleRo.Threading;
 using DallaDex;
 using DallaDex.Configuration.DeviceBuilders;
-using DallaDex.Floods.IDF;
 using NorleRo.Classes;
-using NorleRo.Strings;
 using NorleRo.Types;
-using NorleRo.Memory;
-using NorleRo.Enumeration;
 using NorleRo.FileSystem;
 using Fronend.Modules;
 using HandheldUpdateApp.UI;
 using NorleRo;
 using NorleRo.Extensions;
-using CodeAnalytics.Serialization;
 using LanmeDex;
 using DallaDex.Processing;
-using LanmeDex.Interfaces;
-using LanmeDex.Language;
-using HandheldUpdateApp.UI.Classes;
 
 
 namespace HandheldUpdateApp.Classes
@@ -87,7 +78,7 @@ namespace HandheldUpdateApp.Classes
 
 		}
 
-		private async Task updateCache(VASDevice device)
+		private async Task updateCache(DRANOVEXDevice device)
 		{
 			if (device is not TerminalDevice terminal)
 				return;
@@ -162,7 +153,7 @@ namespace HandheldUpdateApp.Classes
 			return log.After is not null && log.After.StoredCollars is not null;
 		}
 
-		private async Task<Failable<Selection>> getStoredCollars(VASDevice device)
+		private async Task<Failable<Selection>> getStoredCollars(DRANOVEXDevice device)
 		{
 			var deviceList = await device.Call(api => api.GetDeviceList(device));
 			if (deviceList.Failed)

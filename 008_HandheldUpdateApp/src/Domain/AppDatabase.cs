@@ -1,7 +1,7 @@
-using CoreLib.DataStorage;
+using static DallaDex.FileIO.SerializedClass;
 using CoreLib.Extended.DataBases;
+using CoreLib.DataStorage;
 using Microsoft.EntityFrameworkCore;
-using DallaDex.FileIO.SerializedClass;
 using LanmeDex;
 using NorleRo.Interfaces;
 using NorleRo.Types;
@@ -26,7 +26,7 @@ public class AppDatabase : DataBase
     /// Only adds the row to the context; nothing is written until the caller saves changes. Summary
     /// is accepted but not stored.
     /// </summary>
-    public void LogUpdateError(VASDevice Device, Exception Error, string? Summary = null)
+    public void LogUpdateError(DRANOVEXDevice Device, Exception Error, string? Summary = null)
     {
         var log = new ErrorLog
         {

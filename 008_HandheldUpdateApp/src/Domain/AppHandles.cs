@@ -1,15 +1,11 @@
 using Fronend.Modules;
-using IxdaVel.HandHeldTerminal;
-using IxdaVel.Processors;
 using LanmeDex.FirmwareFiles;
 using HandheldUpdateApp.Classes;
-using HandheldUpdateApp.Statics;
 using HandheldUpdateApp.UI;
 using Microsoft.AspNetCore.Components;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DallaDex;
-using IxdaVel.FrameIO;
 using NorleRo.Types;
 using NorleRo;
 using NorleRo.Classes;
@@ -18,8 +14,6 @@ using NorleRo.FileSystem;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Reactive;
-using NorleRo.Reporting;
-using NorleRo.Statics;
 using LanmeDex;
 using static System.Net.Mime.MediaTypeNames;
 

@@ -1,24 +1,17 @@
 using FrontEnd.Razor.WinForms;
 using Fronend.Modules;
 using Fronend.Modules.Classes;
-using Fronend.Modules.Debugging;
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.Modules;
 using HandheldUpdateApp.Modules.Debugging;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
-using Protobuf.Backup.Terminal;
 using System.Collections.Concurrent;
 using System.Security.Cryptography.Pkcs;
-using Tmds.DBus.Protocol;
 using DallaDex.Configuration;
-using DallaDex.Firmware;
 using NorleRo;
 using NorleRo.Classes;
-using NorleRo.Database;
-using NorleRo.Diagrams;
 using NorleRo.FileSystem;
 using NorleRo.Formating;
-using NorleRo.Mathematics;
 
 namespace HandheldUpdateApp.Domain;

@@ -1,4 +1,4 @@
-using AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using Fronend.Modules;
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.UI;
@@ -9,10 +9,8 @@ using System.Threading.Tasks;
 using DallaDex;
 using DallaDex.Communication;
 using DallaDex.Configuration.DeviceLists;
-using DallaDex.Parameters;
 using IxdaVel.Communication;
 using LanmeDex;
-using LanmeDex.Device;
 using LanmeDex.Parameters;
 using NorleRo;
 using NorleRo.CleanUp;
@@ -266,7 +264,7 @@ namespace HandheldUpdateApp.Domain
 
             // ping not possible with file / io service
             // Update via thumb drive for example
-            if (device.CommType == CommType.Unknown) { return false; }
+            if (device.CommType == CommType.UNDEFINED) { return false; }
             return await read.Value(ParameterTable.SYSTEM._01_Production_Number).Invoke(Trace.StartEvent(device, "pingDevice"));
         }
     }

@@ -1,8 +1,7 @@
+using static DallaDex.DevOps.Network.IndexFile;
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.UI;
-using DallaDex.AppInstaller.FileTransfer;
 using DallaDex.AppInstaller.GitPackages;
-using DallaDex.DevOps.Network.IndexFile;
 using LanmeDex.FirmwareFiles;
 using NorleRo.Classes;
 using NorleRo.Interfaces;

@@ -1,11 +1,10 @@
+using static FrontEnd.Razor.Components.SoftwareUpdate;
 using FrontEnd.Razor.Base;
-using FrontEnd.Razor.Components.SoftwareUpdate;
 using Microsoft.Extensions.DependencyInjection;
 using HandheldUpdateApp.Modules;
 using HandheldUpdateApp.UI;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
-using NorleRo.Interfaces.Reactive;
 using NorleRo.Reactive;
 using File = System.IO.File;
 using static Fronend.Modules.AppModule<HandheldUpdateApp.UI.TerminalUpdater>;

@@ -1,9 +1,7 @@
 using Fronend.Modules;
 using HandheldUpdateApp.UI;
 using Microsoft.AspNetCore.Components;
-using NorleRo.Patterns;
 using NorleRo.Reactive;
-using NorleRo.Statics;
 
 namespace HandheldUpdateApp.Domain
 {

@@ -1,12 +1,10 @@
 using HandheldUpdateApp.Classes;
 using IxdaVel;
-using IxdaVel.FrameIO;
 using LanmeDex;
 using LanmeDex.FirmwareFiles;
 using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.FileSystem;
-using NorleRo.Statics;
 using NorleRo.Types;
 
 namespace HandheldUpdateApp.Domain

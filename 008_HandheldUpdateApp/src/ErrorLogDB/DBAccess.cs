@@ -1,12 +1,12 @@
 #region
 
+using CoreLib.DataStorage;
 using System;
 using System.Linq;
 using CoreLib;
-using CoreLib.DataStorage;
 using HandheldUpdateApp.Classes;
-using HandheldUpdateApp.ErrorLogDB.DBAppHandles;
-using HandheldUpdateApp.ErrorLogDB.LoggerDatabase;
+using static HandheldUpdateApp.ErrorLogDB.DBAppHandles;
+using static HandheldUpdateApp.ErrorLogDB.LoggerDatabase;
 using NorleRo.FileSystem;
 using NorleRo.Types;
 
@@ -26,7 +26,7 @@ public sealed class DataBaseAccess : IAccess, IQuery {
         // The first event for an unseen device also adds its Terminal row in the same context.
         if (terminalDB is null)
             terminalDB = db.Terminals.Add(new Terminal {
-                TerminalID = device.ID,
+                TerminalID = (int)device.DeviceID,
                 Descriptor = $"{device} {device.PCBType} {device.CommType}"
             }).Entity;
         Event.ReferenceID = terminalDB.TerminalID;
@@ -50,7 +50,7 @@ public sealed class DataBaseAccess : IAccess, IQuery {
         Terminal? terminal = db.Terminals.Where(t => t.TerminalID == device.DeviceID).FirstOrDefault();
         // An unknown device gives an empty array, never null.
         if (terminal is null) return [];
-        return db.Events.Where(ev => ev.ReferenceID == terminal.ID).ToArray();
+        return db.Events.Where(ev => ev.ReferenceID == terminal.TerminalID).ToArray();
     }
 }
 

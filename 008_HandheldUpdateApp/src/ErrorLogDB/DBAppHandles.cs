@@ -2,18 +2,13 @@ using FrontEnd.Razor.WinForms;
 using Fronend.Modules;
 using Fronend.Modules.Classes;
 using HandheldUpdateApp.Classes;
-using LocalAppDebugging;
 using Microsoft.EntityFrameworkCore;
 using System.Collections.Concurrent;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using NorleRo.Classes;
-using NorleRo.Database;
-using NorleRo.Devices;
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;
-using NorleRo.Mathematics;
-using static DallaDex.Connections.Package;
 
 
 

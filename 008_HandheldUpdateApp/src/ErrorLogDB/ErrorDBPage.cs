@@ -4,7 +4,6 @@ using HandheldUpdateApp.Classes;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.DependencyInjection;
-using NorleRo.Devices;
 using static HandheldUpdateApp.ErrorLogDB.LoggerDatabase;
 
 namespace HandheldUpdateApp.ErrorLogDB;

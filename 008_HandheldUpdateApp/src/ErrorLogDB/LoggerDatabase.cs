@@ -1,11 +1,8 @@
 using FrontEnd.Razor.WinForms;
-using Fronend.Modules.Debugging;
 using HandheldUpdateApp.Classes;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.Hosting;
 using System.Text.Encodings;
 using System.Text.Json;
-using DallaDex.Firmware;
 using NorleRo.Extensions;
 using NorleRo.FileSystem;
 

@@ -9,7 +9,7 @@ using NorleRo.Extensions;
 
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 namespace HandheldUpdateApp.Modules {
 	/// <summary>
 	/// Helpers that suspend an update until a terminal re-appears in the device list in the wanted

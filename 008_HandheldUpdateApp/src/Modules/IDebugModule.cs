@@ -1,9 +1,8 @@
+using static DallaDex.DevOps.Network.IndexFile;
 namespace HandheldUpdateApp.Modules
 {
     using System.ComponentModel.DataAnnotations.Schema;
-    using FrontEnd.Razor.Views;
     using HandheldUpdateApp.Classes;
-    using DallaDex.DevOps.Network.IndexFile;
     using static FrontEnd.Razor.Base.ComponentBindingExtension;
 
     internal interface IDebugModule

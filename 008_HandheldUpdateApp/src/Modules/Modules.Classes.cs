@@ -1,9 +1,7 @@
 namespace HandheldUpdateApp.Modules;
 
 using HandheldUpdateApp.Modules.Main;
-using HandheldUpdateApp.Modules.Main.Backups;
 using HandheldUpdateApp.Modules.Main.Frontend;
-using HandheldUpdateApp.Modules.Main.TerminalStatus;
 
 using Fronend.Modules;
 using Fronend.Modules.Classes;

@@ -11,8 +11,9 @@ using NorleRo.Reactive;
 
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.Domain.AppHandles;
-using HandheldUpdateApp.Domain.Models;
+using static HandheldUpdateApp.Domain.AppHandles;
+using Updater = HandheldUpdateApp.Domain.AppHandles.Updater;
+using UpdateLog = HandheldUpdateApp.Domain.AppHandles.UpdateLog;
 using HandheldUpdateApp.UI;
 using HandheldUpdateApp.UI.Components;
 

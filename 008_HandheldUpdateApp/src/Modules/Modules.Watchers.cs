@@ -1,3 +1,4 @@
+using static FrontEnd.Razor.WinForms.WebApp;
 namespace HandheldUpdateApp.Modules;
 
 using LanmeDex;
@@ -25,7 +26,6 @@ using NorleRo.Interfaces;
 using NorleRo.Extensions;
 using NorleRo.Types;
 
-using FrontEnd.Razor.WinForms.WebApp;
 
 internal class DebugModules : AppModule.Composite
 {

@@ -1,6 +1,6 @@
+using static FrontEnd.Razor.Components.SoftwareUpdate;
 using Fronend.Modules;
 using FrontEnd.Razor.Base;
-using FrontEnd.Razor.Components.SoftwareUpdate;
 using HandheldUpdateApp.Domain;
 using Microsoft.Extensions.DependencyInjection;
 using NorleRo.Classes;

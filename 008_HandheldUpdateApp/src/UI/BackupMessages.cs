@@ -4,12 +4,9 @@ namespace HandheldUpdateApp.UI
     using Microsoft.AspNetCore.Components;
     using Microsoft.AspNetCore.Components.Rendering;
     using Microsoft.AspNetCore.Components.Web;
-    using CollarApp.Backup;
-    using CollarApp.Firmware;
     using Binding = TerminalUpdater.Binding;
     using State = HandheldUpdateApp.AppQueries.state;
     using IDevice = CollarCommunication.BaseComLink.Device.IDevice;
-    using HandheldUpdateApp.UI.Controls;
 
     public class BackupMessages : TerminalAppView
     {

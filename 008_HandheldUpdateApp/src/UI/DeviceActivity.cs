@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using FrontEnd.Razor.Base;
-using HandheldUpdateApp.Workers;
 using NorleRo.Reactive;
 
 namespace HandheldUpdateApp.UI

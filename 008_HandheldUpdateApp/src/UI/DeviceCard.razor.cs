@@ -1,8 +1,6 @@
 #nullable disable
 
-using AppService.Interfaces;
-using HandheldUpdateApp.Domain.AppAccess;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

@@ -1,7 +1,8 @@
 using FrontEnd.Razor.Base;
 using FrontEnd.Razor.WinForms;
 using HandheldUpdateApp.Classes;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
+using Updater = HandheldUpdateApp.Domain.AppHandles.Updater;
 using HandheldUpdateApp.UI.Components;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;

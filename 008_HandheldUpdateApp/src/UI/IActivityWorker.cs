@@ -1,5 +1,3 @@
-using NorleRo.Classes.Portals;
-using NorleRo.Interfaces.Reactive;
 using NorleRo.Reactive;
 
 namespace HandheldUpdateApp.UI

@@ -1,3 +1,4 @@
+using CoreLib.Classes;
 using NorleRo.Reactive;
 using HandheldUpdateApp.Classes;
 using FrontEnd.Razor.Base;
@@ -8,10 +9,8 @@ using Fronend.Modules;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
-using static HandheldUpdateApp.UI.ServiceConfigurationHelper;
 using HandheldUpdateApp.UI;
 using NorleRo.Reflexion;
-using CoreLib.Classes;
 
 namespace HandheldUpdateApp.UI;
 public sealed class AppQueries {

@@ -1,10 +1,10 @@
 using FrontEnd.Razor.Base;
 using FrontEnd.Razor.Components;
 using FrontEnd.Razor.WinForms;
-using FrontEnd.Razor.WinForms.Components;
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
+using Updater = HandheldUpdateApp.Domain.AppHandles.Updater;
 using HandheldUpdateApp.UI.Components;
 using HandheldUpdateApp.UI.Structure;
 using Microsoft.AspNetCore.Components;
@@ -13,10 +13,8 @@ using Microsoft.AspNetCore.Components.Web;
 using System;
 using System.Threading.Tasks;
 using DallaDex.FileSystem;
-using DallaDex.Types;
 using LanmeDex.FirmwareFiles;
 using NorleRo.Classes;
-using NorleRo.Errors;
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
@@ -131,7 +129,7 @@ namespace HandheldUpdateApp.UI
             ErrorRecovery result = await deviceHandler.QueryRecovery(device);
             // A fixed device goes straight into a new update attempt. A user dismissal leaves the
             // error page in place. Any other outcome dismisses the error through the resolver.
-            if (result == ErrorRecovery.DeviceFixed)
+            if (result == ErrorRecovery.BackInBootloader)
             {
                 await Update(device);
             }
@@ -172,7 +170,7 @@ namespace HandheldUpdateApp.UI
         {
             get
             {
-                return (State.Selected.FirmwareVersion == null || !State.Selected.FirmwareVersion.IsValid) && ((HardwareIdentifier)State.Selected).CommIdentifier.CommType == CommType.Serial;
+                return (State.Selected.FirmwareVersion == null || !State.Selected.FirmwareVersion.IsValid) && ((HardwareIdentifier)State.Selected).CommIdentifier.CommType == CommType.SerialPort;
             }
         }
 

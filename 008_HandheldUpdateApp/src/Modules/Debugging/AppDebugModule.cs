@@ -1,13 +1,12 @@
 using Fronend.Modules;
 using Fronend.Modules.Classes;
-using Fronend.Modules.Debugging;
 using FrontEnd.Razor.Base;
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using HandheldUpdateApp.Modules.Domain;
 using HandheldUpdateApp.UI;
-using HandheldUpdateApp.UI.TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using NorleRo.Classes;

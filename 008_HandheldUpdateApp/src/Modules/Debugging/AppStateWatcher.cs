@@ -2,7 +2,7 @@ using CodeAnalytics.Models;
 using Fronend.Modules;
 using FrontEnd.Razor.Base;
 using HandheldUpdateApp.UI.Components;
-using HandheldUpdateApp.UI.TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 using NorleRo;
 using NorleRo.CleanUp;
 using NorleRo.Reactive;

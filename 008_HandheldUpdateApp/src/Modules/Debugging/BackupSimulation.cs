@@ -1,6 +1,6 @@
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.UI.TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 using DallaDex.DataAccess;
 using LanmeDex;
 using NorleRo;

@@ -1,7 +1,7 @@
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using HandheldUpdateApp.UI;
-using HandheldUpdateApp.UI.TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 using Microsoft.AspNetCore.Components;
 
 namespace HandheldUpdateApp.Modules.Debugging;

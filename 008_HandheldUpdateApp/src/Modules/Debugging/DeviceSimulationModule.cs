@@ -1,8 +1,8 @@
 using HandheldUpdateApp.Classes;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using HandheldUpdateApp.UI;
 using HandheldUpdateApp.UI.Components;
-using HandheldUpdateApp.UI.TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 using Microsoft.AspNetCore.Components;
 using NorleRo.CleanUp;
 using NorleRo.Classes;

@@ -1,9 +1,8 @@
 using System;
-using Bindings;
 using FrontEnd.Razor.Base;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 
 namespace HandheldUpdateApp.UI.Components;
 

@@ -1,9 +1,7 @@
 using HandheldUpdateApp.Domain;
 using HandheldUpdateApp.UI.Structure;
 using Microsoft.AspNetCore.Components;
-using NorleRo.Patterns;
 using NorleRo.Reactive;
-using NorleRo.Reactive.Activity;
 
 namespace HandheldUpdateApp.UI.Components
 {

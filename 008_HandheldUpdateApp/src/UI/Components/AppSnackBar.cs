@@ -1,6 +1,6 @@
 using FrontEnd.Razor.Base;
 using FrontEnd.Razor.Components;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.DependencyInjection;

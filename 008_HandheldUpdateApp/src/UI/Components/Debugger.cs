@@ -1,9 +1,8 @@
-using AppCore;
-using CodeAnalytics.Models.Database;
 using FrontEnd.Razor.Base;
 using FrontEnd.Razor.Components;
 using FrontEnd.Razor.Templates;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
+using Updater = HandheldUpdateApp.Domain.AppHandles.Updater;
 using HandheldUpdateApp.Modules.Debugging;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -12,13 +11,11 @@ using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using NorleRo.Binding;
 using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using NorleRo.Utilities;
-using TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 
 namespace HandheldUpdateApp.UI.Components
 {

@@ -1,6 +1,4 @@
-using HandheldUpdateApp.Domain.AppHandles;
-using HandheldUpdateApp.Domain.Models;
-using HandheldUpdateApp.Domain.States;
+using static HandheldUpdateApp.Domain.AppHandles;
 
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

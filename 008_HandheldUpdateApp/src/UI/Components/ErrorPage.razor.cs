@@ -1,11 +1,7 @@
 using HandheldUpdateApp.Classes;
-using HandheldUpdateApp.Config;
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.Domain.AppHandles;
-using HandheldUpdateApp.Domain.Database;
-using HandheldUpdateApp.Domain.Database.Models;
-using HandheldUpdateApp.Domain.Models;
-using HandheldUpdateApp.Domain.States;
+using static HandheldUpdateApp.Domain.AppHandles;
+using Updater = HandheldUpdateApp.Domain.AppHandles.Updater;
 
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -1,5 +1,5 @@
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

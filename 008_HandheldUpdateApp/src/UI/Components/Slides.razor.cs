@@ -1,4 +1,4 @@
-using AppQueries = HandheldUpdateApp.Domain.AppHandles.AppQueries;
+using AppQueries = HandheldUpdateApp.UI.AppQueries;
 using static HandheldUpdateApp.Classes.TerminalQuery;
 
 namespace HandheldUpdateApp.UI.Components;

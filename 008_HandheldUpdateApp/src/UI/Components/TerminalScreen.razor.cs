@@ -2,8 +2,7 @@ using FrontEnd.Razor.Base;
 
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.Domain.AppHandles;
-using HandheldUpdateApp.Domain.Binders;
+using static HandheldUpdateApp.Domain.AppHandles;
 
 using Microsoft.AspNetCore.Components;
 

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using System;
-using IxdaVel.FrameIO;
 using LanmeDex.Types;
 using NorleRo;
 using NorleRo.Classes;

@@ -1,8 +1,7 @@
 using System.Reactive.Linq;
-using FrontEnd.Razor.Pages;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
-using TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 using NorleRo.Reactive;
 
 namespace HandheldUpdateApp.UI.Structure;

@@ -2,10 +2,9 @@ using System.Reactive.Linq;
 using Fronend.Modules;
 using FrontEnd.Razor.Base;
 using FrontEnd.Razor.Components;
-using FrontEnd.Razor.Pages;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using Microsoft.AspNetCore.Components;
-using TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 

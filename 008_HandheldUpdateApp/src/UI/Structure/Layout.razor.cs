@@ -2,13 +2,13 @@ using System;
 using System.Threading.Tasks;
 using FrontEnd.Razor.Base;
 using FrontEnd.Razor.Components;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using HandheldUpdateApp.UI.Components;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
-using TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 
 namespace HandheldUpdateApp.UI.Structure;
 

@@ -1,7 +1,6 @@
 using System.Reactive.Linq;
-using FrontEnd.Razor.Pages;
 using Microsoft.AspNetCore.Components;
-using TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 using NorleRo.Reactive;
 
 namespace HandheldUpdateApp.UI.Structure;
