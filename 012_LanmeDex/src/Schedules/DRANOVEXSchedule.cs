@@ -7,7 +7,6 @@ using NorleRo;
 using NorleRo.Attributes;
 using NorleRo.Classes;
 using NorleRo.SystemClassExtensions;
-using NorleRo.Validation;
 using NorleRo.Formatters;
 using NorleRo.Reflexion;
 using IxdaVel.Types;
@@ -22,7 +21,7 @@ namespace LanmeDex.Schedules;
 /// </summary>
 public abstract class DRANOVEXSchedule : DRANOVEXData, IScheduleSerializer {
 	public List<Schedule.Rule> Rules { get; set; }
-	public abstract DRANOVEXScheduleType Type {get;}
+	public abstract VASScheduleType Type {get;}
 	
 	public abstract Validation<DRANOVEXData> DeserializeData(ByteArray input);
 	public abstract ByteArray SerializeData(DRANOVEXData schedule);

@@ -15,13 +15,13 @@ namespace IxdaVel.Driver.Externals;
         {
             (ErrorCode)(-16371) => CommErrorCode.Timeout,
             (ErrorCode)(-16367) => CommErrorCode.DeviceOffline,
-            _ => throw new CommInterfaceException(interpret(code), $"Unhandled Exception {code}")
+            _ => throw new CommInterfaceException(CommErrorCode.UnknownError, $"Unhandled Exception {code}")
         };
     }
 
     public class LibUSBDotNetAdapter : ICommDriver
     {
-        public CommType CommType => CommType.LibUSB;
+        public CommType CommType => CommType.USB;
 
         public Failable<ICommHandle> OpenCommunication(CommIdentifier identifier)
         {
@@ -81,7 +81,7 @@ namespace IxdaVel.Driver.Externals;
                 {
                     devices.Add(new CommIdentifier()
                     {
-                        CommType = CommType.LibUSB,
+                        CommType = CommType.USB,
                         VendorID = (uint)usbRegistry.Vid,
                         ProductID = (uint)usbRegistry.Pid,
                         ProductString = openUsbDev.Info.ProductString ?? "",
