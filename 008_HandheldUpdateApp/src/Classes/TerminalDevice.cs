@@ -13,7 +13,6 @@ using DallaDex;
 using DallaDex.Communication;
 using DallaDex.Processing;
 using HandheldUpdateApp.Domain;
-using static HandheldUpdateApp.Domain.Manager;
 
 namespace HandheldUpdateApp.Classes
 {

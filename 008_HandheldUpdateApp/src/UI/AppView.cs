@@ -1,4 +1,3 @@
-using CoreLib.Classes;
 using Fronend.Modules;
 using FrontEnd.Razor.Components;
 using HandheldUpdateApp.Classes;

@@ -5,8 +5,6 @@ namespace HandheldUpdateApp.UI
     using Microsoft.AspNetCore.Components.Rendering;
     using Microsoft.AspNetCore.Components.Web;
     using Binding = TerminalUpdater.Binding;
-    using State = HandheldUpdateApp.AppQueries.state;
-    using IDevice = CollarCommunication.BaseComLink.Device.IDevice;
 
     public class BackupMessages : TerminalAppView
     {

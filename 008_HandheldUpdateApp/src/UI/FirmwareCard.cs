@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Reactive;
-using static HandheldUpdateApp.AppQueries;
+using static HandheldUpdateApp.UI.AppQueries;
 
 namespace HandheldUpdateApp.UI
 {

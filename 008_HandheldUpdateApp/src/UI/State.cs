@@ -1,4 +1,3 @@
-using CoreLib.Classes;
 using NorleRo.Reactive;
 using HandheldUpdateApp.Classes;
 using FrontEnd.Razor.Base;

@@ -15,7 +15,7 @@ namespace HandheldUpdateApp.Modules.Debugging;
 /// Fakes a connected terminal whenever no real hardware has been seen, and gives way to real
 /// hardware once it appears.
 /// </summary>
-public class DeviceSimulationModule : Domain.TerminalUpdaterModule, IDebugModule
+public class DeviceSimulationModule : HandheldUpdateApp.Domain.TerminalUpdaterModule, IDebugModule
 {
     [Inject] Devices? devices { set; get; }
 

@@ -3,7 +3,7 @@ using static HandheldUpdateApp.Domain.AppHandles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using static HandheldUpdateApp.Domain.AppQueries;
+using static HandheldUpdateApp.UI.AppQueries;
 
 namespace HandheldUpdateApp.UI.Components;
 /// <summary>
