@@ -40,7 +40,7 @@ internal sealed class BackupRepository : BackupRepository.IResult
 
 	List<Backup> backups = [];
 
-	public void Parse(FileSystem.Folder root)
+	public void Parse(NorleRo.FileSystem.Folder root)
 	{
 		// Built in a new list and swapped in at the end, so Stored never shows a half-parsed
 		// state.
@@ -57,7 +57,7 @@ internal sealed class BackupRepository : BackupRepository.IResult
 			}
 
 			// Files that fail to read are left out without any error.
-			if (FileSystem.JsonFile.TryRead<TerminalBackup>(file, out var backup))
+			if (NorleRo.FileSystem.JsonFile.TryRead<TerminalBackup>(file, out var backup))
 			{
 				backups.Add(new Backup
 				{
@@ -73,7 +73,7 @@ internal sealed class BackupRepository : BackupRepository.IResult
 		this.backups = backups;
 	}
 
-	public void Clean(FileSystem.Folder root)
+	public void Clean(NorleRo.FileSystem.Folder root)
 	{
 		// Only direct subfolders are checked and only files count, so a folder holding just empty
 		// subfolders is left in place.

@@ -18,7 +18,7 @@ namespace HandheldUpdateApp.Classes;
 
 internal sealed class BackupStorage : IBackupStorage
 {
-	public required FileSystem.Folder StorageRoot { get; set; }
+	public required NorleRo.FileSystem.Folder StorageRoot { get; set; }
 	public DallaDex.DataAccess.StorageFormat StorageFormat { get; init; } = new StorageFormat.SHACryptoFormat();
 
 
@@ -33,7 +33,7 @@ internal sealed class BackupStorage : IBackupStorage
 
 
 
-	FileSystem.Folder BackupFolder(LanmeDex.DRANOVEXDevice device)
+	NorleRo.FileSystem.Folder BackupFolder(LanmeDex.DRANOVEXDevice device)
 	{
 		var root = StorageRoot;
 		// The name is stamped at creation and create is false, so no folder exists until the first

@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Components;
 using AppQueries = HandheldUpdateApp.UI.AppQueries;
 using static HandheldUpdateApp.Classes.TerminalQuery;
 
