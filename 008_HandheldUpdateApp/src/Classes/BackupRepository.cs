@@ -1,18 +1,14 @@
 using HandheldUpdateApp.Classes;
 using NorleRo.Classes;
-using NorleRo.Database;
-using NorleRo.Diagrams;
 using NorleRo.FileSystem;
 using NorleRo.Formating;
 using NorleRo.Interfaces;
-using NorleRo.Mathematics;
 using DallaDex.FileIO;
 using System.Drawing.Text;
 using System.Linq;
 using System.ComponentModel.Design.Serialization;
 using static System.Runtime.InteropServices.JavaScript.JSType;
 using Microsoft.Extensions.DependencyInjection;
-using NorleRo.Sessions;
 using NorleRo.Types;
 using System.Linq.Expressions;
 
@@ -44,7 +40,7 @@ internal sealed class BackupRepository : BackupRepository.IResult
 
 	List<Backup> backups = [];
 
-	public void Parse(FileSystem.Folder root)
+	public void Parse(NorleRo.FileSystem.Folder root)
 	{
 		// Built in a new list and swapped in at the end, so Stored never shows a half-parsed
 		// state.
@@ -61,7 +57,7 @@ internal sealed class BackupRepository : BackupRepository.IResult
 			}
 
 			// Files that fail to read are left out without any error.
-			if (FileSystem.JsonFile.TryRead<TerminalBackup>(file, out var backup))
+			if (NorleRo.FileSystem.JsonFile.TryRead<TerminalBackup>(file, out var backup))
 			{
 				backups.Add(new Backup
 				{
@@ -77,7 +73,7 @@ internal sealed class BackupRepository : BackupRepository.IResult
 		this.backups = backups;
 	}
 
-	public void Clean(FileSystem.Folder root)
+	public void Clean(NorleRo.FileSystem.Folder root)
 	{
 		// Only direct subfolders are checked and only files count, so a folder holding just empty
 		// subfolders is left in place.

@@ -1,4 +1,5 @@
-using AppQueries = HandheldUpdateApp.Domain.AppHandles.AppQueries;
+using Microsoft.AspNetCore.Components;
+using AppQueries = HandheldUpdateApp.UI.AppQueries;
 using static HandheldUpdateApp.Classes.TerminalQuery;
 
 namespace HandheldUpdateApp.UI.Components;
