@@ -17,7 +17,7 @@ namespace IxdaVel
     static class DRANOVEXCommDrivers
     {
         static ObservableListSource<CommPort> unknownCommPorts = new ObservableListSource<CommPort>();
-        static Timer ManualRescanTimer;
+        static System.Timers.Timer ManualRescanTimer;
         const int ManualRescanPeriod = 300_000; // 5 Minutes
 
         static ICommDriver[] drivers = new ICommDriver[] { new LibUSBDotNetAdapter() , new FTDIAdapter() };
@@ -36,7 +36,7 @@ namespace IxdaVel
             {
                 usbWatcher.DeviceChangedEvent += onDeviceChanged;
                 subscribedToWatcher = true;
-                ManualRescanTimer = new Timer(ManualRescanPeriod);
+                ManualRescanTimer = new System.Timers.Timer(ManualRescanPeriod);
                 ManualRescanTimer.AutoReset = true;
                 // The timer is never started here, so periodic rescans happen only if something
                 // else enables it.
@@ -61,11 +61,11 @@ namespace IxdaVel
                     // First entry that needs to be broadcasted..
                     if (id) devices.Add(id);
                     // COM Ports
-                    else if(commIdentifier.CommType == CommType.FTDIAdapter)
+                    else if(commIdentifier.CommType == CommType.FTDI)
                     {
                         // FTDI ports that are not recognised as devices are exposed as plain comm
                         // ports instead.
-                        commPorts.Add(new CommPort(commIdentifier, driver));
+                        commPorts.Add(new CommPort(commIdentifier));
                     }
                 }
             }

@@ -1,3 +1,4 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using DevUI.Dependencies;
 using NorleRo.Generics;
 

@@ -7,14 +7,13 @@ using DallaDex.Classes;
 using DevUI.WinForms;
 using DevUI.UserControls;
 using NorleRo.Interfaces;
-using NorleRo.Enumerables;
 using System.Windows.Forms;
 
 namespace DevUI.DataDisplay
 {
     public class DataGridBehaviour : DataGridBehaviourBase
     {
-        public DataGridBehaviour(IGridView grid, VASDeviceData data)
+        public DataGridBehaviour(IGridView grid, DRANOVEXDeviceData data)
             : this(grid)
         {
             // The data is shown right after the base setup.
@@ -56,7 +55,7 @@ namespace DevUI.DataDisplay
         #region ------ Displaying ------
 
 
-        public void DisplayDeviceData(VASDeviceData data)
+        public void DisplayDeviceData(DRANOVEXDeviceData data)
         {
           
         }

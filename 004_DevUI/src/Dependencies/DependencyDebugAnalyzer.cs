@@ -1,3 +1,4 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using System.Diagnostics;
 using System.Reflection;
 using NorleRo.Classes;

@@ -1,3 +1,4 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using DallaDex.Communication.Data;
 
 namespace DevUI.Dependencies

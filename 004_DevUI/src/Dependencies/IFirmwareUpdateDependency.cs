@@ -1,3 +1,4 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using DallaDex.Processing;
 
 namespace DevUI.Dependencies

@@ -1,9 +1,7 @@
-using DevUI.Commands.DeviceCommand;
 using DallaDex.Communication;
 using DallaDex.Communication.Data;
 using LanmeDex;
 using LanmeDex.Data;
-using LanmeDex.Graphing;
 
 namespace DevUI.InvocationService
 {

@@ -35,6 +35,13 @@ namespace DevUI.UserControls
 					(context.User, "User Configuration"),
 					];
         }
+		/// <summary>
+		/// What the view needs: the device scope and the configuration read and write tasks.
+		/// </summary>
+		public interface dependency : DevUI.Dependencies.IScopeDependency, DevUI.Dependencies.IConfigDependency
+		{
+		}
+
 		public TelemetryEditView(ITelemetryEditPanel panel, dependency handle) 
 		{
 
@@ -182,7 +189,7 @@ namespace DevUI.UserControls
 			return $"Displaying Configuration of {Telemetry.Owner} [{Telemetry.FactoryParameter.Count} Factory/{Telemetry.UserParamter.Count} User], readout time: {Telemetry.TimeStamp.ToString("HH:mm:ss")}";
         }
 
-        public void Display(LanmeDex.VASDevice device, DallaDex.Configuration.ITelemetryConfig Configuration) => this.DisplayConfig(Configuration.Telemetry);
+        public void Display(LanmeDex.DRANOVEXDevice device, DallaDex.Configuration.ITelemetryConfig Configuration) => this.DisplayConfig(Configuration.Telemetry);
 
 		Action<DeviceTelemetry> _displayConfigHandler = (_) => { };
 

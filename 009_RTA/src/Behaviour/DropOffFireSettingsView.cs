@@ -1,4 +1,3 @@
-using DevUI.Drawing;
 using DevUI.Forms;
 using DevUI.Formating;
 using DevUI.GUI_ControlTypes;
@@ -6,8 +5,6 @@ using DevUI.UserControls;
 using DevUI.WinForms;
 using RTA.Panels;
 using DallaDex.Configuration.Devices;
-using DallaDex.Controllers;
-using LanmeDex.Database;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.EnumHelpers;
@@ -38,7 +35,7 @@ public class DropOffFireSettingsView : BaseView
     private ILabel InfoLabel    => panel.WriteInfo;
     
 
-    private Optional<VASDropOff> maybeDropOff = new();
+    private Optional<DRANOVEXDropOff> maybeDropOff = new();
 
     private Dictionary<int, DropOffUserSettings> userEdited = new();
     private IDisposable currentEdit = Disposables.DoNothing;
@@ -51,7 +48,7 @@ public class DropOffFireSettingsView : BaseView
 
         InfoLabel.Caption = "";
         // "none" is not offered in the selector. It is handled further down only as a fallback.
-        var allModes = EnumHelpers.Enums.GetValues<DropOffUserSettings.mode>().Where(mode => mode != DropOffUserSettings.mode.none).ToArray();
+        var allModes = EnumHelpers.Enums.GetValues<DropOffUserSettings.mode>().Where(mode => mode != DropOffUserSettings.mode.Off).ToArray();
         var modeSelector = this.settings.FireMode.CreateBinding(out var modeSelection, out var modeSelect, allModes);
         // Reads and writes go through the selector binding, so setting currentMode also updates
         // the mode control.
@@ -75,8 +72,8 @@ public class DropOffFireSettingsView : BaseView
             {
                 var toPanel = mode switch
                 {
-                    DropOffUserSettings.mode.absolute => this.settings.DisplayState.ShowAbsolute,
-                    DropOffUserSettings.mode.relative => this.settings.DisplayState.ShowRelative,
+                    DropOffUserSettings.mode.Absolute => this.settings.DisplayState.ShowAbsolute,
+                    DropOffUserSettings.mode.Relative => this.settings.DisplayState.ShowRelative,
                     _ => this.settings.DisplayState.ShowRelative
                 };
                 toPanel();
@@ -92,10 +89,10 @@ public class DropOffFireSettingsView : BaseView
             modeSelection.Subscribe(mode => {
                 // Switching mode validates the newly visible inputs at once, without waiting for a
                 // keystroke.
-                if (mode == DropOffUserSettings.mode.relative)
+                if (mode == DropOffUserSettings.mode.Relative)
                     applyValidation(validateRelative);
 
-                else if (mode == DropOffUserSettings.mode.absolute)
+                else if (mode == DropOffUserSettings.mode.Absolute)
                     applyValidation(validateAbsolute);
 
                 else
@@ -138,13 +135,13 @@ public class DropOffFireSettingsView : BaseView
             var dateNow = DateTime.Now.ToUniversalTime();
             var question = "";
 
-            if (newSettings.Mode == DropOffUserSettings.mode.relative)
+            if (newSettings.Mode == DropOffUserSettings.mode.Relative)
             {
                 // Exactly 24 hours also asks for confirmation, because the check is <= 1 day.
                 if (newSettings.RelativeTime!.Value.TotalDays <= 1.0)
                     question = MultiLineText.Create("Relative time period is set to less than 24 hours.");
             }
-            else if (newSettings.Mode == DropOffUserSettings.mode.absolute)
+            else if (newSettings.Mode == DropOffUserSettings.mode.Absolute)
             {
                 var atDateTimeUTC = newSettings.AbsoluteTime!.Value;
                 // A past time and a time within the next day get different warnings. Later times
@@ -202,7 +199,7 @@ public class DropOffFireSettingsView : BaseView
     /// </summary>
     bool stillTyping()
     {
-        if(currentMode.Value== DropOffUserSettings.mode.absolute)
+        if(currentMode.Value== DropOffUserSettings.mode.Absolute)
         {
             var text = settings.OnAbsolute.Date.Text();
             var temp = settings.OnAbsolute.Time.Text();
@@ -292,13 +289,13 @@ public class DropOffFireSettingsView : BaseView
     }
 
 
-    public void DisplayDropOff(VASDropOff dropOff) => displayDropOff(dropOff, true);
+    public void DisplayDropOff(DRANOVEXDropOff dropOff) => displayDropOff(dropOff, true);
 
     /// <summary>
     /// Disposing currentEdit runs the callback from the previous displaySettings, which files the
     /// previous device's unsaved edits in userEdited before the view switches.
     /// </summary>
-    private void displayDropOff(VASDropOff dropOff, bool saveCurrentEdits)
+    private void displayDropOff(DRANOVEXDropOff dropOff, bool saveCurrentEdits)
     {
         if (saveCurrentEdits)
             currentEdit.Dispose();
@@ -369,7 +366,7 @@ public class DropOffFireSettingsView : BaseView
         currentMode.Value = settings.Mode;
     }
 
-    private IDisposable displaySettings(DropOffUserSettings settings, VASDropOff dropOff)
+    private IDisposable displaySettings(DropOffUserSettings settings, DRANOVEXDropOff dropOff)
     {
         displaySettings(settings);
 
@@ -384,7 +381,7 @@ public class DropOffFireSettingsView : BaseView
         });
     }
 
-    private void infoRestore(IFlowPanel controls, VASDropOff dropOff)
+    private void infoRestore(IFlowPanel controls, DRANOVEXDropOff dropOff)
     {
         controls.AddText("Changes have been made.")
             .AddLinkLabel("Clear inputs", () =>

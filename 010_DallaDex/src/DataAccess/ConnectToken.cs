@@ -9,7 +9,7 @@ namespace DallaDex.DataAccess
     /// Connection data read from the device, giving its protocol version, buffer sizes and a test
     /// memory location.
     /// </summary>
-    public class ConnectToken : VASData<ConnectTokenField>, IBufferLimits
+    public class ConnectToken : DRANOVEXData<ConnectTokenField>, IBufferLimits
     {
         public int ProtocolVersion { get => _data.ProtocolVersion; }
         public ushort InBufferSize => _data.InBufferSize;
@@ -34,14 +34,14 @@ namespace DallaDex.DataAccess
     [PageSizeAttribute(32)]
     public sealed class ConnectTokenField : ByteField
     {
-        [ByteCount(1, Endian.LSB_First)] public byte ProtocolVersion;
+        [ByteCount(1, Endian.Little)] public byte ProtocolVersion;
         /// <summary>
         /// Multi-byte fields are big-endian.
         /// </summary>
-        [ByteCount(2, Endian.MSB_First)] public ushort InBufferSize;
-        [ByteCount(2, Endian.MSB_First)] public ushort OutBufferSize;
-        [ByteCount(4, Endian.MSB_First)] public int LogBufferSize;
-        [ByteCount(4, Endian.MSB_First)] public int TestFieldAddress;
-        [ByteCount(4, Endian.MSB_First)] public ByteArray TestFieldValue;
+        [ByteCount(2, Endian.Big)] public ushort InBufferSize;
+        [ByteCount(2, Endian.Big)] public ushort OutBufferSize;
+        [ByteCount(4, Endian.Big)] public int LogBufferSize;
+        [ByteCount(4, Endian.Big)] public int TestFieldAddress;
+        [ByteCount(4, Endian.Big)] public ByteArray TestFieldValue;
     }
 }

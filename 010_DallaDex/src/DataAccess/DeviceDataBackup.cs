@@ -3,7 +3,6 @@ using System.Reactive.Subjects;
 using DallaDex.Communication;
 using DallaDex.Communication.Data;
 using DallaDex.FileIO;
-using DallaDex.Logging;
 using DallaDex.Processing;
 using IxdaVel.Communication;
 using IxdaVel.Enumeration;
@@ -101,8 +100,8 @@ public class DeviceDataBackup
                 {
                     switch (dataType)
                     {
-                        case DRANOVEXDataType.EventLog:
-                        case DRANOVEXDataType.StimLog:
+                        case VASDataType.EventLog:
+                        case VASDataType.StimLog:
                             continue;
                     }
                     if (content.Value <= 0) continue;
@@ -149,8 +148,8 @@ public class DeviceDataBackup
             {
                 switch (dataType)
                 {
-                    case DRANOVEXDataType.EventLog:
-                    case DRANOVEXDataType.StimLog:
+                    case VASDataType.EventLog:
+                    case VASDataType.StimLog:
                         continue;
                 }
                 if (content.Value <= 0) continue;

@@ -2,9 +2,7 @@ namespace LanmeDex.Data
 {
     using LanmeDex.DataModel;
     using LanmeDex.Types.Attributes;
-    using NorleRo.Serializers;
-    using NorleRo.Serializers.ByteFields.Attributes;
-    using NorleRo.Serializers.ByteFields.Types;
+    using NorleRo.Classes;
     using static LanmeDex.Data.CSQData;
 
     /// <summary>
@@ -12,13 +10,13 @@ namespace LanmeDex.Data
     /// </summary>
     public class CSQPageData : ByteField
     {
-        [BytePosition(position: 0, position2: 3)]
+        [BytePosition(LSByte: 0, MSByte: 3)]
         public int csq_log_time;
 
         /// <summary>
         /// This maps to CSQData.CSQStatus.
         /// </summary>
-        [BytePosition(position: 4)]
+        [BytePosition(SingleBytePosition: 4)]
         public byte csq_code;
     }
 }

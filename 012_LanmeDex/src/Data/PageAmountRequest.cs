@@ -1,4 +1,3 @@
-using IxdaVel.Messanging;
 using IxdaVel.Types;
 using LanmeDex.Types;
 using NorleRo.Classes;
@@ -10,7 +9,7 @@ public class PageAmountRequest : ParameterDeviceRequest
 {
     public PageAmountParameter[] PageAmountDefinitions {get;} = [];  
     
-    public static PageAmountRequest Create(params DRANOVEXDataType[] types)
+    public static PageAmountRequest Create(params VASDataType[] types)
         => new ([.. PageAmountParameter.GetDeviceRequests(types)]); 
 
     /// <summary>

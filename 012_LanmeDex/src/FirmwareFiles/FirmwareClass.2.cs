@@ -1,5 +1,5 @@
 using LanmeDex.Qualifiers;
-using LanmeDex.Qualifiers.CategoryQualifiers;
+using static LanmeDex.Qualifiers.CategoryQualifiers;
 using NorleRo.Attributes;
 using NorleRo.Types;
 namespace LanmeDex.FirmwareFiles;
@@ -32,16 +32,16 @@ public enum FirmwareClass : int
     /// One firmware class serves several PCB major revisions.
     /// </summary>
     [PCBMajor(1, 2, 3, 4)]
-    [Vertex(DRANOVEXDevCat.VertexPlus)]
+    [Vertex(DRANOVEXDevCat.Plus)]
     VertexPlusV1 = 0x0301,
     [PCBMajor(1, 2, 7, 8)]
-    [Vertex(DRANOVEXDevCat.VertexLite_REXT, DRANOVEXDevCat.VertexLite, DRANOVEXDevCat.VertexLite_PRO)]
+    [Vertex(DRANOVEXDevCat.VertexLite_REXT, DRANOVEXDevCat.Lite, DRANOVEXDevCat.VertexLite_PRO)]
     VertexLiteV1 = 0x0401,
     [PCBMajor(1, 2)]
-    [Qualifiers.CategoryQualifiers.Category(DRANOVEXDevCat.VertexMicro)]
+    [Qualifiers.CategoryQualifiers.Category(DRANOVEXDevCat.Micro)]
     VertexMicroV1 = 0x0501,
     #endregion
-    [DeviceType(DRANOVEXDeviceType.SolexGPS)]
+    [DeviceType(DRANOVEXDeviceType.Solex)]
     SolexV1 = 0x0601,
     #region external sensor
     /// <summary>
@@ -56,7 +56,7 @@ public enum FirmwareClass : int
     ExternalSensorV4 = 0x0704,
     #endregion
     #region implants
-    [DeviceType(DRANOVEXDeviceType.MortalityImplant)]
+    [DeviceType(DRANOVEXDeviceType.Mortility_Implant)]
     MortalityImplantV2 = 0x0801,
     #endregion
     #region camera
@@ -64,13 +64,13 @@ public enum FirmwareClass : int
     /// GoPro and Foxeer both need PCB major 2 and the same device type, so these attributes do not
     /// tell them apart.
     /// </summary>
-    [DeviceType(DRANOVEXDeviceType.VertexCamera)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Camera)]
     [PCBMajor(2)]
     VertexCamera_GoPro = 0x0901,
-    [DeviceType(DRANOVEXDeviceType.VertexCamera)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Camera)]
     [PCBMajor(2)]
     VertexCamera_Foxeer = 0x0902,
-    [DeviceType(DRANOVEXDeviceType.VertexCamera)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Camera)]
     [PCBMajor(1)]
     VertexCamera_Vision = 0x0903,
     #endregion
@@ -83,7 +83,7 @@ public enum FirmwareClass : int
     /// </summary>
     [DeviceType(DRANOVEXDeviceType.FireFlyStick)]
     BluetoothStickV1 = 0x0b01,
-    [Category(DRANOVEXDevCat.BluetoothDropoff)]
+    [CategoryQualifiers.Category(DRANOVEXDevCat.BluetoothDropoff)]
     [PCBMajor(2)]
     DropOffV2 = 0x0b02,
     #endregion
@@ -102,10 +102,10 @@ public enum FirmwareClass : int
     TrapTransmitterTT5 = 0x0d03,
     #endregion
     #region vertex Motion 2
-    [DeviceType(DRANOVEXDeviceType.VertexMotion)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Motion)]
     [PCBMajor(1)]
     VertexMotionV1 = 0x0e01,
-    [DeviceType(DRANOVEXDeviceType.VertexMotion)]
+    [DeviceType(DRANOVEXDeviceType.Vertex_Motion)]
     [PCBMajor(2)]
     VertexMotionV2 = 0x0e02,
     #endregion

@@ -4,7 +4,6 @@ using NorleRo.Generics;
 
 namespace LanmeDex.FirmwareFiles;
 
-using IxdaVel.CommImplementation.HDLCImplementation;
 
 /// <summary>
 /// Parsing always runs. The class check runs only when StrictValidation is set, and that flag is
@@ -14,7 +13,7 @@ public class FirmwareClassValidation {
    public static bool StrictValidation { get; set;} //if true, checks if the firmware fits the device
 
 
-   Lazy<FirmwareClassInfo[]> firmwareClasses = new(FirmwareClassAnalyzer.Analyze);
+   System.Lazy<FirmwareClassInfo[]> firmwareClasses = new(FirmwareClassAnalyzer.Analyze);
 
 
    /// <summary>

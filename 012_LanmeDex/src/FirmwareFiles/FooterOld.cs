@@ -1,5 +1,4 @@
 using System;
-using IxdaVel.CommImplementation.HDLCImplementation;
 using LanmeDex.Types.Attributes;
 using NorleRo;
 using NorleRo.Classes;
@@ -57,7 +56,7 @@ public static class FirmwareFooterEditExtensions {
    /// The year is stored as an offset from 2000 in one byte, so 2024-05-17 is stored as 24, 5, 17.
    /// </summary>
    public static void SetDate(this FirmwareFooter self, DateTime Date) => self.Date = ByteArray.Create(Date.Year - 2000, Date.Month, Date.Day);
-   public static void SetVersion(this FirmwareFooter self, VersionNumber version) => self.Version = ByteArray.Create(version.Major, version.Minor, version.Bug);
+   public static void SetVersion(FirmwareFooter self, VersionNumber version) => self.Version = ByteArray.Create(version.Major, version.Minor, version.Bug);
 }
 
 
@@ -69,19 +68,19 @@ public static class FirmwareFooterEditExtensions {
 public class FirmwareHeader : ByteField {
    private static ByteFieldCtor ctor = CreateConstructor<FirmwareHeader>();
    
-   [ByteCount(32, Endian.HostToSend)]
+   [ByteCount(32, Endian.Little)]
    public string DeviceModel;
-   [ByteCount(32, Endian.HostToSend)]
+   [ByteCount(32, Endian.Little)]
    public string FileType;
-   [ByteCount(3, Endian.HostToSend)]
+   [ByteCount(3, Endian.Little)]
    public ByteArray Version;
-   [ByteCount(16, Endian.HostToSend)]
+   [ByteCount(16, Endian.Little)]
    public string Description;
-   [ByteCount(4, Endian.HostToSend)]
+   [ByteCount(4, Endian.Little)]
    public Int32 Adress;
-   [ByteCount(39, Endian.HostToSend), Reserved]
+   [ByteCount(39, Endian.Little), Reserved]
    public ByteArray _reserved;
-   [ByteCount(2, Endian.HostToSend)]
+   [ByteCount(2, Endian.Little)]
    public Int16 CRC;
 
    /// <summary>

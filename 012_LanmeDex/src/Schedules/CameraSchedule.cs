@@ -1,11 +1,9 @@
-using IxdaVel.Parser;
 using LanmeDex.Data;
 using LanmeDex.DataSerializers;
 using LanmeDex.Parameters;
 using LanmeDex.Schedules;
 using LanmeDex.Serialization;
 using LanmeDex.Types;
-using LanmeDex.Validation;
 using NorleRo.Attributes;
 using NorleRo.Classes;
 using NorleRo.SystemClassExtensions;
@@ -20,7 +18,7 @@ namespace LanmeDex.Schedules;
 /// </summary>
 public class CameraSchedule : DRANOVEXData, IScheduleSerializer {
 
-	private static Lazy<DRANOVEXDataSerializer> ruleSerializer = new(IDataDeserializer.GetSerializer<Rule>().Value);
+	private static System.Lazy<DRANOVEXDataSerializer> ruleSerializer = new(IDataDeserializer.GetSerializer<Rule>().Value);
 	private static ScheduleHeaderSerializer<ModelFields.Header> headerSerializer = new();
 
 	public Validation<DRANOVEXData> DeserializeData(ByteArray data) {

@@ -6,7 +6,6 @@ using LanmeDex.DataSerializers;
 using LanmeDex.Serialization;
 using LanmeDex.Data;
 using LanmeDex.Parameters;
-using NorleRo.Validation;
 using IxdaVel.Types;
 
 namespace LanmeDex.Schedules;
@@ -19,5 +18,5 @@ public sealed class ExtSensorSchedule : VHFSchedule {
 	/// <summary>
 	/// Only the type differs, so external sensor data uses the VHF byte layout.
 	/// </summary>
-	public override DRANOVEXScheduleType Type => DRANOVEXScheduleType.ExternalSensor;
+	public override VASScheduleType Type => VASScheduleType.ExternalSensor;
 }

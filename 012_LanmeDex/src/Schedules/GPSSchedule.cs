@@ -6,7 +6,6 @@ using NorleRo.Classes;
 using System.Linq;
 using LanmeDex.Data;
 using LanmeDex.DataSerializers;
-using LanmeDex.Validation;
 using IxdaVel.Types;
 
 namespace LanmeDex.Schedules;
@@ -17,7 +16,7 @@ namespace LanmeDex.Schedules;
 /// </summary>
 public sealed class GPSSchedule : DRANOVEXSchedule {
 
-	public override DRANOVEXScheduleType Type => DRANOVEXScheduleType.GPS;
+	public override VASScheduleType Type => VASScheduleType.GPS;
 
 	/// <summary>
 	/// Models a GPS schedule as defined in the Whitepaper

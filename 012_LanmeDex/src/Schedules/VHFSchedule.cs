@@ -6,14 +6,11 @@ using Time = LanmeDex.Types.Time;
 using LanmeDex.DataSerializers;
 using LanmeDex.Serialization;
 using LanmeDex.Data;
-using LanmeDex.Validation;
 using System;
 using LanmeDex.Parameters;
 using NorleRo.SystemClassExtensions;
 using IxdaVel.Types;
 using BitMask = NorleRo.SystemClassExtensions.BitMask;
-using LanmeDex.Classes.Exceptions;
-using NorleRo.Classes.Exceptions;
 
 namespace LanmeDex.Schedules;
 
@@ -22,5 +19,5 @@ namespace LanmeDex.Schedules;
 /// Models VHF schedules, backed by respective serializers for headers and rules.
 /// </summary>
 public class VHFSchedule : ScheduleSerializer<ModelFields.Header, ModelFields.RuleHeader, ModelFields.RuleNoValue> {
-	public override DRANOVEXScheduleType Type => DRANOVEXScheduleType.VHF;
+	public override VASScheduleType Type => VASScheduleType.VHF;
 }

@@ -1,6 +1,3 @@
-using DevUI.WinForms.Extensions;
-using LanmeDex.Layout.LayoutManager;
-using LanmeDex.Layout.LayoutModel;
 using NorleRo;
 using NorleRo.Extensions;
 using NorleRo.Logging;

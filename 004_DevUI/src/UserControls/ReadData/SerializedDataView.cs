@@ -3,19 +3,14 @@ using LanmeDex.Data;
 using System.Collections.Generic.Extensions;
 using DallaDex.Communication;
 using NorleRo.Interfaces;
-using DallaDex.Common;
 using NorleRo.CleanUp;
 using NorleRo.Processing;
 using NorleRo.Extensions;
-using NorleRo.FileAccess;
 using NorleRo.Types;
 using System.Reactive.Linq;
 using NorleRo.Reactive;
-using NorleRo.Patterns;
-using LanmeDex.DeviceModels.BaseTypes;
 using LanmeDex.VASDeviceData.BaseTypes;
 using NorleRo;
-using DevUI.UserControls.ReadData.BinaryData;
 using DevUI.Bindings;
 
 namespace DevUI.UserControls.ReadData
@@ -26,12 +21,12 @@ namespace DevUI.UserControls.ReadData
         readonly ISerializedDataPanel panel;
         ResultBuffer<TableDataBinding> DataTable = new ResultBuffer<TableDataBinding>();
 
-        public SerializedDataView(ISerializedDataPanel panel, VASDeviceData dataType) : base(dataType)
+        public SerializedDataView(ISerializedDataPanel panel, DRANOVEXDeviceData dataType) : base(dataType)
         {
             this.panel = panel;
         }
 
-        public SerializedDataView(ISerializedDataPanel panel, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request, VASDeviceData dataType) : base(dataType, request)
+        public SerializedDataView(ISerializedDataPanel panel, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request, DRANOVEXDeviceData dataType) : base(dataType, request)
         {
             this.panel = panel;
         }
@@ -49,7 +44,7 @@ namespace DevUI.UserControls.ReadData
             panel.SetBinding(DataTable.Value);
         }
 
-        private TableDataBinding processDataTable(ReadDataResult_Old request, VASDataSerializer definition)
+        private TableDataBinding processDataTable(ReadDataResult_Old request, DRANOVEXDataSerializer definition)
         {
             return new TableDataBinding(null, null);
 

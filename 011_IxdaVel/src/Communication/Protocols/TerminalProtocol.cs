@@ -1,5 +1,8 @@
+using IxdaVel.ProtocolFramework;
+using NorleRo.Classes;
+using NorleRo.Interfaces;
+using NorleRo.Types;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
-using static NorleRo.Functions;
 
 namespace IxdaVel.Communication.Protocols;
 

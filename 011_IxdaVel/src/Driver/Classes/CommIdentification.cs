@@ -1,9 +1,6 @@
 using IxdaVel.Communication;
-using IxdaVel.Communication.Native;
 using IxdaVel.Driver.Externals;
 using NorleRo.Classes;
-using NorleRo.Configuration;
-using NorleRo.Eventing;
 using NorleRo.Reactive;
 using NorleRo.Threading;
 using NorleRo.Types;
