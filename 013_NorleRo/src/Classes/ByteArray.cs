@@ -6,8 +6,20 @@ namespace NorleRo.Classes;
 
 [Serializable]
 [DebuggerDisplay( "{DebuggerDisplay()}" )]
-public struct ByteArray
+[System.Runtime.CompilerServices.CollectionBuilder( typeof( ByteArray ), nameof( FromSpan ) )]
+public struct ByteArray : IEnumerable<byte>
 {
+	/// <summary>
+	/// Builds the array a collection expression such as [0x01, 0x02] names.
+	/// </summary>
+	public static ByteArray FromSpan( ReadOnlySpan<byte> bytes ) => new ByteArray( bytes.ToArray( ) );
+
+	/// <summary>
+	/// Enumerates a copy of the bytes.
+	/// </summary>
+	public IEnumerator<byte> GetEnumerator( ) => ( (IEnumerable<byte>)data.ToArray( ) ).GetEnumerator( );
+	System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator( ) => GetEnumerator( );
+
 	public static Failable<ByteArray> FromBase64( string value )
 	{
 		try

@@ -26,4 +26,9 @@ public static class CleanUpExtensions
     public static DisposableComposite Collect(this IEnumerable<IDisposable> self) => Disposables.Collect(self);
 
     public static DisposableComposite Collect(this (IDisposable, IDisposable) self) => Disposables.Collect(self.Item1, self.Item2);
+
+    /// <summary>
+    /// Runs the action when the scope is disposed.
+    /// </summary>
+    public static void AddDisposable(this ICleanUp self, Action onDispose) => self.AddDisposable(Disposables.Do(onDispose));
 }

@@ -4,9 +4,15 @@ using System;
 namespace NorleRo.CleanUp
 {
     using NorleRo.Linq;
-    public class DisposableObject : ICleanUp
+    using NorleRo.Reactive;
+    public class DisposableObject : ICleanUp, IScope
     {
         private List<IDisposable> disposables = new List<IDisposable>();
+
+        // Created on first use: Signal itself holds an EventSource, which is a DisposableObject.
+        private Signal? disposing;
+        public ISignal Disposing => disposing ??= new Signal();
+        public bool IsDisposed { get; private set; }
 
         public virtual void AddDisposable(IDisposable disposable)
         {
@@ -15,6 +21,8 @@ namespace NorleRo.CleanUp
 
         public virtual void Dispose()
         {
+            IsDisposed = true;
+            disposing?.Notify();
             try
             {
                 // Reversing first releases the most recently added resource first, so later
