@@ -163,6 +163,16 @@ public class CompletableHandler : ICompletableHandler
 
 public static class CompletableExtensions
 {
+    /// <summary>
+    /// A task that ends when the completable completes, with its Success.
+    /// </summary>
+    public static Task<bool> Await(this ICompletable self)
+    {
+        var done = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+        self.Handler.OnCompleted(() => done.TrySetResult(self.Success));
+        return done.Task;
+    }
+
     public static void SetFailed(this Completable self, IOptional<Exception> failure)
     {
         // An empty optional still completes as a failure, just with no exception recorded.

@@ -17,7 +17,7 @@ public static class MoreLinqExtensions
     /// Yields chunks of count bytes. Chunks that are all 0xFF are skipped when skipFF is set. A
     /// shorter final chunk is yielded only if yieldRemainder is set and it is non-empty.
     /// </summary>
-    public static IEnumerable<ByteArray> Batch(this ByteArray self, int count, bool skipFF, bool yieldRemainder = false)
+    public static IEnumerable<ByteArray> Batch(this ByteArray self, int count, bool skipFF = false, bool yieldRemainder = false)
     {
         var byteEnumerator = new ByteArrayEnumerator(self);
         while (byteEnumerator.TryTake(count, out var result))

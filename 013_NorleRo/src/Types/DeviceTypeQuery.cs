@@ -157,6 +157,11 @@ public static class DeviceTypeQuery
 	public static bool IsUndefined(this DRANOVEXDeviceType type) => type == DRANOVEXDeviceType.UNDEFINED;
 
 	/// <summary>
+	/// True for a declared type that carries at least one category.
+	/// </summary>
+	public static bool IsDefined(this DRANOVEXDeviceType type) => typeLookup.TryGetValue(type, out var parsed) && parsed.IsDefined;
+
+	/// <summary>
 	/// Tensor form of DevCat attribute
 	/// </summary>
 	public static List<DRANOVEXDevCat> GetDeviceCategories(this DRANOVEXDeviceType type) => typeLookup[type].Categories;

@@ -58,7 +58,10 @@ public enum DRANOVEXDevCat
     IoT,
     Other,
     Control,
-    Solex
+    Solex,
+    SimpleProx,
+    GPS_SIM,
+    GPS_SIM_Prox
 }
 /// <summary>
 /// Every member has an explicit number, so declaration order does not affect the values.
