@@ -52,8 +52,8 @@ public static class CompressedPackerUnpacker
                 folderMap[fullPath] = new FolderBuilder(entry);
             }
 
-            // Create missing intermediate folders
-            for (int i = 1; i <= parts.Length; i++)
+            // Create missing intermediate folders (a file's last segment is the file, not a folder)
+            for (int i = 1; i <= parts.Length - (entry.isFile ? 1 : 0); i++)
             {
                 string partialPath = string.Join("::", parts.Take(i));
                 if (!folderMap.ContainsKey(partialPath))

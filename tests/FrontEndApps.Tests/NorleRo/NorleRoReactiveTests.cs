@@ -1,0 +1,79 @@
+using NorleRo.Interfaces;
+using NorleRo.Logging;
+using NorleRo.Reactive;
+using NorleRo.Threading;
+
+namespace FrontEndApps.Tests.NorleRo;
+
+public class NorleRoReactiveTests
+{
+    [Fact]
+    public void ExclusiveSelectionBusesClearTheOtherSideThroughTheirChannels()
+    {
+        var first = new Bus<Selection>(Selection.Empty);
+        var second = new Bus<Selection>(Selection.Empty);
+        using var sync = first.SynchronizeExclusiveOr(second, IOwner.Empty);
+
+        second.Set(this, new Selection(7));
+        first.Set(this, new Selection(3));
+        Assert.Equal(new[] { 3 }, first.Value);
+        Assert.Empty(second.Value);
+
+        second.Set(this, new Selection(9));
+        Assert.Empty(first.Value);
+        Assert.Equal(new[] { 9 }, second.Value);
+    }
+
+    [Fact]
+    public void BusSubscriberDoesNotHearItsOwnPostsAndEqualValuesAreNotRepublished()
+    {
+        var bus = new Bus<int>(0);
+        var self = new object();
+        var heard = new List<int>();
+        using var sub = bus.Subscribe(self, heard.Add);
+
+        bus.Set(self, 1);
+        bus.Set(this, 2);
+        bus.Set(this, 2);
+
+        // The current value arrives on subscribing; the own post and the repeat do not.
+        Assert.Equal(new[] { 0, 2 }, heard);
+    }
+
+    [Fact]
+    public void CompositeCancelSourceCancelsEveryMemberAndReportsAnyMembersCancel()
+    {
+        var a = new CancelTokenSource("a");
+        var b = new CancelTokenSource("b");
+        var composite = new CancelTokenSourceComposite();
+        composite.Add(a);
+        composite.AddCancelation(b, out var unlinkB);
+
+        b.Cancel();
+        Assert.True(composite.IsCanceled);
+        unlinkB();
+        Assert.False(composite.CancelationRequested);
+
+        composite.Cancel();
+        Assert.True(a.CancelationRequested);
+        Assert.True(a.Token.IsCancellationRequested);
+    }
+
+    [Fact]
+    public void DelayedDebouncerRunsOnceAfterTheLastSignalOfABurst()
+    {
+        var runs = 0;
+        var done = new ManualResetEventSlim();
+        var debouncer = new DelayedActionDebouncer(300, () => { Interlocked.Increment(ref runs); done.Set(); });
+
+        for (int i = 0; i < 5; i++)
+        {
+            debouncer.Signal();
+            Thread.Sleep(10);
+        }
+
+        Assert.True(done.Wait(3000));
+        Thread.Sleep(400);
+        Assert.Equal(1, runs);
+    }
+}
