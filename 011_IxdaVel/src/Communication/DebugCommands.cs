@@ -2,7 +2,8 @@ using MoreLinq;
 using IxdaVel.Driver.CommHandles;
 using NorleRo.Classes;
 using NorleRo.Threading;
-using static NorleRo.Classes.DataArrayValueConvertersExtension;
+using static NorleRo.Classes.ToByteArraySerializers;
+using static NorleRo.Classes.FromByteArrayDeserializers;
 
 namespace IxdaVel.Communication
 {

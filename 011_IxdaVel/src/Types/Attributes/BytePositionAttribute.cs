@@ -1,7 +1,8 @@
 using MoreLinq;
 using NorleRo.Classes;
 
-using static NorleRo.Classes.DataArrayValueConvertersExtension;
+using static NorleRo.Classes.ToByteArraySerializers;
+using static NorleRo.Classes.FromByteArrayDeserializers;
 
 namespace IxdaVel.Types.Attributes
 {
