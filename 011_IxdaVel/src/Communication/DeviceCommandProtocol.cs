@@ -48,7 +48,7 @@ internal class DeviceCommandProtocol
         var timeout = DEVICE_COMMAND_ACK_TIMEOUT;
         var done = false;
         return Repeat(
-            Execute(waitForTimeout, "dynamicTimeoutProtocol")
+            ProtocolBuilders.Execute(waitForTimeout, "dynamicTimeoutProtocol")
         ).Until(() => done).Named("wait dynamic timout");
 
         async Task<Failable> waitForTimeout(IxdaVel.Driver.ICommHandle handle)

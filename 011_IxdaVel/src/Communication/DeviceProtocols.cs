@@ -272,7 +272,7 @@ namespace IxdaVel.Communication
         {
             this.DID = DID;
             // Set the Device ID
-            var fields = GetType().GetFieldProps<DeviceDID>(BindingFlagsSlim.Instance).Retrieve(this);
+            var fields = GetType().GetFieldProps<DeviceDID>(BindingFlagsSlim.Instance).Retrieve<DeviceDID>(this);
             foreach (var item in fields)
             {
                 item.DID = DID;

@@ -30,7 +30,7 @@ namespace IxdaVel.Communication {
         /// </summary>
         protected (ByteArray Command, ByteArray Response) handheldify(ByteArray arr) {
             var copy = arr.Copy();
-            arr.Add(DID);
+            arr = ByteArray.Concat(arr, new[] { DID });
             return (arr, copy);
         }
     }

@@ -75,7 +75,7 @@ public class ConnectedRFHandle : ActivityHandle, IProxyHandle
             return;
         }
         // Need to override, so Device is actually released
-        if (error is ITimeoutException) flagDisconnected();
+        if (error is TimeoutException) flagDisconnected();
         else FlagActive();
 
 

@@ -22,8 +22,8 @@ internal static class Dispatchers
 
         if (id.CommType == CommType.FTDI)
         {
-            if (id.DeviceType == DeviceType.BLE)     return FTDIDispatcher_BLE;
-            if (id.DeviceType == DeviceType.RFMagnet) return FTDIDispatcher_RF;
+            if (id.DeviceType == DRANOVEXDeviceType.BLE_ADAPTER)     return FTDIDispatcher_BLE;
+            if (id.DeviceType == DRANOVEXDeviceType.RF_ADAPTER) return FTDIDispatcher_RF;
             // FTDI devices must be either BLE or RFMagnet. Any other device type throws instead of
             // returning a Failable.
             throw new System.NotSupportedException($"{id.DeviceType}: not a valid FTDI Handle");

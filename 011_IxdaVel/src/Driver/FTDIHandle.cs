@@ -91,7 +91,7 @@ public class FTDIHandle : CommHandleBase
 
     protected override Task<Failable<int>> write(ByteArray msg)
     {
-        return Task.Run(() => {
+        return Task.Run<Failable<int>>(() => {
             uint written = 0;
             var res = driver.Write(msg, msg.Length, ref written);
             if(res is not FTDI.FT_STATUS.FT_OK)

@@ -217,7 +217,7 @@ public static class ProtocolBuilders
     /// is built.
     /// </summary>
     public static IProtocolAction Wait(uint time)
-        => Do(() => time.Wait());
+        => Do(() => NorleRo.Threading.Timers.Wait(time));
 
     /// <summary>
     /// Same as Do, but allows more complex constructs. 

@@ -1,5 +1,8 @@
 using d = NorleRo.MetaProgramming.Documentations.DocumentationNote;
 using NorleRo.MetaProgramming.Documentations;
+using IxdaVel.API;
+using IxdaVel.Communication;
+using IxdaVel.Driver;
 
 
 namespace IxdaVel.ProtocolFramework;

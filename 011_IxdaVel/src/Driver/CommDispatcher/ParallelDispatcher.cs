@@ -92,7 +92,7 @@ internal sealed class CommHandleWaitToken
         }
         else
         {
-            maybeResult = new Failable<ICommHandle>( handle ).Set();
+            maybeResult = Optional.Set(new Failable<ICommHandle>( handle ));
             signal.Set();
         }
     }
@@ -106,7 +106,7 @@ internal sealed class CommHandleWaitToken
 
     public void Cancel( Exception exception)
     {
-        maybeResult = new Failable<ICommHandle>( exception ).Set();
+        maybeResult = Optional.Set(new Failable<ICommHandle>( exception ));
         signal.Set();
     }
 }

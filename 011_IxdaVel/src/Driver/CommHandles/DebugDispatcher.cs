@@ -68,10 +68,10 @@ namespace IxdaVel.Driver.CommHandles
             {
                 // The recorded response must have exactly the requested length; a shorter or
                 // longer entry is an error.
-                if (result.Count() == cnt)
+                if (result.Length == cnt)
                     return result;
                 else
-                    return new DeviceDriverException(name + $"Expected {cnt} Bytes, got {result.Count()}");
+                    return new DeviceDriverException(name + $"Expected {cnt} Bytes, got {result.Length}");
             }
             else
                 return new DeviceDriverException(name + "No more Rx Values");
