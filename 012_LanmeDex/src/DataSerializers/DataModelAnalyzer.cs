@@ -80,7 +80,7 @@ public sealed class DataModelAnalyzer
         Type checkType = null!;
         while (baseType != null && baseType != typeof(DRANOVEXData))
         {
-            if (baseType.IsGeneric(ref checkType, out fieldType) || baseType.IsGeneric(out fieldType))
+            if (baseType.IsGeneric(out checkType, out fieldType) || baseType.IsGeneric(out fieldType))
             {
                 return true;
             }

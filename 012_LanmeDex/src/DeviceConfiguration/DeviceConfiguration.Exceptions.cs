@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 
 using IxdaVel.Types;
 
-using LanmeDex.DeviceDataConfiguration;
 
 namespace LanmeDex.DeviceConfiguration;
 

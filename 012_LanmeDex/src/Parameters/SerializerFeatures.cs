@@ -33,7 +33,7 @@ public static partial class SerializerFeatures
     /// </summary>
     public interface HasRange<T> : HasRange where T : IComparable<T>
     {
-        ValueRange<T> Range { get; set; }
+        ValRange<T> Range { get; set; }
     }
 
     /// <summary>

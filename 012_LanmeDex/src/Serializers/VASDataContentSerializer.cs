@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using LanmeDex.Data;
-using LanmeDex.VASDeviceData.BaseTypes;
 using NorleRo.Attributes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;

@@ -412,7 +412,7 @@ public static class ParamType {
     public class SignalStrength : ParameterNumberSerializer {
         public override string Unit {get;set;} = "dBm";
 
-        public override ValueRange<int> Range {get;set;} = new(-10,15);
+        public override ValRange<int> Range {get;set;} = new(-10,15);
         public SignalStrength() : base(true,1) {
             // Stored with an offset of 128; a raw byte of 118 reads as -10 dBm.
             Factor = new ValueCoding<int>(
@@ -428,7 +428,7 @@ public static class ParamType {
 
     public class PowerAmplifier : ParameterDoubleSerializer {
         public override string Unit => "mV";
-        public ValueRange<double> Range {get;set;} = new(0.001, 3.9);
+        public ValRange<double> Range {get;set;} = new(0.001, 3.9);
         public override Validator<double>? RangeCheck {get;set;}
         public PowerAmplifier() {
             
@@ -455,7 +455,7 @@ public static class ParamType {
 
     public class Frequency : ParameterDoubleSerializer {
         public override string Unit => "Mhz";
-        public Frequency(ValueRange<double> range) {
+        public Frequency(ValRange<double> range) {
             RangeCheck = new((double r)=> range.InRange(r));
             // The stored integer is in hertz; a raw 433920000 shows as 433.920.
             Factor = new ValueCoding<double>(

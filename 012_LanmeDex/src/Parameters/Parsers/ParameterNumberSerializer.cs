@@ -19,7 +19,7 @@ public class ParameterNumberSerializer : ParameterBaseTypeSerializer<int> {
 	public override string Name => IsSigned.ToString("Signed", "Unsigned") + $" {Length} Byte Number";
 	public bool IsSigned { get; internal set; }
 
-	public virtual ValueRange<int> Range { get; set; }
+	public virtual ValRange<int> Range { get; set; }
 
 	/// <summary>
 	/// Tries to parse a string to an integer.

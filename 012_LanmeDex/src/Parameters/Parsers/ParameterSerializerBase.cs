@@ -44,6 +44,6 @@ public class ParameterDecimalSerializer : ParameterSerializerBase<double>
     /// The default covers every finite double, so values are accepted until a narrower range is
     /// set.
     /// </summary>
-    public virtual ValueRange<double> Range { get; internal set; } = new(double.MinValue, double.MaxValue);
+    public virtual ValRange<double> Range { get; internal set; } = new(double.MinValue, double.MaxValue);
 
 }

@@ -1,8 +1,8 @@
 namespace NorleRo.MetaProgramming.Documentations;
 
 /// <summary>
-/// Builds one topic; the topic ends when the builder is disposed.
+/// A document builder that writes one topic; disposing it ends the topic.
 /// </summary>
-public interface ITopicBuilder : IDocumentBuilder
+public interface ITopicBuilder : IDocumentBuilder, IDisposable
 {
 }
