@@ -8,10 +8,8 @@ using Fronend.Modules;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
-using static HandheldUpdateApp.UI.ServiceConfigurationHelper;
 using HandheldUpdateApp.UI;
 using NorleRo.Reflexion;
-using CoreLib.Classes;
 
 namespace HandheldUpdateApp.UI;
 public sealed class AppQueries {
