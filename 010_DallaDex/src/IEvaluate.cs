@@ -1,5 +1,3 @@
-using NorleRo.Classes;
-
 namespace DallaDex
 {
     /// <summary>

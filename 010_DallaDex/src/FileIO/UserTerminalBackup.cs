@@ -173,7 +173,7 @@ namespace DallaDex.FileIO
                 return null;
             }
 
-            public async Task<Failable> RestoreCollarData(DRANOVEXDevice device, DeviceBuilders.StoredCollarData collar, Read.INotifications? notification = null)
+            public async Task<Failable> RestoreCollarData(DRANOVEXDevice device, Configuration.DeviceBuilders.StoredCollarData collar, Read.INotifications? notification = null)
             {
                 foreach (var item in collar.StoredData)
                 {
