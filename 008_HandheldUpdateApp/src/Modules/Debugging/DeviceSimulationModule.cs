@@ -1,8 +1,8 @@
 using HandheldUpdateApp.Classes;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using HandheldUpdateApp.UI;
 using HandheldUpdateApp.UI.Components;
-using HandheldUpdateApp.UI.TerminalUpdater;
+using static HandheldUpdateApp.UI.TerminalUpdater;
 using Microsoft.AspNetCore.Components;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
@@ -15,7 +15,7 @@ namespace HandheldUpdateApp.Modules.Debugging;
 /// Fakes a connected terminal whenever no real hardware has been seen, and gives way to real
 /// hardware once it appears.
 /// </summary>
-public class DeviceSimulationModule : Domain.TerminalUpdaterModule, IDebugModule
+public class DeviceSimulationModule : HandheldUpdateApp.Domain.TerminalUpdaterModule, IDebugModule
 {
     [Inject] Devices? devices { set; get; }
 

@@ -1,9 +1,9 @@
 using HandheldUpdateApp.Domain;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using static HandheldUpdateApp.Domain.AppQueries;
+using static HandheldUpdateApp.UI.AppQueries;
 
 namespace HandheldUpdateApp.UI.Components;
 /// <summary>
