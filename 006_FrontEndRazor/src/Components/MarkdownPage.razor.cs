@@ -51,7 +51,7 @@ public class MarkdownPage : ComponentView
             {
                 line.Elements.Add(r);
                 yield return line;
-                outline = (r.Kind == Markdown.Token.h1) ? 1 : (r.Kind == Markdown.Token.h2) ? 2 : (r.Kind == Markdown.Token.h3) ? 3 : outline;
+                outline = (r.Kind == Markdown.Token.Title1) ? 1 : (r.Kind == Markdown.Token.Title2) ? 2 : (r.Kind == Markdown.Token.Title3) ? 3 : outline;
                 line = new();
 
             }
@@ -130,7 +130,7 @@ public class MarkdownPage : ComponentView
             }
             // Each kind renders with its own fixed sequence numbers, so Blazor can diff the
             // branches independently. Reusing numbers across branches would confuse the diff.
-            if (element.Kind == Markdown.Token.text)
+            if (element.Kind == Markdown.Token.Text)
             {
 
                 __builder.OpenElement(8, "span");
@@ -142,7 +142,7 @@ public class MarkdownPage : ComponentView
             }
 
 
-            if (element.Kind == Markdown.Token.h1)
+            if (element.Kind == Markdown.Token.Title1)
             {
                 __builder.OpenElement(13, "h1");
                 __builder.AddAttribute(14, "onclick", EventCallback.Factory.Create(this, handle));
@@ -151,7 +151,7 @@ public class MarkdownPage : ComponentView
                 __builder.CloseElement();
                 return;
             }
-            if (element.Kind == Markdown.Token.h2)
+            if (element.Kind == Markdown.Token.Title2)
             {
                 __builder.OpenElement(18, "h2");
                 __builder.AddAttribute(19, "onclick", EventCallback.Factory.Create(this, handle));
@@ -160,7 +160,7 @@ public class MarkdownPage : ComponentView
                 __builder.CloseElement();
                 return;
             }
-            if (element.Kind == Markdown.Token.h3)
+            if (element.Kind == Markdown.Token.Title3)
             {
                 __builder.OpenElement(23, "h3");
                 __builder.AddAttribute(24, "onclick", EventCallback.Factory.Create(this, handle));
@@ -169,7 +169,7 @@ public class MarkdownPage : ComponentView
                 __builder.CloseElement();
                 return;
             }
-            if (element.Kind == Markdown.Token.highlight1)
+            if (element.Kind == Markdown.Token.Hightlight1)
             {
                 __builder.OpenElement(28, "span");
                 __builder.AddAttribute(29, "onclick", EventCallback.Factory.Create(this, handle));
@@ -178,7 +178,7 @@ public class MarkdownPage : ComponentView
                 __builder.CloseElement();
                 return;
             }
-            if (element.Kind == Markdown.Token.highlight2)
+            if (element.Kind == Markdown.Token.Hightlight2)
             {
                 __builder.OpenElement(33, "span");
                 __builder.AddAttribute(34, "onclick", EventCallback.Factory.Create(this, handle));
@@ -187,7 +187,7 @@ public class MarkdownPage : ComponentView
                 __builder.CloseElement();
                 return;
             }
-            if (element.Kind == Markdown.Token.quote)
+            if (element.Kind == Markdown.Token.Quote)
             {
                 __builder.OpenElement(38, "span");
                 __builder.AddAttribute(39, "onclick", EventCallback.Factory.Create(this, handle));
@@ -196,17 +196,17 @@ public class MarkdownPage : ComponentView
                 __builder.CloseElement();
                 return;
             }
-            if (element.Kind == Markdown.Token.spacing)
+            if (element.Kind == Markdown.Token.NewLine)
             {
                 __builder.AddMarkupContent(43, "<div class=\"spacing\" ></div>");
                 return;
             }
-            if (element.Kind == Markdown.Token.seperator)
+            if (element.Kind == Markdown.Token.Line)
             {
                 __builder.AddMarkupContent(44, "<div class=\"seperator\" ></div>");
                 return;
             }
-            if (element.Kind == Markdown.Token.code)
+            if (element.Kind == Markdown.Token.Code)
             {
                 // Formatted highlighting is used only when the element is a Code and a formatter
                 // is supplied. Otherwise the raw text is split into one span per line.

@@ -43,7 +43,7 @@ public sealed class HostPageProvider : IHostPageProvider{
     var compressedHost = currentDirectory.CreatePath(CompressedHostName);
     if(compressedHost.Exists()){
       // Extraction is tied to AppScope, so the extracted page lasts only as long as that scope.
-      var extractResult = compressedHost.ExtractTemp(AppScope);
+      var extractResult = FileCompression.ExtractTemp(compressedHost, AppScope);
       if(!extractResult.Success){
         return extractResult.Exception;
       }

@@ -71,7 +71,7 @@ public static class FileDialogs
        return Task.Run(() =>
        {
            t.Join();
-           return results.ConvertToAppConvention("\\");
+           return PathHelper.ConvertToAppConvention(results, "\\");
        });
    }
    
@@ -127,7 +127,7 @@ public static class FileDialogs
        return Task.Run(() =>
        {
            t.Join();
-           return result.ConvertToAppConvention("\\");
+           return PathHelper.ConvertToAppConvention(result, "\\");
        });
    }
    /// <summary>
@@ -163,7 +163,7 @@ public static class FileDialogs
        return Task.Run(() =>
        {
            t.Join();
-           return result.ConvertToAppConvention("\\");
+           return PathHelper.ConvertToAppConvention(result, "\\");
        });
    }
 }
