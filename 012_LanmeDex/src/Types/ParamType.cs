@@ -12,10 +12,8 @@ using static NorleRo.Parsers.BaseTypeParser;
 using static NorleRo.Parsers.Tokenizer;
 using static NorleRo.Generics.IOptionalExtensions;
 using static NorleRo.Classes.ValidationExtension;
-using static NorleRo.Classes.ListDecorator;
 using LanmeDex.DataTypes;
 using NorleRo.Types;
-using static LanmeDex.Types.Limits.Limit;
 using static System.String;
 using NorleRo.Formating;
 
@@ -87,7 +85,7 @@ public static class ParamType {
         /// The expression body builds a new Lazy on every read, so each access makes a new
         /// serializer using the current Length.
         /// </summary>
-        private Lazy<ParameterNumberSerializer> _numbers => new(new ParameterNumberSerializer(unsigned:false, length:this.Length));
+        private System.Lazy<ParameterNumberSerializer> _numbers => new(new ParameterNumberSerializer(unsigned:false, length:this.Length));
 
         public ParameterNumberSerializer NumberSerializer => _numbers.Value;
 
