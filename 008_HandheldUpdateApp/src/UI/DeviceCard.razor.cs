@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.WebView;
 using NorleRo.FileSystem;
-using MainApp = HandheldUpdateApp.Domain.AppHandles.Software.AppHandle;
 
 
 
