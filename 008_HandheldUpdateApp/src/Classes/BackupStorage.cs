@@ -27,7 +27,7 @@ internal sealed class BackupStorage : IBackupStorage
 	/// Each call stamps the current time, so two calls for the same ID can give different names.
 	/// </summary>
 	static string naming(string prefix, uint id,string extension) =>
-		$"{prefix}_{id}_{DateTime.Now.ToVASFileTime()}{extension}";
+		$"{prefix}_{id}_{DateTime.Now.ToDRANOVEXFileTime()}{extension}";
 	static string collarFile(uint id) => naming("_", id, ".CollarBackup");
 	static string terminalFile(uint id) => naming("__", id, ".TerminalBackup");
 
@@ -38,7 +38,7 @@ internal sealed class BackupStorage : IBackupStorage
 		var root = StorageRoot;
 		// The name is stamped at creation and create is false, so no folder exists until the first
 		// collar is written.
-		return root.Subfolder($"TerminalBackup_{device.DeviceID}_{DateTime.Now.ToVASFileTime()}", create: false);
+		return root.Subfolder($"TerminalBackup_{device.DeviceID}_{DateTime.Now.ToDRANOVEXFileTime()}", create: false);
 	}
 
 

@@ -95,6 +95,33 @@ internal class BackupStateModule : TerminalUpdaterModule, AppHandles.BackupLog, 
     public IBackupStorage storage { get; set; }
 
     /// <summary>
+    /// Records the newest terminal backup file of the device and the collars stored in it, read
+    /// in the storage's own format. Failed backups leave any earlier record untouched.
+    /// </summary>
+    public Task FinishedBackup(TerminalDevice device, Failable result)
+    {
+        if (result.Failed || storage is not BackupStorage files)
+        {
+            return Task.CompletedTask;
+        }
+        var latest = files.StorageRoot.IterateFilesRecursivlyWithExtension(".TerminalBackup")
+            .Where(f => f.FileName(false).StartsWith($"___{device.DeviceID}_"))
+            .OrderByDescending(f => File.GetLastWriteTime(f))
+            .FirstOrDefault();
+        if (latest is null)
+        {
+            return Task.CompletedTask;
+        }
+        backupLocation.AddOrUpdate(device.ID, latest);
+        var backup = files.StorageFormat.Read<TerminalBackup>(latest);
+        if (backup.Success)
+        {
+            presentInBackupFile.AddOrUpdate(device.ID, backup.Value.StoredCollars.Select(c => c.CollarID).AsSelection());
+        }
+        return Task.CompletedTask;
+    }
+
+    /// <summary>
     /// Failed recoveries leave any earlier recovered list untouched.
     /// </summary>
     public async Task FinishedRecover(TerminalDevice device, Failable result)

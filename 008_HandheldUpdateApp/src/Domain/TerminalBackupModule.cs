@@ -27,6 +27,47 @@ namespace HandheldUpdateApp.Domain
 
         public async Task BackupTerminal(TerminalDevice device)
         {
+            device.State.Dismissed = false;
+
+            State.Activity = new DeviceActivity()
+            {
+                Kind = DeviceActivity.kind.Backup,
+                CurrentTaskInfo = $"Backup {device}"
+            };
+            State.NotifyChanged();
+
+            // The collars are read from the running firmware, as for a restore.
+            if (device.IsInBootloader)
+                device = await devices.WaitForFirmware(device);
+
+            using (State.NotifyNowAndOnExit())
+            {
+                var stream = new BackupStream(State);
+                var task = new TerminalBackupTask();
+                if (DebuggerHandler.IsSimulated && DebuggerHandler.BackupSimulation.HasValue)
+                {
+                    (task, _) = DebuggerHandler.BackupSimulation.Value(device);
+                }
+
+                // The collars on the device are noted before the backup, so the backup file can
+                // be checked against them afterwards.
+                await log.SartedBackup(device);
+                var backup = await task.PerformBackup(device, storage, stream);
+                State.Activity.Done = true;
+
+                await log.FinishedBackup(device, backup);
+                updateBackupState(ref device);
+                if (backup.Failed)
+                {
+                    State.Activity.Error = backup.Exception.Message;
+                    return;
+                }
+
+                if (device.State.Backup.BackupValidation.Failed(out var error))
+                {
+                    State.Activity.Error = error;
+                }
+            }
         }
 
         private void updateBackupState(ref TerminalDevice device)
