@@ -28,6 +28,12 @@ namespace NorleRo.Types
         {
             return $"between {MinValue} and {MaxValue}";
         }
+
+        /// <summary>
+        /// True when value lies between MinValue and MaxValue, both included.
+        /// </summary>
+        public bool InRange(TType value)
+            => Comparer<TType>.Default.Compare(value, MinValue) >= 0 && Comparer<TType>.Default.Compare(value, MaxValue) <= 0;
     }
     public static class DefaultRangeCheck
     {

@@ -74,7 +74,7 @@ public static class FastArraySetter
         list.SetFromIndex(position, values);
     }
 
-    public static void SetByteArray(this ByteList list, int position, [NotNull] ByteArray? other)
+    public static void SetByteArray(this ByteList list, int position, [NotNull] ByteArray other)
     {
         list.SetFromIndex(position, (byte[])other!);
     }
