@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Reactive.Subjects;
 using DevUI.UserControls;
 using DevUI.WinForms;
-using RTA.Panels.RTA_Elements;
 using NorleRo.Logging;
 using LanmeDex;
 using NorleRo.Types;
@@ -55,7 +54,7 @@ public class MainView : BaseView
          RemoveFolder = context.Keyfiles.RemoveFolders
       };
       IDisposable keyfiles = new KeyFilesManagementView(panel.KeyFilesPanel, keyfilehandle);
-      IDisposable transfer = new TransferKeyfilesView(panel.TransferPanel, keyfilehandle);
+      IDisposable transfer = new TransferKeyfilesView(panel.TransferPanel, keyfilehandle, out _);
 
       var terminalHandle = new TerminalPanelView._handle(_handle)
       { 

@@ -1,17 +1,11 @@
 using DevUI.Bindings;
-using DevUI.Entities;
 using System;
 using System.Reactive.Linq;
 using DallaDex.Configuration.DeviceLists;
 using DallaDex.FileIO;
-using DallaDex.Instrumentation;
-using DallaDex.Instrumentation.Device.Events;
-using IxdaVel.Driver.ComDevice;
 using LanmeDex;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
-using NorleRo.Diagnostics;
-using NorleRo.General.Extensions;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 using NorleRo.Generics;

@@ -1,12 +1,9 @@
-using DevUI.Attributes.Disp;
 using Serilog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeDex.Tables;
 using NorleRo.Attributes;
 using NorleRo.Classes;
-using NorleRo.Extensions.DispExtensions;
 using NorleRo.Linq;
 using NorleRo.Types;
 using Table = LanmeDex.Tables.TableCollection.Table;

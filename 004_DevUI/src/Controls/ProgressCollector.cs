@@ -1,7 +1,6 @@
 using System;
 using DevUI.GUI_Elements;
 using DallaDex.Processing;
-using LanmeDex.Composition;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Threading;
@@ -9,11 +8,8 @@ using static NorleRo.Extensions.EnumerableExtensions;
 using static NorleRo.Threading.Timers;
 using static DevUI.Tracing.TraceGUI;
 using DevUI.UserControls;
-using DevUI.Components.Actions;
 using static DallaDex.ModelHelper;
 using NorleRo.CleanUp;
-using DallaDex.Tasks.BadBlocks;
-using DallaDex.Helper;
 
 namespace DevUI.Controls
 {

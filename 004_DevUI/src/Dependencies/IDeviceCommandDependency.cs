@@ -1,3 +1,4 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using DallaDex.Communication;
 
 namespace DevUI.Dependencies

@@ -1,3 +1,4 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 namespace DevUI.Dependencies
 {
     public interface IScopeDependency : IDependency

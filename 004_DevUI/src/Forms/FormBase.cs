@@ -1,3 +1,4 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,14 +9,11 @@ using DevUI.Extensions;
 using DevUI.GUI_Elements.LayoutPanels;
 using DevUI.UserControls;
 using DevUI.UserControls.ApplyMagnet;
-using DevUI.UserControls.ExternalResources;
 using DallaDex.Communication;
-using DallaDex.UIBindings;
 using NorleRo.CleanUp;
 using NorleRo.Generics;
 using NorleRo.Linq;
 using DevUI.Logging;
-using DallaDex.Ressources.Workspace;
 using NorleRo.Reactive;
 
 namespace DevUI.Forms
@@ -79,6 +77,20 @@ namespace DevUI.Forms
         protected void PredefinePanel(Control panel)
         {
             preconstructed.Value = panel;
+        }
+
+        /// <summary>
+        /// Builds the predefined panel, else a new TPanel; the launcher runs once the hosting form
+        /// exists, so Info reaches that form.
+        /// </summary>
+        public override Control BuildPanel()
+        {
+            Control panel = preconstructed.HasValue ? preconstructed.Value : Activator.CreateInstance<TPanel>();
+            FormCreated.WaitOne(() => COMPILE_MIDDLEWARE_MAGIC((TPanelInterface)(object)panel));
+
+            var constructed = generatePanel(panel);
+            constructed.Panel.MinimumSize = constructed.MinimumSize;
+            return constructed.Panel;
         }
 
         private ConstructedPanel generatePanel(Control panel)

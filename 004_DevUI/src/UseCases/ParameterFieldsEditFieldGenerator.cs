@@ -1,6 +1,5 @@
 using Aga.Controls.Tree;
 using DevUI.Bindings;
-using DevUI.ElementAdapter;
 using DevUI.Formating;
 using DevUI.WinForms;
 using System;
@@ -8,7 +7,6 @@ using System.Linq;
 using System.Reactive.Subjects;
 using LanmeDex.DataTypes;
 using LanmeDex.Parameters.Parsers;
-using LanmeDex.Services;
 using LanmeDex.Types;
 using NorleRo.CleanUp;
 using NorleRo.Formatters;

@@ -1,3 +1,4 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using NorleRo.Types;
 
 namespace DevUI.UseCases; 

@@ -5,7 +5,6 @@ using DevUI.UserControls.DeviceSearch;
 using DevUI.WinForms;
 using DallaDex.Communication;
 using DallaDex.Settings;
-using LanmeDex.Identifier;
 using NorleRo;
 using NorleRo.CleanUp;
 using NorleRo.Reactive;
@@ -13,7 +12,6 @@ using NorleRo.Reactive;
 namespace DevUI.UseCases; 
 
 using System.Linq;
-using DataDisplay.Dialogue;
 using Dependencies;
 using UserControls.Parameters;
 using LanmeDex.Types;
@@ -24,7 +22,7 @@ public class ParameterSelectionWriteView : BaseView {
         var editView = new ParameterTableEditView(panel.EditPanel);
         IParameterEdit edit = editView;
     #region search
-        var searchView = new DeviceSearchView(panel.DeviceSearch, new() {Available = ScopeSettings.SelectableScopes, SearchDevice = (_, id) => new Mission<LanmeDex.VASDevice>(() => handle.DeviceSearch.SearchDevice(id))});
+        var searchView = new DeviceSearchView(panel.DeviceSearch, new() {Available = ScopeSettings.SelectableScopes, SearchDevice = (_, id) => new Mission<LanmeDex.DRANOVEXDevice>(() => handle.DeviceSearch.SearchDevice(id))});
         var scope = searchView.Scope;
         // Writing needs a defined scope and at least one listed change. This is re-checked
         // whenever the scope or the write list changes.

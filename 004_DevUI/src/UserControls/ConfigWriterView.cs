@@ -32,15 +32,22 @@ namespace DevUI.UserControls;
 
 public partial class ConfigWriterView : BaseView, IMayLog
 {
-    public VASDeviceType TempDeviceType { get; set; }
+    public DRANOVEXDeviceType TempDeviceType { get; set; }
 
     public IObservable<ConfigWriteCompletion> Completed => completed;
 
     private Subject<ConfigWriteCompletion> completed = new Subject<ConfigWriteCompletion>();
     public Action<LogItem> WriteLog { get; init; } = (_) => { };
-    private Action<VASDevice> SetLastDevice = dev => { };
+    private Action<DRANOVEXDevice> SetLastDevice = dev => { };
 
     public bool SummerizeTarget { get; set; } = true;
+
+    /// <summary>
+    /// What the view needs: the device scope written to, the presets offered, and the write task.
+    /// </summary>
+    public interface dependency : DevUI.Dependencies.IScopeDependency, DevUI.Dependencies.IPresetDependency, DevUI.Dependencies.IConfigDependency
+    {
+    }
 
     /// <summary>
     /// When overWrite is given it replaces the handle's scope as the write target.
@@ -89,7 +96,7 @@ public partial class ConfigWriterView : BaseView, IMayLog
                 }
 
                 // A new board with TempDeviceType still UNKNOWN is not written.
-                if (id.DeviceType == VASDeviceType.UNKNOWN) return;
+                if (id.DeviceType == DRANOVEXDeviceType.UNKNOWN) return;
 
                 var p = configValidation.Value;
                 // Validation is read again at click time; a failed result aborts without logging.

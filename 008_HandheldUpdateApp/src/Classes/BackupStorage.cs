@@ -1,35 +1,24 @@
 using HandheldUpdateApp.Classes;
-using Microsoft.Extensions.Hosting;
 using DallaDex.FileIO;
 using DallaDex.DataAccess;
 using LanmeDex;
 using NorleRo.Classes;
-using NorleRo.Database;
-using NorleRo.Diagrams;
 using NorleRo.FileSystem;
 using NorleRo.Formating;
 using NorleRo.Interfaces;
-using NorleRo.Mathematics;
-using NorleRo.Devices;
 using System.Security.Cryptography.X509Certificates;
 using System.Collections.Concurrent;
 using NorleRo.Extensions;
-using Tmds.DBus.Protocol;
-using CommunityToolkit.Diagnostics;
-using DallaDex.Firmware;
 using System.ComponentModel.Design.Serialization;
 using System.Text.Json.Serialization;
 using System.Text.Json;
-using DallaDex.DataAccess.Encoding;
-using FrontEnd.Razor.WinForms.Interfaces;
 using FrontEnd.Razor.WinForms;
-using HandheldUpdateApp.Modules.Backup;
 
 namespace HandheldUpdateApp.Classes;
 
 internal sealed class BackupStorage : IBackupStorage
 {
-	public required FileSystem.Folder StorageRoot { get; set; }
+	public required NorleRo.FileSystem.Folder StorageRoot { get; set; }
 	public DallaDex.DataAccess.StorageFormat StorageFormat { get; init; } = new StorageFormat.SHACryptoFormat();
 
 
@@ -38,24 +27,24 @@ internal sealed class BackupStorage : IBackupStorage
 	/// Each call stamps the current time, so two calls for the same ID can give different names.
 	/// </summary>
 	static string naming(string prefix, uint id,string extension) =>
-		$"{prefix}_{id}_{DateTime.Now.ToVASFileTime()}{extension}";
+		$"{prefix}_{id}_{DateTime.Now.ToDRANOVEXFileTime()}{extension}";
 	static string collarFile(uint id) => naming("_", id, ".CollarBackup");
 	static string terminalFile(uint id) => naming("__", id, ".TerminalBackup");
 
 
 
-	FileSystem.Folder BackupFolder(LanmeDex.VASDevice device)
+	NorleRo.FileSystem.Folder BackupFolder(LanmeDex.DRANOVEXDevice device)
 	{
 		var root = StorageRoot;
 		// The name is stamped at creation and create is false, so no folder exists until the first
 		// collar is written.
-		return root.Subfolder($"TerminalBackup_{device.DeviceID}_{DateTime.Now.ToVASFileTime()}", create: false);
+		return root.Subfolder($"TerminalBackup_{device.DeviceID}_{DateTime.Now.ToDRANOVEXFileTime()}", create: false);
 	}
 
 
 
 
-	public IBackupStorage.Delegate Create(VASDevice terminal, TerminalBackup backup)
+	public IBackupStorage.Delegate Create(DRANOVEXDevice terminal, TerminalBackup backup)
 	{
 		var backupFolder = BackupFolder(terminal);
 		// The list is rebuilt from collars written in this session only.
@@ -103,7 +92,7 @@ internal sealed class BackupStorage : IBackupStorage
 	}
 
 
-	public bool HasPreviousAttempt(VASDevice termin, 
+	public bool HasPreviousAttempt(DRANOVEXDevice termin, 
 			out TerminalBackup? backup, out Selection? alreadySaved)
 	{
 		backup = null;

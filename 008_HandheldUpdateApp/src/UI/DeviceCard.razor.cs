@@ -1,14 +1,11 @@
 #nullable disable
 
-using AppService.Interfaces;
-using HandheldUpdateApp.Domain.AppAccess;
-using HandheldUpdateApp.Domain.AppHandles;
+using static HandheldUpdateApp.Domain.AppHandles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.WebView;
 using NorleRo.FileSystem;
-using MainApp = HandheldUpdateApp.Domain.AppHandles.Software.AppHandle;
 
 
 

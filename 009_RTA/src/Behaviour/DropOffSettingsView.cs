@@ -36,6 +36,43 @@ namespace RTA.Behaviour
         };
 
         /// <summary>
+        /// Shows the configuration of the drop-off handed to displayConfig: its parameters, device
+        /// time, fire settings and info file. The write button validates the fire settings first
+        /// and writes them only when they are valid.
+        /// </summary>
+        public DropOffSettingsView(IDropOffSettingsPanel panel, DropOffViewHandle handle, out Action<TransmitterDevice> displayConfig)
+        {
+            this.handle = handle;
+            var fireSettings = new DropOffFireSettingsView(panel.Config.FireSettings, out var settings);
+            var tree = new StylizedParameterTree(panel.Config.ConfigTree, out var displayParameterList);
+            var timeSubscription = deviceTime(panel.Config.Time, out var setDeviceTime);
+            new RTA.Panels.InfoFileView(panel.Info, () => selectedDevice.Device);
+
+            var writeSubscription = panel.Config.FireSettings.WriteButton.OnClick(() =>
+            {
+                if (!selectedDevice.HasValue)
+                    return;
+                var (valid, message) = validateUserSettings(settings.Value);
+                panel.Config.FireSettings.WriteInfo.Caption = message;
+                if (valid)
+                    handle.WriteFireConfiguration(selectedDevice.Device, selectedDevice.Transmitter, settings.Value);
+            });
+
+            displayConfig = device =>
+            {
+                selectedDevice = device;
+                if (!device.HasValue || device.Device is not DRANOVEXDropOff dropOff || !dropOff.Telemetry.HasValue)
+                    return;
+                displayParameterList(dropOff.Telemetry.Value);
+                setDeviceTime(dropOff.SystemTime.Value);
+                settings.Value = dropOff.UserSettings;
+                displayInfoFile(panel.Info.InfoText, dropOff.Telemetry.Value, dropOff, device.Transmitter);
+            };
+
+            Disposables.Collect(fireSettings, tree, timeSubscription, writeSubscription);
+        }
+
+        /// <summary>
         /// Validation before Drop Off writen to transmitter. At the moment only Relative and Absolute Mode Need Validation.
         /// </summary>
         private (bool valid, string message) validateUserSettings(DropOffUserSettings settings)
@@ -44,13 +81,13 @@ namespace RTA.Behaviour
             {
                 // A mode without its time value is reported as not set before any range check
                 // runs.
-                case DropOffUserSettings.mode.relTime:
+                case DropOffUserSettings.mode.Relative:
                     if (!settings.RelativeTime.HasValue) return (false, "Relative Time not set.");
                     // Valid only when strictly above 24 hours; exactly 24:00:00 is rejected. The
                     // message is returned whether or not the check passes, so callers must test
                     // the flag first.
                     return (settings.RelativeTime.Value.TotalHours > 24, "Relative Time can not be less than 24 Hours.");
-                case DropOffUserSettings.mode.absTime:
+                case DropOffUserSettings.mode.Absolute:
                     if (!settings.AbsoluteTime.HasValue) return (false, "Absolute Time not set.");
                     // The limit is measured from the current UTC time, so a value entered in local
                     // time is compared as UTC. A time exactly six days from now fails because the
@@ -117,8 +154,8 @@ namespace RTA.Behaviour
             {
                 return dropOff.UserSettings.Mode switch
                 {
-                    DropOffUserSettings.mode.absTime => new MultiLineText((string)("Time Mode :\t'Absolute'"), "Release Time:\t" + (dropOff.UserSettings.AbsoluteTime.FriendlyDateTillSeconds() + " (UTC)")),
-                    DropOffUserSettings.mode.relTime => new MultiLineText((string)("Time Mode :\t'Relative'"), "Release Time:\t" + (dropOff.UserSettings.RelativeTime.Friendly24String()), "(after Magnet has been applied)"),
+                    DropOffUserSettings.mode.Absolute => new MultiLineText((string)("Time Mode :\t'Absolute'"), "Release Time:\t" + (dropOff.UserSettings.AbsoluteTime.FriendlyDateTillSeconds() + " (UTC)")),
+                    DropOffUserSettings.mode.Relative => new MultiLineText((string)("Time Mode :\t'Relative'"), "Release Time:\t" + (dropOff.UserSettings.RelativeTime.Friendly24String()), "(after Magnet has been applied)"),
                     _ => "",
                 };
             });

@@ -1,5 +1,4 @@
 using System.Collections.Frozen;
-using DallaDex.IO;
 using IxdaVel.API;
 using IxdaVel.Types;
 using LanmeDex;
@@ -26,7 +25,7 @@ public class DataValidationHelper
     const int HeaderSize = 512;
 
     public DRANOVEXDevice Device { get; private set; }
-    DRANOVEXDataType type => content.DataType;
+    VASDataType type => content.DataType;
     IPageAlignment alignment => content.Alignment;
 
     public bool HasHeader { get; private set; }

@@ -3,14 +3,13 @@ using IxdaVel.Configuration.Commands;
 using IxdaVel.ProtocolFramework;
 using IxdaVel.Types;
 using NorleRo.Classes;
+using NorleRo.Interfaces;
 using NorleRo.Logging;
 using SelreTra;
 using NorleRo.CleanUp;
 using NorleRo.Linq;
-using static SelreTra.Protocol.Types.CollarListItem.Types.FormattedChipId;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
 using NorleRo.Types;
-using IxdaVel.Communication.Events;
 using IxdaVel.API;
 
 namespace IxdaVel.Communication;
@@ -58,7 +57,7 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
         var protocol = Run(
                         SetupCommand(cmd),
                         ReceivePacketHeaderACK(cmd, PCK_ACK_TIMOUT, 5, out var recieveSize),
-                        ForwardOutput(ReceiveDataWithCRC(recieveSize, PCK_ACK_TIMOUT), out var output)
+                        ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(recieveSize, PCK_ACK_TIMOUT), out var output)
                        ).SetOutput(output).Named("Read DeviceList");
 
         return protocol;
@@ -84,21 +83,21 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
     #endregion
 
     #region Device Schedule
-    public ReadProtocol ReadSchedule(DRANOVEXScheduleType type, bool isUser)
+    public ReadProtocol ReadSchedule(VASScheduleType type, bool isUser)
     {
         var cmd = commands.ReadSchedule(type, isUser);
 
         var protocol = Run(
                 SetupCommand(cmd),
                 ReceivePacketHeaderACK(cmd, ACKNLOWLEDGE_TIMEOUT, 3, out var scheduleLength),
-                ForwardOutput(ReceiveDataWithCRC(scheduleLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out var schedule)
+                ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(scheduleLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out var schedule)
                ).Named($"Read {type} Schedule BLE")
                 .SetOutput(schedule);
         return protocol;
     }
 
 
-    public Protocol WriteSchedule(ByteArray schedule, DRANOVEXScheduleType type, bool isUser)
+    public Protocol WriteSchedule(ByteArray schedule, VASScheduleType type, bool isUser)
     {
         var cmd = commands.WriteSchedule((byte[])schedule, type, isUser);
 
@@ -116,7 +115,7 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
     #region Device Data
     const int MAX_SECTORS = 32;
     const int SECTOR_SIZE = 1056;
-    public Protocol ReadData(DRANOVEXDataType dataType, int startSector, int amountPackets, Action<ByteArray> forwardOutput)
+    public Protocol ReadData(VASDataType dataType, int startSector, int amountPackets, Action<ByteArray> forwardOutput)
     {
         var cmd = commands.ReadData(dataType, startSector, amountPackets);
 

@@ -48,7 +48,7 @@ namespace IxdaVel.Communication
             ).Named("Read Parameter RF").SetOutput(output);
         }
 
-        public ReadProtocol ReadSchedule(DRANOVEXScheduleType type, bool IsUser)
+        public ReadProtocol ReadSchedule(VASScheduleType type, bool IsUser)
         {
             ByteArray cmd = commands.ReadSchedule(type, IsUser);
 
@@ -59,7 +59,7 @@ namespace IxdaVel.Communication
             ).Named($"Read {type} Schedule RF").SetOutput(output);
         }
 
-        public Protocol WriteSchedule(ByteArray scheduleArray, DRANOVEXScheduleType scheduleType, bool isUser)
+        public Protocol WriteSchedule(ByteArray scheduleArray, VASScheduleType scheduleType, bool isUser)
         {
             var batches = ParameterBatcher.Batch(scheduleArray, PACKETSIZE);
             // packetNo is captured by the lambda and increments at construction, so batches must
@@ -125,14 +125,14 @@ namespace IxdaVel.Communication
             packetNo = 0;
 
             var protocol = new DynamicProtocol(first);
-            protocol.Add(
+            protocol.AddRange(
                 batches.Select(commandConstructor)
             );
 
             return protocol.Named("Write Parameter RF");
         }
 
-        public Protocol ReadData(DRANOVEXDataType dataType, int startSector, int amountSectors, Action<ByteArray> forwardOutput)
+        public Protocol ReadData(VASDataType dataType, int startSector, int amountSectors, Action<ByteArray> forwardOutput)
         {
             return ProtocolBuilders.Execute(async handle =>
             {

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using IxdaVel.Communication;
 using IxdaVel.Communication.ErrorHandling;
 using NorleRo.Classes;
+using NorleRo.Interfaces;
 using NorleRo.Threading;
 using NorleRo.Types;
 using FTD2XX_NET;
@@ -74,7 +75,7 @@ public class ConnectedRFHandle : ActivityHandle, IProxyHandle
             return;
         }
         // Need to override, so Device is actually released
-        if (error is ITimeoutException) flagDisconnected();
+        if (error is TimeoutException) flagDisconnected();
         else FlagActive();
 
 

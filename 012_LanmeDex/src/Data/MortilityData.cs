@@ -5,8 +5,8 @@ using NorleRo.Attributes;
 namespace LanmeDex.Data
 {
     /// <summary>
-    /// Lets a subtype use an extended page layout, held in its own _data field that hides the base
-    /// one.
+    /// Lets a subtype use an extended page layout, held in its own _data field beside the base
+    /// page field fu.
     /// </summary>
     public abstract class MortilityData<TOverridePageData>:MortilityData
          where TOverridePageData : NorleRo.Classes.ByteField
@@ -18,6 +18,16 @@ namespace LanmeDex.Data
             // Requires a public parameterless constructor on the page type.
             _data = (TOverridePageData)System.Activator.CreateInstance(typeof(TOverridePageData))!;
         }
+
+        /// <summary>
+        /// The page that base.SetPage stores in fu is the extended layout too, so _data reads it.
+        /// </summary>
+        public override void SetPage(NorleRo.Classes.ByteField pagedata)
+        {
+            base.SetPage(pagedata);
+            if (pagedata is TOverridePageData page)
+                _data = page;
+        }
     }
 
     public class MortilityData : DRANOVEXData<MortilityPageData>
@@ -25,8 +35,8 @@ namespace LanmeDex.Data
         [Display("Date", "", "UTC time")]
         public System.DateTime Time
         {
-            // Reads the base page, not the subtype's _data field.
-            get { return Date.FromSeconds(_data.mortility_time); }
+            // Reads the base page fu, not the subtype's _data field.
+            get { return Date.FromSeconds(fu.mortility_time); }
         }
 
       

@@ -1,3 +1,4 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;

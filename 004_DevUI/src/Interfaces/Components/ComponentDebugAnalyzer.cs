@@ -1,7 +1,7 @@
+using IDependency = DevUI.ComponentMarkers.IDependency;
 using NorleRo.Types;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
-using NorleRo.Communication;
 using NorleRo.Generics;
 using NorleRo.Reflexion;
 using NorleRo.Reactive;

@@ -6,7 +6,6 @@ using System;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using DallaDex.Data;
-using DallaDex.FileSystem.AppFilesOld.DeviceDataContent;
 using IxdaVel.Types;
 using LanmeDex;
 using LanmeDex.Data;
@@ -63,7 +62,7 @@ namespace DevUI.UseCases.DeviceData
             }
 
         }
-        private Action<VASDeviceData> pushViews { get; } = (_) => { };
+        private Action<DRANOVEXDeviceData> pushViews { get; } = (_) => { };
         private batchTree currentBatchTree = new batchTree();
         private updateEvents Events { get; } = new updateEvents();
 
@@ -73,7 +72,7 @@ namespace DevUI.UseCases.DeviceData
             var serialized = new SerializedDataDisplayView(panel.DataDisplay.SerializedDataPanel);
             // Each display is filled on a background task so a slow decode does not block the
             // caller.
-            var asThread = new Action<IDataDisplay, VASDeviceData>((display, data) => Task.Run(() => display.DisplayDeviceData(data)));
+            var asThread = new Action<IDataDisplay, DRANOVEXDeviceData>((display, data) => Task.Run(() => display.DisplayDeviceData(data)));
             pushViews = (data) =>
             {
                 asThread(raw, data);
@@ -119,14 +118,14 @@ namespace DevUI.UseCases.DeviceData
         }
 
 
-        public void DisplayData(VASDeviceData devicedata) => pushViews(devicedata);
-        public void Display(LanmeDex.VASDevice device, IDataContent content) => Events.PageDisplay.Value = (device, content);
+        public void DisplayData(DRANOVEXDeviceData devicedata) => pushViews(devicedata);
+        public void Display(LanmeDex.DRANOVEXDevice device, IDataContent content) => Events.PageDisplay.Value = (device, content);
         private class updateEvents
         {
             /// <summary>
             /// Starts with an undefined device and empty content until Display is called.
             /// </summary>
-            public Changeable<(VASDevice, IDataContent)> PageDisplay { get; } = new((VASDevice.UNDEFINED, IDataContent.Empty));
+            public Changeable<(DRANOVEXDevice, IDataContent)> PageDisplay { get; } = new((DRANOVEXDevice.UNDEFINED, IDataContent.Empty));
             public VASDataType DataType => PageDisplay.Value.Item2.DataType;
             public Changeable<IPage> Requests { get; } = new(Page.Create(0));
         }

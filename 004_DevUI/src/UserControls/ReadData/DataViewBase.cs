@@ -4,16 +4,12 @@ using System.Collections.Generic.Extensions;
 using System.Linq;
 using DallaDex.Communication;
 using NorleRo.Interfaces;
-using DallaDex.Common;
 using NorleRo.CleanUp;
 using NorleRo.Processing;
 using NorleRo.Extensions;
-using NorleRo.FileAccess;
 using NorleRo.Types;
 using System.Reactive.Linq;
 using NorleRo.Reactive;
-using NorleRo.Patterns;
-using LanmeDex.DeviceModels.BaseTypes;
 using LanmeDex.VASDeviceData.BaseTypes;
 using System.IO;
 using NorleRo;
@@ -26,7 +22,7 @@ namespace DevUI.UserControls.ReadData
     /// </summary>
     public abstract class DataViewBase : BaseView
     {
-        protected readonly VASDeviceData dataType;
+        protected readonly DRANOVEXDeviceData dataType;
         bool isVisible = false;
         protected Action PushAction = () => { };
         protected int CurrentDataID = 0;
@@ -42,10 +38,10 @@ namespace DevUI.UserControls.ReadData
                     PushAction();
             }
         }
-        public DataViewBase(VASDeviceData dataType)
+        public DataViewBase(DRANOVEXDeviceData dataType)
             : this(dataType, new Changable<ReadDataResult_Old>())
         { }
-        public DataViewBase(VASDeviceData dataType, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request)
+        public DataViewBase(DRANOVEXDeviceData dataType, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request)
         {
             this.dataType = dataType;
             request.Subscribe((req) =>
@@ -59,7 +55,7 @@ namespace DevUI.UserControls.ReadData
             }, true)
                 .DisposeWith(this);
         }
-        public DataViewBase(VASDeviceData dataType, IEmitter<ReadDataResult_Old> request)
+        public DataViewBase(DRANOVEXDeviceData dataType, IEmitter<ReadDataResult_Old> request)
         {
             this.dataType = dataType;
             // Same filter and order as the constructor above, built as a stream pipeline.

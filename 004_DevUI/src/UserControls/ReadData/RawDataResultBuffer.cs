@@ -10,9 +10,7 @@ using DallaDex.Communication;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
-using NorleRo.Patterns;
 using NorleRo.Types;
-using DallaDex.Model;
 using DevUI.Formating;
 using DevUI.WinForms;
 
@@ -67,7 +65,7 @@ namespace DevUI.UserControls.ReadData
         /// The ID is set only after the task, so PushData ignores this buffer while processing is
         /// running.
         /// </summary>
-        public Task ProcessValue(int currentDataID, ReadDataResult_Old request, VASDataSerializer definition) =>
+        public Task ProcessValue(int currentDataID, ReadDataResult_Old request, DRANOVEXDataSerializer definition) =>
             Task.Run(() => 
             {
 
@@ -84,7 +82,7 @@ namespace DevUI.UserControls.ReadData
 
         RawDataResultBuffer buffer = new RawDataResultBuffer();
 
-        public RawDataView(IRawDataPanel panel, IPageAlignment info, VASDeviceData dataType) : base(dataType)
+        public RawDataView(IRawDataPanel panel, IPageAlignment info, DRANOVEXDeviceData dataType) : base(dataType)
         {
             this.panel = panel;
             this.info = info;

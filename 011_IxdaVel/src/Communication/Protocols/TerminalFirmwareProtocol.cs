@@ -1,10 +1,13 @@
+using IxdaVel.ProtocolFramework;
+using IxdaVel.Types;
+using NorleRo.Classes;
+using NorleRo.Interfaces;
+using NorleRo.Types;
 using System.Reactive.Linq;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
 using static IxdaVel.ProtocolFramework.ReadProtocol;
 using static IxdaVel.ProtocolFramework.ResponseChecks;
-using static IxdaVel.ProtocolFramework.ResultBuilders;
 using static NorleRo.Classes.FailableExtensions;
-using static NorleRo.Types.CollarStatusBits;
 
 namespace IxdaVel.Communication.Protocols;
 
@@ -44,7 +47,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
         .Then(
           SendDataWithCRC(RequestedParameters).Named("Sending Parameter Arguments"),
           ReceivePacketHeaderACK(cmd_str, ACKNLOWLEDGE_TIMEOUT, 5, out PacketLength),
-          ForwardOutput(
+          ProtocolBuilders.ForwardOutput(
             ReceiveDataWithCRC(PacketLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"),
             out PacketPayload
           )
@@ -121,7 +124,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
       return DIDCommand(Command)
             .Then(ReceivePacketHeaderACK(Command, ACKNLOWLEDGE_TIMEOUT, 5, out PacketLength),
-              ForwardOutput(ReceiveDataWithCRC(() => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
+              ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(() => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
             )
             .Named("Read Device List")
             .SetOutput(PacketPayload);
@@ -145,7 +148,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
         return DIDCommand(Command)
               .Then(ReceivePacketHeaderACK(Command, ACKNLOWLEDGE_TIMEOUT, 5, out PacketLength),
-                ForwardOutput(ReceiveDataWithCRC(() => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
+                ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(() => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
               )
               .Named("Read Device List")
               .SetOutput(PacketPayload);
@@ -158,11 +161,11 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
     private const int InfoSize = 512;
 
-    public Protocol WriteCollarData(uint CollarID, DRANOVEXDataType type, byte flag, ByteArray Data)
+    public Protocol WriteCollarData(uint CollarID, VASDataType type, byte flag, ByteArray Data)
     {
       // Mortality data has a fixed size and is written in a single transfer, so it never takes the
       // paged path.
-      if (type == DRANOVEXDataType.Mortality)
+      if (type == VASDataType.Mortality)
         return WriteMortalityData(CollarID, flag, Data);
 
       // A 70000-byte buffer splits into blocks of 32768, 32768 and 4464 bytes.
@@ -219,7 +222,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
       {
         host_command = Collars.Command.WRITE_COLLAR_DATA,
         collar_id = (int)CollarID,
-        data_type = (byte)DRANOVEXDataType.Mortality,
+        data_type = (byte)VASDataType.Mortality,
         start_sector = 0,
         sector_count = 8,
         collar_type = flag,
@@ -231,10 +234,10 @@ public class TerminalFirmwareProtocol : TerminalProtocol
         .Named("Write Moratlity data");
     }
 
-    public ReadProtocol ReadCollarData(uint CollarID, DRANOVEXDataType type, int pageCount)
+    public ReadProtocol ReadCollarData(uint CollarID, VASDataType type, int pageCount)
       => ReadCollarData(CollarID, type, 0, pageCount);
 
-    public ReadProtocol ReadCollarData(uint CollarID, DRANOVEXDataType type, int start, int pageCount)
+    public ReadProtocol ReadCollarData(uint CollarID, VASDataType type, int start, int pageCount)
     {
       // More than 64 sectors is more than one 32 KB transfer carries, so the read is split. The
       // split path always starts at sector 0 and does not use start.
@@ -244,11 +247,11 @@ public class TerminalFirmwareProtocol : TerminalProtocol
       return readSingleBlock(CollarID, start, pageCount, type);
     }
 
-    private ReadProtocol readSingleBlock(uint CollarID, int start, int amount, DRANOVEXDataType type)
+    private ReadProtocol readSingleBlock(uint CollarID, int start, int amount, VASDataType type)
     {
       int payload_length = amount * InfoSize;
 
-      if (type == DRANOVEXDataType.Mortality)
+      if (type == VASDataType.Mortality)
       {
         // A mortality read asks for 0 sectors but still receives the whole 4 KB region.
         start = 0; amount = 0; payload_length = _4KBlock;
@@ -269,12 +272,12 @@ public class TerminalFirmwareProtocol : TerminalProtocol
       return DIDCommand(Command)
             .Then(
               GetDIDAck(Command, ACKNLOWLEDGE_TIMEOUT),
-              ForwardOutput(ReceiveDataWithCRC(payload_length, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
+              ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(payload_length, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out PacketPayload)
             )
             .SetOutput(PacketPayload);
     }
 
-    private ReadProtocol readIn32KBlocks(uint CollarID, int amount, DRANOVEXDataType type)
+    private ReadProtocol readIn32KBlocks(uint CollarID, int amount, VASDataType type)
     {
       ByteArrayVector v = new();
       ReadProtocol protocol = new(v.Flatten);
@@ -288,7 +291,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
       for (int i = 0; i < fat32k; i++)
       {
-        IProtocolAction action = ForwardOutput(
+        IProtocolAction action = ProtocolBuilders.ForwardOutput(
           readSingleBlock(CollarID, start, 64, type),
           v.Add)
           .Named("Read Packet");
@@ -300,7 +303,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
       if (rest != 0)
       {
-        IProtocolAction action = ForwardOutput(
+        IProtocolAction action = ProtocolBuilders.ForwardOutput(
           readSingleBlock(CollarID, start, rest, type),
           v.Add)
           .Named("Read Packet");
@@ -329,7 +332,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
       return
         DIDCommand(command)
-        .Then(GetACK(command, ACKNLOWLEDGE_TIMEOUT), ForwardOutput(ReceiveDataWithCRC(InfoSize).Named("Read info Packet"), out PacketPayload))
+        .Then(GetACK(command, ACKNLOWLEDGE_TIMEOUT), ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(InfoSize).Named("Read info Packet"), out PacketPayload))
         .Named($"Read {CollarID} Collar Info")
         .SetOutput(PacketPayload)
         ;

@@ -1,3 +1,4 @@
+using LanmeDex.Qualifiers;
 using IxdaVel.Types;
 using LanmeDex.Data;
 using LanmeDex.DeviceConfiguration;
@@ -15,7 +16,7 @@ namespace LanmeDex.DeviceDataConfiguration.DataRules
         public IDeviceQualifier Qualifier { get; }
         public DRANOVEXDataSerializer Definition { get; }
 
-        public DRANOVEXDataType DataType => Definition.DataType;
+        public VASDataType DataType => Definition.DataType;
 
         public DeviceDataRule(DRANOVEXDataSerializer definition, IDeviceQualifier qualifier)
         {

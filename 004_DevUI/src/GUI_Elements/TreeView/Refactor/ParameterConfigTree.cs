@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Subjects;
-using DebugHelper;
 using DevUI.Formating;
-using DevUI.Interface_Extensions;
 using LanmeDex.Data;
-using LanmeDex.Flags;
 using LanmeDex.Types;
 using NorleRo.Linq;
 using NorleRo.Reactive;
