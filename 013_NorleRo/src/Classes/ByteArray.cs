@@ -6,8 +6,20 @@ namespace NorleRo.Classes;
 
 [Serializable]
 [DebuggerDisplay( "{DebuggerDisplay()}" )]
-public struct ByteArray
+[System.Runtime.CompilerServices.CollectionBuilder( typeof( ByteArray ), nameof( FromSpan ) )]
+public struct ByteArray : IEnumerable<byte>
 {
+	/// <summary>
+	/// Builds the array a collection expression such as [0x01, 0x02] names.
+	/// </summary>
+	public static ByteArray FromSpan( ReadOnlySpan<byte> bytes ) => new ByteArray( bytes.ToArray( ) );
+
+	/// <summary>
+	/// Enumerates a copy of the bytes.
+	/// </summary>
+	public IEnumerator<byte> GetEnumerator( ) => ( (IEnumerable<byte>)data.ToArray( ) ).GetEnumerator( );
+	System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator( ) => GetEnumerator( );
+
 	public static Failable<ByteArray> FromBase64( string value )
 	{
 		try
@@ -181,6 +193,11 @@ public struct ByteArray
 
 public static class ByteArrayExtensions
 {
+	/// <summary>
+	/// Appends one byte; ByteArray is a value, so the variable gets the longer array.
+	/// </summary>
+	public static void Add( this ref ByteArray self, byte value ) => self = ByteArray.Concat( self, new ByteArray( new[] { value } ) );
+
 	public static DateOnly ToDateOnly( this ByteArray self )
 	{
 		try
