@@ -53,7 +53,7 @@ namespace IxdaVel
             {
                 // A FTDI device that is neither a BLE nor an RF adapter throws, rather than
                 // falling back to USB.
-                if (id.DeviceType == DRANOVEXDeviceType.BLE_ADAPTER) return FTDIDispatcher_BLE;
+                if (id.DeviceType == DRANOVEXDeviceType.Bluetooth_Stick) return FTDIDispatcher_BLE;
                 if (id.DeviceType == DRANOVEXDeviceType.RF_ADAPTER) return FTDIDispatcher_RF;
                 else throw new NotSupportedException($"{id.DeviceType}: not a valid FTDI Handle");
             }
@@ -76,7 +76,7 @@ namespace IxdaVel
             // Registering the adapter's many-to-one dispatcher during identification means
             // GetDispatcher finds it later by CommIdentifier; the ContainsKey check stops
             // duplicates when a port is scanned again.
-            if (deviceType == DRANOVEXDeviceType.BLE_ADAPTER && !ManyToOneDispatcher.ContainsKey(commID)) ManyToOneDispatcher.Add(commID, new BluetoothDispatcher(FTDIDispatcher_BLE));
+            if (deviceType == DRANOVEXDeviceType.Bluetooth_Stick && !ManyToOneDispatcher.ContainsKey(commID)) ManyToOneDispatcher.Add(commID, new BluetoothDispatcher(FTDIDispatcher_BLE));
             else if (deviceType == DRANOVEXDeviceType.RF_ADAPTER && !ManyToOneDispatcher.ContainsKey(commID)) ManyToOneDispatcher.Add(commID, new RFMagnetDispatcher(FTDIDispatcher_RF));
 
             return new HardwareIdentifier(commID.ProductID, deviceType, commID.CommType, commID);

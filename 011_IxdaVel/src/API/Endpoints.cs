@@ -28,7 +28,7 @@ namespace IxdaVel.API
             // On BLE release transmitters, Temperature requests are read as Separation data
             // instead.
             if (deviceID.CommType == CommType.BLE
-                && deviceID.DeviceType == DRANOVEXDeviceType.ReleaseTransmitterDevice
+                && deviceID.DeviceType == DRANOVEXDeviceType.Release_Transmitter
                 && dataType == VASDataType.Temperature)
             {
                 dataType = VASDataType.Separation;

@@ -32,7 +32,7 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
     public static BLEConnectProtocols Connection { get; } = new BLEConnectProtocols();
     public static BluetoothFirmwareUpdate Firmware { get; } = new BluetoothFirmwareUpdate();
 
-    public override CommType CommType => CommType.Bluetooth;
+    public override CommType CommType => CommType.BLE;
 
 
     RFProtcols rfProtocols = new RFProtcols();

@@ -32,7 +32,7 @@ public class DataPacketDefintion : IOptional
     /// </summary>
     public static DataPacketDefintion GetPacketSize(CommType commType)
     {
-        if (commType == CommType.Bluetooth) return BLE;
+        if (commType == CommType.BLE) return BLE;
         return Default;
     }
 

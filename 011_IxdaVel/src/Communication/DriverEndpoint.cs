@@ -30,7 +30,7 @@ namespace IxdaVel.Communication
         {
             // Only RF and Bluetooth devices take a connect sequence. Every other comm type gets a
             // NotSupported token.
-            if (deviceID.CommType != CommType.RF && deviceID.CommType != CommType.Bluetooth)
+            if (deviceID.CommType != CommType.UHF && deviceID.CommType != CommType.BLE)
                 return notSupported(deviceID, "Connect");
             // The counter is static and shared by all endpoints, so connect token names stay
             // unique for the whole process.

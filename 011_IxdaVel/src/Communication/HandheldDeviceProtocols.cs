@@ -12,7 +12,7 @@ namespace IxdaVel.Communication {
         /// </summary>
         HTTCollarCommands commands;
 
-        public override CommType CommType => CommType.Handheld;
+        public override CommType CommType => CommType.Terminal;
 
         /// <summary>
         /// This field hides the base 500 ms property, so code in this class waits 250 ms.

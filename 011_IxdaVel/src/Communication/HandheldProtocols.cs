@@ -21,7 +21,7 @@ namespace IxdaVel.Communication {
         /// <summary>
         /// Matches on either the handheld transport or the terminal device type.
         /// </summary>
-        public override bool Supports(HardwareIdentifier type) => type.CommType == CommType.Handheld || type.DeviceType == DRANOVEXDeviceType.HandheldTransceiver;
+        public override bool Supports(HardwareIdentifier type) => type.CommType == CommType.Terminal || type.DeviceType == DRANOVEXDeviceType.HandheldTransceiver;
 
         /// <summary>
         /// Hides the base property with 250 ms for this class's own protocols.

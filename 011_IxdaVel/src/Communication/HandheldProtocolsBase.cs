@@ -13,7 +13,7 @@ namespace IxdaVel.Communication {
 
         readonly TerminalCommandBase commands;
 
-        public override CommType CommType => CommType.Handheld;
+        public override CommType CommType => CommType.Terminal;
 
         protected override uint ACKNLOWLEDGE_TIMEOUT => 500;
 

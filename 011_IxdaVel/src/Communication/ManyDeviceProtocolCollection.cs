@@ -14,6 +14,6 @@ namespace IxdaVel.Communication {
         /// Reports Unknown because the concrete transport is decided by the collection GetProtocols
         /// returns.
         /// </summary>
-        public override CommType CommType => CommType.Unknown;
+        public override CommType CommType => CommType.UNDEFINED;
     }
 }

@@ -22,7 +22,7 @@ namespace IxdaVel.Communication
 
         private readonly RFCommands commands = new RFCommands();
 
-        public override CommType CommType => CommType.RF;
+        public override CommType CommType => CommType.UHF;
 
         public ReadProtocol ReadParameter(byte[] RequestedParameters)
         {

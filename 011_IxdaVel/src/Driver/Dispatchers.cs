@@ -17,12 +17,12 @@ internal static class Dispatchers
     {
         // A device of comm type RF whose comm identifier is USB goes to the USB dispatcher, before
         // any of the checks below.
-        if (id.CommIdentifier.CommType == CommType.USB && id.CommType == CommType.RF)
+        if (id.CommIdentifier.CommType == CommType.USB && id.CommType == CommType.UHF)
             return USBDispatcher;
 
         if (id.CommType == CommType.FTDI)
         {
-            if (id.DeviceType == DRANOVEXDeviceType.BLE_ADAPTER)     return FTDIDispatcher_BLE;
+            if (id.DeviceType == DRANOVEXDeviceType.Bluetooth_Stick)     return FTDIDispatcher_BLE;
             if (id.DeviceType == DRANOVEXDeviceType.RF_ADAPTER) return FTDIDispatcher_RF;
             // FTDI devices must be either BLE or RFMagnet. Any other device type throws instead of
             // returning a Failable.
@@ -31,9 +31,9 @@ internal static class Dispatchers
 
         return id.CommType switch {
             CommType.USB        => USBDispatcher,
-            CommType.RF         => RF_Dispatcher,           // FTDI port for RF Anh/DG2.
+            CommType.UHF         => RF_Dispatcher,           // FTDI port for RF Anh/DG2.
             CommType.BLE        => BLE_Dispatcher,          // FTDI port for Android.
-            CommType.Serial     => SerialDispatcher,        // Internal UART
+            CommType.SerialPort     => SerialDispatcher,        // Internal UART
             _                   => USBDispatcher
         };
     }

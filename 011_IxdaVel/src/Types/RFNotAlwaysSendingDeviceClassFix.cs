@@ -17,7 +17,7 @@ public sealed class RFNotAlwaysSendingDeviceClassFix
             }
         }
 
-        return DRANOVEXDeviceType.DRANOVEXUndefined;
+        return DRANOVEXDeviceType.UNDEFINED;
     }
 
     public static ByteArray SetType(DRANOVEXDeviceType type, bool bootloaderFlag = false)
@@ -36,7 +36,7 @@ public sealed class RFNotAlwaysSendingDeviceClassFix
     private static ByteList SetType(DRANOVEXDeviceType type)
     {
         // Undefined types and unsupported RF types both produce two zero bytes.
-        if (type == DRANOVEXDeviceType.DRANOVEXUndefined)
+        if (type == DRANOVEXDeviceType.UNDEFINED)
         {
             return new(2);
         }

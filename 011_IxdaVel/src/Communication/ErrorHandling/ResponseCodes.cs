@@ -118,7 +118,7 @@ namespace IxdaVel.Communication.ErrorHandling
 
         public static string Interpret(byte response, HardwareIdentifier device)
         {
-            if(device.DeviceType == DRANOVEXDeviceType.Terminal)
+            if(device.DeviceType == DRANOVEXDeviceType.Handheld_Terminal)
             {
                 // The bootloader and the firmware reuse the same byte values for different
                 // meanings, so the running mode has to be checked first.

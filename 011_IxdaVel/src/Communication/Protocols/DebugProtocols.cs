@@ -38,7 +38,7 @@ namespace IxdaVel.Communication.Protocols
             {
                 cmd.Set(command.CommandLength, 1, 0xD0);
             }
-            else if(device.DeviceType == DRANOVEXDeviceType.Terminal)
+            else if(device.DeviceType == DRANOVEXDeviceType.Handheld_Terminal)
             {
                 cmd.Set(command.CommandLength, 1, 0x10);
             }
@@ -64,7 +64,7 @@ namespace IxdaVel.Communication.Protocols
         /// </summary>
         static command[] CommandMap = [
            (DRANOVEXDeviceType.URG_UHF_Terminal, 0xDF, 11),
-           (DRANOVEXDeviceType.Terminal, 0xDF, 11),
+           (DRANOVEXDeviceType.Handheld_Terminal, 0xDF, 11),
                     ((DRANOVEXDeviceType)0x0107, 0xDF,  7)
         ];
 

@@ -20,7 +20,7 @@ namespace IxdaVel.Communication.Protocols
         {
             // Only a release transmitter on the bootloader link gets the bootloader protocols;
             // every other identifier, including a base station, gets the normal ones.
-            if(((DeviceIdentifier)deviceID).DeviceType == DRANOVEXDeviceType.RELEASE_TRANSMITTER)
+            if(((DeviceIdentifier)deviceID).DeviceType == DRANOVEXDeviceType.Release_Transmitter)
             {
                 if (((DeviceIdentifier)deviceID).CommType == CommType.VCPB) return new _bootloaderProtocols();
                 else return new _RTTProtocols();
@@ -33,7 +33,7 @@ namespace IxdaVel.Communication.Protocols
         /// listed.
         /// </summary>
         public override bool Supports(HardwareIdentifier type) =>
-            ((DeviceIdentifier)type).DeviceType == DRANOVEXDeviceType.RELEASE_TRANSMITTER ||
+            ((DeviceIdentifier)type).DeviceType == DRANOVEXDeviceType.Release_Transmitter ||
             ((DeviceIdentifier)type).DeviceType == DRANOVEXDeviceType.VAST_BASE;
 
 

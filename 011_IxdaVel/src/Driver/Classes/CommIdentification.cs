@@ -50,7 +50,7 @@ namespace IxdaVel.Driver.Classes;
                 DRANOVEXProduct.HandheldTerminalController or
                 DRANOVEXProduct.HandheldTerminal2013_Bootloader => DRANOVEXDeviceType.HandheldTerminalIDOverride,
                 DRANOVEXProduct.LinkManager => DRANOVEXDeviceType.LinkManagerIDOverride,
-                _ => DRANOVEXDeviceType.Unknown
+                _ => DRANOVEXDeviceType.UNDEFINED
             };
 
             return result;

@@ -18,7 +18,7 @@ namespace IxdaVel.Driver.CommHandles
         /// The base identifier uses id 0 and an INVALID device type. The comm type is forced to
         /// DEBUG on the inner CommIdentifier so it routes to the debug dispatcher.
         /// </summary>
-        public DebugIdentifier() : base(0, DRANOVEXDeviceType.INVALID, CommType.DEBUG, new CommIdentifier())
+        public DebugIdentifier() : base(0, DRANOVEXDeviceType.UNDEFINED, CommType.DEBUG, new CommIdentifier())
         {
             CommIdentifier.CommType = CommType.DEBUG;
         }

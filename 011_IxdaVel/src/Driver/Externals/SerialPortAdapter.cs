@@ -15,7 +15,7 @@ namespace IxdaVel.Driver.Externals;
 
     public class SerialPortAdapter : ICommDriver
     {
-        public CommType CommType => CommType.COM;
+        public CommType CommType => CommType.SerialPort;
 
         private readonly SynenexPortScanner portScanner = new();
         /// <summary>
@@ -31,7 +31,7 @@ namespace IxdaVel.Driver.Externals;
             var id = uint.Parse(comm.SerialNumber);
             var type = DRANOVEXDeviceType.HandheldTerminalIDOverride;
 
-            return new HardwareIdentifier(id, type, CommType.COM, comm);
+            return new HardwareIdentifier(id, type, CommType.SerialPort, comm);
         }
 
         public Failable<ICommHandle> OpenCommunication(CommIdentifier comm)
@@ -77,7 +77,7 @@ namespace IxdaVel.Driver.Externals;
                 if (device.Caption != null && device.Caption.Contains("COM") &&
                     device.TryParseSignature(out var signature))
                 {
-                    var vcDevice = new CommIdentifier(signature) { CommType = CommType.COM };
+                    var vcDevice = new CommIdentifier(signature) { CommType = CommType.SerialPort };
                     var matched = Regex.Match(device.Caption, @"COM\d+");
 
                     if (matched.Success)
