@@ -89,7 +89,7 @@ public class KeyFileVerification
         }
 
         XMLValueExtractor extractor = new XMLValueExtractor(pathkeyfile);
-        return extractor.TryGetNodeAttribute("collar", "ID", ref collarID) && extractor.TryGetNodeValue("key", ref key);
+        return extractor.TryGetNodeAttribute("collar", "ID", out collarID) && extractor.TryGetNodeValue("key", out key);
     }
 
     private Exception _fail(string msg) => new KeyfileValidationException(msg);

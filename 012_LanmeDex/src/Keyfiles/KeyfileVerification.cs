@@ -87,8 +87,8 @@ public class KeyFileVerification {
             return false;
         }
         XMLValueExtractor xmlPrsr = new(pathkeyfile);
-        return xmlPrsr.TryGetNodeAttribute("collar", "ID", ref collarID)
-            && xmlPrsr.TryGetNodeValue("key", ref key);
+        return xmlPrsr.TryGetNodeAttribute("collar", "ID", out collarID)
+            && xmlPrsr.TryGetNodeValue("key", out key);
     }
     static readonly string kittenHolder = "MIIBCgKCAQEAteICS/LlNLL//oPH8RNdRFSWOOeDitmFCnlLKB4Ocsh3kBxXlWR/fz1T/j2V9Iw39V7Y4KJacfcIqGa5iTB/6fVuocWxjbBHDklpMfy9kz63iCSRnXExSFjHyXRHVZPBUOvaEf8i7PMZmd4Y8NyPSq0Q1nV1xJnR7TsJ7h/YHEXzjOwJFXveh99xn9y0BVDGwJ7sQ1F4AvJyJNsiyxYjBETC/dPw+ogsSq17Ono8IazhkRMId4AJLzAeQG+T1QdT0jwMqzkg9z3pUrMmrhj17Sb1HY/5tWNRwiteKZbCHglyNr1iJ4cT5YNHSuzYteEDc5qU9cfUZk+hn59j0d3oLQIDAQAB";
     private RSASH1Validation rsa = new(kittenHolder);

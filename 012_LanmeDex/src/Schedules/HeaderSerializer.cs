@@ -27,7 +27,7 @@ namespace LanmeDex.Schedules
 
             // The header is cut from the front of data, and payload receives the bytes that follow
             // it.
-            var headerResult = headerSerializer.Value.DeserializeByteField<THeader>(data, ref payload);
+            var headerResult = headerSerializer.Value.DeserializeByteField<THeader>(data, out payload);
             if (headerResult.Failed(out var error))
                 return error;
 

@@ -73,7 +73,7 @@ namespace LanmeDex.Schedules
         /// </summary>
         private (THeader header, List<TSequence> Sequences) deserialize(ByteArray input, out ByteArray tail)
         {
-            var header = headerSerializer.Value.DeserializeByteField<THeader>(input, ref input);
+            var header = headerSerializer.Value.DeserializeByteField<THeader>(input, out input);
 
             var expSize = header.Value.AmountSequences * ruleSerializer.Value.ItemLength;
 
@@ -94,7 +94,7 @@ namespace LanmeDex.Schedules
             // item is read short.
             while (input.Length > 0)
             {
-                rules.Add(ruleSerializer.Value.DeserializeByteField<TSequence>(input, ref input));
+                rules.Add(ruleSerializer.Value.DeserializeByteField<TSequence>(input, out input));
             }
 
             return (header, rules);

@@ -24,7 +24,7 @@ public class Magnitude : IHasName
     public static bool TryGet(string name, out Magnitude? foundUnit)
     {
         foundUnit = null;
-        bool found = parser.Search(name, ref foundUnit);
+        bool found = parser.Search(name, out foundUnit);
         if (found)
             foundUnit = Get(name);
         return found;

@@ -85,7 +85,7 @@ public static class ParamType {
         /// The expression body builds a new Lazy on every read, so each access makes a new
         /// serializer using the current Length.
         /// </summary>
-        private System.Lazy<ParameterNumberSerializer> _numbers => new(new ParameterNumberSerializer(unsigned:false, length:this.Length));
+        private System.Lazy<ParameterNumberSerializer> _numbers => new(new ParameterNumberSerializer(isSinged:true, length:this.Length));
 
         public ParameterNumberSerializer NumberSerializer => _numbers.Value;
 
@@ -208,7 +208,7 @@ public static class ParamType {
         /// </summary>
         public override int Length { get; set; } = 4;
 
-        IConvertable<ByteArray,int> numberSerializer = new ParameterNumberSerializer(unsigned:false,length:4).Intermediate;
+        IConvertable<ByteArray,int> numberSerializer = new ParameterNumberSerializer(isSinged:true,length:4).Intermediate;
     }
 
     public class TimeZone : NotImplementedSerializer {
@@ -292,7 +292,7 @@ public static class ParamType {
             // byte; codes not in the enum give None.
             var arr = array.Take(2).Edit().Reverse();
             var val = arr[0] << 8 | arr[1];
-            if (val.IsDefined<NorleRo.Types.DRANOVEXDeviceType>()) {
+            if (Enums.IsDefined<NorleRo.Types.DRANOVEXDeviceType>(val)) {
                 return (DRANOVEXDeviceType) val;
             }
             else {

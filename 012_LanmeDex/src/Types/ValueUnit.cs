@@ -29,7 +29,7 @@ public class ValueUnit : IHasName
     public static bool TryGet(string name, out ValueUnit?foundUnit)
     {
         foundUnit = null;
-        bool found = parser.Search(name, ref foundUnit);
+        bool found = parser.Search(name, out foundUnit);
         if(found)
             foundUnit = Get(name);
         return found;

@@ -1,0 +1,81 @@
+using LanmeDex.Data;
+using LanmeDex.Types;
+using NorleRo.Classes;
+
+namespace FrontEndApps.Tests.LanmeDex;
+
+/// <summary>
+/// Device data pages read and written the way the data serializers do it: the page layout's
+/// ByteFieldCtor fills a fresh page from the bytes and the data object takes it through SetPage;
+/// writing reads the page back through GetPage.
+/// </summary>
+public class DataPageTests
+{
+    static TData Read<TData, TPage>(byte[] bytes) where TData : DRANOVEXData, new() where TPage : ByteField
+    {
+        var ctor = ByteField.CreateConstructor<TPage>().Value;
+        var page = ctor.CreateNew();
+        ctor.Setter(bytes, page);
+        var data = new TData();
+        data.SetPage(page);
+        return data;
+    }
+
+    static byte[] Write<TPage>(DRANOVEXData data) where TPage : ByteField
+    {
+        data.SerializeProperties();
+        return ByteField.CreateConstructor<TPage>().Value.Serializer(data.GetPage());
+    }
+
+    static byte[] DropOffRecord(byte status)
+    {
+        var bytes = new byte[12];
+        bytes[2] = status;
+        bytes[4] = 60;               // relative time field: 60 s
+        bytes[8] = 0x10; bytes[9] = 0x0E; // absolute time field: 3600 s
+        return bytes;
+    }
+
+    [Theory]
+    [InlineData(0x40)] // relative timer, fired by radio command
+    [InlineData(0x50)] // relative timer, fired by the relative timer
+    public void DropOffTimesAreRuntimesOnlyForARelativeTimerFiredByRadioOrTimer(byte status)
+    {
+        var drop = Read<DropOffData, DropOffPageData>(DropOffRecord(status));
+
+        Assert.Equal(new RelativeDropTime(TimeSpan.FromSeconds(60), TimeSpan.FromSeconds(3600)), drop.DropOff);
+    }
+
+    [Theory]
+    [InlineData(0x48)] // relative timer, fired by the absolute timer
+    [InlineData(0x20)] // absolute timer
+    public void DropOffTimesAreDatesOtherwise(byte status)
+    {
+        var drop = Read<DropOffData, DropOffPageData>(DropOffRecord(status));
+
+        Assert.Equal(new AbsoluteDropTime(Date.FromSeconds(60), Date.FromSeconds(3600)), drop.DropOff);
+    }
+
+    [Fact]
+    public void EightByteMortalityPageReadsItsStatusByte()
+    {
+        var bytes = new byte[] { 0x00, 0x00, 0x0E, 0x10, 0x05, 0, 0, 0 };
+        var mortality = Read<MortilityData_8Byte, MortilityPageData_8Byte>(bytes);
+
+        Assert.Equal(Date.FromSeconds(3600), mortality.Time);
+        Assert.Equal(5, mortality.MortalityStatus);
+        Assert.Equal(bytes, Write<MortilityPageData_8Byte>(mortality));
+
+        mortality.MortalityStatus = 7;
+        Assert.Equal(new byte[] { 0x00, 0x00, 0x0E, 0x10, 0x07, 0, 0, 0 }, Write<MortilityPageData_8Byte>(mortality));
+    }
+
+    [Fact]
+    public void MortalityPagesAreAlignedToTheSectorSizeTheirLayoutDeclares()
+    {
+        var alignment = IPageAlignment.GetAlignment(typeof(MortilityData)).Value;
+
+        Assert.Equal(4096, alignment.PageSize);
+        Assert.Equal(4, alignment.DataSize);
+    }
+}
