@@ -9,7 +9,6 @@ using NorleRo;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
-using NorleRo.Serialization;
 using NorleRo.Tracing;
 using NorleRo.Types;
 

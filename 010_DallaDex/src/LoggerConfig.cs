@@ -1,7 +1,6 @@
 using Serilog;
 using NorleRo.Logging;
 using NorleRo.Logging.Tracing;
-using NorleRo.Logging.Tracing.Options;
 using NorleRo;
 using NorleRo.SourceGenerators;
 using NorleRo.Interfaces;

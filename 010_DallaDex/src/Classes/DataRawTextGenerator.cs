@@ -1,5 +1,4 @@
 using LanmeDex.Data;
-using LanmeDex.Layouts;
 using NorleRo.Classes;
 using NorleRo.Formating;
 using NorleRo.Formatters;
@@ -40,7 +39,7 @@ namespace DallaDex.Classes
         /// <summary>
         /// Content is only built when DisplayTitles is set.
         /// </summary>
-        protected override string generateDataContent(VASDeviceData input)
+        protected override string generateDataContent(DRANOVEXDeviceData input)
         {
             if (DisplayTitles)
             {
@@ -50,7 +49,7 @@ namespace DallaDex.Classes
             return "Not Implemented";
         }
 
-        private string generateWithTitles(VASDeviceData input)
+        private string generateWithTitles(DRANOVEXDeviceData input)
         {
             return "NOT IMPLEMENTED";
         }

@@ -1,9 +1,5 @@
 using LanmeDex;
 using LanmeDex.Data;
-using LanmeDex.Layouts;
-using LanmeDex.Layouts.LayoutParts;
-using LanmeDex.Layouts.LayoutParts.ValueList;
-using LanmeDex.Settings.Operations;
 using NorleRo.Classes;
 using NorleRo.StringFormating;
 using DallaDex.Communication;
@@ -15,9 +11,9 @@ using NorleRo.Types;
 namespace DallaDex.Classes;
 
 
-public abstract class DataTextGeneratorBase : TextGenerator<VASDeviceData>
+public abstract class DataTextGeneratorBase : TextGenerator<DRANOVEXDeviceData>
 {
-    protected abstract string generateDataContent(VASDeviceData input);
+    protected abstract string generateDataContent(DRANOVEXDeviceData input);
 
     public override string FileName => "Data Content";
 
@@ -29,7 +25,7 @@ public abstract class DataTextGeneratorBase : TextGenerator<VASDeviceData>
     /// Sealed so every subclass gets the same header layout. When the header is off, only the
     /// content is returned, with no blank separator line.
     /// </summary>
-    public sealed override string GenerateText(VASDeviceData input)
+    public sealed override string GenerateText(DRANOVEXDeviceData input)
     {
         if (!GenerateHeader)
             return generateDataContent(input);
@@ -43,7 +39,7 @@ public abstract class DataTextGeneratorBase : TextGenerator<VASDeviceData>
     }
 
     /// <summary>
-    /// Static header for callers without a VASDeviceData. It uses the device type's friendly name
+    /// Static header for callers without a DRANOVEXDeviceData. It uses the device type's friendly name
     /// rather than the DeviceName hook.
     /// </summary>
     public static string Header(DRANOVEXDevice device, string DataName)
@@ -73,7 +69,7 @@ public abstract class DataTextGeneratorBase : TextGenerator<VASDeviceData>
     /// DeviceName and TypeName are replaceable hooks, so callers can change how the device and data
     /// type are worded without subclassing.
     /// </summary>
-    protected virtual string generateHeader(VASDeviceData input)
+    protected virtual string generateHeader(DRANOVEXDeviceData input)
     {
         var id = input.Owner;
 
@@ -105,7 +101,7 @@ public class DataTextGenerator : DataTextGeneratorBase
         return $"{value}";
     }
 
-    protected override string generateDataContent(VASDeviceData data)
+    protected override string generateDataContent(DRANOVEXDeviceData data)
     {
         return "NOT IMPLEMENTED";
     }

@@ -2,8 +2,6 @@ using Microsoft.Win32;
 using static DallaDex.Classes.ProxyConnect;
 using IxdaVel.API;
 using IxdaVel.Communication;
-using IxdaVel.Endpoints;
-using IxdaVel.Sessions;
 using LanmeDex;
 using NorleRo;
 using NorleRo.Classes;

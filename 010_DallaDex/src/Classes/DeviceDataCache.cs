@@ -15,7 +15,7 @@ namespace DallaDex.Classes;
 /// </summary>
 public class DeviceDataCache
 {
-    private readonly Cache<IDeviceIdentifier, ICache<VASDataType, IPage, VASDeviceData>> localCache = new();
+    private readonly Cache<IDeviceIdentifier, ICache<VASDataType, IPage, DRANOVEXDeviceData>> localCache = new();
     /// <summary>
     /// True only when the device, the data type and every page in the requested range are all
     /// cached.
@@ -36,7 +36,7 @@ public class DeviceDataCache
     /// Returns false and leaves data null unless the whole page range is cached and the page cache
     /// yields a value.
     /// </summary>
-    public bool TryGetRequest(IDeviceIdentifier device, Data.DataRequestToken request, out VASDeviceData data)
+    public bool TryGetRequest(IDeviceIdentifier device, Data.DataRequestToken request, out DRANOVEXDeviceData data)
     {
         data = null;
         if (localCache.TryGet(device, out var deviceCache))
@@ -63,12 +63,12 @@ public class DeviceDataCache
     /// Creates the per-device and per-type levels on first use, so Update never fails on an unseen
     /// device or type.
     /// </summary>
-    public void Update(VASDeviceData data)
+    public void Update(DRANOVEXDeviceData data)
     {
         var device = data.Owner;
         if (!localCache.TryGet(data.Owner, out var deviceCache))
         {
-            deviceCache = new Cache<VASDataType, IPage, VASDeviceData>();
+            deviceCache = new Cache<VASDataType, IPage, DRANOVEXDeviceData>();
             localCache.Update(data.Owner, deviceCache);
         }
         if (!deviceCache.TryGet(data.DataType, out var pagecache))
@@ -88,7 +88,7 @@ public class DeviceDataCache
     /// <summary>
     /// Pages are held in a TimedDictionary keyed by page number.
     /// </summary>
-    private class pageCache : ICache<IPage, VASDeviceData>
+    private class pageCache : ICache<IPage, DRANOVEXDeviceData>
     {
         public LanmeDex.DRANOVEXDevice Owner { get; init; }
         private TimedDictionary<int, DataPage> localCache { get; } = new();
@@ -108,7 +108,7 @@ public class DeviceDataCache
             return true;
         }
 
-        public bool TryGet(IPage page, out VASDeviceData value)
+        public bool TryGet(IPage page, out DRANOVEXDeviceData value)
         {
             value = null;
             // Rejects empty or negative ranges before any lookup, unlike CacheHit.
@@ -127,10 +127,10 @@ public class DeviceDataCache
             value = null;
             return false;
         }
-        public void Update(VASDeviceData data)
+        public void Update(DRANOVEXDeviceData data)
         {
         }
-        public void Update(IPage key, VASDeviceData value)
+        public void Update(IPage key, DRANOVEXDeviceData value)
         {
             Update(value);
         }

@@ -2,7 +2,6 @@ using DallaDex.Configuration.Devices;
 using DallaDex.Exceptions;
 using IxdaVel;
 using IxdaVel.API;
-using IxdaVel.Endpoints;
 using IxdaVel.Types;
 using LanmeDex;
 using NorleRo;

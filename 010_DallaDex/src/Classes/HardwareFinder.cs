@@ -1,6 +1,5 @@
 using DallaDex.Exceptions;
 using IxdaVel.API;
-using IxdaVel.Endpoints;
 using NorleRo;
 using NorleRo.Classes;
 using NorleRo.Extensions;

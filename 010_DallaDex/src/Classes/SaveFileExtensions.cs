@@ -9,7 +9,7 @@ namespace DallaDex.Classes
         /// <summary>
         /// saves the devices raw data as is in a file
         /// </summary>
-        public static bool SaveAsFile(this VASDeviceData self, FilePath path)
+        public static bool SaveAsFile(this DRANOVEXDeviceData self, FilePath path)
         {
             // The writer is disposed on every return path, including when it is invalid.
             using var writer = new FileByteWriter(path);

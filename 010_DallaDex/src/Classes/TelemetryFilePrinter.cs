@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using DallaDex.Communication;
 using LanmeDex.Data;
-using LanmeDex.Factory;
 using LanmeDex.Parameters.Parsers;
 using LanmeDex.Types;
 using NorleRo.Classes;

@@ -7,7 +7,6 @@ using LanmeDex.DeviceCommands;
 using LanmeDex.Parameters;
 using LanmeDex.Types;
 using NorleRo.Classes;
-using NorleRo.Communication;
 using NorleRo.EnumHelpers;
 using NorleRo.Interfaces;
 using NorleRo.Linq;

@@ -1,9 +1,8 @@
 using LanmeDex.Data;
 using DallaDex.Processing;
 using IxdaVel.Communication;
-using IxdaVel.VcomProtocol.Commands;
-using LanmeDex.DeviceConfiguration.DataMap;
-using LanmeDex.DeviceConfiguration.DataRules;
+using static LanmeDex.DeviceConfiguration.DataMap;
+using static LanmeDex.DeviceConfiguration.DataRules;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Types;
@@ -11,7 +10,6 @@ using System.Reactive.Linq;
 using NorleRo.Linq;
 using Serilog;
 using IxdaVel.API;
-using NorleRo.EventDispatching;
 using DallaDex.Configuration;
 using DallaDex.Data;
 

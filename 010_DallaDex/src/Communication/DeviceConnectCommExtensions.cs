@@ -16,7 +16,6 @@ using LanmeDex;
 using IxdaVel.Types;
 using System.Reactive.Disposables;
 using System.Runtime.CompilerServices;
-using LanmeDex.DeviceServices;
 using IxdaVel;
 using IxdaVel.Communication;
 using DallaDex.Processing;

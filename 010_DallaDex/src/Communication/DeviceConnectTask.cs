@@ -10,7 +10,6 @@ using NorleRo.CleanUp;
 using NorleRo.Reactive;
 using NorleRo.Types;
 using System;
-using NorleRo.Enumerations;
 
 namespace DallaDex.Communication;
 

@@ -18,7 +18,6 @@ using IxdaVel;
 using IxdaVel.Types;
 using NorleRo.Interfaces;
 
-using NorleRo.Property;
 using System.Runtime.CompilerServices;
 using NorleRo.Formatters;
 

@@ -1,6 +1,5 @@
 using LanmeDex;
 using LanmeDex.Types;
-using NorleRo.Serialization;
 using DallaDex.Data;
 using DallaDex.Communication;
 using LanmeDex.Data;

@@ -5,8 +5,6 @@ using NorleRo.Classes;
 using LanmeDex.Data;
 using IxdaVel.Communication;
 using LanmeDex.DevCommands;
-using NorleRo.Serializing;
-using LanmeDex.DevProperties;
 using DallaDex.Data;
 using IxdaVel.Types;
 using DallaDex.Classes;
@@ -19,7 +17,6 @@ using NorleRo.Generics;
 using DallaDex.Exceptions;
 using DallaDex.Configuration;
 using Serilog;
-using LanmeDex.System;
 
 namespace DallaDex.Communication
 {

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using DallaDex.Configuration.DeviceBuilders;
 using LanmeDex;
 using LanmeDex.FirmwareFiles;
-using LanmeDex.Specifications;
 
 using NorleRo.Classes;
 using NorleRo.Logging;

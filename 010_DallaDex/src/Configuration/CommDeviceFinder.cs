@@ -6,7 +6,6 @@ using LanmeDex;
 using LanmeDex.Devices;
 using NorleRo;
 using NorleRo.Classes;
-using NorleRo.Events;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;

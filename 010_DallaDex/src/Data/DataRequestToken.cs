@@ -1,4 +1,3 @@
-using IxdaVel.Data;
 using IxdaVel.Types;
 using LanmeDex.Data;
 

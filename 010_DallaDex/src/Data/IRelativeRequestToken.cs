@@ -1,7 +1,6 @@
 using DallaDex.FileSystem;
 using IxdaVel.Types;
 using LanmeDex;
-using LanmeDex.Identifiers;
 using NorleRo;
 using NorleRo.Tracing;
 using NorleRo.Types;

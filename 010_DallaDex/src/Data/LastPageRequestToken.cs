@@ -1,5 +1,4 @@
 using IxdaVel.Types;
-using LanmeDex.Device;
 
 namespace DallaDex.Data;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 
 using IxdaVel.Types;
-using LanmeDex.Collections;
 using LanmeDex.Data;
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection.Emit;
 
 using IxdaVel.Types;
-using LanmeDex.Collections;
 using LanmeDex.Data;
 using NorleRo.Interfaces;
 using NorleRo.Types.Integer;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DallaDex.FileIO;
 using LanmeDex;
-using LanmeDex.Enumerations;
 using NorleRo;
 using NorleRo.Classes;
 using NorleRo.FileSystem;

@@ -1,7 +1,5 @@
 using System.Threading.Channels;
 using NorleRo.CleanUp;
-using NorleRo.Connections;
-using NorleRo.Serialization;
 using NorleRo.Threading;
 using NorleRo.Tracing;
 

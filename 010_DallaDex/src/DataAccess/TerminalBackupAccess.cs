@@ -7,7 +7,7 @@ using NorleRo.Tracing;
 using NorleRo.Types;
 using DeviceType = LanmeDex.DRANOVEXDevice;
 using DallaDex.Configuration.DeviceBuilders;
-using IxdaVel.Communication.Protocols.TerminalFirmwareProtocol;
+using static IxdaVel.Communication.Protocols.TerminalFirmwareProtocol;
 using DallaDex.FileIO;
 using IxdaVel.Types;
 using DallaDex.Processing;

@@ -1,7 +1,6 @@
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Linq;
-using NorleRo.Patterns;
 
 namespace DallaDex.DataValidation;
 

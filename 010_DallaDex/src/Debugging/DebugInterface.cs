@@ -7,7 +7,6 @@ using NorleRo.Reactive;
 using NorleRo.Types;
 using DallaDex.Configuration.DeviceLists;
 using NorleRo.Reflexion;
-using NorleRo.Patterns;
 
 namespace DallaDex.Debugging;
 

@@ -4,7 +4,6 @@ using DallaDex.Configuration.DeviceBuilders;
 using DallaDex.Processing;
 using LanmeDex;
 using LanmeDex.Qualifiers;
-using LanmeDex.Qualifiers.DeviceQualifiers;
 using NorleRo.Classes;
 using NorleRo.Tracing;
 using NorleRo.Types;

@@ -1,5 +1,3 @@
-using NorleRo.IO;
-using NorleRo.Serializing;
 using NorleRo.Linq;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeDex;
-using LanmeDex.Application;
 using LanmeDex.Data;
 using LanmeDex.Serialization;
 using LanmeDex.Types;

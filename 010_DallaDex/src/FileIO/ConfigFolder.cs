@@ -1,4 +1,3 @@
-using NorleRo.IO;
 
 namespace DallaDex.FileIO
 {

@@ -1,8 +1,5 @@
 using NorleRo.Classes;
 using NorleRo.Reactive;
-using NorleRo.ExceptionHandling;
-using NorleRo.IO;
-using NorleRo.Serializing;
 using Serilog;
 using NorleRo.Interfaces;
 

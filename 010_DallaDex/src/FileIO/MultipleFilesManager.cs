@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using NorleRo.Attributes;
-using NorleRo.EF;
 using NorleRo.Extensions;
 using NorleRo.Reactive;
 

@@ -8,7 +8,6 @@ using NorleRo;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Types;
-using LanmeDex.Data.Id;
 using LanmeDex.Serialization;
 
 namespace DallaDex.FileIO

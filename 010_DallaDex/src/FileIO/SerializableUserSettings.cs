@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NorleRo.EF;
 using NorleRo.Types;
 
 namespace DallaDex.FileIO

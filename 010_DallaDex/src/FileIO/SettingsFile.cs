@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Security.Cryptography;
 using DallaDex.FileSystem;
 using LanmeDex.Types;
-using LanmeDex.Types.FileSystem;
 using NorleRo.CleanUp;
 using NorleRo.Extensions;
 using NorleRo.FileSystem;

@@ -1,4 +1,3 @@
-using NorleRo.EF;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
 using NorleRo.Types;

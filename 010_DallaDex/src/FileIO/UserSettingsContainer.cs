@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DallaDex.FileIO;
 using NorleRo.Attributes;
-using NorleRo.EF;
 using NorleRo.Interfaces;
 using NorleRo.Types;
 

@@ -1,5 +1,4 @@
 using NorleRo.Attributes;
-using NorleRo.EF;
 using NorleRo.Interfaces;
 using NorleRo.Types;
 

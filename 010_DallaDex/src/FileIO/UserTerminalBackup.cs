@@ -2,7 +2,7 @@ using DallaDex.Communication;
 using DallaDex.Configuration;
 using DallaDex.Processing;
 using IxdaVel.API;
-using IxdaVel.Communication.Protocols.TerminalFirmwareProtocol;
+using static IxdaVel.Communication.Protocols.TerminalFirmwareProtocol;
 using IxdaVel.ProtocolFramework;
 using IxdaVel.Types;
 using LanmeDex;

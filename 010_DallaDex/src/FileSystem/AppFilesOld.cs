@@ -3,12 +3,9 @@ using System.IO.Pipes;
 using System.Text.Json;
 using DallaDex.FileSystem;
 using LanmeDex.Data;
-using LanmeDex.ModelUse;
-using LanmeDex.Telemetries;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
-using NorleRo.ReadWrite;
 using static System.Net.Mime.MediaTypeNames;
 using System.Reflection.Metadata;
 

@@ -1,14 +1,12 @@
 using System;
 using System.IO;
 using LanmeDex.Data;
-using LanmeDex.ModelUse;
 using NorleRo.Extensions;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
-using NorleRo.Placeholders;
 using NorleRo.Reactive;
 using NorleRo.Reflexion;
 

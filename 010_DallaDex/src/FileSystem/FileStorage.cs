@@ -8,7 +8,6 @@ using NorleRo.FileSystem;
 using NorleRo.Interfaces;
 using NorleRo.JSON;
 using NorleRo.Linq;
-using NorleRo.Reurns;
 
 namespace DallaDex.FileSystem;
 

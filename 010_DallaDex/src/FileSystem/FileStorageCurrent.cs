@@ -4,7 +4,6 @@ using LanmeDex.Data;
 using NorleRo.Extensions;
 using NorleRo.FileSystem;
 using NorleRo.Linq;
-using NorleRo.PythonIntermidiate.ToPy;
 using NorleRo.Reactive;
 
 namespace DallaDex.FileSystem;

@@ -2,7 +2,6 @@ using System.Collections.Frozen;
 using System.Collections.Immutable;
 using DallaDex.DataAccess;
 using DallaDex.Processing;
-using IxdaVel.Parametrics;
 using IxdaVel.Types;
 using LanmeDex;
 using NorleRo;
@@ -12,7 +11,6 @@ using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 using NorleRo.Tracing;
-using NorleRo.Usr;
 
 namespace DallaDex.FileSystem
 {

@@ -1,16 +1,10 @@
 using System;
-using LanmeDex.BinaryMessages;
 using LanmeDex.Data;
-using LanmeDex.Definitions;
 using LanmeDex.Keyfiles;
-using LanmeDex.Programs;
 using NorleRo.Classes;
-using NorleRo.Exceptions;
 using NorleRo.Extensions;
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;
-using NorleRo.PythonIntermidiate;
-using NorleRo.Reurns;
 
 namespace DallaDex.KeyFiles;
 

@@ -6,7 +6,6 @@ using DallaDex.Devices;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;
-using NorleRo.Logging.Tracing.Options;
 using NorleRo.Types;
 
 namespace DallaDex.KeyFiles

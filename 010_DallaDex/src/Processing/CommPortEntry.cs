@@ -4,7 +4,7 @@ using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
-using NorleRo.Log;
+using static NorleRo.Log;
 
 namespace DallaDex.Processing
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using LanmeDex.Collections;
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;
 using NorleRo.Linq;

@@ -6,8 +6,6 @@ using LanmeDex;
 
 using LanmeDex.Data;
 using NorleRo.Classes;
-using NorleRo.Conversion;
-using NorleRo.DataStructures;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;
 using NorleRo.Interfaces;

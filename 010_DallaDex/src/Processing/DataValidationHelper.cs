@@ -5,7 +5,6 @@ using LanmeDex;
 
 using LanmeDex.Data;
 using NorleRo.Classes;
-using NorleRo.Conversion;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;
 using NorleRo.Interfaces;

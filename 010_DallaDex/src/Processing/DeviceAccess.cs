@@ -2,10 +2,7 @@ using System;
 using System.Linq;
 
 using IxdaVel.API;
-using IxdaVel.Communication.Data;
-using IxdaVel.Communication.Messages;
 using LanmeDex;
-using LanmeDex.Device;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
 using NorleRo.Logging;

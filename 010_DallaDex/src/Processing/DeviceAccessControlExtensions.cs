@@ -6,7 +6,7 @@ using LanmeDex;
 using LanmeDex.Data;
 using LanmeDex.DevCommands;
 using NorleRo.Classes;
-using NorleRo.Log;
+using static NorleRo.Log;
 
 namespace DallaDex.Processing
 {

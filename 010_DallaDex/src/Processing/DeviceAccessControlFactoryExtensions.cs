@@ -6,7 +6,7 @@ using DallaDex.Communication;
 using DallaDex.Devices;
 using LanmeDex;
 using NorleRo.Classes;
-using NorleRo.Log;
+using static NorleRo.Log;
 using NorleRo.Types;
 using static System.Reactive.Linq.Observable;
 

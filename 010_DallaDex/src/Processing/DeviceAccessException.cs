@@ -1,11 +1,8 @@
 using System;
 using System.Reactive.Linq;
-using IxdaVel.Parameters;
 using LanmeDex.FirmwareBinaries;
 using LanmeDex.FirmwareFiles;
-using LanmeDex.SystemManagement;
 using NorleRo.Classes;
-using NorleRo.Exceptions;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
 using static System.Reactive.Linq.Observable;

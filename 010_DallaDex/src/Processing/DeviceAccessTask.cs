@@ -1,15 +1,12 @@
 using System.Reactive.Linq;
 using System.Text.Json.Serialization;
 
-using IxdaVel.Communication.Messages;
 
 using LanmeDex;
-using LanmeDex.Device;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Threading;
 using NorleRo.Types;
-using NorleRo.Types.Queue;
 
 namespace DallaDex.Processing;
 

@@ -6,7 +6,7 @@ using LanmeDex;
 using DallaDex.Communication;
 using static System.Reactive.Linq.Observable;
 using LanmeDex.Data;
-using NorleRo.Log;
+using static NorleRo.Log;
 using NorleRo.Types;
 using NorleRo.Reactive;
 

@@ -11,7 +11,6 @@ using LanmeDex.FirmwareFiles;
 
 using IxdaVel.API;
 using IxdaVel.Communication;
-using IxdaVel.Processing;
 using IxdaVel.Types;
 
 using DallaDex.Classes;

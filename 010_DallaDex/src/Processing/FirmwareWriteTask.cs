@@ -2,7 +2,6 @@ using DallaDex.Communication;
 using DallaDex.Data;
 using IxdaVel.API;
 using IxdaVel.Communication;
-using IxdaVel.Data;
 using IxdaVel.Driver;
 using LanmeDex;
 using LanmeDex.FirmwareFiles;
@@ -12,7 +11,6 @@ using NorleRo.Generics;
 using NorleRo.Interfaces;
 using NorleRo.Tracing;
 using NorleRo.Types;
-using IxdaVel.Extensions;
 
 namespace DallaDex.Processing {
 	public class BLEFlashFirmwareTask : DeviceAccessControl {

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 using LanmeDex;
-using LanmeDex.Device;
 using IxdaVel.Communication;
 using NorleRo.Classes;
 using NorleRo.Tracing;

@@ -2,7 +2,6 @@ using DallaDex.Communication;
 using DallaDex.Communication.Data;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
-using NorleRo.Connections;
 using NorleRo.Interfaces;
 using NorleRo.Threading;
 using NorleRo.Tracing;

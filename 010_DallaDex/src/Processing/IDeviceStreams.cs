@@ -1,7 +1,5 @@
 using NorleRo.CleanUp;
 using NorleRo.Classes;
-using NorleRo.Connections.IO;
-using NorleRo.Connections;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 using NorleRo.Tracing;

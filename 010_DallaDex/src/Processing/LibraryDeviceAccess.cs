@@ -3,12 +3,9 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 using IxdaVel.API;
-using IxdaVel.Communication.Messages;
 using IxdaVel.Types;
 
 using LanmeDex;
-using LanmeDex.Device;
-using LanmeDex.Library;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Types;

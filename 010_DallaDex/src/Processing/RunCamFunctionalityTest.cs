@@ -4,7 +4,6 @@ using DallaDex.Data;
 using LanmeDex.DeviceCommands;
 using LanmeDex.DevCommands;
 using LanmeDex.Parameters;
-using LanmeDex.TableDefines;
 using LanmeDex.Types;
 using NorleRo.Interfaces;
 using NorleRo.Types;

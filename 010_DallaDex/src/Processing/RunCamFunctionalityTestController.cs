@@ -7,7 +7,6 @@ using DallaDex.Data;
 using NorleRo.Extensions;
 using IxdaVel.Types;
 using LanmeDex.Data;
-using LanmeDex.Data.RunCams.TestData;
 using NorleRo.Classes;
 using NorleRo.Helpers;
 using NorleRo.Reactive;
@@ -18,7 +17,6 @@ using NorleRo.Tracing;
 using DallaDex.Data;
 using System.Security.Cryptography.X509Certificates;
 using NorleRo.Linq;
-using IxdaVel.Commands;
 
 namespace DallaDex.Processing
 {

@@ -15,7 +15,6 @@ using IxdaVel.Types;
 using IxdaVel.Driver;
 using IxdaVel.API;
 using IxdaVel.Communication;
-using IxdaVel.ByteArrays;
 using IxdaVel.ProtocolFramework;
 using DallaDex.Configuration.DeviceBuilders;
 using DallaDex.Communication;

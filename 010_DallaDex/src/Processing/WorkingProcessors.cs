@@ -1,23 +1,16 @@
 using DallaDex.Communication;
 using DallaDex.Communication.Data;
-using DallaDex.Communication.Data.Basic;
 using DallaDex.DataAccess;
 using IxdaVel;
 using IxdaVel.Types;
 using NorleRo;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
-using NorleRo.Connections;
-using NorleRo.Connections.IO;
-using NorleRo.Data;
 using NorleRo.Interfaces;
-using NorleRo.IO;
 using NorleRo.Reactive;
-using NorleRo.Serialization;
 using NorleRo.Threading;
 using NorleRo.Tracing;
 using NorleRo.Types;
-using NorleRo.Usr;
 using static DallaDex.WorkFlow;
 
 namespace DallaDex.Processing

@@ -12,8 +12,6 @@ using LanmeDex.FirmwareFiles;
 using LanmeDex.FirmwareBinaries;
 using System.Reactive.Linq;
 using NorleRo.Interfaces;
-using NorleRo.Process;
-using LanmeDex.SystemManagement;
 using NorleRo.Reactive;
 using DallaDex.Devices;
 using NorleRo.Classes;

@@ -5,7 +5,6 @@ using DallaDex.Communication;
 using LanmeDex;
 using LanmeDex.FirmwareBinaries;
 using LanmeDex.FirmwareFiles;
-using LanmeDex.SystemManagement;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;

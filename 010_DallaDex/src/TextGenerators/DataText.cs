@@ -28,12 +28,12 @@ namespace DallaDex.TextGenerators
         }
 
 
-        static private IPageAlignment getAlignment(VASDeviceData data)
+        static private IPageAlignment getAlignment(DRANOVEXDeviceData data)
         {
             return new PageAlignment();
         }
 
-        static private IEnumerable<PageDataInfo> EnumeratePageInfo(VASDeviceData data, int count = 0)
+        static private IEnumerable<PageDataInfo> EnumeratePageInfo(DRANOVEXDeviceData data, int count = 0)
         {
             return enumerate(data.Data, GetPageArgs(data), count);
         }
@@ -42,12 +42,12 @@ namespace DallaDex.TextGenerators
             return enumerate(args.GetSampleArray(page), args, sampleCount);
         }
 
-        static private _sampleArgs GetSampleArgs(VASDeviceData data)
+        static private _sampleArgs GetSampleArgs(DRANOVEXDeviceData data)
         {
             return null;
         }
 
-        static private _args GetPageArgs(VASDeviceData data)
+        static private _args GetPageArgs(DRANOVEXDeviceData data)
         {
             return null;
         }
@@ -85,7 +85,7 @@ namespace DallaDex.TextGenerators
 
             public class PageAndEntries : DataTextGeneratorBase
             {
-                override protected string generateDataContent(VASDeviceData input)
+                override protected string generateDataContent(DRANOVEXDeviceData input)
                 {
                     return "";
                 }
@@ -155,7 +155,7 @@ namespace DallaDex.TextGenerators
 
             public class Fields : DataTextGeneratorBase
             {
-                override protected string generateDataContent(VASDeviceData input)
+                override protected string generateDataContent(DRANOVEXDeviceData input)
                 {
                     return "";
                 }
@@ -226,7 +226,7 @@ namespace DallaDex.TextGenerators
 
             public class Samples : DataTextGeneratorBase
             {
-                override protected string generateDataContent(VASDeviceData input)
+                override protected string generateDataContent(DRANOVEXDeviceData input)
                 {
                     return "";
                 }

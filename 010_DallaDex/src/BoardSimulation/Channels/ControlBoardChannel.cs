@@ -1,4 +1,3 @@
-using LanmeDex.Communication;
 using LanmeDex.Types;
 using LanmeDex.Types.Attributes;
 using NorleRo.Classes;

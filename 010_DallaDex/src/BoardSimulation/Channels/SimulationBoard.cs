@@ -1,6 +1,4 @@
 using CoreLib.Networking;
-using IxdaVel.Driver.Communication;
-using LanmeDex.Communication;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Linq;

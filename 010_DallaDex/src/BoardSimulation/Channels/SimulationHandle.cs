@@ -1,7 +1,6 @@
 using CoreLib.Networking;
 using System.Text.Json;
 using IxdaVel.Driver;
-using LanmeDex.Communication;
 using LanmeDex.Types;
 using LanmeDex.Types.Attributes;
 using NorleRo.CleanUp;

@@ -1,15 +1,12 @@
 using LanmeDex.Data;
 using DallaDex.Processing;
 using IxdaVel.Communication;
-using IxdaVel.Communication.MessageProtocols;
-using IxdaVel.VcomProtocol.Commands;
-using LanmeDex.DeviceConfiguration.DataMap;
-using LanmeDex.DeviceConfiguration.DataRules;
+using static LanmeDex.DeviceConfiguration.DataMap;
+using static LanmeDex.DeviceConfiguration.DataRules;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Types;
-using  LanmeDex.Parameters.Parameter.Implementations;
 using DallaDex.Configuration.DeviceBuilders;
 
 using DallaDex.Exceptions;

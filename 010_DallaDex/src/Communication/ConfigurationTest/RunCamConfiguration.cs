@@ -3,7 +3,6 @@ using DallaDex.Configuration.DeviceBuilders;
 using DallaDex.FileIO;
 using LanmeDex;
 using LanmeDex.DevCommands;
-using LanmeDex.SystemOld;
 
 namespace DallaDex.Communication.ConfigurationTest
 {

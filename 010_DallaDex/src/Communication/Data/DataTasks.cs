@@ -1,8 +1,8 @@
 using IxdaVel.Types;
 using LanmeDex.Data;
 using LanmeDex.DeviceConfiguration;
-using LanmeDex.DeviceConfiguration.DataMap;
-using LanmeDex.DeviceConfiguration.DataRules;
+using static LanmeDex.DeviceConfiguration.DataMap;
+using static LanmeDex.DeviceConfiguration.DataRules;
 using LanmeDex.DataSerializers;
 using DallaDex.Processing;
 using NorleRo.Classes;
@@ -22,7 +22,7 @@ public class DataAccess
     private static DataDownloadSplitter splitter = new DataDownloadSplitter();
     public DataContentAccess ContentAccess { get; init; } = new DataContentAccess();
 
-    public virtual DeviceAccessFunction<VASDeviceData> ReadAllData (VASDataType type) => new(async access =>
+    public virtual DeviceAccessFunction<DRANOVEXDeviceData> ReadAllData (VASDataType type) => new(async access =>
     {
         // The content is fetched first so a failure to read the page amounts ends the call before
         // any data read.
@@ -36,7 +36,7 @@ public class DataAccess
 
         return await ReadDeviceData(request, content.Value)(access);
     });
-    public virtual DeviceAccessFunction<VASDeviceData> ReadDeviceData (DataRequestToken request) => new(async access =>
+    public virtual DeviceAccessFunction<DRANOVEXDeviceData> ReadDeviceData (DataRequestToken request) => new(async access =>
     {
         //Get the Properties of the requested DataType:
         var content = await ContentAccess.GetDataContent(request.DataType)(access);
@@ -46,7 +46,7 @@ public class DataAccess
         }
         return await ReadDeviceData(request, content.Value)(access);
     });
-    public DeviceAccessFunction<VASDeviceData> ReadDeviceData (DataRequestToken request, IDataContent content) => new(async access =>
+    public DeviceAccessFunction<DRANOVEXDeviceData> ReadDeviceData (DataRequestToken request, IDataContent content) => new(async access =>
     {
         // Relative requests are turned into absolute page numbers using the page count of the
         // content.
@@ -80,7 +80,7 @@ public class DataAccess
         Validation<IDataDeserializer> deserializer = IDataDeserializer.GetDeserializer((DataMap)type.Value);
 
         // deserializer.Value is taken without checking the validation outcome.
-        return new VASDeviceData(request.PageNumber, request.DataType, deserializer.Value, read) { Owner = device };
+        return new DRANOVEXDeviceData(request.PageNumber, request.DataType, deserializer.Value, read) { Owner = device };
     });
 }
 public class DataContentAccess : DeviceAccessControl

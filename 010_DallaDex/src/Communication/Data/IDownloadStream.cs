@@ -3,7 +3,6 @@ using DallaDex.Processing;
 using IxdaVel;
 using NorleRo;
 using NorleRo.CleanUp;
-using NorleRo.Serialization;
 using NorleRo.Tracing;
 
 namespace DallaDex.Communication.Data

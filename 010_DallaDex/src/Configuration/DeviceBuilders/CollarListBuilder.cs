@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using LanmeDex;
-using LanmeDex.Serialization.Batchers;
 using LanmeDex.Types;
 using DallaDex.Configuration.DeviceBuilders;
 using NorleRo.Classes;

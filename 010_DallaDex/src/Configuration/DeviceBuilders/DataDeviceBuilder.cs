@@ -4,10 +4,8 @@ using LanmeDex.Data;
 using LanmeDex.Types;
 using LanmeDex.Types.Attributes;
 using NorleRo.Classes;
-using NorleRo.Serialization; 
 using NorleRo.Types;
 using System.Reactive.Linq;
-using NorleRo.Cancellation;
 using LanmeDex;
 
 namespace DallaDex.Configuration.DeviceBuilders

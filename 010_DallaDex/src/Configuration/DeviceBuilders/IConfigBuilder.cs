@@ -3,7 +3,6 @@ using DallaDex.Communication;
 using DallaDex.Processing;
 using LanmeDex.Data;
 using LanmeDex.Parameters;
-using LanmeDex.Parameters.Query;
 using LanmeDex.Types;
 using NorleRo;
 using NorleRo.Classes;

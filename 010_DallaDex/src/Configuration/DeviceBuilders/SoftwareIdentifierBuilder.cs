@@ -4,7 +4,6 @@ using DallaDex.Processing;
 using LanmeDex;
 using LanmeDex.Data;
 using LanmeDex.Parameters;
-using LanmeDex.Parameters.Query;
 using LanmeDex.Types;
 using NorleRo.Classes;
 using NorleRo.Interfaces;

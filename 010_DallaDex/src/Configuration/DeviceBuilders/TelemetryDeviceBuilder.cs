@@ -5,7 +5,6 @@ using LanmeDex.Types;
 using LanmeDex.Types.Attributes;  
 using LanmeDex;
 using NorleRo.Classes;
-using NorleRo.Serialization;
 using NorleRo.Types;
 
 namespace DallaDex.Configuration.DeviceBuilders

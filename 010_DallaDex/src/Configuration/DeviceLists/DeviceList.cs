@@ -3,7 +3,6 @@ using System.Linq;
 
 using LanmeDex;
 using NorleRo.Interfaces;
-using NorleRo.Interfaces.readonly_;
 using NorleRo.Linq;
 using NorleRo.Reactive;
 using NorleRo.Types;

@@ -1,8 +1,6 @@
 using LanmeDex;
 using System.Collections.Generic;
 using IxdaVel.Driver;
-using IxdaVel.Messages.RequestResponse;
-using IxdaVel.Protocols.DRANOVEX;
 using LanmeDex.Data;
 using LanmeDex.Parameters;
 using LanmeDex.Types;

@@ -14,7 +14,6 @@ using NorleRo.Extensions;
 using NorleRo.Classes;
 using DallaDex.Devices;
 using IxdaVel.Driver;
-using IxdaVel.Messages.RequestResponse;
 
 namespace DallaDex.Configuration.Devices
 {

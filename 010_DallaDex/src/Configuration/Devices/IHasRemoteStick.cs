@@ -2,7 +2,6 @@ using DallaDex.Processing;
 using LanmeDex;
 using NorleRo;
 using NorleRo.CleanUp;
-using NorleRo.Connections;
 
 namespace DallaDex.Configuration.Devices
 {

@@ -1,6 +1,5 @@
 using NorleRo;
 using NorleRo.Classes;
-using NorleRo.ManagedServices;
 using NorleRo.Threading;
 
 namespace CoreLib.Networking

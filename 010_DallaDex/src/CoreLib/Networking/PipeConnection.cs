@@ -3,7 +3,6 @@ using System.Text;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
-using NorleRo.Collections.Lists;
 using NorleRo.Threading;
 
 namespace CoreLib.Networking

@@ -6,12 +6,10 @@ using DallaDex.AppInstaller.GitPackages;
 using DallaDex.DevOps.Network;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
-using NorleRo.Commands;
 using NorleRo.Extensions;
 using NorleRo.FileSystem;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using NorleRo.Command;
 using CoreLib.Networking;
 
 namespace DallaDex.DevOps.Classes;

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
 using CoreLib.Networking;
-using LanmeDex.Application.Interfaces;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;

@@ -4,7 +4,6 @@ using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.FileSystem;
 using NorleRo.Generics;
-using NorleRo.IO.Reader;
 using NorleRo.Logging;
 
 namespace DallaDex.DevOps.Network;

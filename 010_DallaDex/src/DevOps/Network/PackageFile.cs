@@ -1,6 +1,5 @@
 using NorleRo.FileSystem;
 using NorleRo.Interfaces;
-using NorleRo.IO.Reader;
 using NorleRo.Linq;
 using NorleRo.Logging;
 using NorleRo.Parsers;
