@@ -1,0 +1,90 @@
+using Microsoft.Data.Sqlite;
+using NorleRo.FileSystem;
+using OSGeo.OGR;
+using SoftwareUpdater;
+using static GeoPackageExample;
+using static GeoPackageExample.GISDataBase;
+
+namespace FrontEndApps.Tests.CoreLib;
+
+public class CoreLibTests
+{
+    // The example's job: a GeoPackage with a point layer and two fields, where a statement SQLite
+    // rejects comes back as a failed result instead of an exception.
+    [Fact]
+    public void GeoPackageLayerTakesFieldsAndFailingSqlIsReportedAsFailure()
+    {
+        var path = Path.Combine(Path.GetTempPath(), $"corelib-{Guid.NewGuid():N}.gpkg");
+        try
+        {
+            using (var gis = GISDb.CreateGPKGDatabase(path))
+            {
+                gis.CreateLayer("GPS", wkbGeometryType.wkbPoint)
+                   .AddFeature("Time", FieldType.OFTDate)
+                   .AddFeature("BackupVoltage", FieldType.OFTInteger);
+
+                var failed = gis.ExecuteSqueal("ALTER TABLE GPSPoints ADD CONSTRAINT fk_OwnerID FOREIGN KEY (OwnerID) REFERENCES Owners(ID);");
+                Assert.False(failed.Success);
+                Assert.NotNull(failed.Exception);
+
+                Assert.True(gis.ExecuteSqueal("INSERT INTO GPS (Time, BackupVoltage) VALUES ('2024-10-31', 12)").Success);
+            }
+
+            using var db = new SqliteConnection($"Data Source={path};Pooling=False");
+            db.Open();
+            using var cmd = db.CreateCommand();
+            cmd.CommandText = "SELECT c.data_type, g.geometry_type_name, t.BackupVoltage FROM gpkg_contents c JOIN gpkg_geometry_columns g ON g.table_name = c.table_name, GPS t WHERE c.table_name = 'GPS'";
+            using var reader = cmd.ExecuteReader();
+            Assert.True(reader.Read());
+            Assert.Equal("features", reader.GetString(0));
+            Assert.Equal("POINT", reader.GetString(1));
+            Assert.Equal(12, reader.GetInt32(2));
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
+    // The relation mapper records only plain property selectors, and resolves the IHasID key of a
+    // primary key to the entity's own property.
+    [Fact]
+    public void RelationMapperRecordsPlainPropertySelectorsOnly()
+    {
+        var mapper = new DBRelationMapper();
+        mapper.SetPrimaryKey<Device>();
+        mapper.SetForeignKey<TagMap, Device>(map => map.deviceID + 1, device => device.ID);
+        mapper.SetForeignKey<TagMap, Device>(map => map.deviceID, device => device.ID);
+        mapper.EnumRepresentation<Tag, TagType>(tag => tag.TagType);
+
+        var mappings = mapper.Compile();
+
+        Assert.Equal(3, mappings.Length);
+        var key = Assert.IsType<DBRelationMapper.Mapping.PrimaryKey>(mappings[0]);
+        Assert.Equal(typeof(Device), key.Entity.Type);
+        Assert.Equal(typeof(WithID), key.Entity.Info.DeclaringType);
+        var foreign = Assert.IsType<DBRelationMapper.Mapping.ForeignKey>(mappings[1]);
+        Assert.Equal(nameof(TagMap.deviceID), foreign.Entity.Info.Name);
+        Assert.Equal(typeof(Device), foreign.Reference.Type);
+        Assert.Equal(typeof(TagType), Assert.IsType<DBRelationMapper.Mapping.Enum>(mappings[2]).EnumType);
+    }
+
+    // The updater reads the command the program sends: its fields must survive the JSON message.
+    [Fact]
+    public void SoftwareUpdateCommandFieldsSurviveTheMessage()
+    {
+        var sent = new ProcessMessage.SoftwareUpdateCommand.V1
+        {
+            CurrentVersion = "1.2.3",
+            GitNamespace = "tools",
+            GitServer = "git.example",
+            SoftwareID = "RTA",
+        };
+
+        Assert.True(JsonFile.TryDeserialize(JsonFile.Serialize(sent), out ProcessMessage.SoftwareUpdateCommand.V1 read));
+        Assert.Equal("1.2.3", read.CurrentVersion);
+        Assert.Equal("git.example", read.GitServer);
+        Assert.Equal("RTA", read.SoftwareID);
+        Assert.Equal(sent.CallerPath.Path, read.CallerPath.Path);
+    }
+}
