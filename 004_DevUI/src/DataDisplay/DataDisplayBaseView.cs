@@ -3,6 +3,8 @@ using DevUI.InvocationService;
 using DevUI.InvocationService.DisplayInterfaces;
 using DevUI.UserControls;
 using DevUI.WinForms;
+using DevUI.Formating;
+using DallaDex.Classes;
 using LanmeDex.Data;
 using NorleRo.CleanUp;
 

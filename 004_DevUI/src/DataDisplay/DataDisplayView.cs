@@ -55,6 +55,8 @@ public class DataDisplayView : BaseView, IDataDisplay
     this.grid = grid;
   }
 
+  public void DisplayDeviceData(DRANOVEXDeviceData data) => DisplayData(data);
+
   public void DisplayData(DRANOVEXDeviceData data)
   {
     // Columns depend on the type, so a type change disposes the old binding and rebuilds the grid

@@ -93,6 +93,8 @@ public class ReadDataSlimView : BaseView, IDataDisplay
     );
   }
 
+  public void DisplayDeviceData(DRANOVEXDeviceData data) => DisplayData(data);
+
   public void DisplayData(DRANOVEXDeviceData data)
   {
     lastDevice = data.Owner;

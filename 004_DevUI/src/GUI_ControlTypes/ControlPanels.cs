@@ -110,4 +110,9 @@ public class FlowControlBehaviour : ControlBehaviourBase, IFlowPanel
     {
         flp.Controls.Add(control);
     }
+
+    /// <summary>
+    /// Removes every control, dispatched through Invoke like the add.
+    /// </summary>
+    public void ClearControls() => Invoke(() => flp.Controls.Clear());
 }

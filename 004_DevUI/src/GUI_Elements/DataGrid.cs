@@ -24,6 +24,7 @@ namespace DevUI.GUI_Elements {
     public enum ColumnWidth { Absolute, Auto, Fill }
 
     public IObservable<ClickEvent> IsClicked => clicked;
+    public IObservable<ClickEvent> RowClicked => IsClicked;
     public string Name { get; } = "";
     public CellAlignment TextAlignment { get; set; } = CellAlignment.Default;
     public Optional<PredicateGetter<int, string>> HasTooltip { get; } = new();
@@ -41,12 +42,12 @@ namespace DevUI.GUI_Elements {
     /// Left click covers every click that is not flagged as right click, so a double click also
     /// reaches this handler.
     /// </summary>
-    public static IDisposable LeftClick(this IClickHandler self, Action<ClickEvent> subscribe) => self.IsClicked.Where(ev => !ev.IsRightClick).Subscribe(subscribe);
-    public static IDisposable RightClick(this IClickHandler self, Action<ClickEvent> subscribe) => self.IsClicked.Where(ev => ev.IsRightClick).Subscribe(subscribe);
+    public static IDisposable LeftClick(this IClickHandler self, Action<ClickEvent> subscribe) => self.RowClicked.Where(ev => !ev.IsRightClick).Subscribe(subscribe);
+    public static IDisposable RightClick(this IClickHandler self, Action<ClickEvent> subscribe) => self.RowClicked.Where(ev => ev.IsRightClick).Subscribe(subscribe);
     /// <summary>
     /// Only clicks flagged as double click pass; a plain click is dropped here.
     /// </summary>
-    public static IDisposable DoubleClick(this IClickHandler self, Action<ClickEvent> subscribe) => self.IsClicked.DoubleClick().Subscribe(subscribe);
+    public static IDisposable DoubleClick(this IClickHandler self, Action<ClickEvent> subscribe) => self.RowClicked.DoubleClick().Subscribe(subscribe);
 
     public static IObservable<ClickEvent> DoubleClick(this IObservable<ClickEvent> self) => self.Where(ev => ev.IsDoubleClick);
     public static IDisposable RightClick(this IObservable<ClickEvent> self, Action<ClickEvent> subscribe) => self.Where(ev => ev.IsRightClick).Subscribe(subscribe);
@@ -102,6 +103,7 @@ namespace DevUI.GUI_Elements {
     
     public IObservable<(IHasID item, ChangeRequest request)> ChangeRow => changes;
     public IObservable<ClickEvent> IsClicked => isClicked;
+    public IObservable<ClickEvent> RowClicked => IsClicked;
 
     ICanChange<bool> ITableSelection.Multiselect => Multiselect;
 

@@ -1,4 +1,5 @@
 using DevUI.WinForms;
+using DevUI.Controls;
 using DallaDex.Processing;
 
 namespace DevUI.GUI_Elements

@@ -1,3 +1,5 @@
+using NorleRo.Reactive;
+
 namespace DevUI.UserControls;
 
 /// <summary>
@@ -5,4 +7,6 @@ namespace DevUI.UserControls;
 /// </summary>
 public abstract class UpdatableBaseView : BaseView, IUpdateableView {
     public abstract void UpdateContent();
+
+    public ISignal ViewUpdated { get; } = new Signal();
 }

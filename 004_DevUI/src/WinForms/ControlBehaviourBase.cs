@@ -58,7 +58,7 @@ namespace DevUI.WinForms
             };
             // The control's font and colour at construction become the fallback for captions that
             // carry no formatting, so a plain caption undoes an earlier formatted one.
-            defaultFormating = new FontFormat() { Font = control.Font.Set(), FontColor = control.ForeColor.Set() };
+            defaultFormating = new FontFormat() { Font = IOptional.Set<Font?>(control.Font), FontColor = IOptional.Set(control.ForeColor) };
 
             _isVisible = new Property<bool>(
                         getter: () => Underlying.Visible,

@@ -8,6 +8,7 @@ using NorleRo.Extensions;
 using NorleRo.Logging;
 using NorleRo.Reactive;
 using NorleRo.Threading;
+using NorleRo.Interfaces;
 
 namespace DevUI.WinForms
 {

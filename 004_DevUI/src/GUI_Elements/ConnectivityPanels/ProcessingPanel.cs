@@ -2,6 +2,7 @@
 
 using System.ComponentModel;
 using DevUI.WinForms;
+using DevUI.Controls;
 using DallaDex.Processing;
 
 #endregion

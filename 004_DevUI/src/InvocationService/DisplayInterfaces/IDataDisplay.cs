@@ -24,6 +24,6 @@ namespace DevUI.InvocationService.DisplayInterfaces
         /// Clearing means displaying the empty data set, so implementers only handle
         /// DisplayDeviceData.
         /// </summary>
-        void ClearData() => DisplayDeviceData(DRANOVEXDeviceData.Empty);
+        void IDeviceDisplay.ClearData() => DisplayDeviceData(DRANOVEXDeviceData.Empty);
     }
 }

@@ -3,6 +3,7 @@ using System;
 using System.Threading.Tasks;
 using DallaDex.Communication;
 using DallaDex.Processing;
+using DallaDex.Data;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
