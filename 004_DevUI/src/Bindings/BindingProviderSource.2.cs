@@ -9,7 +9,7 @@ public class BindingProviderSource<TType> : IBindingProvider<TType> {
     public ICanChange<IEntry<TType>> Selected => selected;
     public ISignal Changed => changed;
 
-    public BindingProviderSource(TType defaultElement) : this(Entry.Empty.AddValue(defaultElement)) { }
+    public BindingProviderSource(TType defaultElement) : this(DeviceConfigEntry.Empty.AddValue(defaultElement)) { }
 
     public IEnumerable<IEntry<TType>> Binding { get; private set; } = new List<IEntry<TType>>();
     Signal changed = new();

@@ -31,6 +31,6 @@ public class BindingProviderSource : IBindingProvider {
 
     public IEnumerable<IEntry> Binding { get; private set; } = new List<IEntry>();
 
-    DynamicProperty<IEntry> selected = new(Entry.Empty);
+    DynamicProperty<IEntry> selected = new(DeviceConfigEntry.Empty);
     Signal changed = new();
 }

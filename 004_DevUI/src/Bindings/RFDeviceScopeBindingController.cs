@@ -105,7 +105,7 @@ namespace DevUI.Bindings {
         }
 
         private IEntry<DRANOVEXDeviceType> typeEntry(DRANOVEXDeviceType type)
-            => new Entry<DRANOVEXDeviceType>((int)type, type == DRANOVEXDeviceType.ANY_DEVICE ? "Any Device" : type.ToString(), type);
+            => new Entry<DRANOVEXDeviceType>((int)type, type == DRANOVEXDeviceType.UNDEFINED ? "Any Device" : type.ToString(), type);
 
         private IEntry<IDeviceIdentifier> anyIDEntry(DRANOVEXDeviceType type)
             => ((IDeviceIdentifier)new DeviceIdentifier(0, type, CommType.ANY_TYPE)).AsEntry("Any ID");
@@ -118,7 +118,7 @@ namespace DevUI.Bindings {
             // Device types appear in the order each one is first seen in the input, and ANY_DEVICE
             // comes ahead of them all.
             var grouping = fileScopes.GroupBy(scope => scope.DeviceType);
-            groupBindings = new List<IEntry<DRANOVEXDeviceType>>() { typeEntry(DRANOVEXDeviceType.ANY_DEVICE) };
+            groupBindings = new List<IEntry<DRANOVEXDeviceType>>() { typeEntry(DRANOVEXDeviceType.UNDEFINED) };
             groupBindings.AddRange(grouping.Select(gr => typeEntry(gr.Key)));
 
             lookup = grouping
@@ -131,7 +131,7 @@ namespace DevUI.Bindings {
 
             // This throws if an input scope already has DeviceType ANY_DEVICE, because grouping
             // has already created that key.
-            lookup.Add(DRANOVEXDeviceType.ANY_DEVICE, new List<IEntry<IDeviceIdentifier>>() { anyIDEntry(DRANOVEXDeviceType.ANY_DEVICE) });
+            lookup.Add(DRANOVEXDeviceType.UNDEFINED, new List<IEntry<IDeviceIdentifier>>() { anyIDEntry(DRANOVEXDeviceType.UNDEFINED) });
 
         }
 

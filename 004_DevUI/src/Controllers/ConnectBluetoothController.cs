@@ -32,7 +32,7 @@ namespace DevUI.Controllers
         IDisposable startPolling(BLE_Stick bleStick ) => Disposables.DoNothing;
             
         IDisposable currentPollCleanUp = Disposables.DoNothing;
-        IHasID currentPoll = Entry.Empty;
+        IHasID currentPoll = DeviceConfigEntry.Empty;
         /// <summary>
         /// Restarts polling only when a stick with a different ID becomes current. Losing the stick
         /// just disposes the running poll without starting another.

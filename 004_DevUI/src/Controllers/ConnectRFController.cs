@@ -20,7 +20,7 @@ namespace DevUI.Controllers
         RFDeviceScopeBindingController scopeController;
 
 
-        public override CommType CommType => CommType.RF;
+        public override CommType CommType => CommType.UHF;
 
         public bool SaveScopesOnExit { get; set; } = true;
         private Action _StoreStateToDisk = () => { };
@@ -48,7 +48,7 @@ namespace DevUI.Controllers
                   (recover) => scopeController.SetBindingsTo(recover)
                  );
 
-            var storedScopes = new List<IDeviceIdentifier>() { new DeviceIdentifier(117, DRANOVEXDeviceType.SIK_V_2, CommType.RF), new DeviceIdentifier(117, DRANOVEXDeviceType.GENERIC__USB_SERIAL_PORT, CommType.RF) };
+            var storedScopes = new List<IDeviceIdentifier>() { new DeviceIdentifier(117, DRANOVEXDeviceType.SIK_V_2, CommType.UHF), new DeviceIdentifier(117, DRANOVEXDeviceType.GENERIC__USB_SERIAL_PORT, CommType.UHF) };
             // Runs when the controller is disposed and writes this list as the saved device
             // scopes.
             Disposables.Do(

@@ -78,7 +78,7 @@ namespace DevUI.GUI_Elements
             while ((bool)connectResult == false && canceledByUser == false)
             {
                 // The parsed ID is cast to uint, so a negative number wraps to a large value.
-                connectResult = await controller.Connect(new DeviceIdentifier((uint)id, type, CommType.RF));
+                connectResult = await controller.Connect(new DeviceIdentifier((uint)id, type, CommType.UHF));
             }
         }
 

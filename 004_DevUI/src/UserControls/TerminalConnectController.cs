@@ -55,7 +55,7 @@ public class TerminalConnectController : ConnectController {
          terminals = DeviceLists.Select<TerminalDevice>();
         // Each binding starts with a placeholder entry (a null terminal, or UNDEFINED) so a
         // selection exists before any real data arrives.
-        this.terminals = new(Entry.Empty.AddValue<TerminalDevice>(null));
+        this.terminals = new(DeviceConfigEntry.Empty.AddValue<TerminalDevice>(null));
         this.collars = new(DeviceIdentifier.UNDEFINED);
         this.terminalStored = new(DeviceIdentifier.UNDEFINED);
         terminals.Subscribe(items => {

@@ -71,7 +71,7 @@ public class ConnectPanel : UserControl, IConnectPanel
             case CommType.USB:
                 tabControl.SelectTab(tab_USBConnectivity.Name);
                 break;
-            case CommType.RF:
+            case CommType.UHF:
                 tabControl.SelectTab(tab_RFConnectivity.Name);
                 break;
             case CommType.BLE:

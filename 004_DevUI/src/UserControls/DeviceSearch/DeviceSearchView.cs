@@ -124,7 +124,7 @@ public class DeviceSearchView : BaseView, IHasHotKeys
         /// </summary>
         public (DRANOVEXDeviceType, string)[] Available { get; init; } = new[]
         {
-            (DRANOVEXDeviceType.Any, "Any Device Type")
+            (DRANOVEXDeviceType.UNDEFINED, "Any Device Type")
         };
 
         /// <summary>

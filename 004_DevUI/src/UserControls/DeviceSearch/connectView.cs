@@ -149,7 +149,7 @@ namespace DevUI.UserControls.DeviceSearch
 
                 // Builds a new RF identifier from the currently selected type each time it is
                 // called; the connect handler and the type subscription both depend on it.
-                createIdentifier = () => DeviceIdentifier.Create(selected.Value, CommType.RF);
+                createIdentifier = () => DeviceIdentifier.Create(selected.Value, CommType.UHF);
 
 
                 var sub2 = selected.Subscribe(type =>
