@@ -47,12 +47,12 @@ namespace DevUI.GUI_Elements {
     /// <summary>
     /// Only clicks flagged as double click pass; a plain click is dropped here.
     /// </summary>
-    public static IDisposable DoubleClick(this IClickHandler self, Action<ClickEvent> subscribe) => self.RowClicked.DoubleClick().Subscribe(subscribe);
+    public static IDisposable DoubleClick(this IClickHandler self, Action<ClickEvent> subscribe) => DataGridColumnHandleExtensions.DoubleClick(self.RowClicked).Subscribe(subscribe);
 
     public static IObservable<ClickEvent> DoubleClick(this IObservable<ClickEvent> self) => self.Where(ev => ev.IsDoubleClick);
     public static IDisposable RightClick(this IObservable<ClickEvent> self, Action<ClickEvent> subscribe) => self.Where(ev => ev.IsRightClick).Subscribe(subscribe);
 
-    public static IObservable<ClickEvent> DoubleClick(this DataGridColumnHandle self) => self.IsClicked.DoubleClick();
+    public static IObservable<ClickEvent> DoubleClick(this DataGridColumnHandle self) => DataGridColumnHandleExtensions.DoubleClick(self.IsClicked);
 
     public static DataGridColumnHandle AlignCenter(this DataGridColumnHandle self) => self.Align(CellAlignment.Middle);
     public static DataGridColumnHandle Align(this DataGridColumnHandle self, CellAlignment align) { self.TextAlignment = align; return self; }

@@ -159,7 +159,7 @@ public static class DataGridClickEventsExtensions
         .Subscribe(subscribe);
 
     public static IDisposable OnDoubleClick(this IClickHandler self, Action<ClickEvent> subscribe)
-        => self.RowClicked.DoubleClick().Subscribe(subscribe);
+        => DataGridClickEventsExtensions.DoubleClick(self.RowClicked).Subscribe(subscribe);
 
     public static IObservable<ClickEvent> DoubleClick(this IObservable<ClickEvent> self)
         => self
@@ -177,5 +177,5 @@ public static class DataGridClickEventsExtensions
         => self.ClickEvents.OnDoubleClick(subscribe);
 
     public static IObservable<ClickEvent> DoubleClick(this IGridBinding self)
-        => self.ClickEvents.RowClicked.DoubleClick();
+        => DataGridClickEventsExtensions.DoubleClick(self.ClickEvents.RowClicked);
 }

@@ -86,7 +86,7 @@ namespace DevUI.WinForms
 
         public IDisposable BindCombobox<TValue>(IChannel<TValue> source, TextProvider<TValue> displayText) where TValue : IHasID
         {
-            var lists = new TransitiveSubject<IEnumerable<TValue>>(onNext => source.Subscribe(changed => onNext(source), true));
+            var lists = new TransitiveSubject<IEnumerable<TValue>>(onNext => source.OnChanged(() => onNext(source), true));
             return Bind(lists, displayText, source.Selected);
         }
     }

@@ -53,7 +53,7 @@ namespace DevUI.WinForms
         private Dictionary<int, IEntry> rowLookup = [];
 
         private List<string> rows = [];
-        private IDisposable currentBinding = DisposableAction.DoNothing;
+        private IDisposable currentBinding = Disposables.DoNothing;
 
         public ListBoxBehaviour(ListBox control) : base(control)
         {
