@@ -30,6 +30,26 @@ public class FrontEndRazorTests
         Assert.Equal(3, streamed.Count);
     }
 
+    public class Wrapped : CascadingComponent
+    {
+        [CascadingParameter] public SoftwareUpdate.Binding? Update { get; set; }
+        [CascadingParameter] public ISnackbar? Bar { get; set; }
+        public void Apply() => OnParametersSet();
+    }
+
+    [Fact]
+    public void CascadingComponent_fills_each_cascading_property_from_the_first_argument_that_fits()
+    {
+        var first = new SoftwareUpdate.Binding();
+        var bar = new Snackbar();
+        var view = new Wrapped { T1 = bar, T2 = first, T3 = new SoftwareUpdate.Binding() };
+
+        view.Apply();
+
+        Assert.Same(first, view.Update);
+        Assert.Same(bar, view.Bar);
+    }
+
     [Fact]
     public async Task SoftwareUpdate_shows_the_dialog_only_while_its_binding_has_a_value()
     {
