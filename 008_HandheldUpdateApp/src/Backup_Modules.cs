@@ -56,7 +56,7 @@ internal static class DebuggerHandler
 	public delegate (TerminalBackupTask, Action) BackupTask(TerminalDevice device);
 	internal static NorleRo.Generics.Optional<BackupTask> BackupSimulation { get; set; } = new();
 
-	public delegate (TerminalBackupTask, Action) RecoverTask(TerminalDevice device, BackupStream stream);
+	public delegate (TerminalBackupTask, Action) RecoverTask(TerminalDevice device, HandheldUpdateApp.Domain.BackupStream stream);
 	internal static NorleRo.Generics.Optional<RecoverTask> RecoverSimulation { get; set; } = new();
 
 

@@ -27,7 +27,7 @@ internal class RecoverDebugSimulation : DebugSimulation
         DebuggerHandler.RecoverSimulation = new DebuggerHandler.RecoverTask(prepareSimulation);
     }
 
-    private (TerminalBackupTask, Action) prepareSimulation(TerminalDevice device, BackupStream stream)
+    private (TerminalBackupTask, Action) prepareSimulation(TerminalDevice device, HandheldUpdateApp.Domain.BackupStream stream)
     {
         // A new controls object replaces any earlier one; the cancel action below reads the static
         // slot, so it affects whichever run is current.
