@@ -13,13 +13,13 @@ namespace IxdaVel.Communication
         public ByteArray GetCollarList => new CommandArray(7).Set(0, 1, getCommand(FTDICommand.GetColList), Endian.Big);
         public ByteArray Connect(IDeviceIdentifier identifier)
         {
-            return new CommandArray(7).Set(0, 1, FTDICommand.Connect)
+            return new CommandArray(7).Set(0, 1, FTDICommand.ConnToCol)
                 .Set(1, 4, identifier.DeviceID)
                 .Set(5, 2, (int)identifier.DeviceType & 0xFF, Endian.Big);
         }
         public ByteArray Disconnect(IDeviceIdentifier identifier)
         {
-            return new CommandArray(7).Set(0, 1, FTDICommand.Disconnect);
+            return new CommandArray(7).Set(0, 1, FTDICommand.DisconnFromCol);
         }
         public ByteArray ReadParameter(byte[] RequestedParameters)
         {

@@ -96,7 +96,7 @@ namespace IxdaVel.Communication
             int TimeoutStep = 500;
             // Frame layout is 7 bytes: byte 0 command, bytes 1-4 device ID big-endian, bytes 5-6
             // device type. For the RF stick itself only the command byte is set.
-            ByteList cmd = new ByteList(7).Set((int)FTDICommand.Connect);
+            ByteList cmd = new ByteList(7).Set((int)FTDICommand.ConnToCol);
 
             if (hardwareIdentifier.DeviceType != DRANOVEXDeviceType.SETCollarRFStick)
             {

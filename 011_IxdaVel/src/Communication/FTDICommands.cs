@@ -12,18 +12,18 @@ namespace IxdaVel.Communication
         /// </summary>
         public ByteArray GetInfoPacket()
         {
-            return new CommandArray(7).Set(0, 1, FTDICommand.InfoPacket);
+            return new CommandArray(7).Set(0, 1, FTDICommand.GetInfoPacket);
         }
 
         public ByteArray GetCollarList()
         {
-            return new CommandArray(7).Set(0, 1, FTDICommand.CollarList);
+            return new CommandArray(7).Set(0, 1, FTDICommand.GetColList);
         }
 
         public ByteArray Connect(IDeviceIdentifier identifier)
         {
             return new CommandArray(7)
-                .Set(0, 1, FTDICommand.ConnectTo)
+                .Set(0, 1, FTDICommand.ConnToCol)
                 .Set(1, 4, identifier.DeviceID)
                 .Set(5, 2, identifier.DeviceType);
         }

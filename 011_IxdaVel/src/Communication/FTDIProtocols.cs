@@ -65,7 +65,7 @@ namespace IxdaVel.Communication
         public Protocol DDEVICELIST()
         {
             return ProtocolBuilders.Run(
-                ProtocolBuilders.SetupCommand(new CommandArray(7).Set(0,(byte)FTDICommand.DeviceList))                
+                ProtocolBuilders.SetupCommand(new CommandArray(7).Set(0,(byte)FTDICommand.GetColList))                
                 );
         }
         public ReadProtocol GetDeviceList()

@@ -169,7 +169,7 @@ namespace IxdaVel.Communication
         {
             // The data CRC is seeded from command bytes 1-4, the sector number, rather than
             // computed over the payload alone.
-            Getter<CRCAlgorithm> _weirdCRCCheck = () => cmd.SliceTo(1, 4).IncludeHeader();
+            Getter<CRCAlgorithm> _weirdCRCCheck = () => CRCAlgorithms.IncludeHeader(cmd.SliceTo(1, 4));
 
             ReadProtocolDelegate getPacket = async handle =>
             {
