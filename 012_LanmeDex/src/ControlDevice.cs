@@ -12,7 +12,7 @@ public abstract class ControlDevice : DRANOVEXDevice
     /// </summary>
     public virtual HardwareIdentifier GetProxyIdentifier(IDeviceIdentifier device)
     {
-        return new HardwareIdentifier(device: device, comm: this.CommIdentifier);
+        return new HardwareIdentifier(other: device, commIdentifier: this.CommIdentifier);
     }
 
     public ControlDevice(HardwareIdentifier deviceID, SoftwareIdentifier softwareID) : base(deviceID: deviceID, softwareID: softwareID)

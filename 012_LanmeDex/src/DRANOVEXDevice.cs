@@ -8,11 +8,11 @@ namespace LanmeDex;
 public class DRANOVEXDevice : HardwareIdentifier
 {
     /// <summary>
-    /// Shared placeholder with ID 0 and INVALID types, for use where no real device exists.
+    /// Shared placeholder with ID 0 and UNDEFINED types, for use where no real device exists.
     /// </summary>
-    public static DRANOVEXDevice UNDEFINED { get; } = Mock(DRANOVEXDeviceType.INVALID, CommType.INVALID);
+    public static DRANOVEXDevice UNDEFINED { get; } = Mock(DRANOVEXDeviceType.UNDEFINED, CommType.UNDEFINED);
 
-    public static DRANOVEXDevice Mock(DRANOVEXDeviceType type, CommType commType) => new DRANOVEXDevice(new HardwareIdentifier(0, type, CommType: commType, new CommIdentifier()), new SoftwareIdentifier());
+    public static DRANOVEXDevice Mock(DRANOVEXDeviceType type, CommType commType) => new DRANOVEXDevice(new HardwareIdentifier(0, type, commType: commType, new CommIdentifier()), new SoftwareIdentifier());
     
     public DRANOVEXDevice(DRANOVEXDevice device) : this(device, device.SoftwareIdentifier)
     {

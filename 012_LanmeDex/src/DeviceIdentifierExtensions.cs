@@ -10,7 +10,7 @@ public static class DeviceIdentifierExtensions
     /// </summary>
     private static List<DRANOVEXDeviceType> controlDevices = new List<DRANOVEXDeviceType>()
     {
-        DRANOVEXDeviceType.RFRemote, DRANOVEXDeviceType.BLE_Base
+        DRANOVEXDeviceType.RF_Remote_Stick, DRANOVEXDeviceType.BLE_Base
     };
 
     /// <summary>
@@ -23,9 +23,9 @@ public static class DeviceIdentifierExtensions
         {
             BLE_Stick _ => CommType.BLE,
             RFRemoteStick _ => CommType.RF_Proxy,
-            _ => CommType.INVALID
+            _ => CommType.UNDEFINED
         };
-        return self.GetProxyIdentifier(new DeviceIdentifier(deviceID, DRANOVEXDeviceType.INVALID, type));
+        return self.GetProxyIdentifier(new DeviceIdentifier(deviceID, DRANOVEXDeviceType.UNDEFINED, type));
     }
 
     public static bool IsProxyDevice(this IDeviceIdentifier self)

@@ -17,7 +17,7 @@ namespace LanmeDex.Types
     [DebuggerDisplay("{Magnitude}{Name}")]
     public class Unit : IHasName
     {
-        private static StaticPropertyPatternNameParser<Unit> parser = new StaticPropertyPatternNameParser<Unit>();
+        private static StaticPropertyParser_Named<Unit> parser = new StaticPropertyParser_Named<Unit>();
         /// <summary>
         /// Every defined unit except NullUnit, whose name is empty.
         /// </summary>
@@ -36,7 +36,7 @@ namespace LanmeDex.Types
         public static bool TryGet(string name, out Unit foundUnit)
         {
             foundUnit = null!;
-            var rt = parser.Search(name, ref foundUnit);
+            var rt = parser.Search(name, out foundUnit);
             if (rt)
             {
                 // The search result is replaced with a fresh instance from Get, so the caller gets
