@@ -159,7 +159,7 @@ namespace LanmeDex.Serialization
             var value = res.Value;
 
 
-            int id = DeviceParameter.IDGenerator(subsystem, parameter);
+            int id = Types.DeviceParameter.IDGenerator(subsystem, parameter);
             if (!Enums.IsDefined<DeviceSubsystem>((int)subsystem))
             {
                 return _fail($"Subsystem 0x{subsystem:X2} not defined");

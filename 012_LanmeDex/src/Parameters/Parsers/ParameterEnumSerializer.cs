@@ -14,7 +14,7 @@ namespace LanmeDex.Parameters.Parsers
         public EnumList Values { get; set; } = new EnumList();
         public override string Name => "Enum of " + Values.Name;
 
-        public ParameterEnumSerializer(EnumList list) : base(FAAWS: false, length: 1)
+        public ParameterEnumSerializer(EnumList list) : base(isSinged: false, length: 1)
         {
             Values = list;
         }
