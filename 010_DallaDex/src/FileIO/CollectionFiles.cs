@@ -155,8 +155,8 @@ namespace DallaDex.FileIO
       return entry;
     }
 
-    IEntry<Selection> _generate(SerializableSelection sel) => new Entry(IDGen.Next, sel.Name).AddValue<Selection>(sel);
-    IEntry<Selection> _generate(string name, Selection sel) => new Entry(IDGen.Next, name).AddValue(sel);
+    IEntry<Selection> _generate(SerializableSelection sel) => new DeviceConfigEntry(IDGen.Next, sel.Name).AddValue<Selection>(sel);
+    IEntry<Selection> _generate(string name, Selection sel) => new DeviceConfigEntry(IDGen.Next, name).AddValue(sel);
 
     public bool Contains(string name) => content.ContainsName(name);
 

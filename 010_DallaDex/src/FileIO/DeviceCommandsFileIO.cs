@@ -29,7 +29,7 @@ public class DeviceCommandsFileIO : CollectionFileIO<DeviceCommandSequence>, IOb
 	});
 
 	private IEntry<DeviceCommandSequence> _generate(DeviceCommandSequence seq) 
-		=> new Entry(IDGen.Next, seq.Name).AddValue(seq);
+		=> new DeviceConfigEntry(IDGen.Next, seq.Name).AddValue(seq);
 
 
 	public override IEntry<DeviceCommandSequence> Add(string name, DeviceCommandSequence value) 

@@ -90,7 +90,7 @@ public class DeviceScopeFileIO : CollectionFileIO<IDeviceIdentifier>, IBulkColle
 	}
 
 	private IEntry<IDeviceIdentifier> _generate(IDeviceIdentifier seq)
-		=> new Entry(IDGen.Next, seq.ToString()!).AddValue(seq);
+		=> new DeviceConfigEntry(IDGen.Next, seq.ToString()!).AddValue(seq);
 
 	public override IEntry<IDeviceIdentifier> Add(string name, IDeviceIdentifier value)
 	{

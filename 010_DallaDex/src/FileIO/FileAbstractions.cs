@@ -364,7 +364,7 @@ namespace DallaDex.FileIO
             return lines.Select(l => l.Trim())
                         .WhereNotPredicate(line => line == "" || line.StartsWith(COMMENT))
                         .Select(deserialize)
-                        .WhereNotEmpty();
+                        .SelectValues();
         }
 
         private const string COMMENT = "//";

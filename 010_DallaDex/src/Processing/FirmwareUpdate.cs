@@ -100,7 +100,7 @@ public abstract class FirmwareUpdate : ContentLibraryRuntime
         {
             return identifier.CommType switch
             {
-                CommType.RF => new RFFirmwareUpdate(),
+                CommType.UHF => new RFFirmwareUpdate(),
                 CommType.BLE => new BLEFirmwareUpdate(),
                 _ => new NotSupportedException($"Flash Firmware not supported for {identifier}"),
             };

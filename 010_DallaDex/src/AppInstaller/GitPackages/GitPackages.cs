@@ -55,10 +55,10 @@ namespace DallaDex.AppInstaller.GitPackages
             /// </summary>
             public async Task<Failable<TIndexFile>> ReadIndexFile<TIndexFile>(string packageName)
                 where TIndexFile: IndexFile, new()
-                => await RequestIndexFile<TIndexFile>(FileUrl("index.json"));
+                => await this.RequestIndexFile<TIndexFile>(FileUrl("index.json"));
 
             public async Task<Failable<IndexFile>> ReadIndexFile(string packageName)
-                => await RequestJSON<IndexFile>(FileUrl("index.json"));
+                => await this.RequestJSON<IndexFile>(FileUrl("index.json"));
         }
 
         public class APIClient: Client

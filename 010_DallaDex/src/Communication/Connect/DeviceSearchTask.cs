@@ -35,7 +35,7 @@ namespace DallaDex.Communication.Connect
 
         public ICompletableResult<DRANOVEXDevice> SearchDevice(DRANOVEXDeviceType type) {
             // Device id 0 with only a type searches over RF; the id is not given by the caller.
-            var identifier = new DeviceIdentifier(0, type, CommType.RF);
+            var identifier = new DeviceIdentifier(0, type, CommType.UHF);
 
             return SearchDevice(identifier);
         }

@@ -57,7 +57,7 @@ namespace DallaDex.Configuration.DeviceBuilders
 			// Reads from byte 4 to the end of the 6-byte entry, so the type takes the last 2
 			// bytes.
 			int deviceType = data.Skip(4).ToByteArray().ToInt(Endian.Little);
-			return new DeviceIdentifier((uint)deviceSN, (DRANOVEXDeviceType)deviceType, CommType.RF);
+			return new DeviceIdentifier((uint)deviceSN, (DRANOVEXDeviceType)deviceType, CommType.UHF);
 		}
 
 

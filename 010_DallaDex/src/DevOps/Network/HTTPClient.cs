@@ -26,7 +26,7 @@ public class HTTPClient
     {
         openedClient = createClient();
         isSession = true;
-        return DisposableAction.Do(() => {
+        return Disposables.Do(() => {
             isSession = false;
             openedClient.Value.Dispose();
             openedClient.Clear();

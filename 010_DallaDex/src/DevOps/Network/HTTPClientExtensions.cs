@@ -29,7 +29,7 @@ public static class HTTPClientExtensions
         if (!fileR.Value.IsSuccessStatusCode)
             return new NetworkException("Error fetching package " + url, fileR.Value.StatusCode);
 
-        return await fileR.Value.Content.ReadAsByteArrayAsync();
+        return (ByteArray)await fileR.Value.Content.ReadAsByteArrayAsync();
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ namespace DallaDex.DevOps.Network;
 public partial class IndexFile
 {
 
-    static Lazy<IndexFileSerializer> jsonSerializer = new();
+    static System.Lazy<IndexFileSerializer> jsonSerializer = new();
 
     /// <summary>
     /// Parses JSON into the requested subtype; when base parsing fails an empty index is returned.
