@@ -27,6 +27,34 @@ public class DataPageTests
         return ByteField.CreateConstructor<TPage>().Value.Serializer(data.GetPage());
     }
 
+    static byte[] GpsRecord()
+    {
+        var bytes = new byte[34];
+        bytes[0] = 0x12; bytes[1] = 0x34; bytes[2] = 0x56; bytes[3] = 0x78; // time, high byte first
+        bytes[13] = 236;  // fix type
+        bytes[14] = 12;   // pdop in fifths
+        bytes[31] = 185;  // main voltage in 20 mV steps
+        bytes[33] = 0xF6; // temperature, two's complement
+        return bytes;
+    }
+
+    [Fact]
+    public void GpsPageIsReadIntoScaledValuesAndWrittenBackUnchanged()
+    {
+        var bytes = GpsRecord();
+        var gps = Read<GPSData, GPSPageData>(bytes);
+
+        Assert.Equal(Date.FromSeconds(0x12345678), gps.Time);
+        Assert.Equal(GPSFixType.Fix3D, gps.gps_status);
+        Assert.Equal(2.4f, gps.Gps_pdop, 3);
+        Assert.Equal(3700, gps.MainVoltage);
+        Assert.Equal(-10, gps.Temperature);
+        Assert.Equal(bytes, Write<GPSPageData>(gps));
+
+        gps.MainVoltage = 3000;
+        Assert.Equal(150, Write<GPSPageData>(gps)[31]);
+    }
+
     static byte[] DropOffRecord(byte status)
     {
         var bytes = new byte[12];
