@@ -4,6 +4,7 @@ using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
+using NorleRo.Logging;
 
 namespace DevUI.WinForms
 {
@@ -84,10 +85,21 @@ namespace DevUI.WinForms
                 Disposables.Do(() => comboBox.SelectedIndexChanged -= picked));
         }
 
+        /// <summary>
+        /// A channel carries one value at a time: the box shows the current value as its item.
+        /// </summary>
         public IDisposable BindCombobox<TValue>(IChannel<TValue> source, TextProvider<TValue> displayText) where TValue : IHasID
         {
-            var lists = new TransitiveSubject<IEnumerable<TValue>>(onNext => source.OnChanged(() => onNext(source), true));
-            return Bind(lists, displayText, source.Selected);
+            void show(TValue value) => Invoke(() =>
+            {
+                comboBox.Items.Clear();
+                comboBox.Items.Add((string)displayText(value));
+                comboBox.SelectedIndex = 0;
+            });
+
+            if (source.HasValue)
+                show(source.Value);
+            return source.Sign(new LogSigniature(this, nameof(BindCombobox))).Subscribe(show);
         }
     }
 }
