@@ -84,9 +84,9 @@ public partial class AppContext : IOwner
    {
       // Accepts transmitters and any RF device; everything else is dropped by the registration
       // filter.
-      Predicate<IDeviceIdentifier> condition = id => id.DeviceType is DeviceTypes.Transmitter || id.IsRF() ;
+      Predicate<IDeviceIdentifier> condition = id => id.DeviceType is DRANOVEXDeviceType.Release_Transmitter || id.IsRF() ;
       DeviceRegistration.DeviceFilter = new Filter<IDeviceIdentifier> 
-      { FilterSettings = FilterFlags.Trigger, Accept = condition };
+      { FilterSettings = Filter<IDeviceIdentifier>.Type.Whitelist, Accept = condition };
       DriverAPI.Handle.ScanForDevices();
    }
 }

@@ -25,7 +25,7 @@ public class InfoFileView
             };
 
             // The timestamp keeps repeated saves of one device from proposing the same name.
-            string fileName = deviceName + "_InfoFile_" + DateTime.Now.ToVASFileTime();
+            string fileName = deviceName + "_InfoFile_" + DateTime.Now.ToDRANOVEXFileTime();
 
             FilePath path = (FilePath)DialogForms.SaveFileDialog(dlgCaption, fileName, "Textfile |*.txt", preferedPath);
 
