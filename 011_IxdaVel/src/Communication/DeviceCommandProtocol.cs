@@ -19,6 +19,12 @@ internal class DeviceCommandProtocol
     bool isDynamicProtocol(ByteArray cmd) => (cmd[1] & 0x80) == 0x80;
 
     public Protocol DeviceCommand(ByteArray cmd) => DeviceCommand(cmd, out _);
+    /// <summary>
+    /// The subsystem and its arguments are framed by DevCommands (subsystem at byte 1) and sent as one device command.
+    /// </summary>
+    public Protocol DeviceCommand(byte subsystem, ByteArray arguments) => DeviceCommand(subsystem, arguments, out _);
+    public Protocol DeviceCommand(byte subsystem, ByteArray arguments, out IStream<NorleRo.Classes.DeviceCommandStep> delay)
+        => DeviceCommand(new DevCommands().DeviceCommand(subsystem, arguments.ToArray()), out delay);
     public Protocol DeviceCommand(ByteArray cmd, out IStream<NorleRo.Classes.DeviceCommandStep> delay)
     {
         // Callers are told each announced wait through this stream; it is disposed when the

@@ -336,7 +336,7 @@ namespace IxdaVel.Communication
         {
             Interface = default;
 
-            if (deviceID.DeviceType is DRANOVEXDeviceType.BLE_TERMINAL && protocols.TryGetValue(CommType.BLE, out var BLEprots))
+            if (deviceID.DeviceType is DRANOVEXDeviceType.Bluetooth_Stick && protocols.TryGetValue(CommType.BLE, out var BLEprots))
             {
                 foreach (var prot in BLEprots)
                 {
