@@ -34,7 +34,7 @@ namespace IxdaVel.Communication
                 return notSupported(deviceID, "Connect");
             // The counter is static and shared by all endpoints, so connect token names stay
             // unique for the whole process.
-            var cancelation = new CancelTokenSource() { name = $"Connect {id++}"};
+            var cancelation = new CancelTokenSource($"Connect {id++}");
             var result = Task.Run(async () =>
             {
                 var handleResult = await exec.ConnectAsync(deviceID, cancelation);

@@ -73,7 +73,7 @@ namespace IxdaVel.Communication {
         /// <summary>
         /// As in HandheldProtocols: writing is not available through the terminal.
         /// </summary>
-        public Protocol WriteParameter(byte[] WriteParameter) => Protocol.ReturnError(new NotImplementedException("not implemented"));
+        public Protocol WriteParameter(byte[] WriteParameter) => ProtocolBuilders.ErrorProtocol(new NotImplementedException("not implemented"));
 
         public ReadProtocol GetInfoPacket(DRANOVEXDeviceType type) {
             var MAXDATA = 512;

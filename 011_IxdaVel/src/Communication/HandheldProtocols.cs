@@ -73,9 +73,9 @@ namespace IxdaVel.Communication {
             return HTTCommand(command).Named($"Adding Collar {collar.DeviceID}");
         }
 
-        public Protocol RemoveDevice(IDeviceIdentifier collar) => Protocol.ReturnError(new NotImplementedException("not implemented"));
+        public Protocol RemoveDevice(IDeviceIdentifier collar) => ProtocolBuilders.ErrorProtocol(new NotImplementedException("not implemented"));
 
-        public Protocol WriteParameter(byte[] WriteParameter) => Protocol.ReturnError(new NotImplementedException("not implemented"));
+        public Protocol WriteParameter(byte[] WriteParameter) => ProtocolBuilders.ErrorProtocol(new NotImplementedException("not implemented"));
 
         /// <summary>
         /// The interface forms of the members above; the collar ID alone selects the collar.
