@@ -173,6 +173,20 @@ public static class CompletableExtensions
         return done.Task;
     }
 
+    /// <summary>
+    /// The value once the completable has completed with one; otherwise its failure, or an
+    /// exception saying that no value came.
+    /// </summary>
+    public static async Task<Failable<TValue>> AwaitValue<TValue>(this ICompletable<TValue> self)
+    {
+        var success = await self.Await();
+        if (success && self.HasValue)
+            return self.Value;
+        if (self is IMayFail failing && failing.Failure.HasValue(out var error))
+            return error;
+        return new Exception("Completed without a value");
+    }
+
     public static void SetFailed(this Completable self, IOptional<Exception> failure)
     {
         // An empty optional still completes as a failure, just with no exception recorded.

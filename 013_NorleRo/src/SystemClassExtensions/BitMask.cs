@@ -8,7 +8,7 @@ public static class BitMask
     /// Bit helpers that work through 32-bit values; T must be convertible by Convert.
     /// </summary>
     const uint FULL_MASK = 0xFFFFFFFF;
-    public static (byte, byte) Split(short data) => ((byte)(data >> 8), (byte)(data & 0xFF));
+    public static (byte, byte) Split(this short data) => ((byte)(data >> 8), (byte)(data & 0xFF));
 
     public static (byte, byte) Split(ushort data) => ((byte)(data >> 8), (byte)(data & 0xFF));
 
