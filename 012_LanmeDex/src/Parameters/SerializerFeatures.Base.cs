@@ -27,9 +27,9 @@ public static partial class SerializerFeatures
     }
 
     /// <summary>
-    /// A serializer that converts between the device bytes and values of T.
+    /// A serializer that converts between the device bytes and values of T; it is its own Intermediate.
     /// </summary>
-    public interface IntermediateSerializer<T>
+    public interface IntermediateSerializer<T> : IConvertable<ByteArray, T>
     {
         IConvertable<ByteArray, T> Intermediate { get; }
     }

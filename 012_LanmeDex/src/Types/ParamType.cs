@@ -39,7 +39,7 @@ public static class ParamType {
         }
 
         private ByteArray map(List<int> list) {
-            return ToByteArray(list.Select(i=>(byte)i));
+            return list.Select(i=>(byte)i).ToByteArray();
         }
     }
 
@@ -105,7 +105,7 @@ public static class ParamType {
 
     public class DateAndTime : ParameterObjectSerializer<DateTime> {
         public override ByteArray Encode(DateTime input) {
-            return totalSeconds(input).ToByteArray(Endian.BIG);
+            return totalSeconds(input).ToByteArray(Endian.Big);
         }
 
         public override DateTime Decode(ByteArray input) {
@@ -116,7 +116,7 @@ public static class ParamType {
             DateTime t = new DateTime(2000, 1, 1);
             // Seconds since 2000-01-01; read as unsigned so values above int.MaxValue still move
             // forward in time.
-            uint val = (uint)ToInt(input, Endian.BIG);
+            uint val = (uint)input.ToInt(Endian.Big);
             t = t.AddSeconds(val);
             return t;
         }
@@ -231,7 +231,7 @@ public static class ParamType {
         }
 
         public override ByteArray Encode(int target) {
-            return ToByteArray(target,Length,Endian);
+            return target.ToByteArray(Length,Endian);
         }
 
         public override int Decode(ByteArray source) {
@@ -243,7 +243,7 @@ public static class ParamType {
         /// shows 5,120 KByte.
         /// </summary>
         public override string ToString(int blockAmount) {
-            return $"{blockAmount} blocks ({(blockAmount * BlockSize).ThousandSeperator()} KByte)";
+            return $"{blockAmount} blocks ({Friendly.ThousandSeperator(blockAmount * BlockSize)} KByte)";
         }
     }
 
@@ -320,7 +320,7 @@ public static class ParamType {
         /// Only the version after the last separator is read; the device type is always None.
         /// </summary>
         public override ParseResult<PCBType> Parse(string input) {
-            var last = input.Tokenize(",;-").LastOrDefault();
+            var last = Tokenize(input, ",;-").LastOrDefault();
             var verparse = versionParser2.Parse(last);
             if (verparse.Failed(out string msg)) {
                 return msg;

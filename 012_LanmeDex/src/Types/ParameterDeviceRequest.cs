@@ -1,4 +1,5 @@
 using NorleRo.Classes;
+using NorleRo.Linq;
 using System.Collections.Generic;
 using System.Linq;
 using LanmeDex.Data;

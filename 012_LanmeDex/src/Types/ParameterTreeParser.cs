@@ -77,7 +77,7 @@ namespace LanmeDex.Types
         /// Adds nodes for the category and for every prefix of its parent path not yet present, and
         /// returns the category ID to use as the parent for its parameters.
         /// </summary>
-        private int manageVirtualCategories(ref List<NullableNode<Parameter>> tree,
+        private int manageVirtualCategories(ref List<NorleRo.Structures.NullableNode<Parameter>> tree,
                                              ref Dictionary<int, CategoryAttribute> categories, ref int index,
                                              CategoryAttribute catAttr,
                                              int subsystemID)
@@ -105,10 +105,10 @@ namespace LanmeDex.Types
         }
 
 
-        private NullableNode<Parameter> asNode(Parameter parameter, int parent, int index)
+        private NorleRo.Structures.NullableNode<Parameter> asNode(Parameter parameter, int parent, int index)
             => parameter.AsNode(parent, index).AsNullableNode(parameter);
 
-        private NullableNode<Parameter> asNode(int id, string name, int parent, int index)
+        private NorleRo.Structures.NullableNode<Parameter> asNode(int id, string name, int parent, int index)
             => new NodeStruct(id, parent) { Index = index }.Named(name).AsNullableNode<Parameter>();
 
         #endregion
