@@ -282,21 +282,21 @@ public static class ParamType {
     public class DeviceType : ParameterObjectSerializer<NorleRo.Types.DRANOVEXDeviceType> {
         public override int Length { get; set; } = 2;
         public override ParseResult<DRANOVEXDeviceType> Parse(string input) {
-            return DRANOVEXDeviceType.None;
+            return DRANOVEXDeviceType.UNDEFINED;
         }
         public override DRANOVEXDeviceType Decode(ByteArray array) {
             if (array.Length < 2) {
-                return DRANOVEXDeviceType.None;
+                return DRANOVEXDeviceType.UNDEFINED;
             }
             // The two bytes are swapped before combining, so the second byte becomes the high
-            // byte; codes not in the enum give None.
+            // byte; codes not in the enum give UNDEFINED.
             var arr = array.Take(2).Edit().Reverse();
             var val = arr[0] << 8 | arr[1];
             if (Enums.IsDefined<NorleRo.Types.DRANOVEXDeviceType>(val)) {
                 return (DRANOVEXDeviceType) val;
             }
             else {
-                return DRANOVEXDeviceType.None;
+                return DRANOVEXDeviceType.UNDEFINED;
             }
         }
 
@@ -317,7 +317,7 @@ public static class ParamType {
         public override int Length { get; set; } = 6;
 
         /// <summary>
-        /// Only the version after the last separator is read; the device type is always None.
+        /// Only the version after the last separator is read; the device type is always UNDEFINED.
         /// </summary>
         public override ParseResult<PCBType> Parse(string input) {
             var last = Tokenize(input, ",;-").LastOrDefault();
@@ -325,7 +325,7 @@ public static class ParamType {
             if (verparse.Failed(out string msg)) {
                 return msg;
             }
-            PCBType result = new PCBType(DRANOVEXDeviceType.None,verparse.Value);
+            PCBType result = new PCBType(DRANOVEXDeviceType.UNDEFINED,verparse.Value);
             return result;
         }
 
