@@ -61,7 +61,7 @@ public class ModelFields {
 			}
 
 			private (bool hasCount, short length) get() {
-				var hasCount = Length_MSB_SkipCount.AsBool(7);
+				var hasCount = AsBool(Length_MSB_SkipCount, 7);
 
 				// Bit 7 is masked off so the flag does not count into the length, which allows at
 				// most 0x7FFF.

@@ -157,6 +157,10 @@ namespace LanmeDex.Types
         {
             "Disabled", "Enabled"
         };
+        public static EnumList OnOff { get; } = new EnumList
+        {
+            "Off", "On"
+        };
 
         public static EnumList Result { get; } = new EnumList
         {
