@@ -28,10 +28,10 @@ public static class DeviceCommandTrees
     }
 }
 
-public sealed class DeviceCommandTree : NorleRo.Structures.Tree<INullableEntry<DeviceCommand>>
+public sealed class DeviceCommandTree : NorleRo.Classes.Tree<INullableEntry<DeviceCommand>>
 {
-    public DeviceCommandTree(IEnumerable<NorleRo.Structures.NodeStruct<INullableEntry<DeviceCommand>>> data) : base(data) { }
-    public NorleRo.Structures.Tree AsTree() => new NorleRo.Structures.Tree(Data.Select(node => node.TransformContent(c => (IEntry)c)));
+    public DeviceCommandTree(IEnumerable<NorleRo.Classes.NodeStruct<INullableEntry<DeviceCommand>>> data) : base(data) { }
+    public NorleRo.Classes.Tree AsTree() => new NorleRo.Classes.Tree(Data.Select(node => node.TransformContent(c => (IEntry)c)));
 
 }
 
