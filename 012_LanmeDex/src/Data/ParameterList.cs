@@ -245,7 +245,7 @@ namespace LanmeDex.Data
             // The list is stored in write-only form and named after the preset. Unless a selection
             // is passed in, the writable selection defaults to the original list.
             Value = value.WriteOnly().Named(name);
-            WriteableParameters = writeable.ApplySelection(writeOnlyParameter);
+            WriteableParameters = writeable.IntersectSelections(writeOnlyParameter);
         }
     }
 }

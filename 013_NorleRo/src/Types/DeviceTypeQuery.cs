@@ -152,6 +152,16 @@ public static class DeviceTypeQuery
 	public static string GetName(this DRANOVEXDeviceType type) => typeLookup[type].Name;
 
 	/// <summary>
+	/// The low byte of the type number: the type within its class (Release_Transmitter 0x0304 is type 4).
+	/// </summary>
+	public static byte JustType(this DRANOVEXDeviceType type) => (byte)((int)type & 0xFF);
+
+	/// <summary>
+	/// The second byte of the type number: the device class (Release_Transmitter 0x0304 is class 3).
+	/// </summary>
+	public static byte JustClass(this DRANOVEXDeviceType type) => (byte)(((int)type >> 8) & 0xFF);
+
+	/// <summary>
 	/// True for the UNDEFINED placeholder type.
 	/// </summary>
 	public static bool IsUndefined(this DRANOVEXDeviceType type) => type == DRANOVEXDeviceType.UNDEFINED;
