@@ -41,4 +41,28 @@ public enum CommType
 
     [CommSourceAttribute.Helper]
     DEBUG,
+
+    [CommSourceAttribute.Remote]
+    RFIDMover,
+
+    [CommSourceAttribute.Remote]
+    RFIDReader,
+
+    [CommSourceAttribute.Hardware]
+    VendorUsb,
+
+    [CommSourceAttribute.Hardware]
+    USBIn,
+
+    [CommSourceAttribute.Hardware]
+    USBOut,
+
+    [CommSourceAttribute.Hardware]
+    BMPSerialPort,
+
+    [CommSourceAttribute.Remote]
+    DRANOVEXComm,
+
+    [CommSourceAttribute.Hardware]
+    VCPB,
 }
