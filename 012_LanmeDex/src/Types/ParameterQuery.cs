@@ -82,7 +82,7 @@ public record ParameterAccessDefinition
 }
 
 [DebuggerDisplay("{Subsystem} : {Name}")]
-public class ParameterDefinition(DeviceSubsystem subsystem, byte ParameterID, string Name): IEntry
+public class ParameterDefinition(DeviceSubsystem subsystem, byte ParameterID, string Name): IEntry, IMayHaveName
 {
 	/// <summary>
 	/// Shifts the subsystem by 16, not 8 as in DeviceParameter.IDGenerator, so this ID does not

@@ -1,26 +1,27 @@
 namespace LanmeDex.Types;
 
 using NorleRo.Classes;
+using NorleRo.Structures;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
 using NorleRo.Types;
 using LanmeDex.Parameters;
 
 // Structured Tree of Parameters
-public class ParameterTree : NullableTree<Parameter>
+public class ParameterTree : NorleRo.Structures.NullableTree<Parameter>
 {
 	/// <summary>
 	/// Lets a parameter tree be passed anywhere a plain Tree is expected.
 	/// </summary>
-	public static implicit operator Tree(ParameterTree pTree) => new(pTree);
-	public ParameterTree() : this(new List<NullableNode<Parameter>>()) { }
-	public ParameterTree(IEnumerable<NullableNode<Parameter>> data) : base(data) { }
+	public static implicit operator NorleRo.Structures.Tree(ParameterTree pTree) => new(pTree);
+	public ParameterTree() : this(new List<NorleRo.Structures.NullableNode<Parameter>>()) { }
+	public ParameterTree(IEnumerable<NorleRo.Structures.NullableNode<Parameter>> data) : base(data) { }
 }
 public class ParameterTree<TValue>
-	: NullableTree<Parameter<TValue>>
+	: NorleRo.Structures.NullableTree<Parameter<TValue>>
 {
 	public ParameterTree(
-		IEnumerable<NullableNode<Parameter<TValue>>> data)
+		IEnumerable<NorleRo.Structures.NullableNode<Parameter<TValue>>> data)
 		: base(data) { }
 }
 
@@ -54,7 +55,7 @@ public sealed class ParameterTreeQuery
 		// their parents.
 		var selected = parameter.AsSelection();
 		var additional = Query.GetMissingParentSelection(selected);
-		var result = tree.ApplySelection<NullableNode<Parameter>>(additional);
+		var result = tree.ApplySelection<NorleRo.Structures.NullableNode<Parameter>>(additional);
 		return new ParameterTree(result);
 	}
 
@@ -71,8 +72,8 @@ public sealed class ParameterTreeQuery
 		// values.
 		var tree = Query.GetMissingParentNodes(parameter)
 			.Select(node => dictionary.TryGetValue(node, out var p)
-			? node.AsNullableNode(data: p)
-			: node.AsNullableNode());
+			? node.AsNullableNode(p)
+			: node.AsNullableNode<Parameter<TNew>>());
 		return new ParameterTree<TNew>(tree);
 	}
 
@@ -81,6 +82,6 @@ public sealed class ParameterTreeQuery
 		=> FromParameter(parameter, v => v);
 	public ParameterTree BaseTree(Data.ParameterList list)
 		=> FromParameter(list.Select(p => (Parameter)p));
-	public Tree FromSelection(Selection parameterSelection)
+	public NorleRo.Structures.Tree FromSelection(Selection parameterSelection)
 		=> new (Query.GetMissingParents(parameterSelection));
 }

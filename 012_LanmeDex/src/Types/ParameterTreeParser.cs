@@ -32,7 +32,7 @@ namespace LanmeDex.Types
 
         public ParameterTree Parse()
         {
-            List<NullableNode<Parameter>> tree = new List<NullableNode<Parameter>>();
+            List<NorleRo.Structures.NullableNode<Parameter>> tree = new List<NorleRo.Structures.NullableNode<Parameter>>();
             Dictionary<int, CategoryAttribute> categories = new Dictionary<int, CategoryAttribute>();
 
             // index counts up across all subsystems, so the final sort keeps the order in which
@@ -44,7 +44,7 @@ namespace LanmeDex.Types
             {
                 ParameterTreeDefinition treeDefinition = default!;
                 // Subsystems whose provider class exposes no tree definition are skipped.
-                if (treeProviderClass.TryGetStaticPropertyValue(ref treeDefinition))
+                if (treeProviderClass.TryGetStaticPropertyValue(out treeDefinition))
                 {
                     string subsystemName = (treeDefinition.Name != "") ? treeDefinition.Name : $"{subsystem}";
                     // Subsystem node IDs are offset by 0xAA0000, e.g. subsystem 3 gets ID
@@ -106,10 +106,10 @@ namespace LanmeDex.Types
 
 
         private NorleRo.Structures.NullableNode<Parameter> asNode(Parameter parameter, int parent, int index)
-            => parameter.AsNode(parent, index).AsNullableNode(parameter);
+            => NorleRo.Structures.NodeStructExtensions.AsNode(parameter, parent, index).AsNullableNode(parameter);
 
         private NorleRo.Structures.NullableNode<Parameter> asNode(int id, string name, int parent, int index)
-            => new NodeStruct(id, parent) { Index = index }.Named(name).AsNullableNode<Parameter>();
+            => new NorleRo.Structures.NodeStruct(id, name, parent) { Index = index }.AsNullableNode<Parameter>();
 
         #endregion
 

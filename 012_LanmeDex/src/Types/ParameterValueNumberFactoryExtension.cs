@@ -43,16 +43,16 @@ static class ParameterValueNumberFactoryExtension
 		.AsValueDefinition(self);
 	public static ParameterValueStub ValueUnsigned(
 		this ParameterDefinition self, int length,
-		IntValueRange range)
+		IntValueRange valueRange)
 		=> CreateSerializer(false, length)
-		.addValueRange(range)
+		.addValueRange(valueRange)
 		.AsValueDefinition(self);
 	public static ParameterValueStub ValueUnsigned(
 		this ParameterDefinition self, int length,
-		string unit, IntValueRange range)
+		string unit, IntValueRange valueRange)
 		=> CreateSerializer(false, length)
 		.addUnit(unit)
-		.addValueRange(range)
+		.addValueRange(valueRange)
 		.AsValueDefinition(self);
 
 	public static ParameterValueStub ValueSigned(

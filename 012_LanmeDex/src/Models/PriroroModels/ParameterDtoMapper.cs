@@ -38,7 +38,7 @@ public class ParameterDTOMapper
         // the whole mapping.
         foreach (var defined in dtos.subsystemDtos)
         {
-            if (EnumHelpers.Enums.TryGetValue<DeviceSubsystem>(defined.identifier, out var subsystem))
+            if (NorleRo.EnumHelpers.Enums.TryGetValue<DeviceSubsystem>(defined.identifier, out var subsystem))
                 subsystems.AddOrUpdate(defined.id, subsystem);
             else
                 throw new Exception($"Priroro Subsystem {defined.name} {defined.id} undefined");

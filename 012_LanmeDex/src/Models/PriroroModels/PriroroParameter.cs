@@ -20,6 +20,16 @@ public sealed partial class PriroroParameter : DeviceParameter, PriroroParameter
     
     public PriroroDtos.ParameterDto DTO { get; }
 
+    /// <summary>
+    /// The parameter's address is its subsystem's identifier and its own identifier, cut to a byte.
+    /// </summary>
+    public PriroroParameter(_Subsystem subsystem, PriroroDtos.ParameterDto dto)
+        : base(subsystem.Identifier, (byte)dto.identifier)
+    {
+        this.subsystem = subsystem;
+        DTO = dto;
+    }
+
     public static Dictionary<int, PriroroParameter> GenerateLookup()
     {
         var protoLookup = Generate();
