@@ -22,7 +22,7 @@ public static class DeviceIdentifierExtensions
         var type = self switch
         {
             BLE_Stick _ => CommType.BLE,
-            RFRemoteStick _ => CommType.RF_Proxy,
+            RFRemoteStick _ => CommType.UHF,
             _ => CommType.UNDEFINED
         };
         return self.GetProxyIdentifier(new DeviceIdentifier(deviceID, DRANOVEXDeviceType.UNDEFINED, type));
@@ -30,7 +30,7 @@ public static class DeviceIdentifierExtensions
 
     public static bool IsProxyDevice(this IDeviceIdentifier self)
     {
-        return self.CommType == CommType.RF_Proxy || self.CommType == CommType.BLE;
+        return self.CommType == CommType.UHF || self.CommType == CommType.BLE;
     }
 
     /// <summary>

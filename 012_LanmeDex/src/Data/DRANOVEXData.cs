@@ -83,4 +83,9 @@ public abstract class DRANOVEXData<TPageDataType> : DRANOVEXData where TPageData
     /// Inheritor uses this class and thus BytePage as it's base to de/serialize into
     /// </summary>
     protected TPageDataType fu = new(); 
+
+    /// <summary>
+    /// The typed page the properties read, the same instance as <see cref="GetField"/>.
+    /// </summary>
+    protected TPageDataType Page => fu;
 }

@@ -35,7 +35,7 @@ namespace LanmeDex.Data
                 // Example: a 512-byte sector gives 34 full entries and a 2-byte remainder, and the
                 // remainder is dropped by the length check.
                 s.Batch(DataSize)
-                .Where(entry => !ByteArray.ZeroOrFF(entry.ToArray())
+                .Where(entry => !ByteArrayLinqExtension.ZeroOrFF(entry.ToArray())
                 && entry.Count() == DataSize)
                 .ForEach(d =>
                     {
@@ -63,7 +63,7 @@ namespace LanmeDex.Data
                 {
                     // An all-zero or all-0xFF remainder is treated as unwritten memory, so
                     // scanning of this sector stops there.
-                    if (ByteArray.ZeroOrFF(temp))
+                    if (temp.ZeroOrFF())
                         break;
 
                     int d = temp[0];

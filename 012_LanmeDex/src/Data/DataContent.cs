@@ -39,11 +39,11 @@ public sealed class MappedDataContent(IDataContent serialized, Type implementati
 public sealed class DataContent : IDataContent
 {
     /// <summary>
-    /// These defaults are what IDataContent.Empty returns: zero, pages, an empty alignment and an
-    /// UNKNOWN type.
+    /// These defaults are what IDataContent.Empty returns: zero, pages, an empty alignment and the
+    /// NULL type.
     /// </summary>
     public int Value                  {get; set;} = 0;
     public IDataContent.unit Unit     {get; set;} = IDataContent.unit.Pages;
     public IPageAlignment Alignment   {get; set;} = IPageAlignment.Empty; 
-    public VASDataType DataType       {get; set;} = VASDataType.UNKNOWN; 
+    public VASDataType DataType       {get; set;} = VASDataType.NULL; 
 }

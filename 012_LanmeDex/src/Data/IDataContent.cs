@@ -1,6 +1,7 @@
 using IxdaVel.Types;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
+using NorleRo.Types;
 
 namespace LanmeDex.Data;
 
@@ -26,4 +27,19 @@ public interface IDataContent : IHasValue<int>
 
     // null pattern 
     public new static IDataContent Empty => new DataContent();  
+
+    public static IDataContent Create(int Value, VASDataType Type, IPageAlignment alignment, unit unit = unit.Pages) =>
+        new DataContent { Unit = unit, Alignment = alignment, Value = Value, DataType = Type };
+
+    /// <summary>
+    /// Takes the alignment from TType instead of from a model mapping.
+    /// </summary>
+    public static Failable<IDataContent> Create<TType>(int Value, VASDataType Type, unit unit = unit.Pages) where TType : DRANOVEXData
+    {
+        Validation<PageAlignment> mapAlignment = IPageAlignment.GetAlignment(typeof(TType));
+        if (mapAlignment.Failed(out string error))
+            return new ArgumentException($"Create data content " + nameof(Type) + $" error: {error}");
+
+        return Failable.Ok(Create(Value, Type, mapAlignment.Value, unit));
+    }
 }

@@ -23,25 +23,25 @@ public record PageAmountParameter(VASDataType Type, Parameter Parameter, IDataCo
     private static factory definitions(VASDataType type) => type switch
     {
         VASDataType.GPS                     => Fix(GPS._03_GPS),
-        VASDataType.RECEIVER_PROXIMITY      => Pages(UHF_RECEIVER_EXTERNAL_SENSOR._0A_Proximity),
-        VASDataType.RECEIVER_SEPERATION     => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._20_Separation_Receiver),
-        VASDataType.RECEIVER_MIT            => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._1E_MIT_Receiver),
-        VASDataType.SYSTEM_LOG              =>  OneOf(
+        VASDataType.Proximity      => Pages(UHF_RECEIVER_EXTERNAL_SENSOR._0A_Proximity),
+        VASDataType.Separation     => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._20_Separation_Receiver),
+        VASDataType.MIT            => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._1E_MIT_Receiver),
+        VASDataType.DebugLog              =>  OneOf(
                                                     Pages(CAMERA_CONTROL._6C_Data_Pages_Cnt_),
                                                     Pages(SYSTEM._35_Debug_Log)
         ),
-        VASDataType.RECEIVER_MAGNETOMETER   => Sectors(MAGNETOMETER._02_Magnetometer),
-        VASDataType.RECEIVER_VIT            => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._1F_VIT_Receiver),
-        VASDataType.TEMPERATURE             => Pages(TEMP_ACT._04_Temp__Act__Data_Count),
-        VASDataType.ACTIVITY                => Pages(MOR_HIB_ACT._28_Activity),
-        VASDataType.DOSIMETER               => OneOf(Pages(DOSIMETER._02_Data_Count)),
-        VASDataType.SIGNAL_STRENGTH         => OneOf( 
+        VASDataType.MAG   => Sectors(MAGNETOMETER._02_Magnetometer),
+        VASDataType.VIT            => Sectors(UHF_RECEIVER_EXTERNAL_SENSOR._1F_VIT_Receiver),
+        VASDataType.Temperature             => Pages(TEMP_ACT._04_Temp__Act__Data_Count),
+        VASDataType.Activity                => Pages(MOR_HIB_ACT._28_Activity),
+        VASDataType.ExternalSensor               => OneOf(Pages(DOSIMETER._02_Data_Count)),
+        VASDataType.CSQ         => OneOf( 
                                                     Pages(GLOBALSTAR._07_Globalstar_CSQ),
                                                     Pages(IRIDIUM._03_Iridium_CSQ),
                                                     Pages(GSM._06_GSM_CSQ),
                                                     Pages(NBIOT._14_IoT_CSQ)
         ),
-        VASDataType.ACCELEROMETER           => Sectors(MOR_HIB_ACT._15_Acceleration),
+        VASDataType.ACC           => Sectors(MOR_HIB_ACT._15_Acceleration),
         _                                   => EMPTY
     }; 
 
@@ -64,8 +64,8 @@ public record PageAmountParameter(VASDataType Type, Parameter Parameter, IDataCo
     private static factory Sectors(Parameter param) => @set(IDataContent.unit.Blocks, param); 
     private static factory Pages(Parameter param) => @set(IDataContent.unit.Pages, param);
     /// <summary>
-    /// Every listed factory runs and all results are kept, so SYSTEM_LOG yields two entries and
-    /// SIGNAL_STRENGTH four, each tagged with the same data type.
+    /// Every listed factory runs and all results are kept, so DebugLog yields two entries and
+    /// CSQ four, each tagged with the same data type.
     /// </summary>
     private static factory OneOf(params factory[] various) => data => [.. various.Select(v => v(data)).Flatten()];
 

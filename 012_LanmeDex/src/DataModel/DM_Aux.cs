@@ -76,7 +76,7 @@ internal class AuxDataBatcher
             // Each record is 2 + length bytes. For example, length 8 gives a 10-byte record, which
             // matches ItemLength. A truncated tail, or a block that runs out, ends the scan of
             // that 512-byte block.
-            while (peek.TryPeek(1, ref length) && peek.CanTake(2 + length))
+            while (peek.TryPeek(1, out length) && peek.CanTake(2 + length))
             {
                 var data = peek.Take(2 + length);
                 yield return data;

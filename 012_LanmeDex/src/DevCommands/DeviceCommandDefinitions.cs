@@ -1,3 +1,4 @@
+using LanmeDex.DeviceCommands;
 using NorleRo.Interfaces;
 
 namespace LanmeDex.DevCommands;

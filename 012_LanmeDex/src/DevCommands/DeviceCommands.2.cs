@@ -35,8 +35,3 @@ public sealed class DeviceCommand : IMayHaveName, ITotallyADeviceCommand
 
     public ByteArray Serialize() => new byte[] { Subsystem }.Concat(Parameters).ToByteArray();
 }
-
-public sealed class DeviceCommandSequence : NamedList<DeviceCommand>, ITotallyADeviceCommand
-{
-    public DeviceCommandSequence(string name) : base(name) { }
-}

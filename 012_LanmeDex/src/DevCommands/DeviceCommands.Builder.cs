@@ -1,3 +1,4 @@
+using LanmeDex.DeviceCommands;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Parsers;

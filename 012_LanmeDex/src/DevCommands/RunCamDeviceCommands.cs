@@ -1,3 +1,4 @@
+using LanmeDex.DeviceCommands;
 using NorleRo.Helpers;
 using NorleRo.Interfaces;
 

@@ -11,7 +11,7 @@ namespace LanmeDex.DeviceCommands
     /// A command issued to the device
     /// </summary>
     [System.Diagnostics.DebuggerDisplay("Command {Name}")]
-    public sealed class DeviceCommand : IMayHaveName
+    public sealed class DeviceCommand : IMayHaveName, DevCommands.ITotallyADeviceCommand
     {
 
         string name = "";

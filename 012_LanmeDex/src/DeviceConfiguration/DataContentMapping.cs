@@ -83,38 +83,6 @@ public class DataContentMapping
     }
 }
 
-public interface IDataContent : IHasValue<int>
-{
-    public enum unit
-    {
-        Fixes, Pages, Blocks
-    }
-
-    public unit Unit { get; }
-    public IPageAlignment Alignment { get; }
-    public VASDataType DataType { get; }
-
-    /// <summary>
-    /// A single shared default instance.
-    /// </summary>
-    public static IDataContent Empty { get; } = new DataContent();
-
-    public static IDataContent Create(int Value, VASDataType Type, IPageAlignment alignment, unit unit = unit.Pages) =>
-        new DataContent { Unit = unit, Alignment = alignment, Value = Value, DataType = Type };
-
-    /// <summary>
-    /// Takes the alignment from TType instead of from a model mapping.
-    /// </summary>
-    public static Failable<IDataContent> Create<TType>(int Value, VASDataType Type, unit unit = unit.Pages) where TType : DRANOVEXData
-    {
-        Validation<PageAlignment> mapAlignment = IPageAlignment.GetAlignment(typeof(TType));
-        if (mapAlignment.Failed(out string error))
-            return new ArgumentException($"Create data content " + nameof(Type) + $" error: {error}");
-
-        return Failable.Ok(Create(Value, Type, mapAlignment.Value, unit));
-    }
-}
-
 public static class DataContentExtensions
 {
     public static int CalculateBlockPosition(this IDataContent self, NorleRo.FileSystem.FilePath file)
@@ -170,13 +138,13 @@ public static class DataContentExtensions
     /// <summary>
     /// The long cast keeps the byte product from overflowing int.
     /// </summary>
-    public static string FriendlyFileSize(this IDataContent self) => (self.NormalizeToPages() * (long) self.Alignment.PageSize).FileSize();
+    public static string FriendlyFileSize(this IDataContent self) => Friendly.FileSize(self.NormalizeToPages() * (long) self.Alignment.PageSize);
 
     public static string FriendlyValue(this IDataContent self) => self.Unit switch
     {
-        IDataContent.unit.Blocks => self.Value.Plural("block", "blocks"),
-        IDataContent.unit.Pages => self.Value.Plural("page", "pages"),
-        IDataContent.unit.Fixes => self.Value.Plural("fix", "fixes"),
+        IDataContent.unit.Blocks => Friendly.Plural(self.Value, "block", "blocks"),
+        IDataContent.unit.Pages => Friendly.Plural(self.Value, "page", "pages"),
+        IDataContent.unit.Fixes => Friendly.Plural(self.Value, "fix", "fixes"),
         _ => self.Value.ToString()
     };
 }

@@ -80,10 +80,10 @@ namespace LanmeDex.DeviceConfiguration
             /// the lookup to return one map.
             /// </summary>
             [Vertex(NorleRo.Types.DRANOVEXDevCat.GPS_SIM)]
-            public static DataMap GPS_RF { get; } = IsImplementedWith<GPSData>(VASDataType.GPS_RF);
+            public static DataMap GPS_RF { get; } = IsImplementedWith<GPSData>(VASDataType.GPS);
 
             [Vertex(NorleRo.Types.DRANOVEXDevCat.SimpleProx)]
-            public static DataMap GPS_Activity { get; } = IsImplementedWith<GPSData_Activity>(VASDataType.GPS_RF);
+            public static DataMap GPS_Activity { get; } = IsImplementedWith<GPSData_Activity>(VASDataType.GPS);
         }
 
         public static class Temperature

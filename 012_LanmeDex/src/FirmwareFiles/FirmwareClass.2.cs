@@ -83,7 +83,7 @@ public enum FirmwareClass : int
     /// </summary>
     [DeviceType(DRANOVEXDeviceType.FireFlyStick)]
     BluetoothStickV1 = 0x0b01,
-    [CategoryQualifiers.Category(DRANOVEXDevCat.BluetoothDropoff)]
+    [CategoryQualifiers.Category(DRANOVEXDevCat.DropOff)]
     [PCBMajor(2)]
     DropOffV2 = 0x0b02,
     #endregion

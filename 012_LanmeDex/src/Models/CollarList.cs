@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using NorleRo.Classes;
+using NorleRo.Linq;
 using NorleRo.Types;
 
 namespace LanmeDex.Models;

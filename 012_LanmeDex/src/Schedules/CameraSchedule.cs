@@ -40,7 +40,7 @@ public class CameraSchedule : DRANOVEXData, IScheduleSerializer {
 		if (data is not CameraSchedule schedule)
 			return new ByteArray();
 
-		ByteArrayVector vec = [];
+		ByteArrayVector vec = new();
 		foreach (var rule in schedule.Rules)
 			vec.Add(ruleSerializer.Value.SerializeData(rule));
 
@@ -175,28 +175,28 @@ public class CameraSchedule : DRANOVEXData, IScheduleSerializer {
 				(fu.FileSize, (short)0);
 
 			// Bind valid/skip states
-			Func<VitState, bool> bindVIT = value => fu.ExtSettings2.AsBool(value);
+			Func<VitState, bool> bindVIT = value => BitMask.AsBool(fu.ExtSettings2, value);
 			ruleOnlyValidVitNotExpelledState = bindVIT(VitState.NotExpelled);
 			ruleOnlyValidVitExpelledState    = bindVIT(VitState.Expelled);
 			ruleOnlyValidVitContactState     = bindVIT(VitState.Contact);
 			ruleOnlyValidVitNoContactState   = bindVIT(VitState.NoContact);
 
 			// As above, ValidState values 0 to 3 are the bit positions in ExtSettings0.
-			Func<ValidState, bool> bindValid = value => fu.ExtSettings0.AsBool(value);
+			Func<ValidState, bool> bindValid = value => BitMask.AsBool(fu.ExtSettings0, value);
 			ruleOnlyValidOnProximityState     = bindValid(ValidState.Prox);
 			ruleOnlyValidOnNoProximityState   = bindValid(ValidState.NoProx);
 			ruleOnlyValidInsideVirtualFence   = bindValid(ValidState.InsideFence);
 			ruleOnlyValidOutsideVirtualFence  = bindValid(ValidState.OutsideFence);
 
 			// Video stream and other flags
-			(byte? cfid, byte flagbyte) = fu.ExtSettings1.Split();
+			(byte? cfid, byte flagbyte) = ((short)fu.ExtSettings1).Split();
 			// The high byte of ExtSettings1 is the camera format id.
 			cameraFormatId = cfid!.Value;
 
 			// The low 7 bits of the flag byte are the record mode and its top bit is the IR light
 			// flag.
 			videoRecordMode = BitMask.Lower<byte>(7, flagbyte);
-			irLightEnabled = flagbyte.AsBool(8);
+			irLightEnabled = BitMask.AsBool(flagbyte, 7);
 		}
 
 		public override void SerializeProperties() {

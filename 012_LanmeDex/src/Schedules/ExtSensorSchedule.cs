@@ -18,5 +18,5 @@ public sealed class ExtSensorSchedule : VHFSchedule {
 	/// <summary>
 	/// Only the type differs, so external sensor data uses the VHF byte layout.
 	/// </summary>
-	public override VASScheduleType Type => VASScheduleType.ExternalSensor;
+	public override VASScheduleType Type => VASScheduleType.ExtSensors;
 }

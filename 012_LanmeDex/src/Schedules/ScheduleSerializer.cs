@@ -21,9 +21,9 @@ public sealed class ScheduleSerializer {
 		{VASScheduleType.VHF, 			new(new VHFSchedule())},
 		{VASScheduleType.Communication,	new(new CommSchedule())},
 		{VASScheduleType.Camera, 		new(new CameraSchedule())},
-		{VASScheduleType.ExternalSensor,new(new ExtSensorSchedule())},
+		{VASScheduleType.ExtSensors,new(new ExtSensorSchedule())},
 		{VASScheduleType.Proximity,		new(new ProximitySchedule())},
-		{VASScheduleType.VirtualFence,	new(new VFSchedule())}
+		{VASScheduleType.VirtualFenceSchedule,	new(new VFSchedule())}
 	};
 
 	/// <summary>

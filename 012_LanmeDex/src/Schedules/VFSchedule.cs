@@ -6,5 +6,5 @@ namespace LanmeDex.Schedules;
 /// Models Virtual Fence schedules, backed by respective serializers for headers and rules.
 /// </summary>
 public sealed class VFSchedule : ScheduleSerializer<ModelFields.Header, ModelFields.RuleHeader, ModelFields.Rule> {
-	public override IxdaVel.Types.VASScheduleType Type => IxdaVel.Types.VASScheduleType.VirtualFence;
+	public override IxdaVel.Types.VASScheduleType Type => IxdaVel.Types.VASScheduleType.VirtualFenceSchedule;
 }
