@@ -38,9 +38,8 @@ namespace IxdaVel
                 subscribedToWatcher = true;
                 ManualRescanTimer = new System.Timers.Timer(ManualRescanPeriod);
                 ManualRescanTimer.AutoReset = true;
-                // The timer is never started here, so periodic rescans happen only if something
-                // else enables it.
                 ManualRescanTimer.Elapsed += (ss, ee) => ScanForDevices();
+                ManualRescanTimer.Start();
             }
             // A scan always runs right away, whether or not this is the first call.
             onDeviceChanged(null, new EventArgs());

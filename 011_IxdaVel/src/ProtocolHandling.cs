@@ -31,9 +31,7 @@ namespace IxdaVel
             using (var trace = TraceDriver.Protocol(Protocol, handle, id))
                 try
                 {
-                    // Execute takes the handle by ref, so the disposal below acts on whatever
-                    // handle the protocol leaves in the variable.
-                    var result = Protocol.Execute(ref handle);
+                    var result = Protocol.Execute(handle).GetAwaiter().GetResult();
                     // A falsy result reports its own Exception, while a thrown exception is logged
                     // and traced first; both paths end in onFailure.
                     if (result) return onSucces(Protocol) ;
@@ -43,7 +41,7 @@ namespace IxdaVel
                 {
 
                     Log.Error(ex, $"Protocol error {Protocol} : {ex}");
-                    Trace.Exception(ex);
+                    NorleRo.Tracing.Trace.Exception(ex);
                     return onFailure(ex);
                 }
                 finally
@@ -52,7 +50,7 @@ namespace IxdaVel
                 }
         }
 
-        internal async Task<Failable<ByteArray>> ExecuteReadProtocol(HardwareIdentifier deviceID, ReadProtocol Protocol, ICancelToken cancel)
+        internal async Task<Failable<ByteArray>> ExecuteReadProtocol(HardwareIdentifier deviceID, ReadProtocol Protocol, ICancelRequest cancel)
         {
             var handle = await ConnectAsync(deviceID, cancel);
             if (handle.Failed) return handle.Exception;
@@ -60,22 +58,22 @@ namespace IxdaVel
             // blocked while the device replies.
             return await Task.Run(() => ExecuteReadProtocol(deviceID, Protocol, handle.Value, cancel));
         }
-        internal async Task<Failable> ExecuteProtocol(HardwareIdentifier deviceID, Protocol Protocol, ICancelToken cancel)
+        internal async Task<Failable> ExecuteProtocol(HardwareIdentifier deviceID, Protocol Protocol, ICancelRequest cancel)
         {
             var handle = await ConnectAsync(deviceID, cancel);
             if (handle.Failed) return handle.Exception;
             return await Task.Run(() => ExecuteProtocol(deviceID, Protocol, handle.Value, cancel));
         }
-        internal Failable<ByteArray> ExecuteReadProtocol(HardwareIdentifier deviceID, ReadProtocol Protocol, ICommHandle handle, ICancelToken cancel)
+        internal Failable<ByteArray> ExecuteReadProtocol(HardwareIdentifier deviceID, ReadProtocol Protocol, ICommHandle handle, ICancelRequest cancel)
             => executeProtocol(Protocol, deviceID, handle, (ex) => Failable.Error<ByteArray>(ex), (pr) => Failable.Ok<ByteArray>(Protocol.Output));
-        internal Failable ExecuteProtocol(HardwareIdentifier deviceID, Protocol Protocol, ICommHandle handle, ICancelToken cancel)
+        internal Failable ExecuteProtocol(HardwareIdentifier deviceID, Protocol Protocol, ICommHandle handle, ICancelRequest cancel)
             => executeProtocol(Protocol, deviceID, handle, (ex) => Failable.Error(ex), (pr) => Failable.Ok());
 
         /// <summary>
         /// Returns an UnknownDevice error instead of throwing when no dispatcher matches the
         /// identifier.
         /// </summary>
-        public async Task<Failable<ICommHandle>> ConnectAsync(HardwareIdentifier deviceIdentifier, ICancelToken cancel)
+        public async Task<Failable<ICommHandle>> ConnectAsync(HardwareIdentifier deviceIdentifier, ICancelRequest cancel)
         {
             using var trace = TraceDriver.Connect(deviceIdentifier);
 
@@ -83,7 +81,7 @@ namespace IxdaVel
 
             // The dispatcher is tagged before the null check, so failed lookups still show up in
             // the trace.
-            Trace.Tag("Dispatcher", dispatcher);
+            NorleRo.Tracing.Trace.Tag("Dispatcher", dispatcher);
 
             if (dispatcher == null) return Failable.Error<ICommHandle>(new CommInterfaceException(CommErrorCode.UnknownDevice));
 

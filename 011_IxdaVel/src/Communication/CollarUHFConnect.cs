@@ -1,5 +1,6 @@
 using System.Reactive.Subjects;
 using IxdaVel.Communication.ErrorHandling;
+using IxdaVel.Configuration.Commands;
 using IxdaVel.Communication.Protocols;
 using IxdaVel.Communication.Protocols.USB;
 using IxdaVel.Driver;

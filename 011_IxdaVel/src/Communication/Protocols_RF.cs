@@ -30,7 +30,7 @@ public class RFConfigProtocols : IHasParameterProtocols, IHasScheduleProtocols
         /// wrap.
         /// </summary>
         public WriteCommand ConfigCommand(short configType) =>
-            (no, total, size) => (ByteArray)new CommandArray(7).Set(0, 1, FTDICommand.SendConfig)
+            (no, total, size) => (ByteArray)new CommandArray(7).Set(0, 1, FTDICommand.WriteConfig)
                                     .Set(1, 2, configType, Endian.Little)
                                     .Set(3, (byte)no)
                                     .Set(4, (byte)total)
@@ -88,7 +88,7 @@ internal class ConfigProtocols_RF_BLE
     {
         var protocol = Run(
                         SetupCommand(cmd),
-                        CollectOutput(ReadPackets(cmd), out var output)
+                        ReadPackets(cmd).CollectOutput(out var output)
                        ).SetOutput(output).Named("Read Config");
 
         return protocol;
@@ -106,7 +106,7 @@ internal class ConfigProtocols_RF_BLE
                        .ExtractValue(arr => arr[5], out var CurrentPacket)
                        .ExtractValue(arr => arr[6], out var TotalPackets)
                        ,
-                        CollectOutput(ReceiveDataWithCRC(responseSize, PACKET_READ_TIMEOUT), out var data)
+                        ReceiveDataWithCRC(responseSize, PACKET_READ_TIMEOUT).CollectOutput(out var data)
                         .Named("Receive Packet Data")
                         ).Until(() => CurrentPacket() >= TotalPackets())
                          .SetOutput(data).Named("Receive Payload");
@@ -122,7 +122,7 @@ internal class ConfigProtocols_RF_BLE
         return Run(
                 SetupCommand(cmd),
                 SendDataWithCRC(parameter).Named("Send Parameter Arguments"),
-                CollectOutput(ReadPackets(cmd), out var output)
+                ReadPackets(cmd).CollectOutput(out var output)
                )
                .SetOutput(output)
                .Named("Read Config");
@@ -132,7 +132,7 @@ internal class ConfigProtocols_RF_BLE
     {
         // keepEmpty keeps an empty argument list as one empty batch, so at least one packet goes
         // out; 300 bytes in 128-byte batches gives 3 packets of 128, 128 and 44.
-        var packetData = Arguments.Batch((int)PACKET_SIZE, keepEmpty: true).ToList();
+        var packetData = Arguments.Batch((int)PACKET_SIZE, yieldRemainder: true).DefaultIfEmpty(new ByteArray()).ToList();
 
         var batchCount = packetData.Count;
         var pNo = 0;

@@ -6,6 +6,7 @@ using NorleRo.Tracing;
 using NorleRo.Types;
 
 namespace IxdaVel.Communication {
+    using Trace = NorleRo.Tracing.Trace;
 
     internal static class TraceDriver {
 
@@ -31,7 +32,7 @@ namespace IxdaVel.Communication {
             Trace.Tag(Handleify("Type"), Friendly.Type(Handle));
             // Decorated handles also record the wrapped handle's type.
             if (Handle is CommHandleDecorator Decorator)
-                Trace.Tag(Handleify("Uses"), Friendly.Type(Decorator.Underlying));
+                Trace.Tag(Handleify("Uses"), Friendly.Type(Decorator.underlying));
             Trace.Tag(Handleify("Comm"), Handle.CommIdentifier);
 
             Func<string, string> Protocolify = name => $"Protocol.{name}";

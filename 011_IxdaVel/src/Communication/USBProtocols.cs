@@ -250,6 +250,34 @@ namespace IxdaVel.Communication
                 }
             }
 
+            /// <summary>
+            /// Sends the BLE firmware through the collar's config write, page by page: each page
+            /// command is acknowledged, the page goes with CRC, then a second ACK. Progress counts
+            /// the pages; the first page not acknowledged stops the upload.
+            /// </summary>
+            public Protocol UploadBLEFirmware(ByteArray binaryFile, int pageSize, ProgressSink progress)
+            {
+                ByteArray[] pages = binaryFile.Batch(pageSize, yieldRemainder: true).ToArray();
+                progress.SetTotal(pages.Length, nameof(UploadBLEFirmware));
+
+                return ProtocolBuilders.Execute(new ProtocolDelegate(async handle =>
+                {
+                    for (var pageNo = 0; pageNo < pages.Length; pageNo++)
+                    {
+                        var cmd = commands.WriteBLEFirware(pageNo, pages.Length);
+                        var done = await ProtocolBuilders.Run(
+                            ProtocolBuilders.SendCommandGetACK(cmd, ACKNLOWLEDGE_TIMEOUT),
+                            ProtocolBuilders.SendDataWithCRC(pages[pageNo]),
+                            ProtocolBuilders.GetACK(cmd, 3000)
+                        ).Named($"Upload BLE Page {pageNo}").Execute(handle);
+                        if (done.Failed)
+                            return done.Exception;
+                        progress.Increment();
+                    }
+                    return true;
+                }), "Upload BLE Firmware").AsProtocol("Upload BLE Firmware USB");
+            }
+
             private record fwPage(ByteArray Data, ByteArray Command, short pageno);
         }
     }

@@ -22,7 +22,8 @@ internal class CommByteStream : CommRXStream
         var wrapper = fromBytes.Value;
 
         var byteStream = new Stream<byte>();
-        byteStream.AddDisposables(wrapper.Subscribe((bytes) => byteStream.OnNext(bytes.First())), wrapper);
+        byteStream.AddDisposable(wrapper.Subscribe((bytes) => byteStream.OnNext(bytes.First())));
+        byteStream.AddDisposable(wrapper);
 
         return byteStream;
     }

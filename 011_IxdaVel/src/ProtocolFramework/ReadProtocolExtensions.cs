@@ -31,7 +31,7 @@ public static class ReadProtocolExtensions
         return self.Execute("AsProtocol").AsProtocol(name);
     }
 
-    public static Protocol AsProtocol(this IProtocolAction self, string name)
+    public static Protocol AsProtocol(this IProtocolAction self, string name = "")
     {
         var p = new Protocol { self };
         return p.Named(name);

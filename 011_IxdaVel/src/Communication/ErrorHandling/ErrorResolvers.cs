@@ -48,9 +48,9 @@ public static class ErrorResolvers
 	{
 		// after flushing device... 
 		// check if the device is responsive after the retry
-		handle.Send(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF });
+		handle.Send(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF }).Wait();
 		// A valid reply is 8 bytes, with the response code in the last byte.
-		var response = handle.Receive(8);
+		var response = handle.Receive(8).GetAwaiter().GetResult();
 
 		if (!response)
 			return DeviceState.noResponse;
@@ -85,7 +85,7 @@ public static class ErrorResolvers
 		
 		// Reads in 512-byte chunks; the condition keeps looping while a read fails.
 		do {
-			success = handle.Receive(512);
+			success = handle.Receive(512).GetAwaiter().GetResult();
 
 		}
 		while (!success || numRetry++ <= maxRetries);

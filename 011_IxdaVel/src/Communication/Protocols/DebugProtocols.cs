@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using IxdaVel.ProtocolFramework;
 using IxdaVel.Types;
+using NorleRo.Linq;
 using NorleRo.Reflexion;
 using NorleRo.Threading;
 using NorleRo.Types;

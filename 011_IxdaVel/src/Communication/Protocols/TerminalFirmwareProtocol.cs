@@ -113,7 +113,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
     public virtual ReadProtocol GetDeviceList()
     {
-      ByteArray Command = commands.GetDeviceList();
+      ByteArray Command = commands.GetDeviceList(null);
 
       // The header reports a count of collars, not bytes: with 5 bytes per entry, a count of 3
       // means 15 payload bytes.

@@ -45,7 +45,7 @@ internal class DRANOVEXPort
     /// </summary>
     public static DocumentPrinter ProductTable => new(builder =>
                                                 {
-                                                    using (builder.CreateTopic(typeof(DRANOVEXProduct)))
+                                                    using (builder.CreateTopic(typeof(DRANOVEXProduct), out _))
                                                         builder.Add(new DocItem.Table
                                                         {
                                                             ColumnCount = 2,

@@ -68,7 +68,7 @@ namespace IxdaVel.Driver.Classes;
 
             // Leading zeros and any bootloader suffix are removed before parsing, e.g. "000123"
             // gives 123. Serial numbers that are not numeric, or are all zeros, give ID 0.
-            if (!uint.TryParse(comm.SerialNumber.TrimBootloaderSuffix().TrimStart('0'), out var parsed))
+            if (!uint.TryParse(BootloaderIdentification.TrimBootloaderSuffix(comm.SerialNumber).TrimStart('0'), out var parsed))
             {
                 return 0;
             }

@@ -28,7 +28,7 @@ public sealed class USBCollarBootloaderJump : DriverLibraryRuntime
 		if (current.Success)
 			return current;
 		
-		if((await Controller.Connect(hardware, ICancelRequest.None)).TryGetValue(out var comm, out var errors))
+		if(!(await Controller.Connect(hardware, ICancelRequest.None)).Failed(out var errors, out var comm))
 		{
 			// The connection is disposed before polling because the collar re-enumerates after
 			// jumping and the old handle no longer applies.
@@ -47,7 +47,7 @@ public sealed class USBCollarBootloaderJump : DriverLibraryRuntime
 		if (current.Success)
 			return current;
 
-		if ((await Controller.Connect(hardware, ICancelRequest.None)).TryGetValue(out var comm, out var errors))
+		if (!(await Controller.Connect(hardware, ICancelRequest.None)).Failed(out var errors, out var comm))
 		{
 			using (comm)
 				await ProtocolBuilders.SetupCommand(JumpFirmware).Execute(comm);

@@ -20,7 +20,7 @@ namespace SelreTra.Protocol.Types
             var value = getter.getValue(name);
             // Encodes the enum value as two bytes, low byte first; a value of 0x0102 becomes
             // {0x02, 0x01}, and any bits above 16 are dropped.
-            return new NorleRo.Classes.ByteArray().Set(new int[] { (byte)value, (byte)((int)value >> 8 & 0xFF) });
+            return new NorleRo.Classes.ByteArray(new byte[] { (byte)value, (byte)((int)value >> 8 & 0xFF) });
         }
     }
 }
