@@ -135,7 +135,7 @@ namespace IxdaVel.Communication
                     using var _ = builder.CreateTopic("Defines", out var defines);
                     defs.ForEach(e =>
                     {
-                        defines.Add($"Enum {e}");
+                        defines.Add(new DocItem.String($"Enum {e}"));
                     });
                 }
                 if (commands.Any())
@@ -143,7 +143,7 @@ namespace IxdaVel.Communication
                     using var _ = builder.CreateTopic("Commands", out var commands1);
                     commands.ForEach(e =>
                     {
-                        commands1.Add($"Add {e}");
+                        commands1.Add(new DocItem.String($"Add {e}"));
                     });
                 }
             });

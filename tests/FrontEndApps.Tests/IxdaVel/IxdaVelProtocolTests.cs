@@ -1,0 +1,97 @@
+using IxdaVel.Communication;
+using IxdaVel.Communication.ErrorHandling;
+using IxdaVel.Driver;
+using IxdaVel.ProtocolFramework;
+using NorleRo.Classes;
+using NorleRo.CRC;
+using NorleRo.Types;
+
+namespace FrontEndApps.Tests.IxdaVel;
+
+public class IxdaVelProtocolTests
+{
+    /// <summary>A device on the other end of the line: records what is sent, replies from a script.</summary>
+    private sealed class ScriptedDevice(params byte[][] replies) : ICommHandle
+    {
+        private readonly Queue<byte> rx = new(replies.SelectMany(r => r));
+        public List<byte[]> Sent { get; } = [];
+        public CommIdentifier CommIdentifier { get; } = new();
+        public HardwareIdentifier ConnectedDevice { get; } = new(7, DRANOVEXDeviceType.UNDEFINED, CommType.USB, new CommIdentifier());
+        public bool IsOpen => true;
+
+        public Task<Failable> Send(ByteArray cmd, string name)
+        {
+            Sent.Add((byte[])cmd);
+            return Task.FromResult(Failable.Ok());
+        }
+
+        public Task<Failable<ByteArray>> Receive(int cnt, string name, uint TimeoutMS = 0)
+        {
+            if (rx.Count < cnt) return Task.FromResult<Failable<ByteArray>>(new TimeoutException(name));
+            return Task.FromResult<Failable<ByteArray>>(new ByteArray(Enumerable.Range(0, cnt).Select(_ => rx.Dequeue()).ToArray()));
+        }
+
+        public Task ReadFlush() => Task.CompletedTask;
+        public void Dispose() { }
+    }
+
+    private static readonly byte[] parameters = [0x10, 0x11];
+    private static readonly byte[] payload = [0xAA, 0xBB, 0xCC];
+
+    /// <summary>The USB read-parameter conversation: echo ACK, header ACK with the length at byte 3, payload with CRC.</summary>
+    private static ScriptedDevice usbParameterDevice(byte ackCode = 0x00, bool corruptCrc = false)
+    {
+        byte[] cmd = (byte[])new USBCommands().ReadParameter(parameters);
+        byte[] echo = [.. cmd, 0x00];
+        byte[] header = [.. cmd, ackCode];
+        header[3] = 0x00; header[4] = (byte)payload.Length;   // big-endian length field
+        byte[] data = (byte[])CRCAlgorithms.AppendDefaultCRC(new ByteArray(payload));
+        if (corruptCrc) data[^1] ^= 0xFF;
+        return new ScriptedDevice(echo, header, data);
+    }
+
+    private static IEnumerable<Exception> chain(Exception? ex)
+    {
+        for (; ex != null; ex = ex.InnerException) yield return ex;
+    }
+
+    [Fact]
+    public async Task UsbReadParameterSendsCrcFramedArgumentsAndReturnsTheCheckedPayload()
+    {
+        var device = usbParameterDevice();
+
+        var result = await new USBProtocols.USBDefaults().ReadParameter(parameters).ExecuteRead(device);
+
+        Assert.True(result.Success, result.Exception?.ToString());
+        Assert.Equal(payload, (byte[])result.Value!);
+        // the command, then the arguments with their CRC16-CCITT appended low byte first
+        Assert.Equal(2, device.Sent.Count);
+        short crc = CRCAlgorithms.CRC16CCITT(new ByteArray(parameters));
+        Assert.Equal([.. parameters, (byte)crc, (byte)(crc >> 8)], device.Sent[1]);
+    }
+
+    [Fact]
+    public async Task UsbReadParameterFailsOnABadCrcOrAnErrorResponseCode()
+    {
+        var badCrc = await new USBProtocols.USBDefaults().ReadParameter(parameters).ExecuteRead(usbParameterDevice(corruptCrc: true));
+        Assert.False(badCrc.Success);
+        Assert.Contains(chain(badCrc.Exception), e => e is ResponseEvaluationException);
+
+        var refused = await new USBProtocols.USBDefaults().ReadParameter(parameters).ExecuteRead(usbParameterDevice(ackCode: 0x05));
+        Assert.False(refused.Success);
+        Assert.Contains(chain(refused.Exception), e => e is ResponseCodeException { Code: 0x05 });
+    }
+
+    [Fact]
+    public async Task EchoAckRejectsAReplyThatDoesNotRepeatTheCommand()
+    {
+        ByteArray cmd = new ByteArray(new byte[] { 0x21, 1, 2 });
+        var ok = await ProtocolBuilders.SetupCommand(cmd).Execute(new ScriptedDevice([0x21, 1, 2, 0x00]));
+        var wrongEcho = await ProtocolBuilders.SetupCommand(cmd).Execute(new ScriptedDevice([0x21, 1, 3, 0x00]));
+        var silent = await ProtocolBuilders.SetupCommand(cmd).Execute(new ScriptedDevice());
+
+        Assert.True(ok.Success, ok.Exception?.ToString());
+        Assert.Contains(chain(wrongEcho.Exception), e => e is ResponseEvaluationException);
+        Assert.Contains(chain(silent.Exception), e => e is TimeoutException);
+    }
+}
