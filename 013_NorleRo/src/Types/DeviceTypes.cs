@@ -61,7 +61,9 @@ public enum DRANOVEXDevCat
     Solex,
     SimpleProx,
     GPS_SIM,
-    GPS_SIM_Prox
+    GPS_SIM_Prox,
+    VertexLite_REXT,
+    VertexLite_PRO
 }
 /// <summary>
 /// Every member has an explicit number, so declaration order does not affect the values.
