@@ -53,7 +53,7 @@ namespace IxdaVel
         internal static void Notify(IDeviceIdentifier device, CommIdentifier comm, DeviceStatus status)
             => connectionSubject.OnNext(new DeviceConnectionEvent() { Device = device, CommIdentifier = comm, Status = status });
 
-        public API.DriverEndpoint DeviceCommands { get; } = new API.DriverEndpoint();
+        public DriverEndpoint DeviceCommands { get; } = new DriverEndpoint();
 
     }
 

@@ -10,7 +10,7 @@ namespace IxdaVel
     public interface IDriverAPI
     {
         void ScanForDevices();
-        API.DriverEndpoint DeviceCommands { get; }
+        DriverEndpoint DeviceCommands { get; }
         IObservable<DeviceConnectionEvent> ConnectionEvents { get; }
         NorleRo.Reactive.IObservableList<CommPort> CommPorts { get; }
     }

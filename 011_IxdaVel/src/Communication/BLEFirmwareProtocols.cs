@@ -31,7 +31,7 @@ public class BluetoothFirmwareUpdate : BlueoothProtocolBase, IHasFirmwareProtoco
     {
         // The payload is split into 512-byte pages, and the page index is sent with each write
         // command.
-        var pagedata = new ByteArray(data.Payload).Batch(512).ToArray();
+        var pagedata = new ByteArray(data.Payload).Batch(512, yieldRemainder: true).ToArray();
         var total = pagedata.Length;
         progress.SetTotal(total, "WriteFirmware");
         return ReadProtocolExtensions.AsProtocol(new ProtocolDelegate(async handle =>

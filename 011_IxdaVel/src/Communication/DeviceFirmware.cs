@@ -4,13 +4,17 @@ namespace IxdaVel.Communication
     public class DeviceFirmware
     {
         /// <summary>
-        /// CRC is never set by the constructor; it stays zero unless a subclass assigns it.
+        /// CRC stays zero unless given to the constructor or assigned by a subclass.
         /// </summary>
         public short CRC { get; protected set; }
         public ByteArray Payload { get; protected set; } = Array.Empty<byte>();
         public DeviceFirmware(byte[] payload)
         {
             Payload = payload;
-        }    
+        }
+        public DeviceFirmware(byte[] payload, short crc) : this(payload)
+        {
+            CRC = crc;
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace IxdaVel.Communication
             // The counter is static and shared by all endpoints, so connect token names stay
             // unique for the whole process.
             var cancelation = new CancelTokenSource($"Connect {id++}");
-            var result = Task.Run(async () =>
+            var result = Task.Run<Failable>(async () =>
             {
                 var handleResult = await exec.ConnectAsync(deviceID, cancelation);
                 if (handleResult.Success)
@@ -105,14 +105,14 @@ namespace IxdaVel.Communication
         public DeviceAccessToken<ByteArray> GetDeviceList(HardwareIdentifier deviceID)
         {
             return manager.TryGetProtocol<IHasDeviceListProtocol>(deviceID, out var device)
-                ? execute(deviceID, (device.GetDeviceList(deviceID.DeviceType)))
+                ? execute(deviceID, (device.GetDeviceList()))
                 : this.notSupported<ByteArray>(deviceID, "Device List");
         }
 
         public DeviceAccessToken EreaseFirmware(HardwareIdentifier deviceID)
         {
             return manager.TryGetProtocol<IHasFirmwareProtocols>(deviceID, out var device)
-                ? execute(deviceID, (device.EreaseFirmware()))
+                ? execute(deviceID, (device.EreaseFirmware(deviceID)))
                 : notSupported(deviceID, "Ereasing Firmware");
         }
 
@@ -122,7 +122,7 @@ namespace IxdaVel.Communication
             // progress update is missed.
             var protocol = deviceCommandProtocols.DeviceCommand(subsystem, commandParameter, out var progress);
             var token = execute(deviceID, protocol);
-            return new DeviceAccessProgress(token, progress.Convert());
+            return new DeviceAccessProgress(token, progress.Convert(step => new Progress { End = step.WaitPeriod }));
         }
 
         public DeviceAccessProgress WriteFirmware(HardwareIdentifier deviceID, ByteArray firmware, short crc)
@@ -130,11 +130,11 @@ namespace IxdaVel.Communication
             // When the command is not supported, a fresh empty progress stream is returned so
             // callers can always subscribe.
             if (!manager.TryGetProtocol<IHasFirmwareProtocols>(deviceID, out var device))
-                return new DeviceAccessProgress(notSupported(deviceID, "Writing Firmware"), Stream<Progress>.Create(out var _));
-            // The progress stream comes as an out value from building the protocol, before the
-            // protocol runs.
-            var result = execute(deviceID, (device.WriteFirmware(firmware, crc, out var progress)));
-            return new DeviceAccessProgress(result, progress.Convert());
+                return new DeviceAccessProgress(notSupported(deviceID, "Writing Firmware"), IStream<Progress>.Create(out var _));
+            // The progress stream is made before the protocol runs, so no step is missed.
+            var progress = IStream<Progress>.Create(out var reportProgress);
+            var result = execute(deviceID, (device.WriteFirmware(new DeviceFirmware((byte[])firmware, crc), reportProgress)));
+            return new DeviceAccessProgress(result, progress);
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace IxdaVel.Communication {
                 .Then(
                     SendDataWithCRC((ByteArray)RequestedParameters).Named("Sending Parameter Arguments"),
                     ReceivePacketHeader(response, ACKNLOWLEDGE_TIMEOUT, numBytes:5, out var responseLength),
-                    ReceiveDataWithCRC(length:responseLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload").ForwardOutput(out var RESPONSE)
+                    ReceiveDataWithCRC(responseLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload").ForwardOutput(out var RESPONSE)
                     )
                 .Named("Read Parameter Handheld")
                 .SetOutput(RESPONSE);
@@ -50,7 +50,7 @@ namespace IxdaVel.Communication {
             return HTTCommand(command)
                 .Then(
                     ReceivePacketHeader(response, ACKNLOWLEDGE_TIMEOUT, 5, out var PacketLength),
-                    ReceiveDataWithCRC(length: () => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload").ForwardOutput(out var RESPONSE)
+                    ReceiveDataWithCRC( () => PacketLength() * bytesPerCollar, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload").ForwardOutput(out var RESPONSE)
                     )
                 .Named("Read Collar List Handheld")
                 .SetOutput(RESPONSE);

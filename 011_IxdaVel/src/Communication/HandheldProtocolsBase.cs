@@ -33,7 +33,7 @@ namespace IxdaVel.Communication {
                 .Then(
                     SendDataWithCRC((ByteArray)RequestedParameters).Named("Sending Parameter Arguments"),
                     ReceivePacketHeader(response, ACKNLOWLEDGE_TIMEOUT, numBytes: 5, out var responseLength),
-                    ReceiveDataWithCRC(length: responseLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload").ForwardOutput(out var RESPONSE)
+                    ReceiveDataWithCRC( responseLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload").ForwardOutput(out var RESPONSE)
                     )
                 .Named("Read Parameter")
                 .SetOutput(RESPONSE);

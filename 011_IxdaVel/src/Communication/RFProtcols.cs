@@ -208,7 +208,7 @@ namespace IxdaVel.Communication
         {
             // Firmware is sent in 512-byte pages, and the page index goes into the 2-byte field,
             // so indexes above 65535 would be cut off.
-            var pagedata = new ByteArray(data.Payload).Batch(512).ToArray();
+            var pagedata = new ByteArray(data.Payload).Batch(512, yieldRemainder: true).ToArray();
 
             int total = pagedata.Length;
             progress.SetTotal(total, nameof(WriteFirmware));

@@ -216,7 +216,7 @@ namespace IxdaVel.Communication
             {
                 int pageSize = 512;
 
-                ByteArray[] batches = new ByteArray((byte[])data.Payload).Batch(pageSize).ToArray();
+                ByteArray[] batches = new ByteArray((byte[])data.Payload).Batch(pageSize, yieldRemainder: true).ToArray();
 
                 progress.SetTotal(batches.Length, nameof(writeFirmwareLoop));
 

@@ -171,7 +171,7 @@ public static class ProtocolBuilders
     /// Builds a new Protocol holding self first and then the next steps in order; self is not
     /// changed.
     /// </summary>
-    public static IProtocolAction Then(this IProtocolAction self, params IProtocolAction[] next)
+    public static Protocol Then(this IProtocolAction self, params IProtocolAction[] next)
         => Run([self, .. next]);
 
     /// <summary>
@@ -366,6 +366,75 @@ public static class ProtocolBuilders
         // Reply length is the command length plus one trailing response code byte.
         return GetResponse(command, command.Length+1, timeout, ackCheck).Named("Get ACK");
     }
+
+    /// <summary>
+    /// The ACK of the terminal and release-transmitter commands: the reply is the expected response
+    /// plus one code byte, and a code other than 0x00 fails as a
+    /// <see cref="IxdaVel.ErrorHandling.ResponseCodeException{TResponseCodes}"/> of that code table.
+    /// Extra checks run first, as in <see cref="GetACK(ByteArray, uint, CommandAcknowledge?)"/>.
+    /// </summary>
+    public static IProtocolReadAction GetACK<TResponseCode>(ByteArray response, uint timeout, CommandAcknowledge? additionalResponseChecks = null)
+        where TResponseCode : Enum
+    {
+        var codeCheck = HeaderChecks.SpecificResponseCode<TResponseCode>();
+        CommandAcknowledge ackCheck = (device, expected, reply) =>
+        {
+            if (additionalResponseChecks?.Invoke(device, expected, reply) is { Failed: true } failed)
+                return failed;
+            return codeCheck.CheckArray(expected, reply);
+        };
+        return GetResponse(response, response.Length + 1, timeout, ackCheck).Named("Get ACK");
+    }
+
+    /// <summary>
+    /// <see cref="GetACK{TResponseCode}"/> that also checks the reply echoes the expected response.
+    /// </summary>
+    public static IProtocolReadAction GetEchoACK<TResponseCode>(ByteArray response, uint timeout)
+        where TResponseCode : Enum
+        => GetACK<TResponseCode>(response, timeout, ResponseChecks.Echo).Named("Get Echo ACK");
+
+    /// <summary>
+    /// Receives an ACK whose length follows from the response it answers, and runs each check on
+    /// (response, reply) in order; the first failing check is the result. The reply is the output.
+    /// </summary>
+    public static IProtocolReadAction ReceiveACK(Getter<ByteArray> responseCommand, LengthDelegate ResponseLength, Getter<uint> timeout, params ArrayCheck[] checks)
+        => Execute(new ReadProtocolDelegate(async handle =>
+        {
+            var reply = await ReceiveData(ResponseLength(responseCommand), timeout).Named("Receive ACK").ExecuteRead(handle);
+            if (reply.Failed) return reply;
+            foreach (var check in checks)
+            {
+                if (check.CheckArray(responseCommand(), reply.Value!).Failed(out var error))
+                    return error!;
+            }
+            return reply;
+        }), "Receive ACK");
+
+    /// <summary>
+    /// The header ACK of the terminal and release-transmitter reads: the packet length stands as
+    /// two big-endian bytes from position numBytes of the header, as in
+    /// <see cref="ReceivePacketHeaderACK(ByteArray, uint, int, out Getter{int})"/>.
+    /// </summary>
+    public static IProtocolAction ReceivePacketHeader(ByteArray response, uint timeout, int numBytes, out Getter<int> valueGetter)
+        => ReceivePacketHeaderACK(response, timeout, numBytes, out valueGetter);
+
+    /// <summary>
+    /// <see cref="ReceivePacketHeader(ByteArray, uint, int, out Getter{int})"/> with the response
+    /// codes of <typeparamref name="TResponseCode"/>.
+    /// </summary>
+    public static IProtocolAction ReceivePacketHeader<TResponseCode>(ByteArray response, uint timeout, int numBytes, out Getter<int> valueGetter)
+        where TResponseCode : Enum
+        => GetACK<TResponseCode>(response, timeout).ExtractValue(
+                (ByteArray reply) => reply.Slice(numBytes, 2).ToShort(Endian.Big), out valueGetter
+                ).Named("Receiving Packet ACK");
+
+    /// <summary>
+    /// The bootloader header ACK: the packet length is the numBytes bytes from startByte, big-endian.
+    /// </summary>
+    public static IProtocolAction ReceivePacketHeader(ByteArray command, uint timeout, int startByte, int numBytes, out Getter<int> valueGetter)
+        => GetACK(command, timeout).ExtractValue(
+                (ByteArray reply) => (int)reply.ExtractValue(startByte, numBytes, Endian.Big), out valueGetter
+                ).Named("Receiving Packet ACK");
 
         /// <summary>
         /// Checks if the command, and the response code are healthy.

@@ -94,4 +94,22 @@ public class IxdaVelProtocolTests
         Assert.Contains(chain(wrongEcho.Exception), e => e is ResponseEvaluationException);
         Assert.Contains(chain(silent.Exception), e => e is TimeoutException);
     }
+
+    [Fact]
+    public async Task UsbFirmwareWriteSendsEveryPageIncludingAShorterLastOne()
+    {
+        var commands = new USBCommands();
+        byte[] init = (byte[])commands.InitFirmwareWrite();
+        byte[] ack(ByteArray cmd) => [.. (byte[])cmd, 0x00];
+        var device = new ScriptedDevice([.. init, 0x00], ack(commands.WriteFirmwarePage(0)), ack(commands.WriteFirmwarePage(1)));
+        var firmware = new DeviceFirmware(Enumerable.Range(0, 1000).Select(i => (byte)i).ToArray());
+
+        var result = await new USBProtocols.USBFirmware().WriteFirmware(firmware, new ProgressSink(_ => { })).Execute(device);
+
+        Assert.True(result.Success, result.Exception?.ToString());
+        // the init command, then page 0 (512 bytes) and page 1 (the last 488), each after its 7-byte page command, with CRC
+        Assert.Equal([init.Length, 7 + 512 + 2, 7 + 488 + 2], device.Sent.Select(s => s.Length));
+        byte[] lastFrame = [.. (byte[])commands.WriteFirmwarePage(1), .. firmware.Payload.Skip(512)];
+        Assert.Equal((byte[])CRCAlgorithms.AppendDefaultCRC(new ByteArray(lastFrame)), device.Sent[2]);
+    }
 }

@@ -5,6 +5,7 @@ using IxdaVel.ErrorHandling;
 using IxdaVel.ProtocolFramework;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
+using NorleRo.Linq;
 using NorleRo.Types;
 using Serilog;
 
@@ -145,7 +146,7 @@ namespace IxdaVel.Communication.Protocols
             public Protocol WriteFirmware(DeviceFirmware data, ProgressSink progress)
             {
                 var command = commands.WriteFirmware(data.CRC);
-                var packets = new ByteArray(data.Payload).Batch(PAGE_SIZE).ToArray();
+                var packets = new ByteArray(data.Payload).Batch(PAGE_SIZE, yieldRemainder: true).ToArray();
 
                 progress.SetTotal(packets.Length, "WriteFirmware");
                 return ProtocolBuilders.SetupCommand(command, 0)

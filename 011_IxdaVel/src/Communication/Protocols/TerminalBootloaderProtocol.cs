@@ -122,7 +122,7 @@ public class TerminalBootloaderProtocol : TerminalProtocol
 
                 // For example, a 10000-byte image is split into pages of 4096, 4096 and 1808
                 // bytes, so 3 pages numbered 0–2.
-                var packets = new ByteArray(data.Payload).Batch(4096).ToArray();
+                var packets = new ByteArray(data.Payload).Batch(4096, yieldRemainder: true).ToArray();
 
 
                 progress.SetTotal(packets.Length, "FirmwareUpdate");
@@ -198,7 +198,7 @@ public class TerminalBootloaderProtocol : TerminalProtocol
         {
             var command = commands.WriteFirmware(data.CRC);
 
-            var packets = new ByteArray(data.Payload).Batch(PAGE_SIZE).ToArray();
+            var packets = new ByteArray(data.Payload).Batch(PAGE_SIZE, yieldRemainder: true).ToArray();
 
             progress.SetTotal(packets.Length, "WriteFirmware");
             return new IProtocolAction[]{
