@@ -103,6 +103,12 @@ namespace DallaDex
     {
         private static Tracer tracer => LoggerConfig.Tracer;
 
+        public static IDisposable StartActivity(object caller, string operationName, params object[] arguments)
+            => NorleRo.Tracing.Trace.StartActivity(caller, operationName, arguments);
+        public static void Event(string eventName) => NorleRo.Tracing.Trace.Event(eventName);
+        public static void Tag(string name, object tagValue) => NorleRo.Tracing.Trace.Tag(name, tagValue);
+        public static void Exception(Exception ex) => NorleRo.Tracing.Trace.Exception(ex);
+
         internal static IDisposable StartActivity(this ITraceable self,
                                                   [CallerMemberName] string name = "")
         => tracer.StartActivity(self, name);

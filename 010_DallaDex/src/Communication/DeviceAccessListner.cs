@@ -6,6 +6,7 @@ using DallaDex.Processing;
 using IxdaVel.API;
 using LanmeDex;
 using NorleRo.Classes;
+using NorleRo.Interfaces;
 using NorleRo.Types;
 
 namespace DallaDex.Communication

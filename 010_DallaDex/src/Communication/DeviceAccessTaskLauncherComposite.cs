@@ -1,7 +1,9 @@
 using System;
+using System.Reactive.Subjects;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Helpers;
+using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Reactive;
 
@@ -19,6 +21,31 @@ public class DeviceAccessTaskLauncherComposite : CompositeObject<IDeviceAccessTa
     public IObservable<IDeviceAccessTask> StartedTasks { get; }
 
     public ISignal Disposing => cleanup.Disposing;
+
+    public bool IsDisposed => cleanup.IsDisposed;
+
+    /// <summary>
+    /// Forwards each started task and keeps it until it completes, so KillRunningTasks reaches
+    /// every task still running.
+    /// </summary>
+    public DeviceAccessTaskLauncherComposite()
+    {
+        var tasks = new Subject<IDeviceAccessTask>();
+        StartedTasks = tasks;
+        var running = new List<IDeviceAccessTask>();
+        started = task =>
+        {
+            lock (running) running.Add(task);
+            task.OnCompleted(() => { lock (running) running.Remove(task); });
+            tasks.OnNext(task);
+        };
+        killRunning = () =>
+        {
+            IDeviceAccessTask[] alive;
+            lock (running) alive = running.ToArray();
+            foreach (var task in alive) task.Kill();
+        };
+    }
 
     public void Dispose() => cleanup.Dispose();
 

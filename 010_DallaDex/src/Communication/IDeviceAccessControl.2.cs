@@ -1,5 +1,4 @@
 using DynamicData;
-using DallaDex.Configuration.DeviceBuilders;
 using DallaDex.Processing;
 using LanmeDex;
 using LanmeDex.DeviceConfiguration;
@@ -20,7 +19,7 @@ namespace DallaDex.Communication
     /// A running device access job that reports info messages and exceptions and can be restarted
     /// or killed.
     /// </summary>
-    public interface IDeviceAccessTask : ICompletableResult, ICompletable, IHasResult, IHasName, IDisposable {
+    public interface IDeviceAccessTask : Processing.IDeviceAccessTask, ICompletableResult, ICompletable, IHasResult, IHasName, IDisposable {
         public IObservable<string> Info { get; }
 
         public IObservable<Exception> Exceptions { get; }

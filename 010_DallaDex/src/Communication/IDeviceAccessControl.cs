@@ -19,5 +19,16 @@ namespace DallaDex.Communication
         /// by subscribers.
         /// </summary>
         IObservable<IDeviceAccessTask> StartedTasks { get; }
+
+        /// <summary>
+        /// Hands a comm object to this control so the accesses it makes are followed; returns the
+        /// same comm.
+        /// </summary>
+        TComm AddComm<TComm>(TComm comm) where TComm : IDeviceAccessor => comm;
+
+        /// <summary>
+        /// A progress message from the work running under this control.
+        /// </summary>
+        void Notify(string msg) { }
     }
 }

@@ -15,7 +15,7 @@ internal static class TraceComm
 	/// <summary>
 	/// Tracks the lifecycle of a device access task, ending when the task completes.
 	/// </summary>
-	public static void DeviceAccess(IDeviceAccessTaskLauncher launcher, DeviceAccessTask task)
+	public static void DeviceAccess(IDeviceAccessTaskLauncher launcher, IDeviceAccessTask task)
 	{
 
         // The activity stays open until the task completes, so its span covers the whole access.

@@ -15,7 +15,7 @@ using LanmeDex;
 using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.Linq;
-using static NorleRo.Log;
+using static DallaDex.Log;
 using NorleRo.Reactive;
 using NorleRo.Types;
 using Serilog;

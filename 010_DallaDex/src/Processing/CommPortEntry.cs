@@ -4,7 +4,7 @@ using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
-using static NorleRo.Log;
+using static DallaDex.Log;
 
 namespace DallaDex.Processing
 {

@@ -82,7 +82,7 @@ public class DeviceAccess : Traceable, IDeviceAccess, ICancelation
         }
 
         cancelation.AddCancelation(other, 
-                                   ref disposeCancelation);
+                                   out disposeCancelation);
     }
 
     /// <summary>

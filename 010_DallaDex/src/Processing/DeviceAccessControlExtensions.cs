@@ -6,7 +6,7 @@ using LanmeDex;
 using LanmeDex.Data;
 using LanmeDex.DevCommands;
 using NorleRo.Classes;
-using static NorleRo.Log;
+using static DallaDex.Log;
 
 namespace DallaDex.Processing
 {

@@ -6,7 +6,7 @@ using DallaDex.Communication;
 using DallaDex.Devices;
 using LanmeDex;
 using NorleRo.Classes;
-using static NorleRo.Log;
+using static DallaDex.Log;
 using NorleRo.Types;
 using static System.Reactive.Linq.Observable;
 

@@ -6,7 +6,7 @@ using LanmeDex;
 using DallaDex.Communication;
 using static System.Reactive.Linq.Observable;
 using LanmeDex.Data;
-using static NorleRo.Log;
+using static DallaDex.Log;
 using NorleRo.Types;
 using NorleRo.Reactive;
 

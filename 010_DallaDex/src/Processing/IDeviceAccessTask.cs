@@ -17,4 +17,11 @@ namespace DallaDex.Processing
         IDeviceIdentifier Context { get; }
 
     }
+
+    /// <summary>
+    /// A device access task whose workload ends with a value.
+    /// </summary>
+    public interface IDeviceAccessTask<TResult> : IDeviceAccessTask, ICompletableTask<TResult>
+    {
+    }
 }

@@ -11,7 +11,6 @@ using NorleRo.Reactive;
 using NorleRo.Threading;
 using NorleRo.Tracing;
 using NorleRo.Types;
-using static DallaDex.WorkFlow;
 
 namespace DallaDex.Processing
 {
