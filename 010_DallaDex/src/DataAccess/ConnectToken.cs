@@ -11,10 +11,10 @@ namespace DallaDex.DataAccess
     /// </summary>
     public class ConnectToken : DRANOVEXData<ConnectTokenField>, IBufferLimits
     {
-        public int ProtocolVersion { get => _data.ProtocolVersion; }
-        public ushort InBufferSize => _data.InBufferSize;
-        public ushort OutBufferSize => _data.OutBufferSize;
-        public int LogBufferSize => _data.LogBufferSize;
+        public int ProtocolVersion { get => fu.ProtocolVersion; }
+        public ushort InBufferSize => fu.InBufferSize;
+        public ushort OutBufferSize => fu.OutBufferSize;
+        public int LogBufferSize => fu.LogBufferSize;
 
 
         /// <summary>
@@ -22,8 +22,8 @@ namespace DallaDex.DataAccess
         /// </summary>
         public MemoryValue TestField => new MemoryValue
         {
-            Address = _data.TestFieldAddress,
-            Value = _data.TestFieldValue,
+            Address = fu.TestFieldAddress,
+            Value = fu.TestFieldValue,
             Count = 4,
         };
     }

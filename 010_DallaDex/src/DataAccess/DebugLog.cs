@@ -14,7 +14,7 @@ namespace DallaDex.DataAccess
     /// </summary>
     public class DebugLog
     {
-        static Lazy<ByteFieldCtor> byteField = new Lazy<ByteFieldCtor>(() => ByteField.CreateConstructor<Item>().Value);
+        static System.Lazy<ByteFieldCtor> byteField = new System.Lazy<ByteFieldCtor>(() => ByteField.CreateConstructor<Item>().Value);
         public class Item : ByteField, IMayHaveName, IHasID
         {
             /// <summary>

@@ -7,8 +7,6 @@ using NorleRo.FileSystem;
 using NorleRo.Reactive;
 using NorleRo.Tracing;
 using NorleRo.Types;
-using static DallaDex.DataAccess.FileAccess;
-using static DallaDex.DataAccess.FileAccess.Extractor;
 
 #pragma warning disable CA1416
 

@@ -17,6 +17,17 @@ namespace CoreLib.Networking
         private readonly StreamReader reader;
         private readonly StreamWriter writer;
 
+        /// <summary>
+        /// Takes over a connected pipe; disposing the connection closes the pipe.
+        /// </summary>
+        public PipeConnection(PipeStream pipe)
+        {
+            reader = new StreamReader(pipe);
+            writer = new StreamWriter(pipe) { AutoFlush = true };
+            isOpen = () => pipe.IsConnected;
+            AddDisposable(pipe);
+        }
+
         #endregion
 
         /// <summary>

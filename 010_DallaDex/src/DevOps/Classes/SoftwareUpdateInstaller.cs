@@ -12,8 +12,8 @@ namespace DallaDex.DevOps.Classes;
 
 public class SoftwareUpdateInstaller : SoftwareUpdateProtocol.Updater.IValidation
 {
-    private static Lazy<SoftwareUpdateProtocol.Updater> protocol = new();
-    private static Lazy<SoftwareUpdateInstaller> instance = new Lazy<SoftwareUpdateInstaller>();
+    private static System.Lazy<SoftwareUpdateProtocol.Updater> protocol = new();
+    private static System.Lazy<SoftwareUpdateInstaller> instance = new System.Lazy<SoftwareUpdateInstaller>();
 
     public enum state
     {

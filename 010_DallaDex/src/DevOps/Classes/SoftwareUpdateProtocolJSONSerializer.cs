@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Serialization;
+using NorleRo.JSON;
 using static DallaDex.DevOps.Network.IndexFile;
 
 namespace DallaDex.DevOps.Classes
@@ -19,8 +20,17 @@ namespace DallaDex.DevOps.Classes
     [JsonSerializable(typeof(DallaDex.DevOps.Network.IndexFileHandle))]
     #endregion
     [JsonSourceGenerationOptions(WriteIndented = false, IncludeFields = true)]
-    public partial class SoftwareUpdateProtocolJSONSerializer : JsonSerializerContext
+    public partial class SoftwareUpdateProtocolJSONSerializer : JsonSerializerContext, IJSONContextSerializer
     {
+        /// <summary>
+        /// Reads and writes through the generated metadata of this context.
+        /// </summary>
+        public static JSONSerializer Serializer { get; } = new(options =>
+        {
+            options.IncludeFields = true;
+            options.WriteIndented = false;
+            options.TypeInfoResolver = Default;
+        });
 
     }
 }

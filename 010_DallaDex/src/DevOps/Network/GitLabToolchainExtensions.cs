@@ -7,7 +7,7 @@ namespace DallaDex.DevOps.Network;
 public static class GitLabToolchainExtensions
 {
     const string INDEX_FILE = "index.json";
-    static Lazy<IndexFileSerializer> serializer = new Lazy<IndexFileSerializer>(new IndexFileSerializer());
+    static System.Lazy<IndexFileSerializer> serializer = new System.Lazy<IndexFileSerializer>(new IndexFileSerializer());
 
     /// <summary>
     /// Downloads the package's index.json and returns it as the requested index subtype.

@@ -19,6 +19,11 @@ public partial class IndexFile
     public static Failable<TIndex> Read<TIndex>(string content) where TIndex : IndexFile, new()
         => jsonSerializer.Value.FromJSON<TIndex>(content);
 
+    /// <summary>
+    /// Writes the index as JSON by its runtime type, the form Read parses back.
+    /// </summary>
+    public string Serialize() => JsonFile.Serializer.Serialize(this, GetType());
+
     public IndexFile.Release CurrentVersion = default!;
 
     /// <summary>
