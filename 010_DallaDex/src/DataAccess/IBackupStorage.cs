@@ -56,6 +56,6 @@ namespace DallaDex.DataAccess
         /// <summary>
         /// The reader is only created the first time a collar list is logged.
         /// </summary>
-        static Lazy<TerminalBackupAccess.Read> read = new Lazy<TerminalBackupAccess.Read>();
+        static System.Lazy<TerminalBackupAccess.Read> read = new System.Lazy<TerminalBackupAccess.Read>();
     }
 }

@@ -42,7 +42,7 @@ public class TerminalBackupAccess
 
    public class Read : BackupSettings
    {
-      static Lazy<ByteFieldCtor> collarInfoPacket = new(() =>
+      static System.Lazy<ByteFieldCtor> collarInfoPacket = new(() =>
          ByteField.CreateConstructor<TerminalCollarInfoPacket>());
 
       public record StoredCollar(uint CollarID, byte DeviceVersion, TerminalCollarInfoPacket InfoPacket) : IValidation, IHasResult

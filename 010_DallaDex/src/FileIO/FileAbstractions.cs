@@ -219,7 +219,7 @@ namespace DallaDex.FileIO
 
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-    public class FileExtAttribute : FileNameAttribute
+    public class FileExtAttribute : DallaDex.FileSystem.FileNameAttribute
     {
         public string Extension { get; } = "dat";
         public List<ToolArg> ExtArgs { get; } = new List<ToolArg>();
@@ -241,7 +241,7 @@ namespace DallaDex.FileIO
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-    public class FilePrefixAttribute : FileNameAttribute
+    public class FilePrefixAttribute : DallaDex.FileSystem.FileNameAttribute
     {
         public string Prefix { get; }
         public FilePrefixAttribute(string prefix)
@@ -251,7 +251,7 @@ namespace DallaDex.FileIO
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-    public class FileSuffixAttribute : FileNameAttribute
+    public class FileSuffixAttribute : DallaDex.FileSystem.FileNameAttribute
     {
         public string Suffix { get; }
         public FileSuffixAttribute(string prefix)
@@ -384,7 +384,7 @@ namespace DallaDex.FileIO
             FileHeader = fileHeader.ToArray();
             // Undefined is appended explicitly because the filter removes it, but it must still be
             // listed in the file.
-            serializeableTypes = Enums.GetValues<Types.DRANOVEXDeviceType>().Where(type => type.IsDefined()).Concat(Types.DRANOVEXDeviceType.Undefined.ToSingleElementList()).ToList();
+            serializeableTypes = Enums.GetValues<Types.DRANOVEXDeviceType>().Where(type => type.IsDefined()).Concat(Types.DRANOVEXDeviceType.UNDEFINED.ToSingleElementList()).ToList();
             typeNames = serializeableTypes.ToDictionary(t => $"{t}", t => t);
             typeIDs = serializeableTypes.ToDictionary(t => $"0x{(int)t:X4}", t => t);
         }

@@ -21,7 +21,7 @@ namespace DallaDex.FileIO
 			Exception failure = default;
 			try
 			{
-				if (createFileStream(path, fileMode).IsTrue(ref fs, ref failure))
+				if (createFileStream(path, fileMode).IsTrue(out fs, out failure))
 					formatter.Serialize(fs, file);
 				else
 					return failure;

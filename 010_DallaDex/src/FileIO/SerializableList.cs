@@ -67,11 +67,10 @@ namespace DallaDex.FileIO
   {
     public BinaryFileBase()
     {
-      // The delegate must hold a value before ThrottledCall takes it by ref and replaces it with
-      // the throttled wrapper.
+      // ThrottledCall replaces this placeholder with the throttled wrapper.
       saveThrottled = (SerializableContent content) => { };
       // Saves are throttled to 50 ms, so a burst of calls turns into fewer writes to disk.
-      Timers.ThrottledCall(TimeSpan.FromMilliseconds(50), _saveToDisk, ref saveThrottled);
+      Timers.ThrottledCall(TimeSpan.FromMilliseconds(50), _saveToDisk, out saveThrottled);
     }
 
     private Action<SerializableContent> saveThrottled;

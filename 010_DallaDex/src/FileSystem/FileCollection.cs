@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
-using DallaDex.Exceptions;
 using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.Interfaces;
@@ -55,7 +54,7 @@ public abstract class CollectionFile<TType> : ObservableList<IEntry<TType>>, IOb
 
 		// Every Add rewrites the whole collection, not only the changed entry.
 		if(HotSave)
-			SaveFiles(_items.SelectValues());
+			SaveFiles(IHasValueSelectorExtensions.SelectValues(_items));
 		return entry;
 	}
 	protected IEntry<TType> createEntry(string name, TType value)
@@ -75,7 +74,7 @@ public abstract class CollectionFile<TType> : ObservableList<IEntry<TType>>, IOb
 	/// </summary>
 	public void Dispose()
 	{
-		SaveFiles(_items.SelectValues());
+		SaveFiles(IHasValueSelectorExtensions.SelectValues(_items));
 	}
 }
 [AttributeUsage(AttributeTargets.Class,AllowMultiple =true)]

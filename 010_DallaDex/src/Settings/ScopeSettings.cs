@@ -4,7 +4,7 @@ namespace DallaDex.Settings;
 
 public static class ScopeSettings
 {
-    public static (DRANOVEXDeviceType, String)[] SelectableScopes { get; private set; } = [(DRANOVEXDeviceType.VertexVision, "Vertex Vision"), (DRANOVEXDeviceType.None, "Any Device")];
+    public static (DRANOVEXDeviceType, String)[] SelectableScopes { get; private set; } = [(DRANOVEXDeviceType.Vertex_Camera, "Vertex Vision"), (DRANOVEXDeviceType.UNDEFINED, "Any Device")];
 
     /// <summary>
     /// Replaces every default scope, including the "Any Device" entry.

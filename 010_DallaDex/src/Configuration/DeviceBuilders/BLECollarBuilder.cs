@@ -18,7 +18,7 @@ namespace DallaDex.Configuration.DeviceBuilders
             int id = FromByteArrayDeserializers.ToInt(data.Take(4), Endian.Little);
             int type = FromByteArrayDeserializers.ToInt(data.Skip(4), Endian.Little);
 
-            return new DeviceIdentifier((uint)id, findType(type), CommType.BluetoothLowEnergy);
+            return new DeviceIdentifier((uint)id, findType(type), CommType.BLE);
         }
     }
 }

@@ -33,6 +33,6 @@ public abstract class CollarListBuilderBase
     protected DRANOVEXDeviceType findType(int value)
         => DeviceTypeQuery.TryFindType(value, out DRANOVEXDeviceType type)
             ? type
-            : DeviceTypeQuery.Undefined;
+            : DRANOVEXDeviceType.UNDEFINED;
     #endregion
 }
