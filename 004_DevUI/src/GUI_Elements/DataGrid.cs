@@ -26,7 +26,7 @@ namespace DevUI.GUI_Elements {
     public IObservable<ClickEvent> IsClicked => clicked;
     public IObservable<ClickEvent> RowClicked => IsClicked;
     public string Name { get; } = "";
-    public CellAlignment TextAlignment { get; set; } = CellAlignment.Default;
+    public CellAlignment TextAlignment { get; set; } = CellAlignment.Left;
     public Optional<PredicateGetter<int, string>> HasTooltip { get; } = new();
     public (ColumnWidth Type, int? Width) Width { get; set; } = (ColumnWidth.Auto, null);
     public TextProvider<int> ContentProvider { get; private set; } = new(ii => "");
@@ -91,6 +91,8 @@ namespace DevUI.GUI_Elements {
   /// </summary>
   public class DataGridBinding : IDisposable, IClickHandler, ITableSelection, ILog {
     private readonly IGridView grid;
+    private IGridBinding? binding;
+    private Selection pushed = new();
     internal ISubject<ClickEvent> isClicked = new Subject<ClickEvent>();
     public Changable<bool> Multiselect { get; } = new Changable<bool>(true);
     public string Name { get; set; } = nameof(DataGridBinding);
@@ -116,11 +118,13 @@ namespace DevUI.GUI_Elements {
       this.grid = grid; Bind(definition);
     }
     public void RefreshAll() {
-      Action logics = () => grid.RefreshAll();
+      Action logics = () => binding?.Refresh();
       this.Logged(logics, () => $"Refresh Content");
     }
     public void Filter(Selection filter, bool showSelection = false) {
-      Action logics = () => grid.Filter(filter, showSelection);
+      // The grid shows only the IDs it is given: showSelection keeps the filter's rows, otherwise
+      // the filter's rows are hidden from the rows last pushed.
+      Action logics = () => binding?.Filter.FilterIDs(showSelection ? filter : pushed.Filter(filter));
       this.Logged(logics, () => $"Filter {filter.Count} Items");
     }
     /// <summary>
@@ -128,7 +132,7 @@ namespace DevUI.GUI_Elements {
     /// for the grid and once for the message.
     /// </summary>
     public void Push(IEnumerable<IHasID> rows) {
-      Action logics = () => grid.Push(rows, NonMutable);
+      Action logics = () => { pushed = rows.AsSelection(); binding?.PushAsync(rows); };
       this.Logged(logics, () => $"Push {rows.Count()} Items");
     }
     /// <summary>
@@ -145,9 +149,16 @@ namespace DevUI.GUI_Elements {
     /// </summary>
     public void Bind(DataGridDefinition definition) {
       currentBinding.Dispose();
+      var binding = this.binding = grid.BindGrid(definition, Name);
+      var flag = new SyncFlag(Name);
       currentBinding = Disposables.Collect(
-        grid.Bind(this, definition, this),
-        (from c in definition.Columns select c.IsClicked.Subscribe(isClicked.OnNext)).Collect()
+        binding,
+        binding.ClickEvents.RowClicked.Subscribe(isClicked.OnNext),
+        (from c in binding.ClickEvents.Columns select c.RowClicked.Subscribe(isClicked.OnNext)).Collect(),
+        // The grid's selection and this binding's SelectionBus follow each other; the flag stops the echo.
+        binding.Selected.Subscribe((sender, ids) => flag.Locked(() => selectionBus.Set(sender, ids))),
+        selectionBus.Subscribe((sender, ids) => flag.Locked(() => binding.Selected.Set(sender, ids))),
+        Multiselect.Subscribe(multi => { if (grid is System.Windows.Forms.DataGridView view) view.Invoke(() => view.MultiSelect = multi); })
       );
     }
 
@@ -159,6 +170,6 @@ namespace DevUI.GUI_Elements {
   }
 
   public static class DataGridDefinitionExtensions {
-    public static DataGridColumnHandle AddColumn(this DataGridDefinition self, string name, int Width, TextProvider<int> contentProvider) => self.AddColumn(name, contentProvider).SetWidth(Width);
+    public static GridColumnDefinition AddColumn(this DataGridDefinition self, string name, int Width, TextProvider<int> contentProvider) => self.AddColumn(name, contentProvider).SetWidth(Width);
   }
 }

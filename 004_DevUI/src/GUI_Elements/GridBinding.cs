@@ -14,7 +14,7 @@ using NorleRo.Types;
 
 namespace DevUI.GUI_Elements
 {
-    public sealed class GridBinding : DisposableObject, IGridBindingHandle
+    public sealed class GridBinding : DisposableObject, IGridBinding, IGridBindingHandle, IGridBinding.filter, IMayHaveName
     { 
         private readonly contentGenerator content;
         private readonly selectionController selections;

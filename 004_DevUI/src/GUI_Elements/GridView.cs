@@ -397,7 +397,7 @@ namespace DevUI.GUI_Elements
                 {
                     // The GUIFlag wraps each table swap; the row count and a label are passed to
                     // it.
-                    _lock.Invoke(new(table.Rows.Count), () =>
+                    _lock.Invoke(new Selection(table.Rows.Count), () =>
                     {
                         try
                         {

@@ -57,8 +57,8 @@ namespace DevUI.GUI_Elements
             {
                 // Inside this branch, EnableHeadersVisualStyles is always set to true.
                 grid.EnableHeadersVisualStyles = colors.HeaderColor.HasValue;
-                grid.ColumnHeadersDefaultCellStyle.ForeColor = colors.HeaderColor.Value.ForeGround;
-                grid.ColumnHeadersDefaultCellStyle.BackColor = colors.HeaderColor.Value.BackGround;
+                grid.ColumnHeadersDefaultCellStyle.ForeColor = colors.HeaderColor.ForeGround;
+                grid.ColumnHeadersDefaultCellStyle.BackColor = colors.HeaderColor.BackGround;
             }
         }
     }

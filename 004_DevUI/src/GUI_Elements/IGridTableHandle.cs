@@ -13,7 +13,7 @@ namespace DevUI.GUI_Elements
     /// <summary>
     /// Holds the current StyledTable and raises change notifications whenever a new one is pushed.
     /// </summary>
-    public sealed class TableBinding : DisposableObject, IGridTableHandle, ITableBinding {
+    public sealed class TableBinding : DisposableObject, IGridTableHandle, ITableBinding, IMayHaveName {
 
         /// <summary>
         /// Starts with an empty StyledTable, so a fresh binding never exposes a null value.
