@@ -8,6 +8,7 @@ using DallaDex.KeyFiles;
 using LanmeDex;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
+using ContextMenu = DevUI.GUI_ControlTypes.ContextMenu;
 
 namespace RTA.Behaviour
 {

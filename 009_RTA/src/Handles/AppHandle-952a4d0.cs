@@ -39,6 +39,7 @@ namespace RTA.Handles
     public class AppHandle : IAppHandle, IMayHaveOwner, IMayHaveName, IHasName, IOwner
     {
         public IOwner Owner { get; set; }
+        object IMayHaveOwner.Owner { get => Owner; set => Owner = (IOwner)value; }
         public string Name { get; set; }
         public IBusChannel<ReleaseTransmitter> TransmitterBus { get; }
         public IBus<DeviceDisplayContext> DisplayBus { get; }

@@ -6,6 +6,7 @@ using static NorleRo.Interfaces.SelectionExtensions;
 using LanmeDex;
 using static System.Windows.Forms.AnchorStyles;
 using Serilog;
+using ContextMenu = DevUI.GUI_ControlTypes.ContextMenu;
 
 #pragma warning disable CS8523 // reuse of some variable names, is hard to find out when lambda called
 

@@ -1,4 +1,3 @@
-using DevUI.Core.IO.Storage;
 using RTA.Behaviour;
 using System.ComponentModel;
 using System.Drawing;

@@ -2,8 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevUI.WinForms;
 using DevUI.GUI_ControlTypes;
-using VEC.SharedLib.Synenex.Framework;
-using VEC.SharedLib.Synenex.Utilities;
 
 namespace RTA.Panels
 {
