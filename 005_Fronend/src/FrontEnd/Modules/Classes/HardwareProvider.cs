@@ -30,11 +30,12 @@ public class HardwareProvider : In
     /// </summary>
     static ICommDriver[] drivers = 
     [
-        new LibUSBDotNetAdapter(),
-        new FTDIAdapter()
+        new IxdaVel.Driver.LibUSBDotNetAdapter(),
+        new IxdaVel.Driver.FTDIAdapter()
     ];
 
-    private readonly SystemManagementEventFixer<CommIdentifier> savePortReader = new();
+    private readonly SystemManagementEventFixer<CommIdentifier> savePortReader = new(
+        () => new SerialPortAdapter().Scan(), port => port.GetHashCode(), () => deviceChanged.Notify());
 
     private DispatcherConnect dispatchers = new(); // callback connect
     private List<CommIdentifier> devices = new(); // connected devices
