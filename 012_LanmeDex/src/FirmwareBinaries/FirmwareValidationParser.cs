@@ -59,7 +59,7 @@ namespace LanmeDex.FirmwareBinaries
                 return FALSE;
             // The last 32 bytes are read as ANSI text, and the footer counts as valid when it
             // contains "Release" or "release".
-            var str = fw.Payload.LastTake(32).ToAnsiString(false);
+            var str = fw.Payload.LastTake(32).ToByteArray().ToAnsiString(false);
             if (str.Contains("Release") || str.Contains("release"))
                 return true;
     

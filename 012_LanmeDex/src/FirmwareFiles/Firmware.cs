@@ -29,12 +29,14 @@ public sealed class Firmware : DeviceFirmware, IHasName {
 
    public Firmware() : base(new ByteArray()){}
 
+   public Firmware(ByteArray payload) : base(payload){}
+
    /// <summary>
    /// The name comes from the footer class when it is known, then from the legacy header's
    /// DeviceModel, and falls back to a fixed text.
    /// </summary>
    public string Name => 
-      Footer.TryGetClass(out var ffClass) && ffClass != FirmwareClass.Unknown ?
+      Footer.TryGetClass(out var ffClass) && ffClass != FirmwareClass.Undefined ?
          $"{ffClass}" : (Header.HasValue ? Header.Value.DeviceModel : "Unknown Firmware");
 
    /// <summary>
@@ -110,8 +112,8 @@ public sealed class Firmware : DeviceFirmware, IHasName {
       CRC = IgnoreLast16CompilerBytesCRC(footer);
       var notCRC = (short)((int)CRC ^ 0xFFFF);
       var stop = footer.Count - 16;
-      footer.SetFromIndex(stop, CRC.ToByteArray(Endian.HostToSend));
-      footer.SetFromIndex(stop + 2, notCRC.ToByteArray(Endian.HostToSend));
+      footer.SetFromIndex(stop, CRC.ToByteArray(Endian.Little));
+      footer.SetFromIndex(stop + 2, notCRC.ToByteArray(Endian.Little));
       return footer;
    }
 
@@ -123,8 +125,8 @@ public sealed class Firmware : DeviceFirmware, IHasName {
       if (stop < 0)
          return;
       var footer = array.Edit();
-      footer.SetFromIndex(stop, CRC.ToByteArray(Endian.HostToSend));
-      footer.SetFromIndex(stop + 2, notCRC.ToByteArray(Endian.HostToSend));
+      footer.SetFromIndex(stop, CRC.ToByteArray(Endian.Little));
+      footer.SetFromIndex(stop + 2, notCRC.ToByteArray(Endian.Little));
       fw.Payload = footer;
       fw.CRC = CRC;
    }
@@ -154,7 +156,7 @@ public class FirmwareArrayValidation {
       if (firmwareSize <= 512 || (firmwareSize % 512 != 0 && firmwareSize % 512 != 128))
 			return "Not a valid Firmware array";
 
-		var Footer = firmwareFooter.Value.Getter(bytes.Last(FirmwareFooter.Size)).To<FirmwareFooter>(out var _);
+		var Footer = firmwareFooter.Value.DeserializeByteField<FirmwareFooter>(bytes.Last(FirmwareFooter.Size), out var _);
       if (!Footer.Success) return "Not a valid Firmware array";
 
       footer = Footer.Value;

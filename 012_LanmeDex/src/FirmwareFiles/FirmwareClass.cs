@@ -16,12 +16,12 @@ public record FirmwareClassInfo(FirmwareClass Class, DeviceQualifier Qualifier);
 public sealed class FirmwareClassAnalyzer : NorleRo.Interfaces.IAnalyzer<FirmwareClassInfo[]>, NorleRo.Interfaces.IDocumentation
 {
    /// <summary>
-   /// Returns one entry per FirmwareClass except Unknown, in enum order. Class lookup takes the
+   /// Returns one entry per FirmwareClass except Undefined, in enum order. Class lookup takes the
    /// first qualifying entry, so this order decides which class wins when several match.
    /// </summary>
    public static FirmwareClassInfo[] Analyze() {
       List<FirmwareClassInfo> results = new();
-      var fwClasses = Enums.GetValues<FirmwareClass>().Where(c => c != FirmwareClass.Unknown);
+      var fwClasses = Enums.GetValues<FirmwareClass>().Where(c => c != FirmwareClass.Undefined);
       foreach (var fwClass in fwClasses) {
          results.Add(new (fwClass, extractQualifier(fwClass)));
       }
@@ -75,7 +75,7 @@ public sealed class FirmwareClassAnalyzer : NorleRo.Interfaces.IAnalyzer<Firmwar
                   ? string.Join(",", pcbs.Select(f => $"V{f.Major}"))
                   : ("V1"),
                row.Qualifier.TryGetInner(out DeviceQualifier.DeviceType[] fwTypes)  
-                  ? string.Join(",", fwTypes.Select(d => d.AllowedTypes.Friendly()))
+                  ? string.Join(",", fwTypes.Select(d => DeviceTypeQuery.Friendly(d.AllowedTypes)))
                   : (string)"",
             };
          }, new[] { "FWClass", "FWVersion", "PCB Major", "Devices" }, fwClasses),

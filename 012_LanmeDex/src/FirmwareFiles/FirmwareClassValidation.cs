@@ -47,7 +47,7 @@ public class FirmwareClassValidation {
 			// An Unknown class and an undefined class/version byte pair are both rejected under
 			// strict validation.
 			if (footer_class.TryGetClass(out var fwClass) ) {
-				if (fwClass == FirmwareClass.Unknown) {
+				if (fwClass == FirmwareClass.Undefined) {
 					return "Invalid firmware footer";
 				}
 				if (fwClass != validClass.Value) {
