@@ -25,11 +25,4 @@ namespace NorleRo.Interfaces
             Value = this.Value;
         }
     }
-    public static class IHasValueExtensions
-    {
-        /// <summary>
-        /// Projects each item to its Value and keeps the input order.
-        /// </summary>
-        public static IEnumerable<TValue> SelectValues<TValue>(this IEnumerable<IHasValue<TValue>> self) => self.Select(s => s.Value);
-    }
 }

@@ -24,3 +24,10 @@ public interface IOwner
     public static IOwner Empty { get; } = new Dummy();
     public record Dummy : IOwner { }
 }
+public static class LogSigniatureExtensions
+{
+    /// <summary>
+    /// Signs a post that a binding makes to itself: no owner, only the purpose.
+    /// </summary>
+    public static LogSigniature Internal(this string purpose) => LogSigniature.Anonymous(purpose);
+}
