@@ -57,6 +57,9 @@ namespace IxdaVel
                 if (id.DeviceType == DRANOVEXDeviceType.RF_ADAPTER) return FTDIDispatcher_RF;
                 else throw new NotSupportedException($"{id.DeviceType}: not a valid FTDI Handle");
             }
+            // Devices behind a BLE stick or RF adapter go through the dispatcher registered for
+            // that adapter's interface.
+            else if (ManyToOneDispatcher.ContainsKey(id.CommIdentifier)) return addDispatcher(id);
             // Vendor USB
             return USBDispatcher;
 
