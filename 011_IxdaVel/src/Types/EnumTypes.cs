@@ -97,7 +97,12 @@ namespace IxdaVel.Types
 
         Camera,
 
-        VirtualFencePolygon
+        VirtualFencePolygon,
+
+        /// <summary>
+        /// GPS schedule of the satellite link; laid out as the GPS schedule
+        /// </summary>
+        SatelliteGPS
     };
 
     public enum AccessLevel
