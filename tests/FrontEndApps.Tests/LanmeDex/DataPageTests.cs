@@ -1,3 +1,4 @@
+using LanmeDex.DeviceConfiguration;
 using LanmeDex.Data;
 using LanmeDex.Types;
 using NorleRo.Classes;
@@ -105,5 +106,26 @@ public class DataPageTests
 
         Assert.Equal(4096, alignment.PageSize);
         Assert.Equal(4, alignment.DataSize);
+    }
+}
+
+/// <summary>
+/// A device reports how much data it holds in fixes, pages or blocks; the download turns that
+/// into pages and blocks of the data type's page layout.
+/// </summary>
+public class DataContentTests
+{
+    static readonly PageAlignment layout = new() { PageSize = 512, DataSize = 16, MinAmountPages = 64 };
+
+    [Theory]
+    [InlineData(IDataContent.unit.Fixes, 65, 3, 0)]    // 32 fixes a page: a partial page counts whole
+    [InlineData(IDataContent.unit.Pages, 130, 130, 2)] // a trailing partial block is dropped
+    [InlineData(IDataContent.unit.Blocks, 2, 128, 2)]
+    public void ReportedAmountsAreNormalizedToPagesAndBlocks(IDataContent.unit unit, int value, int pages, int blocks)
+    {
+        var content = IDataContent.Create(value, global::IxdaVel.Types.VASDataType.GPS, layout, unit);
+
+        Assert.Equal(pages, content.NormalizeToPages());
+        Assert.Equal(blocks, content.NormalizeToBlock());
     }
 }
