@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LanmeDex.VASDeviceData.BaseTypes;
 using NorleRo.Helpers;
 using NorleRo.Classes;
 using NorleRo.Testing;
@@ -10,7 +9,6 @@ using LanmeDex.Serialization;
 using NorleRo.Reflexions;
 using IxdaVel.Types;
 using NorleRo.Interfaces;
-using LanmeDex.Models.Data;
 using NorleRo.Linq;
 using LanmeDex.Models.Devices;
 
@@ -37,7 +35,7 @@ public class VASDataPage : IHasTimestamp
 public static class VASDeviceDataExtensions
 {
     public static int EntriesPerPage(this DRANOVEXDataSerializer self)
-        => self.SectorSize / self.DataSize;
+        => self.PageAlignment.PageSize / self.PageAlignment.DataSize;
 
     /// <summary>
     /// Collects the newest amountEntries entries, walking the pages from last to first and
