@@ -129,3 +129,33 @@ public class DataContentTests
         Assert.Equal(blocks, content.NormalizeToBlock());
     }
 }
+
+/// <summary>
+/// Auxiliary sensor pages hold length-prefixed records (type, length, payload); the dosimeter
+/// reader walks them and keeps the dosimeter records only.
+/// </summary>
+public class AuxSensorPageTests
+{
+    [Fact]
+    public void DosimeterRecordsAreTakenFromBetweenOtherSensorRecords()
+    {
+        var block = Enumerable.Repeat((byte)0xFF, 512).ToArray();
+        byte[] records =
+        [
+            0x01, 0x08, 0x10, 0x0E, 0x00, 0x00, 0x2A, 0x00, 0x00, 0x03, // dosimeter: 3600 s, count 42, status 3
+            0x02, 0x03, 0xAA, 0xBB, 0xCC,                               // another sensor, 3 bytes
+            0x01, 0x08, 0x20, 0x1C, 0x00, 0x00, 0x00, 0x01, 0x00, 0x00, // dosimeter: 7200 s, count 256
+        ];
+        records.CopyTo(block, 0);
+
+        var read = new global::LanmeDex.DataModel.DosimeterDeserializer { PageAlignment = IPageAlignment.DontCare }
+            .DeserializeDosimeter(block).ToList();
+
+        Assert.Equal(2, read.Count);
+        Assert.Equal(Date.FromSeconds(3600), read[0].DebugLogTime);
+        Assert.Equal(42, read[0].Counter);
+        Assert.Equal(3, read[0].Status);
+        Assert.Equal(Date.FromSeconds(7200), read[1].DebugLogTime);
+        Assert.Equal(256, read[1].Counter);
+    }
+}
