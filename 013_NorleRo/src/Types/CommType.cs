@@ -65,4 +65,7 @@ public enum CommType
 
     [CommSourceAttribute.Hardware]
     VCPB,
+
+    [CommSourceAttribute.Helper]
+    Protocol,
 }
