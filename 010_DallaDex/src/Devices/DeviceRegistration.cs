@@ -8,6 +8,7 @@ using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
 using IxdaVel;
+using IxdaVel.API;
 using IxdaVel.Communication;
 using IxdaVel.Driver;
 using IxdaVel.Types;
@@ -20,9 +21,6 @@ using NorleRo.Reactive;
 using NorleRo.Types;
 using Serilog;
 using static NorleRo.CleanUp.Disposables;
-using ILogger = NorleRo.Log.ILogger;
-using ConnectionEvent = NorleRo.Reactive.StructEvent<DRANOVEXDeviceConnectionStatus>;
-using ConnectionSubject = System.Reactive.Subjects.ISubject<DRANOVEXDeviceConnectionStatus>;
 using DallaDex.Configuration.DeviceBuilders;
 using DallaDex.Configuration;
 

@@ -1,6 +1,6 @@
 using DallaDex.BoardSimulation;
 using NorleRo.Classes;
-using static DallaDex.BoardSimulation.SimulationProtocol;
+using static DallaDex.BoardSimulation.Channels.SimulationProtocol;
 using System;
 
 

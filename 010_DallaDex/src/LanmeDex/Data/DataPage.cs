@@ -74,7 +74,7 @@ namespace LanmeDex.Data
         /// Shared instance with no bytes, page 1, and the undefined owner and type.
         /// </summary>
         public static DRANOVEXDeviceData Empty { get; } =
-            new DRANOVEXDeviceData(1, VASDataType.Undefined, IDataDeserializer.Empty, new ByteArray());
+            new DRANOVEXDeviceData(1, VASDataType.NULL, IDataDeserializer.Empty, new ByteArray());
 
         public DRANOVEXDeviceData(int pageNumber, VASDataType type, IDataDeserializer deserializer, ByteArray data)
             : base(pageNumber, data)
