@@ -6,6 +6,7 @@ using System.Security.Principal;
 using BrendanGrant.Helpers.FileAssociation;
 using Microsoft.Win32;
 using DallaDex.FileSystem;
+using NorleRo.EnumHelpers;
 using NorleRo.Reflexion;
 
 namespace DevUI
@@ -78,7 +79,7 @@ namespace DevUI
         private void registerExtensions()
         {
             var extensions = new List<string>();
-            foreach (var ext in EnumHelper.AllValues<FileExtension>())
+            foreach (var ext in Enums.GetValues<FileExtension>())
             {
                 // Enum values without a FileExtAttribute are skipped and get no association.
                 if (ext.TryGetAttribute<FileExtAttribute, FileExtension>(out var attr))

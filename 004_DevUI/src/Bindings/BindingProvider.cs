@@ -23,9 +23,9 @@ public class BindingProvider<TType> : IBindingProvider
     public ICanChange<IEntry> Selected { get; }
 
     /// <summary>
-    /// Forwards to the typed source, which takes an untyped entry here.
+    /// Forwards to the typed source; the entry is one of the typed entries that Binding hands out.
     /// </summary>
     public void Select(IEntry Binding) {
-        source.Select(Binding);
+        source.Select((IEntry<TType>)Binding);
     }
 }

@@ -1,6 +1,8 @@
+using WF = System.Windows.Forms;
 using DevUI.WinForms;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
+using NorleRo.Reactive;
 
 namespace DevUI.Bindings
 {

@@ -30,8 +30,8 @@ public static class FormDimensionsExtensions
         if (parent.Size.Height < self.Size.Height)
             return compare.Window;
 
-        var widthPercent = parent.Size.Width.Percent(self.Size.Width);
-        var heightPercent = parent.Size.Height.Percent(self.Size.Height);
+        var widthPercent = MathHelper.Percent(parent.Size.Width, self.Size.Width);
+        var heightPercent = MathHelper.Percent(parent.Size.Height, self.Size.Height);
 
         // Example: parent 1000 wide, child 850 gives 85 percent, which counts as close.
         bool closeWidth = widthPercent >= 80;

@@ -9,6 +9,10 @@ namespace DevUI.Controls
     public interface IFormConstructor : IDisposable
     {
         string FormTitle { get; }
+        /// <summary>
+        /// A size for the form; without one the form takes the panel's size.
+        /// </summary>
+        Size? FormSize => null;
         ConstructedPanel BuildPanel();
         /// <summary>
         /// Called after the form exists, so setup that needs the created form goes here.

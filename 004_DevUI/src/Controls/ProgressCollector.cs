@@ -4,12 +4,11 @@ using DallaDex.Processing;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Threading;
-using static NorleRo.Extensions.EnumerableExtensions;
 using static NorleRo.Threading.Timers;
 using static DevUI.Tracing.TraceGUI;
 using DevUI.UserControls;
-using static DallaDex.ModelHelper;
 using NorleRo.CleanUp;
+using NorleRo.Reactive;
 
 namespace DevUI.Controls
 {

@@ -28,7 +28,7 @@ namespace DevUI.Dependencies
             return self.GetType()
                         .GetProperties<IDeviceAccessControl>(BindingFlagsSlim.Instance)
                         .GetValues(self)
-                        .Select(p => (IDeviceAccessControl)p.Value!);
+                        .Select(p => (IDeviceAccessControl)p.Item2!);
         }
 
         private IEnumerable<IDeviceAccessControl> findNestedImplementations(IDependency self)
@@ -36,7 +36,7 @@ namespace DevUI.Dependencies
             return self.GetType()
                         .GetProperties<IDeviceAccessController>(BindingFlagsSlim.Instance)
                         .GetValues(self)
-                        .Select(p => (IDeviceAccessController)p.Value!)
+                        .Select(p => (IDeviceAccessController)p.Item2!)
                         .Select(c => c.DeviceAccess);
         }
     }

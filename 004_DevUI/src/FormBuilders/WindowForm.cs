@@ -3,6 +3,7 @@ using DevUI.Controls;
 using DevUI.Controls.Forms;
 using DevUI.WinForms.Forms;
 using System.Reactive.Linq;
+using NorleRo.CleanUp;
 
 namespace DevUI.FormBuilders
 {

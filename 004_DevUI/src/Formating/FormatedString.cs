@@ -11,6 +11,10 @@ public static class FormatedStringExtensions
     /// Yields null when the text is not an integer, as the nullable return allows.
     /// </summary>
     public static int? ParseInt(this FormatedString self) => self.Text.ParseInt();
+    /// <summary>
+    /// Yields null when the text is not a date.
+    /// </summary>
+    public static DateTime? ParseDate(this FormatedString self) => self.Text.ParseDate();
 }
 
 [DebuggerDisplay("{Text}")]

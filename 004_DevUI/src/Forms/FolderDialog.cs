@@ -93,7 +93,7 @@ public static class FileDialogs
             t.Join();
             // Written by the STA thread and read only after Join, which orders the write before
             // this read.
-            return result.ConvertToAppConvention();
+            return PathHelper.ConvertToAppConvention(result);
         });
     }
 
@@ -161,7 +161,7 @@ public static class FileDialogs
         return Task.Run(() =>
         {
             t.Join();
-            return result.ConvertToAppConvention();
+            return PathHelper.ConvertToAppConvention(result);
         });
     }
 
@@ -203,7 +203,7 @@ public static class FileDialogs
         return Task.Run(() =>
         {
             t.Join();
-            return result.ConvertToAppConvention();
+            return PathHelper.ConvertToAppConvention(result);
         });
     }
     #endregion

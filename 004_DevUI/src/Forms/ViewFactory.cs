@@ -2,7 +2,6 @@ using DevUI.UserControls;
 using DevUI.GUI_Elements;
 using DallaDex.Communication;
 using NorleRo.Reflexion;
-using NorleRo.Reflexions;
 
 namespace DevUI.Forms
 {

@@ -48,7 +48,7 @@ namespace DevUI.GUI_ControlTypes
             var participant = new PopListParticipant(this, listBinding);
 
             // On disposal the participant's claimed entry goes back to the front of the pool.
-            return new DisposableAction(() => {
+            return Disposables.Do(() => {
                 var _selected = participant.Selected;
                 participant.Dispose();
 

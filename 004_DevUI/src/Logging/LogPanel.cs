@@ -16,12 +16,12 @@ public partial class LogPanel : UserControl
 	{
 		InitializeComponent();
 
-		// A right-button release anywhere in the log box calls clickHandler.
+		// A right-button release anywhere in the log box switches auto-scrolling off or back on.
 		rtb_Log.MouseUp += (ss, ee) =>
 		{
 			if (ee.Button == MouseButtons.Right)
 			{
-				clickHandler();
+				toogleScroll();
 			}
 		};
 	}

@@ -17,7 +17,7 @@ namespace DevUI.Tracing
         public static void Form(FormBase form, ComponentMarkers.IDependency dependency)
         {
             // The activity stays open for the form's lifetime and ends when the form is disposed.
-            form.DisposeWith(Trace.StartActivity(form, FORM));
+            Trace.StartActivity(form, FORM).DisposeWith(form);
             enrich(form, dependency);
         }
         private static void enrich(FormBase form, ComponentMarkers.IDependency dependency)

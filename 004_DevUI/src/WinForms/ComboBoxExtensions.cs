@@ -15,6 +15,7 @@ using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Types;
 using DevUI.Bindings;
+using NorleRo.Linq;
 
 #endregion
 
@@ -78,7 +79,7 @@ namespace DevUI.WinForms
 
             // Re-emits the whole list on every change, so the combobox always receives a full
             // snapshot.
-            var subject = new TransitiveSubject<IReadOnlyList<TValue>>(onNext => self.Subscribe(changed => onNext(self), true));
+            var subject = new TransitiveSubject<IReadOnlyList<TValue>>(onNext => self.Subscribe(changed => onNext(changed), true));
 
             return subject.BindCombobox(target, displayText: displayText, out selection);
         }

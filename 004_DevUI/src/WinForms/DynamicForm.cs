@@ -54,7 +54,7 @@ namespace DevUI.WinForms
             // Clearing first leaves the built panel as the only child control.
             Controls.Clear(); // remove all default generated objects
 
-            Control panel = constructor.BuildPanel();
+            Control panel = constructor.BuildPanel().Panel;
             // Sizing runs before the panel is docked, so the panel's own Size is still the one the
             // builder gave it.
             setSize(panel, constructor);

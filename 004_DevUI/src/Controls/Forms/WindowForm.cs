@@ -86,7 +86,7 @@ namespace DevUI.Controls.Forms
         {
             // The form and constructor are disposed together with this window.
             var scope = new DisposableObject().DisposeWith(this);
-            FormControl = GetForm();
+            FormControl = createForm();
             _form = FormControl as IForm;
             scope.AddDisposable(_form);
             scope.AddDisposable(constructor);
@@ -118,8 +118,8 @@ namespace DevUI.Controls.Forms
             formcontrol.Text = constructor.FormTitle;
             if (constructor is FormBase fBase)
             {
-                fBase.OnHandleCreated();
-                fBase._myparent.Value = formcontrol;
+                fBase.Binding.FormInfo = new ParentInfo(formcontrol);
+                fBase.OnFormCreated();
             }
         }
         public void Init(IFormConstructor constructor) => Init(constructor, this.FormControl);

@@ -1,3 +1,4 @@
+using DallaDex.FileSystem;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;
@@ -29,7 +30,7 @@ public static class AppUpdateExtensions
 	}
 }
 
-public class Updater : Client
+public class Updater : AppUpdater.Client
 {
 	public static bool UpdaterEnabled { get; set; } = true;
 

@@ -6,6 +6,7 @@ using System.Reactive.Subjects;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Generics;
+using NorleRo.Reactive;
 
 namespace DevUI.WinForms.Forms
 {
@@ -63,7 +64,7 @@ namespace DevUI.WinForms.Forms
         {
             var form = handle.FormControl;
             binding.FormInfo = new ParentInfo(form);
-            binding.CloseRequest.Subscribe(handle.Close).DisposeWith(handle);
+            binding.CloseRequest.Subscribe(() => handle.Close()).DisposeWith(handle);
 
             if (binding.DragAndDrop.HasValue)
             {
