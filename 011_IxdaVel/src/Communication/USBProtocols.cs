@@ -216,7 +216,7 @@ namespace IxdaVel.Communication
             {
                 int pageSize = 512;
 
-                ByteArray[] batches = new ByteArray((byte[])data.Payload).Batch(pageSize).ToArray();
+                ByteArray[] batches = new ByteArray((byte[])data.Payload).Batch(pageSize, yieldRemainder: true).ToArray();
 
                 progress.SetTotal(batches.Length, nameof(writeFirmwareLoop));
 
@@ -248,6 +248,34 @@ namespace IxdaVel.Communication
                     }
                     return true;
                 }
+            }
+
+            /// <summary>
+            /// Sends the BLE firmware through the collar's config write, page by page: each page
+            /// command is acknowledged, the page goes with CRC, then a second ACK. Progress counts
+            /// the pages; the first page not acknowledged stops the upload.
+            /// </summary>
+            public Protocol UploadBLEFirmware(ByteArray binaryFile, int pageSize, ProgressSink progress)
+            {
+                ByteArray[] pages = binaryFile.Batch(pageSize, yieldRemainder: true).ToArray();
+                progress.SetTotal(pages.Length, nameof(UploadBLEFirmware));
+
+                return ProtocolBuilders.Execute(new ProtocolDelegate(async handle =>
+                {
+                    for (var pageNo = 0; pageNo < pages.Length; pageNo++)
+                    {
+                        var cmd = commands.WriteBLEFirware(pageNo, pages.Length);
+                        var done = await ProtocolBuilders.Run(
+                            ProtocolBuilders.SendCommandGetACK(cmd, ACKNLOWLEDGE_TIMEOUT),
+                            ProtocolBuilders.SendDataWithCRC(pages[pageNo]),
+                            ProtocolBuilders.GetACK(cmd, 3000)
+                        ).Named($"Upload BLE Page {pageNo}").Execute(handle);
+                        if (done.Failed)
+                            return done.Exception;
+                        progress.Increment();
+                    }
+                    return true;
+                }), "Upload BLE Firmware").AsProtocol("Upload BLE Firmware USB");
             }
 
             private record fwPage(ByteArray Data, ByteArray Command, short pageno);
