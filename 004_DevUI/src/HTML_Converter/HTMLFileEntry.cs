@@ -6,7 +6,7 @@ namespace DevUI.HTML_Converter {
 	/// <summary>
 	/// Name is the file name without extension and serves as the output file stem.
 	/// </summary>
-	public class HTMLFileEntry:Entry {
+	public class HTMLFileEntry:DeviceConfigEntry {
 		public string FilePath { get; set;}
 		public IOptional<DateTime>Date { get; set;} = Optional<DateTime>.Empty;
 
