@@ -17,9 +17,9 @@ internal static class ReleaseTransmitterAppUserMessage
       {
          var errormsg = ex switch
          {
-            DeviceConnectionException { ErrorReason: DeviceConnectionException.Code.ChannelError } 
+            DeviceConnectionException { ErrorReason: DeviceConnectionException.Code.Handshake } 
                => "Communication Error to device",
-            DeviceConnectionException { ErrorReason: DeviceConnectionException.Code.NoDeviceFound } 
+            DeviceConnectionException { ErrorReason: DeviceConnectionException.Code.NoResponse } 
                => "Failure. No device has been detected",
             UnallowedDeviceException fEx 
                => $"Keyfile for Drop Off {fEx.Device.DeviceID} not found.",
