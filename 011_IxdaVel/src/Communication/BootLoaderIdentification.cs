@@ -37,7 +37,7 @@ public static class BootloaderIdentification
     public static string TrimBootloaderSuffix(string serial) {
         // Strips the bootloader suffix, trailing NULs, leading zeros and whitespace, so "00123b\0"
         // becomes "123".
-        return (serial.TrimEnd("b").TrimEnd("B").TrimEnd('\0')).TrimStart("0").Trim();
+        return (serial.TrimEnd('\0').TrimEnd("b").TrimEnd("B")).TrimStart("0").Trim();
     }
 
     /// <summary>

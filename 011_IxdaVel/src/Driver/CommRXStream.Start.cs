@@ -26,8 +26,9 @@ internal partial class CommRXStream
 
                     if (block.Failed || block.Value.Length == 0)
                     {
-                        // a buffer read returns at once, so wait before polling again
-                        if (fromBuffer) await Task.Delay(timeOut, token);
+                        // a buffer read or a failing handle returns at once, so wait before
+                        // polling again
+                        await Task.Delay(timeOut, token);
                         continue;
                     }
                     observer.OnNext(block.Value);
