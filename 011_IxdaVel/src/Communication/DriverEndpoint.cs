@@ -119,10 +119,11 @@ namespace IxdaVel.Communication
         public DeviceAccessProgress SendDeviceCommand(HardwareIdentifier deviceID, byte subsystem, ByteArray commandParameter)
         {
             // The progress stream is created by DeviceCommand before execution starts, so no
-            // progress update is missed.
+            // progress update is missed. Each wait the device announces is passed on as a progress
+            // whose value is the wait in seconds.
             var protocol = deviceCommandProtocols.DeviceCommand(subsystem, commandParameter, out var progress);
             var token = execute(deviceID, protocol);
-            return new DeviceAccessProgress(token, progress.Convert(step => new Progress { End = step.WaitPeriod }));
+            return new DeviceAccessProgress(token, progress.Convert(step => new Progress(step.WaitPeriod)));
         }
 
         public DeviceAccessProgress WriteFirmware(HardwareIdentifier deviceID, ByteArray firmware, short crc)
