@@ -31,14 +31,14 @@ public enum FirmwareClass : int
     /// <summary>
     /// One firmware class serves several PCB major revisions.
     /// </summary>
-    [PCBMajor(1, 2, 3, 4)]
     [Vertex(DRANOVEXDevCat.Plus)]
+    [PCBMajor(1, 2, 3, 4)]
     VertexPlusV1 = 0x0301,
-    [PCBMajor(1, 2, 7, 8)]
     [Vertex(DRANOVEXDevCat.VertexLite_REXT, DRANOVEXDevCat.Lite, DRANOVEXDevCat.VertexLite_PRO)]
+    [PCBMajor(1, 2, 7, 8)]
     VertexLiteV1 = 0x0401,
-    [PCBMajor(1, 2)]
     [Qualifiers.CategoryQualifiers.Category(DRANOVEXDevCat.Micro)]
+    [PCBMajor(1, 2)]
     VertexMicroV1 = 0x0501,
     #endregion
     [DeviceType(DRANOVEXDeviceType.Solex)]

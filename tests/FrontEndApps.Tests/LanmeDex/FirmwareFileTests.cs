@@ -1,5 +1,8 @@
+using LanmeDex;
 using LanmeDex.FirmwareFiles;
+using LanmeDex.Types;
 using NorleRo.Classes;
+using NorleRo.Types;
 
 namespace FrontEndApps.Tests.LanmeDex;
 
@@ -46,5 +49,40 @@ public class FirmwareFileTests
         Assert.Equal("Footer parse error", Firmware.Validate(Binary(month: 13)).Message);
         Assert.Equal("Footer content error", Firmware.Validate(Binary(year: 99, reserved: 0)).Message);
         Assert.True(Firmware.Validate(Binary(year: 99)).Success); // reserved bytes all 0xFF: the date is not checked
+    }
+
+    static DRANOVEXDevice Device(DRANOVEXDeviceType type, int pcbMajor)
+    {
+        var device = DRANOVEXDevice.Mock(type, CommType.USB);
+        device.SoftwareIdentifier = new SoftwareIdentifier(5) { PCB = new PCBType(type, new VersionNumber(pcbMajor, 0, 0)) };
+        return device;
+    }
+
+    [Theory]
+    [InlineData(DRANOVEXDeviceType.Vertex_Plus_Iridium, 1, FirmwareClass.VertexPlusV1)]
+    [InlineData(DRANOVEXDeviceType.Vertex_Plus_GSM, 3, FirmwareClass.VertexPlusV1)]   // one class for PCB majors 1 to 4
+    [InlineData(DRANOVEXDeviceType.Vertex_Lite_Iridium, 7, FirmwareClass.VertexLiteV1)]
+    [InlineData(DRANOVEXDeviceType.Vertex_Motion, 2, FirmwareClass.VertexMotionV2)]
+    public void ADeviceGetsTheFirmwareClassOfItsTypeAndPcbMajor(DRANOVEXDeviceType type, int pcbMajor, FirmwareClass expected)
+    {
+        Assert.Equal(expected, new FirmwareClassValidation().GetFirmwareClass(Device(type, pcbMajor)).Value);
+    }
+
+    [Fact]
+    public void StrictValidationRejectsFirmwareOfAnotherClassOrForAnUnknownBoard()
+    {
+        FirmwareClassValidation.StrictValidation = true;
+        try
+        {
+            var validation = new FirmwareClassValidation();
+            Assert.True(validation.ValidateFirmware(Device(DRANOVEXDeviceType.Vertex_Plus_Iridium, 2), Binary()).Success);
+            Assert.Equal("Invalid Firmware VertexPlusV1, expected SolexV1",
+                validation.ValidateFirmware(Device(DRANOVEXDeviceType.Solex, 1), Binary()).Message);
+            Assert.False(validation.ValidateFirmware(Device(DRANOVEXDeviceType.Vertex_Plus_Iridium, 5), Binary()).Success);
+        }
+        finally
+        {
+            FirmwareClassValidation.StrictValidation = false;
+        }
     }
 }
