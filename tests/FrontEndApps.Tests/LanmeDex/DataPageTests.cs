@@ -159,3 +159,31 @@ public class AuxSensorPageTests
         Assert.Equal(256, read[1].Counter);
     }
 }
+
+/// <summary>
+/// IoT collars log CSQ entries (time, code): codes below 20 are transmissions, the rest system
+/// events, and a composite event code takes the entry after it as its second byte.
+/// </summary>
+public class CollarLogTests
+{
+    static byte[] Entry(int time, byte code) => [.. BitConverter.GetBytes(time), code];
+
+    [Fact]
+    public void IoTLogsSplitTransmissionAndSystemEntriesAndJoinCompositeCodes()
+    {
+        byte[] log = [.. Entry(100, 0x05), .. Entry(200, 0x41), .. Entry(210, 0xFF), .. Entry(300, 0x20), .. Entry(400, 0x41)];
+
+        var read = global::LanmeDex.DRANOVEXDeviceData.CollarLog.FromCSQ.SerializeIoT(log)
+            .Select(l => (l.acquisitionTime, l.logType, l.value)).ToList();
+
+        var transmission = global::LanmeDex.DRANOVEXDeviceData.CollarLog.LogType.TRANSMISSION_LOG;
+        var system = global::LanmeDex.DRANOVEXDeviceData.CollarLog.LogType.SYSTEM_LOG;
+        Assert.Equal(
+        [
+            (Date.FromSeconds(100), transmission, 0x05),
+            (Date.FromSeconds(210), system, 0x41FF),
+            (Date.FromSeconds(300), system, 0x20),
+            (Date.FromSeconds(400), system, 0x41), // no entry left to join
+        ], read);
+    }
+}
