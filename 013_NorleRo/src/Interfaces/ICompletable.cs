@@ -248,4 +248,18 @@ public static class CompletableExtensions
         self.Handler.OnCompleted(onCompleted);
         return self;
     }
+    public static ICompletableResult OnCompleted(this ICompletableResult self, Action onCompleted)
+    {
+        self.Handler.OnCompleted(onCompleted);
+        return self;
+    }
+    /// <summary>
+    /// Completes when the task ends: successful when the task ran through and its Failable succeeded.
+    /// </summary>
+    public static ICompletableResult AsCompletable(this Task<Failable> task)
+    {
+        var result = new CompletionResult();
+        task.ContinueWith(t => result.SetCompleted(t.IsCompletedSuccessfully && t.Result.Success));
+        return result;
+    }
 }

@@ -68,4 +68,16 @@ public enum CommType
 
     [CommSourceAttribute.Helper]
     Protocol,
+
+    [CommSourceAttribute.Helper]
+    Noop,
+
+    [CommSourceAttribute.Remote]
+    RFStick,
+
+    [CommSourceAttribute.Remote]
+    SubG,
+
+    [CommSourceAttribute.Remote]
+    RFRS,
 }

@@ -276,6 +276,10 @@ public enum DRANOVEXDeviceType
     Units = 0xFF0037,
     Unit_Evenet_Recorder = 0xFF0038,
     WVT = 0xFF0039,
+    Mock = 0xFF003A,
+    RemoteEBox = 0xFF003B,
+    HandCollar = 0xFF003C,
+    ControlTerminal = 0xFF003D,
 }
 
 /// <summary>
