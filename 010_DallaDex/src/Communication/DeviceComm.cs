@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 
 using System.Reactive.Subjects;
 using LanmeDex;
-using IxdaVel.API;
 using IxdaVel.Communication;
 
 using NorleRo.Classes;
@@ -57,25 +56,6 @@ namespace DallaDex.Communication
             maybeLogResult(result);
             return result;
 		}
-
-        /// <summary>
-        /// The endpoint hands out hardware functions; each call gets its own cancel source, which
-        /// cancels the function's event source and stays with the access.
-        /// </summary>
-        protected Task<Failable> invoke(HardwareFunction function, DRANOVEXDevice context, string processInfo)
-        {
-            var cancel = ICancelTokenSource.Create(processInfo);
-            var events = IEventSource.Create(processInfo);
-            cancel.AddCancelation(events, out _);
-            return invoke(new DeviceAccessToken(cancel, function(context.HardwareID, events)), context, processInfo);
-        }
-        protected Task<Failable<ByteArray>> invoke(HardwareFunction<ByteArray> function, DRANOVEXDevice context, string processInfo)
-        {
-            var cancel = ICancelTokenSource.Create(processInfo);
-            var events = IEventSource.Create(processInfo);
-            cancel.AddCancelation(events, out _);
-            return invoke(new DeviceAccessToken<ByteArray>(cancel, function(context.HardwareID, events)), context, processInfo);
-        }
 
         private void maybeLogResult(Failable fail)
         {

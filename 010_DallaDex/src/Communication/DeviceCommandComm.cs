@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using IxdaVel.Communication;
 using LanmeDex;
 using LanmeDex.DevCommands;
+using LanmeDex.DeviceCommands;
 using LanmeDex.Parameters;
 using NorleRo.Classes;
 using NorleRo.Interfaces;

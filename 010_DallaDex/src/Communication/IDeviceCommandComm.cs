@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using LanmeDex;
 using LanmeDex.DevCommands;
+using LanmeDex.DeviceCommands;
 using LanmeDex.Parameters;
 using NorleRo.Classes;
 using NorleRo.Reactive;

@@ -8,7 +8,6 @@ using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
 using IxdaVel;
-using IxdaVel.API;
 using IxdaVel.Communication;
 using IxdaVel.Driver;
 using IxdaVel.Types;
@@ -43,7 +42,7 @@ namespace DallaDex.Devices
         ConcurrentDictionary<HardwareIdentifier, DRANOVEXDevice> registration = new ConcurrentDictionary<HardwareIdentifier, DRANOVEXDevice>();
 
         IDeviceBuilder DeviceBuilder;
-        List<IDeviceConfiguration> DeviceConfiguration = new List<IDeviceConfiguration>();
+        List<Configuration.DeviceBuilders.IDeviceConfiguration> DeviceConfiguration = new List<Configuration.DeviceBuilders.IDeviceConfiguration>();
 
         /// <summary>
         /// Maps one hardware identifier to another.
@@ -67,7 +66,7 @@ namespace DallaDex.Devices
         public void PollDevices() => driver.ScanForDevices();
 
 
-        public void RegisterConfiguration(IDeviceConfiguration config) => DeviceConfiguration.Add(config);
+        public void RegisterConfiguration(Configuration.DeviceBuilders.IDeviceConfiguration config) => DeviceConfiguration.Add(config);
 
         /// <summary>
         /// Matches on device ID, comm type and the hardware comm identifier; all three must agree.

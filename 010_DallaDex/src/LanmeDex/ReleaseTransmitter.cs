@@ -61,6 +61,7 @@ public class ReleaseTransmitter : TerminalDevice, IMutableHardwareID, IHasBootlo
 	/// Any 'B' anywhere in the serial number marks the device as being in bootloader mode.
 	/// </summary>
 	public bool IsBootloader => HardwareID.CommIdentifier.SerialNumber.Contains('B');
+	public bool IsInBootloader => IsBootloader;
 	/// <summary>
 	/// Matches on serial number alone; device type and ID are not compared.
 	/// </summary>

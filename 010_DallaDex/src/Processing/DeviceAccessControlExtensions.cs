@@ -5,6 +5,7 @@ using DallaDex.Communication;
 using LanmeDex;
 using LanmeDex.Data;
 using LanmeDex.DevCommands;
+using LanmeDex.DeviceCommands;
 using NorleRo.Classes;
 using static DallaDex.Log;
 

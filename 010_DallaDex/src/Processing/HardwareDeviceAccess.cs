@@ -10,6 +10,7 @@ using NorleRo.Types;
 
 using DallaDex.Exceptions;
 using IxdaVel.API;
+using DriverEndpoint = IxdaVel.API.DriverEndpoint;
 
 
 

@@ -15,8 +15,8 @@ namespace DallaDex.Processing
     public interface IDeviceAccessController
     {
         /// <summary>
-        /// The access control shared by every task that works on a device.
+        /// The launcher of the tasks that work on a device.
         /// </summary>
-        IDeviceAccessControl DeviceAccess { get; }
+        IDeviceAccessTaskLauncher DeviceAccess { get; }
     }
 }

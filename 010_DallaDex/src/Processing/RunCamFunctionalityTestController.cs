@@ -1,6 +1,7 @@
 using IxdaVel;
 using LanmeDex;
 using LanmeDex.DevCommands;
+using LanmeDex.DeviceCommands;
 using DallaDex.Communication;
 using DallaDex.Communication.Data;
 using DallaDex.Data;

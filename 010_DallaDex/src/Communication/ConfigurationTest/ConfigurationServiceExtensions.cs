@@ -11,14 +11,14 @@ namespace DallaDex.Communication.ConfigurationTest
         /// Finds a configuration of the requested type, first on a typed device wrapper, then among
         /// the public configuration properties of the device's configuration property.
         /// </summary>
-        static public bool HasConfig<TConfiguration>(this DRANOVEXDevice self, out TConfiguration config) where TConfiguration: IDeviceConfiguration
+        static public bool HasConfig<TConfiguration>(this DRANOVEXDevice self, out TConfiguration config) where TConfiguration: LanmeDex.IDeviceConfiguration
         {
             if (self.IsConfig<TConfiguration>(out var deviceConfig)) {
                 config = deviceConfig.Configuration;
                 return true;
-            } else if (self.GetType().TryGetPropertyValue(BindingFlagsSlim.Public, self, out IDeviceConfiguration? configInstance) && configInstance != null) {
+            } else if (self.GetType().TryGetPropertyValue(BindingFlagsSlim.Public, self, out LanmeDex.IDeviceConfiguration? configInstance) && configInstance != null) {
 
-                var configProps = configInstance.GetType().GetProperties<IDeviceConfiguration>(BindingFlagsSlim.Public);
+                var configProps = configInstance.GetType().GetProperties<LanmeDex.IDeviceConfiguration>(BindingFlagsSlim.Public);
 
                 var matching = configProps.GetValues(configInstance)
                     .Where(item => item.Item2.GetType().Is<TConfiguration>());
@@ -37,7 +37,7 @@ namespace DallaDex.Communication.ConfigurationTest
         /// <summary>
         /// True only when the device is a wrapper with exactly this configuration type argument.
         /// </summary>
-        static public bool IsConfig<TConfiguration>(this DRANOVEXDevice self, out DRANOVEXDeviceConf<TConfiguration> config) where TConfiguration : IDeviceConfiguration
+        static public bool IsConfig<TConfiguration>(this DRANOVEXDevice self, out DRANOVEXDeviceConf<TConfiguration> config) where TConfiguration : LanmeDex.IDeviceConfiguration
         {
             config = null;
             if (self.GetType().Is<DRANOVEXDeviceConf<TConfiguration>>()) {

@@ -9,7 +9,7 @@ namespace DallaDex.Communication.ConfigurationTest
     /// <summary>
     /// A device wrapper carrying a typed configuration, built from an existing device.
     /// </summary>
-    public class DRANOVEXDeviceConf<TConfiguration>: DRANOVEXDevice where TConfiguration: IDeviceConfiguration
+    public class DRANOVEXDeviceConf<TConfiguration>: DRANOVEXDevice where TConfiguration: LanmeDex.IDeviceConfiguration
     {
         public DRANOVEXDeviceConf(DRANOVEXDevice device, TConfiguration config) : base(device) {
             Configuration = config;

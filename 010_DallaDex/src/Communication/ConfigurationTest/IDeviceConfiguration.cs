@@ -21,7 +21,7 @@ namespace DallaDex.Communication.ConfigurationTest
     /// <summary>
     /// Configuration that exposes the device's time.
     /// </summary>
-    public interface IDeviceTimeConfiguration : IDeviceConfiguration
+    public interface IDeviceTimeConfiguration : LanmeDex.IDeviceConfiguration
     {
         public Configuration.Devices.DeviceTime DeviceTime { get; }
     }

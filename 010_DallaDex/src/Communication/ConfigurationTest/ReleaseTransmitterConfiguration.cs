@@ -9,7 +9,7 @@ namespace DallaDex.Communication.ConfigurationTest
     /// <summary>
     /// Configuration whose data part is always a new cached-data configuration.
     /// </summary>
-    public class ReleaseTransmitterConfiguration : IDeviceConfiguration
+    public class ReleaseTransmitterConfiguration : LanmeDex.IDeviceConfiguration
     {
         public IDataConfiguration Data { get; } = new CachedDataConfig();
         

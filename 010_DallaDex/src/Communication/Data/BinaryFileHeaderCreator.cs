@@ -26,8 +26,8 @@ namespace DallaDex.Communication.Data
         /// </summary>
         public static Predicate<VASDataType> DataTypeWithHeader { get; } = type => type switch
         {
-            VASDataType.Acceleration => true,
-            VASDataType.Magnetometer => true,
+            VASDataType.ACC => true,
+            VASDataType.MAG => true,
             _ => false
         };
 
@@ -63,8 +63,8 @@ namespace DallaDex.Communication.Data
         {
             string dataName = dataType switch
             {
-                VASDataType.Acceleration => "Acceleration Data File",
-                VASDataType.Magnetometer => "Magnetometer Data File",
+                VASDataType.ACC => "Acceleration Data File",
+                VASDataType.MAG => "Magnetometer Data File",
                 _ => $"{dataType} Data File"
             };
 
@@ -99,7 +99,7 @@ namespace DallaDex.Communication.Data
         /// The serializer for the header layout is built once on first use and reused for every
         /// header.
         /// </summary>
-        private readonly Lazy<ByteFieldCtor> headerSerializer =
+        private readonly System.Lazy<ByteFieldCtor> headerSerializer =
             new(() => ByteField.CreateConstructor<BinDataFileHeader>().Value!);
 
         private record _parameter

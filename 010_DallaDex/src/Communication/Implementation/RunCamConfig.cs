@@ -1,3 +1,4 @@
+using LanmeDex;
 using LanmeDex.Devices;
 
 namespace DallaDex.Communication.Implementation
