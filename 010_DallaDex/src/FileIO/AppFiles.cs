@@ -77,7 +77,7 @@ namespace DallaDex.FileIO
                     // Only values that are SettingsFileOld get a save action, so values of any
                     // other type are never written back.
                     if (value is SettingsFileOld settingsFile)
-                        save.Add(() => JsonFile.Save(path, file.PropertyType, value));
+                        save.Add(Disposables.Do(() => JsonFile.Save(path, file.PropertyType, value)));
                 }
             }
 

@@ -8,6 +8,7 @@ using NorleRo.FileSystem;
 using NorleRo.Interfaces;
 using NorleRo.JSON;
 using NorleRo.Linq;
+using Serilog;
 
 namespace DallaDex.FileSystem;
 
