@@ -4,6 +4,7 @@ using System.Linq;
 using NorleRo;
 using LanmeDex;
 using LanmeDex.DevCommands;
+using LanmeDex.DeviceCommands;
 using NorleRo.Interfaces;
 using NorleRo.Threading;
 
@@ -34,9 +35,9 @@ namespace DallaDex.FileIO
     {
       var s = new DeviceCommandSequence(Name);
       // Sequence and SequenceNames are read by the same index, so both arrays must have the same
-      // length.
+      // length. Each stored frame is subsystem, 0xFF marker, parameters.
       for (int i = 0; i < Sequence.Count(); i++)
-        s.Add(new DeviceCommand(Sequence[i]).Named(SequenceNames[i]));
+        s.Add(new DeviceCommand(Sequence[i][0], Sequence[i].Skip(2).ToArray()).Named(SequenceNames[i]));
       return s;
     }
 
