@@ -17,7 +17,7 @@ namespace DevUI.Forms
                 .GetValues(dependency).Select(result => result.Item2 as IDeviceAccessTaskLauncher);
 
             var access = new DeviceAccessTaskLauncherComposite();
-            access.Add(launchers.ToArray());
+            access.AddRange(launchers.ToArray());
 
             return new BaseView();
         }

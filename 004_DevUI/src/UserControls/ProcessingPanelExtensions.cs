@@ -1,3 +1,4 @@
+using IDeviceAccessTask = DallaDex.Processing.IDeviceAccessTask;
 using DallaDex.Communication;
 using DallaDex.Processing;
 using NorleRo.CleanUp;

@@ -1,3 +1,4 @@
+using IDeviceAccessTask = DallaDex.Processing.IDeviceAccessTask;
 using System.Reactive.Linq;
 using DallaDex.Communication;
 using DallaDex.Processing;
@@ -51,7 +52,7 @@ public class ProcessingPanelView : BaseView
         var shittyhackClass = new DallaDex.Communication.DeviceAccessTaskInterpretion(task);
         var shittyListener = shittyhackClass.ConnectState.Subscribe(state =>
         {
-            if (state == State.Waiting)
+            if (state == State.Connecting)
             {
                 panel.BarProgress.StartMaquee();
                 panel.ResetColor();
@@ -59,13 +60,13 @@ public class ProcessingPanelView : BaseView
             else
             {
                 panel.BarProgress.StopMarquee();
-                // Connected keeps its colour; error colours reset after ErrorDelay; other states
+                // Accessing keeps its colour; error colours reset after ErrorDelay; other states
                 // leave the colour as it is.
                 Action action = state switch
                 {
-                    State.Connected   => () => panel.SetColor(ConnectedColor),
-                    State.Error       => () => colorTimer(panel, ErrorColor),
-                    State.RemoteError => () => colorTimer(panel, RemoteStickErrorColor),
+                    State.Accessing   => () => panel.SetColor(ConnectedColor),
+                    State.DisconnetedWithErrors => () => colorTimer(panel, ErrorColor),
+                    State.DisconnectedNoProxy => () => colorTimer(panel, RemoteStickErrorColor),
                     _                 => () => { }
                 };
                 action();
