@@ -4,6 +4,7 @@ using DevUI.Formating;
 using DevUI.WinForms;
 using DallaDex.Communication;
 using DallaDex.Processing;
+using IDeviceAccessTask = DallaDex.Communication.IDeviceAccessTask;
 using NorleRo.CleanUp;
 using NorleRo.Classes;
 using NorleRo.Interfaces;

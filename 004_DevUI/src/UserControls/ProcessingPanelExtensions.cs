@@ -1,5 +1,6 @@
 using DallaDex.Communication;
 using DallaDex.Processing;
+using IDeviceAccessTask = DallaDex.Communication.IDeviceAccessTask;
 using NorleRo.CleanUp;
 using NorleRo.Helpers;
 using NorleRo.Interfaces;

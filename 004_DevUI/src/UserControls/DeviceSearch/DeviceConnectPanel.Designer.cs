@@ -20,19 +20,19 @@ public class DeviceConnectPanel : System.Windows.Forms.UserControl, IDeviceConne
         var virtualizer = new GUI_ControlTypes.TabControlVirtualizer(virtualTabControl, pan_TabControl);
 
         this.Display = new(
-            connectTo_RF: () => virtualizer.SelectTab(tab_RFConnectivity),
-            connectTo_BLE: () => virtualizer.SelectTab(tab_BLEConnectivity),
-            connectTo_USB: () => virtualizer.SelectTab(tab_USBConnectivity)
+            RF: () => virtualizer.SelectTab(tab_RFConnectivity),
+            BLE: () => virtualizer.SelectTab(tab_BLEConnectivity),
+            USB: () => virtualizer.SelectTab(tab_USBConnectivity)
         );
         RF = new(
-            type: cb_RFTypes.AsInterface(),
-            connect: btn_RFConnect.AsInterface()
+            TypeSelect: cb_RFTypes.AsInterface(),
+            Connect: btn_RFConnect.AsInterface()
         );
         BLE = new(
-            devices: cb_BLE.AsInterface(),
-            connect: btn_BLE_Connect.AsInterface(),
-            refresh: btn_refreshBLE.AsInterface(),
-            deviceAdded: lab_BleAdded.AsInterface()
+            Devices: cb_BLE.AsInterface(),
+            Connect: btn_BLE_Connect.AsInterface(),
+            Refresh: btn_refreshBLE.AsInterface(),
+            Info: lab_BleAdded.AsInterface()
         );
         lab_BleAdded.Text = "";
         USB = cb_USB.AsInterface();

@@ -200,7 +200,7 @@ public partial class StaticDeviceSearchView : BaseView, IHasHotKeys
 }
 
 
-public class SearchScopeValidation
+public class SearchScopeValidation : ScopeValidation
 {
     public SearchScopeValidation(bool specific, IDeviceIdentifier device)
     {
@@ -235,7 +235,7 @@ public class SearchScopeValidation
     public bool IsSpecific { get; }
 
 
-    public IDeviceIdentifier Scope { get; }
+    public override IDeviceIdentifier Scope { get; }
 
     public override string ToString()
     {
@@ -257,6 +257,7 @@ public class SearchScopeValidation
 
     protected void SetValidation(Validator<IDeviceIdentifier> validation)
     {
+        Validation = validation;
     }
 
 

@@ -1,6 +1,5 @@
 using System;
 using LanmeDex.Data;
-using System.Collections.Generic.Extensions;
 using System.Linq;
 using DallaDex.Communication;
 using NorleRo.Interfaces;
@@ -10,7 +9,6 @@ using NorleRo.Extensions;
 using NorleRo.Types;
 using System.Reactive.Linq;
 using NorleRo.Reactive;
-using LanmeDex.VASDeviceData.BaseTypes;
 using System.IO;
 using NorleRo;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using LanmeDex.Data;
-using LanmeDex.VASDeviceData.BaseTypes;
 using DallaDex.Communication;
 using NorleRo.Classes;
 using NorleRo.CleanUp;

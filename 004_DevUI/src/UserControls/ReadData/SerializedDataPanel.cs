@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevUI.Controls;
 using DevUI.GUI_ControlTypes;
 using DevUI.GUI_Elements;
-using LanmeDex.VASDeviceData.BaseTypes;
 using NorleRo.Linq;
 
 namespace DevUI.UserControls.ReadData

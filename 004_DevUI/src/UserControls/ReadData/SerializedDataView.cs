@@ -1,6 +1,5 @@
 using System;
 using LanmeDex.Data;
-using System.Collections.Generic.Extensions;
 using DallaDex.Communication;
 using NorleRo.Interfaces;
 using NorleRo.CleanUp;
@@ -9,7 +8,6 @@ using NorleRo.Extensions;
 using NorleRo.Types;
 using System.Reactive.Linq;
 using NorleRo.Reactive;
-using LanmeDex.VASDeviceData.BaseTypes;
 using NorleRo;
 using DevUI.Bindings;
 

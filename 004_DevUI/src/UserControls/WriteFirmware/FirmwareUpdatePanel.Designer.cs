@@ -33,7 +33,7 @@ partial class FirmwareUpdatePanel
         this.pan_Tab = new System.Windows.Forms.Panel();
         this.tabControl = new System.Windows.Forms.TabControl();
         this.tab_fileSelect = new System.Windows.Forms.TabPage();
-        this.fileSelectPanel1 = new DevUI.UserControls.WriteFirmware.FileSelectPanel();
+        this.fileSelectPanel1 = new DevUI.UserControls.FileSelectPanel();
         this.tab_update = new System.Windows.Forms.TabPage();
         this.totalProgressBar1 = new DevUI.UserControls.TotalProgressBar();
         this.panel1 = new System.Windows.Forms.Panel();
