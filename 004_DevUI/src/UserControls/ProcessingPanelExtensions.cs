@@ -1,6 +1,7 @@
 using IDeviceAccessTask = DallaDex.Processing.IDeviceAccessTask;
 using DallaDex.Communication;
 using DallaDex.Processing;
+using IDeviceAccessTask = DallaDex.Communication.IDeviceAccessTask;
 using NorleRo.CleanUp;
 using NorleRo.Helpers;
 using NorleRo.Interfaces;
