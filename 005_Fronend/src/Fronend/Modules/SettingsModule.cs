@@ -1,4 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
+using NorleRo.CleanUp;
 using NorleRo.FileSystem;
 using NorleRo.Frontend;
 
