@@ -98,7 +98,7 @@ namespace IxdaVel.Communication
                 // label shown after the type name.
                 string protocolName(Type s) => s.Name.TrimStart("IHas").TrimEnd("Protocol").TrimEnd("Protocols");
                 var matches = Implementations.WherePredicate(t => words.MatchesAny(t.Name));
-                block.GroupByNesting(matches, (t, bb) => bb.Add($"{t.Name} - {t.Nesting()} :: {protocolName(t)}"));
+                block.GroupByNesting(matches, (t, bb) => bb.Add(new DocItem.String($"{t.Name} - {t.Nesting()} :: {protocolName(t)}")));
                 return (string)block;
             }
         };
