@@ -66,7 +66,7 @@ namespace DallaDex.TextGenerators
             int size = args is _sampleArgs ? data.Length : args.Alignment.PageSize;
 
             ByteArray slice = default;
-            while (canTake() && enumerator.TryTake(size, ref slice))
+            while (canTake() && enumerator.TryTake(size, out slice))
             {
                 count--;
                 yield return args.Extractor(slice);

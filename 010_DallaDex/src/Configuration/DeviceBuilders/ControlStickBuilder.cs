@@ -30,8 +30,8 @@ public class ControlStickBuilder : DeviceBuilder<ControlDevice>
         // Each stick type has its own info packet layout; other types give null.
         ParameterList? parameterList = type switch
         {
-            DRANOVEXDeviceType.RFRemoteStick => (RFStickInfoPacket.Create(packet)).ParameterList,
-            DRANOVEXDeviceType.BluetoothLE_Stick => (BLEStickInfoPacket.Create(packet)).ParameterList,
+            DRANOVEXDeviceType.RF_Remote_Stick => (RFStickInfoPacket.Create(packet)).ParameterList,
+            DRANOVEXDeviceType.Bluetooth_Stick => (BLEStickInfoPacket.Create(packet)).ParameterList,
             _ => null
         };
 
@@ -45,8 +45,8 @@ public class ControlStickBuilder : DeviceBuilder<ControlDevice>
         // the two differ.
         return type switch
         {
-            DRANOVEXDeviceType.RFRemoteStick => new RFRemoteStick(access.Device, softwareIdentifier),
-            DRANOVEXDeviceType.BluetoothLE_Stick => new BLE_Stick(access.Device, softwareIdentifier),
+            DRANOVEXDeviceType.RF_Remote_Stick => new RFRemoteStick(access.Device, softwareIdentifier),
+            DRANOVEXDeviceType.Bluetooth_Stick => new BLE_Stick(access.Device, softwareIdentifier),
             _ => new DeviceBuilderException($"{type} is not a supported control device")
         };
     }

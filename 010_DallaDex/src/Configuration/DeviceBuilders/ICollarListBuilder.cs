@@ -1,3 +1,4 @@
+using NorleRo.Classes;
 using NorleRo.Types;
 
 namespace DallaDex.Configuration.DeviceBuilders

@@ -40,12 +40,12 @@ namespace DallaDex.Configuration.Devices
             parameter.Add(ParameterDefinitions.DROP_OFF._03_mode.AddParameterValue((int)settings.Mode));
             if (settings.Mode == mode.Absolute && settings.AbsoluteTime.HasValue)
             {
-                Parameter dropOffAbsolute = ParameterDefinitions.DROP_OFF._04_AbsTime.AddParameterValue((DateTime)settings.AbsoluteTime);
+                var dropOffAbsolute = ParameterDefinitions.DROP_OFF._04_AbsTime.AddParameterValue((DateTime)settings.AbsoluteTime);
                 parameter.Add(dropOffAbsolute);
             }
             else if (settings.Mode == mode.Relative && settings.RelativeTime.HasValue)
             {
-                Parameter dropOffRelative = ParameterDefinitions.DROP_OFF._05_RelTime.AddParameterValue((TimeSpan)settings.RelativeTime);
+                var dropOffRelative = ParameterDefinitions.DROP_OFF._05_RelTime.AddParameterValue((TimeSpan)settings.RelativeTime);
                 parameter.Add(dropOffRelative);
             }
             return parameter;
@@ -107,12 +107,12 @@ namespace DallaDex.Configuration.Devices
             if (Mode == mode.Off) return parameter;
             if (Mode == mode.Absolute && AbsoluteTime.HasValue)
             {
-                Parameter dropOffAbsolute = ParameterDefinitions.DROP_OFF._04_AbsTime.AddParameterValue((DateTime)AbsoluteTime);
+                var dropOffAbsolute = ParameterDefinitions.DROP_OFF._04_AbsTime.AddParameterValue((DateTime)AbsoluteTime);
                 parameter.Add(dropOffAbsolute);
             }
             else if (Mode == mode.Relative && RelativeTime.HasValue)
             {
-                Parameter dropOffRelative = ParameterDefinitions.DROP_OFF._05_RelTime.AddParameterValue((TimeSpan)RelativeTime);
+                var dropOffRelative = ParameterDefinitions.DROP_OFF._05_RelTime.AddParameterValue((TimeSpan)RelativeTime);
                 parameter.Add(dropOffRelative);
             }
             else return new ParameterList();
