@@ -65,7 +65,7 @@ public class LockingLookup<TValue> : ILocking, IHasValue<IReadOnlyDictionary<int
         IsUpdating = false;
     }
 
-    public void UpdateSource(IEnumerable<IDValue<TValue>> values)
+    public void UpdateSource(IEnumerable<IEntry<TValue>> values)
     {
         IsUpdating = true;
         source = values.AsDictionary(

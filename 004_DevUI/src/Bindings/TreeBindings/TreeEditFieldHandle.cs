@@ -6,7 +6,6 @@ using NorleRo.Interfaces;
 using NorleRo.Reactive;
 namespace DevUI.Bindings.TreeBindings
 {
-	using Services.Injection;
 	using Formating;
 	using UserControls;
 	using WinForms;
