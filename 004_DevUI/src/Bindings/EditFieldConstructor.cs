@@ -26,6 +26,29 @@ namespace DevUI.Bindings
             return AsTextBox(control);
         }
 
+        private IEditField AsTextBox(IFieldEditControl fieldControl)
+        {
+            var textBox = fieldControl.ShowTextbox();
+
+            var input = new Changeable<FormatedString>(textBox.Caption);
+
+            // The text box's confirm and abort keys are the edit field's control stream.
+            var editField = new ParameterEditField
+            {
+                Input = input,
+                Control = textBox.ControlInput
+            };
+
+            // Typed text is written to the input without notifying it back, and a value set on the
+            // input is shown in the text box, the way the combo box's property follows its box.
+            Disposables.Collect(
+                    textBox.Input.Subscribe(text => input.Set_NoEvent(text), "AsTextBox"),
+                    input.Subscribe(value => textBox.Caption = value, "AsTextBox"))
+                .DisposeWith(editField);
+
+            return editField;
+        }
+
         private IEditField AsCombobox(IFieldEditControl fieldControl, EnumList enumVal)
         {
             var combo = fieldControl.ShowCombobox();

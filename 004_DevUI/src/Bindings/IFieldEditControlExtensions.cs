@@ -29,7 +29,7 @@ namespace DevUI.Bindings
             return iTB;
         }
 
-        public static IComboBox ShowCombobox(this IFieldEditControl self)
+        public static IBusComboBox ShowCombobox(this IFieldEditControl self)
         {
             var control = self.ShowControl(() =>
             {
