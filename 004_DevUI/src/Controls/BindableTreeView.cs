@@ -13,6 +13,7 @@ using NorleRo.Helpers;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Logging;
+using NorleRo.Reactive;
 using NorleRo.SystemClasses;
 using Aga.Controls.Tree;
 using Aga.Controls.Tree.NodeControls;
@@ -325,7 +326,7 @@ public partial class BindableTreeView : TreeViewAdv, ITreeView
             RefreshTree();
         };
 
-        action.Try();
+        UnsafeAction.Try(action);
     }
 
     /// <summary>

@@ -57,7 +57,8 @@ namespace DevUI.UserControls {
 
       public void PushParameterSelection( Selection selection ) {
          var toPush = treeQuery.FromSelection( selection );
-         Push( toPush );
+         // The query answers with NorleRo.Structures' tree; the view binds NorleRo.Classes' copy of it.
+         Push( new Tree( toPush.Select( n => new NodeStruct( n, n.Parent ) ) ) );
       }
 
       public void Push( Tree tree ) {
