@@ -100,12 +100,12 @@ public partial class RTA_MainPanel : UserControl, IMain, IHasMiniumSize
         statusStrip.ForeColor = AppColors.SynenexBlueDark;
 
 
-        Func<double, Size> area = scale => this.Size.Factor(scale);
+        Func<double, Size> area = scale => Factor(this.Size, scale);
 
+        // DevUI's resolution classes put 1280x720 and 1920x1080 both in ResHD.
         var size = CurrentResolution switch
         {
-            Resolution.R_1280_720 => this.Size,
-            Resolution.R_1920_1080 => area(1),
+            Resolution.ResHD => this.Size,
             _ => area(1),
         };
 
