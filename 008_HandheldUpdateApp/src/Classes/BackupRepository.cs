@@ -1,3 +1,4 @@
+using NorleRo.Linq;
 using HandheldUpdateApp.Classes;
 using NorleRo.Classes;
 using NorleRo.FileSystem;

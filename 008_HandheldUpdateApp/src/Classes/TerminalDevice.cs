@@ -88,7 +88,7 @@ namespace HandheldUpdateApp.Classes
 					// fixed here as a version 6 handheld PCB.
 					var software = new SoftwareIdentifier(hardware.DeviceID)
 					{
-						PCB = new PCBType { DeviceType = DRANOVEXDeviceType.Handheld, Version = new VersionNumber(6) },
+						PCB = new PCBType { DeviceType = DRANOVEXDeviceType.Handheld_Terminal, Version = new VersionNumber(6) },
 					};
 
 					var serial = new DRANOVEXDevice(hardware, software);
@@ -114,17 +114,17 @@ namespace HandheldUpdateApp.Classes
 					return configTest.Exception;
 
 				// we need to do this since there is no seperation between HHT and RT from the first byte only if we see a 4 "REMOTE" we know its a RT
-				if(configTest.Value.PCB.DeviceType == DRANOVEXDeviceType.HandheldTerminal)
-					configTest.Value.PCB.DeviceType = DRANOVEXDeviceType.Handheld;
+				if(configTest.Value.PCB.DeviceType == DRANOVEXDeviceType.Handheld_Terminal)
+					configTest.Value.PCB.DeviceType = DRANOVEXDeviceType.Handheld_Terminal;
 
 				// Only major versions 6 and 7 are mapped; any other major version, or another
 				// device type, yields unknown.
 				var deviceType = configTest.Value.PCB.DeviceType switch
 				{
-					DRANOVEXDeviceType.Handheld when configTest.Value.PCB.Version.Major == 6 => TypePCB.HHTV6,
-					DRANOVEXDeviceType.Handheld when configTest.Value.PCB.Version.Major == 7 => TypePCB.HHTV7,
-					DRANOVEXDeviceType.ReleaseTransmitter when configTest.Value.PCB.Version.Major == 6 => TypePCB.RTV6,
-					DRANOVEXDeviceType.ReleaseTransmitter when configTest.Value.PCB.Version.Major == 7 => TypePCB.RTV7,
+					DRANOVEXDeviceType.Handheld_Terminal when configTest.Value.PCB.Version.Major == 6 => TypePCB.HHTV6,
+					DRANOVEXDeviceType.Handheld_Terminal when configTest.Value.PCB.Version.Major == 7 => TypePCB.HHTV7,
+					DRANOVEXDeviceType.Release_Transmitter when configTest.Value.PCB.Version.Major == 6 => TypePCB.RTV6,
+					DRANOVEXDeviceType.Release_Transmitter when configTest.Value.PCB.Version.Major == 7 => TypePCB.RTV7,
 					_ => TypePCB.unknown
 				};
 

@@ -39,7 +39,7 @@ namespace HandheldUpdateApp.Classes
 		public static bool HasFirmwareBug(this DRANOVEXDevice device)
 		{
 			// RT does not have a firmware version, but since it also always writes on 16 we should say it has no bug by always returning false.
-			if (device.DeviceType == DRANOVEXDeviceType.ReleaseTransmitter)
+			if (device.DeviceType == DRANOVEXDeviceType.Release_Transmitter)
 				return false;
 
 			// Transmitters return false above, before this version lookup.

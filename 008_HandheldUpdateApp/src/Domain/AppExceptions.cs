@@ -21,7 +21,7 @@ namespace HandheldUpdateApp.Domain
             {
                 CommInterfaceException comm => comm.CommErrorCode switch
                 { 
-                    CommErrorCode.SerialPortDisconnected => true,
+                    CommErrorCode.DeviceOffline => true,
                     _ => false,
                 },
 

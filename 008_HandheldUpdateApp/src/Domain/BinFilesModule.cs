@@ -92,8 +92,8 @@ public class BinFilesModule : TerminalUpdaterModule, AppHandles.BinFiles
 
     public async Task<FilePath> SelectFile(string title)
     {
-        var location = selectedFile.IsValid ? selectedFile : Directory.GetCurrentDirectory();
-        var result = await DevUI.Forms.FileDialogs.OpenFileDialogBinFile(title, location);
+        var location = selectedFile.IsValid ? selectedFile : (FilePath)Directory.GetCurrentDirectory();
+        FilePath result = await DevUI.Forms.FileDialogs.OpenFileDialogBinFile(title, location);
 
         if (result.IsValid)
         {

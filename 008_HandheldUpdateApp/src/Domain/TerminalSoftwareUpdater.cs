@@ -25,12 +25,12 @@ namespace HandheldUpdateApp.Domain
             // initialization.
             if(component is TerminalUpdater term)
             {
-                _binding = new Property<Binding>(get: () => term.State.SoftwareUpdate, set: val => term.State.SoftwareUpdate = val);
+                _binding = new Property<Binding>(getter: () => term.State.SoftwareUpdate, setter: val => term.State.SoftwareUpdate = val);
                 base.OnComponentInitialized(component);
             }
         }
 
         public override string PackageName { get; } = "terminal_update_app";
-        private Property<Binding> _binding = new Property<Binding>(get: () => new Binding(), set: _ => { });
+        private Property<Binding> _binding = new Property<Binding>(getter: () => new Binding(), setter: _ => { });
     }
 }

@@ -52,10 +52,10 @@ namespace HandheldUpdateApp.Domain
             // label.
             return (FirmwareClass)(fwClass << 8 | fwVersion) switch
             {
-                FirmwareClass.HHT => "HHT V6 Firmware",
-                FirmwareClass.HHT_7 => "HHT V7 Firmware",
-                FirmwareClass.RTV7 => "RT V7 Firmware",
-                FirmwareClass.RTV7_2 => "RT V7 Firmware",
+                FirmwareClass.HandheldTerminalV6 => "HHT V6 Firmware",
+                FirmwareClass.HandheldTerminalV7 => "HHT V7 Firmware",
+                FirmwareClass.ReleaseTransmitterV6 => "RT V7 Firmware",
+                FirmwareClass.ReleaseTransmitterV7 => "RT V7 Firmware",
                 _ => "Firmware",
             };
         }

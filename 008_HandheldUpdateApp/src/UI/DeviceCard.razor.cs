@@ -1,5 +1,6 @@
 #nullable disable
 
+using HandheldUpdateApp.Classes;
 using static HandheldUpdateApp.Domain.AppHandles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -443,7 +444,7 @@ namespace HandheldUpdateApp.UI
                 state = "error";
                 // An error is labelled "Update Error" only when the failing activity was an
                 // update; every other kind just shows "Failed".
-                message = appstate.Value.Activity.Kind == NorleRo.Kinds.DeviceActivity.kind.Update ? "Update Error" : "Failed";
+                message = appstate.Value.Activity.Kind == DeviceActivity.kind.Update ? "Update Error" : "Failed";
             }
 
             __builder.OpenElement(0, "span");

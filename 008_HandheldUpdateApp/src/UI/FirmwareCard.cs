@@ -29,7 +29,7 @@ namespace HandheldUpdateApp.UI
         [Inject] BinFiles binfiles { get; set; }
         [Inject] Updater updater { get; set; }
 
-        string NAME(FilePath path) => path.FriendlyShorten(true);
+        string NAME(FilePath path) => path.FriendlyInfo();
 
         (VersionNumber num, string file) getSource() {
             // The website source takes precedence over a chosen file: with AutoDownload on, the

@@ -63,7 +63,7 @@ public class AppQueryWatcher : TerminalUpdaterModule, IDebugModule
 
         // Indexing runs only when the analyzer is not started and extractor results are already
         // cached.
-        if (!StartCodeAnalyzer && Computed.LambdaExtractorResults.IsCached("AppQueries", out PropertyLambda[] key))
+        if (!StartCodeAnalyzer && CodeAnalytics.Models.Computed.LambdaExtractorResults.IsCached("AppQueries", out PropertyLambda[] key))
             indexQueries(typeof(AppQueries), key);
     }
         

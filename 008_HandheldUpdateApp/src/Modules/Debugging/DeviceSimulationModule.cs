@@ -44,7 +44,7 @@ public class DeviceSimulationModule : HandheldUpdateApp.Domain.TerminalUpdaterMo
 
     private void createDeviceSimulation(Binding state)
     {
-        var simulated = sampleDevice(1234, DRANOVEXDeviceType.TERMINAL);
+        var simulated = sampleDevice(1234, DRANOVEXDeviceType.Handheld_Terminal);
 
         Action doSimulate = async () =>
         {
@@ -129,6 +129,6 @@ public class DeviceSimulationModule : HandheldUpdateApp.Domain.TerminalUpdaterMo
             else if (!Debugger.SimulateDevice && Debugger.IsSimulated)
                 stopSimulation.Invoke();
 
-        }, lazyCheck: true).DisposeWith(this);
+        }, callOnCreation: false).DisposeWith(this);
     }
 }

@@ -51,7 +51,7 @@ internal class UpdateDebugSimulation : DebugSimulation
                     // error even if another flag is set.
                     if (query.Main.DeviceOffline)
                     {
-                        stream.SetFailed(new IxdaVel.Communication.ErrorHandling.CommInterfaceException(IxdaVel.Communication.ErrorHandling.CommErrorCode.NotConnected, "Device offline"));
+                        stream.SetFailed(new IxdaVel.Communication.ErrorHandling.CommInterfaceException(IxdaVel.Communication.ErrorHandling.CommErrorCode.DeviceOffline, "Device offline"));
                         break;
                     }
 
