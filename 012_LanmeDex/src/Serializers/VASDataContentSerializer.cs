@@ -60,7 +60,7 @@ public class VASDataContentAnalyzer
         if (!someType.Is<DRANOVEXData>()) return new VASDataContentSerializer(someType);
 
         Type type = someType;
-        IEnumerable<PropertyInfo> publicProps = type.GetProperties(NorleRo.Reflexions.BindingFlagsSlim.Public);
+        IEnumerable<PropertyInfo> publicProps = type.GetProperties(NorleRo.Reflexion.BindingFlagsSlim.Public);
         publicProps = FilterProperties(someType, publicProps);
 
         // Properties typed as page alignment describe the layout, not the data, so they are left

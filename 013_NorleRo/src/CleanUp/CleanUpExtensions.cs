@@ -31,4 +31,17 @@ public static class CleanUpExtensions
     /// Runs the action when the scope is disposed.
     /// </summary>
     public static void AddDisposable(this ICleanUp self, Action onDispose) => self.AddDisposable(Disposables.Do(onDispose));
+
+    /// <summary>
+    /// Runs each action when the scope is disposed.
+    /// </summary>
+    public static void AddDisposables(this ICleanUp self, params Action[] onDispose)
+    {
+        foreach (var action in onDispose) self.AddDisposable(action);
+    }
+
+    public static void AddDisposables(this ICleanUp self, params IDisposable[] disposables)
+    {
+        foreach (var disposable in disposables) self.AddDisposable(disposable);
+    }
 }

@@ -5,6 +5,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using NorleRo.Classes;
 using NorleRo.Reflexions;
+using NorleRo.Reflexion;
 
 namespace NorleRo.Interfaces
 {

@@ -5,6 +5,9 @@ namespace NorleRo.Types;
 
 public static class DeviceIdentifierExtensions
 {
+	//The device as attached through the given port
+	public static HardwareIdentifier AsHardwareDevice(this IDeviceIdentifier self, CommIdentifier comm) => new(self, comm);
+
 	//Stub to allow a predicate on hardware identifiers
 	public static Predicate<HardwareIdentifier> IsInBootloaderStub = dev => dev is IHasBootloader bl && bl.IsInBootloader;
 
