@@ -18,7 +18,7 @@ public class EndpointExecution
     {
         // Only USB connections are supported; any other comm type returns a function that fails
         // with NotSupportedException.
-        if (deviceID.CommType is not CommType.USBIn and not CommType.USBOut)
+        if (deviceID.CommType is not CommType.USB)
         {
             return notSupported<HardwareIdentifier>(deviceID, "Connect");
         }

@@ -18,6 +18,12 @@ public class ReflectionObject
 public static class ReflectionObjectExtensions
 {
     /// <summary>
+    /// The declaring types a nested type sits in, outermost first and joined by dots; empty for a
+    /// type that is not nested.
+    /// </summary>
+    public static string Nesting(this Type self)
+        => self.DeclaringType is { } outer ? string.Join(".", new[] { outer.Nesting(), outer.Name }.Where(n => n.Length > 0)) : "";
+    /// <summary>
     /// Puts fields declared by declaringType after all inherited ones; the inherited fields keep
     /// the order reflection returned.
     /// </summary>

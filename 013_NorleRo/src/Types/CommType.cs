@@ -52,12 +52,6 @@ public enum CommType
     VendorUsb,
 
     [CommSourceAttribute.Hardware]
-    USBIn,
-
-    [CommSourceAttribute.Hardware]
-    USBOut,
-
-    [CommSourceAttribute.Hardware]
     BMPSerialPort,
 
     [CommSourceAttribute.Remote]
