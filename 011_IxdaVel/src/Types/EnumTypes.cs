@@ -61,6 +61,12 @@ namespace IxdaVel.Types
         /// </summary>
         CollarLog = 0xAA13,
         /// <summary>
+        /// Data base download; no firmware packet ID is known for it, so it takes a solution-only
+        /// value below NULL.
+        /// </summary>
+        [SolutionOnly]
+        DATABASE = 0xFFFE,
+        /// <summary>
         /// 0xFFFF is the largest 16-bit ID; marked SolutionOnly.
         /// </summary>
         [SolutionOnly]
