@@ -54,7 +54,7 @@ public class ConfigFileTextGenerator : TelemetryTextGenerator
         return string.Join("\n\n", odata);
     }
     enum rowKind { normal, multiple, factory, user }
-    private string AsParameterGroupBlock(GroupedParameter group, int MaxLength, ParameterList userParameter)
+    private string AsParameterGroupBlock(TelemetryFilePrinter.GroupedParameter group, int MaxLength, ParameterList userParameter)
     {
         // Device time is always printed as a single row, even if it is a user parameter.
         Predicate<Parameter> timeFn = p => p.ID == ParameterTable.SYSTEM._05_Device_Time.ID;

@@ -5,6 +5,7 @@ using IxdaVel.API;
 using IxdaVel.Types;
 using LanmeDex;
 using NorleRo;
+using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Tracing;
@@ -177,7 +178,7 @@ namespace DallaDex.Classes
             IEnumerable<DRANOVEXDevice> connected = devices.ApplyFilter(lastConnected);
             
             removed.ForEach(d => 
-                NotifyStatus(d, DeviceStatus.NotAvailable));
+                NotifyStatus(d, DeviceStatus.Disconnected));
 
             connected.ForEach(d => 
                 NotifyStatus(d, DeviceStatus.Connected));

@@ -25,7 +25,7 @@ namespace DallaDex.Classes
                     return identifier.CommIdentifier.Equals(hardware.CommIdentifier);
 
                 // Unspecified comm type or device type, and a device ID of 0, act as wildcards.
-                if (target.CommType != CommType.Unspecified && target.CommType != hardware.CommType)
+                if (target.CommType != CommType.UNDEFINED && target.CommType != hardware.CommType)
                     return false;
 
                 if (target.DeviceType.IsDefined() && hardware.DeviceType.IsDefined() && target.DeviceType != hardware.DeviceType)

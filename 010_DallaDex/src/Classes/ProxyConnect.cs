@@ -62,7 +62,7 @@ namespace DallaDex.Classes
                 return new RemoteStickMissingException("UHF Devices requires a connected Remote Stick ");
             }
 
-            if(identifier.CommType == CommType.Bluetooth)
+            if(identifier.CommType == CommType.BLE)
             {
                 BLE_Stick[] remote = devices.SelectType<BLE_Stick>().ToArray();
 

@@ -177,7 +177,7 @@ namespace DallaDex.Communication
                 // notification, so all three show the same time.
                 DateTime utcNow = DateTime.UtcNow;
 
-                var list = new ParameterList(IsUserParameter: false)
+                var list = new ParameterList(isUserParameter: false)
                 {
                     ParameterTable.SYSTEM._05_Device_Time.AddParameterValue(utcNow)
                 }.Named($"{utcNow:dd.MM.yy, HH:mm:ss}");

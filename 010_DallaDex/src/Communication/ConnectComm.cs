@@ -47,7 +47,7 @@ public sealed class ConnectComm : DeviceComm, IConnectComm
         // several arrive, the last one wins.
         var subscription = IxdaVel.DriverAPI.Handle.ConnectionEvents.Subscribe(con =>
         {
-            if (con.Status == IxdaVel.Types.DeviceStatus.CONNECTED)
+            if (con.Status == IxdaVel.Types.DeviceStatus.Connected)
             {
                 if(con.CommIdentifier.Equals(hardwareId.CommIdentifier))
                 connected.Value = con.Device;
@@ -148,7 +148,7 @@ public sealed class ConnectComm : DeviceComm, IConnectComm
         // A DeviceID of zero or an INVALID type is shown as "Any", meaning that field does not
         // narrow the target.
         var id = scope.DeviceID == 0 ? "Any" : scope.DeviceID.ToString();
-        var type = scope.DeviceType == DRANOVEXDeviceType.INVALID ? "Any" : scope.DeviceType.ToString();
+        var type = scope.DeviceType == DRANOVEXDeviceType.UNDEFINED ? "Any" : scope.DeviceType.ToString();
         return type + ", ID: " + id;
     }
 

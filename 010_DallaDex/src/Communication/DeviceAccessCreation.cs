@@ -47,7 +47,7 @@ namespace DallaDex.Communication
 					{
 						return await HardwareDeviceAccess.InvokeTraced(
 							workload,
-							access: new DeviceAccess(device)
+							access: new Processing.DeviceAccess(device)
 							);
 					}
 					catch (Exception err)

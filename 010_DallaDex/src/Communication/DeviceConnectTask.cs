@@ -67,8 +67,8 @@ public class DeviceConnectTask : DisposableObject
         IDisposable watch = DriverAPI.Handle.ConnectionEvents.WherePredicate(TrackPredicate).Subscribe(e =>
         {
             // A disconnect is shown as Connecting, because the task is still trying to connect.
-            if (e.Status == DeviceStatus.DISCONNECTED) notify(State.Connecting);
-            else if (e.Status == DeviceStatus.CONNECTED) notify(State.Connected);
+            if (e.Status == DeviceStatus.Disconnected) notify(State.Connecting);
+            else if (e.Status == DeviceStatus.Connected) notify(State.Connected);
         });
 
         (Disposables.Collect(success, error), watch).DisposeWith(this);

@@ -6,7 +6,6 @@ using LanmeDex.FirmwareFiles;
 using NorleRo.Classes;
 using NorleRo.Reactive;
 
-using static IxdaVel.DeviceCommunication;
 using IxdaVel.Communication;
 
 namespace DallaDex.Communication

@@ -33,7 +33,7 @@ namespace DallaDex.Communication
 			
 				// The result is cast to a ParameterValue list and looked up by the parameter's
 				// device ID; the parameter must be a DeviceParameter.
-				return ((ParameterList<ParameterValue>)lookup.Value).Lookup[((DeviceParameter)value).ID];
+				return ((ParameterList<ParameterValue>)lookup.Value).Lookup[((LanmeDex.Types.DeviceParameter)value).ID];
 			};
 		}
 	}

@@ -9,7 +9,6 @@ using NorleRo.Logging;
 using NorleRo.Reactive;
 using NorleRo.Types;
 
-using static IxdaVel.DeviceCommunication;
 
 namespace DallaDex.Communication
 {

@@ -192,12 +192,12 @@ namespace DallaDex.Devices
 
                 lock (DeviceBuilder)
                 {
-                    Log.Information("Registrating connected Device {Device}", hardwareID);
+                    Serilog.Log.Information("Registrating connected Device {Device}", hardwareID);
 
                     result = DeviceBuilder.BuildDevice(hardwareID).Result;
 
                     if (result.Success)
-                        Log.Information("Identified device as {Device} successfully", result.Value);
+                        Serilog.Log.Information("Identified device as {Device} successfully", result.Value);
                     else
                         Log.Error(result.Exception, $"Registration of {hardwareID} Failed");
                 }
@@ -216,7 +216,7 @@ namespace DallaDex.Devices
         /// </summary>
         public void NotifyStatus(DRANOVEXDevice device, DeviceStatus status)
         {
-            Log.Debug("{Device} -> {status}", device, status);
+            Serilog.Log.Debug("{Device} -> {status}", device, status);
             TraceConfig.Status(device, status);
             connectionEvents.OnNext(new DRANOVEXDeviceConnectionStatus(device, status));
         }

@@ -4,6 +4,7 @@ using IxdaVel.Types;
 using LanmeDex;
 
 using LanmeDex.Data;
+using LanmeDex.DeviceConfiguration;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;

@@ -111,7 +111,7 @@ public class DeviceAccessTask : CompletableTask, Communication.IDeviceAccessTask
 /// <summary>
 /// Same as DeviceAccessTask, but the workload produces a result of type TResult.
 /// </summary>
-public class DeviceAccessTask<TResult> : CompletableTask<TResult>, IDeviceAccessTask<TResult>, Communication.IDeviceAccessTask, IDeviceAccessControl, IMayHaveName
+public class DeviceAccessTask<TResult> : CompletableTask<TResult>, IDeviceAccessTask<TResult>, Communication.IDeviceAccessTask, IDeviceAccessControl, IMayHaveName, ICompletableResult<TResult>
 {
     private readonly AccessTaskRun run = new();
 

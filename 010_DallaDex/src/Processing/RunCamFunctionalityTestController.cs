@@ -1,3 +1,4 @@
+using DallaDex.Exceptions;
 using IxdaVel;
 using LanmeDex;
 using LanmeDex.DevCommands;
@@ -163,7 +164,7 @@ namespace DallaDex.Processing
         {
             var device = await access.Connect().ConnectDevice(identifier);
             if (device.Failed) return (Failable<DRANOVEXDevice>)device.Exception;
-            if(device.Value.DeviceType != DRANOVEXDeviceType._526Cam) return new DeviceAccessException($"{identifier} is not a {DRANOVEXDeviceType._526Cam}");
+            if(device.Value.DeviceType != DRANOVEXDeviceType.Vertex_Camera) return new DeviceAccessException($"{identifier} is not a {DRANOVEXDeviceType._526Cam}");
             return device;
         });
 

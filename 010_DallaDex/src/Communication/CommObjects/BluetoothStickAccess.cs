@@ -23,7 +23,7 @@ internal class BLEErrorDeviceListFilter
     //to be correct.
     int BreakingThresholdPercent = 70;
 
-    Predicate<IDeviceIdentifier> undefined = id => id.DeviceType == DRANOVEXDeviceType.Undefined;
+    Predicate<IDeviceIdentifier> undefined = id => id.DeviceType == DRANOVEXDeviceType.UNDEFINED;
 
     /// <summary>
     /// Returns one validation per input entry, in input order; failed entries carry a reason text

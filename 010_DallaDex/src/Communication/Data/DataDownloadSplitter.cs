@@ -1,6 +1,7 @@
 using DallaDex.Data;
 using IxdaVel.Types;
 using LanmeDex.Data;
+using LanmeDex.DeviceConfiguration;
 using NorleRo.Types;
 
 namespace DallaDex.Communication.Data;
