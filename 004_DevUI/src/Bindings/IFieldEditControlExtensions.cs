@@ -1,6 +1,8 @@
+using WF = System.Windows.Forms;
 using DevUI.WinForms;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
+using NorleRo.Reactive;
 
 namespace DevUI.Bindings
 {
@@ -27,7 +29,7 @@ namespace DevUI.Bindings
             return iTB;
         }
 
-        public static IComboBox ShowCombobox(this IFieldEditControl self)
+        public static IBusComboBox ShowCombobox(this IFieldEditControl self)
         {
             var control = self.ShowControl(() =>
             {

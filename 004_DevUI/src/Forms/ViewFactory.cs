@@ -2,7 +2,6 @@ using DevUI.UserControls;
 using DevUI.GUI_Elements;
 using DallaDex.Communication;
 using NorleRo.Reflexion;
-using NorleRo.Reflexions;
 
 namespace DevUI.Forms
 {
@@ -18,7 +17,7 @@ namespace DevUI.Forms
                 .GetValues(dependency).Select(result => result.Item2 as IDeviceAccessTaskLauncher);
 
             var access = new DeviceAccessTaskLauncherComposite();
-            access.Add(launchers.ToArray());
+            access.AddRange(launchers.ToArray());
 
             return new BaseView();
         }

@@ -65,4 +65,19 @@ public enum CommType
 
     [CommSourceAttribute.Hardware]
     VCPB,
+
+    [CommSourceAttribute.Helper]
+    Protocol,
+
+    [CommSourceAttribute.Helper]
+    Noop,
+
+    [CommSourceAttribute.Remote]
+    RFStick,
+
+    [CommSourceAttribute.Remote]
+    SubG,
+
+    [CommSourceAttribute.Remote]
+    RFRS,
 }

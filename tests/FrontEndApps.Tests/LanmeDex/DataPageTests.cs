@@ -1,3 +1,4 @@
+using LanmeDex.DeviceConfiguration;
 using LanmeDex.Data;
 using LanmeDex.Types;
 using NorleRo.Classes;
@@ -105,5 +106,84 @@ public class DataPageTests
 
         Assert.Equal(4096, alignment.PageSize);
         Assert.Equal(4, alignment.DataSize);
+    }
+}
+
+/// <summary>
+/// A device reports how much data it holds in fixes, pages or blocks; the download turns that
+/// into pages and blocks of the data type's page layout.
+/// </summary>
+public class DataContentTests
+{
+    static readonly PageAlignment layout = new() { PageSize = 512, DataSize = 16, MinAmountPages = 64 };
+
+    [Theory]
+    [InlineData(IDataContent.unit.Fixes, 65, 3, 0)]    // 32 fixes a page: a partial page counts whole
+    [InlineData(IDataContent.unit.Pages, 130, 130, 2)] // a trailing partial block is dropped
+    [InlineData(IDataContent.unit.Blocks, 2, 128, 2)]
+    public void ReportedAmountsAreNormalizedToPagesAndBlocks(IDataContent.unit unit, int value, int pages, int blocks)
+    {
+        var content = IDataContent.Create(value, global::IxdaVel.Types.VASDataType.GPS, layout, unit);
+
+        Assert.Equal(pages, content.NormalizeToPages());
+        Assert.Equal(blocks, content.NormalizeToBlock());
+    }
+}
+
+/// <summary>
+/// Auxiliary sensor pages hold length-prefixed records (type, length, payload); the dosimeter
+/// reader walks them and keeps the dosimeter records only.
+/// </summary>
+public class AuxSensorPageTests
+{
+    [Fact]
+    public void DosimeterRecordsAreTakenFromBetweenOtherSensorRecords()
+    {
+        var block = Enumerable.Repeat((byte)0xFF, 512).ToArray();
+        byte[] records =
+        [
+            0x01, 0x08, 0x10, 0x0E, 0x00, 0x00, 0x2A, 0x00, 0x00, 0x03, // dosimeter: 3600 s, count 42, status 3
+            0x02, 0x03, 0xAA, 0xBB, 0xCC,                               // another sensor, 3 bytes
+            0x01, 0x08, 0x20, 0x1C, 0x00, 0x00, 0x00, 0x01, 0x00, 0x00, // dosimeter: 7200 s, count 256
+        ];
+        records.CopyTo(block, 0);
+
+        var read = new global::LanmeDex.DataModel.DosimeterDeserializer { PageAlignment = IPageAlignment.DontCare }
+            .DeserializeDosimeter(block).ToList();
+
+        Assert.Equal(2, read.Count);
+        Assert.Equal(Date.FromSeconds(3600), read[0].DebugLogTime);
+        Assert.Equal(42, read[0].Counter);
+        Assert.Equal(3, read[0].Status);
+        Assert.Equal(Date.FromSeconds(7200), read[1].DebugLogTime);
+        Assert.Equal(256, read[1].Counter);
+    }
+}
+
+/// <summary>
+/// IoT collars log CSQ entries (time, code): codes below 20 are transmissions, the rest system
+/// events, and a composite event code takes the entry after it as its second byte.
+/// </summary>
+public class CollarLogTests
+{
+    static byte[] Entry(int time, byte code) => [.. BitConverter.GetBytes(time), code];
+
+    [Fact]
+    public void IoTLogsSplitTransmissionAndSystemEntriesAndJoinCompositeCodes()
+    {
+        byte[] log = [.. Entry(100, 0x05), .. Entry(200, 0x41), .. Entry(210, 0xFF), .. Entry(300, 0x20), .. Entry(400, 0x41)];
+
+        var read = global::LanmeDex.DRANOVEXDeviceData.CollarLog.FromCSQ.SerializeIoT(log)
+            .Select(l => (l.acquisitionTime, l.logType, l.value)).ToList();
+
+        var transmission = global::LanmeDex.DRANOVEXDeviceData.CollarLog.LogType.TRANSMISSION_LOG;
+        var system = global::LanmeDex.DRANOVEXDeviceData.CollarLog.LogType.SYSTEM_LOG;
+        Assert.Equal(
+        [
+            (Date.FromSeconds(100), transmission, 0x05),
+            (Date.FromSeconds(210), system, 0x41FF),
+            (Date.FromSeconds(300), system, 0x20),
+            (Date.FromSeconds(400), system, 0x41), // no entry left to join
+        ], read);
     }
 }
