@@ -33,7 +33,7 @@ namespace DallaDex.Communication
         public void Kill();
     }
 
-    public interface IDeviceAccessTaskLauncher
+    public interface IDeviceAccessTaskLauncher : IDeviceAccessControl
     {
         public IObservable<IDeviceAccessTask> StartedTasks { get; }
     }
