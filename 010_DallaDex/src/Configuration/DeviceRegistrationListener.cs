@@ -1,5 +1,6 @@
 using System.Collections.Concurrent;
 using NorleRo;
+using NorleRo.Classes;
 using NorleRo.Types;
 using LanmeDex;
 using DallaDex.Devices;

@@ -49,11 +49,10 @@ public sealed class UnfilledPagesCheck
         int invalidSectors = 0;
         int blankPages = 0;
 
-        // With a header the file is streamed in 512-byte chunks, so a sector batch cannot exceed
-        // one page.
+        // With a header the first page, which holds the header, is skipped.
         var streamSource = HasHeader ?
-            filePath.StreamBytes(maxCheck, chunkSize: PageSize) :
-            filePath.StreamBytes(maxCheck, chunkSize: 0);
+            filePath.StreamBytes(maxCheck, SkipFirstNBytes: PageSize) :
+            filePath.StreamBytes(maxCheck, SkipFirstNBytes: 0);
 
         List<int> pages = [];
 

@@ -22,7 +22,7 @@ namespace DallaDex.KeyFiles
     [DebuggerDisplay("KeyfileFolder {Name} Keyfiles: {Keyfiles.Count}")]
     public class KeyFileFolder : IHasID, IHasName
     {
-        private Folder folder;
+        protected Folder folder;
         public virtual int ID => folder.ID;
         public virtual string Name => folder.Name;
 
@@ -30,7 +30,7 @@ namespace DallaDex.KeyFiles
 
         public IReadOnlyList<KeyFile> Keyfiles => keyfiles;
 
-        List<KeyFile> keyfiles = new List<KeyFile>();
+        protected List<KeyFile> keyfiles = new List<KeyFile>();
 
         public KeyFileFolder(string path) : base()
         {

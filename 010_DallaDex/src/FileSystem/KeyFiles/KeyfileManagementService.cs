@@ -61,10 +61,12 @@ public class KeyfileManagementService
         folder.HasChanged();
         folders.SetSilently(folders.Append(folder));
         keyfiles.SetSilently(folders.SelectMany(f => f.Keyfiles));
+        // The key files are published as the folders hold them when notified, so IDs added to a
+        // folder after this call are listed too.
         notifyChanges = () =>
         {
             folders.NotifyChanged();
-            keyfiles.NotifyChanged();
+            publishKeyfiles();
         };
     }
 
