@@ -1,3 +1,4 @@
+using IScopeDependency = DevUI.Dependencies.IScopeDependency;
 using IDependency = DevUI.ComponentMarkers.IDependency;
 using System;
 using System.Collections.Generic;
