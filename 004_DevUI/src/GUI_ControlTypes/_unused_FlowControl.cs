@@ -99,7 +99,7 @@ public class _unused_FlowControl : IFlowControl
     public IDisposable AddPanel(Control control)
     {
         Invoke(() => addPanel(control));
-        return new NorleRo.CleanUp.DisposableAction(() => RemovePanel(control)) ;
+        return NorleRo.CleanUp.Disposables.Do(() => RemovePanel(control)) ;
 
     }
     /// <summary>
