@@ -1,7 +1,6 @@
 using IDeviceAccessTask = DallaDex.Processing.IDeviceAccessTask;
 using DallaDex.Communication;
 using DallaDex.Processing;
-using IDeviceAccessTask = DallaDex.Communication.IDeviceAccessTask;
 using NorleRo.CleanUp;
 using NorleRo.Helpers;
 using NorleRo.Interfaces;
