@@ -3,6 +3,7 @@ using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Reactive;
+using CleanUp = NorleRo.CleanUp;
 
 namespace DevUI.UserControls {
 

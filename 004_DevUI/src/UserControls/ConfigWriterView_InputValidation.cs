@@ -79,7 +79,7 @@ public class ConfigWriterView_InputValidation : DisposableObject
             panel.DeviceID.Subscribe(_ => checkConfig()),
             panel.ProductionDate.Subscribe(_ => checkConfig()),
             panel.ProductionNumber.Subscribe(_ => checkConfig()),
-            scope.Subscribe(checkConfig),
+            scope.Subscribe(() => checkConfig()),
             presets.Subscribe(_ => checkConfig()),
             panel.ProductionDate.ReplaceDate()
         );

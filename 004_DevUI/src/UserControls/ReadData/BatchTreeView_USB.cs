@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 using DallaDex.Data;
 using LanmeDex.Data;
+using IPage = LanmeDex.Data.IPage;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 
