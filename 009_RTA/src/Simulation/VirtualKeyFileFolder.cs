@@ -30,9 +30,15 @@ namespace RTA.Simulation
         /// <summary>
         /// Returns its own list, not a copy, so later AddID calls show up in it.
         /// </summary>
-        public override void Scan(out List<KeyFile> newKeyfiles)
+        public void Scan(out List<KeyFile> newKeyfiles)
         {
             newKeyfiles = keyfiles;
         }
+
+        /// <summary>
+        /// Nothing of this folder is on disk: its list changes only through AddID, so a rescan
+        /// keeps it as it is.
+        /// </summary>
+        public override bool HasChanged() => false;
     }
 }
