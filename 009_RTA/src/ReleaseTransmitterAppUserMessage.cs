@@ -2,6 +2,7 @@ using DevUI.GUI_Elements;
 using NorleRo.Formatters;
 using IxdaVel.Communication.ErrorHandling;
 using RTA.HardwareComm;
+using Message = DevUI.GUI_Elements.Message;
 
 namespace RTA;
 
