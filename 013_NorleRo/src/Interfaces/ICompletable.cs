@@ -248,6 +248,14 @@ public static class CompletableExtensions
         self.Handler.OnCompleted(onCompleted);
         return self;
     }
+    /// <summary>
+    /// Disposes self when the completable completes, whether it succeeded or not. Returns self.
+    /// </summary>
+    public static TDisposable DisposeOnCompleted<TDisposable>(this TDisposable self, ICompletable completable) where TDisposable : IDisposable
+    {
+        completable.Handler.OnCompleted(self.Dispose);
+        return self;
+    }
     public static ICompletableResult OnCompleted(this ICompletableResult self, Action onCompleted)
     {
         self.Handler.OnCompleted(onCompleted);

@@ -8,6 +8,7 @@ using DallaDex.Data;
 using IxdaVel.Types;
 using LanmeDex;
 using LanmeDex.Data;
+using LanmeDex.DeviceConfiguration;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
@@ -139,7 +140,7 @@ namespace DevUI.UserControls.ReadData
 
         List<SimpleNode<Page>> batchStep(int batch, IEnumerable<SimpleNode<Page>> lastnodes)
         {
-            var splits = lastnodes.Batch(batch, preserveList: true);
+            var splits = lastnodes.Batch(batch, padLastItem: true);
             var layer = new List<SimpleNode<Page>>();
             foreach (var splitgroup in splits)
             {
