@@ -183,6 +183,12 @@ public class DeviceAccessTask<TResult> : CompletableTask<TResult>, IDeviceAccess
         base.SetCompleted(success);
     }
 
+    public override void SetCompleted(TResult? value = default)
+    {
+        IsRunning = false;
+        base.SetCompleted(value);
+    }
+
     public TComm AddComm<TComm>(TComm comm) where TComm : IDeviceAccessor => run.Follow(comm);
 
     public void Notify(string msg) => run.Info.OnNext(msg);

@@ -1,0 +1,83 @@
+using DallaDex.Communication;
+using DallaDex.Processing;
+using NorleRo.Classes;
+
+namespace FrontEndApps.Tests.DallaDex;
+
+public class CommunicationTests
+{
+    // A launched task runs at once; a restartable one runs its workload again on Restart.
+    [Fact]
+    public void LaunchedTaskCompletesWithTheWorkloadsValueAndRestartsWhenAllowed()
+    {
+        var launcher = new DeviceTaskLauncher();
+        var runs = 0;
+
+        var task = launcher.CreateTask<int>(_ => { runs++; return Task.FromResult<Failable<int>>(42); },
+                                            "Read", new TaskLauncherOptions { CanRestart = true });
+
+        Assert.Equal(1, runs);
+        Assert.True(task.Success);
+        Assert.Equal(42, task.Value);
+        Assert.False(task.IsRunning);
+
+        task.Restart();
+        Assert.Equal(2, runs);
+    }
+
+    // A failed one-shot task keeps its error, is disposed and does not run again.
+    [Fact]
+    public void FailedOneShotTaskKeepsItsErrorAndCannotRestart()
+    {
+        var launcher = new DeviceTaskLauncher();
+        var error = new Exception("no device");
+        var runs = 0;
+
+        var task = launcher.CreateTask<int>(_ => { runs++; return Task.FromResult<Failable<int>>(error); },
+                                            "Read", TaskLauncherOptions.OneShot);
+
+        Assert.False(task.Success);
+        Assert.Same(error, task.Failure.Value);
+        Assert.True(task.IsDisposed);
+
+        task.Restart();
+        Assert.Equal(1, runs);
+    }
+
+    // Killing tracked tasks reaches only those still running.
+    [Fact]
+    public void TrackersKillOnlyRunningTasks()
+    {
+        var tracker = new DeviceAccessTracker();
+        var running = new DeviceAccessTask<int>();
+        running.SetWorkload(() => { }, false);
+        running.Start();
+        var done = new DeviceAccessTask<int>();
+        done.SetWorkload(() => done.SetCompleted(1), false);
+        done.Start();
+
+        tracker.Track(running);
+        tracker.Track(done);
+        tracker.KillRunningTasks();
+
+        Assert.True(running.CancelationRequested);
+        Assert.False(done.CancelationRequested);
+    }
+
+    // A launcher composite kills the tasks its launchers started that still run. (Run off xUnit's
+    // context, which would wait for the never-ending async workload.)
+    [Fact]
+    public Task LauncherCompositeKillsOnlyRunningTasks() => Task.Run(() =>
+    {
+        var composite = new DeviceAccessTaskLauncherComposite();
+        var launcher = new DeviceTaskLauncher();
+        composite.Add(launcher);
+        var waiting = launcher.CreateTask<int>(_ => new TaskCompletionSource<Failable<int>>().Task, "Wait");
+        var finished = launcher.CreateTask<int>(_ => Task.FromResult<Failable<int>>(1), "Done");
+
+        composite.KillRunningTasks();
+
+        Assert.True(waiting.IsDisposed);
+        Assert.False(finished.IsDisposed);
+    });
+}
