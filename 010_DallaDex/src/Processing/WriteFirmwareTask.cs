@@ -22,7 +22,7 @@ namespace DallaDex.Processing
         public ICompletable WriteFirmware(IDeviceIdentifier id, Firmware firmware, out IStream<ProgressTotal> progressStream)
         {
 
-            progressStream = Stream<ProgressTotal>.Create(out var progress);
+            progressStream = IStream<ProgressTotal>.Create(out var progress);
             return this.CreateTask(writeFirmware(id, firmware, progress), "Write Firmware").OnCompleted(progressStream.Dispose);
         }
 
