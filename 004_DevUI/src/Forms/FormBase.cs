@@ -284,7 +284,7 @@ namespace DevUI.Forms
             };
 
             control.KeyDown += keyDown;
-            cleanup.AddDisposables(() => control.KeyDown -= keyDown);
+            cleanup.AddDisposable(() => control.KeyDown -= keyDown);
         }
 
         public void Dispose()
@@ -324,8 +324,8 @@ namespace DevUI.Forms
             control.KeyUp += keyUp;
 
             cleanup.AddDisposables(
-                () => control.KeyDown -= keyDown,
-                () => control.KeyUp -= keyUp
+                Disposables.Do(() => control.KeyDown -= keyDown),
+                Disposables.Do(() => control.KeyUp -= keyUp)
             );
         }
     }

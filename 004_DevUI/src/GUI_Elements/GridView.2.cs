@@ -197,10 +197,10 @@ namespace DevUI.GUI_Elements {
           // The task is killed on every call, even when the window is already closing.
           task.Kill();
         };
-        disposable.AddDisposables(
+        disposable.Add(Collect(
           task.Completed.Subscribe(_closeForm),
           Do(_closeForm)
-        );
+        ));
         // When the user closes the window, the shared disposable is torn down first; the flag
         // stops the close request from running again.
         form.FormClosing += (ss, ee) => {
