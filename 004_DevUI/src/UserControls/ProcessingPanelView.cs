@@ -48,8 +48,10 @@ public class ProcessingPanelView : BaseView
             panel.IsVisible(true);
         }
 
-        // One interpreter and subscription per task, both disposed when that task completes.
-        var shittyhackClass = new DallaDex.Communication.DeviceAccessTaskInterpretion(task);
+        // One interpreter and subscription per task, both disposed when that task completes. The
+        // interpreter is written for DallaDex.Communication's task, which every device access
+        // task of DallaDex implements.
+        var shittyhackClass = new DallaDex.Communication.DeviceAccessTaskInterpretion((DallaDex.Communication.IDeviceAccessTask)task);
         var shittyListener = shittyhackClass.ConnectState.Subscribe(state =>
         {
             if (state == State.Connecting)
