@@ -19,6 +19,11 @@ public class DRANOVEXDevice : HardwareIdentifier
     }
 
     public SoftwareIdentifier SoftwareIdentifier { get; set; } = new SoftwareIdentifier();
+    /// <summary>
+    /// The device is its own hardware identity; the callers read it and the software identity under these names.
+    /// </summary>
+    public HardwareIdentifier HardwareID => this;
+    public SoftwareIdentifier SoftwareID => SoftwareIdentifier;
     public DRANOVEXDevice(HardwareIdentifier deviceID) : base(deviceID)
     {
     }

@@ -17,7 +17,7 @@ public class ReleaseTransmitter : TerminalDevice, IMutableHardwareID, IHasBootlo
 	public static ReleaseTransmitter Mock(uint id)  
 		=> new ReleaseTransmitter(
 			new HardwareIdentifier(id, DRANOVEXDeviceType.Mock, CommType.Noop, new CommIdentifier()),
-			new SoftwareIdentifier(CommType.Noop));
+			new SoftwareIdentifier(id));
 
 	/// <summary>
 	/// Builds a mock transmitter already paired with one drop-off collar.

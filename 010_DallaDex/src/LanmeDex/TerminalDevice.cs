@@ -1,7 +1,6 @@
 using NorleRo.Classes;
 using NorleRo.Reactive;
 using DallaDex.Configuration.DeviceBuilders;
-using NorleRo.SystemClasses;
 using NorleRo.Types;
 using NorleRo.Linq;
 
