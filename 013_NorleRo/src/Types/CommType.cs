@@ -74,4 +74,7 @@ public enum CommType
 
     [CommSourceAttribute.Remote]
     RFRS,
+
+    [CommSourceAttribute.Helper]
+    Virtual,
 }
