@@ -19,7 +19,7 @@ namespace DallaDex.Configuration
         /// </summary>
         internal static IDisposable Build(HardwareIdentifier hardwareID)
         {
-            var act = Trace.StartActivity<DeviceRegistration>(BUILD_DEVICE, hardwareID);
+            var act = NorleRo.Tracing.Trace.StartActivity<DeviceRegistration>(BUILD_DEVICE, hardwareID);
             Trace.Tag("Device", hardwareID);
             return act;
         }

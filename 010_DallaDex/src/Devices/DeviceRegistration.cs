@@ -22,6 +22,7 @@ using Serilog;
 using static NorleRo.CleanUp.Disposables;
 using DallaDex.Configuration.DeviceBuilders;
 using DallaDex.Configuration;
+using DallaDex.Processing;
 
 namespace DallaDex.Devices
 {
@@ -194,7 +195,7 @@ namespace DallaDex.Devices
                 {
                     Serilog.Log.Information("Registrating connected Device {Device}", hardwareID);
 
-                    result = DeviceBuilder.BuildDevice(hardwareID).Result;
+                    result = DeviceBuilder.BuildDevice(IDeviceAccess.Create(hardwareID)).Result;
 
                     if (result.Success)
                         Serilog.Log.Information("Identified device as {Device} successfully", result.Value);

@@ -67,6 +67,12 @@ namespace IxdaVel.Types
         [SolutionOnly]
         DATABASE = 0xFFFE,
         /// <summary>
+        /// Air measurement version, filled in by the application for devices whose firmware
+        /// cannot report it; no firmware packet ID is known for it, so it takes a solution-only value.
+        /// </summary>
+        [SolutionOnly]
+        AirMeasurementVersion = 0xFFFD,
+        /// <summary>
         /// 0xFFFF is the largest 16-bit ID; marked SolutionOnly.
         /// </summary>
         [SolutionOnly]

@@ -18,7 +18,8 @@ public interface IDataContent : IHasValue<int>
     public enum unit {
         Pages,
         Blocks,
-        Fixes
+        Fixes,
+        version
     }
  
     public unit Unit                {get;}

@@ -74,4 +74,10 @@ public enum CommType
 
     [CommSourceAttribute.Remote]
     RFRS,
+
+    [CommSourceAttribute.Remote]
+    CBridge,
+
+    [CommSourceAttribute.Remote]
+    NBridge,
 }

@@ -127,7 +127,7 @@ public class DataContentAccess : DeviceAccessControl
             DeviceDataContent deviceData = new DeviceDataContent { Owner = access.Device };
             // Only definitions the device answered with a value are resolved; the rest are dropped
             // silently.
-            var implDefinitions = request.PageAmountDefinitions.Where(p => valueResult.Value.ContainsKey(p));
+            var implDefinitions = request.PageAmountDefinitions.Where(p => valueResult.Value.Lookup.ContainsKey(p.Parameter.ID));
             var resolver = DataContentMapping.CreateResolver(access.Device, implDefinitions, valueResult, Mapping);
 
             foreach (var type in implDefinitions.Select(p => p.Type))

@@ -13,6 +13,7 @@ using NorleRo.Generics;
 using NorleRo.Linq;
 using NorleRo.Reactive;
 using NorleRo.Threading;
+using NorleRo.Types;
 
 namespace DallaDex.Configuration.DeviceLists
 {
@@ -26,11 +27,11 @@ namespace DallaDex.Configuration.DeviceLists
         private void connectHandler(DRANOVEXDeviceConnectionStatus e)
         {
             DRANOVEXDevice device = e.Device;
-            if (e.Status == DeviceStatus.Ready)
+            if (e.Status == DeviceStatus.Connected)
             {
                 Add(e.Device);
             }
-            if (e.Status == DeviceStatus.ConnectionFailed)
+            if (e.Status == DeviceStatus.ConnectionFailure)
             {
                 // RF devices stay in the list when a connection fails; only wired devices are
                 // removed.

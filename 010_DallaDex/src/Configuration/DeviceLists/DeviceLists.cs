@@ -59,7 +59,7 @@ namespace DallaDex.Configuration.DeviceLists
 			public static IDeviceList<ControlDevice> Control => DeviceLists.Select<ControlDevice>();
 
 			public static IDeviceList<DRANOVEXDevice> TerminalCollar => DeviceLists.Select(
-				 (dev) => dev.CommType == NorleRo.Types.CommType.Collar);
+				 (dev) => dev.CommType == NorleRo.Types.CommType.Terminal);
 
 			public static IDeviceList<RFRemoteStick> RemoteSticks => DeviceLists.Select<RFRemoteStick>();
 		}
