@@ -4,6 +4,7 @@ using NorleRo.Reactive;
 using NorleRo.Linq;
 using Serilog;
 using DallaDex.FileIO;
+using DallaDex.Exceptions;
 
 namespace DallaDex.Communication
 {
@@ -149,7 +150,7 @@ namespace DallaDex.Communication
         /// Outstanding participants are logged as an error but the loop is still cancelled.
         /// </summary>
         public void Dispose() {
-            if (activeHandles.Count() > 0) Log.Error(new RuntimeException($"{this} has an active running Task."),
+            if (activeHandles.Count() > 0) Log.Error(new RuntimeException(new InvalidOperationException($"{this} has an active running Task.")),
                 "Undisposed Subscribers:" + string.Join(',', activeHandles.Select(h => h.subscriber.GetType().Name)));
 
             if (IsRunning()) cancel!.Cancel();

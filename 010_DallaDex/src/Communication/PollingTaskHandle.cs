@@ -9,7 +9,7 @@ namespace DallaDex.Communication
     public sealed class PollingTaskHandle : DisposableObject
     {
         public PollingTaskHandle(Action onDisposal) {
-            _cleanUp.Add(onDisposal);
+            this.AddDisposable(onDisposal);
         }
 
         internal int id { get; set; }
