@@ -50,7 +50,7 @@ public class RFFirmwareUpdate : FirmwareUpdate
         var connect = await new CollarUHFConnect().BootloaderConnect(proxyDoor, source).Invoke(commHandle);
         if (connect.Failed)
         {
-            connectionEvents.Broadcast(identifier, DeviceStatus.Error);
+            connectionEvents.Broadcast(identifier, DeviceStatus.ConnectionFailure);
             return connect.Exception;
         }
 

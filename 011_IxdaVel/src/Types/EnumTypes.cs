@@ -144,7 +144,15 @@ namespace IxdaVel.Types
         /// <summary>
         /// If the connection failed due to and error
         /// </summary>
-        ConnectionFailure
+        ConnectionFailure,
+        /// <summary>
+        /// If the device is taken by a running operation (e.g. a firmware update).
+        /// </summary>
+        Busy,
+        /// <summary>
+        /// If the device is being reset (e.g. into its bootloader).
+        /// </summary>
+        Reset
     }
 }
 

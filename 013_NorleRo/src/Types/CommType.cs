@@ -80,4 +80,10 @@ public enum CommType
 
     [CommSourceAttribute.Remote]
     NBridge,
+
+    /// <summary>
+    /// A simulated device linked through a file.
+    /// </summary>
+    [CommSourceAttribute.Helper]
+    File,
 }
