@@ -5,6 +5,7 @@ using IxdaVel.API;
 using LanmeDex;
 
 using LanmeDex.Data;
+using LanmeDex.DeviceConfiguration;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Formatters;
