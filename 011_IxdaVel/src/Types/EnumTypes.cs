@@ -67,6 +67,12 @@ namespace IxdaVel.Types
         [SolutionOnly]
         DATABASE = 0xFFFE,
         /// <summary>
+        /// Air measurement version, filled in by the application for devices whose firmware
+        /// cannot report it; no firmware packet ID is known for it, so it takes a solution-only value.
+        /// </summary>
+        [SolutionOnly]
+        AirMeasurementVersion = 0xFFFD,
+        /// <summary>
         /// 0xFFFF is the largest 16-bit ID; marked SolutionOnly.
         /// </summary>
         [SolutionOnly]
@@ -138,7 +144,15 @@ namespace IxdaVel.Types
         /// <summary>
         /// If the connection failed due to and error
         /// </summary>
-        ConnectionFailure
+        ConnectionFailure,
+        /// <summary>
+        /// If the device is taken by a running operation (e.g. a firmware update).
+        /// </summary>
+        Busy,
+        /// <summary>
+        /// If the device is being reset (e.g. into its bootloader).
+        /// </summary>
+        Reset
     }
 }
 
