@@ -19,7 +19,7 @@ namespace DallaDex.Configuration.Devices
     public class DropOffConfigBuilder : IDeviceConfigBuilder
     {
         public bool CanConfig(SoftwareIdentifier SoftwareID)
-            => SoftwareID.DeviceType == DeviceIdentifier.DeviceTypes.DRANOVEXDropOff;
+            => SoftwareID.PCB.DeviceType.GetDeviceCategories().Contains(DRANOVEXDevCat.DropOff);
 
         public Failable<DRANOVEXDevice> Initialize(DRANOVEXDevice device) => new DRANOVEXDropOff(device);
         public async Task<Failable> WriteUserSettings(DRANOVEXDropOff dropOff, DropOffUserSettings settings, IParameterComm comm)
