@@ -62,10 +62,10 @@ namespace RTA.Simulation
 
                 // The button is enabled only while the text parses as uint; executeNow sets it for
                 // the initial text.
-                panel.KeyFileID.Input.Subscribe(t => panel.AddButton.IsEnabled = uint.TryParse(t, out _), executeNow: true);
+                panel.KeyFileID.Input.Subscribe(t => panel.AddButton.IsEnabled = uint.TryParse(t, out _), callOnCreation: true);
                 panel.KeyFileID.ControlInput.Subscribe(action =>
                 {
-                    if(action == InputAction.Return)
+                    if(action == InputAction.Confirm)
                         _add();
                 });
 

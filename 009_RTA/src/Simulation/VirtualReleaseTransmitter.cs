@@ -12,11 +12,11 @@ namespace RTA.Simulation
     public class VirtualReleaseTransmitter : ReleaseTransmitter
     {
         static DeviceExampleTelemetry examples = new DeviceExampleTelemetry();
-        public VirtualReleaseTransmitter(uint deviceID) : base(new HardwareIdentifier(deviceID, DRANOVEXDeviceType.CollarlessTransmitter, CommType.Virtual), new SoftwareIdentifier(CommType.Virtual))
+        public VirtualReleaseTransmitter(uint deviceID) : base(new HardwareIdentifier(deviceID, DRANOVEXDeviceType.CollarlessTransmitter, CommType.Virtual, new CommIdentifier()), new SoftwareIdentifier(deviceID))
         {
             // The uint is cast to int, so IDs above int.MaxValue become negative.
             ParameterList parameterList = examples.Transmitter((int)deviceID);
-            SoftwareID = new SoftwareIdentifier(parameterList, CommType.Virtual);
+            SoftwareIdentifier = new SoftwareIdentifier(parameterList);
             Telemetry.Value = new ParameterList(parameterList);
             // System time is set once at construction and does not advance.
             SystemTime.Value = DateTime.UtcNow;

@@ -40,7 +40,9 @@ namespace RTA.Simulation
             // Listing waits 150 / 5 = 30 ms, shorter than add or remove.
             await Task.Delay(someDelay / 5);
             notifyChanged();
-            return new CollarList(rt.StoredDevices);
+            var list = new CollarList();
+            list.AddRange(rt.StoredDevices);
+            return list;
         }
         public async Task<Failable> RemoveDevice(TerminalDevice terminal, IDeviceIdentifier collar)
         {

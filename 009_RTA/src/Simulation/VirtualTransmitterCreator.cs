@@ -39,7 +39,7 @@ namespace RTA.Simulation
         public bool Connected(IHasID tm) => pluggedIn.Includes(tm);
 
         /// <summary>
-        /// Sends NotAccessible on removal so listeners drop the device; unknown IDs are ignored.
+        /// Sends Disconnected on removal so listeners drop the device; unknown IDs are ignored.
         /// </summary>
         public void Delete(IHasID id)
         {
@@ -47,7 +47,7 @@ namespace RTA.Simulation
                 return;
 
             Transmitters.Remove(tm.ID);
-            connectionEvents.OnNext(new(tm, IxdaVel.Types.DeviceStatus.NotAccessible));
+            connectionEvents.OnNext(new(tm, IxdaVel.Types.DeviceStatus.Disconnected));
             changed.Notify();
         }
 
@@ -61,7 +61,7 @@ namespace RTA.Simulation
             if (!Transmitters.TryGetValue(id, out var tm))
                 return;
 
-            var status = connected ? IxdaVel.Types.DeviceStatus.Accessible : IxdaVel.Types.DeviceStatus.NotAccessible;
+            var status = connected ? IxdaVel.Types.DeviceStatus.Connected : IxdaVel.Types.DeviceStatus.Disconnected;
             // The event is sent before pluggedIn changes; the Changed notify comes last, after
             // both.
             connectionEvents.OnNext(new(tm, status));

@@ -27,8 +27,11 @@ namespace RTA.Simulation
         {
             public bool Plugged => plugged();
             private readonly NorleRo.Classes.Getter<bool> plugged;
-            public virtualTransmitter(ReleaseTransmitter tm, NorleRo.Classes.Getter<bool> plugged) : base(tm.ID, $"RT {tm.DeviceID}")
+            [System.Diagnostics.CodeAnalysis.SetsRequiredMembers]
+            public virtualTransmitter(ReleaseTransmitter tm, NorleRo.Classes.Getter<bool> plugged)
             {
+                ID = tm.ID;
+                Name = $"RT {tm.DeviceID}";
                 this.plugged = plugged;
             }
         }
@@ -38,7 +41,7 @@ namespace RTA.Simulation
         public VirtualTransmitterView(IVirtualDevicePanel._transmitter panel)
         {
             //// Init textbox
-            panel.IDText.Input.Subscribe(t => panel.AddButton.IsEnabled = uint.TryParse(t, out _), executeNow: true);
+            panel.IDText.Input.Subscribe(t => panel.AddButton.IsEnabled = uint.TryParse(t, out _), callOnCreation: true);
 
             // Both click handlers ignore IDs missing from the lookup, such as rows already
             // removed.
@@ -48,7 +51,7 @@ namespace RTA.Simulation
                 if (!Lookup.Value.TryGetValue(ev.ID, out var tm))
                     return;
 
-                var menu = new ContextMenu($"Edit {tm.Name}");
+                var menu = new DevUI.GUI_ControlTypes.ContextMenu($"Edit {tm.Name}");
                 menu.Seperator();
 
                 if (tm.Plugged)
@@ -87,12 +90,12 @@ namespace RTA.Simulation
             panel.AddButton.OnClick(_add);
             panel.IDText.ControlInput.Subscribe(action =>
             {
-                if (action == InputAction.Return)
+                if (action == InputAction.Confirm)
                     _add();
             });
 
 
-            // Rebuilds the lookup and grid on every change; callNow fills them once at start.
+            // Rebuilds the lookup and grid on every change; callOnCreation fills them once at start.
             creator.OnChanged(() =>
             {
                 // Update lookup
@@ -100,7 +103,7 @@ namespace RTA.Simulation
 
                 // Update table
                 grid.Push(creator.Transmitters.Values);
-            }, callNow: true);
+            }, callOnCreation: true);
         }
 
 
@@ -112,13 +115,13 @@ namespace RTA.Simulation
 
             DataGridDefinition defintion = new DataGridDefinition()
             {
-                Styling = new GridStyling()
+                StylingOptions = new GridStylingOptions()
                 {
                     ShowGridlines = false,
                     ShowHeader = false,
                     ShowRowHeader = false,
-                    AlternatingRowColors = true,
-                }
+                },
+                ColorOptions = new GridColorOptions() { AlternateRowColors = true },
             };
 
             // Shows "available" when plugged, otherwise "unplugged".
