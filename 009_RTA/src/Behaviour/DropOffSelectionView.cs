@@ -20,7 +20,7 @@ using NorleRo.Types;
 
 namespace RTA.Behaviour
 {
-    public class DropOffSelectionView : BaseView
+    public class DropOffSelectionView : BaseView, NorleRo.Logging.IOwner
     {
         public DropOffSelectionView(IDropOffSelectPanel panel, DropOffViewHandle handle, out IObservable<TransmitterDevice> selected)
         {
