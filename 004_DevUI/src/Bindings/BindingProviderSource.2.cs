@@ -1,3 +1,4 @@
+using NorleRo.Linq;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
@@ -42,7 +43,7 @@ public class BindingProviderSource<TType> : IBindingProvider<TType> {
         // An empty list keeps the old selection. Otherwise a still-present selection is
         // re-announced and a missing one falls back to the first item.
         if (items.Count() > 0) {
-            if (items.HasID(Selected.Value)) selected.NotifyChanged();
+            if (items.ContainsID(Selected.Value, out _)) selected.NotifyChanged();
             else selected.Value = items.First();
         }
     }

@@ -1,3 +1,4 @@
+using NorleRo.Linq;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
@@ -12,7 +13,7 @@ public class BindingProviderSource : IBindingProvider {
     public void Select(IEntry item) {
         // Selection is accepted only for an entry whose ID is in the current binding; otherwise it
         // is dropped silently.
-        if (Binding.HasID(item))
+        if (Binding.ContainsID(item, out _))
             selected.Value = item;
     }
 

@@ -25,5 +25,20 @@ namespace DevUI.Bindings
             sub.DisposeWith(ef);
             return ef;
         }
+
+        /// <summary>
+        /// Reads the input as the parameter's value; a text that does not serialize gives a failed result.
+        /// </summary>
+        public ParameterValidation Validate(Parameter parameter, FormatedString input)
+        {
+            var result = valueSerializer.Serialize(parameter, input);
+            if (result.Failed)
+                return new ParameterValidation(parameter, result.Exception?.Message ?? "");
+            return new ParameterValidation(result.Value);
+        }
+
+        private IDisposable validationStream(Parameter<IEditField> parameter, IDynamicProperty<FormatedString> input,
+            Action<ParameterValidation> notify)
+            => input.Subscribe(text => notify(Validate(parameter, text)));
     }
 }

@@ -21,7 +21,7 @@ namespace DevUI.InvocationService {
             // component at most once.
             Invocables = component
                 .GetAllComponents()
-                .WherePredicate(BooleanHelper.Any(hasInvocations, isDisplayInvocation));
+                .WherePredicate(NorleRo.PredicateExtensions.CombinePredicates(new[] { hasInvocations, isDisplayInvocation }));
 
             DisplayInvocationContext displayContext = null;
             // Select is lazy, so the mapping below runs only when invContexts is enumerated.

@@ -51,7 +51,7 @@ public class FormCreationOptions
     {
         // The composite built below is local and discarded, so only the display logger receives
         // events through the returned delegate.
-        IEventLogger logDisplay = new EventLogger();
+        EventLogger logDisplay = new EventLogger();
         logger = logDisplay.LogEvent;
         var compositeLogger = new EventLoggerComposite
                 {

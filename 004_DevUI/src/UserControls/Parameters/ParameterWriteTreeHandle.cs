@@ -114,7 +114,7 @@ public class ParameterWriteTreeHandle : Scope, IParameterEdit, IParameterFilter,
         };
         Action<IHasID> clearChanges = id =>
         {
-            if (writelist.HasID(id))
+            if (writelist.ContainsID(id, out _))
             {
                 writelist.Remove(id.ID);
                 binding.RefreshRow(id);
