@@ -108,7 +108,7 @@ namespace DevUI.Bindings {
             => new Entry<DRANOVEXDeviceType>((int)type, type == DRANOVEXDeviceType.UNDEFINED ? "Any Device" : type.ToString(), type);
 
         private IEntry<IDeviceIdentifier> anyIDEntry(DRANOVEXDeviceType type)
-            => ((IDeviceIdentifier)new DeviceIdentifier(0, type, CommType.ANY_TYPE)).AsEntry("Any ID");
+            => ((IDeviceIdentifier)new DeviceIdentifier(0, type, CommType.UNDEFINED)).AsEntry("Any ID");
 
         private void updateBindings(IEnumerable<IDeviceIdentifier> fileScopes,
                                     out List<IEntry<DRANOVEXDeviceType>> groupBindings,

@@ -4,6 +4,7 @@ using DevUI.UserControls;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive.Linq;
 using LanmeDex.Types;
 using NorleRo;
 using NorleRo.CleanUp;
@@ -164,7 +165,7 @@ namespace DevUI.Bindings.TreeBindings
                     nameCol.AsClickEvent()
                         .Subscribe(toogleSelection)
                     );
-                (messageSelection, ignooreRemover).DisposeWith(bindDispose);
+                Disposables.Collect(messageSelection, ignooreRemover).DisposeWith(bindDispose);
             }
 
             // Runs after all columns and subscriptions are added so a subclass sees the complete
@@ -184,7 +185,7 @@ namespace DevUI.Bindings.TreeBindings
         private IDisposable addSelectionLogic(TreeColumnCheckboxHandle checkboxColumn, TreeViewDefinition treeDefinition, SelectionEditor ignored)
         {
             // Expands every node to its whole subtree, the node itself included.
-            Func<Selection, Selection> childIds = nodes => Selection.Flatten(nodes.Select(node => ParameterTreeQuery.Query.SubtreeOf(node, includeRoot: true)).ToArray());
+            Func<Selection, Selection> childIds = nodes => Selection.Flatten(nodes.Select(node => ParameterTreeQuery.Query.SubtreeOf(node, includeSelf: true)).ToArray());
 
             // Checked and ignored are kept as complements: adding to ignored unchecks, removing
             // checks.
