@@ -41,26 +41,26 @@ namespace DevUI.UseCases {
             });
 
             var filterDisposal = searchFilter(panel.Available.Search, availableGrid.Filter);
-            var buttonDisposal = CleanUp.Disposables.Collect(
+            var buttonDisposal = Disposables.Collect(
                 panel.Buttons.Right.OnClick(() => displayedSelection.Add(availableGrid.Selected.Value)),
                 panel.Buttons.Left.OnClick(() => displayedSelection.Remove(availableGrid.Selected.Value)),
                 displayGridSelection(availableGrid, displayedSelection.Add),
                 displayGridSelection(displayedGrid, displayedSelection.Remove)
             );
 
-            var gridPropertyMenu = CleanUp.Disposables.Collect(
+            var gridPropertyMenu = Disposables.Collect(
                 availableGrid.OnRightClick(click => {
                     var sel = availableGrid.Selected.Value;
                     // No menu is shown when nothing is selected.
                     if (sel.NotEmpty)
-                        new ContextMenu()
+                        new GUI_ControlTypes.ContextMenu()
                             .Add($"Add {sel.Count} selected", () => displayedSelection.Add(sel))
                             .Show(click.Location);
                 }),
                 displayedGrid.OnRightClick(click => {
                     var sel = displayedGrid.Selected.Value;
                     if (sel.NotEmpty)
-                        new ContextMenu("Currently Displaying")
+                        new GUI_ControlTypes.ContextMenu("Currently Displaying")
                             .Add($"Remove {sel.Count} selected", () => displayedSelection.Remove(sel))
                             .Add("Clear all displayed", displayedSelection.Clear)
                             .Show(click.Location);
@@ -90,7 +90,7 @@ namespace DevUI.UseCases {
             // character.
             var throttledSearchResult = Timers.ThrottledCall(TimeSpan.FromMilliseconds(150), searchResult);
 
-            return CleanUp.Disposables.Collect(
+            return Disposables.Collect(
                 search.Subscribe(throttledSearchResult),
                 search.SubscribeAbort(() => search.SetCaption("")));
         }

@@ -21,7 +21,7 @@ namespace DevUI.UserControls {
 
          AddParameters = Obsersables.Create<ParameterSelection>( out var notify );
 
-         CleanUp.Disposables.Collect(
+         Disposables.Collect(
             selection.Subscribe( ( ParameterSelection sel ) => {
                // The button is enabled only while a selection holds at least one parameter.
                panel.AddButton.IsEnabled = sel.Any();

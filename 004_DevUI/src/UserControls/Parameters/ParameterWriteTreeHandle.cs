@@ -159,7 +159,7 @@ public class ParameterWriteTreeHandle : Scope, IParameterEdit, IParameterFilter,
             ("Configuration", new TextProvider<Parameter>(editColumnValues)),
             ("Info", new TextProvider<Parameter>(helpColumnValues))
         };
-        binding = config.BindTree(tree, views).Named("paramWriteTree");
+        binding = config.BindTree(tree, views[0], views[1]).Named("paramWriteTree");
         var disposeHandle = clickHandlers(binding, out this.disposeCurrentEdit);
         // Changing the ignored set in the tree rebuilds the config and keeps the current write
         // list.

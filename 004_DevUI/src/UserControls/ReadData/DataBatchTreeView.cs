@@ -129,7 +129,7 @@ public class DataBatchTreeView : BaseView, IBatchTreeView {
 		};
 
 		Action<Page, Point> rightClickHandler = (value, point) => {
-			ContextMenu menu = new($"{value}");
+			GUI_ControlTypes.ContextMenu menu = new($"{value}");
 			menu.Add("Read Data", () => request.Set(value));
 			menu.Show(point);
 		};
