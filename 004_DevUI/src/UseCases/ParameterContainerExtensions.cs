@@ -24,7 +24,7 @@ namespace DevUI.UseCases {
             return textbox.AsInterface();
         }
 
-        public static IComboBox AddCombobox(this SingleParameterContainerView self) {
+        public static IBusComboBox AddCombobox(this SingleParameterContainerView self) {
             // DropDownList restricts input to the listed items; free text cannot be typed.
             var combobox = new ComboBox() { DropDownStyle = ComboBoxStyle.DropDownList };
             self.AddEditControl(combobox);

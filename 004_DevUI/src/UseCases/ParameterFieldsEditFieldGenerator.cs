@@ -82,5 +82,32 @@ namespace DevUI.UseCases
 			return view.Parameter.AddValue(ep);
 		}
 
+		private Parameter<ParameterEditField> addTextbox(SingleParameterContainerView view)
+		{
+			var textbox = view.AddTextbox();
+
+			// Internal Action transmitters
+			var control = new Subject<InputAction>();
+
+			var ep = new ParameterEditField()
+			{
+				Control = control
+			};
+
+			// All subscriptions are tied to ep, so disposing ep also ends them.
+			CleanUpExtensions.DisposeWith(Disposables.Collect(
+				// Application text input -> edit field input
+				textbox.Input.Subscribe(text => ep.Input.Value = text),
+				// Application textbox action -> Control event
+				textbox.ControlInput.Subscribe(control.OnNext),
+				// VAS -> Control event
+				view.Disposing.Subscribe(() =>
+				{
+					control.OnNext(InputAction.Abort);
+					ep.Dispose();
+				})
+			), ep);
+			return view.Parameter.AddValue(ep);
+		}
 	}
 }
