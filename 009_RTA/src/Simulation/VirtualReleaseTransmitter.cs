@@ -12,7 +12,7 @@ namespace RTA.Simulation
     public class VirtualReleaseTransmitter : ReleaseTransmitter
     {
         static DeviceExampleTelemetry examples = new DeviceExampleTelemetry();
-        public VirtualReleaseTransmitter(uint deviceID) : base(new HardwareIdentifier(deviceID, DRANOVEXDeviceType.CollarlessTransmitter, CommType.Virtual, new CommIdentifier()), new SoftwareIdentifier(deviceID))
+        public VirtualReleaseTransmitter(uint deviceID) : base(new HardwareIdentifier(deviceID, DRANOVEXDeviceType.Release_Transmitter, CommType.Virtual, new CommIdentifier()), new SoftwareIdentifier(deviceID))
         {
             // The uint is cast to int, so IDs above int.MaxValue become negative.
             ParameterList parameterList = examples.Transmitter((int)deviceID);

@@ -77,4 +77,16 @@ public enum CommType
 
     [CommSourceAttribute.Helper]
     Virtual,
+
+    [CommSourceAttribute.Remote]
+    CBridge,
+
+    [CommSourceAttribute.Remote]
+    NBridge,
+
+    /// <summary>
+    /// A simulated device linked through a file.
+    /// </summary>
+    [CommSourceAttribute.Helper]
+    File,
 }
