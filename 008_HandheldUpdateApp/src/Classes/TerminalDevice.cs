@@ -88,7 +88,7 @@ namespace HandheldUpdateApp.Classes
 					// fixed here as a version 6 handheld PCB.
 					var software = new SoftwareIdentifier(hardware.DeviceID)
 					{
-						PCB = new PCBType { DeviceType = DRANOVEXDeviceType.Handheld_Terminal, Version = new VersionNumber(6) },
+						PCB = new PCBType { DeviceType = DRANOVEXDeviceType.Handheld_Terminal, Version = new VersionNumber(6, 0, 0) },
 					};
 
 					var serial = new DRANOVEXDevice(hardware, software);
