@@ -75,6 +75,25 @@ namespace IxdaVel.Types
         /// <summary>
         /// 0xFFFF is the largest 16-bit ID; marked SolutionOnly.
         /// </summary>
+        /// <summary>
+        /// Count types of the terminal's collar info packet (new data since the last download) and
+        /// its fixed advertise entry; no firmware packet ID is known for them, so they take
+        /// solution-only values below AirMeasurementVersion.
+        /// </summary>
+        [SolutionOnly]
+        GPSDelta = 0xFFF6,
+        [SolutionOnly]
+        ActDelta = 0xFFF7,
+        [SolutionOnly]
+        VitalsDelta = 0xFFF8,
+        [SolutionOnly]
+        MitalsDelta = 0xFFF9,
+        [SolutionOnly]
+        SepDelta = 0xFFFA,
+        [SolutionOnly]
+        CSqDelta = 0xFFFB,
+        [SolutionOnly]
+        Advertise = 0xFFFC,
         [SolutionOnly]
         NULL = 0xFFFF
     };
