@@ -1,14 +1,17 @@
 using NorleRo.Classes;
 using NorleRo.Logging;
+using NorleRo.Interfaces;
 
 namespace NorleRo.Reactive;
 
 /// <summary>
 /// Channel over a getter and the signal that announces its changes: each signal pushes the value
-/// read at that moment.
+/// read at that moment. A disposed channel pushes no more values.
 /// </summary>
-public class Channel<TValue> : IChannel<TValue>
+public class Channel<TValue> : IChannel<TValue>, IMayHaveName, IDisposable
 {
+    private bool disposed;
+
     private readonly Getter<TValue> getValue;
     private readonly ISignal changed;
 
@@ -22,6 +25,8 @@ public class Channel<TValue> : IChannel<TValue>
         this.changed = changed;
     }
 
+    public string Name { get; set; } = $"{typeof(TValue).Name} Channel";
+
     public TValue Value => getValue();
 
     /// <summary>
@@ -31,7 +36,9 @@ public class Channel<TValue> : IChannel<TValue>
 
     public IObservable<TValue> Sign(LogSigniature Owner)
     {
-        var stream = new TransitiveSubject<TValue>(onNext => changed.Subscribe(() => onNext(Value), Owner.Purpose));
+        var stream = new TransitiveSubject<TValue>(onNext => changed.Subscribe(() => { if (!disposed) onNext(Value); }, Owner.Purpose));
         return new ObservableLogger<TValue>(() => this.LoggingRequested(Owner.sender as IOwner ?? IOwner.Empty), stream, Owner);
     }
+
+    public void Dispose() => disposed = true;
 }
