@@ -106,7 +106,7 @@ public class DeviceDataBackup
                     ByteArrayVector vector = new();
                     // The pages are collected in memory, so one failed type aborts the whole
                     // backup and discards the types already downloaded.
-                    var backupTask = await dataDownloader.DownloadData(access.Device, content, vector.Add).Await();
+                    Failable backupTask = await dataDownloader.DownloadData(access.Device, content, vector.Add).Await();
                     if (backupTask.Failed)
 
                         return new CollarBackupException($"{dataType} backup error", backupTask.Exception);

@@ -76,13 +76,13 @@ namespace DallaDex.DataAccess
             : IValidation
         {
             string message;
-            public string Message
+            public virtual string Message
             {
                 get => message;
                 set => message = value;
             }
             readonly bool success = true;
-            public bool Success { get=>success; init => success=value; }
+            public virtual bool Success { get=>success; init => success=value; }
         }
 
         /// <summary>
@@ -93,9 +93,9 @@ namespace DallaDex.DataAccess
             : CollarToken(CollarID, null, false, _ => { })
         {
             string message = Message;
-            public new string Message{ get => message; set => message = value; }
+            public override string Message{ get => message; set => message = value; }
             readonly bool success = false;
-            public new bool Success { get => success; init => success = value; }
+            public override bool Success { get => success; init => success = value; }
         }
     }
 }

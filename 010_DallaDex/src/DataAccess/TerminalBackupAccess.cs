@@ -116,7 +116,7 @@ public class TerminalBackupAccess
             }
 
             ByteArray remaining = default;
-            var parseResult = collarInfoPacket.Value.DeserializeByteField<TerminalCollarInfoPacket>(infoResult, ref remaining);
+            var parseResult = collarInfoPacket.Value.DeserializeByteField<TerminalCollarInfoPacket>(infoResult, out remaining);
             if (!parseResult.Success)
             {
                // A packet that fails to parse is reported and skipped, so the returned list can be
@@ -174,7 +174,7 @@ public class TerminalBackupAccess
             // step records 2 pages.
             var data = result.Value.Batch(512, false, false).Where(b => !b.All00()).FlattenArray();
 
-            if (Type != VASDataType.None)
+            if (Type != VASDataType.NULL)
             {
                // Overwrites the stored page count for this type with the number of non-empty
                // 512-byte blocks actually kept, so the saved info packet matches the saved data.
@@ -231,7 +231,7 @@ public class TerminalBackupAccess
 
          foreach (var (collarID, collarType) in extractCollarIDs(collarList))
          {
-            var collar = new DeviceIdentifier(collarID, default, CommType.Collar);
+            var collar = new DeviceIdentifier(collarID, default, CommType.Terminal);
 
             // The result of each removal is not checked, so this method returns success even when
             // some removals fail.
@@ -249,7 +249,7 @@ public class TerminalBackupAccess
       {
          var collarID = collar.CollarID;
 
-         var collarInfo = new DeviceIdentifier(collarID, default, CommType.Collar);
+         var collarInfo = new DeviceIdentifier(collarID, default, CommType.Terminal);
          var report = log.CreateProgressNotification($"restore {collar}", () => collar.Data.Length);
 
          await terminal.LogCollarlist($"INIT {collarID}");

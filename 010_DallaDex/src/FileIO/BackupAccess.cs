@@ -17,7 +17,7 @@ namespace DallaDex.FileIO
 
         static public IDeviceIdentifier GetDeviceIdentifier(this DeviceBackup self)
         {
-            return new DeviceIdentifier(self.Device.DeviceID, DRANOVEXDeviceType.DRANOVEXDevice, CommType.StorageDevice);
+            return new DeviceIdentifier(self.Device.DeviceID, DRANOVEXDeviceType.UNDEFINED, CommType.File);
         }
         static public Communication.DeviceTelemetry GetDeviceTelemetry(this DeviceBackup self)
         {

@@ -42,7 +42,7 @@ namespace DallaDex.FileIO
       {
         var entry = new Entry<ParameterPreset>(IDGen.Next, file.Name, file);
         content.Add(entry);
-        files.AddOrUpdate(entry, entry);
+        files.AddOrUpdate(entry.ID, entry);
       }
     }
 
@@ -66,7 +66,7 @@ namespace DallaDex.FileIO
 
       // The file is saved in both cases, so an existing preset file is overwritten.
       f.Save();
-      files.AddOrUpdate(entry, entry);
+      files.AddOrUpdate(entry.ID, entry);
       return entry;
     }
 

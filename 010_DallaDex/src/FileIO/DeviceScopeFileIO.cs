@@ -1,5 +1,6 @@
 using NorleRo.Interfaces;
 using NorleRo.Linq;
+using NorleRo.Reactive;
 using NorleRo.Types;
 
 namespace DallaDex.FileIO;
@@ -88,6 +89,9 @@ public class DeviceScopeFileIO : CollectionFileIO<IDeviceIdentifier>, IBulkColle
 		file = new(name);
 		content.UpdateSource(file.Read().Select(_generate));
 	}
+
+	ISignal ICanChange.Changed => Value.Changed;
+	IReadOnlyList<IEntry<IDeviceIdentifier>> IHasValue<IReadOnlyList<IEntry<IDeviceIdentifier>>>.Value => Value.Value;
 
 	private IEntry<IDeviceIdentifier> _generate(IDeviceIdentifier seq)
 		=> new DeviceConfigEntry(IDGen.Next, seq.ToString()!).AddValue(seq);

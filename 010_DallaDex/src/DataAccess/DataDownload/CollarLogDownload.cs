@@ -20,6 +20,7 @@ using NorleRo.Linq;
 using static NorleRo.Testing.DebugNote;
 using NorleRo.Types;
 using NorleRo.Tracing;
+using DriverEndpoint = IxdaVel.API.DriverEndpoint;
 
 namespace DallaDex.DataAccess.DataDownload;
 
@@ -40,7 +41,7 @@ public sealed class CollarLogDownload {
         return new DeviceAccessFunction(async (IDeviceAccess access) => {
             LanmeDex.DRANOVEXDevice device = access.Device;
             Failable<DeviceDataContent> dataContent = await HardwareDeviceAccess.InvokeTraced<DeviceDataContent>(access, (DeviceAccessAPI api) => {
-                return api.Data.DataContent.GetDataContent(new VASDataType[] { VASDataType.CSQLog, VASDataType.DebugLog });
+                return api.Data.DataContent.GetDataContent(new VASDataType[] { VASDataType.CSQ, VASDataType.DebugLog });
             }, "Download","access");
             if (dataContent.Failed) {
                 return dataContent.Exception;
@@ -50,7 +51,7 @@ public sealed class CollarLogDownload {
 
             // A log type missing from the content leaves its page list empty, so that type
             // contributes no pages and no progress steps.
-            if (dataContent.Value.TryGetValue(VASDataType.CSQLog, out logHeaders)) {
+            if (dataContent.Value.TryGetValue(VASDataType.CSQ, out logHeaders)) {
                 csqPages = splitter.SplitRequest(logHeaders, device.CommType);
             }
 
@@ -73,7 +74,7 @@ public sealed class CollarLogDownload {
             if (debugLogDownload.Failed) {
                 return debugLogDownload.Exception;
             }
-            return await download(VASDataType.CSQLog, access, csqPages, forwardCSQ ?? delegate (ByteArray data) {
+            return await download(VASDataType.CSQ, access, csqPages, forwardCSQ ?? delegate (ByteArray data) {
                 sink.Increment(CollarLog.FromCSQ.Serialize(data));
                 return;
             });
