@@ -10,4 +10,9 @@ public static class ApplyExtensions
         action(self);
         return self;
     }
+
+    /// <summary>
+    /// Hands the object to the function and returns what it makes of it.
+    /// </summary>
+    public static TResult Apply<T, TResult>(this T self, Func<T, TResult> function) => function(self);
 }
