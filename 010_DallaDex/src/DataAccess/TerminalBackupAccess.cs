@@ -48,8 +48,8 @@ public class TerminalBackupAccess
       public record StoredCollar(uint CollarID, byte DeviceVersion, TerminalCollarInfoPacket InfoPacket) : IValidation, IHasResult
       {
 #pragma warning disable CS8632
-         public string? Message { get; set; }
-         public bool Success { get; set; } = true;
+         public virtual string? Message { get; set; }
+         public virtual bool Success { get; set; } = true;
 #pragma warning restore CS8632
       }
 
@@ -59,8 +59,8 @@ public class TerminalBackupAccess
       /// </summary>
       public record InvalidStoredCollar(uint CollarID, string Message) : StoredCollar(CollarID, 0, null)
       {
-         public string Message { get; set; } = Message;
-         public bool Success { get; set; }
+         public override string Message { get; set; } = Message;
+         public override bool Success { get; set; }
       }
 
       /// <summary>
