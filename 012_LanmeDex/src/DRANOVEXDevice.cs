@@ -50,4 +50,9 @@ public class DRANOVEXDevice : HardwareIdentifier
     {
         return ((IDeviceIdentifier)this).FriendlyName();
     }
+
+    /// <summary>
+    /// The device's name with what its software identifier reports (firmware and PCB version).
+    /// </summary>
+    public string GetAugmentedDescription() => $"{this} ({SoftwareIdentifier})";
 }

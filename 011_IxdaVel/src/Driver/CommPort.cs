@@ -19,6 +19,7 @@ public sealed class CommPort : Entry
 
     public bool IsOpen { get; internal set; } = false;
     public CommIdentifier CommIdentifier { get; }
+    public string Comment { get; init; } = "";
 
     [System.Diagnostics.CodeAnalysis.SetsRequiredMembers]
     internal CommPort(CommIdentifier comm)

@@ -76,6 +76,19 @@ namespace IxdaVel.Types
         /// 0xFFFF is the largest 16-bit ID; marked SolutionOnly.
         /// </summary>
         /// <summary>
+        /// Types the application names and no firmware packet ID is known for: text data, the
+        /// camera's functionality-test result pages, and the event and stimulation logs that a
+        /// backup skips; they take solution-only values.
+        /// </summary>
+        [SolutionOnly]
+        StimLog = 0xFFF2,
+        [SolutionOnly]
+        EventLog = 0xFFF3,
+        [SolutionOnly]
+        FunctionalityTestResult = 0xFFF4,
+        [SolutionOnly]
+        String = 0xFFF5,
+        /// <summary>
         /// Count types of the terminal's collar info packet (new data since the last download) and
         /// its fixed advertise entry; no firmware packet ID is known for them, so they take
         /// solution-only values below AirMeasurementVersion.

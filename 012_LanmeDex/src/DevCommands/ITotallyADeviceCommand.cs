@@ -1,8 +1,10 @@
+using NorleRo.Interfaces;
+
 namespace LanmeDex.DevCommands;
 
 /// <summary>
 /// Marks what stands for device commands: a single DeviceCommand or a DeviceCommandSequence.
 /// </summary>
-public interface ITotallyADeviceCommand
+public interface ITotallyADeviceCommand : IHasName
 {
 }

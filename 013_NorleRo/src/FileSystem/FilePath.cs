@@ -104,6 +104,14 @@ namespace NorleRo.FileSystem
             return Path.GetFileName(self.Path);
         }
 
+        /// <summary>
+        /// Name of the folder that holds the file.
+        /// </summary>
+        public static string FolderName(this FilePath self)
+        {
+            return Path.GetFileName(Path.GetDirectoryName(self.Path)) ?? "";
+        }
+
         public static long FileLength(this FilePath self)
         {
             FileInfo info = new FileInfo(self.Path);

@@ -26,6 +26,7 @@ public static class BusParticipantHandleExtensions
 public class BusParticipantHandle<TValue> : IOptional<TValue>
 {
 	private IChannel<TValue> channel { get; }
+	public IChannel<TValue> Channel => channel;
 	public TValue Value => channel.Value;
 	public bool HasValue => channel.HasValue;
 	public IObservable<TValue> Pull { get; }

@@ -116,6 +116,18 @@ public static class ChangeableExtensions
     }
 
     /// <summary>
+    /// Calls the handler only while the optional holds a value; with fireFirst it also runs once
+    /// right away with the current value, if there is one.
+    /// </summary>
+    public static IDisposable SubscribeNotNull<TValue>(this ICanChange<IOptional<TValue>> self, Action<TValue> onValue,
+        bool fireFirst = false, [CallerMemberName] string caller = "")
+        => self.Subscribe(optional =>
+        {
+            if (optional != null && optional.HasValue)
+                onValue(optional.Value);
+        }, fireFirst, caller);
+
+    /// <summary>
     /// The transform runs lazily on every read of Value and shares the source's signal.
     /// </summary>
     public static ICanChange<TTarget> Select<TSource, TTarget>(this ICanChange<TSource> self,

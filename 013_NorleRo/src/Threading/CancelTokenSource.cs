@@ -9,7 +9,7 @@ using NorleRo.Testing;
 namespace NorleRo.Threading
 {
     [DebuggerDisplay("{Name}")]
-    public class CancelTokenSource : ICancelTokenSource
+    public class CancelTokenSource : ICancelTokenSource, ICancelEvent
     {
         public string Name { get; } = "Cancelation Source";
         /// <summary>
@@ -21,6 +21,8 @@ namespace NorleRo.Threading
         public bool IsCancellationRequested => tokenSource.IsCancellationRequested;
         private readonly Changeable<bool> isCanceled = new Changeable<bool>(false);
         public ISignal Canceling => isCanceled.Changed;
+        public ISignal Changed => Canceling;
+        public bool CanBeCanceled => true;
         /// <summary>
         /// With no name given, the caller's member name is used.
         /// </summary>
