@@ -13,6 +13,13 @@ namespace DallaDex.Communication
 		public RemoteStickMissingException(string message = "No Remote Stick found") : base(message)
 		{
 		}
+
+		/// <summary>
+		/// Names the device that needed the stick.
+		/// </summary>
+		public RemoteStickMissingException(IDeviceIdentifier device) : base($"No Remote Stick found for {device}")
+		{
+		}
 	}
 
 	/// <summary>

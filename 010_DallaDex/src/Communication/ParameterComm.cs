@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using static DallaDex.FileIO.Services;
 using IxdaVel.Communication;
 using LanmeDex;
 using LanmeDex.Data;

@@ -38,7 +38,7 @@ namespace DallaDex.Communication
         public static async Task<Failable> RemoveFromDeviceList(this ITerminalCommSlim self, TerminalDevice terminal, IDeviceIdentifier CollarID)
         {
             // Removing a collar the terminal does not hold counts as success and sends nothing.
-            if (!terminal.StoredDevices.HasID(CollarID)) return true;
+            if (!terminal.StoredDevices.ContainsID(CollarID, out _)) return true;
             var removed = await self.RemoveDevice(terminal, CollarID);
 
             if (!removed) return removed;

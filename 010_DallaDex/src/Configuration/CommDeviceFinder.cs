@@ -57,6 +57,16 @@ namespace DallaDex.Configuration
         DeviceRegistration registration => Services.DeviceRegistration;
 
         /// <summary>
+        /// The first connected control device is used, as the proxy connect uses the first stick
+        /// it finds.
+        /// </summary>
+        bool tryGetControlDevice(IDeviceIdentifier scope, out ControlDevice control)
+        {
+            control = DeviceLists.DeviceLists.Common.Control.FirstOrDefault();
+            return control is not null;
+        }
+
+        /// <summary>
         /// Asks registration whether scope has connected through the control device's comm
         /// identifier.
         /// </summary>

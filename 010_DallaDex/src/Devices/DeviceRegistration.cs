@@ -36,7 +36,7 @@ namespace DallaDex.Devices
         /// Starts with one free slot, so at most one holder at a time.
         /// </summary>
         SemaphoreSlim ActiveRegistration = new SemaphoreSlim(1);
-        static IDriverAPI driver;
+        static IDriverAPI driver = DriverAPI.Handle;
         /// <summary>
         /// Concurrent because the connect handler and RegisterDevice run on thread-pool tasks.
         /// </summary>
@@ -60,7 +60,7 @@ namespace DallaDex.Devices
         public static void Connect(HardwareIdentifier id) => _mockConnect.OnNext(id);
 
         internal static DriverEndpoint API => driver.DeviceCommands;
-        ISubject<DRANOVEXDeviceConnectionStatus> connectionEvents { get; }
+        ISubject<DRANOVEXDeviceConnectionStatus> connectionEvents { get; } = new Subject<DRANOVEXDeviceConnectionStatus>();
         public IObservable<DRANOVEXDeviceConnectionStatus> ConnectionEvents => connectionEvents;
 
    

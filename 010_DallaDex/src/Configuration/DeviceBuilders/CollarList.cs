@@ -13,6 +13,10 @@ public class CollarList : List<IDeviceIdentifier>
 {
     public DRANOVEXDevice Owner { get; init; } = DRANOVEXDevice.UNDEFINED;
 
+    public CollarList() { }
+
+    public CollarList(IEnumerable<IDeviceIdentifier> collars) : base(collars) { }
+
 
     #region Factory
     /// <summary>

@@ -31,9 +31,9 @@ namespace DallaDex.Configuration.DeviceBuilders
 			if (collarListBuilder is not _null)
 			{
 				// Splits the raw bytes into fixed-size entries, one per collar.
-				var BatchList = new ConstantSizeBatcher(collarListBuilder.CollarElementLength).Batch(array);
+				var BatchList = new ConstantSizeBatcher().Batch(array, collarListBuilder.CollarElementLength);
 				var collarList = BatchList
-							   .Select(collarListBuilder.ConvertToIdentifier);
+							   .Select(part => collarListBuilder.ConvertToIdentifier(part.ToByteArray()));
 				return new CollarList(collarList);
 			}
 			// Unknown device kinds get an empty list; the _null builder members are never reached.

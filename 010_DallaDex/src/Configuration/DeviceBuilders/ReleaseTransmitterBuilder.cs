@@ -19,7 +19,7 @@ namespace DallaDex.Configuration.DeviceBuilders
 		public int CollarElementLength => 6; 
 
 		public override bool CanBuild(HardwareIdentifier driverID) =>
-			driverID.DeviceType == NorleRo.Types.GeneralDeviceType.ReleaseTransmitter;
+			driverID.DeviceType == DRANOVEXDeviceType.Release_Transmitter;
 
 		protected override (bool overrideCurrentBehavior, Failable<LanmeDex.DRANOVEXDevice>) ErrorHandler(HardwareIdentifier driver)
 			=> tryBootloader(driver);

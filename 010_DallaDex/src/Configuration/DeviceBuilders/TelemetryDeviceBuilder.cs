@@ -1,5 +1,8 @@
 using System;
 using System.Linq; 
+using System.Threading.Tasks;
+using DallaDex.Processing;
+using IxdaVel.Communication;
 using LanmeDex.Data;
 using LanmeDex.Types;
 using LanmeDex.Types.Attributes;  
@@ -15,7 +18,14 @@ namespace DallaDex.Configuration.DeviceBuilders
 		protected virtual (bool overrideCurrentBehavior, Failable<LanmeDex.DRANOVEXDevice>) ErrorHandler(HardwareIdentifier driver)
 			=> (false, new System.ArgumentNullException("Virtual Default"));
 
-		protected override Failable<LanmeDex.DRANOVEXDevice> buildDeviceAsync(HardwareIdentifier driver) => buildDevice(driver, false);
+		/// <summary>
+		/// The base has identified the device already; the telemetry builders add their further
+		/// configuration.
+		/// </summary>
+		public override Task<Failable<LanmeDex.DRANOVEXDevice>> Build(IDeviceAccess access, LanmeDex.DRANOVEXDevice device)
+			=> Task.Run(() => furtherConfiguration(device));
+
+		protected Failable<LanmeDex.DRANOVEXDevice> buildDeviceAsync(HardwareIdentifier driver) => buildDevice(driver, false);
 		protected Failable<LanmeDex.DRANOVEXDevice> retryBuildDevice(HardwareIdentifier driver) => buildDevice(driver, true);
 
 		/// <summary>
@@ -24,7 +34,7 @@ namespace DallaDex.Configuration.DeviceBuilders
 		/// </summary>
 		private Failable<LanmeDex.DRANOVEXDevice> buildDevice(HardwareIdentifier driverID, bool internalHandler)
 		{
-			var infoRequest = ParameterList.Queries.Identification;
+			ParameterList infoRequest = SoftwareIdentifierBuilder.Identification;
 			var data = new DRANOVEXDevice(driverID);
 			// Blocks on the read via Result, so this runs synchronously despite the Async naming
 			// of its caller.
@@ -41,21 +51,31 @@ namespace DallaDex.Configuration.DeviceBuilders
 				}
 				return _fail(identificationTask);
 			}
-			var softwareID = new SoftwareIdentifier(identificationTask.Value, driverID.CommType);
+			var softwareID = new SoftwareIdentifier(identificationTask.Value);
 			if (!softwareID.IsValid)
 				return _fail("Software Identifier not defined");
 			//Some Serial Numbers are already mapped to a device Type; otherwise get from software ID
 			if (driverID.DeviceType.IsUndefined())
-				driverID.DeviceType = ((DeviceIdentifier)softwareID).DeviceType;
+				driverID.DeviceType = softwareID.PCB.DeviceType;
 			return furtherConfiguration(new DRANOVEXDevice(driverID, softwareID));
 		}
 
 		protected virtual Failable<LanmeDex.DRANOVEXDevice> furtherConfiguration(LanmeDex.DRANOVEXDevice device) => device;
 
 		protected Communication.IParameterComm paramComm = new Communication.ParameterComm();
+
+		protected DriverEndpoint comm => DallaDex.Devices.DeviceRegistration.API;
+
+		/// <summary>
+		/// Waits for the device access to end and hands back its result.
+		/// </summary>
+		protected Failable<T> _call<T>(DeviceAccessToken<T> token) => token.Call.Result;
 		
 	}
 
+#if TERMINAL_COLLAR_INFO_PACKET_PARAMETERLIST
+	// Left out of the build: repeat of TerminalCollarInfoPacket in 012_LanmeDex/src/DallaDex/Configuration/DeviceBuilders/TerminalCollarInfoPacket.cs
+	// (the ByteField form StoredCollarData and the backup access use); this older ParameterList form needs a BytePositionSerializer no file holds.
 	/// <summary>
 	/// Fields map to fixed byte offsets, inclusive ranges; e.g. GSPSectors uses bytes 0 to 3 and
 	/// CollarType byte 28 alone.
@@ -99,4 +119,5 @@ namespace DallaDex.Configuration.DeviceBuilders
 			fs.Serialize(ref info, data, data.Length);
 		}
 	}
+#endif
 }

@@ -18,7 +18,7 @@ namespace DallaDex.Configuration.DeviceBuilders
 		/// is not read.
 		/// </summary>
 		public int CollarElementLength => 5; 
-		public static IDeviceIdentifier CreateNewCollar(int deviceID) => new DeviceIdentifier((uint)deviceID, DRANOVEXDeviceType.TerminalCollar, CommType.Collar);
+		public static IDeviceIdentifier CreateNewCollar(int deviceID) => new DeviceIdentifier((uint)deviceID, DRANOVEXDeviceType.TerminalCollar, CommType.Terminal);
 
 		public override bool CanBuild(HardwareIdentifier driverID) =>
 			driverID.DeviceType == NorleRo.Types.GeneralDeviceType.TerminalCollar;

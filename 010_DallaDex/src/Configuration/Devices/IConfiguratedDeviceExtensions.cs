@@ -12,6 +12,7 @@ using NorleRo.Reactive;
 using LanmeDex.Parameters;
 using NorleRo.Extensions;
 using NorleRo.Classes;
+using NorleRo.Types;
 using DallaDex.Devices;
 using IxdaVel.Driver;
 
