@@ -1,3 +1,4 @@
+using NorleRo;
 using LanmeDex.Data;
 using NorleRo.Classes;
 using NorleRo.Formating;

@@ -42,7 +42,7 @@ namespace DallaDex.Communication
             // A failed request leaves the previous list untouched.
             if (!packetCall.Success) return;
 
-            var currentList = CollarList.Create(packetCall.Value!, CommType.BLE);
+            var currentList = LanmeDex.Models.CollarList.Create(packetCall.Value!, CommType.BLE);
 
             // Applies only the differences so list subscribers see adds and removes, not a full
             // reset.

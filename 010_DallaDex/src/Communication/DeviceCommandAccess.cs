@@ -31,5 +31,16 @@ namespace DallaDex.Communication
                 return result;
             }, nameof(SendDeviceCommand)));
         }
+
+        /// <summary>
+        /// Sends the command on the given access and hands each progress step to onProgress until
+        /// the command ends.
+        /// </summary>
+        public async Task<Failable> Execute(DeviceCommand Command, IDeviceAccess access, Action<DeviceCommandStep> onProgress)
+        {
+            var send = SendDeviceCommand(Command, out var progress);
+            using var steps = progress.Subscribe(onProgress);
+            return await send(access);
+        }
     }
 }

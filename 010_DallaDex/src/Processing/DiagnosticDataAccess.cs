@@ -157,7 +157,7 @@ namespace DallaDex.Processing {
 					parameters.Read(freqParam.AsRequest()),
 					access,
 					nameof(getRXFrequency),
-					$"{nameof(parameters)}.{nameof(parameters.Read)}({nameof(freqParam)}.{nameof(freqParam.AsRequest)}())");
+					$"{nameof(parameters)}.{nameof(parameters.Read)}({nameof(freqParam)}.{nameof(ParameterDeviceRequestExtensions.AsRequest)}())");
 
 				// The read must return an entry for this parameter, or the task fails.
 				if (!get.Value.TryGetID(freqParam, out var response))
@@ -178,7 +178,7 @@ namespace DallaDex.Processing {
 		/// <param name="device"></param>
 		/// <returns></returns>
 		private Parameter getFrequencyParam(HardwareIdentifier device) {
-			return (device.DeviceType == DeviceType.Camera) switch {
+			return (device.DeviceType == DRANOVEXDeviceType.Vertex_Camera) switch {
 				true => ParameterTable.CAMERA_CONTROL._20_UHF_RX_Frequency,
 				false => ParameterTable.UHF_COMMUNICATION._02_Receive_Frequency
 			};

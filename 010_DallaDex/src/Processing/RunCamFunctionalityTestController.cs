@@ -128,7 +128,7 @@ namespace DallaDex.Processing
         /// Builds a single page holding the entries present in postTestData beyond preTestData's
         /// entry count. With 12 entries before and 15 after, the last 3 entries are kept.
         /// </summary>
-        DRANOVEXDeviceData diffData(DRANOVEXDeviceData preTestData, DRANOVEXDeviceData postTestData)
+        VASDeviceData diffData(VASDeviceData preTestData, VASDeviceData postTestData)
         {
             int preAmount = preTestData.Sum(p=>p.Data.Count);
             int postAmount = postTestData.Sum(p => p.Data.Count);
@@ -142,8 +142,8 @@ namespace DallaDex.Processing
             int diff = postAmount - preAmount;
             // A difference of zero yields a page with no entries.
             var diffDatas = postTestData.TakeLastEntries(diff);
-            VASDataPage diffData = new VASDataPage(postTestData.TotalPages, postTestData.DataType, postTestData.Info.SerializedType, diffDatas.ToList());
-            DRANOVEXDeviceData data= new DRANOVEXDeviceData(postTestData.Owner, postTestData.DataType, postTestData.Info);
+            VASDataPage diffData = new VASDataPage(postTestData.TotalPages, postTestData.DataType, postTestData.Info.ModelType, diffDatas.ToList());
+            VASDeviceData data= new VASDeviceData(postTestData.Owner, postTestData.DataType, postTestData.Info);
             data.Add(diffData);
             return data;
             
@@ -164,7 +164,7 @@ namespace DallaDex.Processing
         {
             var device = await access.Connect().ConnectDevice(identifier);
             if (device.Failed) return (Failable<DRANOVEXDevice>)device.Exception;
-            if(device.Value.DeviceType != DRANOVEXDeviceType.Vertex_Camera) return new DeviceAccessException($"{identifier} is not a {DRANOVEXDeviceType._526Cam}");
+            if(device.Value.DeviceType != DRANOVEXDeviceType.Vertex_Camera) return new DeviceAccessException($"{identifier} is not a {DRANOVEXDeviceType.Vertex_Camera}");
             return device;
         });
 

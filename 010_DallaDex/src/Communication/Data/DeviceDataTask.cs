@@ -25,4 +25,11 @@ public class DeviceDataTask : DeviceAccessControl
         return StartTask(id, dataAccess.ReadDeviceData(request), taskName,"ReadData");
 
     }
+
+    /// <summary>
+    /// The page read as a step of another device task: it runs as this reader's own tracked read
+    /// and hands its result to the calling task.
+    /// </summary>
+    public DeviceAccessDelegate<DRANOVEXDeviceData> readPages(IDeviceIdentifier id, DataRequestToken request)
+        => _ => ReadData(id, request).AwaitValue();
 }

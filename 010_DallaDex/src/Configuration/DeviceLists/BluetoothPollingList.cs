@@ -44,7 +44,7 @@ public sealed class BluetoothPollingList : DynamicList<IDeviceIdentifier>, IBlue
         // Picks a new stick only when none is set or the current one is no longer among control
         // devices; otherwise the current one is kept.
         if (!currentStick.HasValue || !DeviceList.Control.Any(d => d.ID == CurrentStick.Value.ID)) {
-            if (DeviceList.Control.TryGet(p => (DeviceClass)p.DeviceType == DeviceClass.BLE_Stick, out var device) && device is BLE_Stick stick) {
+            if (DeviceList.Control.TryGet(p => (DRANOVEXDeviceType)p.DeviceType == DRANOVEXDeviceType.BLE_Base, out var device) && device is BLE_Stick stick) {
                 currentStick.Value = stick;
             }
         }
