@@ -1,4 +1,5 @@
 using DallaDex.Communication;
+using DallaDex.Configuration.DeviceLists;
 using DallaDex.Devices;
 using DallaDex.FileIO;
 using DallaDex.Processing;
@@ -8,6 +9,7 @@ using NorleRo;
 using NorleRo.Classes;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
+using NorleRo.Linq;
 using NorleRo.Reactive;
 using NorleRo.Threading;
 using NorleRo.Types;
@@ -55,6 +57,12 @@ namespace DallaDex.Configuration
             => scope.CommType == CommType.WifiDevice || scope.CommType == CommType.UsbDevice;
 
         DeviceRegistration registration => Services.DeviceRegistration;
+
+        /// <summary>
+        /// Takes the first connected control device that works over the scope's comm type.
+        /// </summary>
+        bool tryGetControlDevice(IDeviceIdentifier scope, out ControlDevice control)
+            => DeviceList.Control.TryGet(c => c.CommType == scope.CommType, out control);
 
         /// <summary>
         /// Asks registration whether scope has connected through the control device's comm

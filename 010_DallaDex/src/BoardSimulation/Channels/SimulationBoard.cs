@@ -1,6 +1,7 @@
 using CoreLib.Networking;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
+using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Threading;
 
@@ -27,6 +28,26 @@ namespace DallaDex.BoardSimulation.Channels
         }
 
         static readonly TimeSpan ConnectTimeout = TimeSpan.FromSeconds(3);
+
+        /// <summary>
+        /// Opens the simulation app's pipe named channelName, hands its transport to the control
+        /// channel and to the board's own channels; the board owns the transport from then on.
+        /// </summary>
+        protected static async Task<Failable<TBoard>> Connect<TBoard>(string channelName) where TBoard : SimulationBoard, new()
+        {
+            var pipe = await ProcessPipe.Connect(channelName, ConnectTimeout).AwaitValue();
+            if (pipe.Failed)
+                return pipe.Exception;
+
+            var comm = new Comm { Connection = pipe.Value, Cancelations = new CancelTokenSource(channelName) };
+            comm.AddDisposable(pipe.Value);
+
+            var board = new TBoard();
+            board.AddDisposable(comm);
+            board.Control = new ControlBoardChannel { Comm = comm };
+            board.OnConnected(comm);
+            return board;
+        }
 
         /// <summary>
         /// Board variant exposing a USB channel that shares the transport handed to OnConnected.
