@@ -35,4 +35,22 @@ public class ProcessingTests
         Assert.Equal(new byte[] { 5, 6, 7, 8 }, valueOf(merged, Defs._04_CollarID));
         Assert.Equal(new byte[] { 0xFF }, valueOf(merged, Defs._06));
     }
+
+    // The reception test rates only the dot (0x55) and dash (0xAA) bytes of the window, a tie goes
+    // to the dot, other bytes lower the share, and every byte counts toward the total.
+    [Theory]
+    [InlineData(new byte[] { 0x55, 0xAA, 0xAA, 0xAA }, 0xAA, 75.0)]
+    [InlineData(new byte[] { 0xAA, 0x55 }, 0x55, 50.0)]
+    [InlineData(new byte[] { 0x55, 0x00, 0x13, 0x00 }, 0x55, 25.0)]
+    public void ReceptionAnalyzerRatesDotOrDashShareOfWindow(byte[] received, byte value, double percent)
+    {
+        var analyzer = new global::DallaDex.Processing.ReceptionAnalyzer();
+        var report = new global::DallaDex.Processing.ReceptionReport();
+        foreach (var b in received)
+            report = analyzer.Analyze(b);
+
+        Assert.Equal(value, report.Value);
+        Assert.Equal(percent, report.Precent, 3);
+        Assert.Equal(received.Length, report.TotalByteCount);
+    }
 }
