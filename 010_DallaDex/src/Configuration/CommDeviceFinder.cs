@@ -1,5 +1,4 @@
 using DallaDex.Communication;
-using DallaDex.Configuration.DeviceLists;
 using DallaDex.Devices;
 using DallaDex.FileIO;
 using DallaDex.Processing;
@@ -9,7 +8,6 @@ using NorleRo;
 using NorleRo.Classes;
 using NorleRo.Generics;
 using NorleRo.Interfaces;
-using NorleRo.Linq;
 using NorleRo.Reactive;
 using NorleRo.Threading;
 using NorleRo.Types;
@@ -59,10 +57,14 @@ namespace DallaDex.Configuration
         DeviceRegistration registration => Services.DeviceRegistration;
 
         /// <summary>
-        /// Takes the first connected control device that works over the scope's comm type.
+        /// The first connected control device is used, as the proxy connect uses the first stick
+        /// it finds.
         /// </summary>
         bool tryGetControlDevice(IDeviceIdentifier scope, out ControlDevice control)
-            => DeviceList.Control.TryGet(c => c.CommType == scope.CommType, out control);
+        {
+            control = DeviceLists.DeviceLists.Common.Control.FirstOrDefault();
+            return control is not null;
+        }
 
         /// <summary>
         /// Asks registration whether scope has connected through the control device's comm

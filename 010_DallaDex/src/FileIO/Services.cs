@@ -3,11 +3,11 @@ using DallaDex.Devices;
 namespace DallaDex.FileIO
 {
     /// <summary>
-    /// Process-wide services shared by the connect path and the views: one device registration
-    /// that every user reads, registers and removes devices through.
+    /// The services the library's parts share: the one device registration that the connect,
+    /// parameter and terminal comms and the registration listener reach.
     /// </summary>
     public static class Services
     {
-        public static DeviceRegistration DeviceRegistration { get; } = new DeviceRegistration();
+        public static DeviceRegistration DeviceRegistration { get; set; } = new DeviceRegistration();
     }
 }
