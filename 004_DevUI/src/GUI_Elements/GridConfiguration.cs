@@ -77,6 +77,10 @@ public sealed record GridColumnStyling
     /// </summary>
     public int? Width { get; init; } = null;
     /// <summary>
+    /// The column fills the width the other columns leave; Width is then not used
+    /// </summary>
+    public bool Fill { get; init; } = false;
+    /// <summary>
     /// Font to use for the cells. When null the default font is used
     /// </summary>
     public Optional<Font> ColumnFont { get; init; } = new();
@@ -188,6 +192,16 @@ public static class GridColumnStylingExtensions
         // A copy is made here too, so a styling instance shared between columns keeps its original
         // width. The value is not checked, so zero or a negative width is passed on unchanged.
         self.Styling = self.Styling with { Width = width };
+        return self;
+    }
+
+    /// <summary>
+    /// The column fills the width the other columns leave
+    /// </summary>
+    /// <returns>this</returns>
+    public static GridColumnDefinition Fill(this GridColumnDefinition self)
+    {
+        self.Styling = self.Styling with { Fill = true, Width = null };
         return self;
     }
 

@@ -436,7 +436,11 @@ namespace DevUI.GUI_Elements
         }
         private void applyColumnStyling(DataGridViewColumn column, GridColumnStyling styling,bool sortable = true)
         {
-            if (styling.Width.HasValue)
+            if (styling.Fill)
+            {
+                column.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            }
+            else if (styling.Width.HasValue)
             {
                 column.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                 column.Width = styling.Width.Value;

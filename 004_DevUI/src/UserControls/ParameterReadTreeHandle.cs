@@ -96,7 +96,8 @@ namespace DevUI.UserControls {
             parameterLookup.UpdateSource( plist );
             
             parameterTree = query.BaseTree( plist );
-            binding.Push( parameterTree );
+            // The query answers with NorleRo.Structures' tree; the view binds NorleRo.Classes' copy of it.
+            binding.Push( new Tree( parameterTree.Select( n => new NodeStruct( n, n.Parent ) ) ) );
          };
 
          // Calls are throttled to one per 50 ms, which limits rebuilds when the list changes

@@ -62,6 +62,23 @@ namespace DevUI.WinForms
             return target.BindCombobox(self, displayText);
         }
 
+        /// <summary>
+        /// The bus starts on the default value until the list offers items; the box shows each
+        /// item by its display text.
+        /// </summary>
+        public static IDisposable BindCombobox<TValue>(
+            this IObservableList<TValue> self,
+            IComboBox target,
+            TextProvider<TValue> displayText,
+            TValue defaultValue,
+            out IBus<TValue> selection) where TValue : IHasID
+        {
+            var bus = new Bus<TValue>(defaultValue);
+            selection = bus;
+            var list = new TransitiveSubject<IReadOnlyList<TValue>>(onNext => self.Subscribe(changed => onNext(changed), true));
+            return target.Bind(list, displayText, bus);
+        }
+
         public static IDisposable BindCombobox<TValue>(
             this IObservableList<TValue> self,
             IComboBox target,

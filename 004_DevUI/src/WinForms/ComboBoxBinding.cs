@@ -5,6 +5,7 @@ using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
 using NorleRo.Logging;
+using DevUI.Bindings;
 
 namespace DevUI.WinForms
 {
@@ -101,5 +102,61 @@ namespace DevUI.WinForms
                 show(source.Value);
             return source.Sign(new LogSigniature(this, nameof(BindCombobox))).Subscribe(show);
         }
+
+        private readonly UniqueDisposable listBinding = new();
+        private IBindingProvider? listSource;
+
+        /// <summary>
+        /// Shows the provider's entries by name and follows its selection; the entry the user picks
+        /// is selected on the provider. The list is read again whenever the provider changes.
+        /// </summary>
+        public IDisposable SetBinding(IBindingProvider source)
+        {
+            List<IEntry> items = new();
+            bool updating = false;
+
+            void show() => Invoke(() =>
+            {
+                updating = true;
+                items = source.Binding.ToList();
+                comboBox.Items.Clear();
+                comboBox.Items.AddRange(items.Select(i => (object)i.Name).ToArray());
+                comboBox.SelectedIndex = items.FindIndex(i => i.ID == source.Selected.Value?.ID);
+                updating = false;
+            });
+
+            EventHandler picked = (ss, ee) =>
+            {
+                var index = comboBox.SelectedIndex;
+                if (!updating && index >= 0 && index < items.Count)
+                    source.Select(items[index]);
+            };
+            comboBox.SelectedIndexChanged += picked;
+            show();
+
+            return Disposables.Collect(
+                source.Changed.Subscribe(show),
+                source.Selected.Changed.Subscribe(show),
+                Disposables.Do(() => comboBox.SelectedIndexChanged -= picked));
+        }
+
+        /// <summary>
+        /// Fixed entries: the callback gets each entry the user picks. A later call replaces the
+        /// entries.
+        /// </summary>
+        public void SetBinding(IEnumerable<IEntry> content, Action<IEntry> onSelected)
+        {
+            var source = new BindingProviderSource();
+            source.UpdateSource(content.ToList());
+            listSource = source;
+            listBinding.Value = Disposables.Collect(
+                SetBinding(source),
+                source.Selected.Changed.Subscribe(() => onSelected(source.Selected.Value)));
+        }
+
+        /// <summary>
+        /// Selects the entry among the fixed entries; an entry that is not among them is ignored.
+        /// </summary>
+        public void Select(IEntry entry) => listSource?.Select(entry);
     }
 }

@@ -9,7 +9,7 @@ using DevUI.GUI_Elements;
 
 namespace DevUI.WinForms
 {
-    public interface IComboBox : IControl
+    public interface IComboBox : IControl, IListBinding
     {
         /// <summary>
         /// Fills the combo box from the channel using the display text; disposing the result ends
@@ -18,5 +18,11 @@ namespace DevUI.WinForms
         IDisposable BindCombobox<TValue>(
             IChannel<TValue> source, 
             TextProvider<TValue> displayText) where TValue : IHasID;
+
+        /// <summary>
+        /// Fills the combo box from the list stream; the picked item is set on the selection bus
+        /// and the bus's item is picked in the box.
+        /// </summary>
+        IDisposable Bind<TValue>(IObservable<IEnumerable<TValue>> source, TextProvider<TValue> displayText, IBus<TValue> selection) where TValue : IHasID;
     }
 }

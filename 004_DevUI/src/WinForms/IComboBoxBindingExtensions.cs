@@ -81,14 +81,14 @@ namespace DevUI.WinForms
 
             var topSecret = new object();
 
-            var left = _uiSelected.Subscribe(sign.DoLocked(entry =>
+            var left = _uiSelected.Subscribe(sign.DoLocked<Entry<TType>>(entry =>
             {
                 prop.Set(entry.Value);
             }), "Bind");
 
             // When the property is set to a value that matches no entry, the combo box keeps its
             // current selection.
-            var right = prop.Subscribe(sign.DoLocked(v =>
+            var right = prop.Subscribe(sign.DoLocked<TType>(v =>
             {
                 // Matching uses Equals on the value, so with duplicate values the first entry in
                 // item order is selected.
