@@ -97,6 +97,18 @@ public static class ContentProviderDelegateExtensions
         ? onHit(value)
         : "");
 
+    /// <summary>
+    /// For any ID-keyed lookup (such as the transmitters per drop-off): rows whose ID the lookup
+    /// does not hold show onMiss.
+    /// </summary>
+    public static TextProvider<int> Provide<TValue>(
+        this IHasValue<IReadOnlyDictionary<int, TValue>> self,
+        TextProvider<TValue> onHit,
+        string onMiss = "")
+        => new(id => self.Value.TryGetValue(id, out var value)
+        ? onHit(value)
+        : onMiss);
+
     public static TextProvider<int> Provide<TValue>(
         this LookupDelegate<TValue> self,
         TextProvider<TValue> onHit)

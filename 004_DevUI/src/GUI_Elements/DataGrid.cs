@@ -89,7 +89,7 @@ namespace DevUI.GUI_Elements {
   /// Wraps a grid view: row pushes, filters and refreshes go straight to the grid with logging,
   /// while insert, update and delete are only announced on ChangeRow for subscribers to carry out.
   /// </summary>
-  public class DataGridBinding : IDisposable, IClickHandler, ITableSelection, ILog {
+  public class DataGridBinding : IDisposable, IClickHandler, ITableSelection, ILog, IMayHaveName {
     private readonly IGridView grid;
     private IGridBinding? binding;
     private Selection pushed = new();
@@ -169,7 +169,4 @@ namespace DevUI.GUI_Elements {
     public void Dispose() => currentBinding.Dispose();
   }
 
-  public static class DataGridDefinitionExtensions {
-    public static GridColumnDefinition AddColumn(this DataGridDefinition self, string name, int Width, TextProvider<int> contentProvider) => self.AddColumn(name, contentProvider).SetWidth(Width);
-  }
 }
