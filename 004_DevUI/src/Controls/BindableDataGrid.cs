@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using NorleRo.Linq;
 using System.Collections.Generic;
 using NorleRo.Attributes;
-using static LanmeDex.Tables.TableCollection;
 using NorleRo.Threading;
 using DallaDex;
 using System.ComponentModel;

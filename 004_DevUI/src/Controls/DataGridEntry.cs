@@ -6,8 +6,6 @@ using NorleRo.Attributes;
 using NorleRo.Classes;
 using NorleRo.Linq;
 using NorleRo.Types;
-using Table = LanmeDex.Tables.TableCollection.Table;
-using TableRow = LanmeDex.Tables.TableCollection.TableRow;
 
 namespace DevUI.Controls
 {

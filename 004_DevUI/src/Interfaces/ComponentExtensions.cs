@@ -57,7 +57,7 @@ public class ComponentDeviceDisplay : DisposableObject
     private void analyze(IComponent component)
     {
         if (component is IConfigDisplay) telemetry.Add(component);
-        if (component is IDataContentDisplay) dataContent.Add(component);
+        if (component is IDataAmountDisplay) dataContent.Add(component);
 
         foreach (var subcomponent in component.SubComponents)
         {

@@ -41,5 +41,9 @@ namespace DevUI.WinForms
         public static ILabel AsLabel(this Control self) => new LabelBehaviour(self);
         public static ITextBox AsInterface(this TextBox self) => new TextBoxBehaviour(self);
         public static ILabel AsInterface(this Label self) => new LabelBehaviour(self);
+        /// <summary>
+        /// The grid is its own binding surface.
+        /// </summary>
+        public static GUI_Elements.IBindableDataGrid AsInterface(this BindableDataGrid self) => self;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using IxdaVel.Types;
 using LanmeDex;
 using LanmeDex.Data;
+using LanmeDex.DeviceConfiguration;
 using NorleRo.Interfaces;
 
 namespace DevUI.UserControls.ReadData

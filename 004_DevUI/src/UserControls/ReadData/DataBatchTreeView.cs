@@ -20,10 +20,10 @@ using NorleRo.Threading;
 namespace DevUI.UserControls.ReadData;
 
 public class DataBatchTreeView : BaseView, IBatchTreeView {
-	private readonly LockingLookup<Page> pagesLookup = [];
+	private readonly LockingLookup<Page> pagesLookup = new();
 
-	protected Changeable<IPage> request = [];
-	private UniqueDisposable currentTracker = [];
+	protected Changeable<IPage> request = new(null);
+	private UniqueDisposable currentTracker = new();
 	private delegate IDisposable trackerUpdate(IDataContent info);
 	private trackerUpdate updateTracker = _ => Disposables.DoNothing;
 	private BatchPivotSuggestion pivots;
@@ -39,6 +39,24 @@ public class DataBatchTreeView : BaseView, IBatchTreeView {
 	protected bool IsSelected(IPage page)=> request.Value.Contains(page);
 	protected CacheHitPredicate<IPage> IsCached { get; set; } = _ => false;
 	public bool SuggestPivot { get; init; }
+
+	/// <summary>
+	/// The batch text builds the page tree of the displayed content; each new tree fills the page
+	/// lookup, sets which nodes start expanded and is pushed to the tree view.
+	/// </summary>
+	public DataBatchTreeView(IBatchTreePanel panel) {
+		Fonts = new();
+		pivots = new();
+		updateTracker = trackPivotInput(panel.BatchInput, out var pageContent);
+		createTreeBinding(panel.BatchTree, out var push).DisposeWith(this);
+		_refreshTree = panel.BatchTree.RefreshTree;
+		pageContent.Subscribe(tree => {
+			pagesLookup.UpdateSource(tree.Select(node => (node.ID, node.Value)));
+			setExpandCollapse(tree);
+			push(tree);
+		}, false).DisposeWith(this);
+		currentTracker.DisposeWith(this);
+	}
 
 	private trackerUpdate trackPivotInput(ITextBox batchInput, out ICanChange<Tree<Page>> pageContent) {
 		PageTreeAlgorithm algorithm = new();

@@ -37,7 +37,8 @@ namespace DevUI.UserControls.ReadData
             }
         }
         public DataViewBase(DRANOVEXDeviceData dataType)
-            : this(dataType, new Changable<ReadDataResult_Old>())
+            // No request source: the view takes no reads until a subclass pushes itself.
+            : this(dataType, new TypeEmitter<ReadDataResult_Old>(Observable.Empty<ReadDataResult_Old>(), null))
         { }
         public DataViewBase(DRANOVEXDeviceData dataType, NorleRo.Reactive.ICanChange<ReadDataResult_Old> request)
         {
