@@ -48,7 +48,7 @@ public class DropOffFireSettingsView : BaseView
 
         InfoLabel.Caption = "";
         // "none" is not offered in the selector. It is handled further down only as a fallback.
-        var allModes = EnumHelpers.Enums.GetValues<DropOffUserSettings.mode>().Where(mode => mode != DropOffUserSettings.mode.Off).ToArray();
+        var allModes = NorleRo.EnumHelpers.Enums.GetValues<DropOffUserSettings.mode>().Where(mode => mode != DropOffUserSettings.mode.Off).ToArray();
         var modeSelector = this.settings.FireMode.CreateBinding(out var modeSelection, out var modeSelect, allModes);
         // Reads and writes go through the selector binding, so setting currentMode also updates
         // the mode control.
@@ -377,7 +377,7 @@ public class DropOffFireSettingsView : BaseView
             var(isChanged, newSettings) = readAndCompareSettings();
 
             if(isChanged)
-                userEdited.AddOrUpdate(dropOff, newSettings);
+                userEdited.AddOrReplace(dropOff, newSettings);
         });
     }
 

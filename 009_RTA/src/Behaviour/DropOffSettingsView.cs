@@ -1,6 +1,7 @@
 using DevUI.UserControls;
 using DevUI.WinForms;
 using RTA.Handles;
+using RTA.Panels;
 using static RTA.Panels.SharedPanels;
 using System;
 using DallaDex.Configuration.Devices;

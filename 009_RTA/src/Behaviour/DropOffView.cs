@@ -1,3 +1,4 @@
+using DevUI.WinForms;
 using DevUI.UserControls;
 using RTA.Handles;
 using RTA.Panels;

@@ -10,9 +10,10 @@ using LanmeDex;
 using NorleRo.Reactive;
 using DevUI.Formating;
 using DevUI.Classes;
-using NorleRo.Structures;
+using NorleRo.Classes;
 using NorleRo.Extensions;
 using NorleRo.CleanUp;
+using NorleRo.Types;
 
 namespace RTA.Behaviour {
 
@@ -333,7 +334,7 @@ namespace RTA.Behaviour {
       return (binding, column);
     }
 
-    class _entry : Entry {
+    class _entry : DeviceConfigEntry {
 
       public static IDGenerator idGen = new();
 

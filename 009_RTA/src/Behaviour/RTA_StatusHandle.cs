@@ -73,7 +73,7 @@ namespace RTA.Behaviour
         /// the drop-off files change.
         /// </summary>
         private IObservable<RTA_Status> countStatus(Handles.IAppHandle handle) => handle.TransmitterBus.Binding.Sign((this, "Status"))
-                                                                                            .Merge(handle.Keyfiles.Keyfiles.Sign((this, "Status")))
+                                                                                            .CombineLatest(handle.Keyfiles.Keyfiles.Sign((this, "Status")))
                                                                                             .Select(pair => new RTA_Status(pair.Item1.Count, pair.Item2.Count));
 
         private RTA_StatusHandle createHandle(AppContext context, TransmitterTaskMission addKeyFiles, TransmitterTaskMission removeDropOffs)

@@ -13,7 +13,7 @@ internal class StylizedParameterTree : ParameterReadTreeHandle
     /// </summary>
     public StylizedParameterTree(ITreeView treeBinding, out Action<ParameterList> DisplayParameterList, bool showDescription = true) : base(treeBinding, out DisplayParameterList, showDescription)
     {
-        nodeFonts = new TreeFontStyling
+        NodeFonts = new TreeFontStyling
         {
             ParentNodeFont = FontCreator.Sized(AppLayout.TitleFont, 9).Colored(AppColors.SynenexBlueDark),
         };

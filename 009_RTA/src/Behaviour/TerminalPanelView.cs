@@ -5,6 +5,8 @@ using LanmeDex.Types;
 using NorleRo.Classes;
 using NorleRo.Formatters;
 using NorleRo.Logging;
+using NorleRo.Reactive;
+using NorleRo.CleanUp;
 namespace RTA.Behaviour
 {
 	using System;

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using DevUI.Classes;
 using DevUI.Formating;
 using DevUI.GUI_ControlTypes;
+using ContextMenu = DevUI.GUI_ControlTypes.ContextMenu;
 using DevUI.GUI_Elements;
 using DevUI.UserControls;
 using DevUI.WinForms;
