@@ -77,7 +77,7 @@ public class DropOffFireSettingsView : BaseView
                     _ => this.settings.DisplayState.ShowRelative
                 };
                 toPanel();
-            }, replayLastValue: true);
+            }, callOnCreation: true);
 
         var inPutMonitor = Disposables.Collect(
             (this.settings.OnRelative.Hours, this.settings.OnRelative.Weeks, this.settings.OnRelative.Days).OnChanged(
@@ -103,7 +103,7 @@ public class DropOffFireSettingsView : BaseView
                     InfoLabel.Caption = "";
                 }
 
-            }, replayLastValue: true)
+            }, callOnCreation: true)
         );
 
         // All subscriptions end when the view is disposed.

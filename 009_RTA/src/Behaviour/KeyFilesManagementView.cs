@@ -147,7 +147,7 @@ public class KeyFilesManagementView : BaseView
 		var updateFolders =
 	        files.KeyFileFolders.Sign(this, "Updating Folders")
 	             .Subscribe(Timers.ThrottledCall(TimeSpan.FromMilliseconds(100),
-	                                       folders =>
+	                                       (IReadOnlyList<KeyFileFolder> folders) =>
 	                                       {
 	                                           // The throttled value is ignored in favour of the
 	                                           // current folder list, so the push reflects the
@@ -162,7 +162,7 @@ public class KeyFilesManagementView : BaseView
         var updateFiles =
 	        files.Keyfiles.Sign(this, "Updating Files")
 	             .Subscribe(Timers.ThrottledCall(TimeSpan.FromMilliseconds(100),
-	                                       files =>
+	                                       (IReadOnlyList<KeyFile> files) =>
 	                                       {
 	                                           Lookup.Files.UpdateSource(files);
 
