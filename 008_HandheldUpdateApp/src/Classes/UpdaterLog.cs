@@ -21,6 +21,7 @@ using NorleRo;
 using NorleRo.Extensions;
 using LanmeDex;
 using DallaDex.Processing;
+using Trace = DallaDex.Trace;
 
 
 namespace HandheldUpdateApp.Classes

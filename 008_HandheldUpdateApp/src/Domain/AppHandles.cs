@@ -15,6 +15,7 @@ using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Reactive;
 using LanmeDex;
+using TerminalDevice = HandheldUpdateApp.Classes.TerminalDevice;
 using static System.Net.Mime.MediaTypeNames;
 
 #pragma warning disable

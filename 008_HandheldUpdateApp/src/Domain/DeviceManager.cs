@@ -11,6 +11,7 @@ using DallaDex.Communication;
 using DallaDex.Configuration.DeviceLists;
 using IxdaVel.Communication;
 using LanmeDex;
+using TerminalDevice = HandheldUpdateApp.Classes.TerminalDevice;
 using LanmeDex.Parameters;
 using NorleRo;
 using NorleRo.CleanUp;

@@ -5,6 +5,7 @@ using HandheldUpdateApp.UI;
 using Microsoft.AspNetCore.Components;
 using DallaDex.DataAccess;
 using LanmeDex;
+using TerminalDevice = HandheldUpdateApp.Classes.TerminalDevice;
 using NorleRo.Classes;
 using NorleRo.Generics;
 using NorleRo.Reactive;

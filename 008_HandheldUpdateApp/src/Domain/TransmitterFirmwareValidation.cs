@@ -1,6 +1,7 @@
 using HandheldUpdateApp.Classes;
 using IxdaVel;
 using LanmeDex;
+using TerminalDevice = HandheldUpdateApp.Classes.TerminalDevice;
 using LanmeDex.FirmwareFiles;
 using NorleRo.Classes;
 using NorleRo.Extensions;

@@ -105,7 +105,7 @@ internal class FirmwareUpdateModule : TerminalUpdaterModule, Updater
 				if ( State.Activity is null ) return;
 
 				device.State.HasUpdated = false;
-				State.Activity.Error = error.Value.Friendly();
+				State.Activity.Error = AppExceptions.Friendly(error.Value);
 				// Disposing on error ends the stream, so the final await returns the failure.
 				updater.Dispose();
 			}

@@ -3,6 +3,7 @@ using HandheldUpdateApp.Domain;
 using static HandheldUpdateApp.UI.TerminalUpdater;
 using DallaDex.DataAccess;
 using LanmeDex;
+using TerminalDevice = HandheldUpdateApp.Classes.TerminalDevice;
 using NorleRo;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
