@@ -38,7 +38,7 @@ internal sealed class BackupStorage : IBackupStorage
 		var root = StorageRoot;
 		// The name is stamped at creation and create is false, so no folder exists until the first
 		// collar is written.
-		return root.Subfolder($"TerminalBackup_{device.DeviceID}_{DateTime.Now.ToDRANOVEXFileTime()}", create: false);
+		return root.Subfolder($"TerminalBackup_{device.DeviceID}_{DateTime.Now.ToDRANOVEXFileTime()}", ensureCreated: false);
 	}
 
 

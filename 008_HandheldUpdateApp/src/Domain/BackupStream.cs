@@ -18,10 +18,23 @@ public class BackupStream
     Binding state
 ) : CancelTokenSource, IBackupStream
 {
+    /// <summary>
+    /// The backup and restore runs hand in only the binding; its NotifyChanged redraws the view.
+    /// </summary>
+    public BackupStream(Binding state) : this(state.NotifyChanged, state) { }
+
     private DeviceActivity worker => state.Activity;
     public Signal Ongoing { get; private set; }
 
-    public ProgressSink Progress { get; }
+    /// <summary>
+    /// The overall steps of the run go to the activity's Current and Total.
+    /// </summary>
+    public ProgressSink Progress { get; } = new ProgressSink(pr =>
+    {
+        state.Activity.Current = pr.Current;
+        state.Activity.Total = pr.End;
+        changed();
+    });
 
     public void Notify(string message)
     {
