@@ -49,11 +49,11 @@ internal sealed class BackupRepository : BackupRepository.IResult
 
 		foreach (var file in root.IterateFilesRecursivlyWithExtension(".TerminalBackup"))
 		{
-			// Files already indexed by name are skipped, but because only new entries go into the
-			// local list, those skipped ones drop out after the swap.
+			// Files already indexed by name keep their entry and are not read again.
 			bool contains = this.backups.TryGetName(file.FileName(false), out var exists);
 			if (contains)
 			{
+				backups.Add(exists);
 				continue;
 			}
 
