@@ -46,10 +46,20 @@ namespace HandheldUpdateApp.Modules {
 		/// </summary>
 		public static TaskAwaiter<Failable> GetAwaiter( this IDeviceStream self ) {
 			var result = new TaskCompletionSource<Failable>( TaskCreationOptions.RunContinuationsAsynchronously );
+			// A stream's handlers added after it completed do not run, so a finished stream answers
+			// at once.
+			if( self.HasCompleted ) {
+				result.TrySetResult( self.Success ? true : failure( self ) );
+				return result.Task.GetAwaiter();
+			}
 			self.OnSuccess( () => result.TrySetResult( true ) );
-			self.OnFailure( ( IOptional<Exception> error ) =>
-				result.TrySetResult( error.HasValue ? error.Value : new Exception( $"{self.Context} failed" ) ) );
+			self.OnFailure( () => result.TrySetResult( failure( self ) ) );
 			return result.Task.GetAwaiter();
 		}
+
+		static Exception failure( IDeviceStream self )
+			=> self is IMayFail failing && failing.Failure.HasValue
+				? failing.Failure.Value
+				: new Exception( $"{self.Context} failed" );
 	}
 }
