@@ -30,5 +30,10 @@ namespace DallaDex.Configuration.Devices
         public Optional<DeviceTime>                         SystemTime { get; } = new Optional<DeviceTime>();
         public Optional<ParameterList>                      Telemetry { get; } = new Optional<ParameterList>();
 
+        /// <summary>
+        /// The drop-off is reached through the given control device's comm link from now on.
+        /// </summary>
+        public void SetProxy(ControlDevice proxy) => CommIdentifier = proxy.GetProxyIdentifier(this).CommIdentifier;
+
     }
 }
