@@ -76,10 +76,12 @@ namespace IxdaVel.Types
         /// 0xFFFF is the largest 16-bit ID; marked SolutionOnly.
         /// </summary>
         /// <summary>
-        /// Types the application names and no firmware packet ID is known for: text data, the
+        /// Types the application names and no firmware packet ID is known for: the device-info page, text data, the
         /// camera's functionality-test result pages, and the event and stimulation logs that a
         /// backup skips; they take solution-only values.
         /// </summary>
+        [SolutionOnly]
+        DEVICE = 0xFFF1,
         [SolutionOnly]
         StimLog = 0xFFF2,
         [SolutionOnly]

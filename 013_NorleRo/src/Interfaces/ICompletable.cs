@@ -187,6 +187,20 @@ public static class CompletableExtensions
         return new Exception("Completed without a value");
     }
 
+    /// <summary>
+    /// A task that ends with the result's value once it has completed; one that has completed
+    /// already answers at once.
+    /// </summary>
+    public static Task<TValue> AwaitResult<TValue>(this ICompletableResult<TValue> self)
+    {
+        var done = new TaskCompletionSource<TValue>(TaskCreationOptions.RunContinuationsAsynchronously);
+        var subscription = self.Completed.Subscribe(() => done.TrySetResult(self.Value));
+        if (self.HasCompleted)
+            done.TrySetResult(self.Value);
+        done.Task.ContinueWith(_ => subscription.Dispose());
+        return done.Task;
+    }
+
     public static void SetFailed(this Completable self, IOptional<Exception> failure)
     {
         // An empty optional still completes as a failure, just with no exception recorded.

@@ -11,6 +11,11 @@ public class Entry : IEntry {
     public required int ID { get; init; }
 }
 
+/// <summary>
+/// A value paired with the ID it is known by.
+/// </summary>
+public record IDValue<TValue>(int ID, TValue Value) : IHasID, IHasValue<TValue>;
+
 public record IDRecord : IHasID {
     public int ID { get; set; }
     /// <summary>

@@ -22,4 +22,18 @@ namespace NorleRo.Reactive
 
         private static readonly object empty = new();
     }
+
+    public static class ThrottledSignalExtensions
+    {
+        /// <summary>
+        /// A signal that passes the source's signals on at most once per span; the subscription
+        /// to the source is handed out so the caller can end it.
+        /// </summary>
+        public static ISignal Throttle(this ISignal self, TimeSpan span, ref IDisposable subscription)
+        {
+            var throttled = new ThrottledSignal(span);
+            subscription = self.Subscribe(throttled.Notify);
+            return throttled;
+        }
+    }
 }

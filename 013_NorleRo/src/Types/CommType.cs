@@ -89,4 +89,22 @@ public enum CommType
     /// </summary>
     [CommSourceAttribute.Helper]
     File,
+
+    /// <summary>
+    /// Devices reached only through a control device.
+    /// </summary>
+    [CommSourceAttribute.Remote]
+    WifiDevice,
+
+    [CommSourceAttribute.Remote]
+    UsbDevice,
+
+    [CommSourceAttribute.Hardware]
+    WLANStick,
+
+    [CommSourceAttribute.Hardware]
+    RF_Base_Station_Bootloader,
+
+    [CommSourceAttribute.Hardware]
+    CAN,
 }

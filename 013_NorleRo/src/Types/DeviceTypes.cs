@@ -280,6 +280,7 @@ public enum DRANOVEXDeviceType
     RemoteEBox = 0xFF003B,
     HandCollar = 0xFF003C,
     ControlTerminal = 0xFF003D,
+    TerminalCollar = 0xFF003E,
 }
 
 /// <summary>
