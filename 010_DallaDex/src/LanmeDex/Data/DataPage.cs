@@ -79,7 +79,7 @@ namespace LanmeDex.Data
         public DRANOVEXDeviceData(int pageNumber, VASDataType type, IDataDeserializer deserializer, ByteArray data)
             : base(pageNumber, data)
         {
-            AmountPages     = data.Length % 512;
+            AmountPages     = data.Length / 512;
             Deserializer      = deserializer;
             DataType          = type;
         }
