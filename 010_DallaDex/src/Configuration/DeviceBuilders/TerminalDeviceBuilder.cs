@@ -21,7 +21,7 @@ namespace DallaDex.Configuration.DeviceBuilders
 		public static IDeviceIdentifier CreateNewCollar(int deviceID) => new DeviceIdentifier((uint)deviceID, DRANOVEXDeviceType.TerminalCollar, CommType.Terminal);
 
 		public override bool CanBuild(HardwareIdentifier driverID) =>
-			driverID.DeviceType == NorleRo.Types.GeneralDeviceType.TerminalCollar;
+			driverID.DeviceType == DRANOVEXDeviceType.TerminalCollar;
 
 		public IDeviceIdentifier ConvertToIdentifier(ByteArray part) => convertToIdentifier(part);
 
