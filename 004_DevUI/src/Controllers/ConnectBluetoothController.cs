@@ -21,7 +21,7 @@ namespace DevUI.Controllers
         public IBindingProvider<IDeviceIdentifier> DeviceScopeBinding => deviceBindingSource;
 
 
-        public override CommType CommType => CommType.BLUETOOTH;
+        public override CommType CommType => CommType.BLE;
 
         public ConnectBluetoothController(IConnectComm comm) : base(comm, DeviceLists.Select<BLE_Stick>())
         {

@@ -42,7 +42,7 @@ namespace DevUI.Controllers
 
             // Persists the selected scope under "lastScope" as its friendly name. On recovery, the
             // stored name is handed back to the scope bindings.
-            var scopeStore = AppFiles.UserSettings.For(this).Save(
+            var scopeStore = AppFilesOld.UserSettings.For(this).Save(
                  "lastScope",
                  () => scopeController.SelectedScope.Value.FriendlyName(),
                   (recover) => scopeController.SetBindingsTo(recover)

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using DallaDex.Communication;
 using DallaDex.Configuration.DeviceLists;
 using DallaDex.FileIO;
+using LanmeDex;
 using NorleRo;
 using NorleRo.CleanUp;
 using NorleRo.Types;

@@ -1,3 +1,4 @@
+using NorleRo.Reactive;
 using DevUI.WinForms;
 
 using DallaDex.Communication;
@@ -78,7 +79,7 @@ public class ApplyMagnetPanelLogView : ApplyMagnePanelViewBase
                     cleanup,
                     panel.Processing.TrackTasks(tasks),
                     task.Exceptions.Subscribe(err => { }),
-                    task.OnCompleted(a =>
+                    task.Completed.Subscribe(() =>
                     {
                         // Completion disposes the same composite, so the buttons stop reacting
                         // once the task has finished.
@@ -121,11 +122,11 @@ public class ApplyMagnetPanelLogView : ApplyMagnePanelViewBase
         })
         { AutoReset = true };
 
-        cleanup.Add(() =>
+        cleanup.AddDisposable(() =>
         {
             abortTimer = true;
         });
-        cleanup.Add(timer.Stop);
+        cleanup.AddDisposable(timer.Stop);
         return cleanup;
     }
 

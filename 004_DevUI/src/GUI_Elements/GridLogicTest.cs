@@ -40,7 +40,7 @@ namespace DevUI.GUI_Elements {
     class TestGridLogic {
         AccessMatrix<FormatedString> values;
         Dependencies constructors = new Dependencies();
-        Dictionary<int, DataGridColumnHandle> columns = new Dictionary<int, DataGridColumnHandle>();
+        Dictionary<int, GridColumnDefinition> columns = new Dictionary<int, GridColumnDefinition>();
         Subject<Error> errors = new Subject<Error>();
         DataGridBinding binding;
 

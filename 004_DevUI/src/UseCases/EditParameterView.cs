@@ -26,7 +26,7 @@ namespace DevUI.UseCases {
     /// </summary>
     public class EditParameterView : BaseView, IParameterEdit {
         private SelectionEditor displayedSelection = new();
-        private ParameterList preset = new(Readonly: false);
+        private ParameterList preset = new();
         /// <summary>
         /// Keyed by parameter ID; each entry removes the field from the flow panel and disposes its
         /// view, so a parameter ID has at most one live handle.
@@ -52,8 +52,9 @@ namespace DevUI.UseCases {
         /// Register initial and later selected parameters for display in the edit view
         /// </summary>
         public EditParameterView(IEditParameterPanel panel, out IDynamicProperty<Selection> displayed) {
-            displayed = new DynamicProperty<Selection>(() => displayedSelection.Value, displayedSelection.Set);
-            displayedSelection.OnChanged(displayed.Notify, initialize: true);
+            var displayedProperty = new DynamicProperty<Selection>(() => displayedSelection.Value, displayedSelection.Set);
+            displayed = displayedProperty;
+            displayedSelection.OnChanged(displayedProperty.NotifyChanged, callOnCreation: true);
 
             var searchResult = new Selection();
 
@@ -85,7 +86,7 @@ namespace DevUI.UseCases {
 
             // Confirming the search and clicking Add both run the same action, which adds only a
             // single unambiguous match.
-            var disableAdd = CleanUp.Disposables.Collect(
+            var disableAdd = Disposables.Collect(
                 panel.Search.SubscribeConfirmation(action),
                 panel.Add.OnClick(action)
             );

@@ -9,6 +9,7 @@ using NorleRo;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
 using NorleRo.Reactive;
+using static DallaDex.FileSystem.AppFilesOld;
 
 namespace DevUI.UseCases
 {
@@ -47,7 +48,7 @@ namespace DevUI.UseCases
             });
             // Set after both click handlers are wired, and before the subscriptions below are
             // added.
-            editParameter.Value = EditSelection.ParameterSelection;
+            editParameter.Value = EditSelection.EditSelection.ParameterSelection;
 
 
             editParameter.Subscribe(sel =>
@@ -60,7 +61,7 @@ namespace DevUI.UseCases
             editParameter.Subscribe(sel =>
             {
                 // Stores every selection change in EditSelection, so the next view starts from it.
-                EditSelection.EditSelection = EditSelection.Set(sel);
+                EditSelection.EditSelection = EditSelection.EditSelection.Set(sel);
             });
 
             this.DisposeWith(Disposables.Collect(_editView, parameterConfig));

@@ -52,7 +52,7 @@ public class DownloadTaskPanelView : BaseView, IDownloadTaskPanelView {
         // event.
         if (taskPanel.CurrentState != DownloadTaskState.Progress) showProgress();
         taskPanel.ProgressLabel.Caption = $"Downloading {type} data ({progress.CurrentPosition}/{progress.TotalPosition})";
-        taskPanel.ProgressBar.SetPosition(progress.CurrentPosition, progress.TotalPosition);
+        taskPanel.Progress.SetPosition(progress.CurrentPosition, progress.TotalPosition);
     }
 
     private void showProgress() {

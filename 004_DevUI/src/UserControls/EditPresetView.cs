@@ -14,6 +14,7 @@ using LanmeDex.Data;
 using LanmeDex.Parameters;
 using LanmeDex.Types;
 using NorleRo.CleanUp;
+using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Reactive;
@@ -32,7 +33,7 @@ namespace DevUI.UserControls
             recentTelemetry = panel.RecentTelemetry;
             recentTelemetry.IsVisible = false;
 
-            var parameterView = new ParameterWriteTreeHandle(panel.PresetTree, editingEnabled: true)
+            var parameterView = new ParameterWriteTreeHandle(panel.PresetTree, enableCheckboxes: true)
             {
                 IgnoredParameters = ParameterSelection.From(new Parameter[]
                 {
@@ -94,7 +95,7 @@ namespace DevUI.UserControls
                 }.Collect();
 
 
-            Action<Entry<ParameterPreset>> loadSaved =
+            Action<IEntry<ParameterPreset>> loadSaved =
                 saved =>
                 {
                     // The flag must be raised before assigning the value, because the assignment
@@ -227,7 +228,7 @@ namespace DevUI.UserControls
                 panel.DisplayInfo.Caption = content;
             }, nameof(initPresetDisplay));
 
-            SelectedPreset = new DynamicProperty<ParameterPreset>(() => backingField, setter);
+            SelectedPreset = new DynamicProperty<ParameterPreset>(() => backingField, new Setter<ParameterPreset>(setter));
 
             return new[]
             {
@@ -326,7 +327,7 @@ namespace DevUI.UserControls
                 {
                     panel.File.Name.ControlInput.Subscribe(c =>
                     {
-                        if (c == InputAction.ButtonPress)
+                        if (c == InputAction.Confirm)
                             saveCurrent();
                     }),
                     panel.File.Save.OnClick(saveCurrent),

@@ -105,8 +105,8 @@ namespace DevUI.Bindings.TreeBindings
 			{
 				// A parameter missing from either dictionary shows as an empty cell in that
 				// column.
-				var factory = tel.FactoryParameter.AsDictionary();
-				var user = tel.UserParamter.AsDictionary();
+				var factory = tel.FactoryParameter.Lookup.ToDictionary();
+				var user = tel.UserParamter.Lookup.ToDictionary();
 				_getUserValue = id => user.Return(id.ID, p => p.Value.Text, "");
 				_getFactoryValue = id => factory.Return(id.ID, p => p.Value.Text, "");
 				// The lookup is filled from the factory set only, so the ID and description
@@ -130,7 +130,7 @@ namespace DevUI.Bindings.TreeBindings
 			update = _update;
             // Replaces the unthrottled assignment above; updates arriving within 50 ms of each
             // other are coalesced.
-            update = _update.ThrottledCall(TimeSpan.FromMilliseconds(50));
+            update = Timers.ThrottledCall(TimeSpan.FromMilliseconds(50), _update);
 
 			return binding;
 		}

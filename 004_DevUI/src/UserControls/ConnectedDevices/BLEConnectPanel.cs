@@ -38,8 +38,8 @@ namespace DevUI.UserControls.ConnectedDevices
             // error caption shown.
             controller.CurrentControlDevice.Subscribe(maybeStick =>
             {
-                if (maybeStick.HasValue) adjustFunctionality(true, "Device".ResetFormat());
-                else adjustFunctionality(false, "No Bluetooth Stick detected".Error());
+                if (maybeStick.HasValue) adjustFunctionality(true, FormatedString.Set("Device").ResetFormat());
+                else adjustFunctionality(false, FormatedString.Set("No Bluetooth Stick detected").Error());
             }).DisposeWith(this);
             // Binding and subscriptions are disposed with the view, so the panel stops updating
             // after the view closes.

@@ -8,6 +8,7 @@ using DallaDex.FileSystem;
 using DallaDex.Communication;
 using DallaDex.Communication.Data;
 using NorleRo.Logging;
+using NorleRo.Processing;
 
 namespace DevUI.UserControls.DataDownload
 {
@@ -17,6 +18,10 @@ namespace DevUI.UserControls.DataDownload
     public interface IDownloadManager : IScope, ICompletable, IHasResult
     {
         VASDataType Type { get; }
+        /// <summary>
+        /// Emits the download's progress after each received part.
+        /// </summary>
+        IEmitter<IProgress> Progress { get; }
         /// <summary>
         /// When true, a failed download is retried.
         /// </summary>
