@@ -1,3 +1,4 @@
+using DallaDex.FileSystem;
 using DevUI.Bindings;
 using DevUI.Extensions;
 using System;

@@ -5,6 +5,8 @@ using DevUI.InvocationService.DisplayInterfaces;
 using DevUI.UserControls;
 using DevUI.WinForms;
 using LanmeDex.Data;
+using NorleRo.CleanUp;
+using static DallaDex.TextGenerators.DataText.Raw;
 using NorleRo.Reactive;
 
 namespace DevUI.DataDisplay
@@ -42,7 +44,7 @@ namespace DevUI.DataDisplay
                 panel.Output.Caption = invokeDataText();
             });
 
-            AddDisposables(cb, update, refresh);
+            this.AddDisposables(cb, update, refresh);
         }
 
 
@@ -74,6 +76,16 @@ namespace DevUI.DataDisplay
 
         partial class interpreters
         {
+            /// <summary>
+            /// The text generator of the chosen visualisation.
+            /// </summary>
+            public textGenerator Map(visualisation choice) => choice switch
+            {
+                visualisation.entry => alignment.GenerateText,
+                visualisation.samples => samples.GenerateText,
+                _ => rawPage.GenerateText,
+            };
+
             /// <summary>
             /// Headers are switched off in every interpreter so only the data body is shown.
             /// </summary>

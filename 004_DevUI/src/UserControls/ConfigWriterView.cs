@@ -96,7 +96,7 @@ public partial class ConfigWriterView : BaseView, IMayLog
                 }
 
                 // A new board with TempDeviceType still UNKNOWN is not written.
-                if (id.DeviceType == DRANOVEXDeviceType.UNKNOWN) return;
+                if (id.DeviceType == DRANOVEXDeviceType.UNDEFINED) return;
 
                 var p = configValidation.Value;
                 // Validation is read again at click time; a failed result aborts without logging.
@@ -109,9 +109,9 @@ public partial class ConfigWriterView : BaseView, IMayLog
                 // The entered production number, device ID and date overwrite whatever the preset
                 // holds for those parameters.
                 config.AddOrUpdate(
-                    SYSTEM._01_Production_Number.AddParameterValue(p.ProductionNumber),
-                    SYSTEM._04_Device_ID.AddParameterValue(p.DeviceID),
-                    SYSTEM._02_Production_Date.AddParameterValue(p.ProductionDate));
+                    ParameterTable.SYSTEM._01_Production_Number.AddParameterValue(p.ProductionNumber),
+                    ParameterTable.SYSTEM._04_Device_ID.AddParameterValue(p.DeviceID),
+                    ParameterTable.SYSTEM._02_Production_Date.AddParameterValue(p.ProductionDate));
                 var args = new ConfigurationWriteArgs((uint)p.DeviceID, id, config)
                     {
                         SetDeviceTime = panel.Edit.SetDeviceTime.IsChecked

@@ -51,7 +51,7 @@ namespace DevUI.UserControls
             var factoryTree = new ParameterWriteTreeHandle(panel.Trees.Factory, NO_CHECKBOXES); 
 			ParameterWriteTreeHandle userTree = new(panel.Trees.User, NO_CHECKBOXES)
 			{ 
-				IgnoredParameters = [LanmeDex.Parameters.ParameterTable.SYSTEM._05_Device_Time] 
+				IgnoredParameters = [LanmeDex.Parameters.ParameterTable.SYSTEM._05_Device_Time.ID] 
 			};
 			var telemetry = new TelemetryReadTreeHandle(panel.Trees.Telemetery);
 
@@ -118,11 +118,11 @@ namespace DevUI.UserControls
 				var device = displayedTelemetry.Value.Owner;
 
 				// Factory writes reuse the tree's list as is; user writes are copied into a list
-				// built with unique set. Any other context sends an empty list.
+				// built as a user parameter list. Any other context sends an empty list.
 				var cmd = selectedContext.Value switch
 				{
 					context.Factory => factoryTree.WriteList.Value!.WriteList,
-					context.User => new ParameterList(unique: true) { ([.. userTree.WriteList.Value!.WriteList]) },
+					context.User => new ParameterList(isUserParameter: true) { ([.. userTree.WriteList.Value!.WriteList]) },
 					_ => new ParameterList(false)
 				};
 

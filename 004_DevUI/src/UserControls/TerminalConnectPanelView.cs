@@ -48,7 +48,7 @@ class TerminalConnectPanelView : BaseView {
     private ICompletable
         showDeviceList(TerminalConnectController
         controller) {
-        return Completable.IsCompleted;
+        return ICompletable.SUCCESS;
     }
 
     private void adjustFunctionality(bool canOperate) { 

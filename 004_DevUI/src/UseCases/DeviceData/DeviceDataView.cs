@@ -32,8 +32,8 @@ namespace DevUI.UseCases.DeviceData
                 // Any connection type other than RF gets the USB tree.
                 return CommType switch
                 {
-                    NorleRo.Types.CommType.UsbComm => new BatchTreeView_USB(tree),
-                    NorleRo.Types.CommType.RFComm => new BatchTreeView_RF(tree),
+                    NorleRo.Types.CommType.USB => new BatchTreeView_USB(tree),
+                    NorleRo.Types.CommType.UHF => new BatchTreeView_RF(tree),
                     _ => new BatchTreeView_USB(tree)
                 };
             }
@@ -102,7 +102,7 @@ namespace DevUI.UseCases.DeviceData
                 }
                 currentBatchTree.DisplayContent(type, predicate);
             });
-            AddDisposables(requestSubscription, pageContentSubscription, AddComponent(raw), AddComponent(serialized));
+            this.AddDisposables(requestSubscription, pageContentSubscription, AddComponent(raw), AddComponent(serialized));
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace DevUI.UseCases.DeviceData
             /// </summary>
             public Changeable<(DRANOVEXDevice, IDataContent)> PageDisplay { get; } = new((DRANOVEXDevice.UNDEFINED, IDataContent.Empty));
             public VASDataType DataType => PageDisplay.Value.Item2.DataType;
-            public Changeable<IPage> Requests { get; } = new(Page.Create(0));
+            public Changeable<IPage> Requests { get; } = new(IPage.Create(0));
         }
     }
 }
