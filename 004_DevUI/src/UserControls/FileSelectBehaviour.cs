@@ -6,7 +6,6 @@ using NorleRo.CleanUp;
 using NorleRo.FileSystem;
 using NorleRo.Reactive;
 using NorleRo.Threading;
-using static NorleRo.Threading.AwaitableExtensions;
 
 namespace DevUI.UserControls;
 

@@ -2,6 +2,7 @@ using DevUI.UserControls.Data;
 using System;
 using System.Threading.Tasks;
 using DallaDex.Communication;
+using DallaDex;
 using DallaDex.Processing;
 using DallaDex.Data;
 using NorleRo.Classes;

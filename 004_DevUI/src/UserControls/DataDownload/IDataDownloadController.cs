@@ -1,5 +1,6 @@
 using LanmeDex;
 using System.Threading.Tasks;
+using DallaDex;
 using DallaDex.Processing;
 using DevUI.UserControls.Data;
 using NorleRo.Classes;
