@@ -8,6 +8,7 @@ using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using LanmeDex;
+using DallaDex;
 
 namespace DevUI.UserControls.DataDownload
 {
@@ -29,6 +30,18 @@ namespace DevUI.UserControls.DataDownload
         }
 
         public ValidationOld<string> EvaluatePath(IEntry entry, string variablePath) => null;
+        public Failable<IDownloadManager> RequestDownloadManager(IEntry entry, string path, bool validate = false)
+        {
+            if (!DeviceDataBinding.TryGetID(entry, out IEntry<DRANOVEXDevice> deviceEntry)) return new ArgumentNullException("Data type not recognized.");
+            if (validate)
+            {
+                Failable check = Task.Run(() => Validate(entry, path)).GetAwaiter().GetResult();
+                if (!check.Success) return check.Exception!;
+            }
+            if (sink is null) return new InvalidOperationException("No file sink to download into.");
+            ICollector<ByteArray> collector = sink.Connect(path, out _);
+            return new Failable<IDownloadManager>(new DataDownloadManager(comm, Device, DRANOVEXDeviceData.Empty, collector));
+        }
         public async Task<Failable> Validate(IEntry entry, string path)
         {
             // An entry that does not resolve to a device entry fails here, before any device

@@ -43,6 +43,8 @@ namespace DevUI.UserControls.DataDownload
 
         public VASDataType Type => default;
         public bool HasCompleted => false;
+        public bool Success => IsCompleted;
+        public CompletableHandler Handler { get; } = new();
 
         public DataDownloadManager(IDataComm comm, DRANOVEXDevice device, DRANOVEXDeviceData data, ICollector<ByteArray> collector)
         {

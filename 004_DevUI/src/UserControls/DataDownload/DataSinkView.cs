@@ -4,8 +4,7 @@ using DallaDex;
 using DallaDex.Processing;
 using NorleRo.Reactive;
 using System;
-using static DallaDex.Paths_N_Naming.PathEvaluation_Old;
-using static DallaDex.Processing.ValidationOld;
+using static DallaDex.ValidationOld;
 
 namespace DevUI.UserControls.DataDownload
 {

@@ -1,4 +1,5 @@
 using LanmeDex;
+using DallaDex;
 using System.Threading.Tasks;
 using DallaDex.Processing;
 using DevUI.UserControls.Data;
