@@ -1,4 +1,5 @@
 using LanmeDex;
+using DallaDex;
 using System.Threading.Tasks;
 using DallaDex;
 using DallaDex.Processing;
