@@ -24,6 +24,34 @@ public static class FontFormatExtensions
     }
 
     /// <summary>
+    /// Changes self in place, as Colored does; with no font set the style is not applied.
+    /// </summary>
+    public static FormatedString Styled(this FormatedString self, FontStyle style)
+    {
+        self.Formating = self.Formating.Styled(style);
+        return self;
+    }
+
+    /// <summary>
+    /// Changes self in place, as Colored does; with no font set the size is not applied.
+    /// </summary>
+    public static FormatedString Sized(this FormatedString self, double size)
+    {
+        self.Formating = self.Formating.Sized(size);
+        return self;
+    }
+
+    /// <summary>
+    /// With no font set, a size cannot be applied, so the format comes back unchanged.
+    /// </summary>
+    public static FontFormat Sized(this FontFormat self, double size)
+    {
+        if (!self.Font.HasValue)
+            return self;
+        return self with { Font = IOptional.Set<Font?>(self.Font.Value!.Sized(size)) };
+    }
+
+    /// <summary>
     /// With no font set, style cannot be applied, so the format comes back unchanged.
     /// </summary>
     public static FontFormat Styled(this FontFormat self, FontStyle style)

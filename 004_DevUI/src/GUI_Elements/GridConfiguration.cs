@@ -1,6 +1,7 @@
 using System.Drawing;
 using DevUI.Formating;
 using NorleRo.Generics;
+using NorleRo.Classes;
 using NorleRo.Interfaces;
 
 namespace DevUI.GUI_Elements;
@@ -204,6 +205,14 @@ public static class GridColumnStylingExtensions
         self.Styling = self.Styling with { Fill = true, Width = null };
         return self;
     }
+
+    /// <summary>
+    /// Sets the tooltips for this column from a getter; a row the getter answers false for gets
+    /// no tooltip
+    /// </summary>
+    /// <returns>this</returns>
+    public static GridColumnDefinition SetTooltips(this GridColumnDefinition self, PredicateGetter<int, string> tooltips)
+        => self.SetTooltips(new TooltipProvider(id => tooltips(id) is (true, var text) ? text : ""));
 
     /// <summary>
     /// Sets the tooltips for this column

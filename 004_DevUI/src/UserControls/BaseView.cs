@@ -1,3 +1,4 @@
+using NorleRo.Reactive;
 using NorleRo.Logging;
 using DevUI.Controls;
 using DevUI.Dependencies;
@@ -11,6 +12,12 @@ namespace DevUI.UserControls;
 public class BaseView : Component, ILog
 {
    public bool LoggingEnabled { get; set; }
+   private readonly Signal updated = new();
+   /// <summary>
+   /// Raised when the view's state changed, so listeners read it again.
+   /// </summary>
+   public ISignal Updated => updated;
+   protected void NotifyUpdate() => updated.Notify();
    protected ParentInfo Parent { get; private set; }
    internal void _setParent(ParentInfo info)
        => this.Parent = info;

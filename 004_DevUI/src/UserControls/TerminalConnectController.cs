@@ -64,19 +64,19 @@ public class TerminalConnectController : ConnectController {
             // pointing at a device that is gone.
             if (items.Count() == 0)
                 this.Notify(DeviceIdentifier.UNDEFINED);
-        }, notifyNow: true);
+        }, callOnCreation: true);
         // The newest terminal in the device list becomes the selection, so a freshly attached
         // terminal is picked without user action.
-        terminals.MostRecent.Subscribe(t => {
+        DeviceLists.Recent<TerminalDevice>().Subscribe(t => {
             if (t.HasValue) this.terminals.SetID(t.Value);
-        }, notifyNow: true);
+        }, callOnCreation: true);
 
         // Each selection change reloads both collar bindings, but only when the selection holds a
         // terminal.
         Terminals.Selected.Subscribe(t => {
             maybeTerminal = t.Value;
             maybeTerminal.OnValue(setTerminalBindings);
-        }, notifyNow: true);
+        }, callOnCreation: true);
 
         ConnectedTerminalCollars.Selected.Subscribe(item => {
             // Notify only on a real change of ID, which keeps this subscription and the
@@ -84,15 +84,15 @@ public class TerminalConnectController : ConnectController {
             if (SelectedDevice.Value.ID != item.Value.ID) {
                 this.Notify(item.Value);
             }
-        }, notifyNow: true);
+        }, callOnCreation: true);
     }
 
     private IEnumerable<IEntry<IDeviceIdentifier>>
        terminalCollarsPlusSelf(TerminalDevice terminal) {
         // The terminal is listed first under the caption "Terminal", so it can be selected in the
         // same list as its collars.
-        var items = new List<IEntry<IDeviceIdentifier>>() { terminal.AsEntry("Terminal") };
-        items.AddRange(terminal.RegistratedCollars().AsEntries(t => t.FriendlyName()));
+        var items = new List<IEntry<IDeviceIdentifier>>() { terminal.AsEntry("Terminal").AddValue<IDeviceIdentifier>(terminal) };
+        items.AddRange(terminal.RegistratedCollars().AsEntries<IDeviceIdentifier>(t => t.FriendlyName()));
         return items;
     }
 
