@@ -16,18 +16,18 @@ public class DeviceConnectPanelView : BaseView
 {
 	public DeviceConnectPanelView(IDeviceConnectPanel panel, dependency dependency)
 	{
-        panel.ModeSelect.Bind(out var selectedMode, (CommType.M3000_USB, "USB"), (CommType.BLEScope, "BLE"), (CommType.M3000_RF, "RF"));
+        panel.ModeSelect.Bind(out var selectedMode, (CommType.USB, "USB"), (CommType.BLE, "BLE"), (CommType.UHF, "RF"));
         loadUserSettings(selectedMode);
 
         var panels = new Dictionary<CommType, connectView>()
 		{
-            { CommType.M3000_USB, new usb(panel.USB, dependency) },
-            { CommType.M3000_RF, new rf(panel.RF, dependency) },
-            { CommType.BLEScope, new ble(panel.BLE, dependency) },
+            { CommType.USB, new usb(panel.USB, dependency) },
+            { CommType.UHF, new rf(panel.RF, dependency) },
+            { CommType.BLE, new ble(panel.BLE, dependency) },
         };
-        // Starts at CommType.None so the first mode selection never matches and always runs the
+        // Starts at CommType.UNDEFINED so the first mode selection never matches and always runs the
         // switch, even when it picks USB.
-        var current = (CommType.None, panels[CommType.M3000_USB]);
+        var current = (CommType.UNDEFINED, panels[CommType.USB]);
 		var currentEvents = new UniqueDisposable();
         Action<CommType> switchView = (comm) =>
 		{
@@ -57,9 +57,9 @@ public class DeviceConnectPanelView : BaseView
         {
             (comm switch
             {
-                CommType.BLEScope => panel.Display.BLE,
-                CommType.M3000_RF => panel.Display.RF,
-                CommType.M3000_USB => panel.Display.USB,
+                CommType.BLE => panel.Display.BLE,
+                CommType.UHF => panel.Display.RF,
+                CommType.USB => panel.Display.USB,
                 _ => panel.Display.USB,
             })();
             switchView(comm);

@@ -51,7 +51,7 @@ public class DeviceSearchView : BaseView, IHasHotKeys
         {
             // The search always goes over the serial link, using only the device type of the
             // current scope.
-            var device = DeviceIdentifier.Create(Scope.Value.DeviceType, CommType.SERIAL);
+            var device = DeviceIdentifier.Create(Scope.Value.DeviceType, CommType.SerialPort);
             var mission = handle.SearchDevice(device, device);
             // The button stays disabled while the search runs, so a second click or the 's' hotkey
             // cannot start another search.
@@ -176,7 +176,7 @@ public partial class StaticDeviceSearchView : BaseView, IHasHotKeys
         var _0 = handle.Scope.Subscribe(updateDisplay);
         var _1 = panel.DeviceSearch.OnClick(() =>
         {
-            var target = DeviceIdentifier.Create(DeviceType, CommType.SERIAL);
+            var target = DeviceIdentifier.Create(DeviceType, CommType.SerialPort);
             var mission = new Mission<DRANOVEXDevice>(() => handle.DeviceSearch.SearchDevice(target));
             _ = GuiTracer.Call(this, mission, target, "searchDevice")
                 .DisableButton(panel.DeviceSearch)
@@ -228,7 +228,7 @@ public class SearchScopeValidation : ScopeValidation
     /// Builds a serial identifier for the given type.
     /// </summary>
     public SearchScopeValidation(bool specific, DRANOVEXDeviceType Type) : this(specific,
-        DeviceIdentifier.Create(Type, CommType.SERIAL))
+        DeviceIdentifier.Create(Type, CommType.SerialPort))
     {
     }
 
