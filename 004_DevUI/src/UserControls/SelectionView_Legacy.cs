@@ -6,6 +6,7 @@ using LanmeDex.Types;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
+using NorleRo.Linq;
 using NorleRo.Reactive;
 using NorleRo.Structures;
 using static DevUI.WinForms.ControlHelper;
@@ -55,7 +56,7 @@ public partial class SelectionView_Legacy : BaseView, ICanChange
                     rootselection.Set(rootinverted);
                 };
 
-            TreeQuery treeQuery = ParameterTreeQuery.Query;
+            LanmeDex.Types.TreeQuery treeQuery = ParameterTreeQuery.Query;
             // Merges the whole subtree of each given node into one selection, so collapsing a node
             // hides all of its descendants.
             Func<Selection, Selection> getBranches = nodes =>
@@ -132,7 +133,43 @@ public partial class SelectionView_Legacy : BaseView, ICanChange
         this.parameterSelection.Set(sel);
     }
 
-    private static Selection AllRoots = ParameterLookup.Tree.Where(n => n.Parent == Tree.RootID).AsSelection();
+    /// <summary>
+    /// Binds the selection tree to every parameter with a checkbox column: the checked nodes are
+    /// the parameter selection, and the tree's collapsed nodes are handed out.
+    /// </summary>
+    private SelectionEditor initParameterSelection(ITreeView tree, out SelectionEditor collapsed)
+    {
+        var definition = new TreeViewDefinition();
+        var checkbox = definition.AddCheckboxCollumn();
+        definition.AddColumn("Parameter", nodeName);
+        collapsed = definition.CollapsedSelection;
+
+        TreeViewBinding binding = tree.Bind(definition);
+        binding.PushParameterSelection(AllParameter);
+        AddComponents(binding);
+        return checkbox.CheckedSelection;
+    }
+
+    /// <summary>
+    /// Binds the pre-selection tree to the top-level roots; its checked nodes are the root
+    /// selection.
+    /// </summary>
+    private SelectionEditor initRootTree(ITreeView tree)
+    {
+        var definition = new TreeViewDefinition();
+        var checkbox = definition.AddCheckboxCollumn();
+        definition.AddColumn("Group", nodeName);
+
+        TreeViewBinding binding = tree.Bind(definition);
+        binding.PushParameterSelection(AllRoots);
+        AddComponents(binding);
+        return checkbox.CheckedSelection;
+    }
+
+    private static ParameterTree parameterTree = new();
+    private static FormatedString nodeName(IHasID id) => parameterTree.TryGetID(id, out var node) ? node.Name : "";
+
+    private static Selection AllRoots = ParameterTreeQuery.Query.Parents[NorleRo.Structures.Tree.RootID];
     private static Selection AllParameter = ParameterLookup.Selections.All;
 
 }

@@ -50,6 +50,7 @@ namespace DevUI.UserControls.DataDownload
         public ILabel ProgressLabel { get; }
         public ILabel StatusLabel { get; }
         public IButton ClearButton { get; }
+        public IListBinding DataListBinding { get; }
         /// <summary>
         /// Undefined is the first member, so it is the value CurrentState holds until SwitchState
         /// is first called.
@@ -69,6 +70,7 @@ namespace DevUI.UserControls.DataDownload
             ProgressLabel = lab_Progress.AsInterface();
             StatusLabel = lab_Status.AsInterface();
             ClearButton = btn_Abort.AsInterface();
+            DataListBinding = cb_available.AsInterface();
             SizeHasChanged = tabControl.SizeHasChanged;
             // Resizes this panel to each size that the virtualized tab control reports.
             tabControl.SizeHasChanged.Subscribe(size=>Size = size);
