@@ -2,13 +2,13 @@ using DevUI.UserControls.Data;
 using System;
 using System.Threading.Tasks;
 using DallaDex.Communication;
+using DallaDex;
 using DallaDex.Processing;
 using DallaDex.Data;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using LanmeDex;
-using DallaDex;
 
 namespace DevUI.UserControls.DataDownload
 {
