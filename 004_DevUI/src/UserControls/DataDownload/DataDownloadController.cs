@@ -9,7 +9,6 @@ using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using LanmeDex;
-using DallaDex;
 
 namespace DevUI.UserControls.DataDownload
 {
