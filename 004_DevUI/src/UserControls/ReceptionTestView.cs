@@ -2,6 +2,7 @@ using System.Reactive.Subjects;
 using DevUI.Formating;
 using DevUI.WinForms;
 using DallaDex.Processing;
+using IxdaVel.Driver;
 using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
@@ -64,14 +65,14 @@ public partial class ReceptionTestView : BaseView
 		Action testSignal = () =>
 		{
 			// The test starts only when a valid device scope is present.
-			if (!handle.Scope.Success) return;		
+			if (!handle.Scope.IsDefined) return;		
 
 			Action<string> caption = text => test.Info.Caption = text;
 			caption("");
-			handle.ReceptionTest.EnableReceptionTest(handle.Scope.Scope)
-						.ButtonDisableWhileCompleting(test.Start)
+			handle.ReceptionTest.EnableReceptionTest(handle.Scope.Value)
+						.DisableButton(test.Start)
 						.OnSuccess(frequency => caption("Config UHF Frequency : " + frequency.ToString("n3") + " MHz"))
-						.OnError(() => caption("Error starting Sensibility Test"));
+						.OnFailure(() => caption("Error starting Sensibility Test"));
 		};
 
 		Disposables.Collect(
@@ -87,7 +88,7 @@ public partial class ReceptionTestView : BaseView
 
 	private IDisposable CommPortStreamSelect(IReceptionTestPanel.ports panel, ReceptionTestController controller, out IObservable<IStream<ReceptionReport>> streamOpened)
 	{
-		IBus<ICommPort> selectionBus;
+		IBus<CommPort> selectionBus;
 		// ID 0 with a no-op disposable means no port is open.
 		IDValue<IDisposable> currentStream = new IDValue<IDisposable>(0, Disposables.DoNothing);
 
@@ -97,7 +98,7 @@ public partial class ReceptionTestView : BaseView
 		Subject<IStream<ReceptionReport>> reportStream = new Subject<IStream<ReceptionReport>>();
 		streamOpened = reportStream;
 
-		Action<ICommPort> connectPort = port =>
+		Action<CommPort> connectPort = port =>
 		{
 			// Reselecting the port that is already open does nothing. Otherwise the old stream is
 			// closed before a new one opens.

@@ -3,7 +3,7 @@ using DevUI.Controllers;
 using DallaDex.Communication;
 using DallaDex.Configuration.DeviceBuilders;
 using DallaDex.Configuration.DeviceLists;
-using DallaDex.Devices;
+using static DallaDex.Devices.DeviceRegistrationExtensions;
 using LanmeDex;
 using NorleRo.Classes;
 using NorleRo.Generics;
