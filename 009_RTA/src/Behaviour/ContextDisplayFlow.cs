@@ -167,7 +167,7 @@ public class ContextDisplayFlow : DisposableObject, IOwner
                 if (transmitterBus.Channel.HasValue(out var tm))
                 {
                     var child = id as DRANOVEXDevice ?? id as IDeviceIdentifier ?? DeviceIdentifier.UNDEFINED;
-                    return tm.StoredDevices.ContainsID(child);
+                    return tm.StoredDevices.ContainsID(child, out _);
                 }
                 else
                     return false;

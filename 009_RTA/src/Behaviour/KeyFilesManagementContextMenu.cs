@@ -99,7 +99,7 @@ namespace RTA.Behaviour
                 {
                     // The list is copied before removal, so the source sequence is not enumerated
                     // while it changes.
-                    List<KeyFileFolder> remove = folderSelection.ApplySelection(files.KeyFileFolders.Value).ToList(); //ToList to remove sequence
+                    List<KeyFileFolder> remove = files.KeyFileFolders.Value.ApplySelection(folderSelection).ToList(); //ToList to remove sequence
                     files.RemoveFolders(remove);
                 });
             }

@@ -20,6 +20,7 @@ using NorleRo.Logging;
 using NorleRo.Reactive;
 using RTA.Handles;
 using NorleRo.Threading;
+using NorleRo.Types;
 using static NorleRo.Formatters.MultiLineText;
 
 namespace RTA.Behaviour;
@@ -228,7 +229,7 @@ public class KeyFilesManagementView : BaseView
         TextProvider<int> toolTip =
             Lookup.DropOff.Provide(transmitters => Create("Drop Off present on:",
                                                                                   string.Join("\t\n",
-                                                                                              transmitters.SelectNames())));
+                                                                                              transmitters.Select(t => t.FriendlyName()))));
 
         PredicateGetter<int, string> tooltipPred =
             id =>

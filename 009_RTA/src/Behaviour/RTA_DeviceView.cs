@@ -128,7 +128,7 @@ namespace RTA.Behaviour {
 
             // A transmitter update arriving before any display context has been posted leaves the
             // highlight unchanged.
-            if (displayBus.Channel.Optional().NoValue) return;
+            if (!displayBus.Channel.HasValue) return;
 
             var context = displayBus.Channel.Value.Context;
 

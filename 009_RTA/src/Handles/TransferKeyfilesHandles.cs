@@ -91,7 +91,7 @@ internal class TransferKeyfilesStates
         {
             // Only devices that are actually stored can be pending removal; removing an unstored
             // selection only cancels a pending add.
-            Selection NewRemoving = Stored.ApplySelection(selection);
+            Selection NewRemoving = Stored.IntersectSelections(selection);
 
             Adding.Remove(selection);                     // these selections must be disjunct
             Removing.Add(NewRemoving);
@@ -102,7 +102,7 @@ internal class TransferKeyfilesStates
             // Pending additions not yet present in Stored.
             Selection notAdded = Adding.Filter(Stored);
             // Pending removals still present in Stored.
-            Selection notRemoved = Stored.ApplySelection(Removing);
+            Selection notRemoved = Stored.IntersectSelections(Removing);
 
             bool notDone = notAdded.NotEmpty || notRemoved.NotEmpty;
             
