@@ -63,6 +63,18 @@ namespace DallaDex.Devices
         ISubject<DRANOVEXDeviceConnectionStatus> connectionEvents { get; } = new Subject<DRANOVEXDeviceConnectionStatus>();
         public IObservable<DRANOVEXDeviceConnectionStatus> ConnectionEvents => connectionEvents;
 
+        /// <summary>
+        /// Builds release transmitters; hears the driver, the mock connect and the virtual devices'
+        /// stub.
+        /// </summary>
+        public DeviceRegistration()
+        {
+            DeviceBuilder = new SolutionBuilder { new ReleaseTransmitterBuilder() };
+            driver.ConnectionEvents.Subscribe(il);
+            _mockConnect.Subscribe(im);
+            DeviceRegistrationStub.ConnectionEventStub.Subscribe(connectionEvents);
+        }
+
    
         public void PollDevices() => driver.ScanForDevices();
 
