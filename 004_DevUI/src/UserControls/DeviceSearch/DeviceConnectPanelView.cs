@@ -81,7 +81,7 @@ public class DeviceConnectPanelView : BaseView
 		);
 	}
 
-	public interface dependency : IDeviceSearchDependency
+	public interface dependency : IDeviceSearchDependency, DevUI.Dependencies.IScopeDependency
 	{
 		IObservableList<DRANOVEXDevice> UsbDevices { get; }
 		IBluetoothDeviceList BluetoothDevices { get; }

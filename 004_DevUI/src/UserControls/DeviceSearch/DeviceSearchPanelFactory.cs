@@ -97,6 +97,37 @@ namespace DevUI.UserControls.DeviceSearch
 
         }
 
+        /// <summary>
+        /// A search for the one device type of the options: the static panel shows the found
+        /// target, and the search fills the scope handed back.
+        /// </summary>
+        private static ViewControl createStatic(DeviceSearchFactoryOptions options, out DallaDex.Communication.IDeviceAccessControl searchTasks, out DevUI.Dependencies.DeviceScope scope)
+        {
+            DallaDex.Communication.DeviceSearchTask deviceSearchTask = new DallaDex.Communication.DeviceSearchTask();
+
+            DeviceSearchStaticPanel panel = new DeviceSearchStaticPanel();
+
+            var dependency = new staticDependency(new DevUI.Dependencies.DeviceScope(), deviceSearchTask);
+            StaticDeviceSearchView view = new StaticDeviceSearchView(panel, dependency)
+            {
+                DeviceType = options.StaticType
+            };
+
+            searchTasks = deviceSearchTask;
+            scope = dependency.Scope;
+
+            return new ViewControl()
+            {
+                Panel = panel,
+                View = view
+            };
+        }
+
+        private record staticDependency(DevUI.Dependencies.DeviceScope Scope, DallaDex.Communication.DeviceSearchTask DeviceSearch) : StaticDeviceSearchView.dependency
+        {
+            DevUI.Dependencies.IDeviceScope DevUI.Dependencies.IScopeDependency.Scope => Scope;
+        }
+
         private static ViewControl createSelectable(DeviceSearchFactoryOptions options, out DallaDex.Communication.IDeviceAccessControl searchTasks, out DevUI.Dependencies.DeviceScope scope)
         {
 

@@ -104,7 +104,7 @@ namespace DevUI.UserControls.DeviceSearch
                     InternalScope.Set(this,dev);
                 });
 
-                AddDisposables(
+                this.AddDisposables(
                   binder,
                   sub
                 );
@@ -167,7 +167,7 @@ namespace DevUI.UserControls.DeviceSearch
                 });
 
                 // sub2 is not in this list and is therefore not disposed along with the view.
-                AddDisposables(
+                this.AddDisposables(
                     sub,
                     binder
                 );
@@ -195,6 +195,35 @@ namespace DevUI.UserControls.DeviceSearch
 
         public class ble : connectView
         {
+
+            /// <summary>
+            /// Lists the Bluetooth devices the stick sees; Connect connects the picked one, Refresh
+            /// asks the stick for a new list, and added or removed devices show briefly in the info
+            /// caption.
+            /// </summary>
+            public ble(IDeviceConnectPanel.bleConnect panel, DeviceConnectPanelView.dependency handle) : base(handle)
+            {
+                var devices = handle.BluetoothDevices;
+                var binder = devices.BindCombobox(panel.Devices, out var selected);
+
+                var connect = panel.Connect.OnClick(() =>
+                {
+                    // The button is disabled while the connect runs, as for RF.
+                    Connect(selected.Value).DisableButton(panel.Connect);
+                });
+
+                var refresh = panel.Refresh.OnClick(() =>
+                {
+                    devices.RefreshList().DisableButton(panel.Refresh);
+                });
+
+                this.AddDisposables(
+                    binder,
+                    connect,
+                    refresh,
+                    trackInfo(devices, text => panel.Info.Caption = text)
+                );
+            }
 
             public override string DeviceName(IDeviceIdentifier id)
             {
