@@ -15,6 +15,12 @@ public static class LockingLookupExtensions
         where TValue : IHasID
         => self.UpdateSource(values.Select(v => (v.ID, v)));
 
+    /// <summary>
+    /// Keys each value by the ID it is paired with.
+    /// </summary>
+    public static void UpdateSource<TValue>(this LockingLookup<TValue> self, IEnumerable<IDValue<TValue>> values)
+        => self.UpdateSource(values.Select(v => (v.ID, v.Value)));
+
     public static bool TryGet<TValue>(this LockingLookup<TValue> self, IHasID id, out TValue value)
         => self.TryGet(id.ID, out value);
 

@@ -27,7 +27,7 @@ public class DataDisplayView : BaseView, IDataDisplay
       Binding?.Dispose();
     }
 
-    public Action<DRANOVEXDeviceData> PushData { get; init; } = data => {};
+    public Action<VASDeviceData> PushData { get; init; } = data => {};
   }
 
   /// <summary>
@@ -45,7 +45,7 @@ public class DataDisplayView : BaseView, IDataDisplay
     anaylzer = Analyzer;
   }
   
-  public DataDisplayView(IGridView grid, DRANOVEXDeviceData data) : this(grid)
+  public DataDisplayView(IGridView grid, VASDeviceData data) : this(grid)
   {
     DisplayData(data);
   }
@@ -55,13 +55,28 @@ public class DataDisplayView : BaseView, IDataDisplay
     this.grid = grid;
   }
 
-  public void DisplayDeviceData(DRANOVEXDeviceData data) => DisplayData(data);
+  /// <summary>
+  /// A raw page is shown as one page of entries, read with the serializer it came with; data
+  /// without one (such as Empty) clears the grid.
+  /// </summary>
+  public void DisplayDeviceData(DRANOVEXDeviceData data)
+  {
+    if(data.Deserializer is not DRANOVEXDataSerializer info)
+    {
+      Clear();
+      return;
+    }
+    var entries = info.Deserialize(data.Data, info.DataBatcher!).ToList();
+    var deviceData = new VASDeviceData(data.Owner, data.DataType, info);
+    deviceData.Add(new VASDataPage(data.PageNumber, data.DataType, info.ModelType, entries));
+    DisplayData(deviceData);
+  }
 
-  public void DisplayData(DRANOVEXDeviceData data)
+  public void DisplayData(VASDeviceData data)
   {
     // Columns depend on the type, so a type change disposes the old binding and rebuilds the grid
     // definition.
-    if(data.Info.SerializedType != displaying.DisplayType)
+    if(data.Info.ModelType != displaying.DisplayType)
     {
       displaying.Dispose();
       displaying = createHandle(grid, data.Info);
@@ -91,8 +106,8 @@ public class DataDisplayView : BaseView, IDataDisplay
 
   _handle createHandle(IGridView gridView, DRANOVEXDataSerializer info)
   {
-    var type = info.SerializedType;
-    var analyzedContent = anaylzer.Analyze(info.SerializedType);
+    var type = info.ModelType;
+    var analyzedContent = anaylzer.Analyze(info.ModelType);
     
     var definition = new DataGridDefinition();
 
@@ -117,10 +132,10 @@ public class DataDisplayView : BaseView, IDataDisplay
 
     clear = () => binding.Push(new List<IHasID>());
 
-    var DataPush = (DRANOVEXDeviceData data) =>
+    var DataPush = (VASDeviceData data) =>
     {
       // Ignores data of another type reaching this handle after a type switch.
-      if(data.Info.SerializedType == type)
+      if(data.Info.ModelType == type)
         PushData(data, analyzedContent, binding);
     };
 
@@ -131,7 +146,7 @@ public class DataDisplayView : BaseView, IDataDisplay
 
   public void Clear() => clear.Invoke();
 
-  void PushData(DRANOVEXDeviceData data, VASDataContentSerializer serializer,
+  void PushData(VASDeviceData data, VASDataContentSerializer serializer,
                 DataGridBinding binding)
   
   {

@@ -98,7 +98,7 @@ public class ReadDataSlimView : BaseView, IDataDisplay
   public void DisplayData(DRANOVEXDeviceData data)
   {
     lastDevice = data.Owner;
-    dataDisplay.DisplayData(data);
+    dataDisplay.DisplayDeviceData(data);
   }
 
   IDisposable createBatchTree(DeviceDataInfo info)

@@ -2,6 +2,7 @@ using System;
 
 using IxdaVel.Types;
 using NorleRo.Interfaces;
+using LanmeDex.Data;
 
 namespace LanmeDex.VASDeviceData.BaseTypes;
 
@@ -13,7 +14,10 @@ public record DeviceDataInfo : IPageAlignment
     private readonly int totalPages = 0;
     private IPageAlignment info;
     public int TotalPages => totalPages;
-    public VASDataType DataType => info.DataType;
+    /// <summary>
+    /// Set by whoever builds the info: IPageAlignment carries no data type.
+    /// </summary>
+    public VASDataType DataType { get; init; }
 
     /// <summary>
     /// Size of VAS Data type in bytes
@@ -23,10 +27,14 @@ public record DeviceDataInfo : IPageAlignment
     /// <summary>
     /// Size of a cell in a vas sector
     /// </summary>
-    public int SectorSize => info.SectorSize;
+    public int SectorSize => info.MinAmountPages;
+
+    public int PageSize => info.PageSize;
+    public int MinAmountPages => info.MinAmountPages;
+    public int BlockSize => info.BlockSize;
 
     /// <summary>
-    /// info must be non-null, since DataType, DataSize and SectorSize all read from it.
+    /// info must be non-null, since DataSize, SectorSize and the page sizes all read from it.
     /// </summary>
     public DeviceDataInfo(int totalPages, IPageAlignment info)
     {
