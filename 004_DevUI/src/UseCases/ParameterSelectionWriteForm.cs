@@ -5,6 +5,7 @@ namespace DevUI.UseCases;
 
 using Dependencies;
 using Forms;
+using UserControls;
 using DallaDex.Communication;
 
 public class ParameterSelectionWriteForm : FormBase<ParameterSelectionWritePanel, IParameterSelectionWritePanel> {
