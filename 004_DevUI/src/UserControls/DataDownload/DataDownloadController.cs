@@ -9,6 +9,7 @@ using NorleRo.Classes;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using LanmeDex;
+using LanmeDex.Data;
 
 namespace DevUI.UserControls.DataDownload
 {
@@ -47,9 +48,9 @@ namespace DevUI.UserControls.DataDownload
             // An entry that does not resolve to a device entry fails here, before any device
             // communication happens.
             if (!DeviceDataBinding.TryGetID(entry, out IEntry<DRANOVEXDevice> deviceEntry)) return new ArgumentNullException("Data type not recognized.");
-            // The data type is fixed to ACCData whatever the entry holds; the entry only gates the
+            // The data type is fixed to ACC whatever the entry holds; the entry only gates the
             // check.
-            return await new BinFileValidation(Device, comm).Validate(IxdaVel.Types.VASDataType.ACCData, path);
+            return await new BinFileValidation(Device, comm).Validate(IxdaVel.Types.VASDataType.ACC, path);
         }
     }
 }
