@@ -87,6 +87,7 @@ public partial class AppContext : IOwner
       Predicate<IDeviceIdentifier> condition = id => id.DeviceType is DRANOVEXDeviceType.Release_Transmitter || id.IsRF() ;
       DeviceRegistration.DeviceFilter = new Filter<IDeviceIdentifier> 
       { FilterSettings = Filter<IDeviceIdentifier>.Type.Whitelist, Accept = condition };
+      DeviceLists.Enable(DallaDex.FileIO.Services.DeviceRegistration);
       DriverAPI.Handle.ScanForDevices();
    }
 }
