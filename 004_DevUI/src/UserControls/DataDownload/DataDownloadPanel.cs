@@ -8,6 +8,7 @@ using DevUI.WinForms;
 using Serilog;
 using System.Drawing;
 using DevUI.Extensions;
+using DevUI.GUI_ControlTypes;
 
 using System.Reactive.Subjects;
 using System.Reactive.Linq;
@@ -36,6 +37,7 @@ namespace DevUI.UserControls.DataDownload
             this.DownloadButtonMessage = lab_DownloadMssg.AsInterface();
             this.AutoRetry = cb_AutoRetry.AsInterface();
             this.DataSinkHider = new ControlHider(this.dataSinkGroupBox);
+            this.DownloadTasks = new _unused_FlowControl(flp, FlowDirection.TopDown);
 
 
             // forward DataSink SizeChangedNotifications -> SizeChangedNotifications
