@@ -281,6 +281,8 @@ public enum DRANOVEXDeviceType
     HandCollar = 0xFF003C,
     ControlTerminal = 0xFF003D,
     TerminalCollar = 0xFF003E,
+    SIK_V_2 = 0xFF003F,
+    GENERIC__USB_SERIAL_PORT = 0xFF0040,
 }
 
 /// <summary>
