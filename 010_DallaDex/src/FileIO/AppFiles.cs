@@ -85,6 +85,14 @@ namespace DallaDex.FileIO
         }
 
 
+        /// <summary>
+        /// Device files: the scopes the connect panels saved.
+        /// </summary>
+        public static class Devices
+        {
+            public static DeviceScopeFileIO SavedDeviceScopes { get; } = new("SavedDeviceScopes");
+        }
+
         public static class Defaults
         {
             public static Folder Current { get; } = Directory.GetCurrentDirectory();

@@ -130,6 +130,8 @@ public sealed class UserSettingsHandle : IDisposable
 
     readonly Action saveContent;
 
+    readonly List<Action> setters = [];
+
     internal UserSettingsHandle(Dictionary<string, string> fromMemory, Action saveToMemory)
     {
         content = fromMemory;
@@ -150,9 +152,25 @@ public sealed class UserSettingsHandle : IDisposable
 
 
     /// <summary>
+    /// A stored value goes to set at once; get is read when the handle is disposed, and its value
+    /// is saved under the key.
+    /// </summary>
+    public UserSettingsHandle Save(string key, Getter<string> get, Action<string> set)
+    {
+        if (content.TryGetValue(key, out var value))
+            set(value);
+        setters.Add(() => content.AddOrUpdate(key, get()));
+        return this;
+    }
+
+    /// <summary>
     /// Disposing the handle saves all of this component's settings.
     /// </summary>
-    public void Dispose() => saveContent();
+    public void Dispose()
+    {
+        setters.ForEach(read => read());
+        saveContent();
+    }
 }
 
 
