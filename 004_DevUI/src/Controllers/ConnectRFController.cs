@@ -31,7 +31,11 @@ namespace DevUI.Controllers
 
         public ConnectRFController(IConnectComm comm) : base(comm, DeviceLists.Common.RemoteSticks)
         {
-            
+            // The scopes offered are the known devices and the scopes saved on disk, the same
+            // file the stored scopes are written to below.
+            scopeController = new RFDeviceScopeBindingController(AppFiles.Devices.SavedDeviceScopes, DeviceLists.AllDevices)
+                .DisposeWith(this);
+
             // Only specific devices are forwarded. A non-specific scope choice leaves the last
             // published target unchanged.
             var a = scopeController.SelectedScope.Subscribe((device) =>
