@@ -6,6 +6,9 @@ namespace DevUI.UserControls;
 
 using WinForms;
 
+// Repeat of IConfigWriterPanel (UserControls/IConfigWriterPanel.cs holds the one that is built,
+// which ConfigWriterView uses and this panel implements): kept out of the build.
+#if IConfigWriterPanel_REPEAT
 public interface IConfigWriterPanel
 {
     record edit(IEditField DeviceID, IEditField ProdNr, IEditField ProdDate, ICheckbox AutoIncrement,
@@ -21,6 +24,7 @@ public interface IConfigWriterPanel
     summary Summary { get; }
     IDeviceSearchPanel DeviceSearch { get; }
 }
+#endif
 
 /// <summary>
 /// Exposes the panel's controls only through the IConfigWriterPanel interfaces, so the logic that
