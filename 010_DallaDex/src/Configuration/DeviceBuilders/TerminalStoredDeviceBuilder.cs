@@ -10,7 +10,7 @@ namespace DallaDex.Configuration.DeviceBuilders
 		/// Matches on comm type alone, so it also overlaps other builders' ranges.
 		/// </summary>
 		public override bool CanBuild(HardwareIdentifier driverID) =>
-			driverID.CommType == CommType.Collar ;
+			driverID.CommType == CommType.Terminal ;
 		
 
 	}
