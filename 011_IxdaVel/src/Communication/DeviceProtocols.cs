@@ -85,10 +85,15 @@ namespace IxdaVel.Communication
         {
             // WMI exists only on Windows; elsewhere no change events are raised and devices are
             // found by the explicit scans alone.
+            // The same holds where Windows lacks the .NET Framework WMI helper (as under Wine).
             if (!OperatingSystem.IsWindows()) return;
-            // EventType 2 is device arrival and 3 is device removal in Win32_DeviceChangeEvent.
-            startQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 2", _debouncer.eventType.arrived);
-            startQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 3", _debouncer.eventType.removed);
+            try
+            {
+                // EventType 2 is device arrival and 3 is device removal in Win32_DeviceChangeEvent.
+                startQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 2", _debouncer.eventType.arrived);
+                startQuery("SELECT * FROM Win32_DeviceChangeEvent WHERE EventType = 3", _debouncer.eventType.removed);
+            }
+            catch (Exception e) when (e.GetBaseException() is PlatformNotSupportedException) { }
         }
 
         private void startQuery(string QueryString, _debouncer.eventType type)

@@ -85,9 +85,21 @@ public sealed class SystemManagement
     /// No namespace is given for this searcher, so it uses the default WMI scope; the driver
     /// searcher names Root\CIMv2 directly.
     /// </summary>
-    private readonly ManagementObjectSearcher pnpSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity");
+    private readonly ManagementObjectSearcher? pnpSearcher, driverSearcher;
 
-    private readonly ManagementObjectSearcher driverSearcher = new ManagementObjectSearcher("Root\\CIMv2", "SELECT * FROM Win32_PnPSignedDriver");
+    /// <summary>
+    /// Where WMI cannot be had (no .NET Framework WMI helper, as under Wine), both searchers stay
+    /// null and the searches find nothing.
+    /// </summary>
+    public SystemManagement()
+    {
+        try
+        {
+            pnpSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity");
+            driverSearcher = new ManagementObjectSearcher("Root\\CIMv2", "SELECT * FROM Win32_PnPSignedDriver");
+        }
+        catch (Exception e) when (e.GetBaseException() is PlatformNotSupportedException) { }
+    }
 
     public IEnumerable<Device> SearchDevices(Predicate<ManagementBaseObject>? prefilter = null) => search<Device>(pnpSearcher, prefilter);
     public IEnumerable<Driver> SearchDrivers(Predicate<ManagementBaseObject>? prefilter = null) => search<Driver>(driverSearcher, prefilter);
@@ -96,8 +108,9 @@ public sealed class SystemManagement
     /// Lazy iterator: the query runs only when enumeration starts, and each enumeration runs it
     /// again.
     /// </summary>
-    private IEnumerable<TItem> search<TItem>(ManagementObjectSearcher searcher, Predicate<ManagementBaseObject>? prefilter = null) where TItem : Item, new()
+    private IEnumerable<TItem> search<TItem>(ManagementObjectSearcher? searcher, Predicate<ManagementBaseObject>? prefilter = null) where TItem : Item, new()
     {
+        if (searcher is null) yield break;
         prefilter ??= (_)=>true;
         ManagementObjectCollection items;
         try { items = searcher.Get();
