@@ -41,7 +41,7 @@ public class BlazorWebView : ContainerControl
     {
         base.OnCreateControl();
         if (manager is null && HostPage is not null && Services is not null)
-            _ = StartAsync();
+            _ = StartAsync().ContinueWith(t => NorleRo.LoggerConfig.Logger.Error($"BlazorWebView start failed: {t.Exception!.GetBaseException().Message}"), TaskContinuationOptions.OnlyOnFaulted);
     }
 
     private async Task StartAsync()
