@@ -12,7 +12,7 @@ namespace DallaDex.Devices;
 
 public sealed class DeviceIdentification : IDeviceIdentification {
 
-    public DeviceCache DeviceCache { get; }
+    public DeviceCache DeviceCache { get; } = new DeviceCache();
 
     private IDeviceBuilder IdentificationBuilders { get; set; }
 
