@@ -55,7 +55,7 @@ namespace HandheldUpdateApp.Domain
             {
                 FirmwareClass.HandheldTerminalV6 => "HHT V6 Firmware",
                 FirmwareClass.HandheldTerminalV7 => "HHT V7 Firmware",
-                FirmwareClass.ReleaseTransmitterV6 => "RT V7 Firmware",
+                FirmwareClass.ReleaseTransmitterV6 => "RT V6 Firmware",
                 FirmwareClass.ReleaseTransmitterV7 => "RT V7 Firmware",
                 _ => "Firmware",
             };
