@@ -142,7 +142,8 @@ namespace HandheldUpdateApp.UI
         }
 
         /// <summary>
-        /// A missing firmware version counts as not newest, so the normal update path is offered.
+        /// A missing firmware version, or no newest version from the package index, counts as not
+        /// newest, so the normal update path is offered.
         /// State.Selected must be non-null.
         /// </summary>
         bool deviceOnNewestVersion
@@ -153,7 +154,7 @@ namespace HandheldUpdateApp.UI
                 {
                     var actual = State.Selected.FirmwareVersion;
                     var newest = packages?.LatestVersion(State.Selected);
-                    var result = actual >= newest;
+                    var result = newest?.Success == true && actual >= newest;
                     return result;
                 }
 
