@@ -86,12 +86,11 @@ internal class FirmwareUpdateModule : TerminalUpdaterModule, Updater
 	internal async Task<Failable> runUpdate(TerminalDevice device, Func<TerminalDevice,IDeviceStream> createUpdater ) 
 		{				
 			var updater = createUpdater( device );
+			// The running update is the activity, so its progress and errors are shown.
+			State.Activity = new() { Kind = DeviceActivity.kind.Update };
+			State.NotifyChanged();
 
 			void onProgress( Progress progress ) {
-				// Created on the first progress report; onError ignores errors that come before
-				// it.
-				State.Activity ??= new()
-					{ Kind = DeviceActivity.kind.Update };
 				State.Activity.Error = default;
 				State.Activity.Current = progress.Current;
 				State.Activity.Total = progress.End;
@@ -108,6 +107,7 @@ internal class FirmwareUpdateModule : TerminalUpdaterModule, Updater
 				State.Activity.Error = AppExceptions.Friendly(error.Value);
 				// Disposing on error ends the stream, so the final await returns the failure.
 				updater.Dispose();
+				onDone();
 			}
 
 			void onEnd() {

@@ -4,12 +4,12 @@ using NorleRo.FileSystem;
 namespace DallaDex.DevOps.Network;
 
 /// <summary>
-/// Builds GitLab REST URLs and fetches package listings; every URL hangs off the fixed API root
-/// below.
+/// Builds GitLab REST URLs and fetches package listings; every URL hangs off the API root below,
+/// which the environment variable GITLAB_API_ROOT replaces when it is set.
 /// </summary>
 public static class GitLabURLs
 {
-    static string root = @"https://gitlab.example/api/v4";
+    static string root => Environment.GetEnvironmentVariable("GITLAB_API_ROOT") ?? @"https://gitlab.example/api/v4";
     public static string FileByID(int projectID, int packageID, int fileID)
       => $"{root}/projects/{projectID}/packages/{packageID}/package_files/{fileID}";
     /// <summary>
