@@ -98,8 +98,6 @@ namespace DevUI.WinForms
                 comboBox.SelectedIndex = 0;
             });
 
-            if (source.HasValue)
-                show(source.Value);
             return source.Sign(new LogSigniature(this, nameof(BindCombobox))).Subscribe(show);
         }
 

@@ -1,3 +1,4 @@
+using System.Reactive.Linq;
 using NorleRo.Classes;
 using NorleRo.Logging;
 using NorleRo.Interfaces;
@@ -6,7 +7,8 @@ namespace NorleRo.Reactive;
 
 /// <summary>
 /// Channel over a getter and the signal that announces its changes: each signal pushes the value
-/// read at that moment. A disposed channel pushes no more values.
+/// read at that moment, and each new reader first gets the value read when it subscribes (a null
+/// value is skipped). A disposed channel pushes no more values.
 /// </summary>
 public class Channel<TValue> : IChannel<TValue>, IMayHaveName, IDisposable
 {
@@ -36,7 +38,13 @@ public class Channel<TValue> : IChannel<TValue>, IMayHaveName, IDisposable
 
     public IObservable<TValue> Sign(LogSigniature Owner)
     {
-        var stream = new TransitiveSubject<TValue>(onNext => changed.Subscribe(() => { if (!disposed) onNext(Value); }, Owner.Purpose));
+        var changes = new TransitiveSubject<TValue>(onNext => changed.Subscribe(() => { if (!disposed) onNext(Value); }, Owner.Purpose));
+        var stream = Observable.Create<TValue>(observer =>
+        {
+            var subscription = changes.Subscribe(observer);
+            if (!disposed && HasValue) observer.OnNext(Value);
+            return subscription;
+        });
         return new ObservableLogger<TValue>(() => this.LoggingRequested(Owner.sender as IOwner ?? IOwner.Empty), stream, Owner);
     }
 
