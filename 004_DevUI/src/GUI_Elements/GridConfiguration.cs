@@ -36,7 +36,7 @@ public sealed record GridSelectionOptions
     /// <summary>
     /// Allows a user to select items via a double press
     /// </summary>
-    public bool SelectionEnabled { get; init; } = false;
+    public bool SelectionEnabled { get; init; } = true;
     /// <summary>
     /// Allows multiple selection
     /// </summary>
