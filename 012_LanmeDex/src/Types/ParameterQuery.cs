@@ -85,10 +85,10 @@ public record ParameterAccessDefinition
 public class ParameterDefinition(DeviceSubsystem subsystem, byte ParameterID, string Name): IEntry, IMayHaveName
 {
 	/// <summary>
-	/// Shifts the subsystem by 16, not 8 as in DeviceParameter.IDGenerator, so this ID does not
-	/// match the device parameter ID for the same address.
+	/// The same ID as DeviceParameter.IDGenerator gives the address, so lists and selections keyed
+	/// by either match.
 	/// </summary>
-	public int ID => (int)Subsystem << 16 | Parameter;
+	public int ID => (int)Subsystem << 8 | Parameter;
 	public string Name { get; set; } = Name;
 	public DeviceSubsystem Subsystem { get; } = subsystem;
 	public byte Parameter { get; } = ParameterID;
