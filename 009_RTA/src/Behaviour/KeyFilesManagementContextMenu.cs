@@ -33,8 +33,8 @@ namespace RTA.Behaviour
             var curMenu = new ContextMenu($"Drop Off {file.ID}").Seperator();
 
             // Each entry captures its mission and transmitter now but runs only when clicked. The
-            // mission is given a null first argument.
-            var _executeDropOffs = new Func<TransmitterDeviceMission, ReleaseTransmitter, Action>((mission, tm) => () => missionDump(file, mission(null, tm)));
+            // mission is given the clicked file.
+            var _executeDropOffs = new Func<TransmitterDeviceMission, ReleaseTransmitter, Action>((mission, tm) => () => missionDump(file, mission(new() { file }, tm)));
 
             // With no transmitter connected, the menu shows a single entry that does nothing.
             if (selection.Count == 0)

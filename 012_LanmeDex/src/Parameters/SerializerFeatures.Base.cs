@@ -29,7 +29,7 @@ public static partial class SerializerFeatures
     /// <summary>
     /// A serializer that converts between the device bytes and values of T; it is its own Intermediate.
     /// </summary>
-    public interface IntermediateSerializer<T> : IConvertable<ByteArray, T>
+    public interface IntermediateSerializer<T> : IConvertable<ByteArray, T>, Stringify<T>
     {
         IConvertable<ByteArray, T> Intermediate { get; }
     }

@@ -31,9 +31,9 @@ namespace DallaDex.Configuration.DeviceLists
             {
                 Add(e.Device);
             }
-            if (e.Status == DeviceStatus.ConnectionFailure)
+            if (e.Status == DeviceStatus.Disconnected)
             {
-                // RF devices stay in the list when a connection fails; only wired devices are
+                // RF devices stay in the list when they disconnect; only wired devices are
                 // removed.
                 if (device.IsRF()) return;
                 Remove(e.Device);
