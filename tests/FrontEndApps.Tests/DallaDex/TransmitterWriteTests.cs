@@ -60,9 +60,7 @@ public class TransmitterWriteTests
             Assert.True(await new DropOffConfigBuilder().WriteUserSettings(dropOff(), settings, comm));
 
         Assert.Equal((1, absolute.AbsoluteTime), (written<int>(comm.Written[0], ParameterDefinitions.DROP_OFF._03_mode), written<DateTime>(comm.Written[0], ParameterDefinitions.DROP_OFF._04_AbsTime)));
-        // 36 h = 129600 s in four bytes, big endian; compared as bytes, as RelativeTime decodes them little endian
-        Assert.Equal(2, written<int>(comm.Written[1], ParameterDefinitions.DROP_OFF._03_mode));
-        Assert.Equal(new byte[] { 0x00, 0x01, 0xFA, 0x40 }, comm.Written[1].Lookup[ParameterDefinitions.DROP_OFF._05_RelTime.ID].Value.Data.ToArray());
+        Assert.Equal((2, relative.RelativeTime), (written<int>(comm.Written[1], ParameterDefinitions.DROP_OFF._03_mode), written<TimeSpan>(comm.Written[1], ParameterDefinitions.DROP_OFF._05_RelTime)));
     }
 
     // An unplugged device is announced as Disconnected (011's drivers, the simulation): a wired one

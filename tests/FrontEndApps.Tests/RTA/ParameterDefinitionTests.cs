@@ -9,8 +9,8 @@ namespace FrontEndApps.Tests.RTA;
 public class ParameterDefinitionTests
 {
     /// <summary>
-    /// The sample list throws on a code without a definition; its ID override needs
-    /// IntermediateSerializer to be a Stringify (branch p18).
+    /// The sample list throws on a code without a definition; the ID it is given is written in the
+    /// byte order the identifier reads.
     /// </summary>
     [Fact]
     public void AVirtualReleaseTransmitterMapsEveryCodeOfItsSampleTelemetry()
@@ -19,5 +19,6 @@ public class ParameterDefinitionTests
 
         Assert.Equal(17, transmitter.Telemetry.Value.Count());
         Assert.Equal(DRANOVEXDeviceType.Release_Transmitter, transmitter.SoftwareIdentifier.PCB.DeviceType);
+        Assert.Equal(1234u, transmitter.SoftwareIdentifier.DeviceID);
     }
 }

@@ -18,8 +18,8 @@ public class ProgramJobs { }
 [Collection(nameof(ProgramJobs))]
 public class RtaJobTests
 {
-    // The RTA lists the transmitters the registration announces, and drops a wired one whose
-    // connection fails.
+    // The RTA lists the transmitters the registration announces, and drops a wired one that is
+    // unplugged.
     [Fact]
     public async Task TheAppContextsTransmitterListFollowsTheRegistration()
     {
@@ -30,7 +30,7 @@ public class RtaJobTests
         for (int i = 0; i < 100 && !context.ReleaseTransmitters.Value.Contains(transmitter); i++) await Task.Delay(20);
         Assert.Contains(transmitter, context.ReleaseTransmitters.Value);
 
-        DeviceRegistrationStub.ConnectionEventStub.OnNext(new(transmitter, DeviceStatus.ConnectionFailure));
+        DeviceRegistrationStub.ConnectionEventStub.OnNext(new(transmitter, DeviceStatus.Disconnected));
         for (int i = 0; i < 100 && context.ReleaseTransmitters.Value.Contains(transmitter); i++) await Task.Delay(20);
         Assert.DoesNotContain(transmitter, context.ReleaseTransmitters.Value);
     }

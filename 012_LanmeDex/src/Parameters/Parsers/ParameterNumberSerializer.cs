@@ -54,9 +54,9 @@ public class ParameterNumberSerializer : ParameterBaseTypeSerializer<int> {
 		// The factor is applied before the bytes are written, mirroring Decode, so Encode then
 		// Decode returns the same intermediate.
 		target = Factor.Encode(target);
-		// Only the low Length bytes are written, big endian; with Length 2 and unsigned, 300
-		// becomes 0x01 0x2C.
-		return IsSigned ? target.ToByteArray(Length, Endian.Big) :  ((uint)target).ToByteArray(Length, Endian.Big);
+		// Only the low Length bytes are written, in the byte order Decode reads (little endian by
+		// default); with Length 2 and unsigned, 300 becomes 0x2C 0x01.
+		return IsSigned ? target.ToByteArray(Length, Endian) :  ((uint)target).ToByteArray(Length, Endian);
 	}
 
 }
