@@ -62,7 +62,7 @@ namespace DevUI.WinForms
                     comboBox.Items.AddRange(texts.Cast<object>().ToArray());
                     updating = false;
 
-                    var index = selection.HasValue ? indexOf(selection.Value) : -1;
+                    var index = indexOf(selection.Value);
                     if (index < 0 && items.Count > 0)
                     {
                         index = firstIndex(texts);
