@@ -72,6 +72,9 @@ internal static class Program
 		{
 			devices,
 
+			// Starts the program's log, where the errors of the modules and the web view go.
+			new LoggingModule(),
+
 			new ConfigurationModules(),
 
 			new AppDomainModules()
