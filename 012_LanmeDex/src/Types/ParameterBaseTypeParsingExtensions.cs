@@ -30,24 +30,26 @@ namespace LanmeDex.Types
         };
 
         /// <summary>
-        /// Parses a parameter as a int, using NorleRo
+        /// Parses a parameter as a int, using NorleRo, in the byte order the number serializers
+        /// write (little endian)
         /// </summary>
         /// <param name="self"></param>
         /// <returns></returns>
         public static int? AsInt(this ParameterValue self)
             => self is null
                 ? null
-                : NorleRo.Classes.FromByteArrayDeserializers.ToInt(self.Data, Endian.Big);
+                : NorleRo.Classes.FromByteArrayDeserializers.ToInt(self.Data, Endian.Little);
 
         /// <summary>
-        /// Parses a parameter as a TimeSpan, using NorleRo
+        /// Parses a parameter as a TimeSpan, using NorleRo, in the byte order RelativeTime writes
+        /// (little endian)
         /// </summary>
         /// <param name="self"></param>
         /// <returns></returns>
         public static TimeSpan? AsTimeSpan(this ParameterValue self)
             => self is null
                 ? null
-                : TimeSpan.FromSeconds(NorleRo.Classes.FromByteArrayDeserializers.ToInt(self.Data, Endian.Big));
+                : TimeSpan.FromSeconds(NorleRo.Classes.FromByteArrayDeserializers.ToInt(self.Data, Endian.Little));
 
         /// <summary>
         /// Fetches a <see cref="Parameter{ParameterValue}"/> from a <see cref="ParameterList"/>,

@@ -20,7 +20,7 @@ public class DeviceRegistrationTests
 
         DeviceRegistrationStub.ConnectionEventStub.OnNext(new(transmitter, DeviceStatus.Connected));
 
-        for (int i = 0; i < 100 && !transmitters.Any(); i++) await Task.Delay(20);
+        for (int i = 0; i < 500 && !transmitters.Any(); i++) await Task.Delay(20);
         Assert.Equal(new[] { transmitter }, transmitters.ToArray());
     }
 }

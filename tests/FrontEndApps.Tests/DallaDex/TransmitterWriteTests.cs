@@ -14,6 +14,8 @@ using static DallaDex.Configuration.Devices.DropOffUserSettings;
 
 namespace FrontEndApps.Tests.DallaDex;
 
+// The device lists follow the process-wide device filter that other tests set: run with the program jobs.
+[Collection("ProgramJobs")]
 public class TransmitterWriteTests
 {
     // Stands for the device: keeps what is written and reads it back unchanged.

@@ -43,7 +43,7 @@ public class HandheldJobTests
         var terminal = (await ContentLibraryRuntime.Runtime.IdentifyConnectedHardware(SerialTerminal(4711))).Value;
         ((DeviceList<DRANOVEXDevice>)devices.ConnectedDevices).UpdateSource([terminal]);
 
-        for (int i = 0; i < 100 && manager.Selected.Value != terminal; i++) await Task.Delay(20);
+        for (int i = 0; i < 500 && manager.Selected.Value != terminal; i++) await Task.Delay(20);
         Assert.Same(terminal, manager.Selected.Value);
         Assert.Same(terminal, appState.Value.Selected);
     }

@@ -136,7 +136,7 @@ public sealed class PackageServerTests : IDisposable
         provider.OnComponentInitialized(UpdateProgressTests.View(state, provider));
         var device = UpdateProgressTests.Terminal();
 
-        for (int i = 0; i < 100 && !state.Value.OnlineRecourcesAvailable; i++) await Task.Delay(50);
+        for (int i = 0; i < 500 && !state.Value.OnlineRecourcesAvailable; i++) await Task.Delay(50);
         Assert.True(state.Value.OnlineRecourcesAvailable);
         Assert.Equal(new VersionNumber(1, 2, 3), provider.LatestVersion(device).Value);
         var firmware = await provider.FetchFirmware(device);

@@ -23,6 +23,7 @@ public class ParameterDefinitionTests
         (260, ByteArray.Create(188, 4, 0, 0)),
         (264, ByteArray.Create(21, 5, 11, 1, 1, 8)),
         (4099, ByteArray.Create(2)),
+        (4101, ByteArray.Create(0, 40, 229, 1)),
     }.ToParameterList();
 
     [Fact]
@@ -41,11 +42,14 @@ public class ParameterDefinitionTests
     /// </summary>
     [Fact]
     public void DropOffSettingsReadTheReleaseModeFromTheDropOffSample()
-        => Assert.Equal(DropOffUserSettings.mode.Relative, DropOffUserSettings.FromParameters(dropOffSample()).Mode);
+    {
+        var settings = DropOffUserSettings.FromParameters(dropOffSample());
+        // The relative time is read in the byte order its serializer writes: 368 days in the sample.
+        Assert.Equal((DropOffUserSettings.mode.Relative, TimeSpan.FromDays(368)), (settings.Mode, settings.RelativeTime));
+    }
 
     /// <summary>
-    /// Through the parameter's own serializer: AddParameterValue reaches it only once
-    /// IntermediateSerializer is a Stringify (branch p18).
+    /// Through the parameter's own serializer.
     /// </summary>
     [Fact]
     public void ADeviceTimeEncodesToTheDefinedLengthAndDecodesBack()

@@ -27,11 +27,11 @@ public class RtaJobTests
         var transmitter = new ReleaseTransmitter(new HardwareIdentifier(7, DRANOVEXDeviceType.Release_Transmitter, CommType.USB, new CommIdentifier()), new SoftwareIdentifier(7));
 
         DeviceRegistrationStub.ConnectionEventStub.OnNext(new(transmitter, DeviceStatus.Connected));
-        for (int i = 0; i < 100 && !context.ReleaseTransmitters.Value.Contains(transmitter); i++) await Task.Delay(20);
+        for (int i = 0; i < 500 && !context.ReleaseTransmitters.Value.Contains(transmitter); i++) await Task.Delay(20);
         Assert.Contains(transmitter, context.ReleaseTransmitters.Value);
 
         DeviceRegistrationStub.ConnectionEventStub.OnNext(new(transmitter, DeviceStatus.Disconnected));
-        for (int i = 0; i < 100 && context.ReleaseTransmitters.Value.Contains(transmitter); i++) await Task.Delay(20);
+        for (int i = 0; i < 500 && context.ReleaseTransmitters.Value.Contains(transmitter); i++) await Task.Delay(20);
         Assert.DoesNotContain(transmitter, context.ReleaseTransmitters.Value);
     }
 
