@@ -105,7 +105,7 @@ public static class ParamType {
 
     public class DateAndTime : ParameterObjectSerializer<DateTime> {
         public override ByteArray Encode(DateTime input) {
-            return totalSeconds(input).ToByteArray(Endian.Big);
+            return totalSeconds(input).ToByteArray(Endian.Little);
         }
 
         public override DateTime Decode(ByteArray input) {
@@ -114,9 +114,9 @@ public static class ParamType {
                 return dateOnlySerializer.Decode(input);
             }
             DateTime t = new DateTime(2000, 1, 1);
-            // Seconds since 2000-01-01; read as unsigned so values above int.MaxValue still move
-            // forward in time.
-            uint val = (uint)input.ToInt(Endian.Big);
+            // Seconds since 2000-01-01, little endian like the other parameter numbers; read as
+            // unsigned so values above int.MaxValue still move forward in time.
+            uint val = (uint)input.ToInt(Endian.Little);
             t = t.AddSeconds(val);
             return t;
         }

@@ -23,6 +23,7 @@ public class ParameterDefinitionTests
         (260, ByteArray.Create(188, 4, 0, 0)),
         (264, ByteArray.Create(21, 5, 11, 1, 1, 8)),
         (4099, ByteArray.Create(2)),
+        (4100, ByteArray.Create(112, 170, 49, 44)),
         (4101, ByteArray.Create(0, 40, 229, 1)),
     }.ToParameterList();
 
@@ -44,8 +45,9 @@ public class ParameterDefinitionTests
     public void DropOffSettingsReadTheReleaseModeFromTheDropOffSample()
     {
         var settings = DropOffUserSettings.FromParameters(dropOffSample());
-        // The relative time is read in the byte order its serializer writes: 368 days in the sample.
-        Assert.Equal((DropOffUserSettings.mode.Relative, TimeSpan.FromDays(368)), (settings.Mode, settings.RelativeTime));
+        // Times are read in the byte order the device writes them (little endian): 368 days, and an
+        // absolute time in June 2023, in the sample.
+        Assert.Equal((DropOffUserSettings.mode.Relative, TimeSpan.FromDays(368), 2023), (settings.Mode, settings.RelativeTime, settings.AbsoluteTime?.Year));
     }
 
     /// <summary>
