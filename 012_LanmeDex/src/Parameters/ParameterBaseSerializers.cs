@@ -129,9 +129,8 @@ namespace LanmeDex.Parameters
             if (parsing.Failed(out var parsingError))
                 return parsingError;
 
-            // Scaling happens before the range check, so RangeCheck sees the stored value, not the
-            // typed one.
-            var encoded = Factor.Encode(parsing.Value);
+            // RangeCheck sees the typed value; Encode applies the Factor scaling.
+            var encoded = parsing.Value;
             if (RangeCheck.Invoke(encoded).Failed(out var validationerror))
                 return validationerror;
 
@@ -153,8 +152,7 @@ namespace LanmeDex.Parameters
 
         public override string Deserialize(ByteArray input)
         {
-            // Deserialize does not apply Factor.Decode, so the text shows the stored, still scaled
-            // value.
+            // Decode applies Factor.Decode, so the text shows the typed value.
             var intermediate = Intermediate.Decode(input);
             return ToString(intermediate);
         }

@@ -14,13 +14,13 @@ namespace LanmeDex.Parameters.Parsers
         /// <summary>
         /// Stored as a whole number, so fractions come only from the Factor scaling.
         /// </summary>
-        public override double Decode(ByteArray source) => Convert.ToDouble(source.ToInt(Endian));
+        public override double Decode(ByteArray source) => Factor.Decode(Convert.ToDouble(source.ToInt(Endian)));
 
         /// <summary>
         /// Convert.ToInt32 rounds to the nearest integer, ties to even, so 2.5 is stored as 2;
         /// values beyond the Int32 range throw.
         /// </summary>
-        public override ByteArray Encode(double target) => Convert.ToInt32(target).ToByteArray(Length, Endian);
+        public override ByteArray Encode(double target) => Convert.ToInt32(Factor.Encode(target)).ToByteArray(Length, Endian);
 
         #endregion Intermediate
 
