@@ -48,6 +48,6 @@ public static class DeviceIdentifierExtensions
 
     public static bool IsTerminalDevice(this IDeviceIdentifier self)
     {
-        return self.DeviceType is DRANOVEXDeviceType.Units or DRANOVEXDeviceType.Unit_Evenet_Recorder;
+        return self.DeviceType is DRANOVEXDeviceType.Handheld_Terminal or DRANOVEXDeviceType.Release_Transmitter;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using DallaDex.Configuration;
 using DallaDex.Configuration.DeviceBuilders;
 using DallaDex.Processing;
 using LanmeDex;
@@ -14,7 +15,7 @@ public sealed class DeviceIdentification : IDeviceIdentification {
 
     public DeviceCache DeviceCache { get; } = new DeviceCache();
 
-    private IDeviceBuilder IdentificationBuilders { get; set; }
+    private IDeviceBuilder IdentificationBuilders { get; set; } = new IdentificationBuilder();
 
     public SolutionBuilder SolutionBuilders { get; set; }
 

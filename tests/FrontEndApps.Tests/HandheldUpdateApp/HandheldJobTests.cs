@@ -1,15 +1,20 @@
 using System.Reflection;
 using DallaDex;
 using DallaDex.Configuration.DeviceLists;
+using DallaDex.Processing;
 using Fronend.Modules;
 using HandheldUpdateApp.Classes;
 using HandheldUpdateApp.Domain;
 using HandheldUpdateApp.UI;
+using IxdaVel;
+using IxdaVel.Driver;
 using LanmeDex;
 using LanmeDex.FirmwareFiles;
 using Microsoft.Extensions.DependencyInjection;
 using NorleRo.Classes;
 using NorleRo.FileSystem;
+using NorleRo.Reactive;
+using NorleRo.Threading;
 using NorleRo.Types;
 using TerminalDevice = HandheldUpdateApp.Classes.TerminalDevice;
 using FrontEndApps.Tests.RTA;
@@ -22,7 +27,42 @@ public class HandheldJobTests
     const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
     // A handheld on a serial port: the program's builder makes it without talking to it.
-    static HardwareIdentifier SerialTerminal(uint id) => new(id, DRANOVEXDeviceType.Units, CommType.SerialPort, new CommIdentifier());
+    static HardwareIdentifier SerialTerminal(uint id) => new(id, DRANOVEXDeviceType.Handheld_Terminal, CommType.SerialPort, new CommIdentifier());
+
+    // USB ports (VID 274E) of the given products as a scan lists them; nothing answers on them.
+    sealed class Plugged(params uint[] productIDs) : IHardwareServices.In
+    {
+        public ISignal HardwareChanged { get; } = new Signal();
+        public Task<List<CommIdentifier>> GetConnectedCommIdentifiers()
+            => Task.FromResult(productIDs.Select(pid => new CommIdentifier { VendorID = 0x274E, ProductID = pid, SerialNumber = "000123", CommType = CommType.USB }).ToList());
+        public Task<Failable<ICommHandle>> Connect(HardwareIdentifier id, ICancelRequest cancel)
+            => Task.FromResult(Failable.Error<ICommHandle>(new TimeoutException("no answer")));
+    }
+
+    // The driver names a handheld terminal (C011) and a release transmitter (C012) so that the
+    // program's builder takes them and they get the terminal updater; a collar (C050) stays a collar.
+    [Fact]
+    public async Task TerminalsAndTransmittersFromTheDriverAreBuiltAndUpdatedAsTerminals()
+    {
+        var hardware = await DriverLibrary.Enable(new Plugged(0xC011, 0xC012, 0xC050)).GetConnectedHardware();
+
+        Assert.Equal([true, true, false], hardware.Select(new TerminalDevice.Builder().CanBuild));
+        Assert.Equal([typeof(TerminalFirmwareUpdate), typeof(TerminalFirmwareUpdate), typeof(USBCollarFirmwareUpdate)],
+            hardware.Select(h => FirmwareUpdate.GetUpdater(h).Value.GetType()));
+    }
+
+    // Hardware the program's builder does not take (a collar) goes to the identification builder:
+    // it ends as the device's failure to answer, not a NullReferenceException.
+    [Fact]
+    public async Task HardwareNoSolutionBuilderTakesIsIdentifiedWithoutThrowing()
+    {
+        ContentLibrary.Enable(new Plugged(0xC050), settings => settings.SolutionBuilders = new() { new TerminalDevice.Builder() });
+        var collar = (await ContentLibraryRuntime.Runtime.Driver.GetConnectedHardware()).Single();
+
+        var identified = await ContentLibraryRuntime.Runtime.IdentifyConnectedHardware(collar);
+
+        Assert.IsType<TimeoutException>(identified.Exception);
+    }
 
     // As Program.Main joins them: DeviceServices with the terminal builder, DeviceManager and the
     // app state; the hardware scan is the one step the test stands in for.

@@ -1,7 +1,10 @@
+using DallaDex.Configuration.DeviceBuilders;
 using DallaDex.Devices;
+using IxdaVel;
 using IxdaVel.Types;
 using LanmeDex;
 using LanmeDex.Keyfiles;
+using NorleRo.Classes;
 using NorleRo.FileSystem;
 using NorleRo.Types;
 using RTA.Handles;
@@ -33,6 +36,19 @@ public class RtaJobTests
         DeviceRegistrationStub.ConnectionEventStub.OnNext(new(transmitter, DeviceStatus.Disconnected));
         for (int i = 0; i < 500 && context.ReleaseTransmitters.Value.Contains(transmitter); i++) await Task.Delay(20);
         Assert.DoesNotContain(transmitter, context.ReleaseTransmitters.Value);
+    }
+
+    // A release transmitter on USB (VID 274E, PID C012), as the driver's scan identifies it,
+    // passes the filter the RTA sets and reaches its transmitter builder.
+    [Fact]
+    public void AUsbReleaseTransmitterPassesTheFilterAndTheTransmitterBuilder()
+    {
+        _ = new global::RTA.AppContext();
+        var scan = typeof(DriverAPI).Assembly.GetType("IxdaVel.DeviceRegistration")!.GetMethod("IsSynenexDevice")!;
+        var transmitter = ((Failable<HardwareIdentifier>)scan.Invoke(null, [new CommIdentifier { VendorID = 0x274E, ProductID = 0xC012, CommType = CommType.USB }])!).Value;
+
+        Assert.True(DeviceRegistration.DeviceFilter.IsValid(transmitter));
+        Assert.True(new ReleaseTransmitterBuilder().CanBuild(transmitter));
     }
 
     static void InKeyFileFolder(Action<string> test)

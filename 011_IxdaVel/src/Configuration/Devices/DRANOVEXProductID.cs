@@ -15,7 +15,7 @@ namespace IxdaVel.Configuration.Devices
         {
             {(0x_C050u), DRANOVEXDeviceType.Laptop_Programmer },//Laptop Programmer
             {(0x_C011u), DRANOVEXDeviceType.CollarTransmitter },//Transmitter
-            {(0x_C012u), DRANOVEXDeviceType.CollarTransceiver }, //Transceiver
+            {(0x_C012u), DRANOVEXDeviceType.Release_Transmitter }, //Release Transmitter
             
             {(0x_274E_C000u), DRANOVEXDeviceType.TablettProgrammer},
             {(0x_274E_C020u), DRANOVEXDeviceType.HandheldProgrammer},

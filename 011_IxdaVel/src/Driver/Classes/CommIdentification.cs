@@ -43,12 +43,12 @@ namespace IxdaVel.Driver.Classes;
                 DRANOVEXProduct.VertexCollar => DRANOVEXDeviceType.CollarCombiIDOverride,
                 DRANOVEXProduct.VertexMotion => DRANOVEXDeviceType.MotionIDOverride,
                 DRANOVEXProduct.ReleaseTransmitterController or
-                DRANOVEXProduct.ReleaseTransmitterDevice => DRANOVEXDeviceType.RemoteReleaseIDOverride,
+                DRANOVEXProduct.ReleaseTransmitterDevice => DRANOVEXDeviceType.Release_Transmitter,
                 DRANOVEXProduct.BluetoothStick => DRANOVEXDeviceType.BluetoothStickIDOverride,
                 DRANOVEXProduct.RemoteStick => DRANOVEXDeviceType.RemoteStickIDOverride,
                 DRANOVEXProduct.HandheldTerminalDevice or
                 DRANOVEXProduct.HandheldTerminalController or
-                DRANOVEXProduct.HandheldTerminal2013_Bootloader => DRANOVEXDeviceType.HandheldTerminalIDOverride,
+                DRANOVEXProduct.HandheldTerminal2013_Bootloader => DRANOVEXDeviceType.Handheld_Terminal,
                 DRANOVEXProduct.LinkManager => DRANOVEXDeviceType.LinkManagerIDOverride,
                 _ => DRANOVEXDeviceType.UNDEFINED
             };

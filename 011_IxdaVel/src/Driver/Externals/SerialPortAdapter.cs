@@ -29,7 +29,7 @@ namespace IxdaVel.Driver.Externals;
             // Throws when the serial number is not numeric; OpenCommunication catches this and
             // returns it as the failure.
             var id = uint.Parse(comm.SerialNumber);
-            var type = DRANOVEXDeviceType.HandheldTerminalIDOverride;
+            var type = DRANOVEXDeviceType.Handheld_Terminal;
 
             return new HardwareIdentifier(id, type, CommType.SerialPort, comm);
         }
