@@ -38,14 +38,12 @@ namespace NorleRo.Parsers
                 return new Parser<double>(input =>
                 {
                     // Both "." and "," count as the decimal mark, and more than one mark fails.
-                    // The swapped text is read with the current culture, so "1.5" gives 1.5 only
-                    // where "," is the decimal separator.
-                    input = input.Replace('.', ',');
+                    input = input.Replace(',', '.');
 
-                    if (input.Where(c => c == ',').Count() > 1)
+                    if (input.Where(c => c == '.').Count() > 1)
                         return "Invalid Decimal";
 
-                    if (double.TryParse(input, out var result))
+                    if (double.TryParse(input, CultureInfo.InvariantCulture, out var result))
                         return result;
 
                     return "Invalid Decimal";

@@ -1,4 +1,3 @@
-using System.Globalization;
 using DallaDex.Configuration.Devices;
 using LanmeDex;
 using LanmeDex.Data;
@@ -67,43 +66,33 @@ public class ParameterDefinitionTests
         Assert.Equal(time, serializer.Intermediate.Decode(bytes));
     }
 
-    /// <summary>
-    /// Runs with the German decimal mark, which 013's FloatParser reads ("." and "," both count as
-    /// it there).
-    /// </summary>
-    static void inGermanCulture(Action test)
-    {
-        var culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try { test(); }
-        finally { CultureInfo.CurrentCulture = culture; }
-    }
-
     static ParameterSerializerBase frequency => ParameterTable.UHF_COMMUNICATION._02_Receive_Frequency.ValueDefinition.Serializer;
 
     /// <summary>
     /// A frequency is stored in hertz and a signal strength with an offset of 128; each is scaled
-    /// once on reading and once on writing.
+    /// once on reading and once on writing, and "." and "," both read as the decimal mark.
     /// </summary>
     [Fact]
-    public void AFrequencyAndASignalStrengthShowTheTypedValueAndWriteTheSameBytesBack() => inGermanCulture(() =>
+    public void AFrequencyAndASignalStrengthShowTheTypedValueAndWriteTheSameBytesBack()
     {
         var power = ParameterTable.UHF_COMMUNICATION._03_Transmit_Power.ValueDefinition.Serializer;
         var hertz = ByteArray.Create(0x00, 0x18, 0xDD, 0x19); // 433920000, little endian
 
-        Assert.Equal(("433,920 Mhz", "-10 dBm"), (frequency.Deserialize(hertz), power.Deserialize(ByteArray.Create(118))));
-        Assert.Equal(hertz, frequency.Serialize("433,920 Mhz").Value);
+        Assert.Equal((433.92.ToString("n3") + " Mhz", "-10 dBm"), (frequency.Deserialize(hertz), power.Deserialize(ByteArray.Create(118))));
+        Assert.Equal(hertz, frequency.Serialize(frequency.Deserialize(hertz)).Value);
+        Assert.Equal(hertz, frequency.Serialize("433.920").Value);
+        Assert.Equal(hertz, frequency.Serialize("433,92").Value);
         Assert.Equal(ByteArray.Create(118), power.Serialize("-10 dBm").Value);
-    });
+    }
 
     /// <summary>
     /// The range check sees the typed frequency (100 to 1000 MHz), not the stored hertz, so
     /// 0.0002 MHz (200 Hz) is refused too.
     /// </summary>
     [Fact]
-    public void AFrequencyOutsideItsRangeIsRefused() => inGermanCulture(() =>
+    public void AFrequencyOutsideItsRangeIsRefused()
     {
         Assert.True(frequency.Serialize("2000").Failed(out _));
-        Assert.True(frequency.Serialize("0,0002").Failed(out _));
-    });
+        Assert.True(frequency.Serialize("0.0002").Failed(out _));
+    }
 }
