@@ -34,9 +34,11 @@ public class NetworkObservable
                 var text = JSONSerializer.Flattened.Serialize(Value, typeof(TValue));
                 var msg = Encoding.UTF8.GetBytes(text);
 
-                // A closed subscriber is never removed, so its send keeps being attempted on every
-                // change.
-                foreach (var x in subscribers)
+                // A closed subscriber is removed when its HandleCommunication ends; until then its
+                // send is still attempted.
+                WebSocket[] targets;
+                lock (subscribers) targets = subscribers.ToArray();
+                foreach (var x in targets)
                 {
                     await x.SendAsync(msg, WebSocketMessageType.Text, true, CancellationToken.None);
                 }
@@ -66,8 +68,22 @@ public class NetworkObservable
         /// </summary>
         public async Task HandleCommunication(WebSocket socket, CancellationToken token)
         {
-            subscribers.Add(socket);
-            await notifyCurrent(socket);
+            lock (subscribers) subscribers.Add(socket);
+            try
+            {
+                await notifyCurrent(socket);
+                var buffer = new byte[1024];
+                while (socket.State == WebSocketState.Open && !token.IsCancellationRequested)
+                {
+                    var result = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), token);
+                    if (result.MessageType == WebSocketMessageType.Close)
+                        break;
+                }
+            }
+            finally
+            {
+                lock (subscribers) subscribers.Remove(socket);
+            }
         }
 
         public Task Accept(HttpContext context) => server.Accept(context, this);
