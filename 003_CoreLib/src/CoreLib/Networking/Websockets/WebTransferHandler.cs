@@ -50,7 +50,7 @@ namespace CoreLib.Networking.Websockets
                 if (result.MessageType == WebSocketMessageType.Close)
                 {
                     // Reply to the peer's close with its own status and description.
-                    await Close(socket.CloseStatus!.Value, socket.CloseStatusDescription);
+                    await socket.CloseOutputAsync(socket.CloseStatus!.Value, socket.CloseStatusDescription, token);
                     return;
                 }
 
