@@ -41,11 +41,12 @@ namespace DevUI.Bindings
         public IObservable<TreeViewDefinition> TreeHeader => headerSubject;
 
         /// <summary>
-        /// A plain subject keeps no history: trees pushed before a view subscribes, including the
-        /// init tree, are lost to it.
+        /// A plain subject keeps no history; views subscribe through latestTree, which replays the
+        /// latest tree, including the init tree.
         /// </summary>
         protected Subject<Tree<ITreeRow>> treeSubject = new Subject<Tree<ITreeRow>>();
-        public IObservable<Tree<ITreeRow>> Tree => treeSubject;
+        private ReplaySubject<Tree<ITreeRow>> latestTree = new ReplaySubject<Tree<ITreeRow>>(1);
+        public IObservable<Tree<ITreeRow>> Tree => latestTree;
 
         Func<Tree<TContent>, Tree<TContent>> treeFormatFunc = (tree) => tree;
         Func<TreeViewDefinition, TreeViewDefinition> headerFormatFunc = (a) => a;
@@ -58,6 +59,7 @@ namespace DevUI.Bindings
                 treeFormatFunc = formater.FormatTree;
                 headerFormatFunc = formater.FormatHeader;
             }
+            treeSubject.Subscribe(latestTree);
             // Runs after the formatter is assigned, so even the first header passes through
             // FormatHeader.
             UpdateHeader(header);
