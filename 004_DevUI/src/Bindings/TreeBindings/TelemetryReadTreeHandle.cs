@@ -101,6 +101,7 @@ namespace DevUI.Bindings.TreeBindings
 			var binding = tree.Bind(def, "readTree").Named("paramReadTree");
 
             ParameterTreeQuery query = new();
+			bool filterSubscribed = false;
 			Action<DeviceTelemetry> _update = tel => 
 			{
 				// A parameter missing from either dictionary shows as an empty cell in that
@@ -120,9 +121,13 @@ namespace DevUI.Bindings.TreeBindings
 					var filtered = parameterTree.ApplySelection(parameterFilter.Value);
 					binding.PushParameterSelection(filtered.AsSelection());
 				};
-                // Each update adds another subscription to parameterFilter and none is removed, so
-                // a filter change runs every push added so far.
-                parameterFilter.Subscribe(_ => filteredPush());
+                // The first update adds the only subscription to parameterFilter; the push reads the
+                // shared tree, so later updates are picked up by it.
+                if(!filterSubscribed)
+                {
+                    filterSubscribed = true;
+                    parameterFilter.Subscribe(_ => filteredPush());
+                }
 				// Pushes once straight away so the new data shows without waiting for a filter
 				// change.
 				filteredPush();
