@@ -191,7 +191,7 @@ public partial class BindableTreeView : TreeViewAdv, ITreeView
     }
     
     /// <summary>
-    /// A failed direct call is retried once through the UI-thread invoker.
+    /// A direct call that fails off the UI thread is retried once through the UI-thread invoker.
     /// </summary>
     public void SetDefinition(TreeViewDefinition definition)
     {
@@ -199,7 +199,7 @@ public partial class BindableTreeView : TreeViewAdv, ITreeView
         {
             _setDefinition(definition);
         }
-        catch
+        catch when (InvokeRequired)
         {
             Invoke(()=>_setDefinition(definition));
         }
