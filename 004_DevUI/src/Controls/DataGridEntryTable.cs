@@ -55,7 +55,7 @@ namespace DevUI.Controls
 
         public DataGridEntryRow(DisplayableContainer Rows)
         {
-            Cells = new List<DataGridEntry>(Rows.Select(r => r.asDataGridEntry()));
+            Cells = Rows == null ? new List<DataGridEntry>() : new List<DataGridEntry>(Rows.Select(r => r.asDataGridEntry()));
         }
     }
 }
