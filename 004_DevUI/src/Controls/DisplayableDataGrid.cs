@@ -85,7 +85,8 @@ namespace DevUI.Controls
             dataGridDataTable.Columns.ForEach(c => Columns.Add(c, c));
 
             //Add New Rows;
-            Rows.Add(dataGridDataTable.Rows.Count);
+            if (dataGridDataTable.Rows.Count > 0 && Columns.Count > 0)
+                Rows.Add(dataGridDataTable.Rows.Count);
 
             for (int r = 0; r < dataGridDataTable.Rows.Count; r++)
             {
