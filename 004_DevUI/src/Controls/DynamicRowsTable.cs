@@ -101,8 +101,8 @@ namespace DevUI.Controls
         public void AddControl(Control control) => AddControls(control.ToSingleElementList().ToArray());
 
         /// <summary>
-        /// Controls collected here are kept in a separate list, and drawTable only clears the
-        /// table, so it ends up empty of controls.
+        /// Controls collected here are kept in a separate list, and drawTable clears the
+        /// table and lays out every collected control again, one auto-size row each.
         /// </summary>
         public void AddControls(params Control[] controls)
         {
@@ -120,6 +120,15 @@ namespace DevUI.Controls
             this.RowStyles.Clear();
             // Entfernt alle Steuerelemente
             Controls.Clear();
+
+            int row = 0;
+            InitialSize = new Size(0, 0);
+            foreach (var c in rows)
+            {
+                RowStyles.Add(new RowStyle(SizeType.AutoSize));
+                Controls.Add(c, 0, row++);
+                InitialSize = InitialSize.AddFormSizesExt(c.Size);
+            }
 
             this.Size = InitialSize;
         }
