@@ -21,22 +21,23 @@ namespace DevUI.Controls.Forms
         public Task Scope;
         public Form FormControl;
         private IFormConstructor constructor;
+        private readonly TaskCompletionSource<bool> _formBuilt = new TaskCompletionSource<bool>();
         public static IForm Open(Func<Control> panelConstructor)
         {
             WindowForm win = new WindowForm(panelConstructor(), "");
-            win.Open();
+            Task.WaitAny(win.Open(), win._formBuilt.Task);
             return win;
         }
         public static IForm OpenSTA(Func<Control> panelConstructor)
         {
             WindowForm win = new WindowForm(panelConstructor(), "");
-            win.OpenSTA();
+            Task.WaitAny(win.OpenSTA(), win._formBuilt.Task);
             return win;
         }
         public static IForm Open(IFormConstructor constructor)
         {
             WindowForm win = new WindowForm(constructor);
-            win.Open();
+            Task.WaitAny(win.Open(), win._formBuilt.Task);
             return win;
         }
         /// <summary>
@@ -94,6 +95,7 @@ namespace DevUI.Controls.Forms
             setPosition(FormControl);
             // Closing the form disposes this window, which disposes the scope above.
             FormControl.Disposed += (ss, ee) => Dispose();
+            _formBuilt.TrySetResult(true);
             FormControl.ShowDialog();
         }
         private void initForm()
