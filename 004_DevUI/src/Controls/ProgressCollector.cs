@@ -26,6 +26,7 @@ namespace DevUI.Controls
         public int ErrorCount { get; private set; } = 0;
         private CompletableResultComposite queueContainer = new();
         private SemaphoreSlim sequential = new SemaphoreSlim(1);
+        private string errorMessage = "";
         public ProgressCollector(Action onDone)
         {
             queueContainer.Completed.Subscribe(async () =>
@@ -49,7 +50,6 @@ namespace DevUI.Controls
             // Enumerates tasks once here and again when they run, so the sequence should be
             // repeatable.
             TotalCount += tasks.Count();
-            string errorMessage = "";
             // While an error message is showing, job names are suppressed so they do not overwrite
             // it until ErrorDisplayTime has passed.
             var result = queue(tasks, msg => { if (errorMessage == "") putMessage(msg); },
@@ -91,16 +91,22 @@ namespace DevUI.Controls
                 // The semaphore is held for the whole batch, so batches never interleave and run
                 // in the order they get the lock.
                 sequential.Wait();
-                foreach (var task in tasks)
+                try
                 {
-                    putMessage(task.Name);
-                    var success = await task.Run();
-                    // A failed job is reported and the batch goes on with the next job.
-                    if (!success.Success) putErrorMessage(success.Exception!);
-                    stepDone();
+                    foreach (var task in tasks)
+                    {
+                        putMessage(task.Name);
+                        var success = await task.Run();
+                        // A failed job is reported and the batch goes on with the next job.
+                        if (!success.Success) putErrorMessage(success.Exception!);
+                        stepDone();
+                    }
                 }
-                sequential.Release();
-                result.SetCompleted(true);
+                finally
+                {
+                    sequential.Release();
+                    result.SetCompleted(true);
+                }
             });
             return result;
         }
