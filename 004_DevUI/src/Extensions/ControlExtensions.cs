@@ -130,7 +130,7 @@ namespace DevUI.Extensions
 
 
             if (propertyInfo == null ||
-                !@this.GetType().IsSubclassOf(propertyInfo.ReflectedType!) ||
+                !propertyInfo.ReflectedType!.IsAssignableFrom(@this.GetType()) ||
                 @this.GetType().GetProperty(propertyInfo.Name, propertyInfo.PropertyType) == null)
             {
                 throw new ArgumentException("The lambda expression 'property' must reference a valid property on this Control.");
