@@ -16,10 +16,10 @@ namespace DevUI
         const string ProgrammID = "DRANOVEXDevUI";
 
         /// <summary>
-        /// Built from the working directory, not the executable's location, so the path is only
-        /// right when the tool is started from its own folder.
+        /// Built from the executable's base directory, so the path does not depend on the
+        /// working directory the tool was started from.
         /// </summary>
-        private static string currentExe  => Directory.GetCurrentDirectory() + @"\" + AppDomain.CurrentDomain.FriendlyName + ".exe";
+        private static string currentExe  => Path.Combine(AppContext.BaseDirectory, AppDomain.CurrentDomain.FriendlyName + ".exe");
 
         /// <summary>
         /// if not admin -> Forwards the command-handling to a new process that is marked as administrator
@@ -45,6 +45,7 @@ namespace DevUI
                         Arguments = "-FileAss",
                         CreateNoWindow = false,
                         WindowStyle = ProcessWindowStyle.Normal,
+                        UseShellExecute = true,
                         Verb = "runas"
                     };
 
@@ -130,8 +131,8 @@ namespace DevUI
             }
 
             pa.Create("Files associated with DRANOVEX Dev UI",
-                new ProgramVerb("Open", currentExe + " %1"),
-                new ProgramVerb("Edit", currentExe + " %1"));
+                new ProgramVerb("Open", "\"" + currentExe + "\" \"%1\""),
+                new ProgramVerb("Edit", "\"" + currentExe + "\" \"%1\""));
         }
     }
 }
