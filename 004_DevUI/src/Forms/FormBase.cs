@@ -351,8 +351,8 @@ namespace DevUI.Forms
         public bool IsPressed(params KeyModifier[] keyModifiers)
         {
             // True only for exactly the held set. Alt alone fails while Alt and Shift are held.
-            // Elements are compared in each set's enumeration order.
-            return new HashSet<KeyModifier>(keyModifiers).SequenceEqual(activeModifiers.Value);
+            // Elements are compared as sets, regardless of order.
+            return new HashSet<KeyModifier>(keyModifiers).SetEquals(activeModifiers.Value);
         }
 
         public void Set(Keys key)
