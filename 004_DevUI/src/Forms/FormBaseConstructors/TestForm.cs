@@ -3,6 +3,7 @@ using DevUI.GUI_Elements;
 using DevUI.InvocationService;
 using DevUI.Panels;
 using DallaDex.Processing;
+using NorleRo.CleanUp;
 
 namespace DevUI.Forms.FormBaseConstructors;
 
@@ -23,9 +24,9 @@ public class TestForm : FormBase<ApplyMagnetPanel, IApplyMagnetPanel>
 
     private void onLaunch(IApplyMagnetPanel panel, Dependencies handle)
     {
-        // The task is disposed when this method returns, so the view keeps a reference to a
-        // disposed task.
-        using var task = new DeviceAccessTask();
+        // The view keeps a reference to the task, so it is disposed with the form, not when this
+        // method returns.
+        var task = new DeviceAccessTask().DisposeWith(this);
         AddComponent(new ApplyMagnetPanelView(panel,task));
     }
 
