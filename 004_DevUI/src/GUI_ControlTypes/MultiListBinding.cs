@@ -52,7 +52,8 @@ namespace DevUI.GUI_ControlTypes
                 var _selected = participant.Selected;
                 participant.Dispose();
 
-                source.Insert(0, _selected);
+                if (_selected != null)
+                    source.Insert(0, _selected);
             });
         }
     }
