@@ -94,6 +94,10 @@ public class ApplyMagnetPanelLogView : ApplyMagnePanelViewBase
                 if (!task.IsRunning) task.Restart();
             })
         );
+        // The view is a scope: disposing it ends the log and task subscriptions and the current
+        // task's handlers.
+        dispose.DisposeWith(this);
+        Disposables.Do(() => currentTask.Dispose()).DisposeWith(this);
     }
 
     private IDisposable autoRestartTimer(IApplyMagnetLogPanel panel, Action Restart)
