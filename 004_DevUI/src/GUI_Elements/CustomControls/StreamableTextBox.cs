@@ -5,6 +5,7 @@ using NorleRo.Processing;
 using System;
 using System.ComponentModel;
 using System.Reactive.Concurrency;
+using System.Threading;
 
 namespace DevUI.GUI_Elements.CustomControls
 {
@@ -48,6 +49,7 @@ namespace DevUI.GUI_Elements.CustomControls
             // value, not the typed character.
             Stream = keySubject.Where( key => evalChar((char)key) || key == Keys.Back)
                 .Throttle(TimeSpan.FromMilliseconds(Throttle_ms))
+                .ObserveOn(SynchronizationContext.Current)
                 .Merge(keySubject.Where(key => key switch {
                     Keys.Enter => true,
                     Keys.Escape => true,
