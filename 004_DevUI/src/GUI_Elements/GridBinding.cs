@@ -212,8 +212,8 @@ namespace DevUI.GUI_Elements
             private void pushSelection(Selection selection)
             {
                 // An empty selection replaces the table with one that has no columns, and the
-                // lookup keeps its previous mapping.
-                if (selection.IsEmpty) { base.Set(new DataTable()); return; }
+                // lookup is cleared with it.
+                if (selection.IsEmpty) { Lookup = mapLookup(selection); base.Set(new DataTable()); return; }
                 var table = newTable();
                 var cellformating = new CellFormating.Range();
                 int row = 0; 
@@ -252,9 +252,16 @@ namespace DevUI.GUI_Elements
                 {
                     // Writes straight into the existing DataRow instead of pushing a new table, so
                     // the lookup and other rows stay unchanged.
-                    var row = this.Value.Rows[rowIndex];
-
                     var items = definition.Columns.Select(handle => handle.ContentProvider(id.ID)).ToArray();
+                    if (PushWithWriter && Writer is not null)
+                    {
+                        for (int i = 0; i < items.Length; i++)
+                        {
+                            this.Writer.WriteCell(rowIndex, i, items[i]);
+                        }
+                        return;
+                    }
+                    var row = this.Value.Rows[rowIndex];
                     UnsafeAction.TryLogged(()
                         =>
                     {
@@ -306,7 +313,14 @@ namespace DevUI.GUI_Elements
             }
 
             public void FilterIDs(Selection IDs)
-                => pushSelection(IDs);
+            {
+                if (PushWithWriter && Writer is not null)
+                {
+                    pushWithWriter(IDs);
+                    return;
+                }
+                pushSelection(IDs);
+            }
 
             public void ClearFilter()
                 => FilterIDs(SourceIds);
