@@ -453,7 +453,7 @@ namespace DevUI.GUI_Elements
             var cellStyle = column.DefaultCellStyle;
             cellStyle.Alignment = styling.TextAlignment switch
             {
-                CellAlignment.Left => DataGridViewContentAlignment.MiddleRight,
+                CellAlignment.Left => DataGridViewContentAlignment.MiddleLeft,
                 CellAlignment.Middle => DataGridViewContentAlignment.MiddleCenter,
                 _ => column.DefaultCellStyle.Alignment,
             };
