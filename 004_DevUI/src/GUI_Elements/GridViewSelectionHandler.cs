@@ -115,7 +115,7 @@ namespace DevUI.GUI_Elements
         {
             if (!clearedSelection) return;
             clearedSelection = false;
-            showSelections();
+            if (options.SelectionEnabled) showSelections();
         }
         /// <summary>
         /// An empty selection clears the grid. Any other selection first restores the visible
