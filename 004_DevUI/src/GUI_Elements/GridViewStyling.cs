@@ -55,8 +55,8 @@ namespace DevUI.GUI_Elements
             // left as it is.
             if (colors.HeaderColor.HasValue)
             {
-                // Inside this branch, EnableHeadersVisualStyles is always set to true.
-                grid.EnableHeadersVisualStyles = colors.HeaderColor.HasValue;
+                // Inside this branch, EnableHeadersVisualStyles is always set to false.
+                grid.EnableHeadersVisualStyles = false;
                 grid.ColumnHeadersDefaultCellStyle.ForeColor = colors.HeaderColor.ForeGround;
                 grid.ColumnHeadersDefaultCellStyle.BackColor = colors.HeaderColor.BackGround;
             }
