@@ -103,18 +103,18 @@ public class BaseNodeControl : BaseTextControl
     }
 
     /// <summary>
-    /// Writes only when the node's row has a column at Index, but always refreshes the tree.
+    /// Writes only when the node's row has a column at Index, and refreshes the tree when one is set.
     /// </summary>
     protected void setValue(TreeNodeAdv? node, FormatedString value)
     {
         if (node is not null)
             if (node.Tag is ITreeRow row)
-                if (Index < row.Columns.Count)
+                if (Index >= 0 && Index < row.Columns.Count)
                     row.Columns[Index] = value;
 
         // parentTree is only set by the constructor that takes a tree; the other constructors
         // leave it null.
-        parentTree.Refresh();
+        parentTree?.Refresh();
     }
 
     protected void Invoke(Action action)
