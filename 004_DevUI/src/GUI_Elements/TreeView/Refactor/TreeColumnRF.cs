@@ -13,7 +13,7 @@ namespace DevUI.GUI_Elements.TreeView.Refactor;
 
 public class TreeColumnRF : Named, IClickHandler
 {
-    public IObservable<ClickEvent> RowClicked {get;}
+    public IObservable<ClickEvent> RowClicked {get;} = new Subject<ClickEvent>();
 
     public TreeNodeStyling Styling {get;set;} = new();
 
