@@ -60,10 +60,10 @@ public class SimpleTreeModel : TreeModel
 
         foreach (var part in _withChilds)
         {
-             // A parent ID with no matching entry stops the whole update here, leaving later
-             // groups and the root list unfilled.
+             // A parent ID with no matching entry skips only that group; later groups and the
+             // root list are still filled.
              if (!cache.TryGetValue(part.Key, out var node))
-                return;
+                continue;
              
 
             node.Value.Nodes.Clear();
