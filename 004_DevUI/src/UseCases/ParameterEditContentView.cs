@@ -43,7 +43,7 @@ namespace DevUI.UseCases {
             var filterDisposal = searchFilter(panel.Available.Search, availableGrid.Filter);
             var buttonDisposal = Disposables.Collect(
                 panel.Buttons.Right.OnClick(() => displayedSelection.Add(availableGrid.Selected.Value)),
-                panel.Buttons.Left.OnClick(() => displayedSelection.Remove(availableGrid.Selected.Value)),
+                panel.Buttons.Left.OnClick(() => displayedSelection.Remove(displayedGrid.Selected.Value)),
                 displayGridSelection(availableGrid, displayedSelection.Add),
                 displayGridSelection(displayedGrid, displayedSelection.Remove)
             );
