@@ -59,6 +59,7 @@ namespace DevUI.UserControls.ApplyMagnet
                 return;
             }
             // Hiding waits 200 ms; a later show in that window aborts it.
+            skipHide.Invoke();
             skipHide = Timers.AbortableDelay(TimeSpan.FromMilliseconds(200), hider.Hide);
         }
 
