@@ -144,7 +144,7 @@ public partial class ConfigWriterView : BaseView, IMayLog
 
         var writeDelegate = panel.Write.OnClick(write);
 
-        Disposables.Collect(presetSource, updateValidationState, executeOnTarget, writeDelegate);
+        Disposables.Collect(idSync, presetSource, updateValidationState, executeOnTarget, writeDelegate).DisposeWith(this);
     }
 
     private IDisposable initWriteButton(IConfigWriterPanel panel, IDeviceScope scopeValidation, ICanChange<ConfigWriterView_InputValidation.arguments> configValidation,
