@@ -27,6 +27,7 @@ public class DeviceSearchView : BaseView, IHasHotKeys
     public DeviceSearchView(IDeviceSearchPanel panel, Dependency handle)
     {
         var binding = panel.DeviceType.Bind(out var selectedDeviceType, handle.Available);
+        Scope = new DeviceScope();
 
         // Types not listed in handle.Available are ignored, so the combo box is never set to a
         // value it cannot show.
