@@ -37,11 +37,14 @@ public class DownloadTaskPanelView : BaseView, IDownloadTaskPanelView {
     public DownloadTaskPanelView(IDownloadTaskPanel taskPanel, IDownloadManager downloadManager) {
         this.taskPanel = taskPanel;
         this.downloadManager = downloadManager;
-        downloadManager.Progress.Subscribe(progress => {
+        downloadManager.Progress.Stream.Subscribe(progress => {
             // Any percentage of 100 or more is taken as completion, which completes Signal; below
             // that the progress view is updated.
             if (progress.Percent >= 100) this.showCompleted();
             else this.setProgress(progress);
+        }, exception => {
+            this.showError(exception);
+            signal.OnError(exception);
         }).DisposeWith(this);
 
         taskPanel.ClearButton.OnClickHandler = ResetState;
