@@ -136,7 +136,8 @@ namespace DevUI.UserControls
                 presetCaseHandle,
                 savePresetCaseHandle,
                 addCase,
-            }.Collect();
+            }.Collect()
+             .DisposeWith(this);
         }
 
         /// <summary>
