@@ -132,11 +132,16 @@ public class ParameterWriteTreeHandle : Scope, IParameterEdit, IParameterFilter,
                 serialize.Deserialize(value.ID, value.Value.Data);
             }
             // A value equal byte for byte to telemetry is not added to the write list. An entry
-            // that is already listed stays as it is.
+            // that is already listed is removed.
             var changedParameter = telemetry.ContainsID(value, out var telemetryValue) && telemetryValue.Value.Data.SequenceEqual(value.Value.Data);
             if (!changedParameter)
             {
                 writelist.Add(value);
+                updateWriteConfig();
+            }
+            else if (writelist.ContainsID(value, out _))
+            {
+                writelist.Remove(value.ID);
                 updateWriteConfig();
             }
             binding.RefreshRow(value);
