@@ -6,6 +6,7 @@ using NorleRo.Helpers;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
 using NorleRo.Threading;
+using System.Runtime.CompilerServices;
 
 namespace DevUI.UserControls;
 
@@ -13,19 +14,24 @@ using GUI_Elements;
 
 public static class ProcessingPanelExtensions
 {
+    private static readonly ConditionalWeakTable<IProcessingPanel, StrongBox<int>> ActiveTaskCounts = new();
     /// <summary>
     /// A failed result keeps the panel visible one extra second before hiding it.
     /// </summary>
     public static void ShowTask(this IProcessingPanel self, IDeviceAccessTask task, bool toogleVisibility = true)
     {
+        var activeCount = ActiveTaskCounts.GetOrCreateValue(self);
         if (toogleVisibility)
+        {
+            System.Threading.Interlocked.Increment(ref activeCount.Value);
             self.IsVisible(true);
+        }
         var delay = TimeSpan.FromSeconds(1);
         task.OnResult(async result =>
         {
             if (!result)
                 await Timers.WaitAsync(delay);
-            if (toogleVisibility)
+            if (toogleVisibility && System.Threading.Interlocked.Decrement(ref activeCount.Value) == 0)
                 self.IsVisible(false);
         });
     }
