@@ -30,7 +30,7 @@ namespace DevUI.UserControls
     public void SetProgress(Progress progress)
     {
       var range = progress.End - progress.Start;
-      var pos   = progress.Current;
+      var pos   = progress.Current - progress.Start;
 
       // An empty or reversed range becomes 1 to avoid division by zero in the bar.
       if (range <= 0)
