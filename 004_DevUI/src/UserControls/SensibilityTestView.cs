@@ -137,7 +137,7 @@ public partial class SensibilityTestView : BaseView
                                                   }
                                                 });
 
-    return Disposables.Collect(portBinding, portAvailability, portSelection, connectToggle);
+    return Disposables.Collect(portBinding, portAvailability, portSelection, connectToggle, currentStream);
   }
   
   /// <summary>
