@@ -9,22 +9,19 @@ public static class Win32FileCopy
     [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
     static extern int SHFileOperation([In] ref SHFILEOPSTRUCT lpFileOp);
 
-    /// <summary>
-    /// One static struct is shared by every call, so concurrent copies overwrite each other's
-    /// fields.
-    /// </summary>
-    static SHFILEOPSTRUCT _ShFile;
-
     public static Failable CopyFiles(string sSource, string sTarget)
     {
         try
         {
-            _ShFile.wFunc = FO_Func.FO_COPY;
-            _ShFile.pFrom = sSource;
-            _ShFile.pTo = sTarget;
-            // The shell's return code is not checked, so only a thrown exception turns into a
+            SHFILEOPSTRUCT shFile = new SHFILEOPSTRUCT();
+            shFile.wFunc = FO_Func.FO_COPY;
+            shFile.pFrom = sSource;
+            shFile.pTo = sTarget;
+            // A nonzero shell return code, like a thrown exception, turns into a
             // failed result.
-            int result = SHFileOperation(ref _ShFile);
+            int result = SHFileOperation(ref shFile);
+            if (result != 0)
+                return (Failable)new Exception("SHFileOperation failed with code " + result);
         }
         catch (Exception ex)
         {
