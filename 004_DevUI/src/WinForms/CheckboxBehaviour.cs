@@ -9,25 +9,31 @@ namespace DevUI.WinForms
     public class CheckboxBehaviour : ControlBehaviourBase, ICheckBox
     {
         private System.Windows.Forms.CheckBox checkbox;
+        private System.Windows.Forms.RadioButton radioButton;
         /// <summary>
         /// The changing flag keeps the WinForms event from reaching subscribers for changes made
         /// through this setter.
         /// </summary>
         public bool IsChecked 
         { 
-            get => checkbox.Checked;
-            set => Invoke(() => {changing = true; checkbox.Checked = value; changing = false; });
+            get => checkbox != null ? checkbox.Checked : radioButton.Checked;
+            set => Invoke(() => {changing = true; if (checkbox != null) checkbox.Checked = value; else radioButton.Checked = value; changing = false; });
 
         }
         public IObservable<bool> CheckedChanged => subject;
         Subject<bool> subject = new();
         bool changing;
         /// <summary>
-        /// This constructor leaves checkbox null and attaches no handler, so IsChecked throws a
-        /// NullReferenceException on such an instance.
+        /// This constructor wraps a RadioButton; IsChecked and CheckedChanged use it in place of a CheckBox.
         /// </summary>
         public CheckboxBehaviour(System.Windows.Forms.RadioButton radioButton): base(radioButton)
         {
+            this.radioButton = radioButton;
+            radioButton.CheckedChanged += (ss, ee) => 
+            {
+                if(!changing)
+                    subject.OnNext(this.IsChecked); 
+            };
         }
         public CheckboxBehaviour(System.Windows.Forms.CheckBox checkbox): base(checkbox)
         {
