@@ -14,7 +14,7 @@ namespace DevUI.WinForms
             // The text box starts enabled exactly when the checkbox starts checked, then follows
             // every change.
             Input.IsEnabled = this.IsChecked;
-            CheckedChanged.Subscribe((isChecked) => Input.IsEnabled = isChecked);
+            checkbox.CheckedChanged += (ss, ee) => Input.IsEnabled = checkbox.Checked;
         }
     }
 
