@@ -100,7 +100,10 @@ namespace DevUI.WinForms
             if (rowLookup.ContainsKey(row))
             {
                 clicked.OnNext(rowLookup[row]);
-                listBox.SelectedIndex = row;
+                if (_visible)
+                {
+                    listBox.SelectedIndex = row;
+                }
             }
         }
 
