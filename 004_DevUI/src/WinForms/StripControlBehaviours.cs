@@ -23,6 +23,7 @@ namespace DevUI.WinForms
     {
         public IObservable<int> ProgressChanged { get; }
         private readonly ToolStripProgressBar progressBar;
+        private readonly Action<int> notifyProgress;
 
         public ToolStripProgressBarBehaviour(ToolStripProgressBar progressBar, Control control) : base(progressBar, control)
         {
@@ -30,6 +31,7 @@ namespace DevUI.WinForms
             // needs the containing Control so it can marshal onto the UI thread.
             ProgressChanged = Obsersables.Create<int>(out var setPosition);
             this.progressBar = progressBar;
+            notifyProgress = value => setPosition(value);
 
 
         }
@@ -100,6 +102,8 @@ namespace DevUI.WinForms
                 progressBar.Maximum = total;
                 progressBar.Value = current;
             });
+            // Subscribers get the position as a percent of the total, e.g. 3 of 10 as 30.
+            notifyProgress(total > 0 ? current * 100 / total : 0);
         }
 
         public void StartMaquee()
