@@ -90,7 +90,7 @@ namespace DevUI.WinForms
 				});
 			// Ordinary typing pushes the text only after keys have paused for the Throttle
 			// interval, 100 ms by default.
-			textboxStream.Throttle(Throttle).Subscribe(_ =>
+			textboxStream.Throttle(_ => Observable.Timer(Throttle)).Subscribe(_ =>
 			{
 				pushInput.Invoke();
 			});
