@@ -84,6 +84,7 @@ public class AppModule : DisposableObject, IAppModule
         /// </summary>
         public void Dispose()
         {
+            cleanup.Dispose();
 
             items.ForEach(i =>
             {
