@@ -478,6 +478,7 @@ namespace FrontEnd.Modules.Modules
 					}
 				}
 
+				this.linker.Register( ui, component );
 				this.linker.LinkComponent( this.Value, ui );
 				PushCache( uiItem );
 				cView.AddDisposable( ( ) =>
