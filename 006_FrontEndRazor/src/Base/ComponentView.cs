@@ -116,12 +116,15 @@ public class ComponentView : ComponentBase, IRazorComponent, ICleanUp, ICanChang
     private readonly DisposableComposite _cleanup = new();
 
     /// <summary>
-    /// Only disposables added through AddDisposable are released here.
+    /// Releases disposables added through AddDisposable along with state, binding and event subscriptions.
     /// </summary>
     public virtual void Dispose()
     {
         if (AppTree.Enabled)
             AppTree.OnDispose(this);
+        stateSubscription.Clear();
+        bindingevent.Clear();
+        EventSubscription.Clear();
         _cleanup.Dispose();
     }
 
