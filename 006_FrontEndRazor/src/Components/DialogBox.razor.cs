@@ -55,9 +55,9 @@ public class DialogBox : ComponentView {
     override protected void OnAfterRender(bool firstRender) {
         base.OnAfterRender(firstRender);
         if (firstRender && ChildContent != null) {
-            // Content given inline opens on the first render and keeps the fixed key "hi". Only
-            // Notify("hi", ...) can close it.
-            Show(ChildContent, _ => { }, "hi");
+            // Content given inline opens on the first render and uses the Key parameter, or "hi"
+            // when no key is set. Notify with that key closes it and reports to OnResult.
+            Show(ChildContent, OnResult, string.IsNullOrEmpty(Key) ? "hi" : Key);
         }
     }
 
