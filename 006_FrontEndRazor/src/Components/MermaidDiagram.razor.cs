@@ -6,7 +6,7 @@ namespace FrontEnd.Razor.Components;
 
 /// <summary>
 /// Renders Content in a "mermaid" div and defines the loader helpers as global window functions
-/// from inline markup.
+/// through JS interop after the first render.
 /// </summary>
 public class MermaidDiagram : ComponentBase
 {
@@ -14,6 +14,8 @@ public class MermaidDiagram : ComponentBase
 
 
     static string comppp = "graph LR\r\nA --> B\r\nB --> C";
+
+    private const string LoaderScript = "\r\n    window.loadScript = (src) => {\r\n        return new Promise((resolve, reject) => {\r\n            if (document.querySelector(`script[src=\"${src}\"]`)) {\r\n                resolve(); // Already loaded\r\n                return;\r\n            }\r\n\r\n            const script = document.createElement('script');\r\n            script.src = src;\r\n            script.onload = resolve;\r\n            script.onerror = reject;\r\n            document.head.appendChild(script);\r\n        });\r\n    };\r\n\r\n    window.initMermaid = () => {\r\n        if (!window.mermaid) {\r\n            console.error(\"Mermaid not loaded.\");\r\n            return;\r\n        }\r\n        window.mermaid.initialize({ startOnLoad: false });\r\n        window.mermaid.init(undefined, document.querySelectorAll(\".mermaid\"));\r\n    };\r\n";
 
     override protected void BuildRenderTree(RenderTreeBuilder __builder)
     {
@@ -25,7 +27,7 @@ public class MermaidDiagram : ComponentBase
         // loadScript resolves at once if a script tag with the same src already exists, so the
         // script is added to the page only once. initMermaid renders every ".mermaid" element on
         // the page, not just this component.
-        __builder.AddMarkupContent(5, "<script>\r\n    window.loadScript = (src) => {\r\n        return new Promise((resolve, reject) => {\r\n            if (document.querySelector(`script[src=\"${src}\"]`)) {\r\n                resolve(); // Already loaded\r\n                return;\r\n            }\r\n\r\n            const script = document.createElement('script');\r\n            script.src = src;\r\n            script.onload = resolve;\r\n            script.onerror = reject;\r\n            document.head.appendChild(script);\r\n        });\r\n    };\r\n\r\n    window.initMermaid = () => {\r\n        if (!window.mermaid) {\r\n            console.error(\"Mermaid not loaded.\");\r\n            return;\r\n        }\r\n        window.mermaid.initialize({ startOnLoad: false });\r\n        window.mermaid.init(undefined, document.querySelectorAll(\".mermaid\"));\r\n    };\r\n</script>");
+        __builder.AddMarkupContent(5, "<script>" + LoaderScript + "</script>");
 
 
     }
@@ -36,8 +38,8 @@ public class MermaidDiagram : ComponentBase
     [Inject]
     private IJSRuntime JSRuntime { get; set; }
     /// <summary>
-    /// Runs only after the first render, so the inline helpers and the diagram div are already in
-    /// the DOM. Later changes to Content are not re-rendered by this method.
+    /// Runs only after the first render, so the diagram div is already in the DOM; the helpers are
+    /// defined here first. Later changes to Content are not re-rendered by this method.
     /// </summary>
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
@@ -45,6 +47,7 @@ public class MermaidDiagram : ComponentBase
         {
             // The charting script must finish loading before initMermaid, which otherwise logs an
             // error and returns.
+            await JSRuntime.InvokeVoidAsync("eval", LoaderScript);
             await JSRuntime.InvokeVoidAsync("loadScript", "https://cdn.jsdelivr.net/npm/mermaid@10.4.0/dist/mermaid.min.js");
             await JSRuntime.InvokeVoidAsync("initMermaid");
         }
