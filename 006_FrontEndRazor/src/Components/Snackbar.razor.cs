@@ -15,11 +15,14 @@ public class Snackbar : ComponentView, ISnackbar {
 
     public bool isShown { get; private set; }
     bool isHiding;
+    int hideVersion;
 
     public void Show (RenderFragment? Fragment = null) {
         if (Container is not null) { Container.Show(Fragment); return; }
         // Without a fragment, Show reuses the current ChildContent.
         if (Fragment is not null) ChildContent = Fragment;
+        hideVersion++;
+        isHiding = false;
         isShown = true;
         NotifyChanged();
     }
@@ -28,11 +31,13 @@ public class Snackbar : ComponentView, ISnackbar {
         if (Container is not null) { Container.Hide(); return; }
         // Hiding is kept for one second so the hide CSS class can play before the element is
         // removed.
+        isShown = false;
+        isHiding = true;
+        var version = ++hideVersion;
+        NotifyChanged();
         Task.Run(async () => {
-            isShown = false;
-            isHiding = true;
-            NotifyChanged();
             await Task.Delay(1000);
+            if (version != hideVersion) return;
             isHiding = false;
             NotifyChanged();
         });
