@@ -64,8 +64,8 @@ namespace FrontEnd.Razor.Inputs
             builder.AddAttribute(1, "class", "ComboBox");
             builder.AddAttribute(2, Scope);
 
-            // An empty Values renders a placeholder input in addition to the selection input
-            // below, so two inputs share one id.
+            // An empty Values renders a placeholder input in place of the selection input
+            // below, so only one input carries the id.
             if (empty)
             {
                 builder.OpenElement(3, "input");
@@ -79,7 +79,7 @@ namespace FrontEnd.Razor.Inputs
 
             // With a selection, the current name is prefilled; otherwise a prompt using Name is
             // shown.
-            if (Selected != null)
+            else if (Selected != null)
             {
                 builder.OpenElement(9, "input");
                 builder.AddAttribute(10, "list", optionsID);
