@@ -18,6 +18,11 @@ namespace FrontEnd.Razor.Templates
         /// </summary>
         string? Text;
 
+        /// <summary>
+        /// Checked state of the Checkbox template, kept across renders.
+        /// </summary>
+        bool IsChecked;
+
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             if (Kind == "TextBox")
@@ -83,9 +88,6 @@ namespace FrontEnd.Razor.Templates
 
             if (Kind == "Checkbox")
             {
-                // Local to the render, so the checked state resets to false on every render.
-                bool IsChecked = false;
-
                 builder.OpenElement(23, "input");
                 builder.AddAttribute(24, "type", "checkbox");
                 builder.AddAttribute(25, "checked", BindConverter.FormatValue(IsChecked));
