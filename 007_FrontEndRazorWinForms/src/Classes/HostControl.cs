@@ -14,7 +14,7 @@ public class HostControlOptions
 internal class HostControl
 {
     /// <summary>
-    /// Not used by Create; the host page comes from HostControlOptions.
+    /// Used by Create when HostControlOptions gives no host page.
     /// </summary>
     public const string defaultLocation = "wwwroot/index.html";
 
@@ -30,6 +30,7 @@ internal class HostControl
         
         var webView = new BlazorWebView
         {
+            HostPage = hostOptions.HostPage ?? defaultLocation,
             Services = services.BuildServiceProvider(),
             StartPath = $"{typeof(TApplication)}"
         };
