@@ -60,15 +60,15 @@ public sealed class HostPageProvider : IHostPageProvider{
   }
 
   /// <summary>
-  /// A valid path is accepted here without checking that the file exists.
+  /// A path is accepted here only when the file exists.
   /// </summary>
   private bool tryFindIndex(Folder folder, out FilePath index){
     index = folder.CreatePath("wwwroot/index.html");
-    if(index.IsValid){
+    if(index.Exists()){
       return true;
     }
     index = folder.CreatePath("index.html");
-    if(index.IsValid){
+    if(index.Exists()){
       return true;
     }
     return false;
