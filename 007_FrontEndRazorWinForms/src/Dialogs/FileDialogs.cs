@@ -90,7 +90,7 @@ public static class FileDialogs
    /// </summary>
    public static async Task<string> SaveBinFileDialog(string title, FilePath? initDirectory = null)
    {
-       var value = (FilePath)await SaveFileDialog(title, "", "BinFile|*.binv2", (string)initDirectory);
+       var value = (FilePath)await SaveFileDialog(title, "", "BinFile|*.binv2", initDirectory is null ? null : (string)(FilePath)initDirectory);
        if ((string)value != "" && value.GetExtension() != ".binv2")
            return (string)value + ".binv2";
        return (string)value;
