@@ -124,17 +124,30 @@ namespace HandheldUpdateApp.Classes
 				}
 
 				await Task.Delay(300);
-				// Same 4096-byte paging as the updater above; send and echo failures are not
-				// checked inside this loop.
+				// Same 4096-byte paging as the updater above; send and echo failures stop
+				// the upload.
 				var packets = new ByteArray(data.Payload).Batch(4096).ToArray();
 				for (int i = 0; i < packets.Length; i++)
 				{
-					await ProtocolBuilders.SetupCommand(bootloaderCommands.FWPageHeader(i, packets.Length - 1)).Execute(handle);
+					var packetCMD = bootloaderCommands.FWPageHeader(i, packets.Length - 1);
+					var headerRes = await ProtocolBuilders.SetupCommand(packetCMD).Execute(handle);
+					if (headerRes.Failed)
+					{
+						return headerRes.Exception;
+					}
 
-					await ProtocolBuilders.SendDataWithCRC(packets[i]).Execute(handle);
+					var sendRes = await ProtocolBuilders.SendDataWithCRC(packets[i]).Execute(handle);
+					if (sendRes.Failed)
+					{
+						return sendRes.Exception;
+					}
 
 					await Task.Delay(200);
-					await ProtocolBuilders.GetEchoACK(init, 1000).Execute(handle);
+					var packetACK = await ProtocolBuilders.GetEchoACK(packetCMD, 1000).Execute(handle);
+					if (packetACK.Failed)
+					{
+						return packetACK.Exception;
+					}
 				}
 				return true;
 			});
@@ -147,7 +160,11 @@ namespace HandheldUpdateApp.Classes
 			var identifier = serial.Scan().FirstOrDefault();
 			var handle = serial.OpenCommunication(identifier);
 
-			await eraseFirmware(handle.Value);
+			var erased = await eraseFirmware(handle.Value);
+			if (erased.Failed)
+			{
+				throw new Exception("Error erasing firmware", erased.Exception);
+			}
 
 			//Firmware download
 
@@ -156,7 +173,11 @@ namespace HandheldUpdateApp.Classes
 
 
 			// Progress is discarded by the empty sink.
-			await uploadFirmware(fw.Value, new ProgressSink(_ => { }))(handle.Value);
+			var uploaded = await uploadFirmware(fw.Value, new ProgressSink(_ => { }))(handle.Value);
+			if (uploaded.Failed)
+			{
+				throw new Exception("Error uploading firmware", uploaded.Exception);
+			}
 		}
 
 		private ProtocolDelegate eraseFirmware = new ProtocolDelegate(async handle =>
