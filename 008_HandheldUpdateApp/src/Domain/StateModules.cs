@@ -201,8 +201,8 @@ internal class BackupStateModule : TerminalUpdaterModule, AppHandles.BackupLog, 
 
         return !found ? "No recording of stored Collars found"
             : !hasBackup ? "Empty backup file"
-                : stored.IsEqualSelection(backedUp) ? true
-                    : reportMissing(stored.Filter(backedUp), "has not been recovered", "have not been recovered");
+                : recovered.IsEqualSelection(backedUp) ? true
+                    : reportMissing(backedUp.Filter(recovered), "has not been recovered", "have not been recovered");
     }
 
     /// <summary>
