@@ -116,7 +116,7 @@ public class AppComponentModule : AppModule
             if (Presentation is not null)
             {
                 var present = component.GetType().GetProperties().Where(p => p.Name == "Presentation").FirstOrDefault();
-                Presentation = $"{present}";
+                Presentation = $"{present?.GetValue(component)}";
             }
             
         }
