@@ -460,19 +460,19 @@ namespace HandheldUpdateApp.UI.Components
 
             __builder.OpenElement(2, "label");
             __builder.AddAttribute(3, "class", $"control {done}");
-            __builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => control.Value.Done = true));
+            __builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { if (control.HasValue) control.Value.Done = true; }));
             __builder.AddContent(5, "Completed");
             __builder.CloseElement();
 
             __builder.OpenElement(6, "label");
             __builder.AddAttribute(7, "class", $"control {fatal}");
-            __builder.AddAttribute(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => control.Value.Fatal = true));
+            __builder.AddAttribute(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { if (control.HasValue) control.Value.Fatal = true; }));
             __builder.AddContent(9, "Error");
             __builder.CloseElement();
 
             __builder.OpenElement(10, "label");
             __builder.AddAttribute(11, "class", $"control {cancel}");
-            __builder.AddAttribute(12, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => control.Value.Cancel = true));
+            __builder.AddAttribute(12, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { if (control.HasValue) control.Value.Cancel = true; }));
             __builder.AddContent(13, "Cancel");
             __builder.CloseElement();
 
