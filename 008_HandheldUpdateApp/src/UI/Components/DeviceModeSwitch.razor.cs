@@ -62,7 +62,7 @@ public class DeviceModeSwitch: FrontEnd.Razor.Base.CascadingComponent
             builder.AddComponentParameter(13, nameof(Slides.Presentation), Slides.mode.BootloaderInstruction);
             builder.CloseComponent();
             if (ShowSpinner)
-                builder.AddContent(14, modeSpinner(false));
+                builder.AddContent(14, modeSpinner(true));
             builder.CloseElement();
         }
         builder.CloseElement();
