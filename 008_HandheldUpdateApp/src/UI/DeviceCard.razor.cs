@@ -116,7 +116,7 @@ namespace HandheldUpdateApp.UI
                 __builder.AddContent(10, ChildContent);
                 __builder.CloseElement();
             }
-            else if (Presentation == mode.BeforeUpdate)
+            else if (Presentation == mode.BeforeUpdate && !Device.IsOffline && Device.IsInBootloader)
             {
                 // An interrupted backup is checked before an existing backup, so a half-written
                 // backup offers a retry instead of being shown as recoverable.
