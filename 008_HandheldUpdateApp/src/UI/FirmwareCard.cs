@@ -372,7 +372,7 @@ namespace HandheldUpdateApp.UI
             __builder.AddContent(162, " (latest)");
             __builder.CloseElement();
             __builder.CloseElement();
-            __builder.AddMarkupContent(164, "Vertex Plus Iridium\n\n                    ");
+            __builder.AddContent(164, Device);
             __builder.AddMarkupContent(165, "<button class=\"edit mdi mdi-square-edit-outline\">Edit</button>");
             __builder.CloseElement();
                 } else if (appstate.Query.Firmware.hasFile) {
