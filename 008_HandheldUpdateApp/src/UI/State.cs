@@ -16,11 +16,10 @@ public sealed class AppQueries {
 
     public AppQueries(TerminalUpdater.Binding? state = null){
 
-        // Every nested query reads its siblings through this static, so the most recently built
-        // AppQueries wins for all instances. The field initializer below and the module's own
-        // instance also run this constructor, so the order of construction decides which one the
-        // queries see.
-        query.other = this;
+        // Every nested query reads its siblings through its own other, which points at the
+        // AppQueries that owns it.
+		foreach (var query in GetType().GetPublicPropertyValues<query>(this))
+			query.other = this;
 
 		if(state is null) return;
 		// Only public properties of type query get the state. A query object created any other way
@@ -31,10 +30,9 @@ public sealed class AppQueries {
 
     public class query : Query<TerminalUpdater.Binding> {
         /// <summary>
-        /// This initializer builds an AppQueries too, and that constructor reassigns other to
-        /// itself.
+        /// The owning AppQueries constructor sets this to itself.
         /// </summary>
-        internal static AppQueries other {get;set;} = new(null);
+        internal AppQueries other {get;set;} = null!;
     }
 
     public main Main { get; set; } = new();
