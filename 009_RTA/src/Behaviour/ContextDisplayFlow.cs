@@ -173,7 +173,7 @@ public class ContextDisplayFlow : DisposableObject, IOwner
                     return false;
             };
             
-            bool noTms = handle.TransmitterBus.Binding.GetValue().Count > 0;
+            bool noTms = handle.TransmitterBus.Binding.GetValue().Count == 0;
             (var didRestore, DeviceDisplayContext restoreContext) = (false, DeviceDisplayContext.Empty);
 
             var track508 = sbusTrack.Subscribe(tm =>
