@@ -81,10 +81,10 @@ public class DropOffFireSettingsView : BaseView
 
         var inPutMonitor = Disposables.Collect(
             (this.settings.OnRelative.Hours, this.settings.OnRelative.Weeks, this.settings.OnRelative.Days).OnChanged(
-                () => { if (!stillTyping()) applyValidation(validateRelative); }),
+                () => { if (!stillTyping() && currentMode.Value == DropOffUserSettings.mode.Relative) applyValidation(validateRelative); }),
 
             (this.settings.OnAbsolute.Date, this.settings.OnAbsolute.Time).OnChanged(
-                () => { if (!stillTyping()) applyValidation(validateAbsolute); }),
+                () => { if (!stillTyping() && currentMode.Value == DropOffUserSettings.mode.Absolute) applyValidation(validateAbsolute); }),
 
             modeSelection.Subscribe(mode => {
                 // Switching mode validates the newly visible inputs at once, without waiting for a
@@ -361,7 +361,7 @@ public class DropOffFireSettingsView : BaseView
         var (weeks, days, hours) = settings.RelativeTime.Split();
         this.settings.OnRelative.Weeks.Caption = weeks != 0 ? $"{weeks}" : "";
         this.settings.OnRelative.Days.Caption  = days != 0  ? $"{days}"  : "";
-        this.settings.OnRelative.Hours.Caption = hours.ToString("HH:mm:ss"); 
+        this.settings.OnRelative.Hours.Caption = hours?.ToString(@"hh\:mm\:ss") ?? ""; 
 
         currentMode.Value = settings.Mode;
     }
