@@ -128,9 +128,9 @@ public class KeyFilesManagementView : BaseView
                                                                   {
                                                                       if(!files.Keyfiles.Value.TryGetID(click, out KeyFile? file)) return;
 
-                                                                      // Files missing from the drop-off lookup get no
-                                                                      // menu.
-                                                                      if(!Lookup.DropOff.Value.TryGetValue(click.ID, out var transmitters)) return;
+                                                                      // Files missing from the drop-off lookup get an
+                                                                      // empty transmitter list.
+                                                                      if(!Lookup.DropOff.Value.TryGetValue(click.ID, out var transmitters)) transmitters = new();
 
                                                                       menuFactory.FileClicked(file, transmitters).Show(click.Location);
                                                                   }),
