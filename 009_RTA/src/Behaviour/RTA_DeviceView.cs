@@ -226,7 +226,7 @@ namespace RTA.Behaviour {
       // its ID.
       var root = deviceEntry(device).AsNode(Tree.RootID);
 
-      var config = createEntry(device, "Configuration", DisplayContext.Terminal).AsNode(root.ID);
+      var config = createEntry(device, "Configuration", DisplayContext.Config).AsNode(root.ID);
 
       ret.Add(root);
       ret.Add(config);
