@@ -61,9 +61,9 @@ namespace ReleaseTransmitterApp.Unused
                     return "";
             } );
 
-            // With lCol1 at 0, this gives lCol -10, lCol3 50, lcol4 10 and wColL 250; the negative
-            // width goes to Log Count, Fire Count and RF Enabled.
-            int lCol1 = 0 + 0, lCol = lCol1 - 10, lCol3 = lCol1 + 50, lcol4 = lCol1 + 10,
+            // With lCol1 at 40, this gives lCol 30, lCol3 90, lcol4 50 and wColL 290; lCol
+            // goes to Log Count, Fire Count and RF Enabled.
+            int lCol1 = 0 + 40, lCol = lCol1 - 10, lCol3 = lCol1 + 50, lcol4 = lCol1 + 10,
                 wColL = lCol1 + 250;
 
             var definition = new DataGridDefinition();
