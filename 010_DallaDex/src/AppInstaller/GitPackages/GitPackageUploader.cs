@@ -16,8 +16,12 @@ public class GitPackageUploader : GitPackages, IPackageUpload
 {
 	public async Task<Failable> Upload(string packageName, IndexFile indexFile)
 	{
-		await Upload(packageName, indexFile.CurrentVersion);
-		await Upload(packageName, indexFile.Files.ToArray());
+		Failable releaseResult = await Upload(packageName, indexFile.CurrentVersion);
+		if(!releaseResult.Success)
+			return releaseResult.Exception;
+		Failable filesResult = await Upload(packageName, indexFile.Files.ToArray());
+		if(!filesResult.Success)
+			return filesResult.Exception;
 
 		return true;
 	}
