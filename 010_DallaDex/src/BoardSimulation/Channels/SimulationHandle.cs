@@ -66,7 +66,7 @@ namespace DallaDex.BoardSimulation.Channels
             // Expected frame size is payload plus parameter block plus ChannelHeader, matching the
             // layout Send writes.
             var expCnt = cnt + ParamLength + protHeader.Ctor.ItemLength;
-            var response = await Comm.Read(expCnt, 0);
+            var response = await Comm.Read(expCnt, (int)TimeoutMS);
 
             if (response.Failed)
                 return response.Exception;
@@ -82,9 +82,9 @@ namespace DallaDex.BoardSimulation.Channels
                 var header = protHeader.Deserialize(response.Value, out paramBlock);
 
                 // These checks together require headerLength to equal ParamLength and
-                // payloadLength to equal cnt, so the sum only holds when ParamLength is zero.
-                var sumByteCount = header.headerLength + ParamLength + header.payloadLength;
-                if (sumByteCount != cnt)
+                // payloadLength to equal cnt, and the announced frame size to match expCnt.
+                var sumByteCount = protHeader.Ctor.ItemLength + header.headerLength + header.payloadLength;
+                if (sumByteCount != expCnt)
                     return new Exception($"Invalid received byte count");
                 //Check paramLength
                 if (header.headerLength != ParamLength)
@@ -125,7 +125,7 @@ namespace DallaDex.BoardSimulation.Channels
 
             protected sealed override ByteArray GenerateChannelHeader() => channelHeader.Serialize(Config);
 
-            ByteFieldCtor.Typed<TArgument> channelHeader;
+            ByteFieldCtor.Typed<TArgument> channelHeader = new() { Ctor = ByteField.CreateConstructor<TArgument>() };
         }
         public interface IComm: IScope
         {
