@@ -8,12 +8,12 @@ namespace DallaDex.Classes
     public static class DeviceDataCacheExtensions
     {
         /// <summary>
-        /// A range counts as cached only if all its pages are; otherwise the request's first page
+        /// A range counts as cached only if all its pages are; for other requests the first page
         /// number is checked alone.
         /// </summary>
         public static bool IsCached(this DeviceDataCache self, IPage pageRequest) {
-            if (pageRequest.IsRange(out IEnumerable<int> pages) && pages.All(self.IsCached)) {
-                return true;
+            if (pageRequest.IsRange(out IEnumerable<int> pages)) {
+                return pages.All(self.IsCached);
             } else return self.IsCached(pageRequest.PageNumber);
         }
 
