@@ -34,7 +34,7 @@ namespace DallaDex.Classes
                 // When both sides are new boards, device ID is ignored; hardware without a defined
                 // type matches any target type.
                 if(target.IsNewBoard() && hardware.IsNewBoard())
-                    return !hardware.DeviceType.IsDefined() || target.DeviceType == hardware.DeviceType;
+                    return !hardware.DeviceType.IsDefined() || !target.DeviceType.IsDefined() || target.DeviceType == hardware.DeviceType;
 
 
                 if (target.DeviceID != 0 && hardware.DeviceID != target.DeviceID)
