@@ -161,7 +161,7 @@ namespace DallaDex.Communication.Data
             var param = new _parameter(0xFF, 0xFF);
             // Factory values win unless they read back all 0xFF (unset); otherwise the user
             // parameter set is used, without that check.
-            if (((ParameterList)factory.Value).TryGetBytes(ParameterTable.MOR_HIB_ACT._18_Sensor_Range, out readBytes) &&
+            if (!factory.Failed && ((ParameterList)factory.Value).TryGetBytes(ParameterTable.MOR_HIB_ACT._18_Sensor_Range, out readBytes) &&
                 !readBytes.AllFF() ||
                 ((ParameterList)user.Value).TryGetBytes(ParameterTable.MOR_HIB_ACT._18_Sensor_Range, out readBytes))
             {
@@ -171,7 +171,7 @@ namespace DallaDex.Communication.Data
                 return new Exception("No Sensor range Parameter detected");
 
             // Temperature mode is optional: if neither set provides it, the mode stays 0xFF.
-            if (((ParameterList)factory.Value).TryGetBytes(ParameterTable.MOR_HIB_ACT._20_Mode, out readBytes) &&
+            if (!factory.Failed && ((ParameterList)factory.Value).TryGetBytes(ParameterTable.MOR_HIB_ACT._20_Mode, out readBytes) &&
                 !readBytes.AllFF() ||
                 ((ParameterList)user.Value).TryGetBytes(ParameterTable.MOR_HIB_ACT._20_Mode, out readBytes))
             {
