@@ -152,10 +152,10 @@ public sealed class DataDownloadSplitter
         }
         
         var pages = content.NormalizeToPages();
-        // BLE chunks count half-size units, so the page total is halved and rounded up when not a
-        // multiple of 1024 pages.
+        // BLE chunks count half-size units, so the page total is halved and rounded up when the
+        // page total is odd.
         var adjustedToHalfSizePages = pages / 2;
-        if (pages % (512 * 2) != 0)
+        if (pages % 2 != 0)
         {
             adjustedToHalfSizePages++;
         }
@@ -191,7 +191,7 @@ public sealed class DataDownloadSplitter
     private IPage alignRequestBLE(IPage request)
     {
         var amountPages = request.AmountPages / 2;
-        if (amountPages % request.AmountPages != 0)
+        if (request.AmountPages % 2 != 0)
         {
             amountPages++;
         }
