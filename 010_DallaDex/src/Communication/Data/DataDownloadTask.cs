@@ -39,6 +39,7 @@ public class DataDownloadTask : DeviceAccessControl
         _sink.Resume = new Progress { Start = 0, Current = resumeIndex, End = parts.Count };
 
         var currentIndex = resumeIndex;
+        var headerSent = false;
         
         // currentIndex is captured and updated per chunk, so a rerun of this delegate continues
         // from the last chunk started rather than from the beginning.
@@ -46,7 +47,7 @@ public class DataDownloadTask : DeviceAccessControl
         {
             // The header is only sent when the download starts from the first chunk; a resumed
             // download is assumed to already have it.
-            if (currentIndex == 0 && IncludeFileHeader && BinaryFileHeaderCreator.DataTypeWithHeader(content.DataType))
+            if (!headerSent && currentIndex == 0 && IncludeFileHeader && BinaryFileHeaderCreator.DataTypeWithHeader(content.DataType))
             {
                 var fileheader = await HardwareDeviceAccess.InvokeTraced(headerAccess.GenerateDataHeader(content.DataType), access, "DownloadData", "headerAccess.GenerateDataHeader(content.DataType)");
                 if (fileheader.Failed)
@@ -55,6 +56,7 @@ public class DataDownloadTask : DeviceAccessControl
                 }
                 // The header is reported at progress zero, so it does not count as a chunk.
                 _sink.ReportProgress(0, (ByteArray)fileheader);
+                headerSent = true;
             }
             
 
