@@ -64,9 +64,9 @@ public class ValidatingDataDownload : DataDownload
             int secA = round + page.PageNumber;
             int secs = 32768;
 
-            ByteArray sectorA = sampleA.Value.Slice(secA, secs);
-            ByteArray sectorB = sampleB.Value.Slice(secA, secs);
-            ByteArray sectorC = sampleC.Value.Slice(secA, secs);
+            ByteArray sectorA = sampleA.Value.Slice(round * secs, secs);
+            ByteArray sectorB = sampleB.Value.Slice(round * secs, secs);
+            ByteArray sectorC = sampleC.Value.Slice(round * secs, secs);
 
             // Majority vote per sector: any two equal copies win. If all three differ, the sector
             // is recorded as volatile and replaced by the marker block.
