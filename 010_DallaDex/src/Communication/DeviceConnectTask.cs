@@ -62,9 +62,8 @@ public class DeviceConnectTask : DisposableObject
             notify(state);
         });
 
-        // TrackPredicate is read here in the constructor, before object initializers run, so
-        // setting it with init has no effect on this subscription.
-        IDisposable watch = DriverAPI.Handle.ConnectionEvents.WherePredicate(TrackPredicate).Subscribe(e =>
+        // TrackPredicate is read on each event, so a value set with init is used by this subscription.
+        IDisposable watch = DriverAPI.Handle.ConnectionEvents.WherePredicate(ev => TrackPredicate(ev)).Subscribe(e =>
         {
             // A disconnect is shown as Connecting, because the task is still trying to connect.
             if (e.Status == DeviceStatus.Disconnected) notify(State.Connecting);
