@@ -60,8 +60,8 @@ public class DeviceTaskLauncherBase : IDeviceAccessTaskLauncher, IEventLogger
 
         TraceComm.DeviceAccess(this, task);
 
-        // async void: exceptions thrown by the workload delegate are not observed here, only a
-        // failed result is handled.
+        // async void: exceptions thrown by the workload delegate are caught here and handled like
+        // a failed result.
         async void workload()
         {
             // Cancels any previous run of the same task before invoking again, since a restartable
@@ -70,25 +70,39 @@ public class DeviceTaskLauncherBase : IDeviceAccessTaskLauncher, IEventLogger
 
             Trace.Event("Invocation");
 
-            var result = await workLoad(task);
-
-            TraceComm.AccessResult(result);
-
-            if (result.Success)
+            try
             {
-                // An empty success message means nothing is logged on success.
-                if (options.SuccessMessage != "") LogEvent(options.SuccessMessage);
+                var result = await workLoad(task);
 
-                task.SetCompleted((TResult)result);
+                TraceComm.AccessResult(result);
+
+                if (result.Success)
+                {
+                    // An empty success message means nothing is logged on success.
+                    if (options.SuccessMessage != "") LogEvent(options.SuccessMessage);
+
+                    task.SetCompleted((TResult)result);
+                }
+                else
+                {
+                    LogEvent(result.Exception);
+                    task.NotifyError(result.Exception);
+                    Log.Error(result.Exception, task.Name + " failed");
+
+                    // A failed task that cannot restart is disposed; a restartable one stays alive for
+                    // another Restart.
+                    if (!options.CanRestart)
+                    {
+                        task.Dispose();
+                    }
+                }
             }
-            else
+            catch (Exception ex)
             {
-                LogEvent(result.Exception);
-                task.NotifyError(result.Exception);
-                Log.Error(result.Exception, task.Name + " failed");
+                LogEvent(ex);
+                task.NotifyError(ex);
+                Log.Error(ex, task.Name + " failed");
 
-                // A failed task that cannot restart is disposed; a restartable one stays alive for
-                // another Restart.
                 if (!options.CanRestart)
                 {
                     task.Dispose();
