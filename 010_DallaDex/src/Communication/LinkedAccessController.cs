@@ -21,13 +21,17 @@ namespace DallaDex.Communication
 		{
 
 
-			// Later callers wait on the first caller's result instead of connecting again.
-			if (callBacks.TryGetValue(linkedSource.LinkSourceID, out var cachedResult))
-				return cachedResult.AwaitResult();
-			var completableResult = new CompletionResult<Failable<DRANOVEXDevice>>( );
-			// Entries are never removed, so a link source's first result, even a failure, is
-			// returned for every later call.
-			callBacks.Add(linkedSource.LinkSourceID, completableResult);
+			CompletionResult<Failable<DRANOVEXDevice>> completableResult;
+			lock (someLock)
+			{
+				// Later callers wait on the first caller's result instead of connecting again.
+				if (callBacks.TryGetValue(linkedSource.LinkSourceID, out var cachedResult))
+					return cachedResult.AwaitResult();
+				completableResult = new CompletionResult<Failable<DRANOVEXDevice>>( );
+				// Entries are never removed, so a link source's first result, even a failure, is
+				// returned for every later call.
+				callBacks.Add(linkedSource.LinkSourceID, completableResult);
+			}
 
 			return connectTask().ContinueWith(handler =>
 					 {
