@@ -37,6 +37,7 @@ namespace DallaDex.Communication
         /// exactly one more poll.
         /// </summary>
         private SemaphoreSlim sempaphore = new SemaphoreSlim(1);
+        private int timerGeneration;
 
         private ThreadManagedObject tmo;
 
@@ -102,7 +103,10 @@ namespace DallaDex.Communication
 
                 // With every handle paused no timer is set, so the loop sleeps until Refresh
                 // releases the semaphore.
-                if (minFreq != 0) Timers.Run(minFreq, () => sempaphore.Release());
+                var generation = Interlocked.Increment(ref timerGeneration);
+                if (minFreq != 0) Timers.Run(minFreq, () => {
+                    if (generation == Volatile.Read(ref timerGeneration)) sempaphore.Release();
+                });
             }
         });
 
