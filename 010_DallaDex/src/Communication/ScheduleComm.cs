@@ -49,8 +49,8 @@ namespace DallaDex.Communication
                 var factory = await ReadSchedule(scheudleType, false).Invoke(access);
                 
                 
-                // Both reads pass false as the user flag.
-                var user = await ReadSchedule(scheudleType, false).Invoke(access);
+                // The second read passes true as the user flag.
+                var user = await ReadSchedule(scheudleType, true).Invoke(access);
 
                 // A failed read or data that is all 0xFF counts as "not present", so erased slots
                 // stay out of the backup.
