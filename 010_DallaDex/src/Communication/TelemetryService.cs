@@ -45,7 +45,8 @@ namespace DallaDex.Communication
             if (telResult.Failed) return telResult.Exception;
 
             // And store it in the cache
-            telemetryCache.Add(device, new TelemetryDevice(device, telResult));
+            if (!telemetryCache.TryAdd(device, new TelemetryDevice(device, telResult)))
+                return telResult;
             // The channel is republished only when a new entry is added. Cache hits leave it
             // untouched.
             pushUpdatedTelemetryChannel();
