@@ -51,7 +51,7 @@ namespace DallaDex.Configuration
             // Subscribes before connecting, so a device reported during the connect call is not
             // missed.
             List<DRANOVEXDevice> devices = new List<DRANOVEXDevice>();
-           IDisposable listener= connectedDevices.Subscribe(devices.Add);
+           IDisposable listener= connectedDevices.Subscribe(dev => { lock (devices) devices.Add(dev); });
 
             var connectResult = await connectComm.Connect(controlDevice, identifier);
             // The subscription is released on every exit path.
@@ -69,6 +69,7 @@ namespace DallaDex.Configuration
                 // timeout.
                 while (!found.HasValue & keepWaiting)
                 {
+                    lock (devices)
                     if(index<devices.Count)
                     {
                         DRANOVEXDevice d = devices[index];
