@@ -30,9 +30,9 @@ namespace DallaDex.Configuration.Devices
         private DateTime current()
         {
             // Example: device time 10:00 read at UTC 09:00 gives ticksDiff of one hour. Because
-            // the difference is subtracted, Current at UTC 09:10 is 08:10.
+            // the difference is added, Current at UTC 09:10 is 10:10.
             long ticksDiff = Time.Ticks - TimeStamp.Ticks;
-            return new DateTime(DateTime.UtcNow.Ticks - ticksDiff);
+            return new DateTime(DateTime.UtcNow.Ticks + ticksDiff);
         }
     }
     public static class DeviceTimeExtensions
@@ -50,7 +50,7 @@ namespace DallaDex.Configuration.Devices
             // send the correct current device time
             void to(DateTime currentTime)
             {
-                long device_Ticks = currentTime.Ticks - offset;
+                long device_Ticks = currentTime.Ticks + offset;
                 DateTime device = new(device_Ticks);
                 onTick(device);
             }
