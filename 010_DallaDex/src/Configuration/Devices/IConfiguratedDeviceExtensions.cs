@@ -54,6 +54,7 @@ namespace DallaDex.Configuration.Devices
                 ParameterDefinitions.SYSTEM._05_DeviceTime.AddParameterValue(timestamp)
             };
             Failable writeResult = await paramComm.Write(device, NorleRo.Interfaces.BaseInterfaceExtensions.Named(systemTime, timestamp.ToString("dd.MM.yy, HH:mm:ss")));
+            if (writeResult.Failed) return writeResult.Exception;
             if (writeResult)
             {
                 Failable<ParameterList> readback = await paramComm.Read(device, systemTime);
