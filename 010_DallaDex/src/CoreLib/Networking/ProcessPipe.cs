@@ -48,9 +48,10 @@ namespace CoreLib.Networking
                 }
                 else
                 {
+                    pipeServer.Dispose();
                     completable.SetFailed(new TimeoutException("Error connecting to client @" + pipeName));
                 }
-            });
+            }).ContinueWith(t => completable.SetFailed(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
 
             return completable;
         }
