@@ -17,9 +17,9 @@ public class TerminalBackupFileHandle
     // Any referenced file that does not exist is created in the backup's folder, so enumerating
     // has side effects.
     FilePath convert(string p)
-      => !File.Exists(p)
+      => !File.Exists(parentFolder.CreatePath(p))
       ? parentFolder.CreateFile(p)
-      : (FilePath) p;
+      : parentFolder.CreatePath(p);
 
     if (JsonFile.TryRead(backupFile, out TerminalBackup source))
     {
