@@ -139,6 +139,7 @@ namespace DallaDex.DataAccess
                         if (!collar.Success)
                         {
                             log.ReportBackupException(id,$"Failed reading {id} backup file");
+                            continue;
                         }
                         else if (!current.Any(c=>c.id==id))
                         {
