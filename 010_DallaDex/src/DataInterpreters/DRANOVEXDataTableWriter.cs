@@ -14,8 +14,8 @@ public sealed class DRANOVEXDataTableWriter
     {
         var table = new DataTable();
 
-        // The two index columns are added only when IndexPages is set, but every row always
-        // carries page and entry values.
+        // The two index columns are added only when IndexPages is set; otherwise the page and
+        // entry values are dropped from each row.
         if (IndexPages)
         {
             table.Columns.Add("Page");
@@ -42,7 +42,7 @@ public sealed class DRANOVEXDataTableWriter
             {
                 table.Rows.Add
                     (
-                        getRowvalues(item, page, localIndex++)
+                        getRowvalues(item, page, localIndex++)[(IndexPages ? 0 : 2)..]
                     );
             }
             page++;
