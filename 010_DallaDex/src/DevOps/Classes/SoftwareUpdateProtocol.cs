@@ -139,6 +139,9 @@ public sealed class SoftwareUpdateProtocol
             if (resp.Failed)
                 return resp.Exception;
 
+            if (!resp.Value.Success)
+                return new Exception(resp.Value.Error?.Message);
+
             error = await comm.Send(new KillingMyself { WaitPeriodMS = 1_000 });
 
             if (error.Failed)
