@@ -73,7 +73,9 @@ public sealed class IndexFileSerializer
                     prop.SetValue(instance, file);
             }
             else if (IsSupportedNestedType(varType)) {
-                var nested = Activator.CreateInstance(varType)!;
+                var nested = instance.GetType().GetField(varName)?.GetValue(instance)
+                    ?? instance.GetType().GetProperty(varName)?.GetValue(instance)
+                    ?? Activator.CreateInstance(varType)!;
                 prop.SetValue(instance, nested);
                 setProperties(files, nested);
             }
