@@ -73,6 +73,7 @@ abstract class CollectionManager<TEntry, TSerializableContent>
 	public void Clear()
 	{
 		FileStorageOld.Delete(sourceFile);
+		itemsSourceList.Clear();
 
 		sourceFile = getSourceFile();
 
