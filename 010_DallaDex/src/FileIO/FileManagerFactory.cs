@@ -22,7 +22,10 @@ class FileManagerFactory
 
 	void updateDict(IChangeSet<SerializableDRANOVEXFile> changes, IEnumerable<SerializableDRANOVEXFile> files)
 	{
-		var extensions = changes.GroupBy(c => c.Item.Current.Extension)
+		var extensions = changes.SelectMany(c => c.Type == ChangeType.Item
+									? (IEnumerable<SerializableDRANOVEXFile>) new[] { c.Item.Current }
+									: c.Range)
+								.GroupBy(f => f.Extension)
 								.Select(g => g.Key);
 
 		foreach (var key in extensions)
