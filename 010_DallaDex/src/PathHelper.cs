@@ -92,6 +92,9 @@ public static class PathHelper
 		// Drops the last element, which is the file name.
 		if (fileParts.Count() > 1) return ListToPath(fileParts.SkipLast(1).AsList());
 
+		var singleParts = path.SplitBackslash("\\").ToList();
+		if (singleParts.Count > 1) return string.Join("\\", singleParts.SkipLast(1));
+
 		return path;
 	}
 
@@ -109,6 +112,6 @@ public static class PathHelper
 	{
         CreateMissingDirectories(path);
         // Close releases the handle right away so the file can be opened again.
-        File.Create(path).Close();
+        if (!File.Exists(path)) File.Create(path).Close();
 	}
 }
