@@ -159,6 +159,9 @@ namespace DallaDex.Processing {
 					nameof(getRXFrequency),
 					$"{nameof(parameters)}.{nameof(parameters.Read)}({nameof(freqParam)}.{nameof(ParameterDeviceRequestExtensions.AsRequest)}())");
 
+				if (get.Failed)
+					return get.Exception;
+
 				// The read must return an entry for this parameter, or the task fails.
 				if (!get.Value.TryGetID(freqParam, out var response))
 					return new Exception("Frequency Parameter could not be retrieved");
