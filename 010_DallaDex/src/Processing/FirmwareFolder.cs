@@ -31,12 +31,12 @@ namespace DallaDex.Processing
         }
 
         /// <summary>
-        /// The sequence is lazy, so enumerating newFiles again creates new LazyFirmware objects
-        /// different from those added to FirmwareFiles.
+        /// The sequence is materialized, so newFiles holds the same LazyFirmware objects
+        /// that are added to FirmwareFiles.
         /// </summary>
         public void ScanForFirmwares(out IEnumerable<LazyFirmware> newFiles)
         {
-            newFiles = Scan(false).Select(path => new LazyFirmware(path));
+            newFiles = Scan(false).Select(path => new LazyFirmware(path)).ToList();
 
             FirmwareFiles.AddRange(newFiles);
         }
