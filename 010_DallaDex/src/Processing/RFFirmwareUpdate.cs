@@ -71,7 +71,8 @@ public class RFFirmwareUpdate : FirmwareUpdate
         if (fwValidation.Failed) return fwValidation.Exception;
 
         // Erase runs before the write on the same comm handle.
-        await rfProtocols.EreaseFirmware(device).Execute(commHandle);
+        var erase = await rfProtocols.EreaseFirmware(device).Execute(commHandle);
+        if (erase.Failed) return erase.Exception;
         return await rfProtocols.WriteFirmware(fwValidation.Value, progress).Execute(commHandle);
     }
 }
