@@ -60,7 +60,7 @@ namespace DallaDex.TextGenerators
         {
             var enumerator = new ByteArrayEnumerator(data);
             // A count of zero or less means no limit.
-            NorleRo.Predicate canTake = count <= 0 ? () => true : () => count >= 0;
+            NorleRo.Predicate canTake = count <= 0 ? () => true : () => count > 0;
             // Sample arguments take the whole array as one slice; page arguments take one page at
             // a time.
             int size = args is _sampleArgs ? data.Length : args.Alignment.PageSize;
