@@ -28,7 +28,7 @@ namespace IxdaVel.API
             // This placeholder getter is replaced through ForwardOutput before the protocol runs,
             // so the result is the delegate's output and not the empty array.
             Getter<ByteArray> g = () => new ByteArray();
-            var proto = new ReadProtocol(g);
+            var proto = new ReadProtocol(() => g());
             proto.Add(self.Execute().ForwardOutput(out g));
             return proto.Execute(device);
         }
