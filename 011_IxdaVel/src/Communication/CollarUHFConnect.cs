@@ -128,11 +128,10 @@ namespace IxdaVel.Communication
                     case state.Success:
                         return adjustHardwareIdentifier(hardwareIdentifier, (byte[])r.Value.response);
                     case state.Bootloader:
-                        // A bootloader reply is a success when EnterBootloader is set, but it
-                        // still breaks to the retry path instead of returning, so the loop repeats
-                        // until the time budget runs out.
+                        // A bootloader reply is a success when EnterBootloader is set and is
+                        // returned like a normal success.
                         if(!EnterBootloader) return new Exception("Connected device is in bootloader");
-                        break;
+                        return adjustHardwareIdentifier(hardwareIdentifier, (byte[])r.Value.response);
                     default:
                         break;
                 }
@@ -141,9 +140,10 @@ namespace IxdaVel.Communication
                 if (ellapsed.CanContinue)
                 {
                     Log.Information($"UHF Connect error, Reason {result}");
-                    // Short pause between attempts; the 50 ms is not added to the elapsed budget,
-                    // so real wall time exceeds the configured period.
+                    // Short pause between attempts; the 50 ms is added to the elapsed budget so
+                    // repeated quick replies still end the loop.
                     await Task.Delay(50);
+                    ellapsed.Ellapsed += TimeSpan.FromMilliseconds(50);
                     continue;
                 }
                 else
