@@ -25,8 +25,7 @@ namespace IxdaVel.Communication {
 
         /// <summary>
         /// Sequence: command and echo, then the parameter list with CRC, a 5-byte header, then a
-        /// payload of at most MAXDATA bytes. The header length is captured but not used to size the
-        /// payload.
+        /// payload sized by the length announced in the header.
         /// </summary>
         public ReadProtocol ReadParameter(byte[] RequestedParameters) {
             var MAXDATA = 4096;
@@ -37,7 +36,7 @@ namespace IxdaVel.Communication {
                 .Then(
                     SendDataWithCRC((ByteArray)RequestedParameters).Named("Sending Parameter Arguments"),
                     ReceivePacketHeader(response, ACKNLOWLEDGE_TIMEOUT, numBytes: 5, out var responseLength),
-                    ReceiveDataWithCRC(MAXDATA, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload").ForwardOutput(out var RESPONSE)
+                    ReceiveDataWithCRC(responseLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload").ForwardOutput(out var RESPONSE)
                     )
                 .Named("Read Parameter Handheld")
                 .SetOutput(RESPONSE);
