@@ -56,7 +56,7 @@ public class ParallelDispatcher : ICommDispatcher
 						if(!token.Signaled) {
 							Log.Debug($"Remove waiting {waiter.Identifier} due Timeout");
 
-							lock (waiterLock) {
+							lock (openHandles) {
 								waitingTasks.Remove(waiter);
 							}
 
