@@ -52,12 +52,22 @@ public class BluetoothDataDeletion
 			do
 			{
 				// Each progress value is a two byte big-endian count; a failed read ends the loop.
+				var header = await handle.Receive(2, "Delete Percent Header", WAIT_TICK_MS);
+				
+				if (header.Failed)
+					break;
+				
 				var read = await handle.Receive(2, "Delete Percent", WAIT_TICK_MS);
 				
 				if (read.Failed)
 					break;
 				
 				percent = read.Value.ToShort(Endian.Big);
+				
+				var trailer = await handle.Receive(3, "Delete Percent Trailer", WAIT_TICK_MS);
+				
+				if (trailer.Failed)
+					break;
 				
 				// Values above 100 are clamped so the tracker never sees more than 100 percent.
 				if (percent > 100)
