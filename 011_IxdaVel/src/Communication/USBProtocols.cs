@@ -177,7 +177,7 @@ namespace IxdaVel.Communication
                 return EreaseFirmware();
 
                 // Erase waits for up to two ACKs of 3000 ms each; the second is only awaited when
-                // the first succeeds, and the result is true whatever either ACK returned.
+                // the first succeeds, and the result is that of the last ACK awaited.
                 Protocol EreaseFirmware()
                 {
                     uint EreaseFirmwareTimeout = 3000;
@@ -186,9 +186,10 @@ namespace IxdaVel.Communication
                         ProtocolBuilders.SendData(cmd),
                         ProtocolBuilders.WithHandle(async handle =>
                         {
-                            if ((await ProtocolBuilders.GetACK(cmd, EreaseFirmwareTimeout).Execute(handle)).Success)
-                                await ProtocolBuilders.GetACK(cmd, EreaseFirmwareTimeout).Execute(handle);
-                            return true;
+                            var firstAck = await ProtocolBuilders.GetACK(cmd, EreaseFirmwareTimeout).Execute(handle);
+                            if (!firstAck.Success)
+                                return firstAck;
+                            return await ProtocolBuilders.GetACK(cmd, EreaseFirmwareTimeout).Execute(handle);
                         }
                         ).Named("Waiting FW Erased ACK")
                     ).AsProtocol("Erease Firmware USB");
