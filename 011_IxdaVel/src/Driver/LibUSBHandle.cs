@@ -126,7 +126,7 @@ public class LibUSBHandle : CommHandleBase
                 // reported as a failure.
                 if (cerr == CommErrorCode.Timeout && !hadTimed)
                 {
-                    while (!_readFlush()) ;
+                    _readFlush();
                     hadTimed = true;
                     continue;
                 }
