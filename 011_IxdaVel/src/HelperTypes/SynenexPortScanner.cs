@@ -69,8 +69,8 @@ public static class PortSignatureParser
             string[] source = parts[1].Split('&');
 
             identifier = new PortIdentifier {
-                VendorID = (uint) source[0].TrimStart("VID_").ParseInt()!.Value,
-                ProductID = (uint) source[1].TrimStart("PID_").ParseInt()!.Value,
+                VendorID = Convert.ToUInt32(source[0].TrimStart("VID_"), 16),
+                ProductID = Convert.ToUInt32(source[1].TrimStart("PID_"), 16),
                 SerialNumber = parts[2],
                 ProductString = signature
             };
