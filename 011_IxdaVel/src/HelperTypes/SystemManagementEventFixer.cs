@@ -75,10 +75,16 @@ public class SystemManagementEventFixer<T>
         {
             while (lastChangedCall.IsMoreRecentThan(SerialDelay))
                 await Task.Delay(100);
-            var res = wrapper().ToList();
+            try
+            {
+                var res = wrapper().ToList();
 
-            Current = res;
-            taskRunning = false;
+                Current = res;
+            }
+            finally
+            {
+                taskRunning = false;
+            }
 
             // The callback runs only when the tracker, which compares items by the id selector,
             // sees a different set than before.
