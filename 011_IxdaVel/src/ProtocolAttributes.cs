@@ -15,8 +15,7 @@ namespace IxdaVel
         {
             foreach (var member in typeof(TEnum).GetMembers())
             {
-                var attribute = member.GetCustomAttribute(typeof(TAttr));
-                if (attribute != null)
+                foreach (var attribute in member.GetCustomAttributes(typeof(TAttr)))
                 {
                     // Comparison uses the overridden Equals on the attribute, so field values
                     // decide the match, not the reference.
