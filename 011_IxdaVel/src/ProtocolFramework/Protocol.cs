@@ -97,5 +97,6 @@ public class Protocol : ProtocolActionComposite, IScope
 
     public void Dispose()
     {
+        scope.Dispose();
     }
 }
