@@ -18,6 +18,7 @@ namespace IxdaVel.ProtocolFramework;
 public class ProtocolException: DriverException, IAggregateException, IOptional
 {
     public Protocol Protocol { get; }
+    private readonly Exception sourceException;
     public bool HasValue => InnerException != null;
     public Exception GetFailureException()
     {
@@ -30,7 +31,7 @@ public class ProtocolException: DriverException, IAggregateException, IOptional
     public string FailurePath()
     {
         // When no execute exception names a step, the path is searched for the protocol itself.
-        return ((InnerException is ProtocolExecuteException e ? FindPath(Protocol, e.FailureStep) : FindPath(Protocol, Protocol))
+        return ((sourceException is ProtocolExecuteException e ? FindPath(Protocol, e.FailureStep) : FindPath(Protocol, Protocol))
             is{ } trace && trace.Any()
             ? string.Join(" -> ", trace.Where(p=>p.HasName()).SelectNames())
             : Protocol.Name)
@@ -45,6 +46,7 @@ public class ProtocolException: DriverException, IAggregateException, IOptional
                                                                              getFailureException(exception))
     {
         Protocol = protocol;
+        sourceException = exception;
     }
 
     private static List<IProtocolAction> FindPath(Protocol protocol, IProtocolAction action)
