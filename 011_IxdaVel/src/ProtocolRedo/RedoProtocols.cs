@@ -143,7 +143,7 @@ namespace IxdaVel.ProtocolRedo
             /// diagram.
             /// </summary>
             public virtual string AsDiagram() =>
-    $"note over {HOST}, {DEVICE} : Initialize Read Data Protocol\r\n{HOST} ->> {DEVICE} : Initialize Read Data Protocol\r\n{DEVICE} ->> {HOST} : ACK\r\nnote over to {HOST} : Success == 0x00 ";
+    $"note over {HOST}, {DEVICE} : Initialize Read Data Protocol\r\n{HOST} ->> {DEVICE} : Initialize Read Data Protocol\r\n{DEVICE} ->> {HOST} : ACK\r\nnote right of {HOST} : Success == 0x00 ";
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace IxdaVel.ProtocolRedo
             /// Arrow labels come from the command and response type names, so renaming those
             /// classes changes the diagram.
             /// </summary>
-            public virtual string AsDiagram() => $"note over {HOST}, {DEVICE} : Initialize Read Data Protocol\r\n{HOST} ->> {DEVICE} : {Command.Name}\r\n{DEVICE} ->> {HOST} : {Response.Name}\r\nnote right to {HOST} : Initializing Protocol\r\n{HOST} ->> {HOST} : {Validations} validating";
+            public virtual string AsDiagram() => $"note over {HOST}, {DEVICE} : Initialize Read Data Protocol\r\n{HOST} ->> {DEVICE} : {Command.Name}\r\n{DEVICE} ->> {HOST} : {Response.Name}\r\nnote right of {HOST} : Initializing Protocol\r\n{HOST} ->> {HOST} : {Validations} validating";
 
         }
 
