@@ -9,9 +9,9 @@ public sealed class RFNotAlwaysSendingDeviceClassFix
     {
         foreach (DRANOVEXDeviceType item in NorleRo.EnumHelpers.Enums.GetValues<DRANOVEXDeviceType>().Where(item => !NOT_SUPPORTED_RF_TYPES.Contains(item)))
         {
-            // The comparison does not use item, so the first supported type is returned whenever
-            // the class equals the low byte of the type.
-            if (deviceClass == (deviceType & 0xFF))
+            // The class is compared with the high byte of the type and the device type with its
+            // low byte.
+            if (deviceClass == ((ushort)item >> 8) && deviceType == ((ushort)item & 0xFF))
             {
                 return item;
             }
