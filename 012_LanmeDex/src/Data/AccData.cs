@@ -55,7 +55,7 @@ namespace LanmeDex.Data
         [DisplayAttribute("Temperature", "°C", "Temperature range -128 to 127 degree celsius ")]
         public int Temperature
         {
-            get => fu.temperature;
+            get => (sbyte)fu.temperature;
             // The value is truncated to its low byte, so -1 is stored as 0xFF.
             set => fu.temperature = (byte)value;
         }
