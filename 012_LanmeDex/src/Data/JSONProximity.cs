@@ -21,7 +21,7 @@ public class JSONProximity
         {
             writer.WriteStartObject();
 
-            writer.WriteString(nameof(ProxData_2ByteID.Time), Date.FromSeconds(sample.Slice(0, 3).ToInt()).ToString());
+            writer.WriteString(nameof(ProxData_2ByteID.Time), Date.FromSeconds(sample.Slice(0, 4).ToInt()).ToString());
             writer.WriteNumber(nameof(ProxData_2ByteID.TAG_Id), BitMask.DownTo(23, sample.Slice(4, 3).ToInt()));
             writer.WriteNumber("RSSI", BitMask.DownTo(23, sample.Slice(7, 1).ToInt()));
             writer.WriteNumber("Mortality", sample.Slice(8, 1).ToInt());
