@@ -21,9 +21,8 @@ namespace LanmeDex.Data
 
 
         [Display("Collar's runtime", "s", "Time since last Reset/Power Up ")]
-        public short Runtime
+        public int Runtime
         {
-            // Four bytes are mapped onto a short field.
             get { return fu.runtime; }
             set { fu.runtime = value; }
         }

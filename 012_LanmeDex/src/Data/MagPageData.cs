@@ -10,7 +10,7 @@ namespace LanmeDex.Data
     public class MagPageData : ByteField
     {
         [BytePosition(0, 3)] public int time;
-        [BytePosition(4, 7)] public short runtime;
+        [BytePosition(4, 7)] public int runtime;
         [BytePosition(8, 9)] public short rtc_counter;
         [BytePosition(10)] public byte sample_rate_value;
         [BytePosition(11)] public byte temperature;
