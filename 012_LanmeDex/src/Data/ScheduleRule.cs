@@ -35,6 +35,11 @@ public class ScheduleRuleNoSkipCount<TSeq> : SchedRuleBase<TSeq>, IMustHaveDefau
 {
     private SchRuleDefaultDM _data = new();
 
+    public ScheduleRuleNoSkipCount()
+    {
+        eb = _data;
+    }
+
     [Display("Period length", "min", "Period length in minutes")]
     public int PeriodLength { get => _data.periodLength; set => _data.periodLength = value; }
     public int DataLength => _data.DataSerializer.DataLength;
@@ -86,6 +91,11 @@ public class ScheduleRuleWithSkipCount<TSeq> : SchedRuleBase<TSeq>, IMustHaveDef
     where TSeq : IDataSerializer<TSeq>, IMustHaveDefaultConstructor
 {
     private SchRuleSkipCountDM _data = new();
+
+    public ScheduleRuleWithSkipCount()
+    {
+        eb = _data;
+    }
 
     [Display("Skip Count", "", "The skip count in this rule")]
     public byte SkipCount { get => _data.skipCount; set => _data.skipCount = value; }
