@@ -28,6 +28,12 @@ public abstract class ScheduleSequenceBase : IMustHaveDefaultConstructor
 public class SchedSeqDefault : ScheduleSequenceBase, IDataSerializer<SchedSeqDefault>
 {
     private SchSeqDefault _data = new();
+
+    public SchedSeqDefault()
+    {
+        ea = _data;
+    }
+
     public int DataLength => _data.DataSerializer.DataLength;
 
     public SchedSeqDefault Deserialize(ByteArray input)
@@ -50,6 +56,12 @@ public class SchedSeqFixrate : ScheduleSequenceBase, IDataSerializer<SchedSeqFix
 {
     private SchSeqFixrateDM _data = new();
 
+    public SchedSeqFixrate()
+    {
+        ea = _data;
+    }
+
+
     [Display("Fixrate", "s", "Fixrate in seconds")]
     public int Fixrate { get => _data.fixrate; set => _data.fixrate = value; }
     public int DataLength => _data.DataSerializer.DataLength;
@@ -68,6 +80,12 @@ public class SchedSeqFixrate : ScheduleSequenceBase, IDataSerializer<SchedSeqFix
 public class ScheduleSeqComm : ScheduleSequenceBase, IDataSerializer<ScheduleSeqComm>
 {
     private SchSeqCommIntDM _data = new();
+
+    public ScheduleSeqComm()
+    {
+        ea = _data;
+    }
+
 
     [Display("Communication Intervall", "s", "Communication Intervall in seconds")]
     public int CommIntervall { get => _data.commIntervall; set => _data.commIntervall = value; }
