@@ -11,5 +11,5 @@ public class SepPageData_3ByteID : SepPageDataBase
     /// In this layout the ID field spans bytes 4 to 7.
     /// </summary>
     [BytePosition(4,7)]
-    public short  sep_id;
+    public int  sep_id;
 }
