@@ -26,7 +26,7 @@ public class DM_AuxCameraCommand : AuxSensorPage
     [BytePosition(2, 5)]
     public int camera_log_time;
 
-    [BytePosition(6, 9)]
+    [BytePosition(6, 7)]
     public int collar_id;
 
     [BytePosition(8)]
