@@ -27,17 +27,17 @@ namespace LanmeDex.Models.Data
         public int SectorSize => sectorSize = sectorSize == 0 ? getSectorSize() : sectorSize;
 
         private bool sectorAligned = true;
-        private bool alignedNotSet = false;
+        private bool alignedNotSet = true;
         public bool SectorAligned
         {
             get 
             {
-                // The flag starts false and is only set to true inside this branch, so the
-                // attribute lookup never runs and the getter always returns the initial true.
+                // The flag starts true and is cleared inside this branch, so the
+                // attribute lookup runs once and its result is cached.
                 if(alignedNotSet)
                 {
                     sectorAligned = isSectorAligned();
-                    alignedNotSet = true;
+                    alignedNotSet = false;
                 }
 
                 return sectorAligned;
