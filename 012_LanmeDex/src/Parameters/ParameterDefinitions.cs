@@ -826,7 +826,7 @@ namespace LanmeDex.Parameters
             public static Parameter _46 { get; } = def(70, "TimeStamp Count").ValueUnsigned(2).AccessRunTime().Description("Status: Number Timestamps");
             public static Parameter _47 { get; } = def(71, "Microphone Volume").ValueEnum(1, ParaEnums.MicrophoneVolume).AccessRunTime().Description("Microphone Volume");
             public static Parameter _48 { get; } = def(72, "Sharpness").ValueEnum(1, ParaEnums.SharpnessRuncam).AccessFactoryWrite().Description("Camera Sharpness, Runcam");
-            public static Parameter _49 { get; } = def(73, "White Balance").ValueEnum(1, ParaEnums.SharpnessRuncam).AccessFactoryWrite().Description("White Balance, Runcam");
+            public static Parameter _49 { get; } = def(73, "White Balance").ValueEnum(1, ParaEnums.WhiteBalanceRuncam).AccessFactoryWrite().Description("White Balance, Runcam");
             public static Parameter _4A { get; } = def(74, "EV Compensation").ValueEnum(1, ParaEnums.EVCompensationRuncam).AccessFactoryWrite();
             public static Parameter _4B { get; } = def(75, "Scene Mode").ValueEnum(1, ParaEnums.SceneMode).AccessFactoryWrite();
             public static Parameter _4C { get; } = def(76, "Effect Mode").ValueEnum(1, ParaEnums.EffectMode).AccessFactoryWrite();
