@@ -71,8 +71,8 @@ public static class {{subsystemName}}
 	}
 
 	/// <summary>
-	/// Only spaces, dots, hyphens and slashes are replaced; any other character in a name passes
-	/// into the generated identifier as is.
+	/// Every character that is not a letter, digit or underscore is replaced with an underscore;
+	/// letters, digits and underscores pass into the generated identifier as is.
 	/// </summary>
-	private static string validCSharpParmeterName(string s) => s.Replace(' ', '_').Replace('.', '_').Replace('-', '_').Replace('/', '_');
+	private static string validCSharpParmeterName(string s) => string.Concat(s.Select(c => char.IsLetterOrDigit(c) || c == '_' ? c : '_'));
 }
