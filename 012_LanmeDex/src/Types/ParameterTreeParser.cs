@@ -84,7 +84,7 @@ namespace LanmeDex.Types
         {
             int parentID = subsystemID;
 
-            categories.TryAdd(catAttr.ID, catAttr);
+            bool isNewCategory = categories.TryAdd(catAttr.ID, catAttr);
             // A path A/B/C adds virtual nodes for [A] and [A,B] unless they already exist.
             for (int lvl = 1; lvl <= catAttr.ParentCategories.Count; ++lvl)
             {
@@ -92,15 +92,15 @@ namespace LanmeDex.Types
                 if (!categories.ContainsKey(virtCat.ID))
                 {
                     categories.TryAdd(virtCat.ID, virtCat);
-                    // Every virtual node is given the subsystem as its parent, not the previous
-                    // level.
+                    // Every virtual node is given the previous level as its parent.
                     tree.Add(this.asNode(virtCat.ID, virtCat.Name, parentID, index++));
                 }
+                parentID = virtCat.ID;
             }
 
             // The category hangs below the node built from its full parent path.
             if (catAttr.ParentCategories.Count() > 0) parentID = new CategoryAttribute(catAttr.ParentCategories.ToArray()).ID;
-            tree.Add(asNode(catAttr.ID, catAttr.Name, parentID, index++));
+            if (isNewCategory) tree.Add(asNode(catAttr.ID, catAttr.Name, parentID, index++));
             return catAttr.ID;
         }
 
