@@ -71,7 +71,8 @@ namespace LanmeDex.Types
         /// <returns></returns>
         public Selection GetMissingParentSelection(Selection selection)
         {
-            Selection rt = selection;
+            Selection rt = new Selection();
+            rt.Add(selection);
             // The number of distinct parents bounds how many levels up the walk can go, which
             // stops the loop even if parent links form a cycle.
             int maxDepth = this.parents.Count();
@@ -82,7 +83,7 @@ namespace LanmeDex.Types
                 // Each pass moves one level up: the parents of the nodes found in the previous
                 // pass are added to the selection.
                 parentsOfSelection = _directParents(parentsOfSelection);
-                selection.Add(parentsOfSelection);
+                rt.Add(parentsOfSelection);
                 counter++;
             } while (parentsOfSelection.NotEmpty && (counter < maxDepth));
 
