@@ -80,13 +80,14 @@ namespace LanmeDex.Types
 
 
         /// <summary>
-        /// Only Name is compared, so 1 kV equals 1 V; GetHashCode is not overridden to match.
+        /// Only Name is compared, so 1 kV equals 1 V; GetHashCode also uses only Name to match.
         /// </summary>
         public override bool Equals(object? obj)
         {
             Unit? rt = obj as Unit;
             return ((rt != null) && (this.Name == rt.Name)); 
         }
+        public override int GetHashCode() => this.Name?.GetHashCode() ?? 0;
         public override string ToString() => (this.Magnitude.Name + this.Name);
 
     }
