@@ -66,7 +66,7 @@ namespace LanmeDex.Types
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return HashCode.Combine(Major, Minor, Bug);
         }
     }
 }
