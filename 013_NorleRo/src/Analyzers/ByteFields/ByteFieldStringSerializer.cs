@@ -12,8 +12,7 @@ namespace NorleRo.Analyzers.ByteFields
     public static partial class ByteFieldStringSerializer
     {
         /// <summary>
-        /// Joins each public field as "name - value" with no separator between fields, so the
-        /// output is one continuous line.
+        /// Joins each public field as "name - value", one field per line.
         /// </summary>
         public static string Serialize(ByteField field)
         {
@@ -23,6 +22,9 @@ namespace NorleRo.Analyzers.ByteFields
 
             foreach(var (info, value) in fields)
             {
+                if(serializedFields.Length > 0)
+                    serializedFields += Environment.NewLine;
+
                 serializedFields += $"{info.Name} - {value}";
             }
 
@@ -35,7 +37,7 @@ namespace NorleRo.Analyzers.ByteFields
             // containing '-' is cut short, and a line without '-' throws.
             var values = lines
                 .Select(l => l.Split('-'))
-                .Select(l => (field: l[0], value: l[1]));
+                .Select(l => (field: l[0].Trim(), value: l[1].Trim()));
 
             var fields = typeof(TByteField).GetFields().AsDictionary(f => f.Name, f => f);
 
