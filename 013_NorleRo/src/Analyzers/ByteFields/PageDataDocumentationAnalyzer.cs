@@ -123,7 +123,7 @@ namespace NorleRo.Analyzers.ByteFields
             }
             if (member.FieldType == typeof(uint))
             {
-                return buildgetter(value => value.ToInt(endian));
+                return buildgetter(value => unchecked((uint)value.ToInt(endian)));
             }
             if (member.FieldType == typeof(byte))
             {
@@ -144,7 +144,7 @@ namespace NorleRo.Analyzers.ByteFields
             }
             if (member.FieldType == typeof(ushort))
             {
-                return buildgetter(value => value.ToShort(endian));
+                return buildgetter(value => unchecked((ushort)value.ToShort(endian)));
             }
             if (member.FieldType == typeof(string))
             {
