@@ -42,7 +42,7 @@ public static class CRCAlgorithms
 
     public static bool CheckCRC(this ByteArray self, short crc)
     {
-        return self.CalculateCRC() == crc;
+        return CRCAlgorithms.CalculateCRC(self) == crc;
     }
 }
 
