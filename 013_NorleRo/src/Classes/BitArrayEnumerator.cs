@@ -18,7 +18,7 @@ public class BitArrayEnumerator
 
     private bool Fits(int bitCount)
     {
-        if (array.Length == 0)
+        if (Finished || array.Length == 0)
             return false;
 
         if (bitCount <= bitRemainder)
