@@ -88,7 +88,7 @@ namespace NorleRo.Classes
             }
 
             if (LogDeserialization)
-                Log.Debug($"{self.PageType.Name} {input.Take(self.ItemLength)}: \n{ByteField.Print((ByteField)result)}");
+                Log.Debug($"{self.PageType.Name} {input.Take(self.ItemLength)}: \n{result.Message}");
 
             return result.Message;
         }
