@@ -50,14 +50,24 @@ public class CompletableTask<TValue> : Interfaces.Completable<TValue>, ICompleta
         // IsRunning is set inside the pool task, so CanStart can still be true right after Start
         // returns.
         IsRunning = true;
-        Failable<TValue> result = await workload();
+        Failable<TValue> result;
+        try
+        {
+            result = await workload();
+        }
+        catch (Exception ex)
+        {
+            SetFailed(ex);
+            IsRunning = false;
+            return;
+        }
 
         if (result.Success)
         {
             SetCompleted(result.Value);
         }
         else SetFailed(result.Exception!);
-        // If the workload throws, IsRunning stays true.
+        // If the workload throws, the task fails and IsRunning is cleared.
         IsRunning = false;
     });
 
