@@ -46,7 +46,18 @@ public class CompletableTask : Completable, ICompletableTask
         // IsRunning is set inside the pool task, so CanStart can still be true right after Start
         // returns.
         IsRunning = true;
-        var result = await workload();
+        Failable result;
+        try
+        {
+            result = await workload();
+        }
+        catch (Exception ex)
+        {
+            // If the workload throws, the task fails with that exception.
+            SetFailed(ex);
+            IsRunning = false;
+            return;
+        }
 
         if (result.Success)
         {
@@ -54,7 +65,6 @@ public class CompletableTask : Completable, ICompletableTask
             SetCompleted((bool)result);
         }
         else SetFailed(result.Exception!);
-        // If the workload throws, IsRunning stays true.
         IsRunning = false;
     });
 
