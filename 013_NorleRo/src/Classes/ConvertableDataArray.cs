@@ -9,12 +9,11 @@ namespace NorleRo.Classes
     public class ByteArrayDoubleConvertable : IConvertable<ByteArray, double>
     {
         IntByteArrayConvertable Convertable;
-        public Endian Endian { get; init; } = Endian.Little;
+        public Endian Endian { get => Convertable.Endian; init => Convertable = new IntByteArrayConvertable() { Length = 4, Endian = value }; }
         /// <summary>
-        /// The inner converter takes Endian when this constructor runs, which is before any object
-        /// initializer assigns Endian.
+        /// The inner converter starts little-endian; assigning Endian rebuilds it with the given order.
         /// </summary>
-        public ByteArrayDoubleConvertable() => Convertable = new IntByteArrayConvertable() { Length = 4, Endian = Endian };
+        public ByteArrayDoubleConvertable() => Convertable = new IntByteArrayConvertable() { Length = 4 };
         /// <summary>Source --> Target Type Cast</summary>
         public Cast<ByteArray, double> ToTarget => (ByteArray arr) => System.Convert.ToDouble(Convertable.ToTarget(arr));
         /// <summary>Target --> Source Type Cast</summary>
@@ -24,9 +23,9 @@ namespace NorleRo.Classes
     public class IntByteArrayConvertable : IConvertable<ByteArray, int>
     {
         /// <summary>
-        /// Writing always uses little-endian with Length bytes; reading uses Endian.
+        /// Writing uses Endian with Length bytes; reading uses Endian.
         /// </summary>
-        public Cast<int, ByteArray> FromTarget => (int value) => value.ToByteArray(Length, Endian.Little);
+        public Cast<int, ByteArray> FromTarget => (int value) => value.ToByteArray(Length, Endian);
         public Cast<ByteArray, int> ToTarget => (ByteArray value) => value.ToInt(Endian);
 
         public Endian Endian { get; init; } = Endian.Little;
