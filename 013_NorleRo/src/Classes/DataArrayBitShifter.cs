@@ -37,7 +37,7 @@ namespace NorleRo.Classes
                 if (array.Length <= i)
                     break;
                 // Folds each dropped leading byte into value.
-                value = (value << (i * 8)) | array[i];
+                value = (value << 8) | array[i];
             }
             // The result is shorter than the input by the number of whole bytes shifted.
             return (ByteArray)array.Skip(shiftValue).ToArray();
