@@ -18,12 +18,16 @@ namespace NorleRo.Classes
 
 
             var result = 0;
+            var count = 0;
             for (int i = 0; i < 4; i++)
             {
-                if (i >= arr.Length)
+                if (i >= arr.Length || i >= length)
                     break;
                 result += (arr[i]) << (i * 8);
+                count++;
             }
+            if (isSigned && count > 0 && count < 4 && (arr[count - 1] & 0x80) != 0)
+                result |= -1 << (count * 8);
             return result;
         }
 
@@ -73,12 +77,12 @@ namespace NorleRo.Classes
         }
 
         /// <summary>
-        /// arr is the same instance as value, so for Big the Length change to 2 is made on the
+        /// arr is a copy of value, so for Big the Length change to 2 does not touch the
         /// caller's array. Other byte orders read the first two bytes with index 0 as the low byte.
         /// </summary>
         public static short ToShort(this ByteArray value)
         {
-            var arr = value;
+            var arr = value.Copy();
             if (value.Endian == Endian.Big)
             {
                 arr.Length = 2;
