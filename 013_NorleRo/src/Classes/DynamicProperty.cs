@@ -15,12 +15,16 @@ namespace NorleRo.Classes
         public LazyValue(Getter<TValue> constructor)
         {
             var backingField = default(TValue);
-            // constructor runs on a read while the cached value is null; a null result is retried
-            // on the next read.
+            var created = false;
+            // constructor runs on the first read and on any read while the cached value is null;
+            // a null result is retried on the next read.
             @get = () =>
                {
-                   if (backingField == null)
+                   if (!created || backingField == null)
+                   {
                        backingField = constructor();
+                       created = true;
+                   }
                    return backingField;
                };
         }
