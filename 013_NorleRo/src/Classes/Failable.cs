@@ -224,13 +224,12 @@ public static class FailableExtensions
     }
 
     /// <summary>
-    /// Reading Value here throws on a failed result, so this overload only returns when self has
-    /// succeeded.
+    /// Value is read only when self has succeeded, so a failed result yields default.
     /// </summary>
     public static bool Failed<TType>(this Failable<TType> self, out Exception? result, out TType? Success)
     {
         result = self.Exception;
-        Success = self.Value;
+        Success = self.Success ? self.Value : default;
         return !self.Success;
     }
 
