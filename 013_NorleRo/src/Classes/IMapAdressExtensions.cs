@@ -23,12 +23,12 @@ public static class IMapAdressExtensions
     {
         if (first.Adress <= second.Adress && first.HighAdress() > second.Adress)
         {
-            overlap = new IMapAdress.Simple(second.Adress, first.HighAdress() - second.Adress);
+            overlap = new IMapAdress.Simple(second.Adress, Math.Min(first.HighAdress(), second.HighAdress()) - second.Adress);
             return true;
         }
         if (second.Adress <= first.Adress && second.HighAdress() > first.Adress)
         {
-            overlap = new IMapAdress.Simple(first.Adress, second.HighAdress() - first.Adress);
+            overlap = new IMapAdress.Simple(first.Adress, Math.Min(first.HighAdress(), second.HighAdress()) - first.Adress);
             return true;
         }
         overlap = null;
@@ -107,11 +107,13 @@ public static class IMapAdressExtensions
 					}
 				}
 			}
-			// Stops when a pass neither advanced nor held an overlap, which keeps the loop from
-			// spinning.
-			if(stackIterator.Remaining == remainingBefore && !deferred.HasValue)
+			// Moves on by one when a pass did not advance, which keeps the loop from spinning; an
+			// overlap still held when the window reached the end is recorded first.
+			if(stackIterator.Remaining == remainingBefore)
 			{
-				break;
+				if (deferred.HasValue)
+					temp.Add(deferred);
+				stackIterator.MoveNext(1);
 			}
 		}
 		kaputt = temp.ToArray();
