@@ -33,7 +33,7 @@ public static class ProgressExtensions
 		// without dividing by zero.
 		var total = self.End - self.Start;
 		if (total <= 0) return 0;
-		var current = self.Start + self.Current;
+		var current = self.Current - self.Start;
 		// Snaps to 100% one step early: with Start 0, End 10, Current 9 the result is 100, not 90.
 		if (current >= (total - 1)) current = total;
 		var per = ((double)current / (double)total) * 100.0;
