@@ -23,7 +23,7 @@ public static class ProgressTokenExtension
     public static void Increment<TValue>(this ProgressSink<TValue> self, TValue value)
     {
         if (self.HasValue)
-            self.ReportProgress(++self.Resume.Current, value);
+            self.ReportProgress(self.Resume.Current + 1, value);
     }
 
     public static void SetTotal(this ProgressSink self, int end, [System.Runtime.CompilerServices.CallerMemberName] string caller = "") =>
