@@ -220,8 +220,8 @@ public static class PropertyExtensions
         // The returned property starts at the source's current value and follows later changes via
         // the subscription.
         var propDisp = new Changeable<TValue>(self.Value);
-        setSelf = propDisp.Set;
         self.Subscribe(propDisp.Set, nameof(AsDynamicProperty));
+        propDisp.Subscribe(setSelf, nameof(AsDynamicProperty));
         return propDisp;
     }
 }
@@ -344,24 +344,34 @@ public class GUIFlag : SyncFlag
         {
             Updates.Push((state, action));
 
-            if (!TimerIsRunning)
+            bool startTimer;
+            lock (Updates)
             {
+                startTimer = !TimerIsRunning;
                 TimerIsRunning = true;
+            }
+            if (startTimer)
+            {
                 Task.Run(async () =>
                 {
-                    await Task.Delay(Window);
-                    // If the stack is empty after the delay, TimerIsRunning stays true and no
-                    // later run is started.
-                    if (Updates.TryPop(out var arguments))
+                    var ran = false;
+                    while (!ran)
                     {
+                        await Task.Delay(Window);
                         // Locked returns without running the action if the flag is still held when
-                        // the delay ends.
+                        // the delay ends; the queued updates then wait for another delayed run,
+                        // which takes the newest one once the flag is free.
                         Locked(() =>
                         {
+                            ran = true;
+                            if (!Updates.TryPop(out var arguments)) return;
                             arguments.Item2();
                             lastUpdate.Value = (Timed<Selection>)arguments.Item1;
                         });
-                        Updates.Clear();
+                    }
+                    Updates.Clear();
+                    lock (Updates)
+                    {
                         TimerIsRunning = false;
                     }
                 });
@@ -387,6 +397,7 @@ public class GUIFlag : SyncFlag
 public class SyncFlag : Named, IFlag
 {
     public bool IsFlagged { get; private set; } = false;
+    private readonly object flagSync = new();
     public SyncFlag([CallerMemberName] string source = "")
     {
         Name = source;
@@ -397,8 +408,11 @@ public class SyncFlag : Named, IFlag
     /// </summary>
     public virtual void Locked(Action action)
     {
-        if (IsFlagged) return;
-        IsFlagged = true;
+        lock (flagSync)
+        {
+            if (IsFlagged) return;
+            IsFlagged = true;
+        }
         action();
         IsFlagged = false;
     }
