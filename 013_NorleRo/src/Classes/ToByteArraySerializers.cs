@@ -16,7 +16,7 @@ public static class ToByteArraySerializers
     {
         var bytes = new ByteList(0);
         for (int i = 0; i < Length; i++)
-            bytes[i] = (byte)((value >> (i * 8)) & 0xff);
+            bytes[i] = (byte)((value >> Math.Min(i * 8, 31)) & 0xff);
 
         if (endian == Endian.Big)
             bytes = bytes.Reverse();
