@@ -48,10 +48,11 @@ namespace NorleRo.Classes
 			var besidesRootData = data
 			                       .Where(node =>
 			                              {
-				                              // Drops nodes that are in the missing set; when such
-				                              // a node is itself a parent, another pass is needed
-				                              // for its children.
-				                              if (notIncluded.Contains(node))
+				                              // Drops nodes whose parent is in the missing set (top
+				                              // nodes hang under RootID, which no node needs to
+				                              // carry); when such a node is itself a parent,
+				                              // another pass is needed for its children.
+				                              if (node.Parent != RootID && notIncluded.Contains(node.Parent))
 				                              {
 					                              if (parents.Contains(node))
 						                              done = false;
@@ -59,7 +60,8 @@ namespace NorleRo.Classes
 				                              }
 					                              
 				                              return true;
-			                              });
+			                              })
+			                       .ToList();
 
 			return (besidesRootData, done);
 		}
