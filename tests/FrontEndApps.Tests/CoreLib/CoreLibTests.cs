@@ -1,3 +1,7 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Net.WebSockets;
+using CoreLib.Networking.Websockets;
 using Microsoft.Data.Sqlite;
 using NorleRo.FileSystem;
 using OSGeo.OGR;
@@ -86,5 +90,26 @@ public class CoreLibTests
         Assert.Equal("git.example", read.GitServer);
         Assert.Equal("RTA", read.SoftwareID);
         Assert.Equal(sent.CallerPath.Path, read.CallerPath.Path);
+    }
+
+    // A peer closing a listening handler's socket gets the close answered, so its own close ends.
+    [Fact]
+    public async Task AListenHandlerAnswersThePeersClose()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        using var client = new TcpClient();
+        await client.ConnectAsync((IPEndPoint)listener.LocalEndpoint);
+        using var server = await listener.AcceptTcpClientAsync();
+        listener.Stop();
+        using var serverSocket = WebSocket.CreateFromStream(server.GetStream(), new WebSocketCreationOptions { IsServer = true });
+        using var clientSocket = WebSocket.CreateFromStream(client.GetStream(), new WebSocketCreationOptions { IsServer = false });
+
+        var handling = new ListenHandler().HandleCommunication(serverSocket, CancellationToken.None);
+        var closing = clientSocket.CloseAsync(WebSocketCloseStatus.NormalClosure, "done", CancellationToken.None);
+
+        Assert.Same(closing, await Task.WhenAny(closing, Task.Delay(TimeSpan.FromSeconds(5))));
+        await handling;
+        Assert.Equal(WebSocketState.Closed, clientSocket.State);
     }
 }
