@@ -82,6 +82,16 @@ public class UpdateProgressTests
         var onNewest = typeof(TerminalUpdater).GetProperty("deviceOnNewestVersion", BindingFlags.Instance | BindingFlags.NonPublic)!;
         Assert.False((bool)onNewest.GetValue(view)!);
     }
+
+    [Fact]
+    public void Each_app_state_reads_its_own_activity_when_two_exist()
+    {
+        var updating = new AppQueries(new TerminalUpdater.Binding { Activity = new() { Kind = DeviceActivity.kind.Update } });
+        var idle = new AppQueries(new TerminalUpdater.Binding());
+
+        Assert.True(updating.Pages.Progress);
+        Assert.False(idle.Pages.Progress);
+    }
 }
 
 /// <summary>
