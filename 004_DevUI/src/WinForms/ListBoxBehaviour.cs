@@ -245,6 +245,8 @@ namespace DevUI.WinForms
                 pBar.Maximum = total;
                 pBar.Value = current;
             });
+            // Subscribers get the position as a percent of the total, e.g. 3 of 10 as 30.
+            precent.OnNext(total > 0 ? Math.Min(current, total) * 100 / total : 0);
         }
 
         public void SetProgress(ICompletable completableProgress)
