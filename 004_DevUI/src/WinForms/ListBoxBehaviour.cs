@@ -264,9 +264,9 @@ namespace DevUI.WinForms
                     pBar.Style = ProgressBarStyle.Blocks;
                 }
 
-                // The maximum is the range length End − Start while the value is Current as given,
-                // so Current is expected to be relative to Start.
-                SetPosition(progress.Current, progress.End - progress.Start);
+                // The maximum is the range length End − Start, so the value is Current measured
+                // from Start.
+                SetPosition(progress.Current - progress.Start, progress.End - progress.Start);
             });
         }
 

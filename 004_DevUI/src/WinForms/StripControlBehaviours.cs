@@ -70,12 +70,12 @@ namespace DevUI.WinForms
         }
 
         /// <summary>
-        /// The maximum is End − Start, so Current must lie within 0 to that length or setting Value
-        /// throws.
+        /// The maximum is End − Start and the value is Current − Start, so Current must lie within
+        /// Start to End or setting Value throws.
         /// </summary>
         public void SetProgress(Progress progress)
         {
-            SetPosition(progress.Current, progress.End - progress.Start);
+            SetPosition(progress.Current - progress.Start, progress.End - progress.Start);
         }
 
         /// <summary>
