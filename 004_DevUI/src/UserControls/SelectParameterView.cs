@@ -26,7 +26,7 @@ namespace DevUI.UserControls {
                // The button is enabled only while a selection holds at least one parameter.
                panel.AddButton.IsEnabled = sel.Any();
                panel.AddButton.Caption = sel.IsEmpty ? "No Parameter selected" : $"Add {sel.Count} Parameter";
-            } ) );
+            } ) ).DisposeWith( this );
 
          panel.AddButton.OnClick( () => {
             // The click is ignored while nothing is selected, so an empty selection is never sent.

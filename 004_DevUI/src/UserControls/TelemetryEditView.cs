@@ -150,7 +150,7 @@ namespace DevUI.UserControls
 			panel.Write.Write.IsVisible = false;
 			// Everything subscribed above is tied to the view's lifetime here; a subscription left
 			// out of this list outlives the view.
-			Disposables.Collect(selectContext, changeWriteTracking, trackedWriteList, changeView, cpyToDevice, cpyToTelemetry, filter, userTree, factoryTree);
+			Disposables.Collect(selectContext, changeWriteTracking, trackedWriteList, changeView, cpyToDevice, cpyToTelemetry, filter, userTree, factoryTree).DisposeWith(this);
 		}
 		bool GetContextDevice(out NorleRo.Types.IDeviceIdentifier? device)
 		{

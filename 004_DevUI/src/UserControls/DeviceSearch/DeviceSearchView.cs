@@ -68,7 +68,7 @@ public class DeviceSearchView : BaseView, IHasHotKeys
             );
 
         // The combo box binding is released together with the view.
-        Disposables.Collect(binding);
+        Disposables.Collect(binding).DisposeWith(this);
     }
 
 
@@ -192,7 +192,7 @@ public partial class StaticDeviceSearchView : BaseView, IHasHotKeys
             Callback = _ => { panel.DeviceSearch.InvokeOnClickIfEnabled(); }
         };
 
-        Disposables.Collect(_0, _1);
+        Disposables.Collect(_0, _1).DisposeWith(this);
     }
 
     public DRANOVEXDeviceType DeviceType { get; init; }
