@@ -106,6 +106,7 @@ public class ValidatingDataDownload : DataDownload
         // currentIndex is the part to resume from, derived from resumeSector. Progress then runs
         // from that index up to parts.Count.
         var parts = downloadSplitter.SplitRequest(content, id.CommType, resumeSector, out var currentIndex);
+        var headerSent = false;
 
         _sink.Resume = new Progress
         {
@@ -118,12 +119,13 @@ public class ValidatingDataDownload : DataDownload
         {
             // The header is produced only on a fresh download starting at part 0, so a resumed
             // download does not repeat it.
-            if (currentIndex == 0 && IncludeFileHeader && BinaryFileHeaderCreator.DataTypeWithHeader(content.DataType))
+            if (!headerSent && currentIndex == 0 && IncludeFileHeader && BinaryFileHeaderCreator.DataTypeWithHeader(content.DataType))
             {
                 var header = await headerAccess.GenerateDataHeader(content.DataType).InvokeTraced(access);
                 if (header.Failed) return new Exception("Error generating header data", header.Exception);
 
                 _sink.ReportProgress(0, header);
+                headerSent = true;
             }
 
             for (int i = currentIndex;
@@ -161,6 +163,7 @@ public class ValidatingDataDownload : DataDownload
         ProgressSink<ByteArray> _sink = new(downloader.OnNext, sink);
 
         var parts = downloadSplitter.SplitRequest(content, id.CommType, resumeSector, out var currentIndex);
+        var headerSent = false;
 
         _sink.Resume = new Progress
         {
@@ -173,12 +176,13 @@ public class ValidatingDataDownload : DataDownload
         {
             Failable<ByteArray> fail;
 
-            if (currentIndex == 0 && IncludeFileHeader && BinaryFileHeaderCreator.DataTypeWithHeader(content.DataType))
+            if (!headerSent && currentIndex == 0 && IncludeFileHeader && BinaryFileHeaderCreator.DataTypeWithHeader(content.DataType))
             {
                 fail = await headerAccess.GenerateDataHeader(content.DataType).InvokeTraced(access);
                 if (fail.Failed) return new Exception("Error generating header data", fail.Exception);
 
                 _sink.ReportProgress(0, fail);
+                headerSent = true;
             }
 
             for (int i = currentIndex;
