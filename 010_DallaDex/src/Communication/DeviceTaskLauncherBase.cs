@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using DallaDex.Processing;
 using IxdaVel.Communication;
+using NorleRo.Classes;
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
 using NorleRo.Logging;
@@ -127,7 +128,15 @@ public class DeviceTaskLauncherBase : IDeviceAccessTaskLauncher, IEventLogger
         {
             task.Cancel();
 
-            var result = await workLoad(task);
+            Failable result;
+            try
+            {
+                result = await workLoad(task);
+            }
+            catch (Exception ex)
+            {
+                result = ex;
+            }
 
             if (result.Success)
             {
