@@ -1,6 +1,11 @@
 using DallaDex.Communication;
+using DallaDex.Communication.Data;
+using DallaDex.Data;
 using DallaDex.Processing;
+using IxdaVel.Types;
+using LanmeDex.Data;
 using NorleRo.Classes;
+using NorleRo.Types;
 
 namespace FrontEndApps.Tests.DallaDex;
 
@@ -80,4 +85,18 @@ public class CommunicationTests
         Assert.True(waiting.IsDisposed);
         Assert.False(finished.IsDisposed);
     });
+
+    // Over BLE a download counts half-size units: 64 pages are 32 units, read as one chunk, and a
+    // request for 4 pages asks for 2 units.
+    [Fact]
+    public void BleDownloadCountsHalfAsManyUnitsAsPages()
+    {
+        var splitter = new DataDownloadSplitter();
+        var content = IDataContent.Create(64, VASDataType.GPS, IPageAlignment.DontCare);
+
+        var chunks = splitter.SplitRequest(content, CommType.BLE);
+
+        Assert.Equal(32, chunks.Sum(c => c.AmountPages));
+        Assert.Equal(2, splitter.AlignRequest(new PageRange(0, 4), IPageAlignment.DontCare, CommType.BLE).AmountPages);
+    }
 }

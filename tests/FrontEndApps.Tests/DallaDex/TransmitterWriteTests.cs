@@ -82,4 +82,13 @@ public class TransmitterWriteTests
 
         Assert.Equal(new DRANOVEXDevice[] { rf }, list.ToArray());
     }
+
+    // A device read one hour ahead of UTC is shown one hour ahead.
+    [Fact]
+    public void DeviceTimeRunsAheadByTheOffsetItWasReadWith()
+    {
+        var time = new DeviceTime(DateTime.UtcNow.AddHours(1));
+
+        Assert.InRange(time.Current - DateTime.UtcNow, TimeSpan.FromMinutes(59), TimeSpan.FromMinutes(61));
+    }
 }
