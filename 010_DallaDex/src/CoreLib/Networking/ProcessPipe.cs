@@ -89,7 +89,7 @@ namespace CoreLib.Networking
                 {
                     completable.SetFailed(new TimeoutException("Error connecting to client @" + pipeName));
                 }
-            });
+            }).ContinueWith(t => completable.SetFailed(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
 
             return completable;
         }
