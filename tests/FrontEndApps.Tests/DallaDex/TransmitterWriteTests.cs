@@ -49,6 +49,23 @@ public class TransmitterWriteTests
         Assert.Equal(4, ParameterTable.SYSTEM._05_Device_Time.AddParameterValue(DateTime.UtcNow).Value.Data.Length);
     }
 
+    // A device that does not take the time write: "Set To PC Time" must report the failure.
+    sealed class RefusingComm : IParameterComm
+    {
+        public IObservable<DeviceAccess> Accessed => Observable.Never<DeviceAccess>();
+        public Task<Failable> Write(DRANOVEXDevice device, ParameterList list) => Task.FromResult<Failable>(new Failable(new TimeoutException("no answer")));
+        public Task<Failable<ParameterList>> Read(DRANOVEXDevice device, ParameterList list) => Task.FromResult<Failable<ParameterList>>(list);
+    }
+
+    [Fact]
+    public async Task SetTimeReportsAFailedWrite()
+    {
+        var result = await dropOff().SetDeviceTimeUTC(new RefusingComm());
+
+        Assert.False(result.Success);
+        Assert.IsType<TimeoutException>(result.Exception);
+    }
+
     // The drop-off screen's fire settings (DropOffConfiguration → DropOffConfigBuilder) write the
     // mode and the time that belongs to it.
     [Fact]
