@@ -112,4 +112,34 @@ public class IxdaVelProtocolTests
         byte[] lastFrame = [.. (byte[])commands.WriteFirmwarePage(1), .. firmware.Payload.Skip(512)];
         Assert.Equal((byte[])CRCAlgorithms.AppendDefaultCRC(new ByteArray(lastFrame)), device.Sent[2]);
     }
+
+    [Fact]
+    public async Task UsbFirmwareEraseFailsWhenTheDeviceDoesNotAcknowledgeIt()
+    {
+        byte[] erase = (byte[])new USBCommands().EreaseFirmware();
+        byte[] ack = [.. erase, 0x00];
+
+        var acknowledged = await new USBProtocols.USBFirmware().EreaseFirmware(new DeviceIdentifier(7, CommType.USB)).Execute(new ScriptedDevice(ack, ack));
+        var silent = await new USBProtocols.USBFirmware().EreaseFirmware(new DeviceIdentifier(7, CommType.USB)).Execute(new ScriptedDevice());
+
+        Assert.True(acknowledged.Success, acknowledged.Exception?.ToString());
+        // no erase ACK: the update must not go on to write over flash that was not erased
+        Assert.False(silent.Success);
+    }
+
+    [Fact]
+    public async Task HandheldCollarReadParameterReadsThePayloadLengthTheHeaderAnnounces()
+    {
+        var (command, response) = new HTTCollarCommands(1234).ReadParameter(parameters);
+        byte[] echo = [.. (byte[])command, 0x00];
+        byte[] header = [.. (byte[])response, 0x00];
+        header[5] = 0x00; header[6] = (byte)payload.Length;   // big-endian length field
+        byte[] data = (byte[])CRCAlgorithms.AppendDefaultCRC(new ByteArray(payload));
+        var device = new ScriptedDevice(echo, header, data);
+
+        var result = await new HandheldDeviceProtocols(1234).ReadParameter(parameters).ExecuteRead(device);
+
+        Assert.True(result.Success, result.Exception?.ToString());
+        Assert.Equal(payload, (byte[])result.Value!);
+    }
 }
