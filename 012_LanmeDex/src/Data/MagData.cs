@@ -44,7 +44,7 @@ namespace LanmeDex.Data
         [Display("Temperature", "°C", "Temperature range -128 to 127 degree celsius ")]
         public int Temperature
         {
-            get { return fu.temperature; }
+            get { return (sbyte)fu.temperature; }
             set { fu.temperature = (byte) value; }
         }
 
