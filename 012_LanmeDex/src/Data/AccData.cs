@@ -26,11 +26,8 @@ namespace LanmeDex.Data
         [DisplayAttribute("Relative Collar Time", "", "UTC time")]
         public DateTime Time => Date.FromSeconds(fu.time);
 
-        /// <summary>
-        /// The comment says seconds, but the field is only 16 bits, so it wraps after 32767.
-        /// </summary>
         [DisplayAttribute("Collar's runtime", "s", "Time since last Reset/Power Up ")]
-        public short Runtime
+        public int Runtime
         {
             get => fu.runtime;
             set => fu.runtime = value;

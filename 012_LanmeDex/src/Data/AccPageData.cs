@@ -13,11 +13,8 @@ namespace LanmeDex.Data
         [BytePosition(LSByte: 0, MSByte: 3)]
         public int time;
 
-        /// <summary>
-        /// This covers four bytes but is declared as a short.
-        /// </summary>
         [BytePosition(LSByte: 4, MSByte: 7)]
-        public short runtime;
+        public int runtime;
 
         [BytePosition(LSByte: 8, MSByte: 9)]
         public short rtc_counter;
