@@ -9,10 +9,7 @@ namespace LanmeDex.Data
     public class CameraLogPageData : ByteField
     {
         [BytePosition(0, 3)] public int log_time;
-        /// <summary>
-        /// Three bytes are mapped onto a short field.
-        /// </summary>
-        [BytePosition(4, 6)] public short collar_id;
+        [BytePosition(4, 6)] public int collar_id;
         [BytePosition(7)] public byte config_nr;
         [BytePosition(8, 9)] public short rec_length;
         [BytePosition(10)] public byte AX5043_RSSI;
