@@ -99,6 +99,24 @@ public class DataPageTests
         Assert.Equal(new byte[] { 0x00, 0x00, 0x0E, 0x10, 0x07, 0, 0, 0 }, Write<MortilityPageData_8Byte>(mortality));
     }
 
+    /// <summary>
+    /// Acceleration and magnetometer pages share the 14-byte header: a four-byte runtime in
+    /// seconds at bytes 4-7 and a two's complement temperature at byte 11.
+    /// </summary>
+    [Fact]
+    public void AccelerationAndMagnetometerPagesReadARuntimeOverNineHoursAndANegativeTemperature()
+    {
+        var bytes = new byte[512];
+        bytes[4] = 0xA0; bytes[5] = 0x86; bytes[6] = 0x01; // runtime 100000 s, little endian
+        bytes[11] = 0xF6; // -10 degrees
+
+        var acc = Read<AccData, AccPageData>(bytes);
+        var mag = Read<MagData, MagPageData>(bytes);
+
+        Assert.Equal((100000, -10), (acc.Runtime, acc.Temperature));
+        Assert.Equal((100000, -10), (mag.Runtime, mag.Temperature));
+    }
+
     [Fact]
     public void MortalityPagesAreAlignedToTheSectorSizeTheirLayoutDeclares()
     {
