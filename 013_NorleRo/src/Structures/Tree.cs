@@ -23,8 +23,7 @@ public class Tree : IEnumerable<NodeStruct>{
     public Tree(IEnumerable<NodeStruct> data)
     {
         bool valid;
-        // Each pass works on the lazy result of the last, so filtering happens only when the data
-        // is enumerated.
+        // Each pass filters the result of the last, until a pass removes no parent.
         do {
             (data, valid) = validate(data);
         }while(!valid);
@@ -34,13 +33,14 @@ public class Tree : IEnumerable<NodeStruct>{
 
     (IEnumerable<NodeStruct> data, bool valid) validate(IEnumerable<NodeStruct> data)
     {
-        // done is set inside the Where lambda, which has not run when the result is returned.
+        // done is set inside the Where lambda, which runs before the result is returned; top nodes
+        // hang under RootID, which no node needs to carry.
         bool done = true;
         Selection parents = data.Select(d => d.Parent).AsSelection();
         // Parent IDs with no node of that ID in the set.
         Selection notIncluded = parents.Filter(data.AsSelection());
         var found = data.Where(node => {
-            if(notIncluded.Contains(node))
+            if(node.Parent != RootID && notIncluded.Contains(node.Parent))
             {
                 // The removed node is itself a parent, so its children must go in another pass.
                 if(parents.Contains(node))
@@ -48,7 +48,7 @@ public class Tree : IEnumerable<NodeStruct>{
                 return false;
             }
             return true;
-        });
+        }).ToList();
 
         return (found, done);
     }
