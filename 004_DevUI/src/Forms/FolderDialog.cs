@@ -114,9 +114,9 @@ public static class FileDialogs
 
     public static async Task<string> SaveBinFileDialog(string title, FilePath? initDirectory = null)
     {
-        // A null initDirectory casts to a null string, and SaveFileDialog then falls back to the
-        // working directory.
-        var saveFilepath = (FilePath)await SaveFileDialog(title, "", "BinFile|*.binv2", (string)initDirectory);
+        // A null initDirectory is passed on as a null string, and SaveFileDialog then falls back to
+        // the working directory.
+        var saveFilepath = (FilePath)await SaveFileDialog(title, "", "BinFile|*.binv2", initDirectory is null ? null : (string)initDirectory);
 
         if ((string)saveFilepath != "")
         {
