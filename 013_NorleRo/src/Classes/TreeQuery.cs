@@ -44,6 +44,8 @@ public sealed class TreeQuery
     public Selection GetMissingParentSelection(Selection selection)
     {
         var originalSelection = selection;
+        selection = new Selection(Array.Empty<int>());
+        selection.Add(originalSelection);
         // Each pass climbs one level. The pass count is capped at the number of parent groups, so
         // a cycle in Parent links cannot loop forever.
         var maxIterations = parents.Count();
@@ -56,8 +58,8 @@ public sealed class TreeQuery
             ++iterationCount;
         } while(parentSelection.NotEmpty && iterationCount< maxIterations);
 
-        if (iterationCount >= maxIterations) return selection;
-        return originalSelection;
+        if (iterationCount >= maxIterations) return originalSelection;
+        return selection;
     }
     private Selection _directParents(Selection selection)
     {
