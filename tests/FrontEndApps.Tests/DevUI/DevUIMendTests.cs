@@ -1,4 +1,6 @@
 using DevUI.Controls;
+using DevUI.UserControls;
+using DevUI.WinForms;
 using NorleRo.Classes;
 using NorleRo.Threading;
 
@@ -26,5 +28,27 @@ public class DevUIMendTests
         Assert.True(first.HasCompleted);
         Assert.True(second.HasCompleted);
         Assert.True(ran);
+    }
+
+    // A progress that starts halfway through a larger range: the bar shows the part done within
+    // the range, not the absolute position.
+    [Fact]
+    public void ProgressWithANonZeroStartFillsTheBarByThePartDone()
+    {
+        var panel = new Panel();
+        var component = new ProgressBarComponent(panel);
+
+        component.SetProgress(new Progress { Start = 50, Current = 60, End = 100 });
+
+        Assert.Equal((10, 50), panel.Shown);
+        Assert.Equal("20%", panel.ProgressValue.Caption.Text);
+    }
+
+    class Panel : IProgressBarPanel
+    {
+        public (int value, int total) Shown { get; private set; }
+        public ILabel ProgressInfo { get; } = new RTA.StatusBarTests.Label();
+        public ILabel ProgressValue { get; } = new RTA.StatusBarTests.Label();
+        public void SetProgress(int value, int total) => Shown = (value, total);
     }
 }

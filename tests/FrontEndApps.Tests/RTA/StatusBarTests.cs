@@ -39,7 +39,7 @@ public class StatusBarTests
         }
     }
 
-    class Label : ILabel
+    internal class Label : ILabel
     {
         public string EditorCaption => "";
         public void SetTooltip(Getter<string> tooltip) { }
