@@ -28,8 +28,6 @@ namespace IxdaVel.Communication {
         /// payload sized by the length announced in the header.
         /// </summary>
         public ReadProtocol ReadParameter(byte[] RequestedParameters) {
-            var MAXDATA = 4096;
-
             var (command, response) = commands.ReadParameter(RequestedParameters);
 
             return HTTCommand(command)
