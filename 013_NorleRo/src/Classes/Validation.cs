@@ -60,6 +60,6 @@ public class ErrorDetection<TError> : Validation, IOptional<TError>
 
 public class ValidationObject : IValidation
 {
-    public bool Success => Message != null && Message != string.Empty;
+    public bool Success => string.IsNullOrEmpty(Message);
     public string Message { get; init; } = string.Empty;
 }
