@@ -197,7 +197,7 @@ public class SourceExpressionTokenizer : IAnalyzer<SourceToken.Scope, SourceToke
 		// treated as an assignment.
 		foreach (var assign in assignments.OrderByDescending(a => a.Length)) {
 			var split = source.Split(assign);
-			if (split.Length == 2) {
+			if (split.Length == 2 && !(assign == "=" && Regex.IsMatch(split[0], @"[<>!]$"))) {
 				return new SourceToken.Expression.Assignment {
 					Left = tokenizeAccessor(split[0]),
 					Operator = assign,
@@ -313,6 +313,7 @@ public class SourceTokenScopeTokenizer : IAnalyzer<string[], SourceToken.Scope> 
 					"if" => _(SourceToken.ScopeType.If)(SourceToken.ScopeType.If),
 					"switch" => _(SourceToken.ScopeType.Switch)(SourceToken.ScopeType.Switch),
 					"while" => _(SourceToken.ScopeType.While)(SourceToken.ScopeType.While),
+					"for" => _(SourceToken.ScopeType.For)(SourceToken.ScopeType.For),
 					"else" => _(SourceToken.ScopeType.Else)(SourceToken.ScopeType.Else),
 					"elseif" => _(SourceToken.ScopeType.Elif)(SourceToken.ScopeType.Elif),
 					"case" => _(SourceToken.ScopeType.Case)(SourceToken.ScopeType.Case),
