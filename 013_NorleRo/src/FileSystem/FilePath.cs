@@ -265,7 +265,7 @@ namespace NorleRo.FileSystem
         public static Folder FolderPath(this FilePath self)
         {
             if (self.IsDirectory())
-                return System.IO.Path.GetFileName(self);
+                return self;
             string withoutFile = System.IO.Path.GetFileName(self);
             return self.Path.Replace(withoutFile, "");
         }
