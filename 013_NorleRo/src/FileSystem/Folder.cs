@@ -41,7 +41,7 @@ public class Folder : IHasID, IHasName
     /// Only files count here, so a folder holding only subfolders reports Empty. An unreadable
     /// folder also reports Empty.
     /// </summary>
-    public bool Empty => !getFiles(Location).Any();
+    public bool Empty => !IsValid || !getFiles(Location).Any();
 
 
     public bool IsValid => Location.IsDirectory();
