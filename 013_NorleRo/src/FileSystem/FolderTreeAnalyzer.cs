@@ -56,10 +56,10 @@ namespace NorleRo.FileSystem
             int prevTop = nodes.Length;
             while (nodes.Any())
             {
-                // Groups by the parent folder's name only, so different folders with the same name
-                // are merged.
+                // Groups by the parent folder's path, so different folders with the same name
+                // stay apart.
                 nodes = nodes.SplitOnPredicate(node => node.Folder.ParentFolder.HasValue, out var newFolderButOne)
-                    .GroupBy(node => node.Folder.ParentFolder.Value.Name)
+                    .GroupBy(node => node.Folder.ParentFolder.Value.Location.Path)
                     .Select(group => new Node<T>() {
                         Folder = group.First().Folder.ParentFolder!.Value, 
                         Childs = group.ToList()}
