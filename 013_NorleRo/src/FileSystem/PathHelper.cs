@@ -78,7 +78,7 @@ namespace NorleRo.FileSystem
 
         /// <summary>
         /// A path without an extension is taken as a directory already. Otherwise the last element
-        /// is dropped, using the same doubled-separator split.
+        /// is dropped, using the same doubled-separator split, or single backslashes when no doubled one is present.
         /// </summary>
         public static string GetDirectory(string path)
         {
@@ -91,6 +91,10 @@ namespace NorleRo.FileSystem
             List<string> elements = PathToList(path);
             if (elements.Count() > 1)
                 return ListToPath(elements.SkipLast(1).ToList());
+
+            elements = path.SplitBackslash(@"\").ToList();
+            if (elements.Count() > 1)
+                return string.Join(@"\", elements.SkipLast(1));
 
             return path;
         }
