@@ -81,9 +81,9 @@ public static class BaseTimeFormatExtensions
 		seconds ? self.ToString("HH:mm:ss") : self.ToString("HH:mm");
 
 	/// <summary>
-	/// "hh" is the 12 hour clock, so 13:00 and 01:00 give the same text.
+	/// "HH" is the 24 hour clock, so 13:00 and 01:00 give different text.
 	/// </summary>
-	public static string ToVASFileTime(this DateTime date) => date.ToString("yyyyMMddhhmmss");
+	public static string ToVASFileTime(this DateTime date) => date.ToString("yyyyMMddHHmmss");
 
 	public static string FriendlyDateAndTime(this DateTime self, bool seconds = true) => seconds ? self.ToString("dd.MM.yyyy, HH:mm:ss") : self.ToString("dd.MM.yyyy, HH:mm");
 
@@ -97,7 +97,7 @@ public static class BaseTimeFormatExtensions
 		{
 			if (hour < 0) return null;
 			if (hour > 24) return null;
-			return $"{hour}:00".ParseAsTimeSpan();
+			return TimeSpan.FromHours(hour);
 		}
 
 		if (TimeSpan.TryParse(self, out TimeSpan result))
