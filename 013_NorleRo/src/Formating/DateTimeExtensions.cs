@@ -142,7 +142,7 @@ namespace NorleRo.Formating
 
 		public static string ToDRANOVEXFileTime( this DateTime date)
 		{
-			return date.ToString("yyyyMMddhhmmss");
+			return date.ToString("yyyyMMddHHmmss");
 		}
 		public static string FriendlyDateAndTime(this DateTime self, bool seconds = true)
 		{
