@@ -12,7 +12,7 @@ public static class FormatOption
         [Format("HH:mm:ss")]
         HoursWithSeconds,
 
-        [Format("HH:mm:ss")]
+        [Format("HH:mm")]
         HourAndMinutes,
 
         [Format("mm:ss")]
