@@ -89,10 +89,11 @@ public static class IOptionalExtensions
 
     public static bool ConsumeValue<TValue>(this Optional<TValue> self, out TValue value)
     {
-        // The out value is read before the reset. Assigning default empties reference types, but
-        // for value types default still counts as a value.
+        // The out value is read before the reset. Assigning default drops the held value and
+        // Clear resets the flag, so value types are emptied too.
         var res = self.HasValue(out value);
         self.Value = default;
+        self.Clear();
 
         return res;
     }
