@@ -87,11 +87,12 @@ public static class LinqExtensions
         var values = self.Select(p => (p, value(p)));
         TType maxType = default;
         int maxValue = 0;
+        bool found = false;
         foreach (var (item, amount) in values)
         {
-            if (amount >= maxValue)
+            if (!found || amount >= maxValue)
             {
-                (maxType, maxValue) = (item, amount);
+                (maxType, maxValue, found) = (item, amount, true);
             }
         }
         return (maxType, maxValue);
@@ -182,9 +183,10 @@ public static class LinqExtensions
     /// <returns></returns>
     public static bool Contains<TItem>(this IEnumerable<TItem> self, TItem item, IEqualityComparer<TItem> comparer, out TItem result)
     {
-        // A found element equal to null counts as not found, and for value types default is not
-        // null, so this returns true even when nothing matched.
-        return (result = self.Where(enumItem => comparer.Equals(enumItem, item)).FirstOrDefault()) != null;
+        // A found element equal to null counts as not found, and no match returns false.
+        var matches = self.Where(enumItem => comparer.Equals(enumItem, item)).Take(1).ToList();
+        result = matches.FirstOrDefault();
+        return matches.Count > 0 && result != null;
     }
 
     public static IEnumerable<(TFirst, TSecond)> ZipValue<TFirst, TSecond>(this IEnumerable<TFirst> self, TSecond value) => self.Select(item => (item, value));
@@ -213,18 +215,15 @@ public static class LinqExtensions
     public static IEnumerable<TInterface> SelectInterface<TInterface>(this IEnumerable<object> self) => self.Where(source => source.GetType().Implements<TInterface>()).Select(source => (TInterface)source);
     public static bool ContainsID<TSource, TType>(this IEnumerable<TSource> self, TType check, out TSource match) where TSource : Interfaces.IHasID where TType : Interfaces.IHasID => self.Contains(source => source.ID == check.ID, out match);
     /// <summary>
-    /// Lazy: the index counter lives in the closure, so enumerating the result a second time
-    /// continues counting from where the first pass stopped and yields wrong indices.
+    /// Lazy: indices are source positions and are counted afresh on each enumeration.
     /// </summary>
     public static IEnumerable<(int index, TSource value)> SearchWithIndex<TSource>(this IEnumerable<TSource> self, Predicate<TSource> find)
     {
-        int index = 0;
-        var all = self.Select(value =>
+        var all = self.Select((value, index) =>
         {
             // -1 marks a non-match and is filtered out right after, so only matching positions are
             // returned.
             var entry = (find(value) ? index : -1, value);
-            index++;
             return entry;
         }).Where(i => i.Item1 != -1);
         return all;
@@ -270,7 +269,8 @@ public static class LinqExtensions
     /// <param name="editAction"></param>
     public static void EditElement<TItem>(this IList<TItem> self, Predicate<TItem> elementFinder, Func<TItem, TItem> editAction)
     {
-        if (self.Where(e => elementFinder(e)).FirstOrDefault() is TItem itm)
+        var matches = self.Where(e => elementFinder(e)).Take(1).ToList();
+        if (matches.Count > 0 && matches[0] is TItem itm)
         {
             var idx = self.IndexOf(itm);
             self[idx] = editAction(itm);
@@ -284,9 +284,10 @@ public static class LinqExtensions
     public static bool ContainsKey<TVal, TKey>(this IEnumerable<TVal> self, TKey check) where TVal : IEquatable<TKey> => self.Empty() ? false : self.Any(val => val.Equals(check));
     public static bool ContainsKey<TVal, TKey>(this IEnumerable<TVal> self, TKey check, out TVal value) where TVal : IEquatable<TKey>
     {
-        value = self.FirstOrDefault(val => val.Equals(check));
-        // For value types value is never null, so this returns true even without a match.
-        return value != null;
+        var matches = self.Where(val => val.Equals(check)).Take(1).ToList();
+        value = matches.FirstOrDefault();
+        // Returns true only when a matching element was found.
+        return matches.Count > 0;
     }
 
     public static IEnumerable<TType> ConcatSingles<TType>(this IEnumerable<TType> self, params TType[] values) => self.Concat(values);
@@ -371,14 +372,14 @@ public static class LinqExtensions
         {
             try
             {
-                return CastFunction(element);
+                return (true, CastFunction(element));
             }
             catch (Exception ex)
             {
                 ExceptionHandler(element, ex);
-                return (default);
+                return (false, default(TResult));
             }
-        }).Where(element => element != null && !element.Equals(default(TResult)));
+        }).Where(element => element.Item1 && element.Item2 != null).Select(element => element.Item2);
 
     /// <summary>
     /// Exceptions are swallowed silently.
@@ -395,8 +396,7 @@ public static class LinqExtensions
     }
 
     /// <summary>
-    /// A last element that is null reads as missing; for value types this is always true, even on
-    /// an empty source.
+    /// A last element that is null reads as missing; an empty source returns false.
     /// </summary>
-    public static bool TryGetLast<TType>(this IEnumerable<TType> self, out TType last) => (last = self.LastOrDefault()) != null;
+    public static bool TryGetLast<TType>(this IEnumerable<TType> self, out TType last) => (last = self.LastOrDefault()) != null && self.Any();
 }
