@@ -31,7 +31,7 @@ namespace NorleRo.Linq
         public static bool TryGet<TItem>(this IEnumerable<TItem> self, Predicate<TItem> elementFinder, out TItem element)
         {
             element = self.Get(elementFinder);
-            return (element is not null);
+            return (element is not null && !EqualityComparer<TItem>.Default.Equals(element, default));
         }
         public static IEnumerable<TItem> GetAll<TItem>(this IEnumerable<TItem> self, Predicate<TItem> elementFinder)
         {
