@@ -10,15 +10,15 @@ namespace NorleRo.Linq
         static internal int searchIndexAndRemove<TType>(this IList<TType> self, Predicate<TType> predicate)
         {
             int indexToRemove = -1;
-            // Only the first match is taken; a match equal to default (null for references, 0 for
-            // ints) reads as not found and nothing is removed.
-            var ret = self.Where(item => predicate(item)).FirstOrDefault();
-            if (ret is not null)
+            // Only the first match is taken, found by position.
+            for (int i = 0; i < self.Count; i++)
             {
-                // IndexOf uses equality, so with duplicates the first equal item goes, which can
-                // differ from the matched one.
-                indexToRemove = self.IndexOf(ret);
-                self.RemoveAt(indexToRemove);
+                if (predicate(self[i]))
+                {
+                    indexToRemove = i;
+                    self.RemoveAt(indexToRemove);
+                    break;
+                }
             }
             return indexToRemove;
         }
@@ -106,6 +106,9 @@ namespace NorleRo.Linq
         {
             // A stored null, or default for value types, reads as empty even when an item was
             // removed.
+            next = default;
+            if (self.Count == 0)
+                return false;
             next = self.Pop();
             return (next is not null);
         }
