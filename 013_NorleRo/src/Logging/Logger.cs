@@ -68,7 +68,7 @@ public partial class SerilogImplementation
 
     public void Error(Exception error, string message)
     {
-        Serilog.Log.Error(error, message);
+        serilogger.Error(error, message);
     }
     /// <summary>
     /// One object serves as logger, event source and Serilog sink, so every rendered message also
