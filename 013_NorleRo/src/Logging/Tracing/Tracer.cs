@@ -45,7 +45,7 @@ public sealed class Tracer
             traces.TryRemove(root.ID);
         });
 
-        return root;
+        return trace;
     }
     protected class Root : Node
     {
