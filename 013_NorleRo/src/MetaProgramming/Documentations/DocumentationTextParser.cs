@@ -44,7 +44,8 @@ public sealed class DocumentationTextParser
                 }
                 else if (line.StartsWithAny(MarkdownHeaders))
                 {
-
+                    if (match != null)
+                        break;
                     line = StringFormater.TrimStart(line, MarkdownHeaders);
                     match = new()
                     {
@@ -144,7 +145,11 @@ public sealed class DocumentationTextParser
                     indentation = token.Indentation;
                 }
                 else if (index.TryGetValue(token.Indentation, out var id))
+                {
+                    indentation = token.Indentation;
+                    counter = id;
                     token.Indentation = id;
+                }
                 else
                 {
                     // A deeper, unseen indentation opens one more level. For example, raw indents
