@@ -65,6 +65,7 @@ namespace NorleRo.MetaProgramming.Reflection
         : IAnalyzer<Type, TypeInfoObject>
     {
         private static Dictionary<Type, TypeInfoObject> cache = new();
+        private static HashSet<Type> analyzing = new();
 
 
         /// <summary>
@@ -82,6 +83,7 @@ namespace NorleRo.MetaProgramming.Reflection
                 Type = input.Name
             };
             var root = output;
+            analyzing.Add(input);
             switch (input)
             {
                 // Structs and enums become leaves with no members. Their IsNullable is false, and
@@ -115,10 +117,9 @@ namespace NorleRo.MetaProgramming.Reflection
                             };
 
 
-                            // The array check looks at the analyzed type (input), not the member's
-                            // type.
+                            // The array check looks at the member's type.
                             if (type.IsGenericList(out var genericType) || (
-                                input.IsArray && input.TryGetGenericArgument( out genericType)))
+                                type.IsArray && type.TryGetGenericArgument( out genericType)))
                             {
                                 typeobj.Type = genericType.Name;
                                 // A list of the declaring type or of an interface it implements is
@@ -131,7 +132,7 @@ namespace NorleRo.MetaProgramming.Reflection
                                 else if (TryAnalyze(genericType, out var value))
                                 {
                                     (typeobj.Info, typeobj.Members) = (
-                                       value.Info,  value.Members);
+                                       CopyInfo(value.Info),  value.Members);
                                 }
                                 typeobj.Info.IsArray = true;
                                 typeobj.Info.IsPublic = member.IsPublic;
@@ -154,11 +155,10 @@ namespace NorleRo.MetaProgramming.Reflection
                                     Index = typeobj.Index,
                                     Name = member.Name,
                                     Type = value.Type,
-                                    Info = value.Info,
+                                    Info = CopyInfo(value.Info),
                                     Members = value.Members,
                                 };
-                                // Info is the shared cached instance, so this also overwrites
-                                // IsPublic on the analyzed member type.
+                                // Info is a copy, so this sets IsPublic on this member only.
                                 typeobj.Info.IsPublic = member.IsPublic;
                                 output.Members.Add(typeobj);
                             }
@@ -173,16 +173,17 @@ namespace NorleRo.MetaProgramming.Reflection
                     }
                     break;
             }
+            analyzing.Remove(input);
             cache.AddOrUpdate(input, output);
             return true;
         }
         /// <summary>
-        /// Detects only direct cycles: the same type, or an interface the source implements. Longer
-        /// cycles through other types are not caught.
+        /// Detects the same type, an interface the source implements, or a type still being
+        /// analyzed further up, which catches longer cycles through other types.
         /// </summary>
         static bool isCircularDependency(Type target, Type source)
         {
-            if (target == source) return true;
+            if (target == source || analyzing.Contains(target)) return true;
 
             if (target.IsInterface && source.Implements(target))
             {
@@ -190,6 +191,16 @@ namespace NorleRo.MetaProgramming.Reflection
             }
             return false;
         }
+
+        private static TypeInfoObject._info CopyInfo(TypeInfoObject._info info) => new()
+        {
+            IsArray = info.IsArray,
+            IsEnum = info.IsEnum,
+            SystemType = info.SystemType,
+            RecursivePattern = info.RecursivePattern,
+            IsPublic = info.IsPublic,
+            IsNullable = info.IsNullable,
+        };
 
     }
 }
