@@ -43,6 +43,9 @@ public class BracketMatcher : ITokenMatcher
                 break;
         }
 
+        if (opens != closes)
+            return false;
+
         text = string.Join(" ", lines);
         consume = () => input.ConsumeLines(lines.Count);
         return true;
