@@ -242,11 +242,15 @@ public class BaseTokenizer
             
             makeScope(input.CurrentLine);
 
+            int depth = 0;
             while (input.Any())
             {
                 input = input.ConsumeLine(out var updatecurrentline)
                     ;
-                if (updatecurrentline.StartsWith("#endif"))
+                if (updatecurrentline.StartsWith("#if"))
+                    depth++;
+
+                if (updatecurrentline.StartsWith("#endif") && --depth <= 0)
                 {
                     // "#endif" closes the last branch; the empty expression only resets the
                     // pending scope and is never stored.
@@ -254,7 +258,7 @@ public class BaseTokenizer
                     break;
                 }
 
-                if (updatecurrentline.StartsWith("#elif"))
+                if (depth <= 1 && (updatecurrentline.StartsWith("#elif") || updatecurrentline.StartsWith("#else")))
                 {
                     makeScope(updatecurrentline);
                     continue;   
@@ -282,7 +286,10 @@ public class BaseTokenizer
                     input = input.ConsumeLine(out var updatecurrentline);
 
                     if (input.Any() is false)
+                    {
+                        lines.Add(updatecurrentline);
                         break;
+                    }
 
                     if (updatecurrentline.StartsWith("#if"))
                         ++scopes;
@@ -327,6 +334,9 @@ public class BaseTokenizer
 
                 do
                 {
+                    if (input.Any() is false)
+                        break;
+
                     input = input.ConsumeLine(out var cline);
 
                     srcln += $" {cline}"
