@@ -16,18 +16,16 @@ public class CFile_Tokenizer : TextConsumer<SourceBlock>
         };
 
         List<SourceCode> items = [];
-        // Loops while the consumer fails, so each failing line is added and skipped; the loop ends
-        // at the first line that starts a matching run.
-        while (includeParser.TryConsume(input, out SourceCode include, out input) is false)
+        // Each consumer takes the leading run of matching lines, if any, as one item; on failure
+        // the input is left where it was.
+        if (includeParser.TryConsume(input, out SourceCode include, out input))
         {
             items.Add(include);
-            input = input.ConsumeLine();
         }
 
-        while (variablesParser.TryConsume(input, out SourceCode variable, out input) is false)
+        if (variablesParser.TryConsume(input, out SourceCode variable, out input))
         {
             items.Add(variable);
-            input = input.ConsumeLine();
         }
 
         FunctionTokenizer interpreter = new();
@@ -93,9 +91,9 @@ public class CFile_Tokenizer : TextConsumer<SourceBlock>
             {
                 return false;
             }
-            // The name is the second word up to "(": "int main(void)" gives "main"; a pointer
+            // The name is the last word before "(": "int main(void)" gives "main"; a pointer
             // return such as "int *f(" gives "*f".
-            name = parts[1].Split('(')[0].Trim();
+            name = line.Split('(')[0].Trim().Split(' ').Last();
             return true;
         }
 
