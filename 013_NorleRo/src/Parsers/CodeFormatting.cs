@@ -179,7 +179,7 @@ namespace NorleRo.Parsers
 
 				formatted = PostProcessor(formatted);
 
-				// Merges adjacent items of the same kind into one item joined by a space.
+				// Merges adjacent items of the same kind into one item, keeping each item's own spacing.
 				// Whitespace-only items of another kind are dropped and never end the current run.
 				List<Item> shinked = [];
 				Item? last = null;
@@ -188,7 +188,7 @@ namespace NorleRo.Parsers
 					if (last == null) last = item;
 					else if (last.Kind == item.Kind)
 					{
-						last.Value += " " + item.Value;
+						last.Value += item.Value;
 					}
 					else if (item.Value.Trim().Length > 0)
 					{
