@@ -17,7 +17,7 @@ namespace NorleRo.Parsers
                     input = input.Trim(c);
 
                 var extractClassKeys = input
-                    .Split(seperators).Parse(BaseTypeParser.IntParser); // return error if anything fails
+                    .Split(seperators.ToCharArray()).Parse(BaseTypeParser.IntParser); // return error if anything fails
 
                 // One bad element fails the whole array. The first element's message is returned
                 // with "in Array" added and no space before it.
