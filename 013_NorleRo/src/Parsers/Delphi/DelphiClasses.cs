@@ -185,7 +185,7 @@ namespace NorleRo.Parsers.Delphi
             }
 
             // -- Remove Duplicate Class Declarations
-            return parsedClasses.GroupBy(c => c.Name).Where(c => c.Count() == 1).Flatten().ToArray();
+            return parsedClasses.GroupBy(c => c.Name).Select(g => g.FirstOrDefault(r => r.InheritsFrom != null) ?? g.First()).ToArray();
         }
 
         /// <summary>
