@@ -210,7 +210,8 @@ namespace NorleRo.Parsers
 
 					// Checked before brace detection, so a { after // still sits inside the
 					// comment. A // inside a string literal is treated as a comment too.
-					if (line.Contains("//") && !line.StartsWith("//"))
+					if (line.Contains("//") && !line.StartsWith("//")
+						&& line.Split("//")[0].LastIndexOf('{') <= line.Split("//")[0].LastIndexOf('}'))
 					{
 						yield return line.Split("//")[0].TrimEnd();
 						continue;
