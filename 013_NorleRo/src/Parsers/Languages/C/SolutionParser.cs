@@ -510,9 +510,17 @@ namespace NorleRo.Parsers.Languages.C
             {
                 foreach (var item in input)
                 {
-                    if (!item.Equals("void") 
-                        && TryAnalyze(new expression(item, ""), out var s))
-                        yield return Convert(s, types);
+                    field? s = null;
+                    try
+                    {
+                        if (item.Equals("void") || !TryAnalyze(new expression(item, ""), out s))
+                            continue;
+                    }
+                    catch (ParseException)
+                    {
+                        continue;
+                    }
+                    yield return Convert(s!, types);
                 }
             }
             static string[] sign = ["signed", "unsigned"];
@@ -605,19 +613,16 @@ namespace NorleRo.Parsers.Languages.C
                 bool pointer = line.Contains("*");
                 var splits = line.SplitTrimmed(" ");
 
-                // "int x = 5" becomes type int, name x, init "5"; only the last token is kept as
-                // the value, so "int x = a + b" keeps just "b" and fails to match.
+                // "int x = 5" becomes type int, name x, init "5"; every token after the "=" is
+                // kept as the value, so "int x = a + b" keeps "a + b".
                 if (init == null && splits is not null &&
-                    splits.Length is >= 2 and var l)
+                    Array.IndexOf(splits, "=") is var l and >= 0)
                 {
-                    var splits2 = splits[..^2];
+                    var splits2 = splits[..l];
 
-                    if (splits[l - 2] == "=")
-                    {
-                        var splits3 = splits[^1];
-                        splits = splits2;
-                        init = splits3;
-                    }
+                    var splits3 = string.Join(" ", splits[(l + 1)..]);
+                    splits = splits2;
+                    init = splits3;
                 }
 
                 //ok nice no need for fancy ahh fancy-regex crap, token soup is fine
@@ -747,7 +752,7 @@ namespace NorleRo.Parsers.Languages.C
                     [_, var next, .. var rest] when next.StartsWith("{") => next + string.Join(" ", rest),
                     _ => string.Join(" ", scope.source.Source)
                 };
-                no = new(description.kind, body, scope.Origin) { tag = nullTypeAlias };
+                no = new(description.kind, body, scope.Origin) { tag = nullTypeAlias ?? (description.remainder == "" ? null : description.remainder) };
 
                 return true;
             }
@@ -801,7 +806,11 @@ namespace NorleRo.Parsers.Languages.C
                 //Its a scope not an expression in order to greadily gobbel up bodies
                 if (TryAnalyze(new(scope.Line, scope.Origin), out var skip, out var prototype))
                 {
-                    output = new function(prototype.Name, prototype.returnType, scope.source, scope.Origin);
+                    output = new function(prototype.Name, prototype.returnType, scope.source, scope.Origin)
+                    {
+                        Parameter = prototype.Parameter,
+                        Keywords = prototype.Keywords
+                    };
                     return true;
                 }
 
@@ -828,6 +837,10 @@ namespace NorleRo.Parsers.Languages.C
                     var parameters = match.Groups["parameters"].Value.Trim();
 
                     var arguments = parameters.SplitTrimmed(",");
+
+                    // An "=" before the parenthesis marks an initialized variable, not a function.
+                    if (declaration.Contains("="))
+                        return false;
 
                     // The last token is the name and the one before it the return type, so "static
                     // inline int f(void)" keeps keywords static and inline. A single token marks a
@@ -1007,7 +1020,7 @@ namespace NorleRo.Parsers.Languages.C
 
                                 if (actual is _type alias)
                                 {
-                                    name = alias.alias;
+                                    name = alias.alias == "" && d.tag is not null ? d.tag : alias.alias;
                                     tag = d.tag ?? alias.name;
                                 }
                                 // actual.name holds the kind keyword, so this compares against
@@ -1034,10 +1047,16 @@ namespace NorleRo.Parsers.Languages.C
                                     foreach (var item in tks)
                                     {
                                         // Member lines that the field parser rejects throw from
-                                        // TryAnalyze, so a malformed member fails the whole file.
-                                        if (FieldMatcher.TryAnalyze(new expression(item, ""), out var memberInfo))
+                                        // TryAnalyze; such a member is skipped.
+                                        try
                                         {
-                                            members.Add(FieldMatcher.Convert(memberInfo, index));
+                                            if (FieldMatcher.TryAnalyze(new expression(item, ""), out var memberInfo))
+                                            {
+                                                members.Add(FieldMatcher.Convert(memberInfo, index));
+                                            }
+                                        }
+                                        catch (ParseException)
+                                        {
                                         }
                                     }
 
