@@ -55,7 +55,9 @@ namespace NorleRo.Parsers.Languages.JSON
                         {
                             // The child is parsed without a name and named here from the property,
                             // so only the root keeps the name passed in.
-                            var childNode = ParseNode(prop.Value);
+                            var childNode = prop.Value.ValueKind is JsonValueKind.String or JsonValueKind.Number
+                                ? new JSONElement.DataField { Name = prop.Name, Value = ParseDataField(prop.Value) }
+                                : ParseNode(prop.Value);
                             childNode.Name = prop.Name;
                             obj.Fields.Add(childNode);
                         }
@@ -91,8 +93,8 @@ namespace NorleRo.Parsers.Languages.JSON
                         }
                     }
 
-                // Strings, numbers, booleans and null outside an array land here, including a
-                // scalar root, and become a bare node named "PARSE ERROR" instead of raising.
+                // A scalar root, and booleans and null outside an array, land here and become a
+                // bare node named "PARSE ERROR" instead of raising.
                 default:
                     return new JSONElement.Node { Name = "PARSE ERROR" };
             }
