@@ -42,7 +42,7 @@ namespace NorleRo.Parsers.Languages.Other
             foreach ( var line in lines )
             {
                 // The inserted lines come before the original line at that index.
-                if (current.HasValue && current.Value.Index == lineNr)
+                while (current.HasValue && current.Value.Index == lineNr)
                 {
                     foreach (var l in current.Value.Source)
                     {
