@@ -82,9 +82,9 @@ namespace NorleRo.Parsers.Languages.Other
                     // overlapping or touching blocks leave none.
                     if (end < s.Adress)
                     {
-                        // The gap start is end + 1 while its size is s.Adress - end; for end 0x110
-                        // and next start 0x120 this gives start 0x111 and size 0x10.
-                        var empty = new _empty(end+1, s.Adress - end);
+                        // The gap start is end while its size is s.Adress - end; for end 0x110
+                        // and next start 0x120 this gives start 0x110 and size 0x10.
+                        var empty = new _empty(end, s.Adress - end);
                         section.Empty.Add(empty);
                     }
                     previous = s;
@@ -146,13 +146,18 @@ namespace NorleRo.Parsers.Languages.Other
             }
             protected override bool TryConsume(ITextEnumerator input, out Item[] match)
             {
-                // These scans have no end-of-input check; a file without "Placement Summary", a
-                // "Section" header or an "init table" line is never stopped by them.
-                while (!input.CurrentLine.Contains("Placement Summary", StringComparison.CurrentCultureIgnoreCase))
+                // These scans stop at the end of input; a file without "Placement Summary", a
+                // "Section" header or an "init table" line is not read past its end.
+                while (input.Any() && !input.CurrentLine.Contains("Placement Summary", StringComparison.CurrentCultureIgnoreCase))
                     input = input.ConsumeLine();
 
-                while (!input.CurrentLine.StartsWith("Section", StringComparison.CurrentCultureIgnoreCase))
+                while (input.Any() && !input.CurrentLine.StartsWith("Section", StringComparison.CurrentCultureIgnoreCase))
                     input = input.ConsumeLine();
+                if (!input.Any())
+                {
+                    match = null;
+                    return false;
+                }
                 // Two lines after the "Section" header are skipped before rows begin.
                 input = input.ConsumeLine();
 
@@ -163,7 +168,7 @@ namespace NorleRo.Parsers.Languages.Other
                 List<Item> result = new();
                 // Items before any section header get an empty section name.
                 Optional<string> section = new("");
-                while (!input.CurrentLine.StartsWith("init table", StringComparison.CurrentCultureIgnoreCase))
+                while (input.Any() && !input.CurrentLine.StartsWith("init table", StringComparison.CurrentCultureIgnoreCase))
                 {
 
                     // Section headers are tried before items, so a line matching both is taken as
@@ -239,8 +244,9 @@ namespace NorleRo.Parsers.Languages.Other
                     }
 
 
-                    // A shifted row may have too few tokens; read then throws instead of returning
-                    // false.
+                    // A shifted row may have too few tokens; such a row is rejected before reading.
+                    if (split.Length < dataStart + 3)
+                        return false;
                     Func<int, string> read = (int index) => split[dataStart + index];
                     var sAdress = read(0);
                     var sSize = read(1);
