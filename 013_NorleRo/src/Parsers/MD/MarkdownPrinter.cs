@@ -30,7 +30,7 @@ public class MarkdownPrinter
                 Token.Hightlight2 => symbolToText("**"),
                 Token.Quote => "> " + item.Text,
                 Token.Line => "---",
-                Token.Code => symbolToText("```"),
+                Token.Code => $"```\n{(item is Code { Block.Source.Length: > 0 } code ? string.Join("\n", code.Block.Source) : item.Text)}\n```",
                 _ => item.Text
             };
 
