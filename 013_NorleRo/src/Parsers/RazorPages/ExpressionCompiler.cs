@@ -36,16 +36,17 @@ public sealed class ExpressionCompiler
 
         // 2. Parse tokens into an Expression tree. For Example:
         var stack = new Stack<Expression>();
+        var ops = new Stack<string>();
 
         foreach (var token in tokens)
         {
-            // An operator pops the two operands already pushed before it, so both operands must
-            // come earlier in the token order.
-            if (token == "&&" || token == "||")
+            // An operator first applies the pending operators of equal or higher precedence
+            // (== and != bind tighter than &&, and && tighter than ||), then waits for its right operand.
+            if (token == "&&" || token == "||" || token == "==" || token == "!=")
             {
-                var right = stack.Pop();
-                var left = stack.Pop();
-                stack.Push(token == "&&" ? Expression.AndAlso(left, right) : Expression.OrElse(left, right));
+                while (ops.Count > 0 && Precedence(ops.Peek()) >= Precedence(token))
+                    Apply(stack, ops.Pop());
+                ops.Push(token);
             }
             else if (token.Contains('.'))
             {
@@ -54,10 +55,17 @@ public sealed class ExpressionCompiler
             }
             else if (token == "true" || token == "false")
             {
-                // Tokens that are not operators, dotted names or true/false are skipped.
+                // Tokens that are not operators, dotted names, true/false or null are skipped.
                 stack.Push(Expression.Constant(bool.Parse(token)));
             }
+            else if (token == "null")
+            {
+                stack.Push(Expression.Constant(null));
+            }
         }
+
+        while (ops.Count > 0)
+            Apply(stack, ops.Pop());
 
         // The result is the top of the stack. Pop on an empty stack throws
         // InvalidOperationException, and the lambda needs a bool body.
@@ -65,6 +73,19 @@ public sealed class ExpressionCompiler
     }
 
 
+
+    private static int Precedence(string op) => op == "||" ? 1 : op == "&&" ? 2 : 3;
+
+    private static void Apply(Stack<Expression> stack, string op)
+    {
+        var right = stack.Pop();
+        var left = stack.Pop();
+        if (op == "&&") { stack.Push(Expression.AndAlso(left, right)); return; }
+        if (op == "||") { stack.Push(Expression.OrElse(left, right)); return; }
+        if (right is ConstantExpression { Value: null }) right = Expression.Constant(null, left.Type);
+        else if (right.Type != left.Type) right = Expression.Convert(right, left.Type);
+        stack.Push(op == "==" ? Expression.Equal(left, right) : Expression.NotEqual(left, right));
+    }
 
     private static Expression BuildMemberExpression(string token, ParameterExpression stateParam, ParameterExpression queryParam)
     {
