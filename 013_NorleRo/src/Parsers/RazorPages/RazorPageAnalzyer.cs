@@ -10,8 +10,9 @@ public class RazorPageAnalzyer
         if (line.StartsWith("@if", StringComparison.OrdinalIgnoreCase))
         {
             // Extract the condition inside the parentheses
-            expr = string.Join("", line.Split('(').Skip(1));
-            expr = string.Join("", expr.Split(')').SkipLast(1));
+            var open = line.IndexOf('(');
+            var close = line.LastIndexOf(')');
+            expr = open >= 0 && close > open ? line.Substring(open + 1, close - open - 1) : "";
             return true;
         }
 
@@ -29,8 +30,9 @@ public class RazorPageAnalzyer
         if (line.StartsWith("else", StringComparison.OrdinalIgnoreCase))
         {
             // Extract the condition inside the parentheses
-            expr = string.Join("", line.Split('(').Skip(1));
-            expr = string.Join("", expr.Split(')').SkipLast(1));
+            var open = line.IndexOf('(');
+            var close = line.LastIndexOf(')');
+            expr = open >= 0 && close > open ? line.Substring(open + 1, close - open - 1) : "";
             return true;
         }
 
