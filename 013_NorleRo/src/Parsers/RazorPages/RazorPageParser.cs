@@ -96,19 +96,20 @@ public class RazorPageParser : FileConsumer<RazorSource>
             // For "<div class=a>" the open marker is "<div" and the close marker is "</div".
             // Nested tags of the same name are counted, and the loop ends once the opens are
             // matched by closes.
-            var open = input.CurrentLine.Split(" ")[0];
+            var open = input.CurrentLine.Split(' ', '>')[0];
             var close = "</" + open.TrimStart('<');
             var openCount = 0;
             var closeCount = 0;
             var list = new List<string>();
+            var start = input.GetRemainder();
             while (openCount == 0 || openCount > closeCount)
             {
-                // If the lines run out before the tags balance, the input is handed to the base
-                // consumer.
-                if (!input.Any()) return base.TryConsume(input, out match, out remainder);
+                // If the lines run out before the tags balance, the input from the tag line on is
+                // handed to the base consumer, so no line is lost.
+                if (!input.Any()) return base.TryConsume(start, out match, out remainder);
                 if (input.NextLineStartsWith(open))
                     openCount++;
-                else if (input.NextLineStartsWith (close))
+                if (input.CurrentLine.Contains(close))
                     closeCount++;
                 
                 list.Add(input.CurrentLine);
@@ -131,12 +132,14 @@ public class RazorPageParser : FileConsumer<RazorSource>
            
             var openCount = 0;
             var closeCount = 0;
+            var start = input.GetRemainder();
             
             while (openCount == 0 || openCount > closeCount)
             {
-                if (input.NextLineStartsWith("{", "@code {","@code{" ))
+                if (!input.Any()) return base.TryConsume(start, out match, out remainder);
+                if (input.NextLineStartsWith("{", "@code {","@code{" ) || input.NextLineEndsWith("{"))
                     openCount++;
-                else if (input.NextLineEndsWith("}", "};"))
+                if (input.NextLineEndsWith("}", "};") || input.NextLineStartsWith("}"))
                     closeCount++;
                 
                 list.Add(input.CurrentLine);
