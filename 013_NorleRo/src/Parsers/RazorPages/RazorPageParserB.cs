@@ -34,7 +34,7 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 			{
 				// The lines of a code block are parsed again with the same rules to find the
 				// structures inside it.
-				var crem = new RazorTextEnumerator(block1.Source);
+				var crem = new RazorTextEnumerator(breakScope(block1));
 				if(TryConsume(crem, out var code, out var trailing))
 				{
 					matches.Add(code);
@@ -104,7 +104,7 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 			while(input.Any())
 			{
 				string source = input.CurrentLine;
-				if(input.NextLineStartsWith(@"@if") && block.TryConsume(input, out var scope, out input))
+				if(tmp == null && input.NextLineStartsWith(@"@if") && block.TryConsume(input, out var scope, out input))
 				{
 					tmp = new SourceBlock.Conditional{
 						Expression = source,
@@ -151,18 +151,20 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 			}
 
 			string start = input.CurrentLine.Split(' ')[0];
-			var end = "</"+start.TrimStart('<');
+			var end = "</"+start.TrimStart('<').Split('>')[0];
 			int s = 0, e = 0;
 			var lines = new List<string>();
+			var first = input.GetRemainder();
 			// Nesting depth comes from lines that start with the same tag name. For "<div
 			// class=x>", start is "<div" and end is "</div", and the loop stops once the closers
 			// equal the openers.
 			while(s == 0 || s > e){
 				if(!input.Any())
-					return base.TryConsume(input, out match, out remainder);
+					return base.TryConsume(first, out match, out remainder);
 				if(input.NextLineStartsWith(start))
 				{
 					s++;
+					if(input.CurrentLine.Contains(end)) e++;
 					lines.Add(input.CurrentLine);
 				}
 				else if(input.NextLineStartsWith(end))
@@ -184,14 +186,16 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 		{
 			var lines = new List<string>();
 			int s = 0, e = 0;
-			// One brace is counted per line, only from lines that start with "{" or "@code
-			// {"/"@code{" or end with "}"/"};". The loop keeps taking lines until at least one
-			// opener is seen and closers catch up, so the header line must carry the opening
-			// brace.
+			var first = input.GetRemainder();
+			// Openers are lines that start with "{" or "@code {"/"@code{" or end with "{"; closers
+			// are lines that start with "}" or end with "}"/"};", so "} else {" is both. The loop
+			// keeps taking lines until at least one opener is seen and closers catch up.
 			while(s == 0 || s > e)
 			{
-				if(input.NextLineStartsWith("{", "@code {", "@code{")){ s++; }
-				else if(input.NextLineEndsWith("}", "};")){ e++; }
+				if(!input.Any())
+					return base.TryConsume(first, out match, out remainder);
+				if(input.NextLineStartsWith("{", "@code {", "@code{") || input.NextLineEndsWith("{")){ s++; }
+				if(input.NextLineEndsWith("}", "};") || input.NextLineStartsWith("}")){ e++; }
 				lines.Add(input.CurrentLine);
 				input = input.ConsumeLine();
 			}
