@@ -82,8 +82,10 @@ public class RazorTagParser : FileConsumer<RazorComponent>
             {
                 if (container.StartsWith( "class="))
                 {
-                    var cssClass = container.TrimStart("class=").TrimStart('"');
+                    var cssClass = container.Substring("class=".Length).TrimStart('"');
+                    if (cssClass.Contains('"')) { list.Add(cssClass.Split('"')[0]); break; }
                     list.Add(cssClass);
+                    continue;
                 }
                 
                 
@@ -115,7 +117,9 @@ public class RazorTagParser : FileConsumer<RazorComponent>
                 if(!html.TryConsume(input, out var _, out remainder))
                 {
                     match.Text = input.ToString();
+                    remainder = input.ConsumeLine();
                 }
+                input = remainder;
             } while (remainder.Any());
             
             return true;
