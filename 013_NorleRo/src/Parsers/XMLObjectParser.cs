@@ -26,6 +26,14 @@ namespace NorleRo.Parsers
 		/// </summary>
 		private static Failable objectRules(Type tobject)
 		{
+			return objectRules(tobject, new HashSet<Type>());
+		}
+
+		private static Failable objectRules(Type tobject, HashSet<Type> visiting)
+		{
+			if (!visiting.Add(tobject))
+				return true;
+
 			try
 			{
 				Activator.CreateInstance(tobject);
@@ -56,13 +64,13 @@ namespace NorleRo.Parsers
 					// Excluding the type itself stops endless recursion on self-referencing lists.
 					if (subtype == tobject || IsAllowedPrimitive(subtype, out _))
 						continue;
-					if (objectRules(subtype).Failed(out var issue))
+					if (objectRules(subtype, visiting).Failed(out var issue))
 						return issue;
 
 					continue;
 				}
 
-				if (objectRules(field.Type).Failed(out var issue1))
+				if (objectRules(field.Type, visiting).Failed(out var issue1))
 					return issue1;
 			}
 
