@@ -142,10 +142,10 @@ public sealed class YMLParser
 
                 // Rewrites "- item:" plus its block as "item:" followed by the block, so the entry
                 // parses as a named object.
-                var arrayObjTokenize = string.Concat($"{arrayObj.Key.TrimStart('-')}:",
-                    "\n", string.Join("\n", arrayObj.values));
+                var arrayObjTokenize = $"{arrayObj.Key.TrimStart('-')}:";
 
                 arrayObjs.Add(arrayObjTokenize);
+                arrayObjs.AddRange(arrayObj.values);
             }
 
             // Only objects are kept; entries that tokenize to plain properties are dropped.
