@@ -180,8 +180,10 @@ public static class EmitterExtensions
             // below already covers the initial state.
             one.Subscribe(e => { if (initOne) initOne = false; else onUpdate(e, two.LastElement); })
                 .DisposeWith(this._cleanUp);
+            initOne = false;
             two.Subscribe(e => { if (initTwo) initTwo = false; else onUpdate(one.LastElement, e); })
                 .DisposeWith(this._cleanUp);
+            initTwo = false;
 
             // make initial call
             onUpdate(one.LastElement, two.LastElement);
