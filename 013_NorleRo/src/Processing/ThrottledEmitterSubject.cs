@@ -23,12 +23,14 @@ public class ThrottledEmitterSubject<TType> : IEmitter<TType>
     private Action<TType> onNext = new Action<TType>(t => { });
 
     /// <summary>
-    /// This constructor leaves subject unset, so Stream and LastElement fail on an instance built
-    /// this way, and OnNext does nothing.
+    /// This constructor mirrors the given emitter into subject; OnNext pushes into that mirror.
     /// </summary>
     public ThrottledEmitterSubject(IEmitter<TType> emitter, TimeSpan Throttle)
     {
         this.throttle = Throttle;
+        this.subject = new EmitterSubject<TType>(emitter.LastElement);
+        emitter.Stream.Subscribe(this.subject.OnNext);
+        this.onNext = this.subject.OnNext;
     }
 
     public ThrottledEmitterSubject(TType init, TimeSpan Throttle)
