@@ -19,7 +19,7 @@ public class AwaitableSubject<TType> : SubjectDecorator<TType>, IAwaitableObserv
         base.OnNext(value);
 
         // fire and forget
-        this.handlers.ForEach(h => h(value));
+        this.handlers.ToList().ForEach(h => h(value));
     }
 
     /// <summary>
@@ -34,13 +34,14 @@ public class AwaitableSubject<TType> : SubjectDecorator<TType>, IAwaitableObserv
                    ? Task.CompletedTask
                    : Task.Run(async () =>
                               {
-                                  foreach (TaskDelegate<TType> awaitable in handlers)
+                                  foreach (TaskDelegate<TType> awaitable in handlers.ToArray())
                                       await awaitable(value);
                               });
     }
 
     /// <summary>
-    /// The handler list has no locking, so adding or removing while it is being iterated can throw.
+    /// The handler list has no locking; handlers run from a copy, so adding or removing while they
+    /// run leaves the current run as it was.
     /// </summary>
     public IDisposable Subscribe(TaskDelegate<TType> awaitable)
     {
