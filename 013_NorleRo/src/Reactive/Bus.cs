@@ -37,9 +37,9 @@ public class Bus<TValue> : Changeable<TValue>, IBus<TValue>, IMayHaveOwner
     }
 
     /// <summary>
-    /// Compares against the empty marker with Equals, so a null Value throws here.
+    /// Compares against the empty marker with the static object.Equals, so a null Value is handled.
     /// </summary>
-    public bool HasValue => !Value.Equals(empty);
+    public bool HasValue => !object.Equals(Value, empty);
 
     public Bus(TValue empty) : base(empty)
     {
@@ -71,6 +71,7 @@ public class Bus<TValue> : Changeable<TValue>, IBus<TValue>, IMayHaveOwner
 
     public virtual void Reset(object sender)
     {
+        this.sender = sender;
         Set(empty);
     }
 
