@@ -46,6 +46,7 @@ public class Stream<TValue> : Completable, IStream<TValue>
     /// </summary>
     public Stream(IObservable<TValue> value, IScope scope) : this(value)
     {
+        scope.AddDisposable(cleanup);
         cleanup = scope;
     }
 
@@ -92,6 +93,7 @@ public class Stream<TValue> : Completable, IStream<TValue>
             SetCompleted(false);
 
         handler.Finish();
+        cleanup.Dispose();
     }
 
     public override CompletableHandler Handler => handler;
