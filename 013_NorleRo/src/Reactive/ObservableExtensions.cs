@@ -63,10 +63,10 @@ public static class ObservableExtensions
                    });
 
     /// <summary>
-    /// Items of another type become default and are filtered out, so value-type results that equal
+    /// Items of another type are filtered out, while value-type results that equal
     /// default still pass through.
     /// </summary>
-    public static IObservable<TResult> SelectWhereType<TResult>(this IObservable<object> self) => self.SelectNotNull(v => v is TResult t ? t : default);
+    public static IObservable<TResult> SelectWhereType<TResult>(this IObservable<object> self) => self.OfType<TResult>();
     public static IObservable<TType> WherePredicate<TType>(this IObservable<TType> self, Predicate<TType> predicate) => self.Where(t => predicate(t));
 
     public static IObservable<TType> AsObservable<TType>(this IThreadedObservable<TType> self, IScope subscriber) => self.GetObservable(subscriber);
