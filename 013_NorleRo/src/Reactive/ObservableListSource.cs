@@ -83,7 +83,7 @@ public class ObservableListSource<TItem>
         var immutable = items.ToList();
         foreach (var item in immutable)
             base.Remove(item);
-        content.Remove(items.AsSelection());
+        content.Remove(immutable.AsSelection());
     }
 
     public override bool Remove(TItem item)
