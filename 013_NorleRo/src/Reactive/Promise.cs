@@ -64,5 +64,9 @@ public class CompletablePromise<TType> : Promise<TType>, IDisposable
     /// <summary>
     /// Disposing completes the promise even if the break condition never held.
     /// </summary>
-    public void Dispose() => this.OnCompleted();
+    public void Dispose()
+    {
+        if (!this.HasCompleted)
+            this.OnCompleted();
+    }
 }
