@@ -11,8 +11,9 @@ public class Signal_OneObserver : Signal
 
     public override IDisposable SubscribeObserver(ISignalObserver onSignal)
     {
-        disposal.Value = base.SubscribeObserver(onSignal);
-        return disposal;
+        var subscription = base.SubscribeObserver(onSignal);
+        disposal.Value = subscription;
+        return subscription;
     }
 
     public override void Dispose()
