@@ -97,7 +97,10 @@ public static class AttributeExtensions
         where TEnum : Enum
     {
         var type = self.GetType();
-        var memInfo = type.GetField(System.Enum.GetName(type, self)!);
+        var name = System.Enum.GetName(type, self);
+        if (name is null)
+            return [];
+        var memInfo = type.GetField(name);
         var attr = memInfo.GetCustomAttributes(false).ToList();
         return attr.SelectType<Attribute>().ToList();
     }
