@@ -21,12 +21,13 @@ public static class FieldPropExtensions
             GetValue = obj => info.GetValue(obj),
             SetValue = (val, instance) => info.SetValue(val, instance)
         });
-        // Only property entries set IsPublic, taken from the getter; field entries keep its
+        // Only property entries set IsPublic, taken from the getter (or the setter when there is
+        // no getter); field entries keep its
         // default.
         var properties = self.GetProperties(flags).Select(info => new FieldProp()
         {
             Name = info.Name,
-            IsPublic = info.GetMethod.IsPublic,
+            IsPublic = (info.GetMethod ?? info.SetMethod).IsPublic,
             Reference = info,
             Type = info.PropertyType,
             GetValue = obj => info.GetValue(obj),
