@@ -35,17 +35,20 @@ public class PropertyDelegate
     }
     public virtual GetterDelegate CreateGetter<TTarget, TPropType>(PropertyInfo info)
     {
-        // GetGetMethod returns only a public getter, so a private or missing getter becomes a
-        // NullReferenceException here. CreateDelegate throws when TTarget or TPropType do not
-        // match the accessor signature.
-        var getter = info.GetGetMethod()!.CreateDelegate<Func<TTarget, TPropType>>();
+        // Non-public getters are bound as well; a missing getter falls back to reflection.
+        // CreateDelegate throws when TTarget or TPropType do not match the accessor signature.
+        var getMethod = info.GetGetMethod(true);
+        if (getMethod == null) return new((instance) => info.GetValue(instance));
+        var getter = getMethod.CreateDelegate<Func<TTarget, TPropType>>();
         return new((instance) => getter((TTarget)instance)!);
     }
     public virtual SetterDelegate CreateSetter<TTarget, TPropType>(PropertyInfo info)
     {
-        // Same rule for the setter: a non-public or missing set accessor fails here instead of
-        // falling back.
-        var setter = info.GetSetMethod()!.CreateDelegate<Action<TTarget, TPropType>>();
+        // Same rule for the setter: a non-public set accessor is bound, a missing one falls back
+        // to reflection.
+        var setMethod = info.GetSetMethod(true);
+        if (setMethod == null) return new((instance, value) => info.SetValue(instance, value));
+        var setter = setMethod.CreateDelegate<Action<TTarget, TPropType>>();
         return new((instance, element) => setter((TTarget)instance, (TPropType)element));
     }
 
