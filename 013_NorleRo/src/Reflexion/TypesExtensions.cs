@@ -168,10 +168,11 @@ public static class TypesExtensions
         output = null;
         if (info.IsCollection())
         {
+            if (info.GetValue(instance) is not System.Collections.IEnumerable items)
+                return false;
             var list = new List<object>();
-            // A null property value makes the cast-and-enumerate throw, since this overload has no
-            // catch.
-            foreach (var o in (System.Collections.IEnumerable)info.GetValue(instance)!)
+            // A null property value yields false rather than an empty result.
+            foreach (var o in items)
             {
                 list.Add(o);
             }
