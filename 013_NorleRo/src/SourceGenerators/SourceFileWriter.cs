@@ -85,7 +85,7 @@ public class SourceFileWriter
 
             // Numbers at or past the last line are never matched, so those blocks are not
             // inserted.
-            if (current.HasValue && current.Value.LineNumber == lineNumber)
+            while (current.HasValue && current.Value.LineNumber == lineNumber)
             {
                 string? nextLine    = lineNumber + 1 < unwrappedLines.Length ? unwrappedLines[lineNumber + 1] : null;
                 // Follow the next line's indentation unless it is empty or closes a block; then
