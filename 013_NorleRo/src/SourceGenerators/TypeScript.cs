@@ -148,9 +148,9 @@ namespace NorleRo.SourceGenerators
 			/// </summary>
 			public SourceNode.Block GenerateHelperNamespace(SourceNode.Block block, List<Type> unreferenced, string nameSpace, ref List<Type> done)
 			{
-				// The snapshot is needed because done grows inside the loop while the lazy filter
-				// is still being enumerated.
-				var _done = done.ToArray();
+				// A local reference is needed because a ref parameter cannot be captured; the lazy
+				// filter then also skips types added to done inside the loop.
+				var _done = done;
 				var undone = unreferenced.Where(t => !_done.Contains(t));
 
 				var addLater = new List<Type>();
@@ -225,9 +225,8 @@ namespace NorleRo.SourceGenerators
 					var isArray = IsArray(propType, out var arrayType);
 					// Array and list properties are unwrapped to their element type first, and
 					// then Nullable<T> is unwrapped.
-					propType = arrayType ?? propType;
-					prop.IsNullable(out arrayType);
-					propType = arrayType ?? propType;
+					propType = isArray ? arrayType! : propType;
+					propType = Nullable.GetUnderlyingType(propType) ?? propType;
 					string comment = "";
 					if (prop.TryGetAttribute(out CommentAttribute c))
 						comment = c.Comment[0];
@@ -254,9 +253,8 @@ namespace NorleRo.SourceGenerators
 				{
 					var propType = prop.PropertyType;
 					var isArray = IsArray(propType, out var arrayType);
-					propType = arrayType ?? propType;
-					prop.IsNullable(out arrayType);
-					propType = arrayType ?? propType;
+					propType = isArray ? arrayType! : propType;
+					propType = Nullable.GetUnderlyingType(propType) ?? propType;
 					string comment = "";
 					if (prop.TryGetAttribute(out CommentAttribute c))
 						comment = c.Comment[0];
