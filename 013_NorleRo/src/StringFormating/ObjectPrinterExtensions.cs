@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using NorleRo.Reflexion;
 using NorleRo.SourceGenerators;
 
@@ -15,6 +16,7 @@ namespace NorleRo.StringFormating
 
 	public sealed class ObjectPrinter
 	{
+		[ThreadStatic] private static HashSet<object> visiting;
 		public string PrintPropertyTree(object instance)
 		{
 			var tree = GeneratePropertyTree(instance, "");
@@ -29,14 +31,19 @@ namespace NorleRo.StringFormating
 				return line("null",propname);
 
 			var type = instance.GetType();
-			if (type == typeof(Type))
+			if (instance is Type typeInstance)
 			{
-				return line(type.Name,propname);
+				return line(typeInstance.Name,propname);
 			}
 
 			if (type.IsValueType || type == typeof(string) || type == typeof(DateTime) || type == typeof(DateOnly))
 				return line(instance,propname);
 
+			visiting ??= new HashSet<object>(ReferenceEqualityComparer.Instance);
+			if (!visiting.Add(instance))
+				return line(type.Name,propname);
+			try
+			{
 			var codeblock = new SourceNode.Block(propname != "" ? propname ?? "": type.Name ?? "");
 
 			var fields = type.GetFieldProps(BindingFlagsSlim.Public);
@@ -95,6 +102,11 @@ namespace NorleRo.StringFormating
 			}
 
 			return codeblock;
+			}
+			finally
+			{
+				visiting.Remove(instance);
+			}
 		}
 	}
 
