@@ -137,7 +137,8 @@ namespace NorleRo.Structures
             // Every parent key not excluded starts its own subtree.
             var allowed = parents.Keys.ToList();
             allowed.RemoveMany(notAllowedParents);
-            return GetSubtreesWhereParentsAre(allowed);
+            var excluded = GetSubtreesWhereParentsAre(notAllowedParents).Select(node => node.ID).ToHashSet();
+            return GetSubtreesWhereParentsAre(allowed).Where(node => !excluded.Contains(node.ID));
         }
 
         public IEnumerable<NodeStruct<TContent>> GetSubtreesWhereParentsAre(IEnumerable<int> allowedParents)
