@@ -31,6 +31,10 @@ public static class BitMask
                 sum |= 1 << position;
             }
         }
+        if (typeof(T) == typeof(uint))
+        {
+            return (T)(object)unchecked((uint)sum);
+        }
         return (T)Convert.ChangeType(sum, typeof(T));
     }
 
