@@ -28,6 +28,6 @@ public static class IntConvert
             return false;
         }
 
-        return digit != 0;
+        return true;
     }
 }
