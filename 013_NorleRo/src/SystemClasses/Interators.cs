@@ -12,9 +12,9 @@ public static class Interators
         if (start >= end)
             return items;
 
-        while(start++ <= end)
+        while(start < end)
         {
-            items.Add( start );
+            items.Add( start++ );
         }
 
         return items;
