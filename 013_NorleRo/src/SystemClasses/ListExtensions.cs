@@ -14,13 +14,16 @@ public static class ListExtensions
     static int removedAtIndex<TType>(this IList<TType> self, Predicate<TType> predicate)
     {
         var removedAtIndex = -1;
-        var removedItem = self.Where(item => predicate(item)).FirstOrDefault();
-        if (removedItem != null)
+        for (var i = 0; i < self.Count; i++)
         {
-            // IndexOf uses the list's own equality, so an equal earlier item can be the one
-            // removed.
-            removedAtIndex = self.IndexOf(removedItem);
-            self.RemoveAt(removedAtIndex);
+            if (!predicate(self[i])) continue;
+            if (self[i] != null)
+            {
+                // The slot of the first match is the one removed.
+                removedAtIndex = i;
+                self.RemoveAt(removedAtIndex);
+            }
+            break;
         }
 
         return removedAtIndex;
