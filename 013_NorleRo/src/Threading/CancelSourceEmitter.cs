@@ -8,7 +8,7 @@ namespace NorleRo.Threading
     public class CancelSourceEmitter : ICancelSourceEmitter
     {
         public bool CanBeCanceled { get; private set; } = false;
-        public bool CancelationRequested => CanBeCanceled && source.IsCancellationRequested;
+        public bool CancelationRequested => source.IsCancellationRequested;
         private Signal changed = new Signal();
         private CancelTokenSource source = new CancelTokenSource("source");
         public ISignal Changed => changed;
