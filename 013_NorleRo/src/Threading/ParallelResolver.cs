@@ -29,7 +29,7 @@ public class ParallelResolver<TKey>
             currentAwaiters
                 .AddOrUpdate(key, new());
 
-        var semaphore = new SemaphoreSlim(1);
+        var semaphore = new SemaphoreSlim(0);
         currentAwaiters[key].semaphores.Add(semaphore);
 
         return semaphore.WaitAsync();
