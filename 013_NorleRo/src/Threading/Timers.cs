@@ -101,12 +101,11 @@ namespace NorleRo.Threading
             {
                 updating.Reset();
                 var _c = new List<TArg>();
-                foreach (var c in calls)
+                while (calls.TryTake(out var c))
                 {
                     _c.Add(c);
                 }
                 collectedCalls(_c);
-                calls.Clear();
                 timerStarted = false;
                 updating.Set();
             }));
