@@ -33,24 +33,25 @@ public static class IntegerAlgorithmExtensions
     }
     public static List<(int start, int range)> ZipSequential(this IEnumerable<int> self, int maxBatch=5)
     {
-        self.ToList().Sort();
+        self = self.OrderBy(x => x).ToList();
 
         var lst = new List<(int start, int range)>();
         var ind = 0;
         var span = 0;
         foreach(var addr in self)
         {
-            if(addr==ind+span)
+            if(addr==ind+span && span<maxBatch)
             {
-                ind = addr;
-                span = span++;
-                if(span<=maxBatch)
-                    continue;
+                span++;
+                continue;
             }
-            lst.Add((ind,span));
+            if(span>0)
+                lst.Add((ind,span));
             ind = addr; 
-            span = 0;
+            span = 1;
         }
+        if(span>0)
+            lst.Add((ind,span));
         return lst;
         
     }
