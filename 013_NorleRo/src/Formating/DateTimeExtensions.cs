@@ -170,7 +170,7 @@ namespace NorleRo.Formating
 			{
 				if(hours >= 0 && hours <= 24) 
 				{ 
-					return ParseAsTimeSpan($"{hours}:00");
+					return TimeSpan.FromHours(hours);
 				}
 				else
 				{
