@@ -209,7 +209,7 @@ public static class LinqExtensions
     /// <summary>
     /// Returns false when no element is of the type, or when the first match is null.
     /// </summary>
-    public static bool TryGetType<TTarget>(this IEnumerable<object> self, out TTarget target) => (target = self.SelectType<TTarget>().FirstOrDefault()) != null;
+    public static bool TryGetType<TTarget>(this IEnumerable<object> self, out TTarget target) => (target = self.SelectType<TTarget>().FirstOrDefault()) != null && self.SelectType<TTarget>().Any();
 
     public static IEnumerable<TTarget> SelectType<TTarget>(this IEnumerable<object> self) => self.Where(source => source is TTarget || source.HasBaseType<TTarget>()).Select(source => (TTarget)source);
     public static IEnumerable<TInterface> SelectInterface<TInterface>(this IEnumerable<object> self) => self.Where(source => source.GetType().Implements<TInterface>()).Select(source => (TInterface)source);
