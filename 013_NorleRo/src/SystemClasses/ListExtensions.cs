@@ -66,7 +66,10 @@ public static class ListExtensions
     /// <summary>
     /// Also returns false when the first item is null, although that item is still removed.
     /// </summary>
-    public static bool TryPop<TType>(this List<TType> self, out TType? next) => (next = self.Pop()) != null;
+    public static bool TryPop<TType>(this List<TType> self, out TType? next) {
+        next = default;
+        return self.Count > 0 && (next = self.Pop()) != null;
+    }
 
     /// <summary>
     /// Takes from the front, so the list acts as a queue; an empty list gives default.
