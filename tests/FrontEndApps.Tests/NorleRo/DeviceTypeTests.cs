@@ -15,4 +15,12 @@ public class DeviceTypeTests
         Assert.DoesNotContain(DRANOVEXDeviceType.Survey_Globalstar, surveyIridium);
         Assert.Contains(DRANOVEXDeviceType.Survey_Globalstar, DeviceTypeQuery.FindOrMatches(new[] { DRANOVEXDevCat.Globalstar }));
     }
+
+    [Fact]
+    public void ADeviceOfATypeCodeTheEnumLacksStillGetsANameWithItsID()
+    {
+        var device = new DeviceIdentifier(1234, (DRANOVEXDeviceType)0x7FFF, CommType.UHF);
+
+        Assert.EndsWith("1234", device.FriendlyName());
+    }
 }

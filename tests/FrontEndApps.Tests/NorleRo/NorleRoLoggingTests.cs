@@ -4,7 +4,7 @@ using NorleRo.Tracing;
 
 namespace FrontEndApps.Tests.NorleRo;
 
-public class NorleRoMendTestsB
+public class NorleRoLoggingTests
 {
     [Fact]
     public void LoggedErrorReachesTheLogEvents()

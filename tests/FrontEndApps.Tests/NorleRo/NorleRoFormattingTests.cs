@@ -2,7 +2,7 @@ using NorleRo.Formating;
 
 namespace FrontEndApps.Tests.NorleRo;
 
-public class NorleRoMendTestsA
+public class NorleRoFormattingTests
 {
     // 008's backup files and folders and 009's info files are named with this stamp: a morning and
     // an afternoon backup of the same day must not get the same name.
