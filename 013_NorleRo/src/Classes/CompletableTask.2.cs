@@ -57,6 +57,7 @@ public class CompletableTask<TValue> : Interfaces.Completable<TValue>, ICompleta
         }
         catch (Exception ex)
         {
+            // If the workload throws, the task fails with that exception.
             SetFailed(ex);
             IsRunning = false;
             return;
@@ -67,7 +68,6 @@ public class CompletableTask<TValue> : Interfaces.Completable<TValue>, ICompleta
             SetCompleted(result.Value);
         }
         else SetFailed(result.Exception!);
-        // If the workload throws, the task fails and IsRunning is cleared.
         IsRunning = false;
     });
 
