@@ -10,9 +10,7 @@ public class RazorPageAnalzyer
         if (line.StartsWith("@if", StringComparison.OrdinalIgnoreCase))
         {
             // Extract the condition inside the parentheses
-            var open = line.IndexOf('(');
-            var close = line.LastIndexOf(')');
-            expr = open >= 0 && close > open ? line.Substring(open + 1, close - open - 1) : "";
+            expr = InParentheses(line);
             return true;
         }
 
@@ -30,9 +28,7 @@ public class RazorPageAnalzyer
         if (line.StartsWith("else", StringComparison.OrdinalIgnoreCase))
         {
             // Extract the condition inside the parentheses
-            var open = line.IndexOf('(');
-            var close = line.LastIndexOf(')');
-            expr = open >= 0 && close > open ? line.Substring(open + 1, close - open - 1) : "";
+            expr = InParentheses(line);
             return true;
         }
 
@@ -40,6 +36,16 @@ public class RazorPageAnalzyer
         return false;
     }
 
+
+    /// <summary>
+    /// The text between the first "(" and the last ")", so inner parentheses stay.
+    /// </summary>
+    private static string InParentheses(string line)
+    {
+        var open = line.IndexOf('(');
+        var close = line.LastIndexOf(')');
+        return open >= 0 && close > open ? line.Substring(open + 1, close - open - 1) : "";
+    }
 
     public static List<string> AnaylzeConditionals(RazorSource source)
     {
