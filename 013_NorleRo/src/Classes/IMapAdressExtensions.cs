@@ -60,10 +60,10 @@ public static class IMapAdressExtensions
         }
         return result;
     }
-	public static bool TryFindOverlaps<TMap>(this IEnumerable<TMap> self, out (IMapAdress overlap, TMap[] sections)[] kaputt) where TMap : IMapAdress
+	public static bool TryFindOverlaps<TMap>(this IEnumerable<TMap> self, out (IMapAdress overlap, TMap[] sections)[] overlaps) where TMap : IMapAdress
 	{
 		WindowedIterator<TMap> stackIterator = WindowedIterator.Create(self.OrderByDescending(s => s.Adress).Reverse());
-		List<(IMapAdress overlap, TMap[] sections)> temp = new List<(IMapAdress overlap, TMap[] sections)>();
+		List<(IMapAdress overlap, TMap[] sections)> found = new List<(IMapAdress overlap, TMap[] sections)>();
 
 		while (!stackIterator.Finished)
 		{
@@ -82,7 +82,7 @@ public static class IMapAdressExtensions
 						var next = section[1];
 						if (first.Overlaps(next, out var overlap))
 						{
-							temp.Add((overlap, section));
+							found.Add((overlap, section));
 							stackIterator.MoveNext(1);
 							break;
 						}
@@ -100,7 +100,7 @@ public static class IMapAdressExtensions
 					// items it spans are skipped.
 					if (deferred.HasValue)
 					{
-						temp.Add(deferred);
+						found.Add(deferred);
 						deferred.Clear();
                         stackIterator.MoveNext((uint)(segments - 1));
 						break;
@@ -112,11 +112,11 @@ public static class IMapAdressExtensions
 			if(stackIterator.Remaining == remainingBefore)
 			{
 				if (deferred.HasValue)
-					temp.Add(deferred);
+					found.Add(deferred);
 				stackIterator.MoveNext(1);
 			}
 		}
-		kaputt = temp.ToArray();
-		return kaputt.Length > 0;
+		overlaps = found.ToArray();
+		return overlaps.Length > 0;
 	}
 }
