@@ -9,8 +9,8 @@ public static class AwaitableSubjectExtensions
     /// is not awaited.
     /// </summary>
     public static IDisposable Subscribe<TType>(IObservable<TType> self, TaskDelegate<TType> awaitable)
-    => self is IAwaitableObservable<TType> imH
-           ? imH.Subscribe(awaitable)
+    => self is IAwaitableObservable<TType> awaitableSource
+           ? awaitableSource.Subscribe(awaitable)
            : self.Subscribe(async v => await awaitable(v));
 
     

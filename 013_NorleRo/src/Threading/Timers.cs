@@ -19,12 +19,12 @@ namespace NorleRo.Threading
         public static bool TimeoutCall(TimeSpan timeout, Action unSaveCode)
         {
             bool isTimeout = true;
-            var _t = Task.Run(() =>
+            var call = Task.Run(() =>
             {
                 unSaveCode();
                 isTimeout = false;
             });
-            Task.WaitAny(new[] { _t }, timeout);
+            Task.WaitAny(new[] { call }, timeout);
             return isTimeout;
         }
 
@@ -100,12 +100,12 @@ namespace NorleRo.Threading
             var runTimer = new Action(() => Run(throttle, () =>
             {
                 updating.Reset();
-                var _c = new List<TArg>();
+                var batch = new List<TArg>();
                 while (calls.TryTake(out var c))
                 {
-                    _c.Add(c);
+                    batch.Add(c);
                 }
-                collectedCalls(_c);
+                collectedCalls(batch);
                 timerStarted = false;
                 updating.Set();
             }));
