@@ -69,7 +69,7 @@ namespace NorleRo.Classes
 
             // Only ItemLength bytes are consumed; for a 10-byte input and an item length of 4,
             // tail holds the last 6.
-            tail = input.Skip((int)self.ItemLength);
+            tail = input.Skip(self.ItemLength);
             if (LogDeserialization)
                 Log.Debug($"{self.PageType.Name} {input.Take(self.ItemLength)}: \n{ByteField.Print(result)}");
             return result;
