@@ -24,8 +24,7 @@ public struct ByteArray : IEnumerable<byte>
 	{
 		try
 		{
-			var result = Convert.FromBase64String( value ).ToByteArray( );
-			return result;
+			return Convert.FromBase64String( value ).ToByteArray( );
 		}
 		catch( Exception ex )
 		{

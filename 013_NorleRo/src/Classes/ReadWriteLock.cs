@@ -40,8 +40,7 @@ public class ReadWriteLock
         reader++;
         try
         {
-            var n = function();
-            return n;
+            return function();
         }
         finally
         {
@@ -72,8 +71,7 @@ public class ReadWriteLock
         writer++;
         try
         {
-            var n = function();
-            return n;
+            return function();
         }
         finally
         {

@@ -206,8 +206,7 @@ namespace NorleRo.FileSystem
         {
             string cleanPath = self.Path.TrimEnd("\\");
             string cleanFileName = fileName.TrimStart("\\");
-            string result = cleanPath + self.PathSeperator() + cleanFileName;
-            return result;
+            return cleanPath + self.PathSeperator() + cleanFileName;
         }
         
         public static void CreateMissingFoldersOnPath(this FilePath self)
