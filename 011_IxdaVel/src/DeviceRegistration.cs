@@ -66,11 +66,7 @@ namespace IxdaVel
         }
         static ICommDispatcher addDispatcher(HardwareIdentifier id)
         {
-            DRANOVEXDeviceType deviceType = id.DeviceType;
-            // CommIdentifier is needed for here
-            var c_id = id.CommIdentifier;
-
-            return ManyToOneDispatcher[c_id];
+            return ManyToOneDispatcher[id.CommIdentifier];
         }
         public static Failable<HardwareIdentifier> IsSynenexDevice(CommIdentifier commID)
         {

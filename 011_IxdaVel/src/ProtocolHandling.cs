@@ -85,9 +85,7 @@ namespace IxdaVel
 
             if (dispatcher == null) return Failable.Error<ICommHandle>(new CommInterfaceException(CommErrorCode.UnknownDevice));
 
-            var handle = await dispatcher.CreateCommHandle(deviceIdentifier, cancel);
-
-            return handle;
+            return await dispatcher.CreateCommHandle(deviceIdentifier, cancel);
         }
         ICommDispatcher getDispatcher(HardwareIdentifier deviceIdentifier)
         {

@@ -125,8 +125,7 @@ namespace IxdaVel.API
             else
             {
                 progress = IStream<DeviceCommandStep>.Create(out var signal);
-                var result = notSupported(deviceID, "Device Commands");
-                return result;
+                return notSupported(deviceID, "Device Commands");
             }
 
         }

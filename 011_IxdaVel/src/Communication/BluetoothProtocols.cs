@@ -54,13 +54,11 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
         // The header ACK holds the list length, read with an offset of 5; the list body follows
         // with CRC.
         var cmd = commands.GetCollarList;
-        var protocol = Run(
+        return Run(
                         SetupCommand(cmd),
                         ReceivePacketHeaderACK(cmd, PCK_ACK_TIMOUT, 5, out var recieveSize),
                         ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(recieveSize, PCK_ACK_TIMOUT), out var output)
                        ).SetOutput(output).Named("Read DeviceList");
-
-        return protocol;
     }
 
     #endregion
@@ -87,13 +85,12 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
     {
         var cmd = commands.ReadSchedule(type, isUser);
 
-        var protocol = Run(
+        return Run(
                 SetupCommand(cmd),
                 ReceivePacketHeaderACK(cmd, ACKNLOWLEDGE_TIMEOUT, 3, out var scheduleLength),
                 ProtocolBuilders.ForwardOutput(ReceiveDataWithCRC(scheduleLength, ACKNLOWLEDGE_TIMEOUT).Named("Receiving Payload"), out var schedule)
                ).Named($"Read {type} Schedule BLE")
                 .SetOutput(schedule);
-        return protocol;
     }
 
 
@@ -101,13 +98,11 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
     {
         var cmd = commands.WriteSchedule((byte[])schedule, type, isUser);
 
-        var protocol = Run(
+        return Run(
                 SetupCommand(cmd),
                 schedule.SendDataWithCRC().Named("Sending Schedule payload"),
                 GetEchoACK(cmd, ACKNLOWLEDGE_TIMEOUT)
                ).Named("Write Schedule BLE");
-
-        return protocol;
     }
 
     #endregion
@@ -119,14 +114,13 @@ public class BluetoothProtocols : ProtocolCollection, IControlProtocols, IHasDev
     {
         var cmd = commands.ReadData(dataType, startSector, amountPackets);
 
-        var protocol = Run(
+        return Run(
                         SetupCommand(cmd),
                         GetEchoACK(cmd, PCK_ACK_TIMOUT).Named("Get ACK"),
                         ReceiveData(2).Named("Read Packet Length").ExtractValue(arr => FromByteArrayDeserializers.ToInt(arr), out var length),
                         ReceiveData(length, PCK_ACK_TIMOUT * 5).Named("Receive Payload").ForwardOutput(forwardOutput),
                         GetACK(cmd, PCK_ACK_TIMOUT).Named("Get ACK")
                       ).Named("Read Data BLE");
-        return protocol;
     }
     #endregion
 

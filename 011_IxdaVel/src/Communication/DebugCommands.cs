@@ -29,8 +29,7 @@ namespace IxdaVel.Communication
                 // A new token is created for each call and is not handed back, so the caller can't
                 // cancel this read.
                 var token = new CancelTokenSource();
-                ProtocolExecution exec = new ProtocolExecution();
-                return exec.ExecuteReadProtocol(identifier, protocol, token);
+                return new ProtocolExecution().ExecuteReadProtocol(identifier, protocol, token);
             }
             else
                 return Task.FromResult(Failable.Error<ByteArray>(new Exception("Protocol not found")));

@@ -36,11 +36,10 @@ namespace IxdaVel.Communication {
         /// Byte 9 is set to 1 here, as it is in the collar read frame.
         /// </summary>
         protected override ByteArray addCollar(IDeviceIdentifier collarID) {
-            var One = (byte)1;
             return new CommandArray(CMDSIZE)
             .Set(0, 1, _commands.AddCollar)
             .Set(1, 4, collarID.DeviceID)
-            .Set(9, 1, (int)One)
+            .Set(9, 1, 1)
             ;
         }
 

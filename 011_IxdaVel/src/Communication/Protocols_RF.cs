@@ -86,12 +86,10 @@ internal class ConfigProtocols_RF_BLE
 
     public ReadProtocol ReadConfig(ByteArray cmd)
     {
-        var protocol = Run(
+        return Run(
                         SetupCommand(cmd),
                         ReadPackets(cmd).CollectOutput(out var output)
                        ).SetOutput(output).Named("Read Config");
-
-        return protocol;
     }
 
     /// <summary>
@@ -101,7 +99,7 @@ internal class ConfigProtocols_RF_BLE
     /// </summary>
     private IProtocolReadAction ReadPackets(ByteArray cmd)
     {
-        var protocol = Repeat(
+        return Repeat(
                         GetACK(cmd, PACKET_READ_TIMEOUT).ExtractValue(arr => (int)arr.ExtractValue(3, 2), out var responseSize)
                        .ExtractValue(arr => arr[5], out var CurrentPacket)
                        .ExtractValue(arr => arr[6], out var TotalPackets)
@@ -110,7 +108,6 @@ internal class ConfigProtocols_RF_BLE
                         .Named("Receive Packet Data")
                         ).Until(() => CurrentPacket() >= TotalPackets())
                          .SetOutput(data).Named("Receive Payload");
-        return protocol;
     }
 
     /// <summary>
@@ -155,15 +152,13 @@ internal class ConfigProtocols_RF_BLE
         // The first packet is taken here and each Until check takes the next one, so the loop ends
         // when the list runs out.
         var p = packets.Pop();
-        var protocol = Repeat(
+        return Repeat(
                         build(p!)
                       ).Until(() =>
                         {
                             p = packets.Pop();
                             return p is null;
                         }).AsProtocol().Named("Write Config");
-
-        return protocol;
     }
 
     private record packet(ByteArray Data, ByteArray Command, int PacketNo);

@@ -90,9 +90,8 @@ namespace IxdaVel.Communication
                 );
             };
 
-            var run = ProtocolBuilders.Run(batches.Select(b => commandConstructor(b)).ToArray());
 
-            return run.Named("Write Schedule UHF");
+            return ProtocolBuilders.Run(batches.Select(b => commandConstructor(b)).ToArray()).Named("Write Schedule UHF");
         }
 
         public Protocol WriteParameter(byte[] WriteParameter)

@@ -13,8 +13,7 @@ namespace IxdaVel.Communication {
         const string CONNECT = "Driver.Connect";
         public static IDisposable Connect(HardwareIdentifier hardware) {
             // The caller must dispose the returned activity to end the span.
-            var activity = Trace.StartActivity<ProtocolExecution>(CONNECT, hardware);
-            return activity;
+            return Trace.StartActivity<ProtocolExecution>(CONNECT, hardware);
         }
 
         const string PROTOCOL = "Driver.Protocol";

@@ -14,7 +14,6 @@ internal static class CommPortExtensions
     {
         CommIdentifier id = self.CommIdentifier;
         FTDIAdapter adapter = new FTDIAdapter() { BAUDRATE = (uint)baudrate };
-        var handle = adapter.OpenCommunication(id);
-        return handle;
+        return adapter.OpenCommunication(id);
     }
 }

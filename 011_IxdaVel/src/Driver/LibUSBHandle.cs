@@ -37,7 +37,7 @@ public class LibUSBHandle : CommHandleBase
 
     public override  async Task ReadFlush()
     {
-        var er = await readEndpoint.ReadFlushAsync(10);
+        await readEndpoint.ReadFlushAsync(10);
     }
 
     protected override void disposeAction()

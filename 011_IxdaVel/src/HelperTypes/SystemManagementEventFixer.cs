@@ -40,8 +40,7 @@ public class SystemManagementEventFixer<T>
             while (lastChangedCall.IsMoreRecentThan(SerialDelay))
                 await Task.Delay(100);
             lastChangedCall = DateTime.Now;
-            var res = wrapper().ToList();
-            return res;
+            return wrapper().ToList();
         });
     }
 

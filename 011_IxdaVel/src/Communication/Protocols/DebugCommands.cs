@@ -168,9 +168,8 @@ public class DebugCommands
         };
 
         Protocol protocol = actions.Run();
-        var protocol1 = protocol.SetOutput(field);
 
-        return protocol1.Named("Read Logs Protocol");
+        return protocol.SetOutput(field).Named("Read Logs Protocol");
 
     }
 

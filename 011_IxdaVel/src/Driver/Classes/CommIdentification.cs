@@ -38,7 +38,7 @@ namespace IxdaVel.Driver.Classes;
 
         private static DRANOVEXDeviceType getDeviceType(DRANOVEXProduct product)
         {
-            DRANOVEXDeviceType result = product switch
+            return product switch
             {
                 DRANOVEXProduct.VertexCollar => DRANOVEXDeviceType.CollarCombiIDOverride,
                 DRANOVEXProduct.VertexMotion => DRANOVEXDeviceType.MotionIDOverride,
@@ -52,8 +52,6 @@ namespace IxdaVel.Driver.Classes;
                 DRANOVEXProduct.LinkManager => DRANOVEXDeviceType.LinkManagerIDOverride,
                 _ => DRANOVEXDeviceType.UNDEFINED
             };
-
-            return result;
         }
 
         private static uint getDeviceID(CommIdentifier comm, DRANOVEXProduct product)

@@ -109,8 +109,6 @@ public sealed class ConnectedBLEHandle(ICommHandle handle, HardwareIdentifier co
         // A closed base handle cannot carry the connect protocol, so no reconnect is tried.
         if (!IsOpen) return false;
 
-        var result = await Protocols.Connect(ConnectedDevice).Execute(handle);
-
-        return result;
+        return await Protocols.Connect(ConnectedDevice).Execute(handle);
     }
 }
