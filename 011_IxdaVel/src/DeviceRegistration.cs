@@ -59,12 +59,12 @@ namespace IxdaVel
             }
             // Devices behind a BLE stick or RF adapter go through the dispatcher registered for
             // that adapter's interface.
-            else if (ManyToOneDispatcher.ContainsKey(id.CommIdentifier)) return addDispatcher(id);
+            else if (ManyToOneDispatcher.ContainsKey(id.CommIdentifier)) return getAdapterDispatcher(id);
             // Vendor USB
             return USBDispatcher;
 
         }
-        static ICommDispatcher addDispatcher(HardwareIdentifier id)
+        static ICommDispatcher getAdapterDispatcher(HardwareIdentifier id)
         {
             return ManyToOneDispatcher[id.CommIdentifier];
         }
