@@ -118,20 +118,20 @@ namespace IxdaVel.Communication
                 isRetry = true;
                 CollarUHFConnect.ConnectionEvent.OnNext(eventState);
 
-                var b = await connectCommand(cmd).Execute(handle);
-                if (b.Failed) return b.Exception;
-                var r = await listenForResponse(handle,TimeoutStep,cancellation,ellapsed);
-                if (r.Failed) return r.Exception;
-                var result = r.Value.State;
+                var sent = await connectCommand(cmd).Execute(handle);
+                if (sent.Failed) return sent.Exception;
+                var reply = await listenForResponse(handle,TimeoutStep,cancellation,ellapsed);
+                if (reply.Failed) return reply.Exception;
+                var result = reply.Value.State;
                 switch (result)
                 {
                     case state.Success:
-                        return adjustHardwareIdentifier(hardwareIdentifier, (byte[])r.Value.response);
+                        return adjustHardwareIdentifier(hardwareIdentifier, (byte[])reply.Value.response);
                     case state.Bootloader:
                         // A bootloader reply is a success when EnterBootloader is set and is
                         // returned like a normal success.
                         if(!EnterBootloader) return new Exception("Connected device is in bootloader");
-                        return adjustHardwareIdentifier(hardwareIdentifier, (byte[])r.Value.response);
+                        return adjustHardwareIdentifier(hardwareIdentifier, (byte[])reply.Value.response);
                     default:
                         break;
                 }

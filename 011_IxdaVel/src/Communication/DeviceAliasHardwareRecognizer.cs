@@ -36,15 +36,15 @@ public class DeviceAliasHardwareRecognizer
         // identifier.
         if (requested.IsUnregistered() || requested.DeviceID == 0u)
         {
-            var criteriaMatchEit = candiate.CommIdentifier.Equals(requested.CommIdentifier);
+            var sameComm = candiate.CommIdentifier.Equals(requested.CommIdentifier);
 
             // candidate neither -> match comm
             if (candiate.DeviceID == 0u)
             {
-                return criteriaMatchEit;
+                return sameComm;
             }
             // match id and comm
-            else return criteriaMatchEit && candiate.DeviceID == requested.DeviceID;
+            else return sameComm && candiate.DeviceID == requested.DeviceID;
         }
 
         return false;

@@ -17,8 +17,8 @@ namespace IxdaVel.Communication
         /// </summary>
         protected virtual byte DIDCommand<TEnum>(TEnum cmd) where TEnum : Enum
         {
-            var _b = (byte)NorleRo.EnumHelpers.Enums.GetValue(cmd);
-            return (byte)((this.DID & 0xF0) | _b & 0x0F);
+            var cmdValue = (byte)NorleRo.EnumHelpers.Enums.GetValue(cmd);
+            return (byte)((this.DID & 0xF0) | cmdValue & 0x0F);
         }
 
 

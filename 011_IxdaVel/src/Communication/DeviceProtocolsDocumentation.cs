@@ -140,10 +140,10 @@ namespace IxdaVel.Communication
                 }
                 if (commands.Any())
                 {
-                    using var _ = builder.CreateTopic("Commands", out var commands1);
+                    using var _ = builder.CreateTopic("Commands", out var commandList);
                     commands.ForEach(e =>
                     {
-                        commands1.Add(new DocItem.String($"Add {e}"));
+                        commandList.Add(new DocItem.String($"Add {e}"));
                     });
                 }
             });

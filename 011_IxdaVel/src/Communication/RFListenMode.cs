@@ -27,11 +27,11 @@ namespace IxdaVel.Communication
                     .SetFromIndex(1, arg)
                     .ToByteArray();
 
-                var send2 = await Handle.Send(cmd, "Send Listen Command");
+                var send = await Handle.Send(cmd, "Send Listen Command");
 
-                if (send2.Failed)
+                if (send.Failed)
                 {
-                    return send2.Exception;
+                    return send.Exception;
                 }
 
                 // The loop has no exit, so the returned delegate only ends when Send or Receive

@@ -168,14 +168,14 @@ namespace IxdaVel.Communication
         {
             // The data CRC is seeded from command bytes 1-4, the sector number, rather than
             // computed over the payload alone.
-            Getter<CRCAlgorithm> _weirdCRCCheck = () => CRCAlgorithms.IncludeHeader(cmd.SliceTo(1, 4));
+            Getter<CRCAlgorithm> headerCRC = () => CRCAlgorithms.IncludeHeader(cmd.SliceTo(1, 4));
 
             ReadProtocolDelegate getPacket = async handle =>
             {
                 var result = await ProtocolBuilders.Run(
                     ProtocolBuilders.ReceiveData(cmd.Length + 1, RF_ACK_TIMEOUT).Named("Receive Packet Header"),
                     ProtocolBuilders.ReceiveData(2).Named("Receive Packet Size").ExtractValue(arr => arr[1], out var size),
-                    ProtocolBuilders.ReceiveDataWithCRC(size, RF_PACKET_READ_TIMEOUT, _weirdCRCCheck).Named("Receive Packet Data").CollectOutput(out var output)
+                    ProtocolBuilders.ReceiveDataWithCRC(size, RF_PACKET_READ_TIMEOUT, headerCRC).Named("Receive Packet Data").CollectOutput(out var output)
                 ).Execute(handle);
 
                 if (result.Failed)
