@@ -12,8 +12,8 @@ public class BluetoothFirmwareUpdate : BlueoothProtocolBase, IHasFirmwareProtoco
 {
     private const byte DeviceCommand = 0x2C;
 
-    private readonly ByteArray jumpBootloader = [0x2C, 0x01, 0x01, 0xCD, 0xAB, 0x00, 0x00];
-    private readonly ByteArray jumpFirmware = [0x2C, 0x01, 0x02, 0xBA, 0xDC, 0x00, 0x00];
+    private readonly ByteArray jumpBootloader = [DeviceCommand, 0x01, 0x01, 0xCD, 0xAB, 0x00, 0x00];
+    private readonly ByteArray jumpFirmware = [DeviceCommand, 0x01, 0x02, 0xBA, 0xDC, 0x00, 0x00];
 
     public Protocol JumpBootloader()
         => jumpBootloader.DeviceCommand();

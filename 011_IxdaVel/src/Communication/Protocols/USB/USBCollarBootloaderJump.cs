@@ -14,8 +14,8 @@ using Communication.ErrorHandling;
 /// </summary>
 public sealed class USBCollarBootloaderJump : DriverLibraryRuntime
 {
-	readonly ByteArray JumpBootloader	= ByteList.Create(0xBC, 1, 1, 0, 0, 0, 0);
-	readonly ByteArray JumpFirmware		= ByteList.Create(0xBC, 1, 2, 0, 0, 0, 0);
+	readonly ByteArray JumpBootloader	= ByteList.Create(BootloaderDID, 1, 1, 0, 0, 0, 0);
+	readonly ByteArray JumpFirmware		= ByteList.Create(BootloaderDID, 1, 2, 0, 0, 0, 0);
 	/// <summary>
 	/// The first byte of both jump commands equals this value.
 	/// </summary>
