@@ -79,10 +79,10 @@ public sealed class DBRelationMapper
         map = null;
         var t = typeof(TEntity);
 
-        if (expr.Body is not MemberExpression mbxpr)
+        if (expr.Body is not MemberExpression memberExpr)
             return false;
 
-        var propName = mbxpr.Member.Name;
+        var propName = memberExpr.Member.Name;
         // The property is looked up by name on TEntity itself, so a member found on the interface
         // resolves to the class property of the same name.
         var pi = t.GetProperties(BindingFlagsSlim.Public).Where(p => p.Name == propName).FirstOrDefault();

@@ -42,7 +42,7 @@ public class GeoPackageExample
     public class GISDataBase
     {
         #region pass
-        public void hello()
+        public void MapRelations()
         {
             var mapper = new DBRelationMapper();
             mapper.SetPrimaryKey<Device>();
