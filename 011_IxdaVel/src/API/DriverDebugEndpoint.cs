@@ -49,9 +49,7 @@ public sealed class DriverDebugEndpoint : EndpointExecution
 
         // The cancelation parameter is not passed on, so cancellation comes from the source given
         // when the returned function is invoked.
-        var proto = Delegate.Execute().AsProtocol("Run");
-
-        return ExecuteProtocol(device, proto);
+        return ExecuteProtocol(device, Delegate.Execute().AsProtocol("Run"));
     }
 
     public Task<Failable> Run(HardwareIdentifier device, ProtocolDelegate protocolFunction)

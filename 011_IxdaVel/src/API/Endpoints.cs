@@ -109,8 +109,7 @@ namespace IxdaVel.API
                 return notSupported(deviceID,nameof(UploadBLEFirmware));
 
             var DFU = new USBFirmware();
-            Protocol BleFirmwareWrite = DFU.UploadBLEFirmware(BinaryFile, pageSize, progress);
-            return execute(deviceID, BleFirmwareWrite);
+            return execute(deviceID, DFU.UploadBLEFirmware(BinaryFile, pageSize, progress));
         }
 
         public HardwareFunction DeviceCommandStream(HardwareIdentifier deviceID, ByteArray Command, out IStream<DeviceCommandStep> progress)

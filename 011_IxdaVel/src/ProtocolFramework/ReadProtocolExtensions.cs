@@ -33,8 +33,7 @@ public static class ReadProtocolExtensions
 
     public static Protocol AsProtocol(this IProtocolAction self, string name = "")
     {
-        var p = new Protocol { self };
-        return p.Named(name);
+        return new Protocol { self }.Named(name);
     }
 
     /// <summary>
