@@ -28,8 +28,7 @@ namespace DallaDex.Communication
         => new (access =>
         {
             var bytes = request.Serialize();
-            var result = HardwareDeviceAccess.Access(access, api => api.ReadParameter(access.Device, bytes), nameof(ReadRequest));
-            return result;
+            return HardwareDeviceAccess.Access(access, api => api.ReadParameter(access.Device, bytes), nameof(ReadRequest));
         });
 
         public DeviceAccessFunction<ParameterList> Read(ParameterList list)
@@ -184,8 +183,7 @@ namespace DallaDex.Communication
 
                 access.Notify($"Setting Device Time to {utcNow:dd.MM.yy, HH:mm:ss}");
 
-                var result = parameterAccess.Write(list).Invoke(access);
-                return result;
+                return parameterAccess.Write(list).Invoke(access);
             });
         }
     }

@@ -174,9 +174,7 @@ public class DebugDeviceAccess
 
             // The log bytes are not checked for length here; the log deserializer handles any
             // malformed response.
-            var value = DebugLog.DeserilizeLog(response);
-
-            return value;
+            return DebugLog.DeserilizeLog(response);
         }
     }
 }

@@ -17,8 +17,7 @@ namespace DallaDex.Processing {
 
 		public IDeviceStream FlashBLEFirmware(IDeviceIdentifier id, Firmware firmware) {
 			var source = new EventSource().Named(nameof(BLEFlashFirmwareTask));
-			var stream = StartStream(source, id, sink => flashBLE(firmware, sink), "Flashing BLE Firmware");
-			return stream;
+			return StartStream(source, id, sink => flashBLE(firmware, sink), "Flashing BLE Firmware");
 		}
 
 		private DeviceAccessFunction flashBLE(Firmware firmware, ProgressSink sink) {

@@ -34,8 +34,6 @@ public static class LibraryDeviceAccess
     /// </summary>
     public static async Task<Failable<IDeviceAccess>> Connect(this HardwareIdentifier self, [CallerMemberName] string caller = "")
     {
-        var access = await self.ConnectUnidentified(caller);
-
-        return access;
+        return await self.ConnectUnidentified(caller);
     }
 }

@@ -31,8 +31,7 @@ namespace DallaDex.Processing
         /// </summary>
         public ValidationResult<Firmware> ValidateFirmware(FilePath path)
         {
-            var valid = path.AsFirmware();
-            return valid;
+            return path.AsFirmware();
         }
     }
 }

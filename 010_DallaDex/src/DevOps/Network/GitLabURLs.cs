@@ -38,8 +38,7 @@ public static class GitLabURLs
         // ignored.
         foreach (var p in packagesR.Value)
             if (p.name == packageName) {
-                var resultR = await self.FetchPackageFiles(projectID, p.id);
-                return resultR;
+                return await self.FetchPackageFiles(projectID, p.id);
             }
 
         // Reached when no package carries the name, including when the project has no packages.
