@@ -11,7 +11,7 @@ public sealed class UnfilledPagesCheck
     /// </summary>
     private const int PageSize = 512;
     private const int SectorSize = 32 * 1024;                   // 32 KB
-    private const int Around100MB = 2949120;
+    private const int Around3MB = 2949120;
 
     /// <summary>
     /// Result is true only when there are no all-0xFF sectors and no all-0x00 pages; otherwise a
@@ -44,7 +44,7 @@ public sealed class UnfilledPagesCheck
         var length = filePath.FileLength();
 
         // Calculate how much to check (up to ~3MB max limit)
-        int maxCheck = length < Around100MB ? (int)length : Around100MB;
+        int maxCheck = length < Around3MB ? (int)length : Around3MB;
 
         int invalidSectors = 0;
         int blankPages = 0;
