@@ -76,12 +76,12 @@ public class DataValidationHelper
         // present.
         if (HasHeader) filePosition += HeaderSize;//Skip the header
 
-        yada.Add((start, $"{start} : {filePosition} -> {filePageAmount}"));
+        fileReadLog.Add((start, $"{start} : {filePosition} -> {filePageAmount}"));
 
         var fileData = reader.ReadSlice(filePosition, filePageAmount);
         return fileData;
     }
-    public static List<(int, string)> yada = new();
+    public static List<(int, string)> fileReadLog = new();
 
     public async Task<(int delta, bool valid)[]> ValidateSectorRange(int sector, int delta, FileReader reader)
     {
