@@ -57,12 +57,12 @@ namespace DallaDex.Communication
                 // If the progress sink already has a value, the erase is skipped entirely.
                 if (progress.HasValue) break;
 
-                var mu = await HardwareDeviceAccess.InvokeTraced(EreaseFirmware(), access, nameof(WriteFirmware), "EreaseFirmware()");
+                var erased = await HardwareDeviceAccess.InvokeTraced(EreaseFirmware(), access, nameof(WriteFirmware), "EreaseFirmware()");
 
-                if (mu.Failed)
+                if (erased.Failed)
                 {
                     if (CanRetry(access.Device, firmware)) continue;
-                    return mu.Exception;
+                    return erased.Exception;
                 }
                 else break;
             }
