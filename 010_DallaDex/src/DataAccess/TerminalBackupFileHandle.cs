@@ -10,7 +10,7 @@ public class TerminalBackupFileHandle
   /// Lazy iterator: nothing is read or created until enumeration, and an unreadable backup file
   /// yields no entries instead of throwing.
   /// </summary>
-  public IEnumerable<(uint, FilePath)> hello(FilePath backupFile)
+  public IEnumerable<(uint, FilePath)> CollarFiles(FilePath backupFile)
   {
     var parentFolder = backupFile.FolderPath();
 
