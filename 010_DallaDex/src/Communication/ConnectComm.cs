@@ -40,7 +40,7 @@ public sealed class ConnectComm : DeviceComm, IConnectComm
 
         // The connect work starts here, before the subscription below exists, so a CONNECTED event
         // raised very early could be missed.
-        var access = confusingConnect(hardwareId);
+        var access = connectRetryingWhenBusy(hardwareId);
 
         Optional<IDeviceIdentifier> connected = new();
         // Only a CONNECTED event whose CommIdentifier matches the target hardware is kept; if
@@ -85,7 +85,7 @@ public sealed class ConnectComm : DeviceComm, IConnectComm
     /// </summary>
     public async Task<Failable> Connect(DRANOVEXDevice RFDevice)
     {
-        var access = confusingConnect(RFDevice.HardwareID);
+        var access = connectRetryingWhenBusy(RFDevice.HardwareID);
 
         return await invoke(access, RFDevice, "");
     }
@@ -94,7 +94,7 @@ public sealed class ConnectComm : DeviceComm, IConnectComm
     /// The returned token shares one composite cancellation across the first attempt and any retry,
     /// so cancelling it stops either one.
     /// </summary>
-    private DeviceAccessToken confusingConnect(HardwareIdentifier identifier)
+    private DeviceAccessToken connectRetryingWhenBusy(HardwareIdentifier identifier)
     {
         var cancelation = new CancelTokenSourceComposite();
 
