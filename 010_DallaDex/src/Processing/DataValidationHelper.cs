@@ -43,7 +43,7 @@ public class DataValidationHelper
         // 98816-byte file gives 3, with the trailing 512 bytes dropped.
         FileMaxSector = (int)(fileLength / alignment.MinAmountPages / alignment.PageSize);
         // A 512-byte remainder after whole 32768-byte blocks is taken as a leading header.
-        HasHeader = fileLength % (32768) == 512;
+        HasHeader = fileLength % (32768) == HeaderSize;
     }
 
     public DataValidationHelper(DataValidationHelper other)
