@@ -15,13 +15,13 @@ public class DeviceBackupAccess
     public class Read
     {
         public DeviceAccessFunction<DeviceBackup.Configuration> Configuration
-            => new(DoIt);
+            => new(readConfiguration);
 
         /// <summary>
         /// Reads the factory settings and then the user settings in sequence; a failure in either
         /// returns no configuration, even when the factory read has already succeeded.
         /// </summary>
-        async Task<Failable<DeviceBackup.Configuration>> DoIt(IDeviceAccess access)
+        async Task<Failable<DeviceBackup.Configuration>> readConfiguration(IDeviceAccess access)
         {
             var factory = await HardwareDeviceAccess.Access(access,
                                                             api => api.ReadParameter((HardwareIdentifier)access.Device,
