@@ -70,9 +70,9 @@ public class DebugDeviceAccess
 
     public static DeviceAccessFunction<ConnectToken> LoadConnectToken()
     {
-        return new(DoIt);
+        return new(loadConnectToken);
 
-        async Task<Failable<ConnectToken>> DoIt(IDeviceAccess access)
+        async Task<Failable<ConnectToken>> loadConnectToken(IDeviceAccess access)
         {
             var limits = await execute.ExecuteProtocol((HardwareIdentifier)access.Device, api.SendVersionInfo((HardwareIdentifier)access.Device))((HardwareIdentifier)access.Device, null);
 
