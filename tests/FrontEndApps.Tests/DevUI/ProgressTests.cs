@@ -6,7 +6,7 @@ using NorleRo.Threading;
 
 namespace FrontEndApps.Tests.DevUI;
 
-public class DevUIMendTests
+public class ProgressTests
 {
     // A job that throws ends its batch; the batches queued after it must still run and complete.
     [Fact]

@@ -4,7 +4,7 @@ using NorleRo.Interfaces;
 
 namespace FrontEndApps.Tests.DallaDex;
 
-public class DallaDexMendTestsB
+public class SelfUpdateTests
 {
     // The self-update hand-over: the updater rejects arguments whose source folder does not exist,
     // and the client must then report the failure instead of going on to close the application.
