@@ -365,10 +365,10 @@ namespace DevUI.Forms
             }
             last = key;
 
-            Action<KeyModifier> action = sy;
+            Action<KeyModifier> action = addModifier;
             map(key, action);
         }
-        void sy(KeyModifier key) =>
+        void addModifier(KeyModifier key) =>
             activeModifiers.Update(hash =>
             {
                 hash.Add(key);
@@ -382,10 +382,10 @@ namespace DevUI.Forms
                 last = NULL;
             }
 
-            Action<KeyModifier> action = sz;
+            Action<KeyModifier> action = removeModifier;
             map(key, action);
         }
-        void sz(KeyModifier key) =>
+        void removeModifier(KeyModifier key) =>
             activeModifiers.Update(hash =>
             {
                 hash.Remove(key);
