@@ -108,13 +108,13 @@ public partial class NodeCheckBoxFixed : NodeCheckBox
         handle = _handle;
 
         // Subscribes to changes of the new handle's selection.
-        currentHandleSubscription = _handle.CheckedSelection.OnChanged(ww, true);
+        currentHandleSubscription = _handle.CheckedSelection.OnChanged(refreshTree, true);
     }
 
     /// <summary>
     /// Redraws the tree when the checked selection changes.
     /// </summary>
-    private void ww() => parentTree?.RefreshTree();
+    private void refreshTree() => parentTree?.RefreshTree();
 
     private IContainer components = null;
  
