@@ -15,7 +15,7 @@ namespace DevUI.HTML_Converter {
 				var panel = htmL_ConvertPanel1;
 				var view = new HTMLConvertView(panel,control);
 				
-				control.setStuff(panel,view);
+				control.setPanelAndView(panel,view);
 
 				panel.AllowDragAndDrop(
 					(f) => { control.ParseFiles(f); }

@@ -142,7 +142,7 @@ namespace DevUI.HTML_Converter {
 		/// Must be called before any parse or convert, since panel and view are used without
 		/// checks.
 		/// </summary>
-		public void setStuff(IConvertPanel convertPanel,HTMLConvertView view) {
+		public void setPanelAndView(IConvertPanel convertPanel,HTMLConvertView view) {
 			this.panel = convertPanel;
 			this.view  = view;
 		}

@@ -18,7 +18,7 @@ namespace DevUI.HTML_Converter {
 		}
 		public void BeginLifetime() { }
 		/// <summary>
-		/// The control never receives setStuff, so its panel and view stay null.
+		/// The control never receives setPanelAndView, so its panel and view stay null.
 		/// </summary>
 		public Control BuildPanel() {
 			var control = new HTMLConverterControl();
