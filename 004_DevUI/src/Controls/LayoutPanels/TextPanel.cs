@@ -6,17 +6,17 @@ namespace DevUI.Controls.LayoutPanels
     public partial class TextPanel : UserControl, IPanelLayout
     {
         private ControlColorChanger colorChanger;
-        private ControlColorChanger colorChanger2;
+        private ControlColorChanger textColorChanger;
         public string PanelText { get => rtb_Text.Text; set => setText(value); }
         public Font PanelFont { get => rtb_Text.Font; set => rtb_Text.Font = value; }
-        public Color Color { set { colorChanger.setColor(value); colorChanger2.setColor(value); } }
+        public Color Color { set { colorChanger.setColor(value); textColorChanger.setColor(value); } }
         public PanelSizeType PanSizeType => PanelSizeType.FixedSize;
         public TextPanel()
         {
             InitializeComponent();
             colorChanger = new ControlColorChanger(pan_holder);
             rtb_Text.BackColor = pan_holder.BackColor;
-            colorChanger2 = new ControlColorChanger(rtb_Text);
+            textColorChanger = new ControlColorChanger(rtb_Text);
         }
         public TextPanel(string text) : this() { PanelText = text; }
         public TextPanel(string text, Color color) : this(text) { Color = color; }

@@ -18,8 +18,8 @@ namespace DevUI.Modules.PanelConstructor
         /// </summary>
         public virtual Size? FormSize => default;
 
-        public GenericPanelConstructor(Func<Control> buildfoo) {
-            onBuildFunction = buildfoo;
+        public GenericPanelConstructor(Func<Control> buildPanel) {
+            onBuildFunction = buildPanel;
         }
 
         public string FormTitle { get; set; }
