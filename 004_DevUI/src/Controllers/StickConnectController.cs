@@ -48,8 +48,7 @@ namespace DevUI.Controllers
         {
             if (_maybeStick.HasValue(out var stick))
             {
-                var res = await comm.Connect(stick, scope);
-                return res;
+                return await comm.Connect(stick, scope);
             }
             else
                 return new ArgumentException("Connect Error. No Remote Stick detected.");

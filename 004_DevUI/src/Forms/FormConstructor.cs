@@ -24,8 +24,7 @@ public class FormConstructor : IFormConstructor
     }
     public Control BuildPanel()
     {
-        var control = buildControl();
-        return control;
+        return buildControl();
     }
     ConstructedPanel IFormConstructor.BuildPanel() => BuildPanel();
     public void OnFormCreated()

@@ -147,8 +147,7 @@ namespace DevUI.HTML_Converter {
 			this.view  = view;
 		}
 		public HTMLFileEntry convertToEntry(string filePath) {
-			var entry = new HTMLFileEntry(idGen.Next, filePath);
-			return entry;
+			return new HTMLFileEntry(idGen.Next, filePath);
 		
 		}
 		

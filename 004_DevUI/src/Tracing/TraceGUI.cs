@@ -35,13 +35,11 @@ namespace DevUI.Tracing
         }
         public static IDisposable Invocation<TSourceComponent>(ComponentMarkers.IComponent view, object args) where TSourceComponent : ComponentMarkers.IComponent
         {
-            var result = Trace.StartActivity(view, INVOKE);
-            return result;
+            return Trace.StartActivity(view, INVOKE);
         }
         public static IDisposable Invocation(ComponentMarkers.IComponent view, object args)
         {
-            var result = Trace.StartActivity(view, INVOKE);
-            return result;
+            return Trace.StartActivity(view, INVOKE);
         }
         #endregion Start Activity
     }
