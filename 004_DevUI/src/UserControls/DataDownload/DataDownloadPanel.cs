@@ -37,7 +37,7 @@ namespace DevUI.UserControls.DataDownload
             this.DownloadButtonMessage = lab_DownloadMssg.AsInterface();
             this.AutoRetry = cb_AutoRetry.AsInterface();
             this.DataSinkHider = new ControlHider(this.dataSinkGroupBox);
-            this.DownloadTasks = new _unused_FlowControl(flp, FlowDirection.TopDown);
+            this.DownloadTasks = new FlowControl(flp, FlowDirection.TopDown);
 
 
             // forward DataSink SizeChangedNotifications -> SizeChangedNotifications

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace DevUI.GUI_ControlTypes;
 
-public class _unused_FlowControl : IFlowControl
+public class FlowControl : IFlowControl
 {
     /// <summary>
     /// Count of panels added through AddPanel minus one, so -1 means none; the sticky item, when
@@ -66,7 +66,7 @@ public class _unused_FlowControl : IFlowControl
     }
 
 
-    public _unused_FlowControl(FlowLayoutPanel flowLayoutPanel, FlowDirection topDown)
+    public FlowControl(FlowLayoutPanel flowLayoutPanel, FlowDirection topDown)
     {
         controlColor = flowLayoutPanel.BackColor;
         flowLayoutPanel.FlowDirection = topDown;
