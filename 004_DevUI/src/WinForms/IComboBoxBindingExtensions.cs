@@ -79,7 +79,7 @@ namespace DevUI.WinForms
             // sets the property, and the property change does not write back to the UI.
             var sign = new SyncFlag("Bind");
 
-            var topSecret = new object();
+            var sender = new object();
 
             var left = _uiSelected.Subscribe(sign.DoLocked<Entry<TType>>(entry =>
             {
@@ -94,7 +94,7 @@ namespace DevUI.WinForms
                 // item order is selected.
                 var value = values.Where(entry => entry.Value.Equals(v)).FirstOrDefault();
                 if (value is not null)
-                    _uiSelected.Set(topSecret, value);
+                    _uiSelected.Set(sender, value);
             }), "Bind");
 
             var subscriptions = Disposables.Collect(left, right);
