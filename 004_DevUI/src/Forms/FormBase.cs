@@ -87,7 +87,7 @@ namespace DevUI.Forms
         public override Control BuildPanel()
         {
             Control panel = preconstructed.HasValue ? preconstructed.Value : Activator.CreateInstance<TPanel>();
-            FormCreated.WaitOne(() => COMPILE_MIDDLEWARE_MAGIC((TPanelInterface)(object)panel));
+            FormCreated.WaitOne(() => onFormCreated((TPanelInterface)(object)panel));
 
             var constructed = generatePanel(panel);
             constructed.Panel.MinimumSize = constructed.MinimumSize;
@@ -131,7 +131,7 @@ namespace DevUI.Forms
             Binding.DragAndDrop.Value = paths;
         }
 
-        private void COMPILE_MIDDLEWARE_MAGIC(TPanelInterface panel)
+        private void onFormCreated(TPanelInterface panel)
         {
             // The launch callback runs before the hotkey subscriptions. Hotkeys it adds are
             // therefore covered by the Any check below.
@@ -185,7 +185,7 @@ namespace DevUI.Forms
         protected override TComponent AddComponent<TComponent>(TComponent component)
         {
             // Component hotkeys join the shared listener. See the Any check in
-            // COMPILE_MIDDLEWARE_MAGIC for when they are delivered.
+            // onFormCreated for when they are delivered.
             if (component is IHasHotKeys hasKey)
             {
                 _hotkeyListener.Add(hasKey.HotKeys);
