@@ -47,8 +47,7 @@ public static class PredicateExtensions
         return value =>
         {
             // Any-match: an empty sequence yields false. self is enumerated again on every call.
-            var hasMatch = self.Any(p => p.Invoke(value));
-            return hasMatch;
+            return self.Any(p => p.Invoke(value));
         };
     }
 

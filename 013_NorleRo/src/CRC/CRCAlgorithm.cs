@@ -100,9 +100,7 @@ public static class CRCHelper
 
             var newIncludedHeader = Header.Concat(oriNoCRC);
 
-            var CRC = algorithm(newIncludedHeader);
-
-            return CRC;
+            return algorithm(newIncludedHeader);
         };
     }
 }

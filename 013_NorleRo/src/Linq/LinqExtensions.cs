@@ -219,14 +219,12 @@ public static class LinqExtensions
     /// </summary>
     public static IEnumerable<(int index, TSource value)> SearchWithIndex<TSource>(this IEnumerable<TSource> self, Predicate<TSource> find)
     {
-        var all = self.Select((value, index) =>
+        return self.Select((value, index) =>
         {
             // -1 marks a non-match and is filtered out right after, so only matching positions are
             // returned.
-            var entry = (find(value) ? index : -1, value);
-            return entry;
+            return (find(value) ? index : -1, value);
         }).Where(i => i.Item1 != -1);
-        return all;
     }
 
     public static bool ContainsValue<TSource, TValueType>(this IEnumerable<TSource> self, TValueType value) where TSource : Interfaces.IHasValue<TValueType> => self.Contains(source => source.Value.Equals(value));

@@ -57,11 +57,10 @@ namespace NorleRo.Logging
         /// </summary>
         public static bool AssertIn<TValue>( IBus<TValue> channel, IOwner sender )
         {
-            var result = sender switch
+            return sender switch
             {
                 _ => true
             };
-            return result;
         }
 
         /// <summary>
@@ -70,11 +69,10 @@ namespace NorleRo.Logging
         /// </summary>
         public static bool AssertOut<TValue>(IBus<TValue> channel, IOwner sender)
         {
-            var result = sender switch
+            return sender switch
             {
                 _ => false
             };
-            return result;
         }
         /// <summary>
         /// Checks two patterns in turn and returns true on the first match. At present both arms

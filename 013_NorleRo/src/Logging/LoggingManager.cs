@@ -43,20 +43,18 @@ namespace NorleRo.Logging
         /// </summary>
         public static bool AssertIngored( ILog logger )
         {
-            var result = logger switch
+            return logger switch
             {
                 _ => true
             };
-            return result;
         }
 
         public static bool AssertLogging( ILog sender )
         {
-            var result = sender switch
+            return sender switch
             {
                 _ => false,
             };
-            return result;
         }
 
 

@@ -21,11 +21,9 @@ namespace NorleRo.MetaProgramming
                 .FirstOrDefault();
             if (baseType is null) return []; // Interface not found
 
-            var implementations = assembly.GetTypes()
+            return assembly.GetTypes()
                 .Where(t => t.Implements(baseType))
                 .ToArray();
-
-            return implementations;
         }
         public static Type[] FindTypes(string assemblyName, Predicate<Type> filter)
         {
@@ -47,11 +45,9 @@ namespace NorleRo.MetaProgramming
 
             if (baseType is null) return [];
 
-            var subclasses = assembly.GetTypes()
+            return assembly.GetTypes()
                 .Where(t => !t.IsAbstract && !t.IsInterface && t.IsSubclassOf(baseType))
                 .ToArray();
-
-            return subclasses;
         }
     }
 }

@@ -32,8 +32,7 @@ public class SimpleReadOnlyDictionary<TKey, TValue>:IReadOnlyDictionarySimple<TK
     {
         get
         {
-            var wip = dict.AsEnumerable();
-            return wip;
+            return dict.AsEnumerable();
         }
 
     }

@@ -209,9 +209,7 @@ namespace NorleRo.Structures
 
             var query = items.Where(node => node.ID == nodeKey);
 
-            var match = query.FirstOrDefault();
-
-            return match;
+            return query.FirstOrDefault();
         }
 
         /// <summary>

@@ -184,9 +184,7 @@ namespace NorleRo.Analyzers.ByteFields
 
                 call = Extractor_Expression;
 
-                var Extractor = Extractor_Expression.Compile();
-
-                return Extractor;
+                return Extractor_Expression.Compile();
             }
         }
     }

@@ -155,7 +155,7 @@ public sealed class ByteFieldAnalyzer
                 }
             };
     
-        var constructor = new ByteFieldCtor()
+        return new ByteFieldCtor()
         {
             ItemLength = definedLength,
             CreateNew = CreateNew,
@@ -164,8 +164,6 @@ public sealed class ByteFieldAnalyzer
             PageType = type,
             Documentation = documentation
         };
-
-        return constructor;
     }
 
     /// <summary>
