@@ -62,7 +62,7 @@ namespace NorleRo.Parsers.Languages.Other
             var weak = linkerEntries.SplitOnPredicate(l => l.Scope == SymbolScope.Weak , out var left).ToList();
             // Every member of an address group with more than one entry is taken, not just the
             // extras, so two symbols at 0x100 both leave Symbols.
-            var duplicates = ((IEnumerable<Symbol>)left).GroupBy(s => s.Address).Where(c => c.Count() > 1).Flatten();
+            var duplicates = left.GroupBy(s => s.Address).Where(c => c.Count() > 1).Flatten();
             // Distinct keeps the array free of repeats, so the filter below sees each virtual
             // symbol once.
             file.Virtual = weak.Concat(duplicates).Distinct().ToArray();
