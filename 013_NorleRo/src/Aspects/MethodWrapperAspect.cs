@@ -10,7 +10,7 @@ public class PlaceholderAttributes
     }
     public class AdviceAttribute : Attribute
     {
-        public AdviceAttribute(string bla = "") { }
+        public AdviceAttribute(string settings = "") { }
     }
     public class ArgumentAttribute : Attribute
     {
@@ -48,7 +48,7 @@ public abstract class MethodWrapperAttribute : Attribute
 
 [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, Inherited = true)]
 [PlaceholderAttributes.Injection(typeof(MethodWrapperAspect), Inherited = true)]
-public class AspectAttribute(string bla = "") : MethodWrapperAttribute
+public class AspectAttribute(string scope = "") : MethodWrapperAttribute
 {
     /// <summary>
     /// These attributes keep the wrapper out of debugger stepping and stack traces, so failures

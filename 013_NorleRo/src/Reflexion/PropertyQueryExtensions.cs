@@ -168,9 +168,9 @@ public static class PropertyQueryExtensions
     public static bool TryGetStaticPropertyValue<TSearchType>(this PropertyInfo self, out TSearchType value)
     {
         value = default;
-        var tmp = self.GetValue(null, null);
-        if (tmp is null) return false;
-        value = (TSearchType)tmp;
+        var stored = self.GetValue(null, null);
+        if (stored is null) return false;
+        value = (TSearchType)stored;
         return true;
     }
 

@@ -21,7 +21,7 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 		while(rem.Any())
 		{
 			// Taken before any consumer advances, so a loop's Expression is its header line.
-			string tmp = rem.CurrentLine;
+			string headerLine = rem.CurrentLine;
 
 			//match Conditionals 
 			if(rem.NextLineStartsWith(@"@if", @"else") && conditional.TryConsume(rem, out var conMatch, out rem))
@@ -46,7 +46,7 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 			if(rem.NextLineStartsWith(@"@foreach") && block.TryConsume(rem, out var block2, out rem))
 			{
 				matches.Add(new SourceBlock.Loop{
-					Expression = tmp,
+					Expression = headerLine,
 					Blocks = new List<SourceCode>(1){block2},
 					Source = block2.Source
 				});
@@ -100,21 +100,21 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 	{
 		public override bool TryConsume(ITextEnumerator input, out SourceBlock.Conditional match, out ITextEnumerator remainder)
 		{
-			SourceBlock.Conditional tmp = null;
+			SourceBlock.Conditional conditionalBlock = null;
 			while(input.Any())
 			{
 				string source = input.CurrentLine;
-				if(tmp == null && input.NextLineStartsWith(@"@if") && block.TryConsume(input, out var scope, out input))
+				if(conditionalBlock == null && input.NextLineStartsWith(@"@if") && block.TryConsume(input, out var scope, out input))
 				{
-					tmp = new SourceBlock.Conditional{
+					conditionalBlock = new SourceBlock.Conditional{
 						Expression = source,
 						Source = scope.Source
 					};
 				}
-				else if(tmp == null){ break; }
+				else if(conditionalBlock == null){ break; }
 				else if(input.NextLineStartsWith(@"else if") && block.TryConsume(input, out var scope2, out input))
 				{
-					tmp.ELIF.Add(new SourceBlock.Scoped{
+					conditionalBlock.ELIF.Add(new SourceBlock.Scoped{
 						Expression = source,
 						Source = scope2.Source
 					});
@@ -122,14 +122,14 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 				else if(input.NextLineStartsWith(@"else") && block.TryConsume(input, out var scope3, out input))
 				{
 					// "else" is always last in the chain, so matching stops here.
-					tmp.ELSE = new SourceBlock{Source = scope3.Source};
+					conditionalBlock.ELSE = new SourceBlock{Source = scope3.Source};
 					break;
 				}
 				else break;
 			}
 			remainder = input.GetRemainder();
-			match = tmp;
-			return tmp != null;
+			match = conditionalBlock;
+			return conditionalBlock != null;
 		}
 	}
 	public class TagConsumer : TextConsumer<SourceBlock>

@@ -305,7 +305,7 @@ namespace NorleRo.Parsers.Languages.C
             file_ inner = null!;
             if (new baseConsumer(@"").TryConsume(new TextEnumerator(input), out var res, out _))
             {
-                inner = new("path", [.. TopLevelTokenizer.Hello(res)]);
+                inner = new("path", [.. TopLevelTokenizer.Tokenize(res)]);
             }
             else
             {
@@ -438,7 +438,7 @@ namespace NorleRo.Parsers.Languages.C
             {
                 if (new baseConsumer(path).TryConsume(new CTextEnumerator(path.ReadAllLines()), out var tokens, out _))
                 {
-                    return new(path, [.. TopLevelTokenizer.Hello(tokens)]);
+                    return new(path, [.. TopLevelTokenizer.Tokenize(tokens)]);
                 }
 
                 return new parseError(path, new NotImplementedException("This shouldnt happen"));
@@ -876,7 +876,7 @@ namespace NorleRo.Parsers.Languages.C
             /// Lazy; parse errors surface only when enumerated, which is why TokenizeFile forces it
             /// inside try.
             /// </summary>
-            public static IEnumerable<topLevel> Hello(IEnumerable<item> items)
+            public static IEnumerable<topLevel> Tokenize(IEnumerable<item> items)
             {
                 foreach (var item in items)
                 {
