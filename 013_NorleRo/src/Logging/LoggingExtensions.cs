@@ -41,7 +41,7 @@ namespace NorleRo.Logging
         /// <summary>
         /// Signs under a participant for the sender, which carries the sender's name.
         /// </summary>
-        public static TValue Sign<TValue>( this ITrack<TValue> self, IOwner sender, string purpose ) => self.Sign( ((IOwner)new Participant(sender), purpose) );
+        public static TValue Sign<TValue>( this ITrack<TValue> self, IOwner sender, string purpose ) => self.Sign( (new Participant(sender), purpose) );
     }
     public static class ILoggingExtensions
     {

@@ -35,7 +35,7 @@ public class OptionalEmitterSubject<TType> : EmitterSubject<IOptional<TType>>
     /// <summary>
     /// Starts empty, so the stream first replays an empty Optional.
     /// </summary>
-    public OptionalEmitterSubject() : this((IOptional<TType>)Optional<TType>.Empty)
+    public OptionalEmitterSubject() : this(Optional<TType>.Empty)
     {
     }
 
@@ -48,7 +48,7 @@ public class OptionalEmitterSubject<TType> : EmitterSubject<IOptional<TType>>
     /// <summary>
     /// Emits an empty Optional that subscribers of the valid values never see.
     /// </summary>
-    public void SetNull() => base.OnNext((IOptional<TType>)Optional<TType>.Empty);
+    public void SetNull() => base.OnNext(Optional<TType>.Empty);
 }
 
 public static class OptionalEmitterExtensions

@@ -45,7 +45,7 @@ public sealed class PublicPropTreeParser
                     ? new NullableEntry<TSearchType>(IDGen.Next, getName(instance), t)
                     : new NullableEntry<TSearchType>(IDGen.Next, getName(instance));
 
-            entries.Add(((INullableEntry<TSearchType>)entry).AsNode(rootID, Index++));
+            entries.Add(entry.AsNode(rootID, Index++));
 
             // With a root entry, properties hang under it; without one, they hang directly under
             // RootID.

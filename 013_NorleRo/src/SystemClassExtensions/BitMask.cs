@@ -77,7 +77,7 @@ public static class BitMask
     {
         // Keeps the low 32-n bits and then shifts them right by n, so this returns value bits n to
         // 31-n, not the top n bits.
-        uint mask = (uint)(FULL_MASK >> amountMaskedMSBs);
+        uint mask = FULL_MASK >> amountMaskedMSBs;
         return (T)Convert.ChangeType((Convert.ToUInt32(value) & mask) >> amountMaskedMSBs, typeof(T));
     }
 
@@ -99,14 +99,14 @@ public static class BitMask
     {
         // Keeps bits lsBit to msBit inclusive, then moves them down to bit 0. For msBit 7 and
         // lsBit 4 the mask is 0xF0; 0xAB gives 0xA.
-        uint mask = (uint)(FULL_MASK >> (31 - msBit) & FULL_MASK << lsBit);
+        uint mask = FULL_MASK >> (31 - msBit) & FULL_MASK << lsBit;
         return (T)Convert.ChangeType((Convert.ToUInt32(value) & mask) >> lsBit, typeof(T));
     }
 
     // No magic here because I found and error with this method :) 
     public static int Upper(int amountMaskedMSBs, int value)
     {
-        uint mask = (uint)(FULL_MASK >> amountMaskedMSBs);
+        uint mask = FULL_MASK >> amountMaskedMSBs;
         return value & (int)mask;
     }
     /// <summary>

@@ -20,7 +20,7 @@ public class HardwareIdentifier : DeviceIdentifier, IEquatable<HardwareIdentifie
 		CommIdentifier = commIdentifier;
 	}
 
-	public HardwareIdentifier(HardwareIdentifier other) : this((IDeviceIdentifier)other, other.CommIdentifier)
+	public HardwareIdentifier(HardwareIdentifier other) : this(other, other.CommIdentifier)
 	{
 	}
 

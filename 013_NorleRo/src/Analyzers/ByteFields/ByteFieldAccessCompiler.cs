@@ -16,8 +16,8 @@ namespace NorleRo.Analyzers.ByteFields
     /// </summary>
     static class ByteFieldAccessCompiler
     {
-        private static Delegate _Set => (Func<Type, int, Endian, Failable<string>>)FastArraySetter.GetFunctionName;
-        private static Delegate _Get => (Func<Type, int, Endian, Failable<string>>)FastArrayExtractor.GetFunctionName;
+        private static Delegate _Set => FastArraySetter.GetFunctionName;
+        private static Delegate _Get => FastArrayExtractor.GetFunctionName;
 
         /// <summary>
         /// Retrieves the data from the byte fields

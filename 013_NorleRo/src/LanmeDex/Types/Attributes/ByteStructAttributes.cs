@@ -48,7 +48,7 @@ public class BytePositionAttribute : Attribute
         if (LSByte == MSByte)
         {
             Endian = Endian.Little;
-            StartByte = (int?)LSByte;
+            StartByte = LSByte;
             ByteCount = 1;
             return;
         }
@@ -56,13 +56,13 @@ public class BytePositionAttribute : Attribute
         if (LSByte <= MSByte)
         {
             Endian = Endian.Little;
-            StartByte = (int?)LSByte;
+            StartByte = LSByte;
             ByteCount = (MSByte - LSByte) + 1;
             return;
         }
 
         Endian = Endian.Big;
-        StartByte = (int?)MSByte;
+        StartByte = MSByte;
         ByteCount = (LSByte - MSByte) + 1;
     }
 

@@ -205,7 +205,7 @@ namespace NorleRo.Parsers.Languages.C
             {
                 fs.file.Dependencies = fs.token.source
                     .SelectType<include>().Select(i => fileNames.TryGetValue(i.Identifer, out var internalFile)
-                        ? (Solution.Include)new Solution.Include.Reference(internalFile)
+                        ? new Solution.Include.Reference(internalFile)
                         : new Solution.Include(i.Identifer))
                     .ToArray();
 
@@ -392,7 +392,7 @@ namespace NorleRo.Parsers.Languages.C
             return valueMatch.Success
                 ? valueMatch.Groups["expression"].Value.SplitTrimmed(" ") switch
                 {
-                    [var a] => (Solution.Define)new Solution.Define(valueMatch.Groups["identifier"].Value) { Value = a },
+                    [var a] => new Solution.Define(valueMatch.Groups["identifier"].Value) { Value = a },
                     _ => new Solution.Define.ExpressionValue(valueMatch.Groups["identifier"].Value) { Value = valueMatch.Groups["expression"].Value }
                 }
                 : define.Identifer.SplitTrimmed(" ") switch
