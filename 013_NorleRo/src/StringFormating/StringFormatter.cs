@@ -18,7 +18,7 @@ namespace NorleRo.StringFormating
 			public Optional<string> Owner = new();
 		}
 
-		public node[] doWork(string[] list)
+		public node[] Build(string[] list)
 		{
 			if (list.Empty()) return Array.Empty<node>();
 
