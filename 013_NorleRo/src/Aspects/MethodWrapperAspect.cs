@@ -1,24 +1,7 @@
 using System.Diagnostics;
+using AspectInjector.Broker;
 
 namespace NorleRo.Aspects;
-public class PlaceholderAttributes
-{
-    public class InjectionAttribute : Attribute
-    {
-        public bool Inherited { get; set; } = true;
-        public InjectionAttribute(Type t) { }
-    }
-    public class AdviceAttribute : Attribute
-    {
-        public AdviceAttribute(string settings = "") { }
-    }
-    public class ArgumentAttribute : Attribute
-    {
-        public enum Source { Instance, Type, Metadata, Target, Name, Arguments, ReturnType, Triggers }
-        public ArgumentAttribute(Source source) { }
-    }
-}
-
 public class AspectEventArgs : EventArgs
 {
     public object Instance { get; internal set; }
@@ -47,7 +30,7 @@ public abstract class MethodWrapperAttribute : Attribute
 }
 
 [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, Inherited = true)]
-[PlaceholderAttributes.Injection(typeof(MethodWrapperAspect), Inherited = true)]
+[Injection(typeof(MethodWrapperAspect), Inherited = true)]
 public class AspectAttribute(string scope = "") : MethodWrapperAttribute
 {
     /// <summary>
@@ -114,21 +97,21 @@ public class AspectAttribute(string scope = "") : MethodWrapperAttribute
 
 }
 
-[Aspect("AspectInjector.Broker.Scope.Global")]
+[AspectInjector.Broker.Aspect(Scope.Global)]
 public class MethodWrapperAspect : BaseUniversalWrapperAspect
 {
     [DebuggerHidden]
     [StackTraceHidden]
-    [PlaceholderAttributes.Advice("Kind.Around, Targets = Target.Method")]
+    [Advice(Kind.Around, Targets = Target.Method)]
     public object Handle(
-        [PlaceholderAttributes.Argument(PlaceholderAttributes.ArgumentAttribute.Source.Instance)] object instance,
-        [PlaceholderAttributes.Argument(PlaceholderAttributes.ArgumentAttribute.Source.Type)] Type type,
-        [PlaceholderAttributes.Argument(PlaceholderAttributes.ArgumentAttribute.Source.Metadata)] System.Reflection.MethodBase method,
-        [PlaceholderAttributes.Argument(PlaceholderAttributes.ArgumentAttribute.Source.Target)] Func<object[], object> target,
-        [PlaceholderAttributes.Argument(PlaceholderAttributes.ArgumentAttribute.Source.Name)] string name,
-        [PlaceholderAttributes.Argument(PlaceholderAttributes.ArgumentAttribute.Source.Arguments)] object[] args,
-        [PlaceholderAttributes.Argument(PlaceholderAttributes.ArgumentAttribute.Source.ReturnType)] Type returnType,
-        [PlaceholderAttributes.Argument(PlaceholderAttributes.ArgumentAttribute.Source.Triggers)] Attribute[] triggers)
+        [Argument(Source.Instance)] object instance,
+        [Argument(Source.Type)] Type type,
+        [Argument(Source.Metadata)] System.Reflection.MethodBase method,
+        [Argument(Source.Target)] Func<object[], object> target,
+        [Argument(Source.Name)] string name,
+        [Argument(Source.Arguments)] object[] args,
+        [Argument(Source.ReturnType)] Type returnType,
+        [Argument(Source.Triggers)] Attribute[] triggers)
     {
         // All injected call details are passed unchanged to BaseHandle.
         return BaseHandle(instance, type, method, target, name, args, returnType, triggers);
