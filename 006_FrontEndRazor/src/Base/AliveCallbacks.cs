@@ -30,7 +30,7 @@ public static class AliveCallbacks {
     public static void Report (IRazorComponent component) {
         var type = component.GetType();
         if (callbacks.TryGetValue(type, out var array)) {
-            foreach (var action in array) action((IComponent)component);
+            foreach (var action in array) action(component);
             // Callbacks run once: the whole list is dropped after the first matching component
             // reports.
             callbacks.Remove(type);

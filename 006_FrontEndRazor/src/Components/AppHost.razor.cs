@@ -28,14 +28,14 @@ public class AppHost : ComponentBase
 
             // Each parameter set adds another subscription and none is disposed, so repeated
             // parameter updates stack handlers on Changed.
-            UpdateBinding.Changed.Subscribe((Action)(() => 
+            UpdateBinding.Changed.Subscribe(() => 
             {
                 if (hasChanged != UpdateBinding.HasValue)
                 {
                     hasChanged = UpdateBinding.HasValue;
                     StateHasChanged();
                 }
-            }));
+            });
         }
     }
 

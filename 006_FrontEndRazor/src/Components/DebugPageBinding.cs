@@ -17,7 +17,7 @@ public class DebugPageBinding : ComponentBinding
     /// </summary>
     public class device : IEntry, IHasName, IHasID
     {
-        public int ID => ((DeviceIdentifier)Hardware).ID;
+        public int ID => Hardware.ID;
         public string Name => $"{Hardware}";
         public required HardwareIdentifier Hardware { get; init; }
         public bool IsAvailable { get; set; }

@@ -28,7 +28,7 @@ public class SoftwareUpdate : ComponentView {
     protected override void BuildRenderTree (RenderTreeBuilder __builder) {
         __builder.OpenComponent<Overlay>(0);
         // Passed as a delegate so the overlay reads visibility at its own render time.
-        __builder.AddComponentParameter(1, "IsShowing", (Func<bool>)(() => isVisible));
+        __builder.AddComponentParameter(1, "IsShowing", () => isVisible);
         __builder.AddAttribute(2, "ChildContent", (RenderFragment)((__builder2) => {
             if (hasValue) {
                 // Captured once here so the button handlers call the binding that was current at

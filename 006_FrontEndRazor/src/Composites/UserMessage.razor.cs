@@ -42,7 +42,7 @@ public class UserMessage : TextBlocks
             {
                 // Consecutive list rows share one list token; only a plain text line closes the
                 // group, so a blank line between items leaves them in the same list.
-                if (!((Optional)con).HasValue)
+                if (!con.HasValue)
                 {
                     con.Value = new();
                     buffer.Add(con);
@@ -52,7 +52,7 @@ public class UserMessage : TextBlocks
             else
             {
                 buffer.Add(new token.line(rw));
-                if (((Optional)con).HasValue)
+                if (con.HasValue)
                     con.Clear();
             }
         }
