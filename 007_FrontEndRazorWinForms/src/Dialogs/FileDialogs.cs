@@ -12,7 +12,7 @@ public static class FileDialogs
    {
        // Paths that are not directories are ignored.
        if (path.IsDirectory()) 
-           System.Diagnostics.Process.Start("explorer.exe", "\"" + ((string)(path.SetSeperator(@"\"))) + "\"");  
+           System.Diagnostics.Process.Start("explorer.exe", "\"" + path.SetSeperator(@"\") + "\"");  
    }
    public static DialogResult ShowDebug(string message) 
        => MessageBox.Show(message, "Debug Message" , MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -90,7 +90,7 @@ public static class FileDialogs
    /// </summary>
    public static async Task<string> SaveBinFileDialog(string title, FilePath? initDirectory = null)
    {
-       var value = (FilePath)await SaveFileDialog(title, "", "BinFile|*.binv2", initDirectory is null ? null : (string)(FilePath)initDirectory);
+       var value = (FilePath)await SaveFileDialog(title, "", "BinFile|*.binv2", initDirectory is null ? null : (string)initDirectory);
        if ((string)value != "" && value.GetExtension() != ".binv2")
            return (string)value + ".binv2";
        return (string)value;
@@ -136,8 +136,8 @@ public static class FileDialogs
    public static Task<string> OpenFileDialog(string title, string filter, FilePath? initDirectory = null)
    {
        if (initDirectory is null) initDirectory = (FilePath)Directory.GetCurrentDirectory();
-       else if (((FilePath)initDirectory).IsDirectory() == false)
-           initDirectory = (FilePath)((FilePath)initDirectory).GetParentDirectory();
+       else if (initDirectory.IsDirectory() == false)
+           initDirectory = (FilePath)initDirectory.GetParentDirectory();
        
        
        string result = "";
