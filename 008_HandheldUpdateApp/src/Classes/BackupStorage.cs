@@ -81,7 +81,7 @@ internal sealed class BackupStorage : IBackupStorage
 			// If no collar was written the folder does not exist, so no terminal file is saved and
 			// this still counts as success.
 			if (!backupFolder.IsValid) return true;
-			var terminalFile = HandheldUpdateApp.Classes.BackupStorage.terminalFile((uint)terminal.DeviceID);
+			var terminalFile = HandheldUpdateApp.Classes.BackupStorage.terminalFile(terminal.DeviceID);
 			var filePath = backupFolder.CreatePath(terminalFile);
 
 			return StorageFormat.Store(filePath, backup);

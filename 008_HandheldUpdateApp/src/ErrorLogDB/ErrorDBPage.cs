@@ -128,7 +128,7 @@ public class ErrorDBPage : FrontEnd.Razor.Base.ComponentView
 				builder.OpenElement(20, "header");
 				builder.AddMarkupContent(21, "<span>Reason</span> ");
 				builder.OpenElement(22, "strong");
-				builder.AddContent(23, (object?)ctx.Error!.Error);
+				builder.AddContent(23, ctx.Error!.Error);
 				builder.CloseElement();
 				builder.CloseElement();
 				if (ctx.Error.Details is not null)

@@ -121,7 +121,7 @@ internal class FirmwareUpdateModule : TerminalUpdaterModule, Updater
 			await updater.StartWith (option: onProgress );
 
 			// Now listening for "OnError..."
-			var stop = updater.OnError( onError ) as IDisposable;
+			var stop = updater.OnError( onError );
 
 			// If no error, but finished stop notifying of errors
 			updater.OnNoError( scope: () => 

@@ -24,9 +24,9 @@ public class TerminalAppView : PresentationPage {
 	/// </summary>
 	protected TerminalDevice Device => State.Selected; 
     /// <summary>
-    /// The injected AppState must also implement IHasValue of the binding, or this cast throws.
+    /// Read from the injected AppState, an IHasValue of the binding, on each access.
     /// </summary>
-    protected TerminalUpdater.Binding State => ((IHasValue<TerminalUpdater.Binding>)appstate).Value;
+    protected TerminalUpdater.Binding State => appstate.Value;
 }
 
 public class AboutPageUI : TerminalAppView {
@@ -68,7 +68,7 @@ public class AboutPageUI : TerminalAppView {
         __builder.AddAttribute(4, "class", "title");
         // The callback is created with this component as receiver, so the component re-renders
         // after a click.
-        __builder.AddAttribute(5, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>((object) this, CloseClick));
+        __builder.AddAttribute(5, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, CloseClick));
         __builder.AddAttribute(6, "b-mjqq7yuq9b");
         __builder.AddContent(7, Software.Name);
         __builder.AddContent(8, " ");

@@ -73,10 +73,9 @@ namespace HandheldUpdateApp.UI
         }
 
         /// <summary>
-        /// appstate must implement IHasValue&lt;Binding&gt;. Otherwise this cast throws on every
-        /// access.
+        /// Read from appstate, an IHasValue&lt;Binding&gt;, on every access.
         /// </summary>
-        public Binding State { get => ((IHasValue<Binding>)appstate).Value; }
+        public Binding State { get => appstate.Value; }
 
         [Inject]
         Updater FirmwareUpdate { get; set; }
@@ -171,7 +170,7 @@ namespace HandheldUpdateApp.UI
         {
             get
             {
-                return (State.Selected.FirmwareVersion == null || !State.Selected.FirmwareVersion.IsValid) && ((HardwareIdentifier)State.Selected).CommIdentifier.CommType == CommType.SerialPort;
+                return (State.Selected.FirmwareVersion == null || !State.Selected.FirmwareVersion.IsValid) && State.Selected.CommIdentifier.CommType == CommType.SerialPort;
             }
         }
 
@@ -441,7 +440,7 @@ namespace HandheldUpdateApp.UI
                     void dismissBackup()
                     {
                         device.State.ProceedWithoutBackup = true;
-                        ((Changeable)State).NotifyChanged();
+                        State.NotifyChanged();
                     }
 
                     openWithClass(welcome, 121, "section", "firmwareUpdate __defaultWidth");

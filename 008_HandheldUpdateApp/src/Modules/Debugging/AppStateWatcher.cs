@@ -113,7 +113,7 @@ public class AppStateWatcher : AppModule, IDebugModule
                 var content = "[ ... ]";
 
                 if (ftype.TryGetEnumerator(value, out var list))
-                    content = "[ " + string.Join(",", list.Select(o => (string)$"{o}")) + " ]";
+                    content = "[ " + string.Join(",", list.Select(o => $"{o}")) + " ]";
 
                 result = new appNode()
                 {
@@ -126,7 +126,7 @@ public class AppStateWatcher : AppModule, IDebugModule
                 result = new appNode()
                 {
                     Name = field.Name,
-                    Value = (string)$"{value}"
+                    Value = $"{value}"
                 };
 
             if (result != null)

@@ -127,7 +127,7 @@ internal class RecoverDebugSimulation : DebugSimulation
                 return true;
 
             if (control.Cancel)
-                return (Exception)new OperationCanceledException("Operation canceled by user");
+                return new OperationCanceledException("Operation canceled by user");
 
             return new Exception("Some unexpected error");
         }
@@ -248,7 +248,7 @@ internal class BackupDebugSimulation : DebugSimulation
             device.State.Backup.BackupValidation = "Some bad things happend";
 
             if (control.Cancel)
-                return (Exception)new OperationCanceledException("Operation canceled by user");
+                return new OperationCanceledException("Operation canceled by user");
 
             return new Exception("Some unexpected error");
         }

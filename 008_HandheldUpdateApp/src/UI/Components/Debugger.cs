@@ -33,7 +33,7 @@ namespace HandheldUpdateApp.UI.Components
         /// The application state is read through its IHasValue view. This property is evaluated on
         /// each access, so it always reflects the current value and is never cached.
         /// </summary>
-        private TerminalUpdater.Binding state => ((IHasValue<TerminalUpdater.Binding>)appState).Value;
+        private TerminalUpdater.Binding state => appState.Value;
         private AppQueries query => appState.Query;
 
         public   Binding DebuggerState { get; set; } = new();

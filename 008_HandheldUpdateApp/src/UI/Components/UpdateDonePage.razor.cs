@@ -248,7 +248,7 @@ namespace HandheldUpdateApp.UI.Components
             builder.AddContent(128, redoText);
             builder.OpenElement(129, "em");
             // The "clicking here" link starts resetDevice, which is guarded by debouncer.
-            builder.AddAttribute(130, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, (Action)resetDevice));
+            builder.AddAttribute(130, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, resetDevice));
             builder.AddAttribute(131, "class", "redoUpdate");
             builder.AddAttribute(132, cssScope);
             builder.AddContent(133, "clicking here");
