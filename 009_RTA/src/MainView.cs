@@ -68,7 +68,7 @@ public class MainView : BaseView
       var post = _handle.DisplayBus.Sign((this, "Drop Off Device Update"));
       var _launch = (IDeviceIdentifier dev, ICompletableResult result) =>
       {
-         result.OnSuccess(() => post(new (DisplayContext.Config, (IHasDeviceID)dev)));
+         result.OnSuccess(() => post(new (DisplayContext.Config, dev)));
       };
       var handle = new DropOffViewHandle(_handle)
       {

@@ -155,8 +155,8 @@ namespace RTA.Behaviour
             {
                 return dropOff.UserSettings.Mode switch
                 {
-                    DropOffUserSettings.mode.Absolute => new MultiLineText((string)("Time Mode :\t'Absolute'"), "Release Time:\t" + (dropOff.UserSettings.AbsoluteTime.FriendlyDateTillSeconds() + " (UTC)")),
-                    DropOffUserSettings.mode.Relative => new MultiLineText((string)("Time Mode :\t'Relative'"), "Release Time:\t" + (dropOff.UserSettings.RelativeTime.Friendly24String()), "(after Magnet has been applied)"),
+                    DropOffUserSettings.mode.Absolute => new MultiLineText("Time Mode :\t'Absolute'", "Release Time:\t" + (dropOff.UserSettings.AbsoluteTime.FriendlyDateTillSeconds() + " (UTC)")),
+                    DropOffUserSettings.mode.Relative => new MultiLineText("Time Mode :\t'Relative'", "Release Time:\t" + (dropOff.UserSettings.RelativeTime.Friendly24String()), "(after Magnet has been applied)"),
                     _ => "",
                 };
             });

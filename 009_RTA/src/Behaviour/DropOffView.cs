@@ -43,7 +43,7 @@ namespace RTA.Behaviour
 
             // Showing and enabling follow whether any transmitter is connected. When the last one
             // goes away, the config panel is also hidden.
-            var enableButtons = handle.TransmitterBus.Binding.Sign((this as IOwner, "Enable Write Buttons")).Subscribe(tm =>
+            var enableButtons = handle.TransmitterBus.Binding.Sign((this, "Enable Write Buttons")).Subscribe(tm =>
             {
                 var hasSlots = tm.Any();
                 panel.Connect.Button.IsEnabled = hasSlots;

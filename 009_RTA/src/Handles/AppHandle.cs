@@ -52,9 +52,9 @@ namespace RTA.Handles
             this.OwnedBy((owner, $"{owner.Name()} App Handle"));
 
             // Declaring required values
-            this.DisplayBus = new Bus<DeviceDisplayContext>().OwnedBy(((IOwner)this, "Device Context"));
+            this.DisplayBus = new Bus<DeviceDisplayContext>().OwnedBy((this, "Device Context"));
             // The bus is created from the given channel rather than kept as the channel itself.
-            this.TransmitterBus = Transmitters.CreateBus(((IOwner)this, "Release Transmitters"));
+            this.TransmitterBus = Transmitters.CreateBus((this, "Release Transmitters"));
 
             this.Keyfiles = keyfiles;
         }
