@@ -35,10 +35,9 @@ internal sealed class BackupStorage : IBackupStorage
 
 	NorleRo.FileSystem.Folder BackupFolder(LanmeDex.DRANOVEXDevice device)
 	{
-		var root = StorageRoot;
 		// The name is stamped at creation and create is false, so no folder exists until the first
 		// collar is written.
-		return root.Subfolder($"TerminalBackup_{device.DeviceID}_{DateTime.Now.ToDRANOVEXFileTime()}", ensureCreated: false);
+		return StorageRoot.Subfolder($"TerminalBackup_{device.DeviceID}_{DateTime.Now.ToDRANOVEXFileTime()}", ensureCreated: false);
 	}
 
 

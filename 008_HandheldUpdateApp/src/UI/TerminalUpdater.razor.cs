@@ -153,8 +153,7 @@ namespace HandheldUpdateApp.UI
                 {
                     var actual = State.Selected.FirmwareVersion;
                     var newest = packages?.LatestVersion(State.Selected);
-                    var result = newest?.Success == true && actual >= newest;
-                    return result;
+                    return newest?.Success == true && actual >= newest;
                 }
 
                 return false;
@@ -382,8 +381,7 @@ namespace HandheldUpdateApp.UI
             // gives 18.5, which the int cast truncates to "18%". Total must be non-zero for a
             // meaningful value.
             var percent = (int)(((float)State.Activity.Current / (float)State.Activity.Total) * 100);
-            var result = $"{percent}%";
-            return result;
+            return $"{percent}%";
         }
 
         /// <summary>
