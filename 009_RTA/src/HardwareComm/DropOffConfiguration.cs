@@ -51,10 +51,8 @@ namespace RTA.HardwareComm
             var dropOff = await this.getCachedOrConnect(ID, transmitter, connectComm);
             if (dropOff.Failed) return dropOff.Exception;
 
-            var result = await dropOff.Value.SetDeviceTimeUTC_RF(parameterComm, connectComm);
-
             // Any failure from setting the clock is returned as is, not wrapped.
-            return result;;
+            return await dropOff.Value.SetDeviceTimeUTC_RF(parameterComm, connectComm);
         });
 
         public ICompletableResult WriteDropOffConfiguration(IDeviceIdentifier ID, DropOffUserSettings settings, ReleaseTransmitter transmitter)
