@@ -20,17 +20,17 @@ public class ComponentTree {
             // entries immediately, so the list is not in call order.
             await Task.Delay(3000);
         }
-        elements.Add(new(instance, haha.init));
+        elements.Add(new(instance, LifecycleEvent.init));
 
     }
-    public void OnDispose (ComponentView instance) { elements.Add(new(instance, haha.disposed)); }
-    public void OnAfterRender (ComponentView instance) { elements.Add(new(instance, haha.render)); }
+    public void OnDispose (ComponentView instance) { elements.Add(new(instance, LifecycleEvent.disposed)); }
+    public void OnAfterRender (ComponentView instance) { elements.Add(new(instance, LifecycleEvent.render)); }
     /// <summary>
     /// Holds strong references, so every recorded component stays in memory.
     /// </summary>
     List<comp> elements = [];
 
-    public enum haha {
+    public enum LifecycleEvent {
         init,disposed,
     render
     }
@@ -39,7 +39,7 @@ public class ComponentTree {
     // #2 we are using this only in debug mode so we don't care if it ates some performance here
     // #3 we are using a 'strong' reference so the dead components are not garbage collected after init fases
     [DebuggerDisplay("{debugger()}")]
-    record comp(ComponentView instance, haha mode) {
+    record comp(ComponentView instance, LifecycleEvent mode) {
 
         string debugger () {
             return instance.GetType().Name + " : " + mode.ToString();
