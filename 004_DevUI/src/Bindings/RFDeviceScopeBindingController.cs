@@ -83,10 +83,10 @@ namespace DevUI.Bindings {
             void _fetchAndUpdate()
             {
                 updateLock.Reset();
-                var inier = scopes.Value.Value.SelectValues();
+                var savedIDs = scopes.Value.Value.SelectValues();
                 // Known devices come before the IDs saved in scopes, so devices are listed first
                 // when duplicate IDs are removed.
-                var deviceEnum = ((IEnumerable<IDeviceIdentifier>)deviceList).Concat(inier).DistinctByID();
+                var deviceEnum = ((IEnumerable<IDeviceIdentifier>)deviceList).Concat(savedIDs).DistinctByID();
                 _update(deviceEnum);
                 updateLock.Set();
             }
