@@ -37,12 +37,12 @@ namespace DevUI.Bindings
         /// <summary>
         /// Adds each string as a new column via its FormatedString conversion.
         /// </summary>
-        void te(string c)
+        void addColumn(string c)
         {
             items.Add(c);
         }
 
-        public void Add(IEnumerable<string> columns) => columns.ForEach(te);
+        public void Add(IEnumerable<string> columns) => columns.ForEach(addColumn);
 
         public List<FormatedString> Columns => items;
         public int ID { get; }
