@@ -87,7 +87,7 @@ namespace DevUI.Bindings
             // afterwards, keeping its ID.
             return treeFormatFunc(pushedContent).Select( node => node.TransformContent(c => TransfromContent(node.ID, c))).AsTree();
         }
-        NodeStruct<ITreeRow> tf(NodeStruct<TContent> node) => node.TransformContent(c => TransfromContent(node.ID, c));
+        NodeStruct<ITreeRow> transformNode(NodeStruct<TContent> node) => node.TransformContent(c => TransfromContent(node.ID, c));
 
     }
 }
