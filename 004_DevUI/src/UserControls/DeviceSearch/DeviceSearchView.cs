@@ -242,7 +242,7 @@ public class SearchScopeValidation : ScopeValidation
     {
         if (Scope.IsInBootloader())
         {
-            return $"[{refactorFFID(Scope.DeviceID)}] {Scope} (Bootloader)";
+            return $"[{formatID(Scope.DeviceID)}] {Scope} (Bootloader)";
         }
 
         if (!IsSpecific)
@@ -251,7 +251,7 @@ public class SearchScopeValidation : ScopeValidation
         }
 
         return Scope is DRANOVEXDevice device
-            ? $"[{refactorFFID(device.DeviceID)}] {device.SoftwareIdentifier.PCB}"
+            ? $"[{formatID(device.DeviceID)}] {device.SoftwareIdentifier.PCB}"
             : $"Search a {Scope}";
     }
 
@@ -262,7 +262,7 @@ public class SearchScopeValidation : ScopeValidation
     }
 
 
-    protected string refactorFFID(uint number)
+    protected string formatID(uint number)
     {
         // uint.MaxValue is shown as "No ID"; every other value prints as its number.
         return number == uint.MaxValue
