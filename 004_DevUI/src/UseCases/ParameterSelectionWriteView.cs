@@ -45,8 +45,8 @@ public class ParameterSelectionWriteView : BaseView {
             if(!request.Any()) {
                 return;
                 }
-            var dcs = new Mission<DeviceParameterList>(() => handle.Parameter.ReadParameter(device, request));
-            GuiTracer.Call(this, dcs, device, "readParamter").DisableButton(panel.ReadFromDevice)
+            var read = new Mission<DeviceParameterList>(() => handle.Parameter.ReadParameter(device, request));
+            GuiTracer.Call(this, read, device, "readParamter").DisableButton(panel.ReadFromDevice)
                     .OnSuccess(list => {
                         edit.Display(list.List);
                         // After a successful read, the scope is set to the owner of the returned
