@@ -26,8 +26,7 @@ namespace DevUI.Dependencies
         /// </summary>
         public static string DebugPrintComponent(this IComponent component)
         {
-            string print = componentAnalyzer.Print(component);
-            return print;
+            return componentAnalyzer.Print(component);
         }
 
         /// <summary>
@@ -39,8 +38,7 @@ namespace DevUI.Dependencies
             SimpleNode<DependencyDebugAnalyzer.result> dependencyTree = dependencyAnalyzer.Analyze(typeof(TDependency));
             // Distinct is needed because a cached node can appear under several parents, so the
             // same result would otherwise be returned more than once.
-            var nodes = dependencyTree.FindValues(node => node.Properties.Any(p => p.Name == propertyName)).Distinct().ToList();
-            return nodes;
+            return dependencyTree.FindValues(node => node.Properties.Any(p => p.Name == propertyName)).Distinct().ToList();
         }
 
         /// <summary>
@@ -54,8 +52,7 @@ namespace DevUI.Dependencies
             Predicate<ComponentDebugAnalyzer.result> match = (res) => res.Dependencies.Value.Type is not null
                                        && res.Dependencies.Value.Type.Name == typeof(TDependency).Name;
             var containing = componentTree.FindValues(match);
-            var output = containing.ToList();
-            return output;
+            return containing.ToList();
         }
     }
 

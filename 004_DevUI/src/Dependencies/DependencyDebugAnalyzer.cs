@@ -157,8 +157,7 @@ namespace DevUI.Dependencies
                 // Nested types are shown with their declaring type, for example "Outer.Inner".
                 if (Type.IsNested) type = Type.DeclaringType!.Name + "." + type;
                 // Example output: "IFoo : Bar;Baz" for a type IFoo with properties Bar and Baz.
-                string aggregate = type + " : " + string.Join(";", this.Properties.Select(p => p.Name).ToArray());
-                return aggregate;
+                return type + " : " + string.Join(";", this.Properties.Select(p => p.Name).ToArray());
             }
         }
         private class resolvedType

@@ -93,7 +93,6 @@ public class FileSelectBehaviour : Component
 
   protected virtual async Task<FilePath> SelectFile(FilePath current)
   {
-    var fileName = await FileDialogs.OpenFileDialogBinFile("Select Bin File", current);
-    return fileName;
+    return await FileDialogs.OpenFileDialogBinFile("Select Bin File", current);
   }
 }

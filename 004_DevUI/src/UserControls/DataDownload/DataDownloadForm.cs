@@ -21,8 +21,7 @@ namespace DevUI.UserControls.DataDownload
 
         public override Control BuildPanel()
         {
-            var device = new DynamicRowsTable();
-            return device;
+            return new DynamicRowsTable();
         }
     }
 
