@@ -56,7 +56,7 @@ namespace DevUI.UserControls.DataDownload
 
         private void NotifySizeChanged()
         {
-            ((ISubject<Size>)sizeChanged).OnNext(currentSize());
+            sizeChanged.OnNext(currentSize());
         }
 
         private Size currentSize()
