@@ -25,7 +25,7 @@ public class BindingProvider<TType> : IBindingProvider
     /// <summary>
     /// Forwards to the typed source; the entry is one of the typed entries that Binding hands out.
     /// </summary>
-    public void Select(IEntry Binding) {
-        source.Select((IEntry<TType>)Binding);
+    public void Select(IEntry item) {
+        source.Select((IEntry<TType>)item);
     }
 }

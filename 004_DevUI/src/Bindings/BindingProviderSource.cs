@@ -17,8 +17,8 @@ public class BindingProviderSource : IBindingProvider {
             selected.Value = item;
     }
 
-    public void Set(IEntry Binding) {
-        selected.Value = Binding;
+    public void Set(IEntry item) {
+        selected.Value = item;
     }
 
     /// <summary>

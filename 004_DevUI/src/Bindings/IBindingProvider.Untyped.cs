@@ -12,6 +12,6 @@ public interface IBindingProvider : ICanChange
 
     ICanChange<IEntry> Selected { get; }
 
-    void Select(IEntry Binding);
+    void Select(IEntry item);
 
 }

@@ -16,7 +16,7 @@ namespace DevUI.Bindings
         /// </summary>
         ICanChange<IEntry> Selected { get; }
 
-        void Select(IEntry Binding);
+        void Select(IEntry item);
     }
 
     /// <summary>
@@ -28,6 +28,6 @@ namespace DevUI.Bindings
         ICanChange<IEntry<TType>> Selected { get; }
         IEnumerable<IEntry<TType>> Binding { get; }
 
-        void Select(IEntry<TType> Binding);
+        void Select(IEntry<TType> item);
     }
 }
