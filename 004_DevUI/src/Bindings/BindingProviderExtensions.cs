@@ -13,8 +13,7 @@ public static class BindingProviderExtensions {
     public static void UpdateSource<TType>(this BindingProviderSource<TType> self, IEnumerable<TType> items, Func<TType, string>? stringProvider = null) where TType : IHasID {
         // Without a provider the item's ToString becomes the display name.
         stringProvider ??= (TType t) => t.ToString();
-        var cast = items.Select(item => BindingProviderExtensions.cast(item, stringProvider));
-        self.UpdateSource(cast);
+        self.UpdateSource(items.Select(item => BindingProviderExtensions.cast(item, stringProvider)));
     }
 
     public static UserSettingsHandle Save<TValue>(this UserSettingsHandle self, string key, IBindingProvider<TValue> binding) {
