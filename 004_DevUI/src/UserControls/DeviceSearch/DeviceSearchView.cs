@@ -160,8 +160,8 @@ public partial class StaticDeviceSearchView : BaseView, IHasHotKeys
             // then a prompt for the device type.
             if (handle.Scope.IdentifiedDevice.HasValue)
             {
-                var chips = handle.Scope.IdentifiedDevice.Value;
-                target.Caption = $"{chips} (FW: {chips.SoftwareIdentifier.FirmwareVersion})";
+                var identified = handle.Scope.IdentifiedDevice.Value;
+                target.Caption = $"{identified} (FW: {identified.SoftwareIdentifier.FirmwareVersion})";
             }
             else if (handle.Scope.IsDefined && handle.Scope.Value.IsSpecificDevice())
             {
