@@ -41,7 +41,7 @@ namespace DevUI.UserControls
       if (pos >= range - 1)
         pos = range; // make sure 100% doesn't wait for the completion of next end-start item.
 
-      panel.ProgressValue.Caption = (FormatedString)progress.AsFriendlyPercent(0);  
+      panel.ProgressValue.Caption = progress.AsFriendlyPercent(0);  
       panel.SetProgress(pos, range);
 
       // The counter shows the raw values, e.g. "Flash [9/10]", not the adjusted position.
