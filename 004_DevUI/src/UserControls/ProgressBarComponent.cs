@@ -1,4 +1,3 @@
-using DevUI.Formating;
 using NorleRo;
 using NorleRo.Classes;
 using NorleRo.Generics;
