@@ -53,8 +53,7 @@ namespace DevUI.UseCases
 
             editParameter.Subscribe(sel =>
             {
-                var dev= new ParameterDeviceRequest(false) { ParameterLookup.All.ApplySelection<Parameter>(sel) };
-                SelectedParameter = dev;
+                SelectedParameter = new ParameterDeviceRequest(false) { ParameterLookup.All.ApplySelection<Parameter>(sel) };
 
 
             });
