@@ -127,8 +127,7 @@ namespace DevUI.Dependencies
         }
         public SimpleNode<result> Analyze(Type root)
         {
-            var res = analyze(root);
-            return res.Node;
+            return analyze(root).Node;
         }
 
         public string Print<TDependency>() where TDependency : IDependency
