@@ -12,7 +12,7 @@ namespace CodeAnalytics.Generators;
 
 public class ConstStringWriter
 {
-    private const string tempPath = @"E:\CompiledExport.txt";
+    private const string exportPath = @"E:\CompiledExport.txt";
 
     public void Array<TTarget>(TTarget[] value, string name)
     {
@@ -22,27 +22,27 @@ public class ConstStringWriter
         // The attribute header records the element type and the day of export in dd.MM.yyyy form.
         var header = $"Compiled<{type}[]>(\"{now}\")";
 
-        var hederinitType = $"[{header}]";
+        var attributeLine = $"[{header}]";
 
-        var header2 = $"public const string {name} = ";
+        var declaration = $"public const string {name} = ";
 
-        var legacyType = JSONSerializer.Flattened.Serialize(new CompiledArray<TTarget>()
+        var json = JSONSerializer.Flattened.Serialize(new CompiledArray<TTarget>()
         {
             Items = value
         }, typeof(CompiledArray<TTarget>));
         // Roslyn escapes the serialized JSON as a string literal; a null result becomes an empty
         // literal.
-        var ser = SyntaxFactory.LiteralExpression(SyntaxKind.StringLiteralExpression, SyntaxFactory.Literal(legacyType ?? "", ""));
+        var ser = SyntaxFactory.LiteralExpression(SyntaxKind.StringLiteralExpression, SyntaxFactory.Literal(json ?? "", ""));
         var literal = ser.ToFullString();
 
-        var hederinit = SyntaxFactory.ParseExpression(hederinitType);
-        var header2init = SyntaxFactory.ParseExpression(header2);
+        var attributeExpression = SyntaxFactory.ParseExpression(attributeLine);
+        var declarationExpression = SyntaxFactory.ParseExpression(declaration);
 
-        using FileTextWriter writer = new((FilePath)tempPath);
+        using FileTextWriter writer = new((FilePath)exportPath);
         
-        writer.WriteLine(hederinit.ToFullString());
+        writer.WriteLine(attributeExpression.ToFullString());
         // The escaped literal, quotes included, is wrapped again in triple quotes to form the
         // constant's value.
-        writer.WriteLine($"{header2init.ToFullString()}\"\"\"{literal}\"\"\";");
+        writer.WriteLine($"{declarationExpression.ToFullString()}\"\"\"{literal}\"\"\";");
     }
 }
