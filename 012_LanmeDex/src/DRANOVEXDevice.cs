@@ -43,12 +43,12 @@ public class DRANOVEXDevice : HardwareIdentifier
     /// </summary>
     public bool Equals([AllowNull] DRANOVEXDevice other)
     {
-        return base.Equals(other as HardwareIdentifier);
+        return base.Equals(other);
     }
 
     public override string ToString()
     {
-        return ((IDeviceIdentifier)this).FriendlyName();
+        return this.FriendlyName();
     }
 
     /// <summary>

@@ -120,7 +120,7 @@ namespace LanmeDex.DRANOVEXDeviceData
                         yield return create(data.csq_log_time, LogType.TRANSMISSION_LOG, data.csq_code);
                     }
                     /// otherwise system log - need to check for composite errors
-                    else if(compositeErrors.Contains((byte)data.csq_code) && !iterator.Finished)
+                    else if(compositeErrors.Contains(data.csq_code) && !iterator.Finished)
                     {
                         /// read one more in our collar
                         var next = iterator.Current;

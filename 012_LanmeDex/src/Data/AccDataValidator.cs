@@ -17,7 +17,7 @@ namespace LanmeDex.Data
         /// <summary>
         /// Defines the invalidTemp
         /// </summary>
-        private static Predicate<byte> invalidTemp = (temp => ((short)(sbyte)temp) < -70 || ((short)(sbyte)temp) > 70);
+        private static Predicate<byte> invalidTemp = (temp => (sbyte)temp < -70 || (sbyte)temp > 70);
 
         /// <summary>
         /// Defines the pageCtor
@@ -64,7 +64,7 @@ namespace LanmeDex.Data
             foreach (var page in pageCtor.Batch<AccPageData>(rawData))
             {
                 hasPages = true;
-                if (((IValidation)Validate(page)).Failed(out var error))
+                if (Validate(page).Failed(out var error))
                     return error;
             }
 

@@ -33,7 +33,7 @@ namespace LanmeDex.Data
             /// </summary>
             private static double calculateMSFromRTC(short rtc)
             {
-                return (double)rtc / 32768.0 * 1000;
+                return rtc / 32768.0 * 1000;
             }
 
             public IEnumerable<DRANOVEXData> GetSamples()

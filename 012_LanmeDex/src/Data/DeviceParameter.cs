@@ -13,7 +13,7 @@ public class DeviceParameter : Parameter<ParameterValue>
     /// <summary>
     /// Splits a combined parameter into its definition and value.
     /// </summary>
-    public DeviceParameter(Parameter<ParameterValue> legacy) : this((Parameter)legacy, legacy.Value)
+    public DeviceParameter(Parameter<ParameterValue> legacy) : this(legacy, legacy.Value)
     {
 
     }

@@ -110,7 +110,7 @@ public sealed class Firmware : DeviceFirmware, IHasName {
    public static ByteArray EmbedCRCFooter(ByteArray data, out short CRC) {
       var footer = data.Edit();
       CRC = IgnoreLast16CompilerBytesCRC(footer);
-      var notCRC = (short)((int)CRC ^ 0xFFFF);
+      var notCRC = (short)(CRC ^ 0xFFFF);
       var stop = footer.Count - 16;
       footer.SetFromIndex(stop, CRC.ToByteArray(Endian.Little));
       footer.SetFromIndex(stop + 2, notCRC.ToByteArray(Endian.Little));
@@ -119,7 +119,7 @@ public sealed class Firmware : DeviceFirmware, IHasName {
 
    public static void EmbedCRCFooter(ref Firmware fw, short CRC) {
       var array = fw.Payload;
-      var notCRC = (short)((int)CRC ^ 0xFFFF);
+      var notCRC = (short)(CRC ^ 0xFFFF);
       var stop = array.Length - 16;
       // Payloads shorter than 16 bytes are returned unchanged.
       if (stop < 0)

@@ -76,7 +76,7 @@ public sealed class FirmwareClassAnalyzer : NorleRo.Interfaces.IAnalyzer<Firmwar
                   : ("V1"),
                row.Qualifier.TryGetInner(out DeviceQualifier.DeviceType[] fwTypes)  
                   ? string.Join(",", fwTypes.Select(d => DeviceTypeQuery.Friendly(d.AllowedTypes)))
-                  : (string)"",
+                  : "",
             };
          }, new[] { "FWClass", "FWVersion", "PCB Major", "Devices" }, fwClasses),
       });

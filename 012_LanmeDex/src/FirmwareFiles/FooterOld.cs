@@ -33,7 +33,7 @@ public static class FirmwareFooterExtensions {
 	}
 	public static VersionNumber Version(this Firmware self) {
       var version = self.Footer.Version;
-		return new((int)version[0], (int)version[1], (int)version[2]);
+		return new(version[0], version[1], version[2]);
    }
    /// <summary>
    /// A FirmwareClass value packs the class into the high byte and the version into the low byte,

@@ -76,7 +76,7 @@ public static class DeviceQualifierExtensions
             }
             else if (current.HasValue)
             {
-                current.Value.Other.Add((DeviceQualifierAttribute)attr);
+                current.Value.Other.Add(attr);
             }
         }
         if (current.HasValue)

@@ -160,7 +160,7 @@ namespace LanmeDex.Serialization
 
 
             int id = Types.DeviceParameter.IDGenerator(subsystem, parameter);
-            if (!Enums.IsDefined<DeviceSubsystem>((int)subsystem))
+            if (!Enums.IsDefined<DeviceSubsystem>(subsystem))
             {
                 return _fail($"Subsystem 0x{subsystem:X2} not defined");
             }

@@ -69,7 +69,7 @@ namespace LanmeDex.Types
             var parameterOption = new ParameterValue
             (
                 serializer.Intermediate.Encode(value),
-                ((Stringify<TValue>)serializer).ToString(value)
+                serializer.ToString(value)
             );
             return self.AddValue(parameterOption);
         }
