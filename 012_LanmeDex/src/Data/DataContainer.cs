@@ -58,25 +58,25 @@ namespace LanmeDex.Data
             foreach (var s in _sectorData)
             {
 
-                ByteArray temp = s.Copy();
-                while (temp.Length >= 2)
+                ByteArray remaining = s.Copy();
+                while (remaining.Length >= 2)
                 {
                     // An all-zero or all-0xFF remainder is treated as unwritten memory, so
                     // scanning of this sector stops there.
-                    if (temp.ZeroOrFF())
+                    if (remaining.ZeroOrFF())
                         break;
 
-                    int d = temp[0];
-                    int size = temp[1];
+                    int recordType = remaining[0];
+                    int size = remaining[1];
                     // A record whose declared length runs past the end of the buffer ends the scan
                     // of this sector rather than being read short.
-                    if (temp.Length >= (2 + size))
+                    if (remaining.Length >= (2 + size))
                     {
                         // The copied record keeps its 2-byte type and length prefix; for example
                         // type 5, length 3 gives 5 bytes passed to Deserialize.
-                        byte[] currentData = temp.ToArray().Take(2 + size).ToArray();
-                        temp = temp.ToArray().Skip(2 + size).ToArray();
-                        if (d == Type)
+                        byte[] currentData = remaining.ToArray().Take(2 + size).ToArray();
+                        remaining = remaining.ToArray().Skip(2 + size).ToArray();
+                        if (recordType == Type)
                         {
                             TDataType data = (TDataType)Activator.CreateInstance(typeof(TDataType));
                             Data.Add(data.Deserialize(currentData));

@@ -25,12 +25,12 @@ namespace LanmeDex.Serialization
             {
                 // The text is turned into bytes and then read back, so the stored text is the
                 // device form, not the input.
-                var value2 = par.Serialize(value);
-                if (value2.Failed(out var why))
+                var encoded = par.Serialize(value);
+                if (encoded.Failed(out var why))
                     return _fail(why);
 
-                var value3 = par.Deserialize(value2.Value);
-                return par.AddParameterValue(value2.Value, value3);
+                var readBack = par.Deserialize(encoded.Value);
+                return par.AddParameterValue(encoded.Value, readBack);
             }
             catch (Exception ex)
             {

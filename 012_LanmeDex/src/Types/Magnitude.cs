@@ -85,20 +85,20 @@ public class MagnitudeNormalization
     /// </summary>
     public bool TryNormalize(int value, Magnitude mIs, Magnitude mShould, out int result)
     {
-        var temp = Normalize(value, mIs, mShould);
+        var normalized = Normalize(value, mIs, mShould);
         result = 0;
-        if(temp > int.MaxValue || temp < int.MinValue)
+        if(normalized > int.MaxValue || normalized < int.MinValue)
             return false;
-        result = (int)temp;
+        result = (int)normalized;
         return true;
     }
     public bool TryNormalize(float value, Magnitude mIs, Magnitude mShould, out float result)
     {
-        var temp = Normalize(value, mIs, mShould);
+        var normalized = Normalize(value, mIs, mShould);
         result = 0f;
-        if (temp > float.MaxValue || temp < float.MinValue)
+        if (normalized > float.MaxValue || normalized < float.MinValue)
             return false;
-        result = (float)temp;
+        result = (float)normalized;
         return true;
     }
 

@@ -51,17 +51,17 @@ public class ParameterSubsystemSearch
             if (text == "")
                 return Enumerable.Empty<DeviceSubsystem>();
         }
-        var Formpart1 = hexMatch
+        var hexHits = hexMatch
             .Where(p => p.text == text)
             .Select(p => p.subsystem);
 
         // Name matching is a case-insensitive substring test, so short input can hit several
         // subsystems.
-        var Formpart2 = nameMatch
+        var nameHits = nameMatch
             .Where(p => p.text.Contains(text, StringComparison.CurrentCultureIgnoreCase))
             .Select(p => p.subsystem);
 
-        var Resultat = Formpart1.Concat(Formpart2);
+        var Resultat = hexHits.Concat(nameHits);
         // Distinct removes a subsystem found by both its hex code and its name, so it is not
         // reported as ambiguous.
         return Resultat.Distinct();

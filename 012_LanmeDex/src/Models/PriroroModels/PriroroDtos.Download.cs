@@ -22,13 +22,13 @@ namespace LanmeDex.Models.PriroroModels
                 string definitionDocument = ParameterLookupFileGenerator.Compile(new ParameterDTOMapper().MapPriroroParameter(flatStore, LoadParameterDtos()).ParsedParameters);
                 if (source.TryGetParentDirectory("Parameters", out Folder exportDirectory))
                 {
-                    FilePath path1 = exportDirectory.CreatePath("Definitions.cs");
+                    FilePath definitionsFile = exportDirectory.CreatePath("Definitions.cs");
 
                     // Definitions.cs is only overwritten when it already exists; a missing file is
                     // never created.
-                    if (path1.Exists())
+                    if (definitionsFile.Exists())
                     {
-                        using FileTextWriter definitionsWriter = new FileTextWriter(path1);
+                        using FileTextWriter definitionsWriter = new FileTextWriter(definitionsFile);
                         definitionsWriter.WriteLine(definitionDocument);
                     }
                 }
