@@ -96,8 +96,7 @@ public class VASDataContentAnalyzer
         var getters = props.Select(selector);
 
         // Lazy: the getters run through reflection each time the result is enumerated.
-        rowSerializer selector2 = (DRANOVEXData data) => getters.Select(del => del(data));
-        return selector2;
+        return (DRANOVEXData data) => getters.Select(del => del(data));
     }
 
     /// <summary>

@@ -325,8 +325,7 @@ public static class ParamType {
             if (verparse.Failed(out string msg)) {
                 return msg;
             }
-            PCBType result = new PCBType(DRANOVEXDeviceType.UNDEFINED,verparse.Value);
-            return result;
+            return new PCBType(DRANOVEXDeviceType.UNDEFINED,verparse.Value);
         }
 
         public override PCBType Decode(ByteArray array) {
@@ -342,8 +341,7 @@ public static class ParamType {
             // The device part runs from the end of the version to the last byte; DeviceType reads
             // only its first two bytes.
             var dev = typeParser.Decode(array.SliceTo(verVal.Length,array.Length-1));
-            var result = new PCBType(dev,ver);
-            return result;
+            return new PCBType(dev,ver);
         }
 
         public override ByteArray Encode(PCBType intermediate) {

@@ -105,8 +105,7 @@ namespace LanmeDex.Types
             // The bytes are first trimmed or padded to ValueDefinition.Length, then decoded
             // through the shared serializer by the parameter's ID. The result is cast to
             // Parameter<ParameterValue>, so a different result type throws.
-            var value = (Parameter<ParameterValue>)serializer.Deserialize(self.ID, Value);
-            return value;
+            return (Parameter<ParameterValue>)serializer.Deserialize(self.ID, Value);
         }
     }
 }

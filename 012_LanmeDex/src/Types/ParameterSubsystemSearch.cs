@@ -61,10 +61,9 @@ public class ParameterSubsystemSearch
             .Where(p => p.text.Contains(text, StringComparison.CurrentCultureIgnoreCase))
             .Select(p => p.subsystem);
 
-        var Resultat = hexHits.Concat(nameHits);
         // Distinct removes a subsystem found by both its hex code and its name, so it is not
         // reported as ambiguous.
-        return Resultat.Distinct();
+        return hexHits.Concat(nameHits).Distinct();
     }
     /// <summary>
     /// Exactly one hit returns the subsystem; empty input, no hit or several hits return an error

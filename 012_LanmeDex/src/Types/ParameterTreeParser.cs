@@ -68,8 +68,7 @@ namespace LanmeDex.Types
 
             // The tree is ordered by Index, so a parent always comes before its children.
             tree.Sort(comparison: (node1, node2) => node1.Index.CompareTo(node2.Index));
-            ParameterTree rt = new ParameterTree(tree);
-            return rt;
+            return new ParameterTree(tree);
         }
 
 
