@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using LanmeDex.DeviceCommands;
+using LanmeDex.Types;
 using NorleRo.Formatters;
 using NorleRo.Interfaces;
 using NorleRo.Linq;
@@ -107,13 +108,13 @@ namespace LanmeDex.DevCommands
         {
             public DeviceCommand EreaseData => SetFirstParameter(1).Named("Erease Magnetometer Data");
             public DeviceCommand Monitor => SetFirstParameter(3).Named("Montitor Magnetometer Command");
-            protected override byte Subsystem { get; } = 20;
+            protected override byte Subsystem { get; } = (byte)DeviceSubsystem.MAGNETOMETER;
         }
 
         public sealed class UHF_Radio : DeviceCommandFactory
         {
             public DeviceCommand SensibilityTest => SetFirstParameter(4).Named("Sensibility Test");
-            protected override byte Subsystem { get; } = 3;
+            protected override byte Subsystem { get; } = (byte)DeviceSubsystem.UHF_COMMUNICATION;
         }
 
         public sealed class Firmware : DeviceCommandFactory
@@ -121,7 +122,7 @@ namespace LanmeDex.DevCommands
             public DeviceCommand RequestBootloader => SetFirstParameter(1).Named("Jump To Bootloader");
             public DeviceCommand FirmwareJump => SetFirstParameter(2).Named("Jump to Firmware");
             public DeviceCommand EreaseFirmware => SetFirstParameter(3).Named("Erease Firmware");
-            protected override byte Subsystem { get; } = 1;
+            protected override byte Subsystem { get; } = (byte)DeviceSubsystem.SYSTEM;
         }
 
         public sealed class RunCam : IHasName, IDeviceCommandDefinitions
@@ -136,7 +137,7 @@ namespace LanmeDex.DevCommands
                 /// <summary>
                 /// The subsystem byte carries the timeout flag in its top bit: 0x80 | 1 gives 0x81.
                 /// </summary>
-                protected override byte Subsystem => useTimeoutProtocol(1);
+                protected override byte Subsystem => useTimeoutProtocol((byte)DeviceSubsystem.SYSTEM);
                 public DeviceCommand ClearResetCounters => SetSecondParameter(3).Named("Clear Reset Counters");
                 public DeviceCommand EreaseUserConfig => SetSecondParameter(4).Named("Erease User Config");
                 public DeviceCommand EreaseLogFile => SetSecondParameter(5).Named("Erease Log File");
@@ -147,7 +148,7 @@ namespace LanmeDex.DevCommands
                 /// <summary>
                 /// 0x80 | 18 gives 0x92 on the wire.
                 /// </summary>
-                protected override byte Subsystem => useTimeoutProtocol(18);
+                protected override byte Subsystem => useTimeoutProtocol((byte)DeviceSubsystem.CAMERA_CONTROL);
                 public DeviceCommand StateCheck => SetFirstParameter(0).Named("State Check");
                 public DeviceCommand TakePhoto => SetFirstParameter(1).Named("Take Photo");
                 public DeviceCommand Record10Seconds => SetFirstParameter(2).Named("Record 10 second Video");

@@ -1,4 +1,5 @@
 using LanmeDex.DeviceCommands;
+using LanmeDex.Types;
 using NorleRo.Interfaces;
 
 namespace LanmeDex.DevCommands;
@@ -29,7 +30,7 @@ public sealed class GenericDeviceCommands
 
     public sealed class UHF_Radio : DeviceCommandFactoryBase
     {
-        protected override byte subsystem => 0x03;
+        protected override byte subsystem => (byte)DeviceSubsystem.UHF_COMMUNICATION;
 
         public DeviceCommand SensibilityTest => setFirst(0x04).Named("Sensibility Test");
     }

@@ -1,4 +1,5 @@
 using LanmeDex.DeviceCommands;
+using LanmeDex.Types;
 using NorleRo.Helpers;
 using NorleRo.Interfaces;
 
@@ -20,7 +21,7 @@ public sealed class RunCamDeviceCommands : IHasName
 
     public sealed class UHF_System : DeviceCommandFactoryBase
     {
-        protected override byte subsystem => withTimeout(0x01);
+        protected override byte subsystem => withTimeout((byte)DeviceSubsystem.SYSTEM);
         public DeviceCommand ClearResetCounters => setSecond(0x03).Named("Clear Reset Counters");
         public DeviceCommand EreaseUserConfig => setSecond(0x03).Named("Erease User Config");
         public DeviceCommand EreaseLogFile => setSecond(0x05).Named("Erease Log File");
@@ -28,14 +29,14 @@ public sealed class RunCamDeviceCommands : IHasName
 
     public sealed class UHF_Radio : DeviceCommandFactoryBase
     {
-        protected override byte subsystem => 0x03;
+        protected override byte subsystem => (byte)DeviceSubsystem.UHF_COMMUNICATION;
 
         public DeviceCommand SensibilityTest => setFirst(0x04).Named("Sensibility Test");
     }
 
     public sealed class UHF_Camera : DeviceCommandFactoryBase
     {
-        protected override byte subsystem => withTimeout(0x12);
+        protected override byte subsystem => withTimeout((byte)DeviceSubsystem.CAMERA_CONTROL);
         public DeviceCommand StateCheck => setFirst(0x00).Named("State Check");
         public DeviceCommand TakePhoto => setFirst(0x01).Named("Take Photo");
         public DeviceCommand Record10Seconds => setFirst(0x02).Named("Record 10 second Video");
