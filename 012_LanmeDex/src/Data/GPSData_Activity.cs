@@ -26,9 +26,9 @@ public class GPSData_Activity : GPSData
     {
         base.SetPage(pagedata);
         // A plain GPS page leaves the default empty activity data in place.
-        if (pagedata is GPSPageData.Activity _sp)
+        if (pagedata is GPSPageData.Activity activityPage)
         {
-            _data = _sp;
+            _data = activityPage;
             // Decodes the channels again after base.SetPage.
             DeserializeProperties();
         }
