@@ -18,8 +18,7 @@ namespace LanmeDex.FirmwareBinaries
         /// </summary>
         public ValidationResult IsBinFile(string path)
         {
-            var val = PathValidations.ValidFile(path);
-            if (val.Failed(out string s))
+            if (PathValidations.ValidFile(path).Failed(out string s))
                 return s;
 
             if (PathValidations.BinExtension(path).Failed(out s))
@@ -34,8 +33,7 @@ namespace LanmeDex.FirmwareBinaries
         /// </summary>
         public ValidationResult<Firmware> Validate(string path)
         {
-            var val = PathValidations.ValidFile(path);
-            if (val.Failed(out string s))
+            if (PathValidations.ValidFile(path).Failed(out string s))
                 return s;
 
             if (PathValidations.BinExtension(path).Failed(out s))
@@ -45,8 +43,7 @@ namespace LanmeDex.FirmwareBinaries
 
             Firmware fw = new(p.ReadBytes());
 
-            var ValidFooter = ValidateFooter(fw);
-            if (ValidFooter.Failed(out s))
+            if (ValidateFooter(fw).Failed(out s))
                 return s;
 
             return fw;
