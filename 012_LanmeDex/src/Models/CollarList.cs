@@ -13,8 +13,7 @@ public class CollarList
     /// </summary>
     public static List<IDeviceIdentifier> Create(ByteArray packet, CommType source)
     {
-        var list = new CollarList(packet, source);
-        return list.DeviceList;
+        return new CollarList(packet, source).DeviceList;
     }
 
     public List<IDeviceIdentifier> DeviceList = new();

@@ -45,8 +45,7 @@ namespace LanmeDex.Serialization
         /// </summary>
         public IEnumerable<Result> DeserializeParameterArray(ByteArray input)
         {
-            var anal = ValidateParameterArray(input);
-            return anal.SelectValues();
+            return ValidateParameterArray(input).SelectValues();
         }
 
         public Validation<Result> AnalyzeParameter(ByteArray input)

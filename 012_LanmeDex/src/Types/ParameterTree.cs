@@ -55,8 +55,7 @@ public sealed class ParameterTreeQuery
 		// their parents.
 		var selected = parameter.AsSelection();
 		var additional = Query.GetMissingParentSelection(selected);
-		var result = tree.ApplySelection<NorleRo.Structures.NullableNode<Parameter>>(additional);
-		return new ParameterTree(result);
+		return new ParameterTree(tree.ApplySelection<NorleRo.Structures.NullableNode<Parameter>>(additional));
 	}
 
 	public ParameterTree<TNew> FromParameter<TValue, TNew>(
