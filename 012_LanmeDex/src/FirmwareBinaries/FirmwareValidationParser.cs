@@ -10,7 +10,7 @@ namespace LanmeDex.FirmwareBinaries
 {
     public class FirmwareValidationParser
     {
-        const string FALSE = "File not recognized as valid Firmware.";
+        const string NOT_RECOGNIZED = "File not recognized as valid Firmware.";
 
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace LanmeDex.FirmwareBinaries
         {
             // Payloads of 16 bytes or fewer are rejected before the footer is read.
             if (fw.Payload.Length <= 16)
-                return FALSE;
+                return NOT_RECOGNIZED;
             // The last 32 bytes are read as ANSI text, and the footer counts as valid when it
             // contains "Release" or "release".
             var str = fw.Payload.LastTake(32).ToByteArray().ToAnsiString(false);
