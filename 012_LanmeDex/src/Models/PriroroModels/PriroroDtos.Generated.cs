@@ -2,7 +2,7 @@ namespace LanmeDex.Models.PriroroModels
 {
     /// <summary>
     /// The generated part of PriroroDtos (the parameter definitions downloaded from Priroro and
-    /// compiled into the source by ParseAPIResult) is not in the first commit. This form holds only
+    /// compiled into the source by ParseAPIResult) is not part of the code base. This form holds only
     /// the parameters the programs name: the ParameterTable members their code reads and the codes
     /// of the sample dumps in 009 DeviceExampleTelemetry. Subsystem, code and name come from
     /// ParameterTable (id = group * 256 + code), the length from the sample dumps (else from
