@@ -42,7 +42,7 @@ public interface IInvoke
 /// </summary>
 public interface ITrack<TValue>
 {
-    TValue Sign(LogSigniature Owner);
+    TValue Sign(LogSigniature signature);
 }
 
 #nullable restore

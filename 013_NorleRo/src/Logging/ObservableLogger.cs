@@ -11,7 +11,7 @@ namespace NorleRo.Logging
     {
         readonly IObservable<TValue> _observable;
         public bool LoggingEnabled { get; set; }
-        public ObservableLogger( PredicateGetter<LogDelegate> doLog, IObservable<TValue> stream, LogSigniature Owner )
+        public ObservableLogger( PredicateGetter<LogDelegate> doLog, IObservable<TValue> stream, LogSigniature signature )
         {
             { _observable = stream; }
             // Counts the values that arrived since the last write, so a burst is reported as one
@@ -29,7 +29,7 @@ namespace NorleRo.Logging
                         // Example: five values within one window give one entry ending " (5
                         // changes)" that shows only the latest value.
                         var changes = calls > 1 ? $" ({calls} changes)" : "";
-                        logger(Owner.sender as IOwner ?? IOwner.Fix(Owner.sender), () => Owner.Purpose + " <- " + Friendly.Anonymous(value) + changes);
+                        logger(signature.sender as IOwner ?? IOwner.Fix(signature.sender), () => signature.Purpose + " <- " + Friendly.Anonymous(value) + changes);
                         calls = 0;
                     });
                 }

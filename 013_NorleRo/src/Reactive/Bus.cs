@@ -57,15 +57,15 @@ public class Bus<TValue> : Changeable<TValue>, IBus<TValue>, IMayHaveOwner
     /// Posts through the returned invoker are set with the signature's sender, so subscribers can
     /// tell them apart, and are logged under the signature.
     /// </summary>
-    public Invoker<TValue> Sign(LogSigniature Owner)
+    public Invoker<TValue> Sign(LogSigniature signature)
     {
-        var participant = Owner.sender as IOwner ?? IOwner.Empty;
+        var participant = signature.sender as IOwner ?? IOwner.Empty;
         return value =>
         {
             var (requested, log) = this.LoggingRequestedIn(participant);
             if (requested)
-                log(participant, () => Owner.Purpose + " -> " + Friendly.Anonymous(value));
-            Set(Owner.sender, value);
+                log(participant, () => signature.Purpose + " -> " + Friendly.Anonymous(value));
+            Set(signature.sender, value);
         };
     }
 

@@ -36,16 +36,16 @@ public class Channel<TValue> : IChannel<TValue>, IMayHaveName, IDisposable
     /// </summary>
     public bool HasValue => Value is not null;
 
-    public IObservable<TValue> Sign(LogSigniature Owner)
+    public IObservable<TValue> Sign(LogSigniature signature)
     {
-        var changes = new TransitiveSubject<TValue>(onNext => changed.Subscribe(() => { if (!disposed) onNext(Value); }, Owner.Purpose));
+        var changes = new TransitiveSubject<TValue>(onNext => changed.Subscribe(() => { if (!disposed) onNext(Value); }, signature.Purpose));
         var stream = Observable.Create<TValue>(observer =>
         {
             var subscription = changes.Subscribe(observer);
             if (!disposed && HasValue) observer.OnNext(Value);
             return subscription;
         });
-        return new ObservableLogger<TValue>(() => this.LoggingRequested(Owner.sender as IOwner ?? IOwner.Empty), stream, Owner);
+        return new ObservableLogger<TValue>(() => this.LoggingRequested(signature.sender as IOwner ?? IOwner.Empty), stream, signature);
     }
 
     public void Dispose() => disposed = true;

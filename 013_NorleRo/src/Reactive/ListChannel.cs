@@ -77,9 +77,9 @@ public class ListChannelSource<TType> : ChangeListSource<TType>, IListChannel<TT
 	/// Hides the list's own members so callers reach the channel built over this list.
 	/// </summary>
 	public new bool HasValue => channel.HasValue;
-	public new IObservable<IReadOnlyList<TType>> Sign(LogSigniature Owner)
+	public new IObservable<IReadOnlyList<TType>> Sign(LogSigniature signature)
 	{
-		return channel.Sign(Owner);
+		return channel.Sign(signature);
 	}
 }
 

@@ -23,7 +23,7 @@ public record TransitiveChannel<TValue>(
 	/// supplied, even if it yields default.
 	/// </summary>
 	public bool HasValue => value is not null;
-	public IObservable<TValue> Sign(LogSigniature Owner) => signiature(Owner);
+	public IObservable<TValue> Sign(LogSigniature signature) => signiature(signature);
 }
 
 public interface IChangeList<TType> : IReadOnlyList<TType>, ICanChange, ICanChange<IReadOnlyList<TType>> where TType : IHasID
