@@ -428,7 +428,7 @@ namespace NorleRo.Parsers.Languages.C
 
 
         /// <summary>
-        /// Every failure, including ParseException from the lazy Hello enumeration (forced by the
+        /// Every failure, including ParseException from the lazy TopLevelTokenizer.Tokenize enumeration (forced by the
         /// collection spread), is turned into a parseError so one bad file cannot stop the whole
         /// analysis.
         /// </summary>
