@@ -181,12 +181,12 @@ namespace NorleRo.SourceGenerators
 			public SourceNode.Line GenerateUnionEnum(Type enumtype, bool export = true)
 			{
 				var names = Enums.GetNames(enumtype);
-				var p1 = "enum " + enumtype.Name;
+				var header = "enum " + enumtype.Name;
 				if (export)
-					p1 = "export " + p1;
-				var outer = new SourceNode.Block(p1);
-				var names2 = names.Select(name => new SourceNode.Line(name + " = '" + name + "',")).ToList();
-				outer.BlockLines.AddRange(names2);
+					header = "export " + header;
+				var outer = new SourceNode.Block(header);
+				var members = names.Select(name => new SourceNode.Line(name + " = '" + name + "',")).ToList();
+				outer.BlockLines.AddRange(members);
 				return outer;
 			}
 			public SourceNode.Line GenerateEnum(Type enumtype, bool export = true)
@@ -197,22 +197,22 @@ namespace NorleRo.SourceGenerators
 				// Otherwise each member gets an explicit value in at least two-digit hex, such as
 				// 5 becoming 0x05.
 				var hasOptimalValues = values.Count.AsRange(0).SequenceEqual(values);
-				var p1 = "enum " + enumtype.Name;
+				var header = "enum " + enumtype.Name;
 				if (export)
-					p1 = "export " + p1;
+					header = "export " + header;
 
-				var outer = new SourceNode.Block(p1);
-				var names2 = (hasOptimalValues ?
+				var outer = new SourceNode.Block(header);
+				var members = (hasOptimalValues ?
 					names.Select(name => new SourceNode.Line(name + ",")) :
 					names.Zip(values).Select(name => new SourceNode.Line($"{name.First} = 0x{name.Second:x2},"))
 				).ToList();
-				if (names2.Count > 0)
+				if (members.Count > 0)
 				{
-					var last = names2.Last();
+					var last = members.Last();
 					// Removes the trailing comma from the last member.
 					last.Text = last.Text.Trim(',');
 				}
-				outer.AddRange(names2);
+				outer.AddRange(members);
 				return outer;
 			}
 
@@ -230,12 +230,12 @@ namespace NorleRo.SourceGenerators
 					string comment = "";
 					if (prop.TryGetAttribute(out CommentAttribute c))
 						comment = c.Comment[0];
-					if (IsPrimitive(propType, out var type2))
+					if (IsPrimitive(propType, out var tsPrimitive))
 					{
 						// A source-type comment is added for number and date/time mappings, where
 						// the original .NET type would otherwise be lost.
-						var ci = propType != typeof(Boolean) && propType != typeof(String) && !propType.IsEnum;
-						ret.Add(gen.Property(prop, type2, ci, isArray, "", comment));
+						var commentSourceType = propType != typeof(Boolean) && propType != typeof(String) && !propType.IsEnum;
+						ret.Add(gen.Property(prop, tsPrimitive, commentSourceType, isArray, "", comment));
 					}
 					else
 					{
@@ -258,10 +258,10 @@ namespace NorleRo.SourceGenerators
 					string comment = "";
 					if (prop.TryGetAttribute(out CommentAttribute c))
 						comment = c.Comment[0];
-					if (IsPrimitive(propType, out var type2))
+					if (IsPrimitive(propType, out var tsPrimitive))
 					{
-						var ci = propType != typeof(Boolean) && propType != typeof(String) && !propType.IsEnum;
-						ret.Add(gen.Property(prop, type2, ci, isArray, "", comment));
+						var commentSourceType = propType != typeof(Boolean) && propType != typeof(String) && !propType.IsEnum;
+						ret.Add(gen.Property(prop, tsPrimitive, commentSourceType, isArray, "", comment));
 					}
 					else
 					{
