@@ -31,9 +31,9 @@ namespace NorleRo.Linq
         public static int IndexOf<TType>(this IList<TType> self, TType item) where TType : IHasID
         {
             int idx = -1;
-            var _t = self.Where(i => i.ID == item.ID).FirstOrDefault();
+            var match = self.Where(i => i.ID == item.ID).FirstOrDefault();
             // Uses the list's own IndexOf to find where the match sits.
-            if (_t != null) idx = self.IndexOf(_t);
+            if (match != null) idx = self.IndexOf(match);
             return idx;
         }
         public static void ReplaceIndex<TType>(this IList<TType> self, int index, TType item) where TType : IHasID
