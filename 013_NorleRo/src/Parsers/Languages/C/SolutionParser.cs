@@ -618,11 +618,11 @@ namespace NorleRo.Parsers.Languages.C
                 if (init == null && splits is not null &&
                     Array.IndexOf(splits, "=") is var l and >= 0)
                 {
-                    var splits2 = splits[..l];
+                    var beforeAssign = splits[..l];
 
-                    var splits3 = string.Join(" ", splits[(l + 1)..]);
-                    splits = splits2;
-                    init = splits3;
+                    var assignedValue = string.Join(" ", splits[(l + 1)..]);
+                    splits = beforeAssign;
+                    init = assignedValue;
                 }
 
                 //ok nice no need for fancy ahh fancy-regex crap, token soup is fine
