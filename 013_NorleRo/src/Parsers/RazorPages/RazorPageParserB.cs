@@ -30,11 +30,11 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 				continue;
 			}
 			//match Code block
-			if(rem.NextLineStartsWith(@"@code") && block.TryConsume(rem, out var block1, out rem))
+			if(rem.NextLineStartsWith(@"@code") && block.TryConsume(rem, out var codeBlock, out rem))
 			{
 				// The lines of a code block are parsed again with the same rules to find the
 				// structures inside it.
-				var crem = new RazorTextEnumerator(breakScope(block1));
+				var crem = new RazorTextEnumerator(breakScope(codeBlock));
 				if(TryConsume(crem, out var code, out var trailing))
 				{
 					matches.Add(code);
@@ -43,12 +43,12 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 			}
 
 			//match foreach block
-			if(rem.NextLineStartsWith(@"@foreach") && block.TryConsume(rem, out var block2, out rem))
+			if(rem.NextLineStartsWith(@"@foreach") && block.TryConsume(rem, out var loopBlock, out rem))
 			{
 				matches.Add(new SourceBlock.Loop{
 					Expression = headerLine,
-					Blocks = new List<SourceCode>(1){block2},
-					Source = block2.Source
+					Blocks = new List<SourceCode>(1){loopBlock},
+					Source = loopBlock.Source
 				});
 				continue;
 			}
@@ -59,9 +59,9 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 				rem = rem.ConsumeLine();
 				continue;
 			}
-			if(html.TryConsume(rem, out var html1, out rem))
+			if(html.TryConsume(rem, out var htmlMatch, out rem))
 			{
-				matches.Add(html1);
+				matches.Add(htmlMatch);
 				continue;
 			}
 			// Lines no consumer recognises are skipped, so each pass always advances.
@@ -112,17 +112,17 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 					};
 				}
 				else if(conditionalBlock == null){ break; }
-				else if(input.NextLineStartsWith(@"else if") && block.TryConsume(input, out var scope2, out input))
+				else if(input.NextLineStartsWith(@"else if") && block.TryConsume(input, out var elseIfScope, out input))
 				{
 					conditionalBlock.ELIF.Add(new SourceBlock.Scoped{
 						Expression = source,
-						Source = scope2.Source
+						Source = elseIfScope.Source
 					});
 				}
-				else if(input.NextLineStartsWith(@"else") && block.TryConsume(input, out var scope3, out input))
+				else if(input.NextLineStartsWith(@"else") && block.TryConsume(input, out var elseScope, out input))
 				{
 					// "else" is always last in the chain, so matching stops here.
-					conditionalBlock.ELSE = new SourceBlock{Source = scope3.Source};
+					conditionalBlock.ELSE = new SourceBlock{Source = elseScope.Source};
 					break;
 				}
 				else break;
