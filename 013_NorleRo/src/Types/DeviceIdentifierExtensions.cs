@@ -45,7 +45,7 @@ public static class DeviceIdentifierExtensions
 	{
 		// Needs both a type and an ID; either being zero means a pattern rather than a single
 		// device.
-		return self.DeviceType != 0x00 && self.DeviceID != 0x00;
+		return self.DeviceType != DRANOVEXDeviceType.UNDEFINED && self.DeviceID != 0x00;
 	}
 
 	public static bool MustConnect(this IDeviceIdentifier self)

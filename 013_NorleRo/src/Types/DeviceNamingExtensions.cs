@@ -25,7 +25,7 @@ public static class DeviceNamingExtensions
 		{
 			return $"{self.CommType} Device";
 		}
-		else if (self.DeviceType != 0)
+		else if (self.DeviceType != DRANOVEXDeviceType.UNDEFINED)
 		{
 			return $"{self.DeviceType} ({self.CommType})";
 		}
