@@ -17,8 +17,7 @@ public class EventLogger : IEventLogger
     {
         // Subscribers receive only items logged after they subscribe, since a plain Subject keeps
         // no history.
-        var eventHandler = new Subject<LogItem> { }.GetOnNext(out log);
-        LogEvents = eventHandler;
+        LogEvents = new Subject<LogItem> { }.GetOnNext(out log);
     }
 
     public void LogEvent(LogItem item)

@@ -658,8 +658,7 @@ namespace NorleRo.Parsers.Languages.C
                 // again.
                 if (postfix != null)
                 {
-                    var newOne = output with { Name = output.Name + $"[{postfix}]" };
-                    output = newOne;
+                    output = output with { Name = output.Name + $"[{postfix}]" };
                 }
 
                 if (multiFiled is not null)
