@@ -148,11 +148,11 @@ public class SourceExpressionTokenizer : IAnalyzer<SourceToken.Scope, SourceToke
 		foreach (var access in accessors) {
 			var exprs = source.SplitTrimmed(access);
 			if (exprs != null && exprs.Length == 2) {
-				var var = exprs[0];
+				var variable = exprs[0];
 				var field = exprs[1];
 
 				return new SourceToken.Expression.Accessor.Struct() {
-					Variable = var,
+					Variable = variable,
 					Source = expr.Source,
 					Field = tokenizeAccessor(field)
 				};
@@ -164,11 +164,11 @@ public class SourceExpressionTokenizer : IAnalyzer<SourceToken.Scope, SourceToke
 			// containing "[" falls through to a plain accessor.
 			var match = Regex.Match(source, @"^(?<base>[a-zA-Z_][a-zA-Z0-9_]*)\s*\[\s*(?<index>[^\]]+?)\s*\]$");
 			if (match.Success) {
-				var var = match.Groups["base"].Value;
+				var variable = match.Groups["base"].Value;
 				var index = match.Groups["index"].Value;
 
 				return new SourceToken.Expression.Accessor.Array() 
-					{ Indexer = index, Variable = var, Source = expr.Source };
+					{ Indexer = index, Variable = variable, Source = expr.Source };
 			}
 		}
 		return new SourceToken.Expression.Accessor { Source = expr.Source, Variable = source.Trim() };
