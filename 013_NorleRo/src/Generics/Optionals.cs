@@ -66,9 +66,9 @@ public interface IOptional
 
 public static class IOptionalExtensions
 {
-    public static bool ValueIs<TValue>(this IOptional<TValue> self, Predicate<TValue> value)
+    public static bool ValueIs<TValue>(this IOptional<TValue> self, Predicate<TValue> predicate)
     {
-        return self.HasValue && value(self.Value);
+        return self.HasValue && predicate(self.Value);
     }
 
     public static bool HasValue<TValue>(this IOptional<TValue> self, TValue value)
