@@ -19,7 +19,7 @@ public class Failable : IHasResult
     /// <summary>
     /// The string is wrapped in an Exception and goes through the implicit conversion.
     /// </summary>
-    public static SimpleResult Error(string ex) => new Exception(ex);
+    public static SimpleResult Error(string message) => new Exception(message);
     public static Failable<TResult> Error<TResult>(Exception ex) => new(ex);
     public static Failable<TResult> Ok<TResult>(TResult res) => new(res);
     #endregion Constructor
