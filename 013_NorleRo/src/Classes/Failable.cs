@@ -226,25 +226,25 @@ public static class FailableExtensions
     /// <summary>
     /// Value is read only when self has succeeded, so a failed result yields default.
     /// </summary>
-    public static bool Failed<TType>(this Failable<TType> self, out Exception? result, out TType? Success)
+    public static bool Failed<TType>(this Failable<TType> self, out Exception? error, out TType? value)
     {
-        result = self.Exception;
-        Success = self.Success ? self.Value : default;
+        error = self.Exception;
+        value = self.Success ? self.Value : default;
         return !self.Success;
     }
 
     #endregion NEW
     #endregion FAILABLE
 
-    public static bool Failed(this Failable self, out Exception? result)
+    public static bool Failed(this Failable self, out Exception? error)
     {
-        result = self ? null : self.Exception;
+        error = self ? null : self.Exception;
         return !self;
     }
 
-    public static bool Failed<TType>(this Failable<TType> self, out Exception? result)
+    public static bool Failed<TType>(this Failable<TType> self, out Exception? error)
     {
-        return Failed((Failable)self, out result);
+        return Failed((Failable)self, out error);
     }
 
     #endregion Migrate Results
