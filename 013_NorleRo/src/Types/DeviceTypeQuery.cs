@@ -224,13 +224,13 @@ public static class DeviceTypeQuery
 	{
 		type = Enums.GetEmumValue<DRANOVEXDeviceType>(value);
 		// Zero stands for no match, so a type whose own value is zero can never be found.
-		if (type == 0)
+		if (type == DRANOVEXDeviceType.UNDEFINED)
 		{
 			foreach (int c in Enums.GetValues(typeof(DRANOVEXDeviceClass)))
 			{
 				var nv = (c << 8) | value;
 				type = Enums.GetEmumValue<DRANOVEXDeviceType>(nv);
-				if (type != 0)
+				if (type != DRANOVEXDeviceType.UNDEFINED)
 				{
 					return true;
 				}
