@@ -17,9 +17,9 @@ public class StaticTreeQuery<TContent> : TreeQuery<TContent>
     {
         this.items = items;
         // Groups are made once here; nodes added to the source later do not show up in parents.
-        var gr = items.GroupBy(node => node.Parent).ToList();
+        var groups = items.GroupBy(node => node.Parent).ToList();
         var childrenByParent =
-            gr.ToDictionary(group => group.Key, group => group.AsEnumerable());
+            groups.ToDictionary(group => group.Key, group => group.AsEnumerable());
 
         // A parent with no children has no key in the lookup.
         parents = new SimpleReadOnlyDictionary<int, IEnumerable<NodeStruct<TContent>>>(childrenByParent);

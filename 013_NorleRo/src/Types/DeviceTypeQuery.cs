@@ -228,8 +228,8 @@ public static class DeviceTypeQuery
 		{
 			foreach (int c in Enums.GetValues(typeof(DRANOVEXDeviceClass)))
 			{
-				var nv = (c << 8) | value;
-				type = Enums.GetEmumValue<DRANOVEXDeviceType>(nv);
+				var typeNumber = (c << 8) | value;
+				type = Enums.GetEmumValue<DRANOVEXDeviceType>(typeNumber);
 				if (type != DRANOVEXDeviceType.UNDEFINED)
 				{
 					return true;
