@@ -112,24 +112,24 @@ public class BaseTokenizer
             }
 
             int line_counter = tokenize(0);
-            var tmpLines = source.Peek().Take(line_counter).ToArray();
+            var scopeLines = source.Peek().Take(line_counter).ToArray();
             remainder = source.ConsumeLines(line_counter);
 
             // With the brace on the first line the header is that line; otherwise the header lines
             // are joined with spaces, so a three-line signature becomes one expression.
-            var expression = (opening_scope == 0) ? tmpLines[0] : String.Join(" ", tmpLines.Take(opening_scope));
+            var expression = (opening_scope == 0) ? scopeLines[0] : String.Join(" ", scopeLines.Take(opening_scope));
 
             if (TrimBody is false)
             {
                 match = new Scope()
                 {
                     Expression = expression,
-                    Source = tmpLines,
+                    Source = scopeLines,
                 };
                 return true;
             }
 
-            var body = tmpLines.Skip(opening_scope).ToArray();
+            var body = scopeLines.Skip(opening_scope).ToArray();
 
             // Drops the closing brace: a lone "}" line is removed, and a trailing "}" on the last
             // line is cut off.
