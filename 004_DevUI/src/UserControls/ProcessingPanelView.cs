@@ -51,8 +51,8 @@ public class ProcessingPanelView : BaseView
         // One interpreter and subscription per task, both disposed when that task completes. The
         // interpreter is written for DallaDex.Communication's task, which every device access
         // task of DallaDex implements.
-        var shittyhackClass = new DallaDex.Communication.DeviceAccessTaskInterpretion((DallaDex.Communication.IDeviceAccessTask)task);
-        var shittyListener = shittyhackClass.ConnectState.Subscribe(state =>
+        var interpreter = new DallaDex.Communication.DeviceAccessTaskInterpretion((DallaDex.Communication.IDeviceAccessTask)task);
+        var stateListener = interpreter.ConnectState.Subscribe(state =>
         {
             if (state == State.Connecting)
             {
@@ -80,8 +80,8 @@ public class ProcessingPanelView : BaseView
         // without counting as running. The panel hides only if no task is left after that wait.
         task.OnCompleted(async () =>
         {
-            shittyhackClass.Dispose();
-            shittyListener.Dispose();
+            interpreter.Dispose();
+            stateListener.Dispose();
             runningTasks.Remove(task);
             if (!task.Success)
                 await Timers.WaitAsync(ErrorDelay);
