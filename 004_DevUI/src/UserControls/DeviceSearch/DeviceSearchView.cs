@@ -174,8 +174,8 @@ public partial class StaticDeviceSearchView : BaseView, IHasHotKeys
         }
 
 
-        var _0 = handle.Scope.Subscribe(updateDisplay);
-        var _1 = panel.DeviceSearch.OnClick(() =>
+        var scopeChanges = handle.Scope.Subscribe(updateDisplay);
+        var search = panel.DeviceSearch.OnClick(() =>
         {
             var target = DeviceIdentifier.Create(DeviceType, CommType.SerialPort);
             var mission = new Mission<DRANOVEXDevice>(() => handle.DeviceSearch.SearchDevice(target));
@@ -192,7 +192,7 @@ public partial class StaticDeviceSearchView : BaseView, IHasHotKeys
             Callback = _ => { panel.DeviceSearch.InvokeOnClickIfEnabled(); }
         };
 
-        Disposables.Collect(_0, _1).DisposeWith(this);
+        Disposables.Collect(scopeChanges, search).DisposeWith(this);
     }
 
     public DRANOVEXDeviceType DeviceType { get; init; }
