@@ -129,9 +129,9 @@ namespace DevUI.UserControls.DeviceSearch
             {
 
                 // The type selection only offers the selectable scopes from the settings.
-                var sub = panel.TypeSelect.Bind(out var selected, ScopeSettings.SelectableScopes);
+                var binder = panel.TypeSelect.Bind(out var selected, ScopeSettings.SelectableScopes);
 
-                var binder = panel.Connect.OnClick(() =>
+                var connect = panel.Connect.OnClick(() =>
                 {
                     // The button is disabled while the connect runs, so a second click cannot
                     // start a parallel connect.
@@ -152,7 +152,7 @@ namespace DevUI.UserControls.DeviceSearch
                 createIdentifier = () => DeviceIdentifier.Create(selected.Value, CommType.UHF);
 
 
-                var sub2 = selected.Subscribe(type =>
+                var typeChanges = selected.Subscribe(type =>
                 {
                     // Only the device type is compared, so any earlier RF device of the same type
                     // is restored.
@@ -166,10 +166,10 @@ namespace DevUI.UserControls.DeviceSearch
                     }
                 });
 
-                // sub2 is not in this list and is therefore not disposed along with the view.
+                // typeChanges is not in this list and is therefore not disposed along with the view.
                 this.AddDisposables(
-                    sub,
-                    binder
+                    binder,
+                    connect
                 );
 
 
