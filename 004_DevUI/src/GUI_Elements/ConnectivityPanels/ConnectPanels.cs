@@ -16,16 +16,16 @@ public class ConnectPanels
     {
         // The factory methods are instance methods, so a fresh instance is made on each call to
         // bind the delegate.
-        var hotObj = new ConnectPanels();
+        var panels = new ConnectPanels();
         // Any ConnectType not listed falls back to the combined panel.
         connectPanelFactory fac = type switch
         {
-            ConnectType.RF => hotObj.RFConnectPanel,
-            ConnectType.BLE => hotObj.BLEConnectPanel,
-            ConnectType.USB => hotObj.USBConnectPanel,
-            ConnectType.ALL => hotObj.AllConnectPanel,
-            ConnectType.HHT => hotObj.HTTConnectPanel,
-            _ => hotObj.AllConnectPanel
+            ConnectType.RF => panels.RFConnectPanel,
+            ConnectType.BLE => panels.BLEConnectPanel,
+            ConnectType.USB => panels.USBConnectPanel,
+            ConnectType.ALL => panels.AllConnectPanel,
+            ConnectType.HHT => panels.HTTConnectPanel,
+            _ => panels.AllConnectPanel
         };
 
         return fac(arguments);
