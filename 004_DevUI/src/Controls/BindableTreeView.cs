@@ -358,12 +358,12 @@ public partial class BindableTreeView : TreeViewAdv, ITreeView
             if (ClickHandlers.Count > index)
                 if (e.Node.Tag is IHasID tag)
                 {
-                    var a = new ClickEvent(tag.ID, MousePosition)
+                    var click = new ClickEvent(tag.ID, MousePosition)
                     {
                         IsDoubleClick = e.Clicks > 1,
                         IsRightClick = e.Button == MouseButtons.Right
                     };
-                    ClickHandlers[index](a);
+                    ClickHandlers[index](click);
                     e.Handled = true;
                 }
     }
