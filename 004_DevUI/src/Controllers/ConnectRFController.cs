@@ -38,7 +38,7 @@ namespace DevUI.Controllers
 
             // Only specific devices are forwarded. A non-specific scope choice leaves the last
             // published target unchanged.
-            var a = scopeController.SelectedScope.Subscribe((device) =>
+            var forwardSpecific = scopeController.SelectedScope.Subscribe((device) =>
             {
                 if (device.IsSpecificDevice())
                     Notify(device);
