@@ -10,8 +10,7 @@ namespace DevUI.Bindings
     {
         public static ITextBox ShowTextbox(this IFieldEditControl self)
         {
-            var t = self.ShowControl(() => new WF.TextBox());
-            var iTB = ControlBehaviourFactory.AsInterface(t);
+            var iTB = ControlBehaviourFactory.AsInterface(self.ShowControl(() => new WF.TextBox()));
 
             // One-shot subscription: the first non-empty text selects the text box content and
             // then unsubscribes.

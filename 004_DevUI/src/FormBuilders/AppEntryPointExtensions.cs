@@ -11,8 +11,7 @@ namespace DevUI.FormBuilders
         /// </summary>
         public static void Run(this AppEntryPoint self, WF.Control panel, [CallerMemberName] string title = "")
         {
-            var form = new WindowForm(title, panel);
-            self.Run(form);
+            self.Run(new WindowForm(title, panel));
 
         }
     }

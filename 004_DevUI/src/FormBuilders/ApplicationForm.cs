@@ -40,8 +40,7 @@ namespace DevUI.FormBuilders
             // When a main form exists, the new form is built with it as the other form; otherwise
             // with none.
             var other = MainIsRunning ? IOptional.Set(main.Value.Form) : IOptional.Empty<WF.Form>();
-            var fb = new FormBuilder(closingFlag, other);
-            var handle = fb.Create(constructor, options);
+            var handle = new FormBuilder(closingFlag, other).Create(constructor, options);
             // The scope is registered on the handle so it is disposed together with the form.
             handle.AddDisposable(this);
 

@@ -70,8 +70,7 @@ namespace DevUI.HTML_Converter {
         private void bindEntries(List<HTMLFileEntry> entries) {
             TableDataBinding source = new TableDataBinding(new() { "Datum", "Datei"});
             // Shows the date as month and two-digit year, for example March 2024 gives "03.24".
-            var afterCUt = entries.Select(e => new List<string>() { e.Date.Value.ToString("MM.yy"), e.Name });
-            source.AddRows(afterCUt);
+            source.AddRows(entries.Select(e => new List<string>() { e.Date.Value.ToString("MM.yy"), e.Name }));
             panel.Table.SetBinding(source);
         }
     }

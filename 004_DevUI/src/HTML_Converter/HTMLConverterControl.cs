@@ -115,8 +115,7 @@ namespace DevUI.HTML_Converter {
 
 		private string createDirectory() {
 			// Uses the random name's stem as a fresh folder under the temp path.
-			var str = Path.GetRandomFileName();
-			var innerDir = Path.GetTempPath()+Path.GetFileNameWithoutExtension(str);
+			var innerDir = Path.GetTempPath()+Path.GetFileNameWithoutExtension(Path.GetRandomFileName());
 
 			PathHelper.CreateMissingDirectories(innerDir);
 			return innerDir;
