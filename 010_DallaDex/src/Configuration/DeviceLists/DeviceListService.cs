@@ -47,7 +47,7 @@ namespace DallaDex.Configuration.DeviceLists
             => device is TDevice dranovexDevice ? dranovexDevice : new Optional<TDevice>();
 
         /// <summary>
-        /// Follows the source list, keeping the devices of type TDevice that pass the white filter.
+        /// Follows the source list, keeping its TDevice devices that pass WhiteFilter (all, unless set).
         /// </summary>
         public DeviceListBase(IObservableList<DRANOVEXDevice> source) : base(source, defaultCast)
         {
