@@ -70,8 +70,8 @@ namespace DallaDex.Devices
         public DeviceRegistration()
         {
             DeviceBuilder = new SolutionBuilder { new ReleaseTransmitterBuilder() };
-            driver.ConnectionEvents.Subscribe(il);
-            _mockConnect.Subscribe(im);
+            driver.ConnectionEvents.Subscribe(onDriverConnectionEvent);
+            _mockConnect.Subscribe(onMockConnect);
             DeviceRegistrationStub.ConnectionEventStub.Subscribe(connectionEvents);
         }
 
@@ -234,8 +234,8 @@ namespace DallaDex.Devices
             connectionEvents.OnNext(new DRANOVEXDeviceConnectionStatus(device, status));
         }
 
-        void il(DeviceConnectionEvent ev) => DeviceConnectedHandler(ev.HardwareIdentifier(), ev.Status);
-        void im(HardwareIdentifier hw) => DeviceConnectedHandler(hw, DeviceStatus.Connected);
+        void onDriverConnectionEvent(DeviceConnectionEvent ev) => DeviceConnectedHandler(ev.HardwareIdentifier(), ev.Status);
+        void onMockConnect(HardwareIdentifier hw) => DeviceConnectedHandler(hw, DeviceStatus.Connected);
 
 
         void removeDevice(DRANOVEXDevice device)
