@@ -46,13 +46,13 @@ public class CollarList : List<IDeviceIdentifier>
     {
         if (collarList.IsEqualSelection(this)) { return; }
 
-        var l1 = this.ApplySelection(collarList);
-        var l2 = collarList.FilterSelection(this);
+        var kept = this.ApplySelection(collarList);
+        var added = collarList.FilterSelection(this);
 
         // Entries from ApplySelection come first, followed by those from FilterSelection.
         Clear();
-        AddRange(l1);
-        AddRange(l2);
+        AddRange(kept);
+        AddRange(added);
     }
 
 
