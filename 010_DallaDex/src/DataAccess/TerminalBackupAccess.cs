@@ -115,8 +115,7 @@ public class TerminalBackupAccess
                continue;
             }
 
-            ByteArray remaining = default;
-            var parseResult = collarInfoPacket.Value.DeserializeByteField<TerminalCollarInfoPacket>(infoResult, out remaining);
+            var parseResult = collarInfoPacket.Value.DeserializeByteField<TerminalCollarInfoPacket>(infoResult, out _);
             if (!parseResult.Success)
             {
                // A packet that fails to parse is reported and skipped, so the returned list can be

@@ -37,8 +37,7 @@ public class TerminalFirmwareUpdate : FirmwareUpdate
         var hardware = identifier as HardwareIdentifier;
         if (hardware == null)
         {
-            var found = await FindHardware(identifier);
-            hardware = found;
+            hardware = await FindHardware(identifier);
         }
 
         // Simulated file-link devices skip the bootloader check and the erase, and go straight to
