@@ -51,7 +51,7 @@ namespace DallaDex.FileIO
             // inherited from SerializableContent itself, such as AppVersion, are left out because
             // their declaring type does not match.
             var members = content.GetType().GetMembers().Where(m => m.MemberType == MemberTypes.Field && (m.DeclaringType!.FullName == className || isGeneric(m))).Select(m => (FieldInfo)m);
-            var properties = members.Select(m => (string)$"{m.Name} : {m.FieldType}");
+            var properties = members.Select(m => $"{m.Name} : {m.FieldType}");
             return properties.ToArray();
         }
         private static bool isGeneric(MemberInfo m)
