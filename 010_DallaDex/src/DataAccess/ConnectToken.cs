@@ -11,10 +11,10 @@ namespace DallaDex.DataAccess
     /// </summary>
     public class ConnectToken : DRANOVEXData<ConnectTokenField>, IBufferLimits
     {
-        public int ProtocolVersion { get => fu.ProtocolVersion; }
-        public ushort InBufferSize => fu.InBufferSize;
-        public ushort OutBufferSize => fu.OutBufferSize;
-        public int LogBufferSize => fu.LogBufferSize;
+        public int ProtocolVersion { get => pageField.ProtocolVersion; }
+        public ushort InBufferSize => pageField.InBufferSize;
+        public ushort OutBufferSize => pageField.OutBufferSize;
+        public int LogBufferSize => pageField.LogBufferSize;
 
 
         /// <summary>
@@ -22,8 +22,8 @@ namespace DallaDex.DataAccess
         /// </summary>
         public MemoryValue TestField => new MemoryValue
         {
-            Address = fu.TestFieldAddress,
-            Value = fu.TestFieldValue,
+            Address = pageField.TestFieldAddress,
+            Value = pageField.TestFieldValue,
             Count = 4,
         };
     }

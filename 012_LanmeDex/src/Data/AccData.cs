@@ -24,20 +24,20 @@ namespace LanmeDex.Data
         /// Gets the Time
         /// </summary>
         [DisplayAttribute("Relative Collar Time", "", "UTC time")]
-        public DateTime Time => Date.FromSeconds(fu.time);
+        public DateTime Time => Date.FromSeconds(pageField.time);
 
         [DisplayAttribute("Collar's runtime", "s", "Time since last Reset/Power Up ")]
         public int Runtime
         {
-            get => fu.runtime;
-            set => fu.runtime = value;
+            get => pageField.runtime;
+            set => pageField.runtime = value;
         }
 
         [DisplayAttribute("RTC Counter", "ms", "Acceleration Sample relative to collar time")]
         public short RTC_counter
         {
-            get => fu.rtc_counter;
-            set => fu.rtc_counter = value;
+            get => pageField.rtc_counter;
+            set => pageField.rtc_counter = value;
         }
 
         /// <summary>
@@ -46,15 +46,15 @@ namespace LanmeDex.Data
         [DisplayAttribute("Sample Rate Value", "Hz", "Acceleration sample rate")]
         public int SampleRateValue
         {
-            get => fu.sample_rate_value + 1;
+            get => pageField.sample_rate_value + 1;
         }
 
         [DisplayAttribute("Temperature", "°C", "Temperature range -128 to 127 degree celsius ")]
         public int Temperature
         {
-            get => (sbyte)fu.temperature;
+            get => (sbyte)pageField.temperature;
             // The value is truncated to its low byte, so -1 is stored as 0xFF.
-            set => fu.temperature = (byte)value;
+            set => pageField.temperature = (byte)value;
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace LanmeDex.Data
             Samples.Clear();
             var time = Time;
             var temperature = Temperature;
-            foreach (AccSample sample in sampler.Value.Deserialize(fu.Samples, DataSerializers.DataBatchers.DefaultBatcher(sampler.Value)))
+            foreach (AccSample sample in sampler.Value.Deserialize(pageField.Samples, DataSerializers.DataBatchers.DefaultBatcher(sampler.Value)))
             {
                 // Every sample gets the header time and temperature; no per-sample time offset is
                 // applied here, unlike AccelerationPriroro.
@@ -90,19 +90,19 @@ namespace LanmeDex.Data
             /// Gets the Acc_X
             /// </summary>
             [DisplayAttribute("Acceleration X")]
-            public int MagnometerX => fu.Acc_X;
+            public int MagnometerX => pageField.Acc_X;
 
             /// <summary>
             /// Gets the Acc_Y
             /// </summary>
             [DisplayAttribute("Acceleration Y")]
-            public int MagnometerY => fu.Acc_Y;
+            public int MagnometerY => pageField.Acc_Y;
 
             /// <summary>
             /// Gets the Acc_Z
             /// </summary>
             [DisplayAttribute("Acceleration Z")]
-            public int MagnometerZ => fu.Acc_Z;
+            public int MagnometerZ => pageField.Acc_Z;
         }
     }
 }

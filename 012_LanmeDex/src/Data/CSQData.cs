@@ -109,12 +109,12 @@ namespace LanmeDex.Data
         }
 
         [DisplayAttribute("Signal Quality Log Time", "", "UTC time")]
-        public DateTime Time => Date.FromSeconds(fu.csq_log_time);
+        public DateTime Time => Date.FromSeconds(pageField.csq_log_time);
 
         /// <summary>
         /// Any byte converts without checking, so unknown codes keep their numeric value.
         /// </summary>
         [DisplayAttribute("CSQ Code", "", "Recorded signal quality or debug code ")]
-        public CSQStatus CSQ_Code { get => (CSQStatus)fu.csq_code; set => fu.csq_code = (byte)value; }
+        public CSQStatus CSQ_Code { get => (CSQStatus)pageField.csq_code; set => pageField.csq_code = (byte)value; }
     }
 }

@@ -58,22 +58,22 @@ public abstract class DRANOVEXData<TPageDataType> : DRANOVEXData where TPageData
     /// Sealed so that serializers always read the same field that SetPage filled and the properties
     /// were written into.
     /// </summary>
-    public sealed override ByteField GetPage() => fu; 
+    public sealed override ByteField GetPage() => pageField; 
 
     /// <summary>
     /// Returns the same instance that GetPage returns, typed.
     /// </summary>
-    public TPageDataType GetField() => fu; 
+    public TPageDataType GetField() => pageField; 
 
     /// <summary>
-    /// A field of any other type is ignored: fu stays as it was and DeserializeProperties does not
+    /// A field of any other type is ignored: pageField stays as it was and DeserializeProperties does not
     /// run.
     /// </summary>
     public override void SetPage(ByteField pagedata) {
         if(pagedata is TPageDataType t) {
             // The field is assigned before DeserializeProperties so that overrides read the new
             // values.
-            fu = t;
+            pageField = t;
             DeserializeProperties(); 
         }
     }
@@ -82,10 +82,10 @@ public abstract class DRANOVEXData<TPageDataType> : DRANOVEXData where TPageData
     /// <summary>
     /// Inheritor uses this class and thus BytePage as it's base to de/serialize into
     /// </summary>
-    protected TPageDataType fu = new(); 
+    protected TPageDataType pageField = new(); 
 
     /// <summary>
     /// The typed page the properties read, the same instance as <see cref="GetField"/>.
     /// </summary>
-    protected TPageDataType Page => fu;
+    protected TPageDataType Page => pageField;
 }

@@ -13,31 +13,31 @@ namespace LanmeDex.Data
         public DateTime Time
         {
             // The time counts seconds and is converted by Date.FromSeconds.
-            get { return Date.FromSeconds(fu.log_time); }
+            get { return Date.FromSeconds(pageField.log_time); }
         }
 
         [Display("Subsystem Code", "", "Log according Subsystem")]
         public byte SubsystemCode
         {
-            get { return fu.subsystem_code; }
+            get { return pageField.subsystem_code; }
         }
 
         [Display("Function Code", "", "Log according software function")]
         public byte FunctionCode
         {
-            get { return fu.function_code; }
+            get { return pageField.function_code; }
         }
 
         [Display("Error Log Code", "", "Log according Error or Log Code")]
         public byte ErrorLogCode
         {
-            get { return fu.error_log_code; }
+            get { return pageField.error_log_code; }
         }
 
         [Display("Info Code", "", "Log Additional Log Information")]
         public byte InfoCode
         {
-            get { return fu.log_info_code; }
+            get { return pageField.log_info_code; }
         }
     }
 }

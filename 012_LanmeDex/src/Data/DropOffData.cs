@@ -18,18 +18,18 @@ namespace LanmeDex.Data
         private static dropOffDataDecryption decrypt = new dropOffDataDecryption();
 
         [Display("Log Count")]
-        public int LogCount => fu.count;
+        public int LogCount => pageField.count;
 
         [Display("Fire Count")]
-        public int FireCount => fu.fire_count;
+        public int FireCount => pageField.fire_count;
 
         [Display("Drop Off Time")]
-        public IDropOffTime DropOff => decrypt.DropOffTime(fu);
+        public IDropOffTime DropOff => decrypt.DropOffTime(pageField);
 
         /// <summary>
         /// All five status properties are decoded from this one status byte.
         /// </summary>
-        private byte stateReg => fu.status;
+        private byte stateReg => pageField.status;
 
         [Display("RF Enabled")]
         public Status RFEnabled => decrypt.RFEnabled(stateReg);

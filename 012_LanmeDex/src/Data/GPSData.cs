@@ -19,7 +19,7 @@ public class GPSData : DRANOVEXData<GPSPageData>
     public DateTime Time
     {
         // The raw time counts seconds and is converted by Date.FromSeconds.
-        get { return Date.FromSeconds(fu.time); }
+        get { return Date.FromSeconds(pageField.time); }
     }
      
     
@@ -28,40 +28,40 @@ public class GPSData : DRANOVEXData<GPSPageData>
     {
         // The signed page field is cast to uint, so a negative coordinate shows as a large
         // positive number.
-        get { return (uint)fu.ecef_X; }
+        get { return (uint)pageField.ecef_X; }
     }
 
     [Display("ECEF Y", "m", "ECEF Y coordinate")]
     public uint ecef_Y
     {
-        get { return (uint)fu.ecef_Y; }
+        get { return (uint)pageField.ecef_Y; }
     }
     [Display("ECEF Z", "m", "ECEF Z coordinate")]
     public uint ecef_Z
     {
-        get { return (uint)fu.ecef_Z; }
+        get { return (uint)pageField.ecef_Z; }
     }
 
     [Display("Fix Type", "", "GPS fix type ")]
     public GPSFixType gps_status
     {
-        get { return (GPSFixType)fu.gps_status; }
-        set { fu.gps_status = (byte)value; }
+        get { return (GPSFixType)pageField.gps_status; }
+        set { pageField.gps_status = (byte)value; }
     }
 
     [Display("GPS Delution", "", "Delution of GPS Position")]
     public float Gps_pdop
     {
         // Stored in fifths; raw 12 reads as 2.4. The setter truncates, so 2.45 stores as 12.
-        get { return fu.gps_pdop / 5f; }
-        set { fu.gps_pdop = (byte)(value * 5); }
+        get { return pageField.gps_pdop / 5f; }
+        set { pageField.gps_pdop = (byte)(value * 5); }
     }
 
     [Display("GPS 3D Error","", "GPS 3D error")]
     public int Gps_Error_3D
     {
-        get { return fu.gps_error_3d; }
-        set { fu.gps_error_3d = (byte)(value); }
+        get { return pageField.gps_error_3d; }
+        set { pageField.gps_error_3d = (byte)(value); }
     }
 
     [Display("Main Voltage", "mV", "Voltage of main collar battery")]
@@ -69,8 +69,8 @@ public class GPSData : DRANOVEXData<GPSPageData>
     {
         // Stored in 20 mV steps; raw 185 reads as 3700 mV. Writing drops the remainder, and
         // anything above 5100 mV overflows the byte.
-        get { return fu.mainVoltage * 20; }
-        set { fu.mainVoltage = (byte)(value / 20); }
+        get { return pageField.mainVoltage * 20; }
+        set { pageField.mainVoltage = (byte)(value / 20); }
 
     }
 
@@ -78,8 +78,8 @@ public class GPSData : DRANOVEXData<GPSPageData>
     [Display("Backup Voltage", "mV", "Voltage of collar's backup battery")]
     public int BackupVoltage
     {
-        get { return fu.backupVoltage * 20; }
-        set { fu.backupVoltage = (byte)(value / 20); }
+        get { return pageField.backupVoltage * 20; }
+        set { pageField.backupVoltage = (byte)(value / 20); }
     }
 
     [Display("Temperature", "°C", "Temperature range -128 to 127 degree celsius ")]
@@ -88,7 +88,7 @@ public class GPSData : DRANOVEXData<GPSPageData>
         get
         {
             // The raw byte is read as two's complement, so 0xF6 gives -10 °C.
-            return (sbyte)fu.temperature;
+            return (sbyte)pageField.temperature;
         }
     }
 
@@ -107,7 +107,7 @@ public class GPSData : DRANOVEXData<GPSPageData>
     public override void DeserializeProperties()
     {
         SatChannels.Clear();
-        BitArrayEnumerator enumerator = new BitArrayEnumerator(fu.sat_channels);
+        BitArrayEnumerator enumerator = new BitArrayEnumerator(pageField.sat_channels);
         int channel, strength;
         // Each entry is 7 bits of channel, then 3 bits of strength. The loop stops when fewer bits
         // remain than the next field needs.

@@ -11,7 +11,7 @@ namespace LanmeDex.Data;
 public class GPSData_Activity : GPSData
 {
     /// <summary>
-    /// Kept beside the base page field fu; base properties still read fu.
+    /// Kept beside the base page field pageField; base properties still read pageField.
     /// </summary>
     protected  GPSPageData.Activity _data=new();
 

@@ -16,36 +16,36 @@ namespace LanmeDex.Data
         [Display("Relative Collar Time", "", "UTC time")]
         public DateTime Time
         {
-            get { return Date.FromSeconds(fu.time); }
+            get { return Date.FromSeconds(pageField.time); }
         }
 
 
         [Display("Collar's runtime", "s", "Time since last Reset/Power Up ")]
         public int Runtime
         {
-            get { return fu.runtime; }
-            set { fu.runtime = value; }
+            get { return pageField.runtime; }
+            set { pageField.runtime = value; }
         }
 
 
         [Display("RTC Counter", "ms", "Magnetometer Sample relative to collar time")]
         public short RTC_counter
         {
-            get { return fu.rtc_counter; }
+            get { return pageField.rtc_counter; }
         }
 
 
         [Display("Sample Rate Value", "Hz", "Magnetometer sample rate")]
         public short SampleRateValue
         {
-            get { return fu.sample_rate_value; }
+            get { return pageField.sample_rate_value; }
         }
 
         [Display("Temperature", "°C", "Temperature range -128 to 127 degree celsius ")]
         public int Temperature
         {
-            get { return (sbyte)fu.temperature; }
-            set { fu.temperature = (byte) value; }
+            get { return (sbyte)pageField.temperature; }
+            set { pageField.temperature = (byte) value; }
         }
 
 
@@ -84,19 +84,19 @@ namespace LanmeDex.Data
             [Display("Magnometer X")]
             public double MagnometerX
             {
-                get { return miliGauss(fu.Magnometer_X); }
+                get { return miliGauss(pageField.Magnometer_X); }
             }
 
             [Display("Magnometer Y")]
             public double MagnometerY
             {
-                get { return miliGauss(fu.Magnometer_Y); }
+                get { return miliGauss(pageField.Magnometer_Y); }
             }
 
             [Display("Magnometer Z")]
             public double MagnometerZ
             {
-                get { return miliGauss(fu.Magnometer_Z); }
+                get { return miliGauss(pageField.Magnometer_Z); }
             }
         }
 
@@ -112,7 +112,7 @@ namespace LanmeDex.Data
             int samplingMS=1000/ (SampleRateValue+1);
 
             // The sample region is split into 6-byte X/Y/Z entries.
-            var samples = MagData.sampler.Value.Deserialize(fu.Samples, DataBatchers.DefaultBatcher(sampler.Value));
+            var samples = MagData.sampler.Value.Deserialize(pageField.Samples, DataBatchers.DefaultBatcher(sampler.Value));
 
             foreach (MagSample s in samples) {
                 s.Time = time;

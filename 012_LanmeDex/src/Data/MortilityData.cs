@@ -6,7 +6,7 @@ namespace LanmeDex.Data
 {
     /// <summary>
     /// Lets a subtype use an extended page layout, held in its own _data field beside the base
-    /// page field fu.
+    /// page field pageField.
     /// </summary>
     public abstract class MortilityData<TOverridePageData>:MortilityData
          where TOverridePageData : NorleRo.Classes.ByteField
@@ -20,7 +20,7 @@ namespace LanmeDex.Data
         }
 
         /// <summary>
-        /// The page that base.SetPage stores in fu is the extended layout too, so _data reads it.
+        /// The page that base.SetPage stores in pageField is the extended layout too, so _data reads it.
         /// </summary>
         public override void SetPage(NorleRo.Classes.ByteField pagedata)
         {
@@ -35,8 +35,8 @@ namespace LanmeDex.Data
         [Display("Date", "", "UTC time")]
         public System.DateTime Time
         {
-            // Reads the base page fu, not the subtype's _data field.
-            get { return Date.FromSeconds(fu.mortility_time); }
+            // Reads the base page pageField, not the subtype's _data field.
+            get { return Date.FromSeconds(pageField.mortility_time); }
         }
 
       

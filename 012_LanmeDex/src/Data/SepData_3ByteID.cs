@@ -10,8 +10,8 @@ namespace LanmeDex.Data;
 public class SepData_3ByteID : DRANOVEXData<SepPageData_3ByteID>
 {
     [Display("No Contact Time", "", "UTC time")]
-    public DateTime NoContactTime => Date.FromSeconds(fu.sep_no_contact_time);
+    public DateTime NoContactTime => Date.FromSeconds(pageField.sep_no_contact_time);
 
     [Display("Separation ID", "", "Not received collar/id tag ID ")]
-    public int MIT_ID => fu.sep_id;
+    public int MIT_ID => pageField.sep_id;
 }

@@ -13,17 +13,17 @@ public class VITData : DRANOVEXData<VITPageData>
     public List<VitSample> Samples { get; set; } = new();
     
     [Comment("Recording time of first temperature/activity sample of this sector")]
-    public DateTime Time => Types.Date.FromSeconds(fu.vit_time);
+    public DateTime Time => Types.Date.FromSeconds(pageField.vit_time);
     [Comment("Number of VIT data page ")]
-    public byte PageNumber => fu.data_page_number;
+    public byte PageNumber => pageField.data_page_number;
     [Comment("Time interval between single temperature/activity values ")]
-    public short RecordIntervall => fu.record_intervall;
+    public short RecordIntervall => pageField.record_intervall;
 
     public override void DeserializeProperties()
     {
         Samples.Clear();
 
-        ByteArray remainingBytes = fu.Samples;
+        ByteArray remainingBytes = pageField.Samples;
         // The 504 sample bytes hold exactly 42 groups of 12 bytes, so no remainder is left over.
         while (remainingBytes.Length >= sampleSerializer.Value.ItemLength)
         {

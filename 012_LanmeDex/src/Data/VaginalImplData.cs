@@ -12,9 +12,9 @@ public sealed class VaginalImplData : DRANOVEXData<VaginalImplPageData>
         public byte ActivityValue { get; set; }
     }
 
-    public DateTime Time => Types.Date.FromSeconds(fu.vit_time);
-    public byte PageNumber => fu.data_page_number;
-    public short RecordIntervall => fu.record_intervall;
+    public DateTime Time => Types.Date.FromSeconds(pageField.vit_time);
+    public byte PageNumber => pageField.data_page_number;
+    public short RecordIntervall => pageField.record_intervall;
     public List<VITSample> Samples { get; set; } = new();
 
     public override void DeserializeProperties()
@@ -24,7 +24,7 @@ public sealed class VaginalImplData : DRANOVEXData<VaginalImplPageData>
 
         // 336 temperature bytes give 168 two-byte samples, and each is paired by index with one of
         // the 168 activity bytes.
-        var tempSamples = fu.TemperatureSamples.Batch(2);
+        var tempSamples = pageField.TemperatureSamples.Batch(2);
 
         int iterator = 0;
         DateTime curTime = Time;
@@ -34,7 +34,7 @@ public sealed class VaginalImplData : DRANOVEXData<VaginalImplPageData>
             {
                 Time = curTime,
                 Temperature = convertTemperature(tempSample.ToShort()),
-                ActivityValue = fu.ActivitySamples[iterator],
+                ActivityValue = pageField.ActivitySamples[iterator],
             });
             // Each sample is one record interval after the previous one; with a 60 s interval the
             // third sample is at Time + 120 s.

@@ -60,41 +60,41 @@ public class CameraSchedule : DRANOVEXData, IScheduleSerializer {
 		/// Exposed as <see cref="ScheduleFields.Camera.Rule.RuleType"/>
 		/// </summary>
 		public byte cameraScheduleRuleType {
-			get => fu.RuleType; set => fu.RuleType = value; }
+			get => pageField.RuleType; set => pageField.RuleType = value; }
 
 		/// <summary>
 		/// Exposed as <see cref="ScheduleFields.Camera.Rule.MainTrigger"/>
 		/// </summary>
 		public byte cameraScheduleRuleMainTrigger { 
-			get => fu.MainTrigger; set => fu.MainTrigger = value; }
+			get => pageField.MainTrigger; set => pageField.MainTrigger = value; }
 
 		/// <summary>
 		/// Exposed as <see cref="ScheduleFields.Camera.Rule.MainTriggerConfig"/>
 		/// </summary>
 		public ushort mainTriggerValue {
-			get => fu.MainTriggerConfig; set => fu.MainTriggerConfig = value; }
+			get => pageField.MainTriggerConfig; set => pageField.MainTriggerConfig = value; }
 
 		/// <summary>
 		/// Exposed as <see cref="ScheduleFields.Camera.Rule.StartTime"/>
 		/// </summary>
-		public DateTime startTime { get => Date.FromSeconds(fu.StartTime); set => fu.StartTime = Date.ToSeconds(value);}
+		public DateTime startTime { get => Date.FromSeconds(pageField.StartTime); set => pageField.StartTime = Date.ToSeconds(value);}
 
 		/// <summary>
 		/// Exposed as <see cref="ScheduleFields.Camera.Rule.EndTime"/>
 		/// </summary>
-		public DateTime endTime { get => Date.FromSeconds(fu.EndTime); set => fu.EndTime = Date.ToSeconds(value);}
+		public DateTime endTime { get => Date.FromSeconds(pageField.EndTime); set => pageField.EndTime = Date.ToSeconds(value);}
 
 		/// <summary>
 		/// Exposed as <see cref="ScheduleFields.Camera.Rule.OnTime"/>
 		/// </summary>
 		public TimeSpan onTime {
-			get => Time.FromSeconds(fu.OnTime); set => fu.OnTime = Time.ToSeconds(value); }
+			get => Time.FromSeconds(pageField.OnTime); set => pageField.OnTime = Time.ToSeconds(value); }
 
 		/// <summary>
 		/// Exposed as <see cref="ScheduleFields.Camera.Rule.CycleTime"/>
 		/// </summary>
 		public TimeSpan cycleTime {
-			get => Time.FromSeconds(fu.CycleTime); set => fu.CycleTime = Time.ToSeconds(value); }
+			get => Time.FromSeconds(pageField.CycleTime); set => pageField.CycleTime = Time.ToSeconds(value); }
 
 		/// <summary>
 		/// High byte of <see cref="ScheduleFields.Camera.Rule.FileSize"/> if <see cref="cameraScheduleRuleMainTrigger"/> == 1 (<c>Interval</c>),
@@ -171,25 +171,25 @@ public class CameraSchedule : DRANOVEXData, IScheduleSerializer {
 		/// </summary>
 		public override void DeserializeProperties() {
 			(size, pictureInterval) = cameraScheduleRuleMainTrigger == 1 ? 
-				(BitMask.Upper<short>(8, fu.FileSize), BitMask.Lower<short>(8, fu.FileSize)) :
-				(fu.FileSize, (short)0);
+				(BitMask.Upper<short>(8, pageField.FileSize), BitMask.Lower<short>(8, pageField.FileSize)) :
+				(pageField.FileSize, (short)0);
 
 			// Bind valid/skip states
-			Func<VitState, bool> bindVIT = value => BitMask.AsBool(fu.ExtSettings2, value);
+			Func<VitState, bool> bindVIT = value => BitMask.AsBool(pageField.ExtSettings2, value);
 			ruleOnlyValidVitNotExpelledState = bindVIT(VitState.NotExpelled);
 			ruleOnlyValidVitExpelledState    = bindVIT(VitState.Expelled);
 			ruleOnlyValidVitContactState     = bindVIT(VitState.Contact);
 			ruleOnlyValidVitNoContactState   = bindVIT(VitState.NoContact);
 
 			// As above, ValidState values 0 to 3 are the bit positions in ExtSettings0.
-			Func<ValidState, bool> bindValid = value => BitMask.AsBool(fu.ExtSettings0, value);
+			Func<ValidState, bool> bindValid = value => BitMask.AsBool(pageField.ExtSettings0, value);
 			ruleOnlyValidOnProximityState     = bindValid(ValidState.Prox);
 			ruleOnlyValidOnNoProximityState   = bindValid(ValidState.NoProx);
 			ruleOnlyValidInsideVirtualFence   = bindValid(ValidState.InsideFence);
 			ruleOnlyValidOutsideVirtualFence  = bindValid(ValidState.OutsideFence);
 
 			// Video stream and other flags
-			(byte? cfid, byte flagbyte) = ((short)fu.ExtSettings1).Split();
+			(byte? cfid, byte flagbyte) = ((short)pageField.ExtSettings1).Split();
 			// The high byte of ExtSettings1 is the camera format id.
 			cameraFormatId = cfid!.Value;
 
@@ -202,16 +202,16 @@ public class CameraSchedule : DRANOVEXData, IScheduleSerializer {
 		public override void SerializeProperties() {
 			// Packing reverses DeserializeProperties: size goes to the high byte only when the
 			// main trigger is 1.
-			fu.FileSize = cameraScheduleRuleMainTrigger == 1 ? (short)((size << 8) | pictureInterval) : size;
+			pageField.FileSize = cameraScheduleRuleMainTrigger == 1 ? (short)((size << 8) | pictureInterval) : size;
 
 			// Bind valid/skip states 
-			fu.ExtSettings2 = BitMask.AsVector<ushort, VitState>([
+			pageField.ExtSettings2 = BitMask.AsVector<ushort, VitState>([
 				(ruleOnlyValidVitNotExpelledState, VitState.NotExpelled),
 				(ruleOnlyValidVitExpelledState, VitState.Expelled),
 				(ruleOnlyValidVitContactState, VitState.Contact),
 				(ruleOnlyValidVitNoContactState, VitState.NoContact)
 			]);
-			fu.ExtSettings0 = BitMask.AsVector<ushort, ValidState>([
+			pageField.ExtSettings0 = BitMask.AsVector<ushort, ValidState>([
 				(ruleOnlyValidOnProximityState, ValidState.Prox),
 				(ruleOnlyValidOnNoProximityState, ValidState.NoProx),
 				(ruleOnlyValidInsideVirtualFence, ValidState.InsideFence),
@@ -224,7 +224,7 @@ public class CameraSchedule : DRANOVEXData, IScheduleSerializer {
 			if (irLightEnabled) flagbyte |= 0x80;
 			// The camera format id fills the high byte of ExtSettings1 and the flag byte its low
 			// byte.
-			fu.ExtSettings1 = (ushort)((cameraFormatId << 8) | flagbyte);
+			pageField.ExtSettings1 = (ushort)((cameraFormatId << 8) | flagbyte);
 		}
 	}
 
