@@ -181,7 +181,7 @@ namespace IxdaVel.ProtocolFramework
 
     public static class ProtocolExtensions
     {
-        public static IProtocolReadAction Do(this IProtocolReadAction self, params Func<IProtocolReadAction, IProtocolAction>[] stuff)
+        public static IProtocolReadAction Do(this IProtocolReadAction self, params Func<IProtocolReadAction, IProtocolAction>[] followingActions)
         {
             // The composite's Output always reflects the first action's data, not that of the
             // added steps.
@@ -189,7 +189,7 @@ namespace IxdaVel.ProtocolFramework
             composite.Add(self);
             // The functions are called immediately, so they receive self when the composite is
             // built, not when it runs.
-            composite.AddRange(stuff.Select(doStuff => doStuff(self)).ToArray());
+            composite.AddRange(followingActions.Select(makeAction => makeAction(self)).ToArray());
             return composite;
         }
     }
