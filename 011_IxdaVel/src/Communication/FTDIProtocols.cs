@@ -62,7 +62,7 @@ namespace IxdaVel.Communication
                 .SetOutput(payload);
             
         }
-        public Protocol DDEVICELIST()
+        public Protocol SendDeviceListCommand()
         {
             return ProtocolBuilders.Run(
                 ProtocolBuilders.SetupCommand(new CommandArray(7).Set(0,(byte)FTDICommand.GetColList))                
