@@ -85,7 +85,7 @@ public class RFMagnetDispatcher : ICommDispatcher
 		else {
 			// short circuit
 			// force a communication regardless
-			Failable<HardwareIdentifier> failableHandle = DoTheMagnetMyDude(baseHandle, identifier, cancel);
+			Failable<HardwareIdentifier> failableHandle = ConnectToDevice(baseHandle, identifier, cancel);
 
 			// if it succeeded, check if it received the correct device
 			var accepted = failableHandle.Success
@@ -158,6 +158,6 @@ public class RFMagnetDispatcher : ICommDispatcher
 	/// <summary>
 	/// Virtual so the connect step can be replaced in a subclass.
 	/// </summary>
-	protected virtual Failable<HardwareIdentifier> DoTheMagnetMyDude(ICommHandle handle, HardwareIdentifier hardwareIdentifier, ICancelToken cancellation)
+	protected virtual Failable<HardwareIdentifier> ConnectToDevice(ICommHandle handle, HardwareIdentifier hardwareIdentifier, ICancelToken cancellation)
 		=> FTDIConnect.ConnectToDevice(handle, hardwareIdentifier, cancellation);
 }

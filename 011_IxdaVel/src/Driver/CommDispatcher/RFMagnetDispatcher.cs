@@ -40,14 +40,14 @@ public class RFMagnetDispatcher : ICommDispatcher
 
         
         
-        var dmmd = await DoTheMagnetMyDude(baseHandle, identifier, cancel);
+        var connectedDevice = await ConnectToDevice(baseHandle, identifier, cancel);
 
         // A wildcard identifier is replaced by the identity the device reported, so the handle
         // names the device actually connected.
-        if ( dmmd.Success  && IsExpectedDevice(dmmd.Value, identifier ) )
+        if ( connectedDevice.Success  && IsExpectedDevice(connectedDevice.Value, identifier ) )
         {
             if ( identifier.IsSpecificDevice() == false )
-                identifier = dmmd.Value;
+                identifier = connectedDevice.Value;
 
             return CreateRFHandle(baseHandle, identifier);
         }
@@ -57,9 +57,9 @@ public class RFMagnetDispatcher : ICommDispatcher
         baseHandle.Dispose();
         // A successful handshake that reached here means a different device answered, reported as
         // wrong device; otherwise the handshake's own error is returned.
-        if (!dmmd.IsFalse(out var exception))
+        if (!connectedDevice.IsFalse(out var exception))
         {
-            return new DeviceDriverException($"Wrong Device Connected. Expected {identifier}, received {dmmd.Value}");
+            return new DeviceDriverException($"Wrong Device Connected. Expected {identifier}, received {connectedDevice.Value}");
         }
 
         return exception;
@@ -87,7 +87,7 @@ public class RFMagnetDispatcher : ICommDispatcher
     /// Virtual so the handshake can be replaced; the default runs the FTDI connect sequence on the
     /// open handle.
     /// </summary>
-    protected virtual Task<Failable<HardwareIdentifier>> DoTheMagnetMyDude(ICommHandle handle, HardwareIdentifier hardwareIdentifier, ICancelRequest cancellation)
+    protected virtual Task<Failable<HardwareIdentifier>> ConnectToDevice(ICommHandle handle, HardwareIdentifier hardwareIdentifier, ICancelRequest cancellation)
     {
         return FTDIConnect
             .ConnectToDevice( handle,
