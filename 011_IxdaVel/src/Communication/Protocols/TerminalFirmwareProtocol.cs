@@ -284,12 +284,12 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
       // With 150 pages this gives two 64-sector reads starting at sectors 0 and 64, and then one
       // 22-sector read starting at 128. The outputs are joined in that order.
-      int fat32k = amount / 64;
+      int full32kBlocks = amount / 64;
       int rest = amount % 64;
 
       int start = 0;
 
-      for (int i = 0; i < fat32k; i++)
+      for (int i = 0; i < full32kBlocks; i++)
       {
         IProtocolAction action = ProtocolBuilders.ForwardOutput(
           readSingleBlock(CollarID, start, 64, type),
