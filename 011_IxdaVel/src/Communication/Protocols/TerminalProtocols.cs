@@ -17,11 +17,11 @@ public class TerminalProtocols : VersionedProtocolCollection
   /// The transmitter uses DID 0xD0 and the remote trainer device list with 6-byte entries. The
   /// terminal uses DID 0x10 and 5-byte entries.
   /// </summary>
-  private ProtocolCollection transmitter = new(0xD0, new TerminalFirmwareProtocol.Parameter(), new TerminalFirmwareProtocol.Devices.RT());
-  private ProtocolCollection transmitterBootloader = new(0xD0, new TerminalBootloaderProtocol.Parameter(), new TerminalBootloaderProtocol.Firmware());
+  private ProtocolCollection transmitter = new(DeviceDID.ReleaseTransmitter, new TerminalFirmwareProtocol.Parameter(), new TerminalFirmwareProtocol.Devices.RT());
+  private ProtocolCollection transmitterBootloader = new(DeviceDID.ReleaseTransmitter, new TerminalBootloaderProtocol.Parameter(), new TerminalBootloaderProtocol.Firmware());
 
-  private ProtocolCollection terminal = new(0x10, new TerminalFirmwareProtocol.Parameter(), new TerminalFirmwareProtocol.Devices());
-  private ProtocolCollection terminalBootloader = new(0x10, new TerminalBootloaderProtocol.Parameter(), new TerminalBootloaderProtocol.Firmware());
+  private ProtocolCollection terminal = new(DeviceDID.HandheldTerminal, new TerminalFirmwareProtocol.Parameter(), new TerminalFirmwareProtocol.Devices());
+  private ProtocolCollection terminalBootloader = new(DeviceDID.HandheldTerminal, new TerminalBootloaderProtocol.Parameter(), new TerminalBootloaderProtocol.Firmware());
   private ProtocolCollection terminalComm = new(new TerminalBootloaderProtocol.SerialPortFirmware());
 
   public override ProtocolCollection GetProtocolVersion(HardwareIdentifier hardware)
