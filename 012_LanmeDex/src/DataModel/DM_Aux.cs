@@ -78,8 +78,7 @@ internal class AuxDataBatcher
             // that 512-byte block.
             while (peek.TryPeek(1, out length) && peek.CanTake(2 + length))
             {
-                var data = peek.Take(2 + length);
-                yield return data;
+                yield return peek.Take(2 + length);
             }
         }
     }

@@ -45,8 +45,7 @@ public static class ParameterDumpExtensions
 {
     public static void CodeFileDump(this ParameterList self, FilePath path)
     {
-        var param = new ParameterListCodeDump();
-        var str = param.DumpParameters(self);
+        var str = new ParameterListCodeDump().DumpParameters(self);
         // The written file holds one C# expression that rebuilds the list through ToParameterList.
         string definition = "(new ParameterListCodeDump(){" + str + "}).ToParameterList();";
         path.WriteFile(definition);
