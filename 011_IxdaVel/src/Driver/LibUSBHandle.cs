@@ -102,8 +102,7 @@ public class LibUSBHandle : CommHandleBase
                 // One day in milliseconds, 86,400,000, still fits in an int.
                 if (ForceWaitForResponse)
                 {
-                    TimeSpan largeVal = TimeSpan.FromDays(1);
-                    tOut = (int)largeVal.TotalMilliseconds;
+                    tOut = (int)TimeSpan.FromDays(1).TotalMilliseconds;
                 }
 
                 var res = writeEndpoint.Write((byte[])msg, tOut, out wrote);

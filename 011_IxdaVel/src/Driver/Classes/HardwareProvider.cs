@@ -38,8 +38,7 @@ internal sealed class HardwareProvider
 
         foreach (var driver in drivers)
         {
-            var idenitfied = driver.Scan();
-            available.AddRange(idenitfied);
+            available.AddRange(driver.Scan());
         }
 
         return available;
