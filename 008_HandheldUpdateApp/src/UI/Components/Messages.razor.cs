@@ -28,7 +28,7 @@ public class Messages : TerminalAppView
     [Parameter]
     public mode Presentation { get; set; }
 
-    bool tempState = false;
+    bool dismissed = false;
 
     /// <summary>
     /// Built fresh on each call from the current appstate.Value, so a resolver captured during a
@@ -74,10 +74,10 @@ public class Messages : TerminalAppView
         }
         else if (Presentation == mode.UpdateCompleted)
         {
-            // tempState hides the alert locally with display:none and leaves it in the tree.
+            // dismissed hides the alert locally with display:none and leaves it in the tree.
             // Nothing shown here resets it, so once hidden it stays hidden while the component
             // instance lives.
-            var display = tempState ? "none" : "grid";
+            var display = dismissed ? "none" : "grid";
             Action dismiss = () =>
             {
                 // A parent-supplied Dismiss takes over. In that case the local hide flag is not
@@ -87,7 +87,7 @@ public class Messages : TerminalAppView
                     Dismiss();
                     return;
                 }
-                tempState = true;
+                dismissed = true;
                 // Needed because the flag changes outside a parameter update. Without this call
                 // the hidden style would not be applied until some other re-render happened.
                 NotifyChanged();
@@ -126,7 +126,7 @@ public class Messages : TerminalAppView
         }
         else if (Presentation == mode.BackupCompleted)
         {
-            var display = tempState ? "none" : "grid";
+            var display = dismissed ? "none" : "grid";
             Action dismiss = () =>
             {
                 if (Dismiss != null)
@@ -134,7 +134,7 @@ public class Messages : TerminalAppView
                     Dismiss();
                     return;
                 }
-                tempState = true;
+                dismissed = true;
                 NotifyChanged();
             };
             __builder.OpenElement(30, "div");
