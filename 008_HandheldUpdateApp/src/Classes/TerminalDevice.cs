@@ -108,33 +108,33 @@ namespace HandheldUpdateApp.Classes
 					return result;
 				}
 
-				var configTest = await softwareBuilder.BuildConfig(access);
+				var config = await softwareBuilder.BuildConfig(access);
 
-				if (configTest.Failed)
-					return configTest.Exception;
+				if (config.Failed)
+					return config.Exception;
 
 				// we need to do this since there is no seperation between HHT and RT from the first byte only if we see a 4 "REMOTE" we know its a RT
-				if(configTest.Value.PCB.DeviceType == DRANOVEXDeviceType.Handheld_Terminal)
-					configTest.Value.PCB.DeviceType = DRANOVEXDeviceType.Handheld_Terminal;
+				if(config.Value.PCB.DeviceType == DRANOVEXDeviceType.Handheld_Terminal)
+					config.Value.PCB.DeviceType = DRANOVEXDeviceType.Handheld_Terminal;
 
 				// Only major versions 6 and 7 are mapped; any other major version, or another
 				// device type, yields unknown.
-				var deviceType = configTest.Value.PCB.DeviceType switch
+				var deviceType = config.Value.PCB.DeviceType switch
 				{
-					DRANOVEXDeviceType.Handheld_Terminal when configTest.Value.PCB.Version.Major == 6 => TypePCB.HHTV6,
-					DRANOVEXDeviceType.Handheld_Terminal when configTest.Value.PCB.Version.Major == 7 => TypePCB.HHTV7,
-					DRANOVEXDeviceType.Release_Transmitter when configTest.Value.PCB.Version.Major == 6 => TypePCB.RTV6,
-					DRANOVEXDeviceType.Release_Transmitter when configTest.Value.PCB.Version.Major == 7 => TypePCB.RTV7,
+					DRANOVEXDeviceType.Handheld_Terminal when config.Value.PCB.Version.Major == 6 => TypePCB.HHTV6,
+					DRANOVEXDeviceType.Handheld_Terminal when config.Value.PCB.Version.Major == 7 => TypePCB.HHTV7,
+					DRANOVEXDeviceType.Release_Transmitter when config.Value.PCB.Version.Major == 6 => TypePCB.RTV6,
+					DRANOVEXDeviceType.Release_Transmitter when config.Value.PCB.Version.Major == 7 => TypePCB.RTV7,
 					_ => TypePCB.unknown
 				};
 
-				var device = new DRANOVEXDevice(hardware, configTest);
+				var device = new DRANOVEXDevice(hardware, config);
 
 				var terminal = new TerminalDevice(device)
 				{
 					PCBType = deviceType,
 					State = createState(device),
-					FirmwareVersion = configTest.Value.FirmwareVersion,
+					FirmwareVersion = config.Value.FirmwareVersion,
 					IsInBootloader = BootloaderIdentification.IsInBootloader(hardware.CommIdentifier)
 				};
 
@@ -169,12 +169,12 @@ namespace HandheldUpdateApp.Classes
 			/// </summary>
 			public static async Task<Failable> UpdateConfig(TerminalDevice dev)
 			{
-				var test = await softwareBuilder.BuildConfig(Trace.StartEvent(dev, nameof(UpdateConfig)));
+				var config = await softwareBuilder.BuildConfig(Trace.StartEvent(dev, nameof(UpdateConfig)));
 
-				if (test.Failed)
-					return test.Exception;
+				if (config.Failed)
+					return config.Exception;
 
-				dev.SoftwareIdentifier = test.Value;
+				dev.SoftwareIdentifier = config.Value;
 				dev.State.HasFirmwareBug = dev.HasFirmwareBug();
 
 				// A recorded result from an earlier update is replaced by an empty one once fresh

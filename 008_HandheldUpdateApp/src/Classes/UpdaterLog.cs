@@ -130,14 +130,14 @@ namespace HandheldUpdateApp.Classes
 
 			if (log.After is null)
 			{
-				var test = await identifier.BuildConfig(Trace.StartEvent(device, nameof(updateAfterState)));
+				var config = await identifier.BuildConfig(Trace.StartEvent(device, nameof(updateAfterState)));
 
-				if (test.Failed)
+				if (config.Failed)
 					return false;
 
 				log.After = new UpdateLog.deviceState()
 				{
-					Version = test.Value,
+					Version = config.Value,
 				};
 			}
 			if (log.After.StoredCollars is null && !device.IsInBootloader)

@@ -82,12 +82,12 @@ internal class BackupStateModule : TerminalUpdaterModule, AppHandles.BackupLog, 
     /// </summary>
     private async Task<Failable<Selection>> readOutStoredCollars(TerminalDevice device)
     {
-        var test = await HardwareDeviceAccess.Call<ByteArray>(device, api => api.GetDeviceList(device));
-        if (test.Failed)
+        var deviceList = await HardwareDeviceAccess.Call<ByteArray>(device, api => api.GetDeviceList(device));
+        if (deviceList.Failed)
         {
-            return test.Exception;
+            return deviceList.Exception;
         }
-        return CollarList.ExtractCollarIDs((ByteArray)test).Select(l => l.Item1).AsSelection();
+        return CollarList.ExtractCollarIDs((ByteArray)deviceList).Select(l => l.Item1).AsSelection();
 
     }
 
