@@ -148,16 +148,16 @@ namespace HandheldUpdateApp.Classes
 			/// Keyed by device ID and held per builder instance, so state survives rebuilding the
 			/// same device but not a new builder.
 			/// </summary>
-			private Dictionary<uint, TerminalUpdateState> serialState = new();
+			private Dictionary<uint, TerminalUpdateState> deviceStates = new();
 
 			private TerminalUpdateState createState(DRANOVEXDevice device)
 			{
 				// The firmware bug flag is computed only when the entry is first created;
 				// UpdateConfig refreshes it later.
-				if(!serialState.TryGetValue(device.DeviceID, out var state))
+				if(!deviceStates.TryGetValue(device.DeviceID, out var state))
 				{
 					state = new TerminalUpdateState() { HasFirmwareBug = device.HasFirmwareBug() };
-					serialState.AddOrUpdate(device.DeviceID, state);
+					deviceStates.AddOrUpdate(device.DeviceID, state);
 				}
 
 				return state;
