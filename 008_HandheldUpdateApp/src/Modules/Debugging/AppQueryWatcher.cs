@@ -63,8 +63,8 @@ public class AppQueryWatcher : TerminalUpdaterModule, IDebugModule
 
         // Indexing runs only when the analyzer is not started and extractor results are already
         // cached.
-        if (!StartCodeAnalyzer && CodeAnalytics.Models.Computed.LambdaExtractorResults.IsCached("AppQueries", out PropertyLambda[] key))
-            indexQueries(typeof(AppQueries), key);
+        if (!StartCodeAnalyzer && CodeAnalytics.Models.Computed.LambdaExtractorResults.IsCached("AppQueries", out PropertyLambda[] cachedLambdas))
+            indexQueries(typeof(AppQueries), cachedLambdas);
     }
         
     void indexQueries(Type type, PropertyLambda[] lamdbas)
