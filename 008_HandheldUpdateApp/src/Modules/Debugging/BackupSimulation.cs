@@ -66,7 +66,7 @@ internal class RecoverDebugSimulation : DebugSimulation
 
             await Task.Delay(100);
 
-            var laber = new List<string>(16)
+            var messages = new List<string>(16)
             {
                 "Collar 12345 : ACC",
                 "Collar 12345 : GPS",
@@ -92,7 +92,7 @@ internal class RecoverDebugSimulation : DebugSimulation
                 "this is an endless loop btw"
             };
 
-            log.Progress.SetTotal(laber.Count, nameof(RecoverBackup));
+            log.Progress.SetTotal(messages.Count, nameof(RecoverBackup));
 
             // The loop keeps going until the debugger sets one of the three flags; nothing else
             // ends it.
@@ -102,11 +102,11 @@ internal class RecoverDebugSimulation : DebugSimulation
             while (nobreak())
             {
                 log.Progress.Increment();
-                log.Notify(laber[index++ % laber.Count]);
+                log.Notify(messages[index++ % messages.Count]);
 
                 // After each full pass, e.g. 16 messages, progress is reset to 0 so the bar loops
                 // instead of going past its total.
-                if (index % laber.Count == 0)
+                if (index % messages.Count == 0)
                     log.Progress.Resume.Current = 0;
 
                 await Task.Delay(800);
@@ -181,7 +181,7 @@ internal class BackupDebugSimulation : DebugSimulation
 
             await Task.Delay(100);
 
-            var laber = new List<string>(16)
+            var messages = new List<string>(16)
             {
                 "Collar 12345 : ACC",
                 "Collar 12345 : GPS",
@@ -207,7 +207,7 @@ internal class BackupDebugSimulation : DebugSimulation
                 "this is an endless loop btw"
             };
 
-            log.Progress.SetTotal(laber.Count, nameof(PerformBackup));
+            log.Progress.SetTotal(messages.Count, nameof(PerformBackup));
 
             Predicate nobreak = () => !(control.Fatal || control.Done || control.Cancel);
 
@@ -215,9 +215,9 @@ internal class BackupDebugSimulation : DebugSimulation
             while (nobreak())
             {
                 log.Progress.Increment();
-                log.Notify(laber[index++ % laber.Count]);
+                log.Notify(messages[index++ % messages.Count]);
 
-                if (index % laber.Count == 0)
+                if (index % messages.Count == 0)
                     log.Progress.Resume.Current = 0;
 
                 await Task.Delay(800);
