@@ -37,7 +37,7 @@ namespace HandheldUpdateApp.UI.Components
         /// Set on the first reset click and never cleared in this class, so only one reset runs per
         /// instance.
         /// </summary>
-        bool debouncer = false;
+        bool resetStarted = false;
         /// <summary>
         /// Set by the options click; afterwards SkippedRecover shows the recover slides and Summary
         /// shows the firmware card instead of the summary text.
@@ -57,8 +57,8 @@ namespace HandheldUpdateApp.UI.Components
         /// </summary>
         private async void resetDevice()
         {
-            if (debouncer) { return; }
-            debouncer = true;
+            if (resetStarted) { return; }
+            resetStarted = true;
 
             // The activity is replaced before awaiting the config update, so the old activity is
             // gone even if the rest of the method never runs.
@@ -247,7 +247,7 @@ namespace HandheldUpdateApp.UI.Components
             builder.AddAttribute(127, cssScope);
             builder.AddContent(128, redoText);
             builder.OpenElement(129, "em");
-            // The "clicking here" link starts resetDevice, which is guarded by debouncer.
+            // The "clicking here" link starts resetDevice, which is guarded by resetStarted.
             builder.AddAttribute(130, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, resetDevice));
             builder.AddAttribute(131, "class", "redoUpdate");
             builder.AddAttribute(132, cssScope);
