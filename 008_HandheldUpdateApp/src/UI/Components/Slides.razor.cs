@@ -5,11 +5,11 @@ using static HandheldUpdateApp.Classes.TerminalQuery;
 namespace HandheldUpdateApp.UI.Components;
 public partial class Slides
 {
+    Boolean clickedEmergencyBackup;
     /// <summary>
     /// Set only through the RecoverSlides timer callback; once true, the skip-to-restore button
     /// stops rendering, so the shortcut is offered only while the slide timer runs.
     /// </summary>
-    Boolean clickedEmergencyBackup;
     Boolean timerDone;
 
     [Inject] Domain.AppHandles.CollarBackup Backup { get; set; }
