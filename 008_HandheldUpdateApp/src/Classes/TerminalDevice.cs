@@ -17,9 +17,9 @@ using HandheldUpdateApp.Domain;
 namespace HandheldUpdateApp.Classes
 {
 	/// <summary>
-	/// Represents a Terminal device within the Handheld Updater App, serving as a specialized extension of the VASDevice.
+	/// Represents a Terminal device within the Handheld Updater App, serving as a specialized extension of the DRANOVEXDevice.
 	/// It handles terminal-specific functionalities such as firmware version tracking, in-bootloader status, PCB type specification, and provides
-	/// utilities for constructing terminal devices from generic VASDevice instances. This class enhances generic device functionalities with
+	/// utilities for constructing terminal devices from generic DRANOVEXDevice instances. This class enhances generic device functionalities with
 	/// specific features required for updating and managing terminal hardware.
 	/// </summary>
 	public class TerminalDevice : DRANOVEXDevice

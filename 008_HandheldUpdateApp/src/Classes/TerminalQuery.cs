@@ -10,7 +10,7 @@ namespace HandheldUpdateApp.Classes
 	/// <summary>
 	/// Provides information on whether certain device supports a specific feature.
 	/// Use <see cref="OldCasing(TerminalDevice)" /> to see if the device uses old DID case (not 16).
-	/// Use <see cref="HasFirmwareBug(LanmeDex.VASDevice)"/> to see if the device's firmware is running a bugged version.
+	/// Use <see cref="HasFirmwareBug(LanmeDex.DRANOVEXDevice)"/> to see if the device's firmware is running a bugged version.
 	/// </summary>
 	public static class TerminalQuery
 	{
