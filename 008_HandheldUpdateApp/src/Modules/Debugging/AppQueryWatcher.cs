@@ -177,12 +177,10 @@ public class AppQueryWatcher : TerminalUpdaterModule, IDebugModule
             values.Add(value);
         }
 
-        var query = new Debugger.Binding.query()
+        return new Debugger.Binding.query()
         {
             Name = name,
             Values = values.ToArray()
         };
-
-        return query;
     }
 }
