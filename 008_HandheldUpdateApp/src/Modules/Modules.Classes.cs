@@ -8,26 +8,26 @@ using Fronend.Modules.Classes;
 /// <summary>
 /// Shared empty composite base so each module group below is its own type.
 /// </summary>
-internal class _placeholder : AppModule.Composite
+internal class ModuleGroup : AppModule.Composite
 {
 	
 }
 /// <summary>
 /// These group types add no behaviour; only their type identity separates the groups.
 /// </summary>
-internal class AppDomainModules : _placeholder
+internal class AppDomainModules : ModuleGroup
 {
 	
 }
-internal class FirmwareModules : _placeholder
+internal class FirmwareModules : ModuleGroup
 {
 }
-internal class BackupModules : _placeholder
+internal class BackupModules : ModuleGroup
 {
 }
-internal class FrontendModules : _placeholder
+internal class FrontendModules : ModuleGroup
 {
 }
-internal class ConfigurationModules : _placeholder
+internal class ConfigurationModules : ModuleGroup
 {
 }
