@@ -29,7 +29,7 @@ namespace HandheldUpdateApp.UI
         [Inject] BinFiles binfiles { get; set; }
         [Inject] Updater updater { get; set; }
 
-        string NAME(FilePath path) => path.FriendlyInfo();
+        string friendlyName(FilePath path) => path.FriendlyInfo();
 
         (VersionNumber num, string file) getSource() {
             // The website source takes precedence over a chosen file: with AutoDownload on, the
@@ -391,7 +391,7 @@ namespace HandheldUpdateApp.UI
                 __builder.OpenElement(175, "li");
                 __builder.AddAttribute(176, "class", "path");
                 // The path is shortened for display. The full path stays in the state.
-                __builder.AddContent(177, NAME(State.File.BinFile.Path));
+                __builder.AddContent(177, friendlyName(State.File.BinFile.Path));
                 __builder.CloseElement();
                 __builder.CloseElement();
                 __builder.AddMarkupContent(179, "\n\n                    ");
@@ -496,7 +496,7 @@ namespace HandheldUpdateApp.UI
                 __builder.AddAttribute(220, "class", "withFile");
                 __builder.OpenElement(222, "span");
                 __builder.AddAttribute(223, "class", "path");
-                __builder.AddContent(224, NAME(State.File.BinFile.Path));
+                __builder.AddContent(224, friendlyName(State.File.BinFile.Path));
                 __builder.CloseElement();
                 // An invalid file shows the state's error text. A valid one shows its summary.
                 if (Query.invalidFile) {
