@@ -81,7 +81,7 @@ public class ContextDisplayFlow : DisposableObject, IOwner
                     transmitter.Post(tm);
             });
 
-            var restoreAfter508 = display.Subscribe(context =>
+            var repairUndefinedDevice = display.Subscribe(context =>
             {
                 // Only contexts without a defined device are repaired, here by attaching the
                 // selected transmitter or else the first bound one.
@@ -109,7 +109,7 @@ public class ContextDisplayFlow : DisposableObject, IOwner
                 }
             });
 
-            return (trackToTransmitting, restoreAfter508).Collect();
+            return (trackToTransmitting, repairUndefinedDevice).Collect();
         }
 
         IDisposable determineFirstScreen(AppHandle handle)
@@ -176,7 +176,7 @@ public class ContextDisplayFlow : DisposableObject, IOwner
             bool noTms = handle.TransmitterBus.Binding.GetValue().Count == 0;
             (var didRestore, DeviceDisplayContext restoreContext) = (false, DeviceDisplayContext.Empty);
 
-            var track508 = sbusTrack.Subscribe(tm =>
+            var trackTransmitterLoss = sbusTrack.Subscribe(tm =>
             {
                 bool hasTms = tm.Any();
 
@@ -250,7 +250,7 @@ public class ContextDisplayFlow : DisposableObject, IOwner
 
             return Disposables.Collect
             (
-                track508,
+                trackTransmitterLoss,
                 trackFromEmpty,
                 display.Subscribe(context => currentContext = context)
             );
