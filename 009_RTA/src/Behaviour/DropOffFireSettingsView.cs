@@ -202,10 +202,10 @@ public class DropOffFireSettingsView : BaseView
         if(currentMode.Value== DropOffUserSettings.mode.Absolute)
         {
             var text = settings.OnAbsolute.Date.Text();
-            var temp = settings.OnAbsolute.Time.Text();
+            var timeText = settings.OnAbsolute.Time.Text();
 
             return int.TryParse(text, out var value) || (text != "" && text.EndsWith('.')) || 
-                   (temp != "" && temp.EndsWith(':'));
+                   (timeText != "" && timeText.EndsWith(':'));
         }
 
         var time = settings.OnRelative.Hours.Text();
@@ -328,10 +328,10 @@ public class DropOffFireSettingsView : BaseView
         DateTime? absolute = settings.OnAbsolute.Date.ParseAsDate();
         if (absolute is not null)
         {
-            var time2 = settings.OnAbsolute.Time.ParseAsTimeSpan();
+            var timeOfDay = settings.OnAbsolute.Time.ParseAsTimeSpan();
             // The time is added to the date's midnight, so an empty time box means 00:00:00 on
             // that date.
-            if (time2 is not null) absolute = absolute.Value.AddTicks(time2.Value.Ticks);
+            if (timeOfDay is not null) absolute = absolute.Value.AddTicks(timeOfDay.Value.Ticks);
         }
 
         return new DropOffUserSettings
