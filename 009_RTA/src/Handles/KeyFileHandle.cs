@@ -71,8 +71,7 @@ namespace RTA.Handles
 
             // Reloads the folder paths stored for this application name and scans them at startup.
             storedFolders = new(ApplicationName);
-            var st = storedFolders.FolderPaths.Select(f => (FilePath)f);
-            service.AddFolders(st);
+            service.AddFolders(storedFolders.FolderPaths.Select(f => (FilePath)f));
         }
 
         public void AddFolders(System.Collections.Generic.IEnumerable<FilePath> path)
