@@ -33,7 +33,7 @@ public partial class RTA_MainPanel : UserControl, IMain, IHasMiniumSize
         InitializeComponent();
         // The default size and split must be set before the saved settings are applied, so that
         // saved values override them.
-        doSomeLayout();
+        applyDefaultLayout();
         StatusBar = new IMain.RTA_StatusBar(strip_labelInfo.AsInterface(statusStrip), strip_label_process.AsInterface(statusStrip), strip_progressBar.AsInterface(statusStrip));
         MenuStrip = new IMain.RTA_MenuStrip(strip_btnDropOffs.AsInterface(menuStrip), strip_btnKEyfiles.AsInterface(menuStrip), strip_btnAbout.AsInterface(menuStrip), strip_btnManual.AsInterface(menuStrip));
         // Focusing the menu strip on hover lets its first click act on a button instead of only
@@ -65,7 +65,7 @@ public partial class RTA_MainPanel : UserControl, IMain, IHasMiniumSize
         if (!settings.IsEmpty())
         {
             // Any failure while restoring the saved size or split position is swallowed, so the
-            // window keeps the default layout from doSomeLayout.
+            // window keeps the default layout from applyDefaultLayout.
             try
             {
                 // The saved size and split are applied only when they were stored at the current
@@ -92,7 +92,7 @@ public partial class RTA_MainPanel : UserControl, IMain, IHasMiniumSize
     private AppUserSettingsFile settings = new AppUserSettingsFile();
 
 
-    private void doSomeLayout()
+    private void applyDefaultLayout()
     {
         strip_btnAbout.ForeColor = AppColors.SynenexBlueDark;
         (strip_btnDropOffs, strip_btnKEyfiles).ForEach(c => c.ForeColor = AppColors.SynenexBlueDark);

@@ -27,10 +27,10 @@ namespace RTA.Panels
                Set: btn_writeTime.AsInterface()
             );
 
-            doSomeLayout();
+            applyTitleLayout();
         }
 
-        private void doSomeLayout()
+        private void applyTitleLayout()
         {
             (lab_title1, lab_tilte2, lab_Title)
                 .ForEach(l => AppLayout.LayoutTitleApply(l));
