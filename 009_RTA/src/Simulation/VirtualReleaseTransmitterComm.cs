@@ -14,7 +14,7 @@ namespace RTA.Simulation
     /// </summary>
     public class VirtualReleaseTransmitterComm : ITerminalCommSlim
     {
-        const int someDelay = 150;
+        const int commDelay = 150;
         private readonly Action notifyChanged;
         public VirtualReleaseTransmitterComm(Action notifyChanged)
         {
@@ -28,7 +28,7 @@ namespace RTA.Simulation
 
             // The change is applied before the delay; notifyChanged runs only after it.
             rt.AddDevice(collar);
-            await Task.Delay(someDelay);
+            await Task.Delay(commDelay);
             notifyChanged();
             return true;
         }
@@ -38,7 +38,7 @@ namespace RTA.Simulation
                 return new Exception("Debug Device Error");
 
             // Listing waits 150 / 5 = 30 ms, shorter than add or remove.
-            await Task.Delay(someDelay / 5);
+            await Task.Delay(commDelay / 5);
             notifyChanged();
             var list = new CollarList();
             list.AddRange(rt.StoredDevices);
@@ -50,7 +50,7 @@ namespace RTA.Simulation
                 return new Exception("Debug Device Error");
 
             rt.RemoveDevice(collar);
-            await Task.Delay(someDelay);
+            await Task.Delay(commDelay);
             notifyChanged();
             return true;
         }
