@@ -20,10 +20,10 @@ public class WindowsFormUSBChangeEvent : Changeable, ICanChange
     /// <summary>
     /// Bursts of device messages within 250 ms raise a single change notification.
     /// </summary>
-    Debouncer arrived = new(){Throttle = Throttle};
+    Debouncer deviceChanges = new(){Throttle = Throttle};
     public void CheckMessage(Message m)
     {
-        if (m.Msg == WM_DEVICECHANGE && arrived.CanContinue())
+        if (m.Msg == WM_DEVICECHANGE && deviceChanges.CanContinue())
             NotifyChanged();
     }
 }
