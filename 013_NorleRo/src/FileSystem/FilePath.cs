@@ -88,10 +88,10 @@ namespace NorleRo.FileSystem
         }       
 
         /// <summary>
-        /// Sorts ascending by write time, so this returns the oldest file, not the newest. Missing
+        /// Sorts ascending by write time, so this returns the oldest file. Missing
         /// files have the default date and sort first. An empty input gives null.
         /// </summary>
-        public static FilePath Newest(this IEnumerable<FilePath> self)
+        public static FilePath Oldest(this IEnumerable<FilePath> self)
         {
             var filesWithTimes = self.Select(f => (f.FileDate(), f));
             return filesWithTimes.SortedList((a, b) => a.Item1.CompareTo(b.Item1)).Select(f => f.Item2).FirstOrDefault()!;
