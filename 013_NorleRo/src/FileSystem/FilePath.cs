@@ -265,8 +265,8 @@ namespace NorleRo.FileSystem
         {
             if (self.IsDirectory())
                 return self;
-            string withoutFile = System.IO.Path.GetFileName(self);
-            return self.Path.Replace(withoutFile, "");
+            string fileName = System.IO.Path.GetFileName(self);
+            return self.Path.Replace(fileName, "");
         }
 
         public static string FriendlyString(this FilePath self)
