@@ -14,8 +14,8 @@ namespace NorleRo.FileSystem
             content = default!;
             if (!File.Exists(filePath))
                 return false;
-            string json = File.ReadAllText(filePath);
-            return TryRead(json, out content);
+            string ymlText = File.ReadAllText(filePath);
+            return TryRead(ymlText, out content);
         }
 
         /// <summary>
