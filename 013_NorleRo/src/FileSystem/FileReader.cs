@@ -22,9 +22,9 @@ namespace NorleRo.FileSystem
         }
 
         private FileStream filestream;
-        public FileReader(FileStream path)
+        public FileReader(FileStream stream)
         {
-            this.filestream = path;
+            this.filestream = stream;
         }
 
 
