@@ -6,8 +6,8 @@ using System.Linq;
 
 public static class IntegerAlgorithmExtensions 
 {
-    public static IEnumerable<int> AsRange(this (int start, int end) self)
-        =>Enumerable.Range(self.start, self.end);
+    public static IEnumerable<int> AsRange(this (int start, int count) self)
+        =>Enumerable.Range(self.start, self.count);
     public static IEnumerable<int>AsRange(this int self,int start=0) => Enumerable.Range(start, self);
     public static IEnumerable<TCast> AsRange<TCast>(this int self, Func<int,TCast> cast, int start=0) => AsRange(self, start).Select(cast);
 
