@@ -18,10 +18,10 @@ public class ChainSubject<TValue> : MySubject<TValue>, IChainObserver
     /// </summary>
     public ChainSubject(IObservable<TValue> source) 
     {
-        if(source is IEventSignalSource me)
-            Source = me;
-        else if(source is IChainObserver more)
-            Source = more.Source;
+        if(source is IEventSignalSource eventSource)
+            Source = eventSource;
+        else if(source is IChainObserver chain)
+            Source = chain.Source;
     }
 
     public override IDisposable Subscribe(IObserver<TValue> observer)
