@@ -22,11 +22,11 @@ public static class LoggingExtensions
 		// values of any other type are dropped from the stream.
 		Predicate<TValue> filter = value => value is TOther || value.GetType().HasBaseType<TOther>();
 		// The current value is the default when the source is empty or holds another type.
-		var value = new TransitiveChannel<TOther>(() => self.HasValue && self.Value is TOther other ? other : default, owner => self.Sign(owner)
+		var channel = new TransitiveChannel<TOther>(() => self.HasValue && self.Value is TOther other ? other : default, owner => self.Sign(owner)
 			.Where(f => filter(f))
 			.Select(f => (TOther)(object)f));
-		maybeValue = value;
-		return value;
+		maybeValue = channel;
+		return channel;
 	}
 
 	public static IObservable<IReadOnlyList<TValue>> Sign<TValue>(this IListChannel<TValue> self, IOwner sender, string purpose) =>
