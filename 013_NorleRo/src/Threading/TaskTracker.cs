@@ -16,8 +16,8 @@ public class TaskTracker : ILog, ICanChange<TaskTracker>
         // Nothing runs until the returned delegate is called; each call adds a new entry.
         return async () =>
         {
-            var norm = task();
-            var tracked = new TrackedTask(norm, owner);
+            var started = task();
+            var tracked = new TrackedTask(started, owner);
             // Newest first, capped at BufferSize. With 15, the 16th insert drops index 15.
             this.Tasks.Insert(0, tracked);
             if (this.Tasks.Count > this.BufferSize)
@@ -26,7 +26,7 @@ public class TaskTracker : ILog, ICanChange<TaskTracker>
             this.changed.Notify();
 
             // If the task throws, SetResult is skipped and the entry keeps its Unstarted error.
-            var res = await norm;
+            var res = await started;
             tracked.SetResult(res);
 
             return res;
