@@ -58,7 +58,7 @@ namespace NorleRo.FileSystem
             {
                 // Groups by the parent folder's path, so different folders with the same name
                 // stay apart.
-                nodes = nodes.SplitOnPredicate(node => node.Folder.ParentFolder.HasValue, out var newFolderButOne)
+                nodes = nodes.SplitOnPredicate(node => node.Folder.ParentFolder.HasValue, out var rootNodes)
                     .GroupBy(node => node.Folder.ParentFolder.Value.Location.Path)
                     .Select(group => new Node<T>() {
                         Folder = group.First().Folder.ParentFolder!.Value, 
