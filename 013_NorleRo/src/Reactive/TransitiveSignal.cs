@@ -43,7 +43,7 @@ public class TransitiveSignal : Signal, ITransitiveSignal
     public override IDisposable SubscribeObserver(ISignalObserver onSignal)
     {
         counter.Increment();
-        return Disposables.Collect(base.SubscribeObserver(onSignal), counter._Decrement());
+        return Disposables.Collect(base.SubscribeObserver(onSignal), counter.DecrementOnDispose());
     }
 }
 

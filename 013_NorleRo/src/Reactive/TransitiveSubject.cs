@@ -30,6 +30,6 @@ public class TransitiveSubject<TType> : SubjectDecorator<TType>
     {
         counter.Increment();
         // Disposing the result removes the observer and then lowers the participant count.
-        return Disposables.Collect(base.Subscribe(observer), counter._Decrement());
+        return Disposables.Collect(base.Subscribe(observer), counter.DecrementOnDispose());
     }
 }

@@ -44,7 +44,7 @@ public class ParticipantCounterSlim
     /// <summary>
     /// Does not decrement now; disposing the result calls Decrement.
     /// </summary>
-    public IDisposable _Decrement()
+    public IDisposable DecrementOnDispose()
     {
         return Disposables.Do(this.Decrement);
     }
