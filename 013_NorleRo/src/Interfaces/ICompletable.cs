@@ -103,11 +103,11 @@ public class Completable : ICompletable, IMayFail
     /// </summary>
     private class signal : Signal
     {
-        bool onlyOnce = false;
+        bool notified = false;
         public override void Notify()
         {
-            if (onlyOnce) return;            
-            onlyOnce = true;
+            if (notified) return;            
+            notified = true;
             base.Notify();
         }
     }
