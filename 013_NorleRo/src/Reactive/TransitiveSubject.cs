@@ -12,11 +12,11 @@ namespace NorleRo.Reactive;
 public class TransitiveSubject<TType> : SubjectDecorator<TType>
 {
     private ParticipantCounterSlim counter;
-    private Subject<TType> myOwn = new Subject<TType>();
+    private Subject<TType> ownSubject = new Subject<TType>();
     /// <summary>
     /// Every base call goes to this private subject, not to the one the base constructor created.
     /// </summary>
-    public override ISubject<TType> subject => myOwn;
+    public override ISubject<TType> subject => ownSubject;
 
     public TransitiveSubject(Subscription<TType> sourceSubscription)
     {
