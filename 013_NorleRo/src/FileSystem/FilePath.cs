@@ -120,8 +120,7 @@ namespace NorleRo.FileSystem
 
         public static DateTime FileDate(this FilePath self)
         {
-            var check = self.ValidateFile();
-            if (!(bool)check)
+            if (!(bool)self.ValidateFile())
                 return default;
             return File.GetLastWriteTime(self.Path);
         }

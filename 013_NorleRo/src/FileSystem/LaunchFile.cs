@@ -73,8 +73,7 @@ namespace NorleRo.FileSystem
             
             var table = readSettings(text);
 
-            var typeCache = typeof(TLaunchFile);
-            var proeprties = typeCache.GetProperties();
+            var proeprties = typeof(TLaunchFile).GetProperties();
             // Names match property names exactly and case-sensitively.
             foreach (var (name, value) in table)
             {

@@ -13,7 +13,6 @@ namespace NorleRo.Interfaces
     {
         public static IEnumerable<(string ExpressionType, Expression expr)> GetClassExpressions( this IHasExpressions self )
         {
-            var type = self.GetType();
             var info = self.GetType().GetFields( BindingFlagsSlim.Private);
             // Example: a field named "speedExpr" is reported as "speed".
             Func<string, string> getName = name => name.EndsWith("Expr") ? name.Substring(0, name.Length - "Expr".Length) : name;
