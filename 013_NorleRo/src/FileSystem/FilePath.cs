@@ -340,7 +340,7 @@ namespace NorleRo.FileSystem
         {
             if (self.Path == "") return false;               
 
-            if (Directory.Exists((FilePath)self))
+            if (Directory.Exists(self))
                 return true;
 
             return false;
