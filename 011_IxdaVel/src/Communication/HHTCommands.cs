@@ -7,7 +7,7 @@ namespace IxdaVel.Communication {
         /// <summary>
         /// Same device byte as the collar commands, so both frame kinds end in 16.
         /// </summary>
-        protected override byte DID => 16;
+        protected override byte DID => DeviceDID.HandheldTerminal;
 
         int CMDSIZE = 11;
         public (ByteArray Command, ByteArray Response) GetDeviceList() => handheldify(getCollarList());

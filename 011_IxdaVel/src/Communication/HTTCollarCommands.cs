@@ -8,7 +8,7 @@ namespace IxdaVel.Communication {
         /// <summary>
         /// Device byte appended by handheldify after the command body.
         /// </summary>
-        protected override byte DID => 16;
+        protected override byte DID => DeviceDID.HandheldTerminal;
 
         int CMDSIZE = 11;
         public HTTCollarCommands(int CollarID) {

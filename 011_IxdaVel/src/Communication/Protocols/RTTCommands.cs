@@ -28,7 +28,7 @@ namespace IxdaVel.Communication.Protocols
         /// <summary>
         /// The device address is 0x50 with the top bit set, so 0xD0.
         /// </summary>
-        protected override byte DID => 0x50 + 0x80;
+        protected override byte DID => DeviceDID.ReleaseTransmitter;
 
         /// <summary>
         /// Returns both the bytes to write and the reply expected for them.

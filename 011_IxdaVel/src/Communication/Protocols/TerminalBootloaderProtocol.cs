@@ -54,7 +54,7 @@ public class TerminalBootloaderProtocol : TerminalProtocol
     public class SerialPortFirmware : IHasFirmwareProtocols
     {
         private static TerminalCommands.Bootloader bootloaderCommands =
-                    new TerminalCommands.Bootloader() { DID = 16 };
+                    new TerminalCommands.Bootloader() { DID = DeviceDID.HandheldTerminal };
 
         public Protocol EreaseFirmware(IDeviceIdentifier device)
         {

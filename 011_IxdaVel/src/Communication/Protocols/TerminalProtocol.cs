@@ -23,7 +23,7 @@ public class TerminalProtocol : ProtocolCollection
 
     return true;
   };
-  protected override byte DID { get; set; } = 0x10;
+  protected override byte DID { get; set; } = DeviceDID.HandheldTerminal;
   protected virtual uint ACKNLOWLEDGE_TIMEOUT => 2000;
 
   public TerminalProtocol() : base() { }
