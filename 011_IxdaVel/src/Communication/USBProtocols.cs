@@ -96,7 +96,7 @@ namespace IxdaVel.Communication
             {
                 var cmd = (CommandArray)(ByteField)new USBCommandsB.Config.ReadSchedule()
                 {
-                    command = 181,
+                    command = (byte)USBCommand.ReadConfig,
                     configType = USBCommandsB.GetConfigType(type, isUser)
                 };
                 // The header ACK is matched against the sent command with 3 as its argument, and

@@ -14,9 +14,9 @@ public sealed class USBActivityMonitor
 {
 	record Monitor(int Size, ByteArray Command, ByteArray Cancel)
 	{
-		public static Monitor Activity { get; } = new(6, ByteArray.Create(0xBC, 6, 3, 0, 0, 0, 0), ByteArray.Create(0x04));
+		public static Monitor Activity { get; } = new(6, ByteArray.Create((byte)USBCommand.DeviceCmd, 6, 3, 0, 0, 0, 0), ByteArray.Create(0x04));
 
-		public static Monitor Magnetometer { get; } = new(6, ByteArray.Create(0xBC, 20, 3, 0, 0, 0, 0), ByteArray.Create(0x04));
+		public static Monitor Magnetometer { get; } = new(6, ByteArray.Create((byte)USBCommand.DeviceCmd, 20, 3, 0, 0, 0, 0), ByteArray.Create(0x04));
 	}
 	static DriverDebugEndpoint endpoint => DriverLibraryRuntime.Runtime.DeviceEndpoint.Tools;
 

@@ -19,7 +19,7 @@ public sealed class USBCollarBootloaderJump : DriverLibraryRuntime
 	/// <summary>
 	/// The first byte of both jump commands equals this value.
 	/// </summary>
-	const byte BootloaderDID = 0xBC;
+	const byte BootloaderDID = (byte)USBCommand.DeviceCmd;
 
 	public async Task<Failable<HardwareIdentifier>> JumpToBootloader(HardwareIdentifier hardware)
 	{

@@ -17,7 +17,7 @@ public sealed class VertexDataDeletion
 	}
 
 	const byte ERASE = 1;
-	const byte DEVICECOMMAND_WITH_DID = 0xBC;
+	const byte DEVICECOMMAND_WITH_DID = (byte)USBCommand.DeviceCmd;
 	/// <summary>
 	/// Ten seconds is allowed for the echo because erasing can take longer than an ordinary
 	/// command.
