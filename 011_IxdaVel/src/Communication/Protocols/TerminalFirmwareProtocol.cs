@@ -32,7 +32,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
     {
       CommandArray cmd_str = new TerminalCommandsB.Parameter()
       {
-        host_command = 0,
+        host_command = (byte)TerminalCommandsB.HostCommands.ReadConfig,
         length = (short)RequestedParameters.Length
       };
 
@@ -64,7 +64,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
     {
       CommandArray cmd_str = new TerminalCommandsB.Parameter()
       {
-        host_command = 1,
+        host_command = (byte)TerminalCommandsB.HostCommands.WriteConfig,
         length = (short)WriteParameter.Length
       };
 
@@ -87,7 +87,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
       CommandArray Command = new TerminalCommandsB.DeviceManagement
       {
         collar_id = (int)deviceID,
-        host_command = 0x82,
+        host_command = (byte)TerminalCommandsB.HostCommands.AddCollar,
         collar_type = (byte)(CollarIdentifierField == 0 ? 0 : 1),
       };
 
@@ -102,7 +102,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
       CommandArray Command = new TerminalCommandsB.DeviceManagement
       {
         collar_id = (int)deviceID,
-        host_command = 0x83
+        host_command = (byte)TerminalCommandsB.HostCommands.RemoveCollar
       };
 
       return
