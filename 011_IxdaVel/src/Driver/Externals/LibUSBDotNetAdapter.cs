@@ -13,8 +13,8 @@ namespace IxdaVel.Driver.Externals;
     {
         public static CommErrorCode interpret(this ErrorCode code) => code switch
         {
-            (ErrorCode)(-16371) => CommErrorCode.Timeout,
-            (ErrorCode)(-16367) => CommErrorCode.DeviceOffline,
+            ErrorCode.IoTimedOut => CommErrorCode.Timeout,
+            ErrorCode.IoNoDevice => CommErrorCode.DeviceOffline,
             _ => throw new CommInterfaceException(CommErrorCode.UnknownError, $"Unhandled Exception {code}")
         };
     }
