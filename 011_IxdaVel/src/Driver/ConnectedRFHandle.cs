@@ -68,7 +68,7 @@ public class ConnectedRFHandle : ActivityHandle, IProxyHandle
     {
         // Code 19 marks a lost connection, so the link is flagged disconnected without refreshing
         // activity.
-        if (error is ResponseCodeException { Code: 19 })
+        if (error is ResponseCodeException { Code: (byte)ResponseCodes.ERROR_LOST_REQUEST })
         {
             // ERROR_LOST_REQUEST -> The connection has been lost, DONT FLAG ACTIVE
             flagDisconnected();
