@@ -38,7 +38,7 @@ namespace IxdaVel.Communication.Protocols
         public ByteArray WriteFirmware(short crc)
         {
             return new CommandArray(CMDSIZE)
-                .Command(_commands.EreaseFW)
+                .Command(_commands.WriteFW)
                 .Set(1,2,crc)
                 .Set(5, 1, 2);
         }
@@ -49,7 +49,7 @@ namespace IxdaVel.Communication.Protocols
         internal ByteArray FWPageHeader(int pageNo, int totalCount)
         {
             return new CommandArray(CMDSIZE)
-                .Command(_commands.EreaseFW)
+                .Command(_commands.WriteFW)
                 .Set(1, 2, totalCount)
                 .Set(5, 2, pageNo);
         }
