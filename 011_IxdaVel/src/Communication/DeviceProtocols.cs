@@ -285,9 +285,9 @@ namespace IxdaVel.Communication
 
             foreach (var item in GetProtocols())
             {
-                if (item is ProtocolCollection commandArray && item != this)
+                if (item is ProtocolCollection collection && item != this)
                 {                    
-                    commandArray.SetDID(DID);
+                    collection.SetDID(DID);
                 }
             }
 

@@ -10,8 +10,8 @@ namespace IxdaVel.Communication {
         /// <summary>
         /// One shared static builder serves every collection, so it must not keep per-call state.
         /// </summary>
-        static DeviceCommandProtocol alwaysTheSame = new DeviceCommandProtocol();
-        protected Protocol deviceCommand(byte subsystem, ByteArray deviceCommand) => alwaysTheSame.DeviceCommand(subsystem, deviceCommand);
+        static DeviceCommandProtocol deviceCommandProtocol = new DeviceCommandProtocol();
+        protected Protocol deviceCommand(byte subsystem, ByteArray deviceCommand) => deviceCommandProtocol.DeviceCommand(subsystem, deviceCommand);
 
         /// <summary>
         /// Acknowledge timeout in milliseconds; derived classes may override it.

@@ -48,8 +48,8 @@ public class ActivityHandle : CommHandleDecorator, IActivityHandle
     protected virtual async Task<TResult> invoke<TResult>(Getter<Task<TResult>> function, Action<Exception> errorhandler)
     {
         TResult res = await function();
-        if (res is Failable res2 && res2.Failed)
-            errorhandler(res2.Exception);
+        if (res is Failable failable && failable.Failed)
+            errorhandler(failable.Exception);
         else
             FlagActive();
         return res;

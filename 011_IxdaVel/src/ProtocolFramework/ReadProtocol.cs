@@ -21,9 +21,9 @@ public class ReadProtocol : Protocol, IProtocolReadAction
     /// </summary>
     public static ReadProtocol ReturnError(Exception ex)
     {
-        var b = new ReadProtocol(() => new());
-        b.Add(new ProtocolNullAction(ex));
-        return b;
+        var protocol = new ReadProtocol(() => new());
+        protocol.Add(new ProtocolNullAction(ex));
+        return protocol;
     }
 
     public async Task<Failable<ByteArray>> ExecuteRead(ICommHandle handle)
