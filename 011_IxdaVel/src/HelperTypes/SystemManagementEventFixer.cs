@@ -76,9 +76,7 @@ public class SystemManagementEventFixer<T>
                 await Task.Delay(100);
             try
             {
-                var res = wrapper().ToList();
-
-                Current = res;
+                Current = wrapper().ToList();
             }
             finally
             {

@@ -51,8 +51,7 @@ public class ProtocolException: DriverException, IAggregateException, IOptional
 
     private static List<IProtocolAction> FindPath(Protocol protocol, IProtocolAction action)
     {
-        var PathFinder = new CompositePathFinder<IProtocolAction>();
-        return PathFinder.FindPath(protocol, a => a.Equals(action), true);
+        return new CompositePathFinder<IProtocolAction>().FindPath(protocol, a => a.Equals(action), true);
     }
 
     /// <summary>

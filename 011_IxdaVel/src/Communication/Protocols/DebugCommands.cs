@@ -167,9 +167,7 @@ public class DebugCommands
             ReadLogResponse().ForwardOutput(out var field).Named("Receive Payload")
         };
 
-        Protocol protocol = actions.Run();
-
-        return protocol.SetOutput(field).Named("Read Logs Protocol");
+        return actions.Run().SetOutput(field).Named("Read Logs Protocol");
 
     }
 

@@ -28,8 +28,7 @@ public class RFMagnetDispatcher : ICommDispatcher
 
         if ( result.Failed ) return result.Exception;
 
-        ICommHandle baseHandle = result.Value;
-        return await ConfigMagnetHandle(baseHandle, deviceIdentifier, cancellation);
+        return await ConfigMagnetHandle(result.Value, deviceIdentifier, cancellation);
     }
 
     private async Task<Failable<ICommHandle>> ConfigMagnetHandle( ICommHandle baseHandle, HardwareIdentifier identifier, ICancelRequest cancel )
