@@ -11,7 +11,7 @@ namespace IxdaVel.Communication {
         public abstract ProtocolCollectionBase GetProtocols(HardwareIdentifier deviceID);
 
         /// <summary>
-        /// Reports Unknown because the concrete transport is decided by the collection GetProtocols
+        /// Reports UNDEFINED because the concrete transport is decided by the collection GetProtocols
         /// returns.
         /// </summary>
         public override CommType CommType => CommType.UNDEFINED;
