@@ -19,7 +19,7 @@ public static class FieldPropExtensions
             Reference = info,
             Type = info.FieldType,
             GetValue = obj => info.GetValue(obj),
-            SetValue = (val, instance) => info.SetValue(val, instance)
+            SetValue = (instance, value) => info.SetValue(instance, value)
         });
         // Only property entries set IsPublic, taken from the getter (or the setter when there is
         // no getter); field entries keep its
@@ -31,7 +31,7 @@ public static class FieldPropExtensions
             Reference = info,
             Type = info.PropertyType,
             GetValue = obj => info.GetValue(obj),
-            SetValue = (val, instance) => info.SetValue(val, instance)
+            SetValue = (instance, value) => info.SetValue(instance, value)
         });
 
         // Properties come first, then fields. Select is lazy, so new FieldProp objects are built
