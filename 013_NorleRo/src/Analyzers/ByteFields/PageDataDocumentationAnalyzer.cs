@@ -53,19 +53,19 @@ namespace NorleRo.Analyzers.ByteFields
         /// </summary>
         public PageDataExtractor CompileExtractor(ByteFieldAnalyzer.output type, int byteLength, out List<Validation> errors)
         {
-            var compiledSetters = type.Members
-                .Select(getSetter)
-                .SplitOnPredicate(p => p.Success, out var failedSetters)
+            var compiledGetters = type.Members
+                .Select(createGetter)
+                .SplitOnPredicate(p => p.Success, out var failedGetters)
                 .SelectValues()
                 .ToList();
 
-            errors = failedSetters.Select(v => new Validation(v.Message)).ToList();
+            errors = failedGetters.Select(v => new Validation(v.Message)).ToList();
 
             DataInfo getmembers(ByteArray arr)
             {
                 return new DataInfo(arr)
                 {
-                    Members = compiledSetters.Select(s => s(arr)).ToList()
+                    Members = compiledGetters.Select(s => s(arr)).ToList()
                 };
             }
 
@@ -95,7 +95,7 @@ namespace NorleRo.Analyzers.ByteFields
         /// Returns either a getter for the position's field type or a failure message for
         /// unsupported types. The string is converted into a failed Validation.
         /// </summary>
-        private Validation<getter> getSetter(ByteFieldPosition Position)
+        private Validation<getter> createGetter(ByteFieldPosition Position)
         {
             var endian = Position.Endian;
 
