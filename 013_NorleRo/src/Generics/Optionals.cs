@@ -149,9 +149,9 @@ public static class IOptionalExtensions
     /// <summary>
     /// True when empty; the out value is filled either way.
     /// </summary>
-    public static bool HasNoValue<TValue>(this IOptional<TValue> self, out TValue false_ItDoes)
+    public static bool HasNoValue<TValue>(this IOptional<TValue> self, out TValue value)
     {
-        return !self.HasValue(out false_ItDoes);
+        return !self.HasValue(out value);
     }
 }
 

@@ -85,11 +85,11 @@ public sealed class PublicPropTreeParser
         inputTree.SplitOnPredicate(node => node.Value.HasValue, out withObject, out withoutObject);
 
         // preprare entry converter
-        var _ok = INullableEntry<TSearchType> (IEntry e) => new NullableEntry<TSearchType>(e.ID, e.Name);
+        var withoutValue = INullableEntry<TSearchType> (IEntry e) => new NullableEntry<TSearchType>(e.ID, e.Name);
 
         // convert entries from other tree
         List<NodeStruct<INullableEntry<TSearchType>>> entries = withoutObject
-            .Select(node => node.TransformContent(c => _ok.Invoke(c)))
+            .Select(node => node.TransformContent(c => withoutValue.Invoke(c)))
             .ToList();
 
         // get sub entries
@@ -106,7 +106,7 @@ public sealed class PublicPropTreeParser
             {
                 // The expanded node keeps its original parent and index, but its content is
                 // rebuilt without a value.
-                entries.Add(_ok.Invoke(node.Value).AsNode(node.Parent, node.Index));
+                entries.Add(withoutValue.Invoke(node.Value).AsNode(node.Parent, node.Index));
                 entries.AddRange(subEntries);
             }
 

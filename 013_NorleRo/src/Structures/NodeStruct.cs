@@ -78,8 +78,8 @@ public class NullableNode<TValue> : NodeStruct, INullableEntry<TValue>
     public bool HasValue => Value != null;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly TValue? nv = default(TValue);
-    public TValue? Value => nv;
+    private readonly TValue? value = default(TValue);
+    public TValue? Value => value;
 
     /// <summary>
     /// Without a value, Value stays default.
@@ -90,11 +90,11 @@ public class NullableNode<TValue> : NodeStruct, INullableEntry<TValue>
     { }
     public NullableNode(NodeStruct other, TValue value):base(other)
     {
-        this.nv = value;
+        this.value = value;
     }
     public NullableNode(IEntry other, int parentID, TValue value) : base(other, parentID)
     {
-        this.nv = value;
+        this.value = value;
     }
 }
 

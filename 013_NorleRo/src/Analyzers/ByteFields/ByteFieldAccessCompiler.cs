@@ -142,7 +142,7 @@ namespace NorleRo.Analyzers.ByteFields
                     }
                     else if (field == typeof(string))
                     {
-                        var IssuerCode_bytes = Expression.Call(
+                        var stringBytes = Expression.Call(
                             Array,
                             typeof(ByteArray).GetMethod(nameof(ByteArray.Slice)),
                             Expression.Constant(member.Start),
@@ -150,7 +150,7 @@ namespace NorleRo.Analyzers.ByteFields
 
                         instance_extractor = Expression.Call(
                             typeof(ByteArrayExtensions).GetMethod(nameof(ByteArrayExtensions.ToAnsiString)),
-                            IssuerCode_bytes,
+                            stringBytes,
                             Expression.Constant(true));
                     }
                     else

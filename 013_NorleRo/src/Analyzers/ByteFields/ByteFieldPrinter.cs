@@ -15,12 +15,12 @@ namespace NorleRo.Analyzers.ByteFields
         /// </summary>
         public static string PrintFieldTable<TByteField>(bool printClassReferences = false) where TByteField : ByteField
         {
-            var l = PositionAnalyzer.GetBytePositions(typeof(TByteField));
+            var positions = PositionAnalyzer.GetBytePositions(typeof(TByteField));
 
             var header = new string[] { "Field", "Position", "Endian", "Type" };
 
             // The range end is inclusive: a field with Start 4 and Count 2 prints as [4 - 5].
-            var rows = l.Select(p => new string[] {
+            var rows = positions.Select(p => new string[] {
                 p.Info.Name,
                 $"[{p.Start} - {p.Start + p.Count - 1}]",
                 $"{p.Endian}",
