@@ -43,9 +43,9 @@ public static class StringFormater
 
         Func<string, string> normalize = (text) =>
         {
-            var identation = new string(' ', maxLength - text.Length );
+            var padding = new string(' ', maxLength - text.Length );
 
-            return text + identation;
+            return text + padding;
         };
 
         return self.Select( normalize );

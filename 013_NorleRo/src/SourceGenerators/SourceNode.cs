@@ -42,7 +42,7 @@ namespace NorleRo.SourceGenerators
 			/// <summary>
 			/// Emits count newline characters by joining count + 1 empty strings; 2 gives "\n\n".
 			/// </summary>
-			static string newLine(int level) => level == 0 ? "" : String.Join('\n', (level + 1).AsRange(_ => "", 0));
+			static string newLine(int count) => count == 0 ? "" : String.Join('\n', (count + 1).AsRange(_ => "", 0));
 
 			public Optional<Comment> Comment { get; set; } = new ();
 			public Optional<Line> BeforeBlock { get; set; } = new ();

@@ -328,8 +328,8 @@ namespace NorleRo.SourceGenerators
 				return _Primitive(type, "Date")._Nullable(nullable);
 			if (type.IsArray)
 				return MapType(type.GetElementType(), false)._Array()._Nullable(nullable);
-			if (type.IsGenericList(out Type? ret))
-				return MapType(ret, false)._Array()._Nullable(nullable);
+			if (type.IsGenericList(out Type? elementType))
+				return MapType(elementType, false)._Array()._Nullable(nullable);
 			return new typeMap { isNullable = nullable, innerType = type, typeScriptName = type.Name ?? "" };
 		}
 		public static typeMap MapType(PropertyInfo info)
@@ -337,8 +337,8 @@ namespace NorleRo.SourceGenerators
 			var type = info.PropertyType;
 			// Takes the unwrapped type when the property is nullable and falls back to the
 			// declared type otherwise.
-			var inner = info.IsNullable(out type);
-			return MapType(type ?? info.PropertyType, inner);
+			var nullable = info.IsNullable(out type);
+			return MapType(type ?? info.PropertyType, nullable);
 		}
 	}
 
