@@ -38,7 +38,7 @@ public static class MoreLinqExtensions
         }
     }
 
-    public static IEnumerable<IEnumerable<TType>> Batch<TType>(this IEnumerable<TType> self, int BatchSize, bool padLastItem = true) => new ConstantSizeBatcher() { AddRemainder = padLastItem, }.Batch(self, BatchSize);
+    public static IEnumerable<IEnumerable<TType>> Batch<TType>(this IEnumerable<TType> self, int BatchSize, bool addRemainder = true) => new ConstantSizeBatcher() { AddRemainder = addRemainder, }.Batch(self, BatchSize);
 
     /// <summary>
     /// Appends fill until the sequence holds paddedSize items; a longer source is returned

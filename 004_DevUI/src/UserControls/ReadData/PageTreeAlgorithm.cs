@@ -140,7 +140,7 @@ namespace DevUI.UserControls.ReadData
 
         List<SimpleNode<Page>> batchStep(int batch, IEnumerable<SimpleNode<Page>> lastnodes)
         {
-            var splits = lastnodes.Batch(batch, padLastItem: true);
+            var splits = lastnodes.Batch(batch, addRemainder: true);
             var layer = new List<SimpleNode<Page>>();
             foreach (var splitgroup in splits)
             {
