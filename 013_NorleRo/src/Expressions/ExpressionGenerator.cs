@@ -18,13 +18,11 @@ namespace NorleRo.Expressions
             var cast = Expression.Convert(input, typeof(Ttwo));
             var casted = Expression.Assign(castedInput, cast);
 
-            var pred = casted;
-
             // The block's value is its last expression, the assignment, which is listed twice
             // here.
             return Expression.Block(
                 [castedInput],
-                [casted, pred]).ToString();
+                [casted, casted]).ToString();
 
 
         }

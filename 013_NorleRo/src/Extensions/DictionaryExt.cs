@@ -95,9 +95,7 @@ public static class DictionaryExt
         if( (onNotPresent == null) && !self.ContainsKey(key) )
             return;
 
-        var result = self.Return( key, onNotPresent );
-
-        doOnValue.Invoke( result );
+        doOnValue.Invoke( self.Return( key, onNotPresent ) );
     }
 
     public static TValue ReturnOrThrow<Tkey, TValue>(this IDictionary<Tkey, TValue> self, Tkey key)

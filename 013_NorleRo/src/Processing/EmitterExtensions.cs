@@ -97,8 +97,7 @@ public static class EmitterExtensions
         // result.
         _cleanUp.Add(self.Merge(other, (T1 one, T2 two) =>
 			{
-                var forwarded = forward(one, two);
-                result.OnNext(forwarded);
+                result.OnNext(forward(one, two));
             })
         );
         return result;

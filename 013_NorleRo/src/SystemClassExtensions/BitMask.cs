@@ -49,8 +49,7 @@ public static class BitMask
     }
     public static bool AsBool<T, TEnum>(T value, TEnum bitPosition) where T : struct where TEnum : Enum
     {
-        var bitPos = Convert.ToInt32(bitPosition);
-        return BitMask.AsBool(value, bitPos);
+        return BitMask.AsBool(value, Convert.ToInt32(bitPosition));
     }
 
     /// <summary>
