@@ -9,7 +9,7 @@ using DallaDex.Exceptions;
 namespace DallaDex.Communication
 {
     /// <summary>
-    /// Runs one polling action for many participants, polling at the shortest frequency among
+    /// Runs one polling action for many participants, polling at the shortest interval among
     /// active handles.
     /// </summary>
     public class PollingSchedule : IDisposable
@@ -24,7 +24,7 @@ namespace DallaDex.Communication
             this.pollingAction = pollingAction;
         }
 
-        public uint DefaultFrequency { get; set; } = 1000;
+        public uint DefaultInterval { get; set; } = 1000;
 
         protected Action pollingAction;
 
@@ -70,7 +70,7 @@ namespace DallaDex.Communication
             lock (handleLock) {
                 activeHandles.Add(handle);
 
-                // A running loop only needs a release so the new handle's frequency is picked up;
+                // A running loop only needs a release so the new handle's interval is picked up;
                 // starting a second loop would poll twice.
                 if (currentPoll == null || currentPoll.IsCompleted) {
                     cancel = new CancellationTokenSource();
@@ -83,7 +83,7 @@ namespace DallaDex.Communication
 
         /// <summary>
         /// Each pass waits for a permit, polls, then schedules the next permit after the smallest
-        /// nonzero frequency, e.g. handles at 1000 and 250 poll every 250.
+        /// nonzero interval, e.g. handles at 1000 and 250 poll every 250.
         /// </summary>
         private Task pollingTask(Action action, SemaphoreSlim sempaphore, CancellationToken token) => Task.Run(() => {
             while (!token.IsCancellationRequested) {
@@ -94,17 +94,17 @@ namespace DallaDex.Communication
 
                 action.Invoke();
 
-                uint minFreq = 0;
+                uint minInterval = 0;
                 lock (handleLock) {
-                    var active = activeHandles.Where(h => h.frequency != 0);
+                    var active = activeHandles.Where(h => h.interval != 0);
 
-                    if (active.Count() > 0) minFreq = active.Min(h => h.frequency);
+                    if (active.Count() > 0) minInterval = active.Min(h => h.interval);
                 }
 
                 // With every handle paused no timer is set, so the loop sleeps until Refresh
                 // releases the semaphore.
                 var generation = Interlocked.Increment(ref timerGeneration);
-                if (minFreq != 0) Timers.Run(minFreq, () => {
+                if (minInterval != 0) Timers.Run(minInterval, () => {
                     if (generation == Volatile.Read(ref timerGeneration)) sempaphore.Release();
                 });
             }
@@ -113,10 +113,10 @@ namespace DallaDex.Communication
         /// <summary>
         /// Unknown ids are ignored, so a disposed handle's setter has no effect.
         /// </summary>
-        private void SetFrequency(int id, uint freq) {
+        private void SetInterval(int id, uint interval) {
             lock (handleLock) {
                 if (activeHandles.TryGet(h => h.id == id, out var handle))
-                    handle.frequency = freq;
+                    handle.interval = interval;
             }
         }
 
@@ -137,9 +137,9 @@ namespace DallaDex.Communication
 
             var result = new PollingTaskHandle(disposeAction) {
                 id = id,
-                frequency = DefaultFrequency,
+                interval = DefaultInterval,
                 Refresh = () => Refresh(),
-                SetFrequency = (uint freq) => SetFrequency(id, freq),
+                SetInterval = (uint interval) => SetInterval(id, interval),
                 subscriber = participant
             };
 

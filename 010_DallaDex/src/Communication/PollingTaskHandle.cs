@@ -16,29 +16,29 @@ namespace DallaDex.Communication
         internal object subscriber;
 
         public Action Refresh { get; internal set; }
-        public Action<uint> SetFrequency { get; internal set; }
+        public Action<uint> SetInterval { get; internal set; }
 
         /// <summary>
-        /// Frequency 0 means paused; the last nonzero value is kept so Start can restore it.
+        /// Interval 0 means paused; the last nonzero value is kept so Start can restore it.
         /// </summary>
         public void Stop() {
-            if (frequency != 0) oldFrequency = frequency;
-            frequency = 0;
+            if (interval != 0) oldInterval = interval;
+            interval = 0;
         }
 
         /// <summary>
-        /// Refresh triggers an immediate poll so the restored frequency is applied at once.
+        /// Refresh triggers an immediate poll so the restored interval is applied at once.
         /// </summary>
         public void Start() {
-            frequency = oldFrequency;
+            interval = oldInterval;
             Refresh.Invoke();
         }
 
-        private uint oldFrequency = 0;
+        private uint oldInterval = 0;
         /// <summary>
         /// Milliseconds between polls as used by the schedule; 0 excludes this handle from the
         /// interval choice.
         /// </summary>
-        internal uint frequency = 1000;
+        internal uint interval = 1000;
     }
 }
