@@ -45,7 +45,7 @@ public class TransmitterWriteTests
 
         var time = written<DateTime>(comm.Written[0], ParameterDefinitions.SYSTEM._05_DeviceTime);
         Assert.InRange(time, before, before.AddSeconds(30));
-        // 010's configuration write (ConfiugrationComm.WriteDeviceTime) takes the parameter from the generated table.
+        // 010's configuration write (ParameterWriteAccess.WriteDeviceTime) takes the parameter from the generated table.
         Assert.Equal(4, ParameterTable.SYSTEM._05_Device_Time.AddParameterValue(DateTime.UtcNow).Value.Data.Length);
     }
 
