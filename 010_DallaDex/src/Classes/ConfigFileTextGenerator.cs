@@ -23,7 +23,7 @@ public class ConfigFileTextGenerator : TelemetryTextGenerator
     {
 
         var txt = NorleRo.Formatters.Friendly.AsText(new string[] {
-            HeaderConfigBla.Header("Information file", telemetry.Owner).AsText("\n"),
+            ConfigFileHeader.Header("Information file", telemetry.Owner).AsText("\n"),
             "",
             GetConfigText(telemetry) }, "\n");
 

@@ -3,7 +3,7 @@ using NorleRo.Types;
 
 namespace DallaDex.Classes
 {
-    public sealed class HeaderConfigBla
+    public sealed class ConfigFileHeader
     {
         /// <summary>
         /// Returns title, label and date as separate entries; the caller decides the layout.
