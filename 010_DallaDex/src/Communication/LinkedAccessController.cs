@@ -16,13 +16,13 @@ namespace DallaDex.Communication
 	class LinkedAccessController
 	{
 		Dictionary<int, ICompletableResult<Failable<DRANOVEXDevice>>> callBacks = new();
-		object someLock = new object();
+		object callBacksLock = new object();
 		public Task<Failable<DRANOVEXDevice>> Connect(LinkedDeviceIdentifer linkedSource, Func<Task<Failable<DRANOVEXDevice>>> connectTask)
 		{
 
 
 			CompletionResult<Failable<DRANOVEXDevice>> completableResult;
-			lock (someLock)
+			lock (callBacksLock)
 			{
 				// Later callers wait on the first caller's result instead of connecting again.
 				if (callBacks.TryGetValue(linkedSource.LinkSourceID, out var cachedResult))
