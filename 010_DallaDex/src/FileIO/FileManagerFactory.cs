@@ -30,15 +30,15 @@ class FileManagerFactory
 
 		foreach (var key in extensions)
 		{
-			var muh = files.Where(f => f.Extension == key);
+			var filesWithExtension = files.Where(f => f.Extension == key);
 			
 			if (extension.TryGetValue(key, out SourceList<SerializableDRANOVEXFile> g))
-				g.EditDiff(muh);
+				g.EditDiff(filesWithExtension);
 
 			else
 			{
 				extension.Add(key, new SourceList<SerializableDRANOVEXFile>());
-				extension[key].EditDiff(muh);
+				extension[key].EditDiff(filesWithExtension);
 			}
 		}
 			
