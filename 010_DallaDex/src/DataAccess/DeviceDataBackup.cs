@@ -86,14 +86,14 @@ public class DeviceDataBackup
             if (backupData)
             {
                 var data = new List<DeviceBackup.StoredData>();
-                var binarySaveResult = await HardwareDeviceAccess.InvokeTraced(contentAccess.GetDataContent(), access, nameof(CreateBackupFile), "contentAccess.GetDataContent()");
-                if (binarySaveResult.Failed)
-                    return binarySaveResult.Exception;
+                var dataContent = await HardwareDeviceAccess.InvokeTraced(contentAccess.GetDataContent(), access, nameof(CreateBackupFile), "contentAccess.GetDataContent()");
+                if (dataContent.Failed)
+                    return dataContent.Exception;
 
 
                 // Event and stimulation logs are never included, and record types whose content
                 // value is zero or less are skipped.
-                foreach (var (dataType, content) in binarySaveResult.Value)
+                foreach (var (dataType, content) in dataContent.Value)
                 {
                     switch (dataType)
                     {
@@ -136,12 +136,12 @@ public class DeviceDataBackup
     {
         return new DeviceAccessFunction<DataFile[]>(async access =>
         {
-            var binarySaveResult = await HardwareDeviceAccess.InvokeTraced(contentAccess.GetDataContent(), access, nameof(BackupBinaryData), "contentAccess.GetDataContent()");
-            if (binarySaveResult.Failed)
-                return binarySaveResult.Exception;
+            var dataContent = await HardwareDeviceAccess.InvokeTraced(contentAccess.GetDataContent(), access, nameof(BackupBinaryData), "contentAccess.GetDataContent()");
+            if (dataContent.Failed)
+                return dataContent.Exception;
 
             var files = new List<DataFile>();
-            foreach (var (dataType, content) in binarySaveResult.Value)
+            foreach (var (dataType, content) in dataContent.Value)
             {
                 switch (dataType)
                 {
