@@ -111,18 +111,18 @@ namespace DallaDex.FileIO
     public override Subfolder Folder => AppFolders.Config;
     public override string Prefix => $"PMSel_";
 
-    public override bool IsEmpty() => serializableSequences.Empty();
-    public IEnumerable<SerializableSelection> Read() => serializableSequences.Content;
+    public override bool IsEmpty() => serializableSelections.Empty();
+    public IEnumerable<SerializableSelection> Read() => serializableSelections.Content;
 
 
-    private SerializableList<SerializableSelection> serializableSequences = new SerializableList<SerializableSelection>();
+    private SerializableList<SerializableSelection> serializableSelections = new SerializableList<SerializableSelection>();
 
     public ParameterSelectionFile(string name)
     {
       Name = name;
       // If the read fails, the file starts as an empty list.
       if (TryRead<SerializableList<SerializableSelection>>(out var read))
-        serializableSequences = read;
+        serializableSelections = read;
     }
   }
 

@@ -45,33 +45,33 @@ class DeviceScopeFile : BinaryFileBase
 	public override Subfolder Folder => AppFolders.Config;
 	public override string Prefix => "Devices";
 
-	private SerializableList<SerializableDeviceScope> serializableSequences = new();
+	private SerializableList<SerializableDeviceScope> serializableScopes = new();
 
 	public DeviceScopeFile(string name) 
 	{
 		Name = name;
 		// A failed read leaves the list empty.
-		if (TryRead<SerializableList<SerializableDeviceScope>>(out var sequences)) 
+		if (TryRead<SerializableList<SerializableDeviceScope>>(out var scopes)) 
 		{
-			serializableSequences = sequences;
+			serializableScopes = scopes;
 		}
 	}
 
-	public IEnumerable<IDeviceIdentifier> Read() => serializableSequences.Content.Select(seq => (DeviceIdentifier)seq);
+	public IEnumerable<IDeviceIdentifier> Read() => serializableScopes.Content.Select(seq => (DeviceIdentifier)seq);
 	
 
 	public void Save(IEnumerable<IDeviceIdentifier> identifier) 
 	{
-		serializableSequences = new SerializableList<SerializableDeviceScope>() 
+		serializableScopes = new SerializableList<SerializableDeviceScope>() 
 		{
 			Name = Name,
 			Content = identifier.Select(id => new SerializableDeviceScope(id)).ToList()
 		};
 
-		SaveToDisk(serializableSequences);
+		SaveToDisk(serializableScopes);
 	}
 
-    public override bool IsEmpty() => serializableSequences.Empty();
+    public override bool IsEmpty() => serializableScopes.Empty();
 }
 
 

@@ -24,14 +24,14 @@ public class ParameterSelectionFile : BinaryFileBase
     /// <summary>
     /// Starts empty so Read returns no entries when the file is missing or unreadable.
     /// </summary>
-    SerializableList<SerializableSelection> serializableSequences = new SerializableList<SerializableSelection>();
+    SerializableList<SerializableSelection> serializableSelections = new SerializableList<SerializableSelection>();
     public ParameterSelectionFile(string name)
     {
         Name = name;
 
         // Name must be set before reading because the file path is built from it.
         if (this.TryRead(out SerializableList<SerializableSelection> read))
-            serializableSequences = read;
+            serializableSelections = read;
     }
 
     public override string Name { get; }
@@ -42,9 +42,9 @@ public class ParameterSelectionFile : BinaryFileBase
 
     public override string Prefix => "PMSel_";
 
-    public override bool IsEmpty() => serializableSequences.Empty();
+    public override bool IsEmpty() => serializableSelections.Empty();
 
-    public IEnumerable<SerializableSelection> Read() => serializableSequences.Content;
+    public IEnumerable<SerializableSelection> Read() => serializableSelections.Content;
 }
 
 public class ParameterSelectionFileIO : CollectionFile<Selection>
