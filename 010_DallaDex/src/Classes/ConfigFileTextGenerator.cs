@@ -22,12 +22,10 @@ public class ConfigFileTextGenerator : TelemetryTextGenerator
     public override string GenerateText(DeviceTelemetry telemetry)
     {
 
-        var txt = NorleRo.Formatters.Friendly.AsText(new string[] {
+        return NorleRo.Formatters.Friendly.AsText(new string[] {
             ConfigFileHeader.Header("Information file", telemetry.Owner).AsText("\n"),
             "",
             GetConfigText(telemetry) }, "\n");
-
-        return txt;
     }
     public string FileName => "Configuration file";
     private string GetConfigText(DeviceTelemetry telemetry)

@@ -30,11 +30,9 @@ namespace DallaDex.Classes
 
         private string GetDataString(DataPage page)
         {
-            var result = page.Data
+            return page.Data
                 .Select(d => d.ToString("X2"))
                 .Apply(items => String.Join(' ', items));
-
-            return result;
         }
 
         /// <summary>

@@ -16,8 +16,7 @@ namespace DallaDex.Communication
 
         public static Task<Failable<ParameterList>> GetParameter(this DRANOVEXDevice device, ParameterDeviceRequest request)
         {
-            var self = new ParameterComm();
-            return self.Read(device, request);
+            return new ParameterComm().Read(device, request);
         }
 
         public static Task<Failable<DeviceTelemetry>> GetTelemetry(this DRANOVEXDevice device)

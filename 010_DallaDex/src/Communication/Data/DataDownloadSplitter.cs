@@ -128,8 +128,7 @@ public sealed class DataDownloadSplitter
         }
 
 
-        var pageBatchSize = multiplier * SECTOR_MINIMUM;
-        return pageBatchSize;
+        return multiplier * SECTOR_MINIMUM;
     }
     
     private List<IPage> sectorSplitter(IDataContent content)

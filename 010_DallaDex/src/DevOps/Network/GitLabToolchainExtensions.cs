@@ -26,7 +26,6 @@ public static class GitLabToolchainExtensions
         }
 
         // Copies the base index into a new TIndexFile and binds its typed File fields by key.
-        var parsedIndex = serializer.Value.Deserialize<TIndexFile>(request.Value!);
-        return parsedIndex;
+        return serializer.Value.Deserialize<TIndexFile>(request.Value!);
     }
 }
