@@ -98,10 +98,10 @@ namespace DevUI.Bindings {
                 scopes.Value.OnChanged(_fetchAndUpdate, true),
                 ((ICanChange<IReadOnlyList<DRANOVEXDevice>>)deviceList).Subscribe(devices => _fetchAndUpdate(), true));
 
-            var scopeSelect = typeSource.Selected.Select(p => p.Value).Subscribe(_typeChanged, true);
-            var typeSelect = scopeSource.Selected.Subscribe(_selChange, true);
+            var typeSelect = typeSource.Selected.Select(p => p.Value).Subscribe(_typeChanged, true);
+            var scopeSelect = scopeSource.Selected.Subscribe(_selChange, true);
 
-            Disposables.Collect(sourceChanges, scopeSelect, typeSelect).DisposeWith(this);
+            Disposables.Collect(sourceChanges, typeSelect, scopeSelect).DisposeWith(this);
         }
 
         private IEntry<DRANOVEXDeviceType> typeEntry(DRANOVEXDeviceType type)
