@@ -33,8 +33,7 @@ namespace DevUI.DataDisplay
                     panel.Display.OnTableView();
             });
 
-            DisposableComposite disposables = Disposables.Collect(cb);
-            disposables.DisposeWith(this);
+            Disposables.Collect(cb).DisposeWith(this);
         }
 
 

@@ -139,9 +139,7 @@ public class DataDisplayView : BaseView, IDataDisplay
         PushData(data, analyzedContent, binding);
     };
 
-    var handle = new _handle(type, binding) { PushData = DataPush };
-
-    return handle;
+    return new _handle(type, binding) { PushData = DataPush };
   }
 
   public void Clear() => clear.Invoke();
