@@ -51,8 +51,7 @@ namespace DevUI.Dependencies
             // matches.
             Predicate<ComponentDebugAnalyzer.result> match = (res) => res.Dependencies.Value.Type is not null
                                        && res.Dependencies.Value.Type.Name == typeof(TDependency).Name;
-            var containing = componentTree.FindValues(match);
-            return containing.ToList();
+            return componentTree.FindValues(match).ToList();
         }
     }
 

@@ -25,8 +25,7 @@ namespace DevUI.Dependencies
         public static string PrintTree<TDependency>() where TDependency : IDependency
         {
             // A fresh analyzer per call, so nothing is cached between calls to this method.
-            DependencyDebugAnalyzer analyzer = new DependencyDebugAnalyzer();
-            return analyzer.Print<TDependency>();
+            return new DependencyDebugAnalyzer().Print<TDependency>();
         }
 
         /// <summary>
