@@ -206,9 +206,7 @@ namespace DevUI.FormBuilders
                     if (binding.Dependency is { } dependency)
                         if (dependency.HasValue)
                         {
-                            var doc = new DevUI.DebugTools.AppAnalyzers.ComponentDocumentation();
-
-                            doc.WriteDocumentation(fpb, fpb.Binding.Dependency.Value);
+                            new DevUI.DebugTools.AppAnalyzers.ComponentDocumentation().WriteDocumentation(fpb, fpb.Binding.Dependency.Value);
                         }
         }
     }

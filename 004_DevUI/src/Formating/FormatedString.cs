@@ -55,14 +55,12 @@ public class FormatedString
     /// </summary>
     public static FormatedString Set(string v, IFontFormatProvider fontFormatProvider)
     {
-        FormatedString s = v;
-        return s;
+        return v;
     }
 
     public static FormatedString Set(string v)
     {
-        FormatedString s = v;
-        return s;
+        return v;
     }
 
     /// <summary>

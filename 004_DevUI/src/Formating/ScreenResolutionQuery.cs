@@ -26,8 +26,7 @@ public static class ScreenResolutionQuery
             var height = size.Height;
 
             // Height decides HD; width only separates 4K from 2K above that.
-            int min = height;
-            if (min <= 1080)
+            if (height <= 1080)
                 return Resolution.ResHD;
             else if (width > 3000)
                 return Resolution.Res4K;

@@ -166,8 +166,7 @@ namespace DevUI.Forms
 
             if (layLaunchers)
             {
-                var launchers = dependency.ScrapDefinedLaunchers();
-                accessTracker.AddRange(launchers);
+                accessTracker.AddRange(dependency.ScrapDefinedLaunchers());
             }
 
             // A dependency may implement both interfaces. Then middleware is configured first and
@@ -365,8 +364,7 @@ namespace DevUI.Forms
             }
             last = key;
 
-            Action<KeyModifier> action = addModifier;
-            map(key, action);
+            map(key, addModifier);
         }
         void addModifier(KeyModifier key) =>
             activeModifiers.Update(hash =>
@@ -382,8 +380,7 @@ namespace DevUI.Forms
                 last = NULL;
             }
 
-            Action<KeyModifier> action = removeModifier;
-            map(key, action);
+            map(key, removeModifier);
         }
         void removeModifier(KeyModifier key) =>
             activeModifiers.Update(hash =>

@@ -69,8 +69,7 @@ public class FormCreationOptions
     /// </summary>
     public void DeviceSearch(out ICanChange<DeviceSearchResult> results)
     {
-        Changable<DeviceSearchResult> _searchTerms = new(new DeviceSearchResult(false, DeviceIdentifier.UNDEFINED));
-        results = _searchTerms;
+        results = new Changable<DeviceSearchResult>(new DeviceSearchResult(false, DeviceIdentifier.UNDEFINED));
     }
 }
 

@@ -17,8 +17,7 @@ public class TestForm : FormBase<ApplyMagnetPanel, IApplyMagnetPanel>
 
     public TestForm()
     {
-        Dependencies dependencies = new Dependencies();
-        ConfigLauncher(dependencies, onLaunch);
+        ConfigLauncher(new Dependencies(), onLaunch);
         EnableDragAndDrop(onDragAndDrop);
     }
 
