@@ -66,12 +66,12 @@ namespace DevUI.GUI_Elements {
             else return property.Value;
         }) ;
         DataGridBinding defineGrid(IGridView grid, int amountColumns) {
-            var gridLogic = constructors.Definition;
+            var definition = constructors.Definition;
             for (int i = 0; i < amountColumns; i++) {
-                var column = gridLogic.AddColumn($"Page {i}", getValue(i));
+                var column = definition.AddColumn($"Page {i}", getValue(i));
                 columns.Add(i, column);
             }
-            return constructors.Binding(grid, gridLogic);
+            return constructors.Binding(grid, definition);
         }
 
         public void DisplayRows(int count) {
