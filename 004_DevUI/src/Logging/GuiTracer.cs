@@ -28,7 +28,6 @@ public static class GuiTracer
     /// </summary>
     public static IDeviceStream Call(this IComponent self, Campaign stream, IDeviceIdentifier context, [CallerArgumentExpression(nameof(stream))] string missionName = "")
     {
-        var ret= stream.Invoke();
-        return ret;
+        return stream.Invoke();
     }
 }

@@ -19,8 +19,7 @@ public sealed class ComponentDebugAnalyzer
 {
     public static SimpleNode<result> For(IComponent root)
     {
-        ComponentDebugAnalyzer analyzer = new();
-        return analyzer.Analyze(root);
+        return new ComponentDebugAnalyzer().Analyze(root);
     }
     DependencyDebugAnalyzer dependencyAnalyzer = new ();
     private result analyzeType(IComponent component)
