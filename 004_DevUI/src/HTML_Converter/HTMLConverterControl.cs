@@ -58,14 +58,14 @@ namespace DevUI.HTML_Converter {
 					return;
 				}
 
-			var directories    = Files.Select(f => convertToEntry(f));
+			var entries    = Files.Select(f => convertToEntry(f));
 
 			// Only .html results go to batch conversion; .pdf results are always published to
 			// Entries.
 			if(panel.PreConvert.IsChecked && extension ==".html" )
-					this.batchConvert(directories.ToList());
+					this.batchConvert(entries.ToList());
 				else
-					source.OnNext(directories.ToList());
+					source.OnNext(entries.ToList());
 			}
 		}
      private void batchConvert(List<HTMLFileEntry> files) {
@@ -98,11 +98,11 @@ namespace DevUI.HTML_Converter {
 
 			// File.Copy does not overwrite, so two entries with the same Name throw there.
 			Task.Run( () => files.AsParallel().ForEach(f => {
-				var outerFolder = $"{baseDir}\\{f.Name}.pdf";
+				var outputFile = $"{baseDir}\\{f.Name}.pdf";
 				if (Path.GetExtension(f.FilePath) == ".pdf")
-					File.Copy(f.FilePath, outerFolder);
+					File.Copy(f.FilePath, outputFile);
 				else
-					 converter.Convert(f.FilePath, outerFolder);
+					 converter.Convert(f.FilePath, outputFile);
 			})).ContinueWith(h => {
 				view.StopProcess();
 
