@@ -95,7 +95,7 @@ namespace DevUI.UseCases {
                 search.SubscribeAbort(() => search.SetCaption("")));
         }
 
-        IGridBinding parameterGrid(IGridView transmitterGrid) {
+        IGridBinding parameterGrid(IGridView grid) {
             DataGridDefinition tableDefinition = new() {
                 BehaviourOptions = new() { AllowDoubleClicks = true },
                 StylingOptions = new() { ShowGridlines = false }
@@ -115,7 +115,7 @@ namespace DevUI.UseCases {
 
             tableDefinition.AddColumn("Parameter", definitionProvider(p => (FormatedString)p.Name));
 
-            return transmitterGrid.BindGrid(tableDefinition, "definition");
+            return grid.BindGrid(tableDefinition, "definition");
         }
 
         IDisposable displayGridSelection(IGridBinding grid, Action<Selection> action)
