@@ -36,8 +36,7 @@ namespace DevUI.UseCases {
             // Every selection change pushes the full displayed list again, so the grid always
             // mirrors the selection.
             displayedSelection.Subscribe(displayed => {
-                var displayedParameters = ParameterLookup.All.ApplySelection(displayed);
-                displayedGrid.Push(displayedParameters);
+                displayedGrid.Push(ParameterLookup.All.ApplySelection(displayed));
             });
 
             var filterDisposal = searchFilter(panel.Available.Search, availableGrid.Filter);
@@ -82,8 +81,7 @@ namespace DevUI.UseCases {
                     return;
                 }
 
-                var searchResult = searchFunc(input);
-                gridFilter.FilterIDs(searchResult);
+                gridFilter.FilterIDs(searchFunc(input));
             };
 
             // Keystrokes are throttled to 150 ms so fast typing does not run a search on every
