@@ -75,7 +75,7 @@ namespace DevUI.UseCases {
             Func<string, Selection> searchFunc = (input) 
                 => ParameterNameSearch.WriteOnly.Search(input).AsSelection();
 
-            Action<string> searchResult = (input) => {
+            Action<string> applySearch = (input) => {
                 if (input == "") { 
                     gridFilter.ClearFilter();
                     return;
@@ -86,7 +86,7 @@ namespace DevUI.UseCases {
 
             // Keystrokes are throttled to 150 ms so fast typing does not run a search on every
             // character.
-            var throttledSearchResult = Timers.ThrottledCall(TimeSpan.FromMilliseconds(150), searchResult);
+            var throttledSearchResult = Timers.ThrottledCall(TimeSpan.FromMilliseconds(150), applySearch);
 
             return Disposables.Collect(
                 search.Subscribe(throttledSearchResult),
