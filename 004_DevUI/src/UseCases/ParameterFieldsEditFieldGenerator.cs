@@ -39,7 +39,7 @@ namespace DevUI.UseCases
 
 		private Parameter<ParameterEditField> addCombobox(SingleParameterContainerView view, NorleRo.EnumHelpers.EnumList enumVal)
 		{
-			var name = view.AddCombobox();
+			var combobox = view.AddCombobox();
 			var items = enumVal.SelectNames().ToList();
 			if(CheckboxAddNullField)
 			{
@@ -49,7 +49,7 @@ namespace DevUI.UseCases
 				items.Insert(0, ""); // Add empty string at first position
 			}
 			Predicate<string> check = item => items.Contains(item);
-			var bind = name.Bind(out var serverData, items.Select(i => ((FormatedString)i, i)).ToArray());
+			var bind = combobox.Bind(out var serverData, items.Select(i => ((FormatedString)i, i)).ToArray());
 
 			// Internal Action transmitters
 			var control = new Subject<InputAction>();
