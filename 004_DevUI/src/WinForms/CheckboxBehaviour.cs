@@ -63,11 +63,11 @@ namespace DevUI.WinForms
     /// </summary>
     public class RadioButtonBehaviour : ControlBehaviourBase, ICheckBox
     {
-        private System.Windows.Forms.RadioButton checkbox;
+        private System.Windows.Forms.RadioButton radioButton;
         public bool IsChecked
         {
-            get => checkbox.Checked;
-            set => Invoke(() => { changing = true; checkbox.Checked = value; changing = false; });
+            get => radioButton.Checked;
+            set => Invoke(() => { changing = true; radioButton.Checked = value; changing = false; });
 
         }
         public IObservable<bool> CheckedChanged => subject;
@@ -84,8 +84,8 @@ namespace DevUI.WinForms
         bool changing;
         public RadioButtonBehaviour(System.Windows.Forms.RadioButton control) : base(control)
         {
-            this.checkbox = control;
-            checkbox.CheckedChanged += (ss,ee) => 
+            this.radioButton = control;
+            radioButton.CheckedChanged += (ss,ee) => 
                 {
                     if(!changing)
                         subject.OnNext(this.IsChecked); 
