@@ -22,12 +22,12 @@ namespace DevUI.WinForms
     {
         private bool changing  = false;   
         private Subject<bool> subject = new Subject<bool>();
-        private readonly RadioButton checkbox;
+        private readonly RadioButton radioButton;
         /// <summary>
         /// The flag marks changes made through this setter, so the change handler can tell them
         /// apart from user clicks.
         /// </summary>
-        public bool IsChecked { get => checkbox.Checked; set => Invoke(() => {changing = true; checkbox.Checked = value; changing = false;}); }
+        public bool IsChecked { get => radioButton.Checked; set => Invoke(() => {changing = true; radioButton.Checked = value; changing = false;}); }
         public IObservable<bool> CheckedChanged => subject;
 
         /// <summary>
@@ -42,13 +42,13 @@ namespace DevUI.WinForms
             }
         }
 
-        public RadioButtonControl(RadioButton checkbox) : base(checkbox)
+        public RadioButtonControl(RadioButton radioButton) : base(radioButton)
         {
-            this.checkbox = checkbox;
-            checkbox.CheckedChanged += (ss, ee) =>
+            this.radioButton = radioButton;
+            radioButton.CheckedChanged += (ss, ee) =>
             {
                 // A change is reported unless it came from the setter while the button had focus.
-                if (!changing || !checkbox.Focused) subject.OnNext(IsChecked);
+                if (!changing || !radioButton.Focused) subject.OnNext(IsChecked);
             };
         }
     }
