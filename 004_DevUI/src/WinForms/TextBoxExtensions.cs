@@ -69,9 +69,9 @@ namespace DevUI.WinForms
         {
             return self.ControlInput.SubscribeConfirmation(onConfirm);
         }
-        public static IDisposable SubscribeAbort(this ITextBox self, Action onConfirm)
+        public static IDisposable SubscribeAbort(this ITextBox self, Action onAbort)
         {
-            return self.ControlInput.SubscribeAbort(onConfirm);
+            return self.ControlInput.SubscribeAbort(onAbort);
         }
     }
 }
