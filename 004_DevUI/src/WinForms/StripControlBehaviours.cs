@@ -16,7 +16,7 @@ namespace DevUI.WinForms
     {
         public static IButton AsInterface(this ToolStripButton button, Control container) => new ToolStripStatusButtonBehaviour(button, container);
         public static ILabel AsInterface(this ToolStripStatusLabel label, Control container) => new ToolStripStatusLabelBehaviour(label, container);
-        public static IProgressBar AsInterface(this ToolStripProgressBar label, Control container) => new ToolStripProgressBarBehaviour(label, container);
+        public static IProgressBar AsInterface(this ToolStripProgressBar progressBar, Control container) => new ToolStripProgressBarBehaviour(progressBar, container);
     }
 
     public class ToolStripProgressBarBehaviour : ToolStripBehaviourBase, IProgressBar
@@ -135,7 +135,7 @@ namespace DevUI.WinForms
 
     public class ToolStripStatusButtonBehaviour : ToolStripBehaviourBase, IButton
     {
-		public ToolStripStatusButtonBehaviour(ToolStripButton label, Control container) : base(label, container)
+		public ToolStripStatusButtonBehaviour(ToolStripButton button, Control container) : base(button, container)
 		{
 		}
 	}
