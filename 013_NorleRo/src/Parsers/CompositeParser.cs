@@ -16,15 +16,15 @@ namespace NorleRo.Parsers
                 foreach (var c in arrayDelemiter)
                     input = input.Trim(c);
 
-                var extractClassKeys = input
+                var numbers = input
                     .Split(seperators.ToCharArray()).Parse(BaseTypeParser.IntParser); // return error if anything fails
 
                 // One bad element fails the whole array. The first element's message is returned
                 // with "in Array" added and no space before it.
-                if (extractClassKeys.AnyFailed(out var error))
+                if (numbers.AnyFailed(out var error))
                     return error + "in Array";
 
-                return IHasValueSelectorExtensions.SelectValues(extractClassKeys).ToList();
+                return IHasValueSelectorExtensions.SelectValues(numbers).ToList();
 
             });
         }

@@ -84,11 +84,11 @@ public class BaseTokenizer
                 return lines;
             }
 
-            var initialupdatecurrentline = source.CurrentLine;
+            var firstLine = source.CurrentLine;
 
             // An initialiser such as "int a[] = {" has no body to trim, so it takes the separate
             // "};" path.
-            if (initialupdatecurrentline.Contains("= {") || initialupdatecurrentline.Contains("={"))
+            if (firstLine.Contains("= {") || firstLine.Contains("={"))
             {
                 return tryConstBlock(input, out match, out remainder);
             }
@@ -144,7 +144,7 @@ public class BaseTokenizer
             // result, which uses the joined header.
             match = new Scope()
             {
-                Expression = initialupdatecurrentline,
+                Expression = firstLine,
                 Source = body,
             };
 

@@ -487,9 +487,9 @@ namespace NorleRo.Parsers.Languages.C
         {
             record arrayMatch(string before, string index)
             {
-                public static bool Find(string line, [NotNullWhen(true)] out arrayMatch? reauls)
+                public static bool Find(string line, [NotNullWhen(true)] out arrayMatch? result)
                 {
-                    reauls = null;
+                    result = null;
                     // Takes the name before the first bracket and the size text inside it, e.g.
                     // "buf[ 0x10 ]" gives before "buf" and index "0x10".
                     var match = Regex.Match(line, @"^(?<identifier>.+?)\[\s*(?<value>[^\]]+)\s*\]");
@@ -498,7 +498,7 @@ namespace NorleRo.Parsers.Languages.C
                     {
                         var identifier = match.Groups["identifier"].Value;
                         var value = match.Groups["value"].Value;
-                        reauls = new(identifier, value);
+                        result = new(identifier, value);
                         return true;
                     }
 
@@ -529,10 +529,10 @@ namespace NorleRo.Parsers.Languages.C
                 var type = types is not null && types.TryGetValue(input.TypeName, out var v)
                                        ? v
                                        : new(input.TypeName, Solution.TypeIdentifier.Unknown);
-                if (input.Name.Contains("[") && arrayMatch.Find(input.Name, out var after))
+                if (input.Name.Contains("[") && arrayMatch.Find(input.Name, out var array))
                 {
-                    var name = after.before;
-                    var index = after.index;
+                    var name = array.before;
+                    var index = array.index;
 
                     // Hex sizes need the 0x prefix removed before HexNumber parsing, so "0x10"
                     // gives 16.
@@ -720,9 +720,9 @@ namespace NorleRo.Parsers.Languages.C
             /// Accepts only struct, union or enum headers, case-insensitive; for "typedef struct
             /// tag {", tag is taken as the third token.
             /// </summary>
-            public static bool TryAnalyze(scope scope, out type? no)
+            public static bool TryAnalyze(scope scope, out type? output)
             {
-                no = null;
+                output = null;
 
                 var split = scope.Line.TrimEnd("{").SplitTrimmed(" ");
                 var description = split switch
@@ -751,7 +751,7 @@ namespace NorleRo.Parsers.Languages.C
                     [_, var next, .. var rest] when next.StartsWith("{") => next + string.Join(" ", rest),
                     _ => string.Join(" ", scope.source.Source)
                 };
-                no = new(description.kind, body, scope.Origin) { tag = nullTypeAlias ?? (description.remainder == "" ? null : description.remainder) };
+                output = new(description.kind, body, scope.Origin) { tag = nullTypeAlias ?? (description.remainder == "" ? null : description.remainder) };
 
                 return true;
             }

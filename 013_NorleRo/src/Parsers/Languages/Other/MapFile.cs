@@ -103,9 +103,9 @@ namespace NorleRo.Parsers.Languages.Other
                     // is empty, on the next line alone.
                     if (input.CurrentLine.StartsWith("Output File", StringComparison.CurrentCultureIgnoreCase))
                     {
-                        if (input.TrySplitAssignment("=", out var _, out var left) && left != "")
+                        if (input.TrySplitAssignment("=", out var _, out var outputFile) && outputFile != "")
                         {
-                            match.OutputFile = left;
+                            match.OutputFile = outputFile;
                             
                        }
                         else
@@ -144,13 +144,13 @@ namespace NorleRo.Parsers.Languages.Other
 
                     // Symbols are read from a copy of the input, and remainder stays at the start
                     // position, so callers are not moved past the symbol list.
-                    var input2 = input.GetRemainder();
+                    var lines = input.GetRemainder();
                     remainder = input;
 
                     Optional<Symbol> symbol = new();
-                    while(input2.Any())
+                    while(lines.Any())
                     {
-                        var split = input2.CurrentLine.Split(' ', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+                        var split = lines.CurrentLine.Split(' ', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
                         // A lone token is a long symbol name whose values follow on the next line;
                         // a name line without a six-field line after it is dropped.
                         if(split.Length == 1)
@@ -175,7 +175,7 @@ namespace NorleRo.Parsers.Languages.Other
                                 symbols.Add(local);
                         }
 
-                        input2 = input2.ConsumeLine();
+                        lines = lines.ConsumeLine();
                     }
 
                     match = symbols.ToArray();

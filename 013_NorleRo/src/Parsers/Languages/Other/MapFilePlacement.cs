@@ -175,10 +175,10 @@ namespace NorleRo.Parsers.Languages.Other
                     // a header.
                     if (Parser.section.TryConsume(input, out var currentSection, out input))
                         section.Value = currentSection;
-                    else if(item.TryConsume(input,out var match2, out input))
+                    else if(item.TryConsume(input,out var placed, out input))
                     {
-                        match2.Section = section.Value;
-                        result.Add(match2);
+                        placed.Section = section.Value;
+                        result.Add(placed);
                     }
                     else
                         input = input.ConsumeLine();

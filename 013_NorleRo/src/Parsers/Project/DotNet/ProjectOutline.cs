@@ -36,7 +36,7 @@ public sealed class ProjectOutline
     /// </summary>
     public static ProjectOutline Parse(Folder folder)
     {
-        var tokenDict = new Dictionary<string, (Solution, Project)>();
+        var projectsByName = new Dictionary<string, (Solution, Project)>();
 
         var result = new ProjectOutline
         {
@@ -66,7 +66,7 @@ public sealed class ProjectOutline
 
                 // Keyed by project file name only. A later solution overwrites the entry, so a
                 // reference resolves to the last solution scanned that holds that name.
-                tokenDict.AddOrUpdate(newProject.Name, (solution, newProject));
+                projectsByName.AddOrUpdate(newProject.Name, (solution, newProject));
 
                 solution.Projects.Add(newProject);
             }
@@ -85,7 +85,7 @@ public sealed class ProjectOutline
                 {
                     // Only cross-solution references are recorded. Solutions are compared by file
                     // name, so two solutions with the same name count as one.
-                    if (tokenDict.TryGetValue(relRef.Name, out var referal)
+                    if (projectsByName.TryGetValue(relRef.Name, out var referal)
                         && referal.Item1.Name != solution.Name)
                         solution.ProjectReferences.Add(referal.Item2);
                 }
