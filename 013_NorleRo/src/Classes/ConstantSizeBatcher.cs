@@ -19,7 +19,7 @@ public class ConstantSizeBatcher
 
 		TType[] cache = new TType[BatchSize];
 		int count = 0;
-		Action act = ( ) =>
+		Action addBatch = ( ) =>
 		{
 			// The full cache is handed over and a fresh one is allocated, so earlier batches are
 			// never overwritten.
@@ -31,7 +31,7 @@ public class ConstantSizeBatcher
 		{
 			if( count >= BatchSize )
 			{
-				act( );
+				addBatch( );
 			}
 			cache[count++] = value;
 		}

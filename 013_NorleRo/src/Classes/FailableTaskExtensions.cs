@@ -11,12 +11,12 @@ namespace NorleRo.Classes
         {
             // onResult gets an empty Optional for a null result. Reading Result on a faulted task
             // rethrows inside the continuation.
-            return self.ContinueWith(handler =>
+            return self.ContinueWith(task =>
             {
-                if (handler == null || handler.Result == null)
+                if (task == null || task.Result == null)
                     onResult(new Optional<TFailable>());
-                else onResult(handler.Result);
-                return handler.Result;
+                else onResult(task.Result);
+                return task.Result;
             });
         }
     }

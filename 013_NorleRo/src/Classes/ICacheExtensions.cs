@@ -50,9 +50,9 @@ namespace NorleRo.Classes
         {
             foreach (var key in self.StoredKeys())
             {
-                if (self.TryGet(key, out var localCache))
+                if (self.TryGet(key, out var value))
                 {
-                    yield return (key, localCache);
+                    yield return (key, value);
                 }
             }
         }
