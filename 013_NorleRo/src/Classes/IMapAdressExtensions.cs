@@ -51,8 +51,7 @@ public static class IMapAdressExtensions
                 // nothing. 0x100 with size 0x10 followed by 0x118 gives a gap at 0x110 of size 8.
                 if (prev.Adress + prev.Size < next.Adress)
                 {
-                    var empty = new IMapAdress.Simple(prev.Adress + prev.Size, next.Adress - (prev.Adress + prev.Size));
-                    result.Add(empty);
+                    result.Add(new IMapAdress.Simple(prev.Adress + prev.Size, next.Adress - (prev.Adress + prev.Size)));
                 }
             }
             // Slides by one, so every neighbouring pair is checked.

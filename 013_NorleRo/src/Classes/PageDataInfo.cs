@@ -87,12 +87,10 @@ namespace NorleRo.Classes
                 $"{f.Value}"
             };
 
-            var s = new ASCII_Table(["Field", "Position", "Slice", "Value"], members.Select(convert))
+            return new ASCII_Table(["Field", "Position", "Slice", "Value"], members.Select(convert))
             {
                 ShowRowNumber = false
-            };
-
-            return s.GenerateTable();
+            }.GenerateTable();
         }
     }
 }

@@ -30,8 +30,7 @@ namespace NorleRo.Classes
 
                         foreach (var child in node.Childs)
                         {
-                                var childHandle = child.ConvertToNodeStruct(entry.ID, toString, idGenerator, out var childResult);
-                                structured.AddRange(childHandle);
+                                structured.AddRange(child.ConvertToNodeStruct(entry.ID, toString, idGenerator, out var childResult));
                                 // The merged children's IDs are all new, so no key should collide
                                 // with one already collected.
                                 createdIDs = createdIDs.Merge(childResult);

@@ -25,8 +25,7 @@ namespace NorleRo.Classes
 		/// </summary>
 		public string PrintTree(SimpleNode<TValue> self)
 		{
-			var root = Preprocessor(self);
-			return printTree(root, 0);
+			return printTree(Preprocessor(self), 0);
 		}
 
 		private string printTree(SimpleNode<TValue> self, int level = 0)

@@ -36,9 +36,7 @@ public sealed class TreeQuery
 
     public IEnumerable<NodeStruct> GetMissingParents(Selection selection)
     {
-        var result = GetMissingParentSelection(selection);
-
-        return nodes.ApplySelection(result);
+        return nodes.ApplySelection(GetMissingParentSelection(selection));
     }
 
     public Selection GetMissingParentSelection(Selection selection)
@@ -63,8 +61,7 @@ public sealed class TreeQuery
     }
     private Selection _directParents(Selection selection)
     {
-        var nestConnect =nodes.ApplySelection(selection);
-        return nestConnect.Select( n=>n.Parent).AsSelection();
+        return nodes.ApplySelection(selection).Select( n=>n.Parent).AsSelection();
     }
     public bool IsParent(int id) => parents.ContainsKey(id);
     /// <summary>

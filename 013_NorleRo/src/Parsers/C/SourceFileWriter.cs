@@ -103,7 +103,6 @@ public class FunctionSourceInserter
         {
             file = this.file;
         }
-        var write_contents = generator.Insert(inserters, filecontent);
-        file.WriteFile(write_contents);
+        file.WriteFile(generator.Insert(inserters, filecontent));
     }
 }

@@ -205,9 +205,7 @@ namespace NorleRo.Parsers.Delphi
 
         public Node[] ParseSolution(Folder delphiRoot)
         {
-            var classes = parseSolution(delphiRoot);
-            
-            return analyzeProject(classes);
+            return analyzeProject(parseSolution(delphiRoot));
         }
         /// <summary>
         /// Walks upward one level per pass. Children are linked to their parents, and the parents

@@ -373,9 +373,8 @@ namespace NorleRo.Parsers.Languages.C
                 var functionMatch = Regex.Match(define.Identifer, @"^(?<identifier>\w+)\s*\(\s*(?<parameters>[^\)]*)\s*\)\s*(?<implementation>.+)$");
                 if (functionMatch.Success)
                 {
-                    var parameters = functionMatch.Groups["parameters"].Value;
+                    var argument = functionMatch.Groups["parameters"].Value;
                     var Implementation = functionMatch.Groups["implementation"].Value;
-                    var argument = parameters;
                     return new Solution.Define.Function(functionMatch.Groups["identifier"].Value)
                     {
                         Value = $"({argument}) => {Implementation}",

@@ -28,8 +28,7 @@ namespace NorleRo.Parsers.Languages.JSON
 
         public static JSONElement ParseJsonElement(this string input, string name = "")
         {
-            var r = reader.Value;
-            return r.ParseString(input);
+            return reader.Value.ParseString(input);
         }
     }
 
@@ -40,8 +39,7 @@ namespace NorleRo.Parsers.Languages.JSON
             // The document is disposed at the end of this method, so the tree must be fully copied
             // out of it before returning.
             using var doc = JsonDocument.Parse(input);
-            var root = ParseNode(doc.RootElement);
-            return new JSONElement() { Root = root };
+            return new JSONElement() { Root = ParseNode(doc.RootElement) };
         }
 
         JSONElement.Node ParseNode(JsonElement element, string name = "")

@@ -21,7 +21,6 @@ namespace NorleRo.Parsers.Languages.Other
         //Anaylzer
         public static bool TryParseSections(FilePath file, out Section[] result)
         {
-            MapFilePlacement.Parser parser = new();
             if (TryRead(file, out var items))
             {
                 result = AnaylzeSections(items);
@@ -35,8 +34,7 @@ namespace NorleRo.Parsers.Languages.Other
         }
         public static bool TryRead(FilePath file, out Item[] result)
         {
-            Parser parser = new Parser();
-            return parser.TryOpen(file, out result);
+            return new Parser().TryOpen(file, out result);
         }
         public static Section[] AnaylzeSections(Item[] items)
         {
@@ -84,8 +82,7 @@ namespace NorleRo.Parsers.Languages.Other
                     {
                         // The gap start is end while its size is s.Adress - end; for end 0x110
                         // and next start 0x120 this gives start 0x110 and size 0x10.
-                        var empty = new _empty(end, s.Adress - end);
-                        section.Empty.Add(empty);
+                        section.Empty.Add(new _empty(end, s.Adress - end));
                     }
                     previous = s;
                 }
