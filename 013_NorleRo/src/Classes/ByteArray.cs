@@ -203,7 +203,7 @@ public static class ByteArrayExtensions
 		{
 			// The year byte is an offset from 2000, so 0x18 means 2024. Invalid dates or too few
 			// bytes give default(DateOnly).
-			return new DateOnly( (int)self[0] + 2000, self[1], self[2] );
+			return new DateOnly( self[0] + 2000, self[1], self[2] );
 		}
 		catch
 		{

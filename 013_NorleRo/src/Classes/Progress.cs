@@ -36,7 +36,7 @@ public static class ProgressExtensions
 		var current = self.Current - self.Start;
 		// Snaps to 100% one step early: with Start 0, End 10, Current 9 the result is 100, not 90.
 		if (current >= (total - 1)) current = total;
-		var per = ((double)current / (double)total) * 100.0;
+		var per = ((double)current / total) * 100.0;
 		per = Math.Min(per, 100.0);
 		return per;
 	}
