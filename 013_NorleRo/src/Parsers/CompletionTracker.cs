@@ -10,12 +10,12 @@ public class CompletionTracker<TEnum>
 
     public bool IsDone(TEnum value)
     {
-        foreach (var list in Order)
+        foreach (var step in Order)
         {
-            if (list.@enum.Equals(value))
-                return list.condition();
+            if (step.@enum.Equals(value))
+                return step.condition();
 
-            if (!list.condition())
+            if (!step.condition())
                 return false;
         }
 
@@ -29,11 +29,11 @@ public class CompletionTracker<TEnum>
     {
         current = default;
 
-        foreach (var list in Order)
+        foreach (var step in Order)
         {
-            if (!list.condition())
+            if (!step.condition())
             {
-                current = list.@enum;
+                current = step.@enum;
                 return true;
             }
         }
