@@ -74,15 +74,15 @@ public class RazorTagParser : FileConsumer<RazorComponent>
             // Content is the text between '<' and the first '>', with a trailing '/' removed. The
             // tag is its first word, so both "<img src=x/>" and "<img src=x>" give "img".
             var content = line.Split(">")[0].TrimEnd('/').TrimStart('<');
-            var containers = content.Split(" ");
-            var tag = containers[0].Trim();
+            var words = content.Split(" ");
+            var tag = words[0].Trim();
             var list = new List<string>();
             
-            foreach (var container in containers)
+            foreach (var word in words)
             {
-                if (container.StartsWith( "class="))
+                if (word.StartsWith( "class="))
                 {
-                    var cssClass = container.Substring("class=".Length).TrimStart('"');
+                    var cssClass = word.Substring("class=".Length).TrimStart('"');
                     if (cssClass.Contains('"')) { list.Add(cssClass.Split('"')[0]); break; }
                     list.Add(cssClass);
                     continue;
@@ -91,10 +91,10 @@ public class RazorTagParser : FileConsumer<RazorComponent>
                 
                 // Words before the class attribute are not collected.
                 if (!list.Any()) continue; 
-                if (!container.Contains('"')) { list.Add(container); continue;}
+                if (!word.Contains('"')) { list.Add(word); continue;}
                  
-                var lastContainer = container.Split ('"')[0];
-                list.Add(lastContainer);
+                var lastClass = word.Split ('"')[0];
+                list.Add(lastClass);
                 break;
             }
             return new RazorComponent.Container
