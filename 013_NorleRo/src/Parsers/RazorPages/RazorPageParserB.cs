@@ -152,24 +152,24 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 
 			string start = input.CurrentLine.Split(' ')[0];
 			var end = "</"+start.TrimStart('<').Split('>')[0];
-			int s = 0, e = 0;
+			int openCount = 0, closeCount = 0;
 			var lines = new List<string>();
 			var first = input.GetRemainder();
 			// Nesting depth comes from lines that start with the same tag name. For "<div
 			// class=x>", start is "<div" and end is "</div", and the loop stops once the closers
 			// equal the openers.
-			while(s == 0 || s > e){
+			while(openCount == 0 || openCount > closeCount){
 				if(!input.Any())
 					return base.TryConsume(first, out match, out remainder);
 				if(input.NextLineStartsWith(start))
 				{
-					s++;
-					if(input.CurrentLine.Contains(end)) e++;
+					openCount++;
+					if(input.CurrentLine.Contains(end)) closeCount++;
 					lines.Add(input.CurrentLine);
 				}
 				else if(input.NextLineStartsWith(end))
 				{
-					e++;
+					closeCount++;
 					lines.Add(input.CurrentLine);
 				}
 				else lines.Add(input.CurrentLine);
@@ -185,17 +185,17 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 		public override bool TryConsume(ITextEnumerator input, out SourceBlock match, out ITextEnumerator remainder)
 		{
 			var lines = new List<string>();
-			int s = 0, e = 0;
+			int openCount = 0, closeCount = 0;
 			var first = input.GetRemainder();
 			// Openers are lines that start with "{" or "@code {"/"@code{" or end with "{"; closers
 			// are lines that start with "}" or end with "}"/"};", so "} else {" is both. The loop
 			// keeps taking lines until at least one opener is seen and closers catch up.
-			while(s == 0 || s > e)
+			while(openCount == 0 || openCount > closeCount)
 			{
 				if(!input.Any())
 					return base.TryConsume(first, out match, out remainder);
-				if(input.NextLineStartsWith("{", "@code {", "@code{") || input.NextLineEndsWith("{")){ s++; }
-				if(input.NextLineEndsWith("}", "};") || input.NextLineStartsWith("}")){ e++; }
+				if(input.NextLineStartsWith("{", "@code {", "@code{") || input.NextLineEndsWith("{")){ openCount++; }
+				if(input.NextLineEndsWith("}", "};") || input.NextLineStartsWith("}")){ closeCount++; }
 				lines.Add(input.CurrentLine);
 				input = input.ConsumeLine();
 			}
