@@ -133,8 +133,8 @@ public class ParameterWriteTreeHandle : Scope, IParameterEdit, IParameterFilter,
             }
             // A value equal byte for byte to telemetry is not added to the write list. An entry
             // that is already listed is removed.
-            var changedParameter = telemetry.ContainsID(value, out var telemetryValue) && telemetryValue.Value.Data.SequenceEqual(value.Value.Data);
-            if (!changedParameter)
+            var sameAsTelemetry = telemetry.ContainsID(value, out var telemetryValue) && telemetryValue.Value.Data.SequenceEqual(value.Value.Data);
+            if (!sameAsTelemetry)
             {
                 writelist.Add(value);
                 updateWriteConfig();
