@@ -65,11 +65,11 @@ namespace DevUI.UserControls.ReadData
         /// </summary>
         public void AddRows(IEnumerable<IEnumerable<string>> rows)
         {
-            var maxRows = Header.Count();
+            var maxCells = Header.Count();
             Rows.Clear();
             foreach (var e in rows)
             {
-                Rows.Add(e.TakeMax(maxRows));
+                Rows.Add(e.TakeMax(maxCells));
             }
         }
     }
