@@ -133,9 +133,9 @@ public class DataBatchTreeView : BaseView, IBatchTreeView {
 			// Collapse everything first, then remove from the collapsed set the nodes matching the
 			// expand rule or containing the requested page.
 			readTreeDefinition.CollapsedSelection.Add(a.AsSelection());
-			var collapsed = a.WherePredicate(expandedPredicate).AsSelection();
-			var expanded = a.Where(node => node.Value.Contains(request.Value)).AsSelection();
-			collapsed.Add(expanded); readTreeDefinition.CollapsedSelection.Remove(collapsed);
+			var expanded = a.WherePredicate(expandedPredicate).AsSelection();
+			var requested = a.Where(node => node.Value.Contains(request.Value)).AsSelection();
+			expanded.Add(requested); readTreeDefinition.CollapsedSelection.Remove(expanded);
 
 		};
 
