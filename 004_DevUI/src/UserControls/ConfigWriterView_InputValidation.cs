@@ -90,8 +90,8 @@ public class ConfigWriterView_InputValidation : DisposableObject
         bool inSync = true;
         // Editing the production number to anything other than the device ID stops syncing; typing
         // it back to match resumes it.
-        var forceSync = productionNumber.Subscribe(val => inSync = val == deviceID.Caption.Text);
-        var allowDesync = productionNumber.Subscribe(val =>
+        var trackSync = productionNumber.Subscribe(val => inSync = val == deviceID.Caption.Text);
+        var refillWhenCleared = productionNumber.Subscribe(val =>
         {
             // Clearing the production number refills it from the device ID and, through the event,
             // turns syncing back on.
@@ -111,6 +111,6 @@ public class ConfigWriterView_InputValidation : DisposableObject
             }
         });
 
-        return Disposables.Collect(forceSync, allowDesync, doSync);
+        return Disposables.Collect(trackSync, refillWhenCleared, doSync);
     }
 }

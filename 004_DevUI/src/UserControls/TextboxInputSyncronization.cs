@@ -26,9 +26,9 @@ namespace DevUI.UserControls
 
             var flag = new SyncFlag();
 
-            var forceSync = child.Subscribe(val => inSync = val == parent.Caption.Text);
+            var trackSync = child.Subscribe(val => inSync = val == parent.Caption.Text);
             
-            var allowDesync = child.Subscribe(val =>
+            var refillWhenCleared = child.Subscribe(val =>
             {
                 if (val == "" && parent.Caption != "")
                 {
@@ -48,7 +48,7 @@ namespace DevUI.UserControls
                 }
             });
 
-            Disposables.Collect(forceSync, allowDesync, doSync).DisposeWith(this);
+            Disposables.Collect(trackSync, refillWhenCleared, doSync).DisposeWith(this);
         }
     }
 }
