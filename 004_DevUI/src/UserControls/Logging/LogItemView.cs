@@ -41,11 +41,11 @@ namespace DevUI.UserControls.Logging
                 entryCount = 0;
             }
 
-            string t = ShowTimeStamp ? "[" + log.TimeStamp.FriendlyTime(true) + "]" + "\t" : ""; 
+            string timeStamp = ShowTimeStamp ? "[" + log.TimeStamp.FriendlyTime(true) + "]" + "\t" : ""; 
             // Only error items get a prefix and a trailing newline; other messages are appended as
             // they are.
-            string l = (log is LogItem.Error) ? "Error:\t " + log.Message + "\n" : log.Message;
-            LogField.Append(t + l);
+            string message = (log is LogItem.Error) ? "Error:\t " + log.Message + "\n" : log.Message;
+            LogField.Append(timeStamp + message);
             entryCount++;
         }
 
