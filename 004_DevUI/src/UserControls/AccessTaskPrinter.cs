@@ -49,11 +49,11 @@ public class AccessTaskPrinter : DisposableObject
             if (id == myID && !error && !NoAutoClearLastEvent)
                 output.Value = "";
         };
-        var disposable1 = control.Tasks.Subscribe(_ => printTask());
+        var taskUpdates = control.Tasks.Subscribe(_ => printTask());
 
         // While error is set, task updates are skipped. When the error time ends, text is cleared
         // if nothing runs, otherwise the task list is printed again.
-        var disposable2 = control.Errors.Subscribe(async err =>
+        var errorUpdates = control.Errors.Subscribe(async err =>
         {
             error = true;
             printError(err, output);
@@ -70,7 +70,7 @@ public class AccessTaskPrinter : DisposableObject
 
 
         Disposables.Collect(
-            disposable2, disposable1,
+            errorUpdates, taskUpdates,
             taskSpawn.StartedTasks.Subscribe(control.AddTask)
         ).DisposeWith(this);
     }
@@ -82,8 +82,8 @@ public class AccessTaskPrinter : DisposableObject
 
     private string taskName(IDeviceAccessTask task)
     {
-        Func<IDeviceAccessTask, string> isDone = b => !b.HasCompleted ? "Running" : b.Success ? "Done" : "Failed";
-        return $"{task.Name} : {isDone(task)}";
+        Func<IDeviceAccessTask, string> status = b => !b.HasCompleted ? "Running" : b.Success ? "Done" : "Failed";
+        return $"{task.Name} : {status(task)}";
     }
 
     private void printTasks(IEnumerable<IDeviceAccessTask> tasks, IProperty<string> label)
