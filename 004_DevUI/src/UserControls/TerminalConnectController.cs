@@ -52,13 +52,13 @@ public class TerminalConnectController : ConnectController {
     public TerminalConnectController() {
         comm = new TerminalComm();
         IDeviceList<TerminalDevice>
-         terminals = DeviceLists.Select<TerminalDevice>();
+         terminalList = DeviceLists.Select<TerminalDevice>();
         // Each binding starts with a placeholder entry (a null terminal, or UNDEFINED) so a
         // selection exists before any real data arrives.
         this.terminals = new(DeviceConfigEntry.Empty.AddValue<TerminalDevice>(null));
         this.collars = new(DeviceIdentifier.UNDEFINED);
         this.terminalStored = new(DeviceIdentifier.UNDEFINED);
-        terminals.Subscribe(items => {
+        terminalList.Subscribe(items => {
             this.terminals.UpdateSource(items);
             // With no terminals left, UNDEFINED is pushed as the selected device so nothing keeps
             // pointing at a device that is gone.
