@@ -39,13 +39,11 @@ namespace DevUI.UserControls {
          valueFont.Colored( SystemColors.ControlDarkDark );
 
 
-         TreeFontStyling fonts = new TreeFontStyling() {
+         return new TreeFontStyling() {
             DefaultFont = Default,
             ParentNodeFont = parentNodeFont,
             ValueFont = valueFont
          };
-
-         return fonts;
       }
 
 

@@ -69,8 +69,7 @@ namespace DevUI.UserControls.DataDownload
             // finds all pages already stored.
             collector.Collect(result.Value);
 
-            int amount = result.Token.AmountPages;
-            currentProgress.Add(amount);
+            currentProgress.Add(result.Token.AmountPages);
 
             progressSubject.OnNext(currentProgress);
         }

@@ -10,8 +10,7 @@ public static class ParameterEditExtensions
     /// </summary>
     public static void Display(this IParameterEdit self, ParameterList list, string name)
     {
-        var preset = new ParameterPreset(name, list);
-        self.DisplayPreset(preset);
+        self.DisplayPreset(new ParameterPreset(name, list));
     }
     /// <summary>
     /// The list's own name is used as the preset name.

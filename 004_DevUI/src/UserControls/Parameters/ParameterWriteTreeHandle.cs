@@ -170,8 +170,7 @@ public class ParameterWriteTreeHandle : Scope, IParameterEdit, IParameterFilter,
         // list.
         var link = binding.IgnoredParameter.Subscribe(_writeList.Update);
         updateWriteConfig = () => _writeList.Update(writelist, config.IgnoredParameter.Value);
-        var list = Disposables.Collect(disposeHandle, link);
-        list.DisposeWith(this);
+        Disposables.Collect(disposeHandle, link).DisposeWith(this);
     }
     #endregion
     #region DisplayStuff
