@@ -81,7 +81,7 @@ public partial class ReceptionTestView : BaseView
 
 			test.Start.OnClick(testSignal)
 			)
-			.DisposeWith((IScope)this);
+			.DisposeWith(this);
 	}
 
 	

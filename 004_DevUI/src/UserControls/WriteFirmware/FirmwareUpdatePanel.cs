@@ -22,9 +22,9 @@ public partial class FirmwareUpdatePanel : UserControl, IFirmwareUpdatePanel
         TabControlVirtualizer tab = new(tabControl, pan_Tab);
         Display = new (() => tab.SelectTab(tab_fileSelect),
             () => tab.SelectTab(tab_update));
-        // Abort is cast to IButton because the link label must serve as a button.
+        // The Abort link label serves as the Abort button.
         Control = new control(ControlBehaviourFactory.AsInterface(btn_Start), 
-            (IButton)ControlBehaviourFactory.AsInterface(ll_Abort), 
+            ControlBehaviourFactory.AsInterface(ll_Abort), 
             ControlBehaviourFactory.AsInterface(lab_Info));
     }
 
