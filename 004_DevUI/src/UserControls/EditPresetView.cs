@@ -199,8 +199,7 @@ namespace DevUI.UserControls
 
             // Writeable parameters are concatenated, so a parameter added twice can appear twice
             // in the selection.
-            var newPreset = new ParameterPreset(current.Name, list, current.WriteableParameters.Concat(preset.WriteableParameters));
-            displayedPreset.Value = newPreset;
+            displayedPreset.Value = new ParameterPreset(current.Name, list, current.WriteableParameters.Concat(preset.WriteableParameters));
         }
 
         #region Preset
@@ -260,8 +259,7 @@ namespace DevUI.UserControls
             };
 
             // The cast assumes the owner is a DeviceIdentifier; any other owner type throws here.
-            var preset = new ParameterPreset(((DeviceIdentifier)Telemetry.Owner).DeviceType.FriendlyName() + " Telemetry", Telemetry.FactoryParameter);
-            DisplayPreset(preset);
+            DisplayPreset(new ParameterPreset(((DeviceIdentifier)Telemetry.Owner).DeviceType.FriendlyName() + " Telemetry", Telemetry.FactoryParameter));
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace DevUI.UserControls
                 if (input == "") clearFilter();
                 else
                 {
-                    var filter = searchFunc(input);
-                    applyFilter(filter);
+                    applyFilter(searchFunc(input));
                 }
            }
 

@@ -132,8 +132,7 @@ public partial class ReceptionTestView : BaseView
 				}
 				else if (selectionBus.Channel.HasValue)
 				{
-					var port = selectionBus.Channel.Value;
-					connectPort(port);
+					connectPort(selectionBus.Channel.Value);
 				}
 			});
 

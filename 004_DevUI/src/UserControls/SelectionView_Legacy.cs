@@ -95,8 +95,7 @@ public partial class SelectionView_Legacy : BaseView, ICanChange
 				// expanded; a deselected one drops its subtree and is collapsed.
 				foreach (int parent in changed.Where(treeQuery.IsParent))
 				{
-					bool seletected = parameterSelection.IsSelected(parent);
-					if (seletected)
+					if (parameterSelection.IsSelected(parent))
 					{
 						parameterSelection.Add(treeQuery.SubtreeOf(parent, false));
 						collapsedNodes.Remove(parent);

@@ -28,9 +28,7 @@ namespace DevUI.UserControls.DataDownload
 
         private (IEntry Binding, IDownloadTaskPanel panel) selectCurrent()
         {
-            IEntry entry = NorleRo.Interfaces.DeviceConfigEntry.Empty;
-            IDownloadTaskPanel info = validPanels.FirstOrDefault();
-            return (entry, info);
+            return (NorleRo.Interfaces.DeviceConfigEntry.Empty, validPanels.FirstOrDefault());
         }
 
 
