@@ -48,8 +48,8 @@ namespace DevUI.UserControls
                 }
             };
 
-            var searchEntry = new Entry<ParameterPreset>(0, "Empty", ParameterPreset.Empty);
-            var presetSelectionCase = handle.PresetFile.BindCombobox(panel.PresetsCombo, searchEntry, out var presetSelection);
+            var emptyEntry = new Entry<ParameterPreset>(0, "Empty", ParameterPreset.Empty);
+            var presetSelectionCase = handle.PresetFile.BindCombobox(panel.PresetsCombo, emptyEntry, out var presetSelection);
             var displayPresetCase = initPresetDisplay(panel, parameterView.WriteList, out displayedPreset);
 
             var bindPresetToDisplay = displayedPreset.Subscribe(parameterView.DisplayPreset);
