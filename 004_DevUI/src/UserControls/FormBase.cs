@@ -47,11 +47,11 @@ public abstract class FormBase : Component, IFormConstructor
     /// <summary>
     /// The callback runs only after OnFormCreated fires, through the parent form's invoke helper.
     /// </summary>
-    protected void ConfigForm(Action<Form> form)
+    protected void ConfigForm(Action<Form> configure)
     {
         Binding.FormCreated.Subscribe(() =>
         {
-            Binding.FormInfo.ParentForm.InvokeOrCallOrWhatever(()=> form(Binding.FormInfo.ParentForm));
+            Binding.FormInfo.ParentForm.InvokeOrCallOrWhatever(()=> configure(Binding.FormInfo.ParentForm));
         });
     }
     
