@@ -56,7 +56,7 @@ namespace LanmeDex.FirmwareBinaries
                 return NOT_RECOGNIZED;
             // The last 32 bytes are read as ANSI text, and the footer counts as valid when it
             // contains "Release" or "release".
-            var str = fw.Payload.LastTake(32).ToByteArray().ToAnsiString(false);
+            var str = fw.Payload.LastTake(FirmwareFooter.Size).ToByteArray().ToAnsiString(false);
             if (str.Contains("Release") || str.Contains("release"))
                 return true;
     

@@ -50,7 +50,7 @@ public sealed class Firmware : DeviceFirmware, IHasName {
       var edit = payload.Edit();
       
       // overwrite last bytes, as the serialized footer is 32 bytes long
-      edit = edit.SetFromIndex(payload.Length - 32, footer.Serialize());
+      edit = edit.SetFromIndex(payload.Length - FirmwareFooter.Size, footer.Serialize());
       
       // cutt of local compiler garbage
       edit.SetFromIndex(payload.Length - 16, ByteList.Create(16, 0xFF).ToArray());
