@@ -28,11 +28,11 @@ public class CollarList
             .ToList();
     }
 
-    private DRANOVEXDeviceType getType(int deviceID)
+    private DRANOVEXDeviceType getType(int typeCode)
     {
         // The 0x100 bit is ORed onto the raw code to map it into the VASDeviceType range; for
         // example, code 0x05 becomes 0x105.
-        int mask = 0x100 | deviceID;
+        int mask = 0x100 | typeCode;
         return (DRANOVEXDeviceType)mask;
     }
 
