@@ -29,9 +29,9 @@ namespace LanmeDex.Types
         /// </summary>
         public void InitFromArray(ByteArray data)
         {
-            var me = serializer.Intermediate.Decode(data);
-            Version = me.Version;
-            DeviceType = me.DeviceType;
+            var decoded = serializer.Intermediate.Decode(data);
+            Version = decoded.Version;
+            DeviceType = decoded.DeviceType;
         }
         public override string ToString()
         {
