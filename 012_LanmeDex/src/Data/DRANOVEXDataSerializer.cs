@@ -34,7 +34,6 @@ public class DRANOVEXDataSerializer : IDataDeserializer
         // Properties must be written into the field before GetPage reads it. Otherwise the bytes
         // come from the field's old values.
         data.SerializeProperties(); 
-        var field = data.GetPage();         
-        return deserializer.Field.Serializer(field);
+        return deserializer.Field.Serializer(data.GetPage());
     }
 }

@@ -15,8 +15,7 @@ namespace LanmeDex.Data
         /// </summary>
         public SectorContainer(ByteArray input, ISectorBatcher SectorBatcher)
         {
-            var Sectors = SectorBatcher.Batch(input);
-            foreach (var s in Sectors)
+            foreach (var s in SectorBatcher.Batch(input))
             {
                 sectors.Add(new Sector() { SectorData = s });
             }

@@ -71,14 +71,13 @@ public interface IDataDeserializer
         {
             return error;
         }
-        var result = new DRANOVEXDataDeserializer
+        return new DRANOVEXDataDeserializer
         {
             Field = (ByteFieldCtor)fieldCtor,
             ModelType = t,
             PageAlignment = pageAlignment.Value,
             DataBatcher = DataBatchers.DefaultBatcher((ByteFieldCtor)fieldCtor)
         };
-        return result;
     }
 
     public static Validation<IDataDeserializer> GetDeserializer<T>() => GetDeserializer(typeof(T));

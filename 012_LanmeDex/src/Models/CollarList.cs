@@ -32,8 +32,7 @@ public class CollarList
     {
         // The 0x100 bit is ORed onto the raw code to map it into the VASDeviceType range; for
         // example, code 0x05 becomes 0x105.
-        int mask = 0x100 | typeCode;
-        return (DRANOVEXDeviceType)mask;
+        return (DRANOVEXDeviceType)(0x100 | typeCode);
     }
 
     private IDeviceIdentifier asIdentifier(ByteArray arr, CommType source)
