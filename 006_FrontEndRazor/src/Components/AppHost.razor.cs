@@ -49,23 +49,23 @@ public class AppHost : ComponentBase
         Dictionary<string, object?> parameter = null
     ) where TComponent : IComponent
     {
-        var x = new Dictionary<string, object?>();
+        var componentParameters = new Dictionary<string, object?>();
 
-        x.Add("MainComponent", typeof(TComponent));
+        componentParameters.Add("MainComponent", typeof(TComponent));
 
         if (parameter == null)
             parameter = new();
 
-           x.Add("Parameter", parameter);
+           componentParameters.Add("Parameter", parameter);
 
         if (services != null)
         {
-            var u = services.GetService<ISoftwareUpdateBinding>();
-            if (u != null)
-                x.Add("UpdateBinding", u.Binding);
+            var updateBinding = services.GetService<ISoftwareUpdateBinding>();
+            if (updateBinding != null)
+                componentParameters.Add("UpdateBinding", updateBinding.Binding);
         }
 
-        return x;
+        return componentParameters;
     }
 
     /// <summary>
