@@ -35,13 +35,13 @@ public sealed class GPSSchedule : DRANOVEXSchedule {
 
 	public override Validation<DRANOVEXData> DeserializeData(ByteArray input) {
 		// The header flag chooses which rule format the rest of the data is read with.
-		var withSkipCount = headerSerializer.CheckHeader(input, out var data);
+		var header = headerSerializer.CheckHeader(input, out var data);
 		
-		if (withSkipCount.Failed(out var reason))
+		if (header.Failed(out var reason))
 			throw new LanmeDex.Serialization.SerializationException(reason ?? "");
 
 		return new GPSSchedule() {
-			Rules = withSkipCount.Value.HasSkipCount ? 
+			Rules = header.Value.HasSkipCount ? 
 					skipCountSerializer.Deserialize(data) :
 					noSkipCountSerializer.Deserialize(data)
 		};

@@ -24,19 +24,19 @@ public sealed class SchedulePrinter {
 		// Properties that are lists of DRANOVEXData become a subtree; all others are printed as
 		// "Name : value" lines.
 		Predicate<PropertyInfo> propertyHasData = p => p.PropertyType.IsGenericList(out var c) && c.Is<DRANOVEXData>();
-		var hasData = schedule.GetType().GetProperties()
+		var listProperties = schedule.GetType().GetProperties()
 			.SplitOnPredicate(propertyHasData,
-				out var rules
+				out var valueProperties
 			);
 
 		root.AddChilds(
-			rules.Select(p => convertToValueText(p, p.GetValue(schedule))).ToArray()
+			valueProperties.Select(p => convertToValueText(p, p.GetValue(schedule))).ToArray()
 		);
 
 		// A subtree is only built when exactly one list property exists; with none or several, no
 		// list is shown.
-		if (hasData.Count() == 1) {
-			var item = hasData.First();
+		if (listProperties.Count() == 1) {
+			var item = listProperties.First();
 			root.Childs.Add(generateRuleTree(item.Name, item.GetValue(schedule)));
 		}
 

@@ -82,10 +82,10 @@ namespace LanmeDex.Schedules
 
             // Only the counted sequence bytes are parsed here. Bytes after them belong to the next
             // rule and go to tail.
-            var header_input = input.Take(expSize);
+            var sequenceInput = input.Take(expSize);
             var tail_temp = input.Skip(expSize);
 
-            input = header_input;
+            input = sequenceInput;
             tail = tail_temp;
 
             var rules = new List<TSequence>();

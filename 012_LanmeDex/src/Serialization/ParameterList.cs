@@ -200,7 +200,7 @@ namespace LanmeDex.Serialization
 
             // This checks the user flag on any record, not the valid flag, and sets whether the
             // list holds user parameters.
-            var hasFlaggedInvalid = validations.Any(p => p.HasValue && p.Value.IsUser);
+            var hasUserParameters = validations.Any(p => p.HasValue && p.Value.IsUser);
             var flaggedInvalid = new Selection();
 
             var deserial = list.Select(p =>
@@ -216,7 +216,7 @@ namespace LanmeDex.Serialization
             MaybeLog(deserial.SelectFailures());
             // Failures from validation are collected but never logged; only failures from
             // resolving are.
-            var parameters = new ParameterList(hasFlaggedInvalid) { InvalidParameters = flaggedInvalid };
+            var parameters = new ParameterList(hasUserParameters) { InvalidParameters = flaggedInvalid };
             parameters.AddRange(deserial.SelectValues().Select(convertToDeviceValue).ToArray());
 
             return parameters;
