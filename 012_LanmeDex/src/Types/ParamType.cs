@@ -113,7 +113,7 @@ public static class ParamType {
             if (input.Length == 3) {
                 return dateOnlySerializer.Decode(input);
             }
-            DateTime t = new DateTime(2000, 1, 1);
+            DateTime t = Millenium;
             // Seconds since 2000-01-01, little endian like the other parameter numbers; read as
             // unsigned so values above int.MaxValue still move forward in time.
             uint val = (uint)input.ToInt(Endian.Little);

@@ -15,7 +15,7 @@ namespace LanmeDex.Types
 
         public SecondsSinceMillenium(int value)
         {
-            date = new DateTime(2000, 1, 1);
+            date = Date.Millenium;
             // The cast to UInt32 reads a negative int as a large unsigned count, so -1 lands about
             // 136 years after 2000 rather than one second before it.
             date = date.AddSeconds((UInt32)value);
@@ -46,7 +46,7 @@ namespace LanmeDex.Types
         {
             // Fractions of a second are truncated, and times beyond the int range overflow on the
             // cast.
-            return (int)(date - new DateTime(2000, 1, 1)).TotalSeconds;
+            return (int)(date - Date.Millenium).TotalSeconds;
         }
 
         private static SecondsSinceMillenium convertFromInt()
