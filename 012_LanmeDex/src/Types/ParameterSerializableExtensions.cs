@@ -10,7 +10,6 @@ public static class ParameterSerializableExtensions
 	/// </summary>
 	public static ParameterValueStub AsValueDefinition(this ParameterSerializerBase self, ParameterDefinition p)
 	{
-		var value = new ParameterValueDefinition(self);
-		return new(p, value);
+		return new(p, new ParameterValueDefinition(self));
 	}
 }

@@ -66,12 +66,11 @@ namespace LanmeDex.Types
                 throw new Exception("Incompatible Parameters");
             // The raw bytes come from serializer.Intermediate and the text from
             // serializer.ToString, so both describe the same value.
-            var parameterOption = new ParameterValue
+            return self.AddValue(new ParameterValue
             (
                 serializer.Intermediate.Encode(value),
                 serializer.ToString(value)
-            );
-            return self.AddValue(parameterOption);
+            ));
         }
         /// <summary>
         /// Creates a <see cref="Parameter{ParameterValue}"/> with a enum type
