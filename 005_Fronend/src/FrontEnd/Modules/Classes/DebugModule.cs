@@ -48,8 +48,8 @@ public abstract class DebugModule<TDebugComponent, TAppBinding> : DebugModule, I
                     if (module is IDebugHandler<TAppBinding> thisModule)
                         thisModule.OnBindingInitialized(binding);
 
-                    if (module is IDebugHandler<TDebugComponent, TAppBinding> m3)
-                        m3.OnBindingInitialized(binding, debugger);
+                    if (module is IDebugHandler<TDebugComponent, TAppBinding> debuggerHandler)
+                        debuggerHandler.OnBindingInitialized(binding, debugger);
                 }
             });
         }
