@@ -24,15 +24,15 @@ public class AppHost : ComponentBase
         {
             // Tracks only HasValue flips; updates that keep HasValue the same do not trigger a
             // re-render.
-            var hasChanged = UpdateBinding.HasValue;
+            var lastHasValue = UpdateBinding.HasValue;
 
             // Each parameter set adds another subscription and none is disposed, so repeated
             // parameter updates stack handlers on Changed.
             UpdateBinding.Changed.Subscribe(() => 
             {
-                if (hasChanged != UpdateBinding.HasValue)
+                if (lastHasValue != UpdateBinding.HasValue)
                 {
-                    hasChanged = UpdateBinding.HasValue;
+                    lastHasValue = UpdateBinding.HasValue;
                     StateHasChanged();
                 }
             });

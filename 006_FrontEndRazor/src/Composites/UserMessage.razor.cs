@@ -30,30 +30,30 @@ public class UserMessage : TextBlocks
         var 
            isListItem = (string s) => s.TrimStart().StartsWith("-");
         var buffer = new List<token>();
-        Optional<token.list> con = new();
+        Optional<token.list> currentList = new();
 
         // Lines are split on "\n" only, so a trailing "\r" from CRLF input stays on the text; a
         // line holding just "\r" still counts as blank and becomes a break.
-        foreach (var rw in Text.Split("\n"))
+        foreach (var row in Text.Split("\n"))
         {
-            if (rw == "" || rw == "\r")
+            if (row == "" || row == "\r")
                 buffer.Add(new token.linebreak());
-            else if (isListItem(rw))
+            else if (isListItem(row))
             {
                 // Consecutive list rows share one list token; only a plain text line closes the
                 // group, so a blank line between items leaves them in the same list.
-                if (!con.HasValue)
+                if (!currentList.HasValue)
                 {
-                    con.Value = new();
-                    buffer.Add(con);
+                    currentList.Value = new();
+                    buffer.Add(currentList);
                 }
-                con.Value.Items.Add(rw);
+                currentList.Value.Items.Add(row);
             }
             else
             {
-                buffer.Add(new token.line(rw));
-                if (con.HasValue)
-                    con.Clear();
+                buffer.Add(new token.line(row));
+                if (currentList.HasValue)
+                    currentList.Clear();
             }
         }
 
