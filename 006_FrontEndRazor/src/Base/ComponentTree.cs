@@ -36,8 +36,8 @@ public class ComponentTree {
     }
 
 
-    // #2 we are using this only in debug mode so we don't care if it ates some performance here
-    // #3 we are using a 'strong' reference so the dead components are not garbage collected after init fases
+    // we are using this only in debug mode so we don't care if it ates some performance here
+    // we are using a 'strong' reference so the dead components are not garbage collected after init fases
     [DebuggerDisplay("{debugger()}")]
     record comp(ComponentView instance, LifecycleEvent mode) {
 
