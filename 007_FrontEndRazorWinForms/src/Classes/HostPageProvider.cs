@@ -35,10 +35,10 @@ public sealed class HostPageProvider : IHostPageProvider{
         return index;
       }
     }
-    var tempIndex = currentDirectory.CreatePath("wwwroot/index.html");
-    if(tempIndex.Exists()){
-      created = tempIndex;
-      return tempIndex;
+    var localIndex = currentDirectory.CreatePath("wwwroot/index.html");
+    if(localIndex.Exists()){
+      created = localIndex;
+      return localIndex;
     }
     var compressedHost = currentDirectory.CreatePath(CompressedHostName);
     if(compressedHost.Exists()){
