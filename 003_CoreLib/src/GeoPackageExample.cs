@@ -28,7 +28,7 @@ public class GeoPackageExample
         var sql_fail = """ALTER TABLE GPSPoints ADD CONSTRAINT fk_OwnerID FOREIGN KEY (OwnerID) REFERENCES Owners(ID);""";
         // The Failable result is not inspected here; a failing statement is reported only through
         // that value, not by an exception.
-        gis.ExecuteSqueal(sql_fail);
+        gis.ExecuteSQL(sql_fail);
     }
 
     public class TestAttribute : Attribute
@@ -121,17 +121,17 @@ public class GeoPackageExample
             this.dataSource = dataSource;
         }
 
-        public Failable ExecuteSqueal(string rawdogSQL) => ExecuteSqueal(rawdogSQL, default, default);
+        public Failable ExecuteSQL(string sql) => ExecuteSQL(sql, default, default);
 
         /// <summary>
         /// Any exception from ExecuteSQL is caught and returned as a failed Failable; success
         /// converts true.
         /// </summary>
-        public Failable ExecuteSqueal(string rawdogSQL, Geometry? spartialFilter, string? dialect)
+        public Failable ExecuteSQL(string sql, Geometry? spartialFilter, string? dialect)
         {
             try
             {
-                dataSource.ExecuteSQL(rawdogSQL, spartialFilter, dialect);
+                dataSource.ExecuteSQL(sql, spartialFilter, dialect);
                 return true;
             }
             catch (Exception e) { return e; }

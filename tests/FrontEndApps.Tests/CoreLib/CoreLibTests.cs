@@ -27,11 +27,11 @@ public class CoreLibTests
                    .AddFeature("Time", FieldType.OFTDate)
                    .AddFeature("BackupVoltage", FieldType.OFTInteger);
 
-                var failed = gis.ExecuteSqueal("ALTER TABLE GPSPoints ADD CONSTRAINT fk_OwnerID FOREIGN KEY (OwnerID) REFERENCES Owners(ID);");
+                var failed = gis.ExecuteSQL("ALTER TABLE GPSPoints ADD CONSTRAINT fk_OwnerID FOREIGN KEY (OwnerID) REFERENCES Owners(ID);");
                 Assert.False(failed.Success);
                 Assert.NotNull(failed.Exception);
 
-                Assert.True(gis.ExecuteSqueal("INSERT INTO GPS (Time, BackupVoltage) VALUES ('2024-10-31', 12)").Success);
+                Assert.True(gis.ExecuteSQL("INSERT INTO GPS (Time, BackupVoltage) VALUES ('2024-10-31', 12)").Success);
             }
 
             using var db = new SqliteConnection($"Data Source={path};Pooling=False");
