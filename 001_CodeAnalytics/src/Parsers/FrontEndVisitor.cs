@@ -11,9 +11,9 @@ public sealed class FrontEndVisitor
     private RazorTagParser tagParser = new();
     private RazorPageParser pageParser = new();
 
-    private void onRazorPage(FilePath fil)
+    private void onRazorPage(FilePath file)
     {
-        if(pageParser.TryOpen(fil, out var page))
+        if(pageParser.TryOpen(file, out var page))
         {
             foreach(var content in page.Tokens)
             {
@@ -53,9 +53,9 @@ public sealed class FrontEndVisitor
         {               
             if(token is RazorSource.HTML html)
             {
-                var bl = initContainerWithTagAndClass(html.Source.First());
-                bl.Blocks = parseContainers(html).ToList();
-                yield return bl;
+                var container = initContainerWithTagAndClass(html.Source.First());
+                container.Blocks = parseContainers(html).ToList();
+                yield return container;
                 continue;
             }
 
@@ -139,9 +139,9 @@ public sealed class FrontEndVisitor
             }
         }
 
-        foreach(var fol in folder.Subfolders)
+        foreach(var subfolder in folder.Subfolders)
         {
-            Visit(fol);       
+            Visit(subfolder);       
         }
     }
 }
