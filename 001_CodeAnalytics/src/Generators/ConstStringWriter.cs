@@ -32,8 +32,7 @@ public class ConstStringWriter
         }, typeof(CompiledArray<TTarget>));
         // Roslyn escapes the serialized JSON as a string literal; a null result becomes an empty
         // literal.
-        var ser = SyntaxFactory.LiteralExpression(SyntaxKind.StringLiteralExpression, SyntaxFactory.Literal(json ?? "", ""));
-        var literal = ser.ToFullString();
+        var literal = SyntaxFactory.LiteralExpression(SyntaxKind.StringLiteralExpression, SyntaxFactory.Literal(json ?? "", "")).ToFullString();
 
         var attributeExpression = SyntaxFactory.ParseExpression(attributeLine);
         var declarationExpression = SyntaxFactory.ParseExpression(declaration);
