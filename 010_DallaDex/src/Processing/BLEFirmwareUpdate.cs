@@ -109,8 +109,7 @@ public class BLEFirmwareUpdate : FirmwareUpdate {
 
 public class USBCollarFirmwareUpdate : FirmwareUpdate {
 	public override async Task<Failable> WriteFirmware(IEventSource source, IDeviceIdentifier identifier, GetFirmwareDelegate GetFirmware, ProgressSink progress ) {
-		var it = await FindHardware(identifier);
-		HardwareIdentifier hardware = it;
+		HardwareIdentifier hardware = await FindHardware(identifier);
 		var device = hardware as DRANOVEXDevice;
 		// Hardware that is not already a device is identified first, because firmware validation
 		// needs the device.

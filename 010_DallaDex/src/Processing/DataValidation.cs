@@ -144,8 +144,7 @@ public sealed class DataValidation
 
                     // A sector that has already been counted as invalid is also checked for
                     // unstable device reads, so a volatile sector is counted in both sets.
-                    var isVolatile = await IsVolatile(sector);
-                    if (isVolatile)
+                    if (await IsVolatile(sector))
                     {
                         volatileSectors.Add(sector);
                     }

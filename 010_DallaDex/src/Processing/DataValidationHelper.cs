@@ -63,8 +63,7 @@ public class DataValidationHelper
         var offset = start * alignment.MinAmountPages;
 
         //Reads a sector of data from device using device API (Slow)
-        var deviceSample = await HardwareDeviceAccess.Access(access, api => api.ReadData(Device, type, offset, alignment.MinAmountPages * amount), nameof(ReadDeviceSector));
-        return deviceSample;
+        return await HardwareDeviceAccess.Access(access, api => api.ReadData(Device, type, offset, alignment.MinAmountPages * amount), nameof(ReadDeviceSector));
     }
    
     public ByteArray ReadFileSector(int start, int amount, FileReader reader)
@@ -78,8 +77,7 @@ public class DataValidationHelper
 
         fileReadLog.Add((start, $"{start} : {filePosition} -> {filePageAmount}"));
 
-        var fileData = reader.ReadSlice(filePosition, filePageAmount);
-        return fileData;
+        return reader.ReadSlice(filePosition, filePageAmount);
     }
     public static List<(int, string)> fileReadLog = new();
 

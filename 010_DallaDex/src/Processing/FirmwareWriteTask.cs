@@ -46,10 +46,9 @@ namespace DallaDex.Processing {
 
 			var updater = FirmwareUpdate.GetUpdater(id);
 
-			var stream = StartStream(source, id,
+			return StartStream(source, id,
 				sink => new DeviceAccessFunction(_ => updater.Value.WriteFirmware(source, id, firmware, sink)),
 				$"Write Firmware to {id}");
-			return stream;
 		}
 
 	}
