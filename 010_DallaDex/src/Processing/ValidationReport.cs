@@ -74,9 +74,9 @@ public sealed class ValidationReport : Validation, IHasTimestamp {
 			if (item.Delta.Length != 0) {
 				// Each delta entry is an index paired with a match flag, e.g. (17, false) prints
 				// as "17[error]" and (3, true) as "3[ok]".
-				static string f((int, bool) item) => $"{item.Item1}" + (item.Item2 ? "[ok]" : "[error]");
+				static string deltaText((int, bool) item) => $"{item.Item1}" + (item.Item2 ? "[ok]" : "[error]");
 
-				stb += ("sector delta: " + string.Join(", ", item.Delta.Select(f)) + "\n");
+				stb += ("sector delta: " + string.Join(", ", item.Delta.Select(deltaText)) + "\n");
 			}
 			stb += ("\n");
 			if (item.Data != null) {
