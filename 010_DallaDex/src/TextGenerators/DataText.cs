@@ -168,18 +168,18 @@ namespace DallaDex.TextGenerators
                     // 3, otherwise the first 10.
                     if (info.Entries.Count > 1)
                     {
-                        int c = 0;
+                        int shown = 0;
 
                         int max = info.Entries.Count < 20 ? 3 : 10;
                         foreach (var e in info.Entries.TakeMax(max))
                         {
                             text += $"{e.Data} \n\n";
                             text += generateEntryText(e) + "\n";
-                            c++;
+                            shown++;
                         }
 
-                        if (c < info.Entries.Count)
-                            text += $"\n- - - Skiping {info.Entries.Count - c} Entries from page {pageNo} - - - \n";
+                        if (shown < info.Entries.Count)
+                            text += $"\n- - - Skiping {info.Entries.Count - shown} Entries from page {pageNo} - - - \n";
                     }
                     else
                         text += generateEntryText(info.Entries.First()) + "\n";
@@ -199,17 +199,17 @@ namespace DallaDex.TextGenerators
 
                     // Fields spanning at most 5 bytes go into a table. Up to 20 are printed
                     // inline, and anything larger is cut to its first 20 bytes.
-                    dataInfo.Members.SplitOnPredicate(largerThan5, out var large1, out var small1);
+                    dataInfo.Members.SplitOnPredicate(largerThan5, out var largerFields, out var smallFields);
 
-                    var text = generateEntryMembers(small1) + "\n";
+                    var text = generateEntryMembers(smallFields) + "\n";
 
-                    if (large1.Any())
+                    if (largerFields.Any())
                     {
-                        large1.SplitOnPredicate(largerThan20, out var large2, out var midsize1);
-                        text += string.Join("\n", midsize1.Select(e => $"{e.Name} : {e.Slice}")) + "\n";
+                        largerFields.SplitOnPredicate(largerThan20, out var largestFields, out var midsizeFields);
+                        text += string.Join("\n", midsizeFields.Select(e => $"{e.Name} : {e.Slice}")) + "\n";
 
-                        if (large2.Any())
-                            text += string.Join("\n", large2.Select(e => $"{e.Name} : {e.Length()} Bytes -> {ByteString(e.Slice.Slice(0, 20))} ... "));
+                        if (largestFields.Any())
+                            text += string.Join("\n", largestFields.Select(e => $"{e.Name} : {e.Length()} Bytes -> {ByteString(e.Slice.Slice(0, 20))} ... "));
                     }
 
                     return text + "\n";
