@@ -32,11 +32,11 @@ namespace DallaDex.Processing
         /// AutoStart is set, so tasks created here begin running as soon as CreateTask returns
         /// them.
         /// </summary>
-        DeviceTaskLauncher task = new DeviceTaskLauncher
+        DeviceTaskLauncher launcher = new DeviceTaskLauncher
         {
             AutoStart = true,
         };
-        public IDeviceAccessTaskLauncher DeviceAccess => task;
+        public IDeviceAccessTaskLauncher DeviceAccess => launcher;
 
         /// <summary>
         /// One label per progress notification, taken in order; the nth progress value is shown
@@ -59,7 +59,7 @@ namespace DallaDex.Processing
         /// </summary>
         public ICompletableResult StartReceptionTest(IDeviceIdentifier identifier)
         {
-            return task.CreateTask(
+            return launcher.CreateTask(
                 //check exist camera
                 async delegate (IDeviceAccessControl access)
                 {
@@ -79,7 +79,7 @@ namespace DallaDex.Processing
         /// </summary>
         public ICompletableResult<DRANOVEXDeviceData> StartValidatedReceptionTest(IDeviceIdentifier identifier)
         {
-            return task.CreateTask<DRANOVEXDeviceData>(
+            return launcher.CreateTask<DRANOVEXDeviceData>(
                 //check exist camera
                 async delegate (IDeviceAccessControl access)
                 {
