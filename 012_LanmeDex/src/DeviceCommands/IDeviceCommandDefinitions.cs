@@ -2,7 +2,7 @@ namespace LanmeDex.DeviceCommands
 {
     /// <summary>
     /// Marks a group of device command definitions whose public properties are factories or further
-    /// groups (read by DeviceCommandDefinitionExtensions.GetDefined).
+    /// groups (read by DeviceCommandDefinition.GetDefined).
     /// </summary>
     public interface IDeviceCommandDefinitions
     {

@@ -19,7 +19,7 @@ public sealed class GPSSchedule : DRANOVEXSchedule {
 	public override VASScheduleType Type => VASScheduleType.GPS;
 
 	/// <summary>
-	/// Models a GPS schedule as defined in the Whitepaper
+	/// Reads and writes the GPS schedule header.
 	/// </summary>
 	static ScheduleHeaderSerializer<ModelFields.GPSFields.Header> headerSerializer = new();
 

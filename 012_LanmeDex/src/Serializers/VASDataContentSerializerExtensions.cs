@@ -30,7 +30,8 @@ public class VASDataBatcher
         int batchSize = DataInfo.SectorSize;
 
         var batched = Input.BatchArray(batchSize);
-        // startPage is a captured copy, so each enumeration numbers from the original value again.
+        // The query captures startPage itself, so a second enumeration counts on from where the
+        // first stopped.
         return (from data in batched select new BatchedBytePage(startPage++, data));
     }
     public VASDataBatcher(IPageAlignment DataInfo, int startPage)

@@ -51,11 +51,7 @@ namespace LanmeDex.Types
         }
 
         /// <summary>
-        /// searching based on text search.
-        /// First in line is just text search, second
-        /// search is done if parameter is starting with "0x". Then
-        /// the first 2 characters is interpreted as the subsystem
-        /// and the next 2 as parameter
+        /// Parameters whose name contains the text, ignoring case.
         /// </summary>
         IEnumerable<Parameter> nameSearch(string text)
             => nameLookup
@@ -63,11 +59,8 @@ namespace LanmeDex.Types
                 .Select(p => p.Item1);
 
         /// <summary>
-        /// searching based on hex search.
-        /// First in line is just text search, second
-        /// search is done if parameter is starting with "0x". Then
-        /// the first 2 characters is interpreted as the subsystem
-        /// and the next 2 as parameter
+        /// Parameters whose hex key, two digits of subsystem then two of parameter, matches the
+        /// text.
         /// </summary>
         IEnumerable<Parameter> hexSearch(string text)
         {

@@ -62,8 +62,8 @@ public sealed class ParameterTreeQuery
 		IEnumerable<Parameter<TValue>> parameter,
 		Cast<TValue, TNew> cast)
 	{
-		// Maps each parameter ID to its converted value; duplicate IDs depend on AsDictionary's
-		// handling.
+		// Maps each parameter ID to its converted value; of two with the same ID, AsDictionary
+		// keeps the first.
 		var dictionary = parameter.AsDictionary(
 			p => p.ID,
 			p => p.AddValue(cast(p.Value)));

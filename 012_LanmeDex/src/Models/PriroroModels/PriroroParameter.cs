@@ -34,8 +34,8 @@ public sealed partial class PriroroParameter : DeviceParameter, PriroroParameter
     {
         var protoLookup = Generate();
 
-        // Each parameter is keyed by its own ID here; a duplicate ID makes the behaviour depend on
-        // AsDictionary, which is not shown.
+        // Each parameter is keyed by its own ID here; of two with the same ID, AsDictionary keeps
+        // the first.
         var lookup = protoLookup.AsDictionary(s => s.ID, s => s);
 
         // User-parameter aliases reuse the subsystem number with the high bit set, so subsystem
