@@ -42,7 +42,7 @@ public abstract class SettingsModule : AppModule
 
     public override void OnServiceInitialized(IServiceCollection services) 
     { 
-        // Registration is skipped when no file name is set.
+        // Registration is skipped when FileName is null; the default empty name does not skip it.
         if(FileName is null)
             return;
 
