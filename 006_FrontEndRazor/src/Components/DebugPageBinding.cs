@@ -12,8 +12,7 @@ public class DebugPageBinding : ComponentBinding
     public device[] Connected = Array.Empty<device>();
 
     /// <summary>
-    /// A connected device as listed on the debug page; its ID requires Hardware to be a
-    /// DeviceIdentifier, else the cast throws.
+    /// A connected device as listed on the debug page; its ID and Name come from Hardware.
     /// </summary>
     public class device : IEntry, IHasName, IHasID
     {

@@ -55,7 +55,7 @@ public class MermaidDiagram : ComponentBase
 
     private async Task RenderDiagram()
     {
-        // _mermaidLoaded is never set to true in the code shown, so this method does nothing.
+        // Nothing sets _mermaidLoaded to true, so this method does nothing.
         if (_mermaidLoaded)
         {
             await JSRuntime.InvokeVoidAsync("initMermaid");
