@@ -6,8 +6,8 @@ using NorleRo.Generics;
 namespace FrontEnd.Razor.WinForms.Classes;
 
 /// <summary>
-/// Resolves the page the embedded browser loads, caching the first path found so later calls reuse
-/// the same extraction.
+/// Resolves the page the embedded browser loads; a page found by the last two checks is cached for
+/// later calls.
 /// </summary>
 public sealed class HostPageProvider : IHostPageProvider{
   public string CompressedHostName { get; set; } = "appfiles.zip";
