@@ -47,7 +47,7 @@ public class DropOffFireSettingsView : BaseView
         this.panel = panel;
 
         InfoLabel.Caption = "";
-        // "none" is not offered in the selector. It is handled further down only as a fallback.
+        // "Off" is not offered in the selector. It is handled further down only as a fallback.
         var allModes = NorleRo.EnumHelpers.Enums.GetValues<DropOffUserSettings.mode>().Where(mode => mode != DropOffUserSettings.mode.Off).ToArray();
         var modeSelector = this.settings.FireMode.CreateBinding(out var modeSelection, out var modeSelect, allModes);
         // Reads and writes go through the selector binding, so setting currentMode also updates
