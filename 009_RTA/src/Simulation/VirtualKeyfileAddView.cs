@@ -60,7 +60,7 @@ namespace RTA.Simulation
                 };
                 panel.AddButton.OnClick(_add);
 
-                // The button is enabled only while the text parses as uint; executeNow sets it for
+                // The button is enabled only while the text parses as uint; callOnCreation sets it for
                 // the initial text.
                 panel.KeyFileID.Input.Subscribe(t => panel.AddButton.IsEnabled = uint.TryParse(t, out _), callOnCreation: true);
                 panel.KeyFileID.ControlInput.Subscribe(action =>
