@@ -19,4 +19,4 @@ public delegate ICompletableResult TransmitterDeviceMission(List<IHasDeviceID> d
 
 public delegate ICompletableResult TranmitterDeviceConfigMission(IHasDeviceID Device);
 
-public delegate ICompletableResult TransmitterTaskMission(IEnumerable<RunTaskDelegate> tasks, ReleaseTransmitter context);
+public delegate ICompletableResult TransmitterTaskMission(IEnumerable<RunTaskDelegate> tasks, ReleaseTransmitter transmitter);

@@ -47,23 +47,23 @@ namespace RTA.Behaviour
             handle = createHandle(context, add, remove);
         }
 
-        private TransmitterTaskMission run(string description) => new((tasks, context) => _run(tasks, context, description));
-        private NorleRo.Interfaces.ICompletableResult _run(IEnumerable<RunTaskDelegate> tasks, LanmeDex.ReleaseTransmitter context, string name) 
+        private TransmitterTaskMission run(string description) => new((tasks, transmitter) => _run(tasks, transmitter, description));
+        private NorleRo.Interfaces.ICompletableResult _run(IEnumerable<RunTaskDelegate> tasks, LanmeDex.ReleaseTransmitter transmitter, string name) 
         {
-            var namedTasks = tasks.Select(task => new NamedTask(task, $"{name} RT{context.DeviceID}")).ToList();
+            var namedTasks = tasks.Select(task => new NamedTask(task, $"{name} RT{transmitter.DeviceID}")).ToList();
             // An empty batch reports failure and never refreshes the device list.
             if (namedTasks.Count == 0) return NorleRo.Interfaces.CompletionResult.Failed;
             else if (namedTasks.Count == 1)
             {
                 // A single task runs alone and the refresh fires only after it completes, outside
                 // the progress display.
-                return taskCollector.Post(namedTasks.First()).OnCompleted(() => updateDevice.Invoke(context).Invoke());
+                return taskCollector.Post(namedTasks.First()).OnCompleted(() => updateDevice.Invoke(transmitter).Invoke());
             }
             else
             {
                 // For several tasks the refresh is queued as the final named step, so it shows as
                 // progress and runs after every add or remove.
-                namedTasks.Add(new NamedTask(updateDevice.Invoke(context), "Update Drop Off List"));
+                namedTasks.Add(new NamedTask(updateDevice.Invoke(transmitter), "Update Drop Off List"));
                 return taskCollector.Queue(namedTasks);
             }
         }
