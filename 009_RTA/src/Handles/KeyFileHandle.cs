@@ -24,7 +24,7 @@ namespace RTA.Handles
         public System.Action<IDeviceIdentifier, ReleaseTransmitter> ReadConfiguration { get; init; }
             = (NorleRo.Types.IDeviceIdentifier dev, LanmeDex.ReleaseTransmitter tm) => NorleRo.Logging.MissionLog.Failed("DropOffView", "ReadConfiguration");
         public System.Action<IDeviceIdentifier, ReleaseTransmitter, DropOffUserSettings> WriteFireConfiguration { get; init; }
-                = (NorleRo.Types.IDeviceIdentifier dev, LanmeDex.ReleaseTransmitter set, DallaDex.Configuration.Devices.DropOffUserSettings tm) => NorleRo.Logging.MissionLog.Failed("DropOffView", "ReadConfiguration");
+                = (NorleRo.Types.IDeviceIdentifier dev, LanmeDex.ReleaseTransmitter tm, DallaDex.Configuration.Devices.DropOffUserSettings settings) => NorleRo.Logging.MissionLog.Failed("DropOffView", "ReadConfiguration");
         public System.Func<IDeviceIdentifier, ReleaseTransmitter, ICompletableResult> SetDeviceTime { get; init; }
                 = (NorleRo.Types.IDeviceIdentifier dev, LanmeDex.ReleaseTransmitter tm) => NorleRo.Logging.MissionLog.Failed("DropOffView", "ReadConfiguration");
         public IReadOnlyList<DRANOVEXDropOff> ConfiguredDropOffs { get; init; } = new List<DRANOVEXDropOff>();
