@@ -176,9 +176,9 @@ public class ContextDisplayFlow : DisposableObject, IOwner
             bool noTms = handle.TransmitterBus.Binding.GetValue().Count == 0;
             (var didRestore, DeviceDisplayContext restoreContext) = (false, DeviceDisplayContext.Empty);
 
-            var trackTransmitterLoss = sbusTrack.Subscribe(tm =>
+            var trackTransmitterLoss = sbusTrack.Subscribe(transmitters =>
             {
-                bool hasTms = tm.Any();
+                bool hasTms = transmitters.Any();
 
                 // When the last transmitter goes while Terminal is shown, that context is kept so
                 // it can be brought back once the transmitter returns.
@@ -191,7 +191,7 @@ public class ContextDisplayFlow : DisposableObject, IOwner
                 {
                     bool restoreMissing = didRestore;
                     Predicate<DeviceDisplayContext> matched = context =>
-                        tm.Any(t => t.DeviceID == context.Device.DeviceID);
+                        transmitters.Any(t => t.DeviceID == context.Device.DeviceID);
 
                     // Order matters: keep the current view, else restore the saved one, else show
                     // the first transmitter; the saved context is then replaced by the current
@@ -206,26 +206,26 @@ public class ContextDisplayFlow : DisposableObject, IOwner
                     }
                     else if (hasTms)
                     {
-                        display.Post(new(DisplayContext.Terminal, tm.First()));
+                        display.Post(new(DisplayContext.Terminal, transmitters.First()));
                     }
 
                     (didRestore, restoreContext) = (false, currentContext);
                 }
             });
 
-            var trackFromEmpty = sbusTrack.Subscribe(tm =>
+            var trackFromEmpty = sbusTrack.Subscribe(transmitters =>
             {
-                bool hasTms = tm.Count > 0;
+                bool hasTms = transmitters.Count > 0;
                 // Holds the previous emptiness so that only the move from empty to non-empty
                 // reacts.
                 bool wasEmpty = noTms;
-                noTms = tm.Count == 0;
+                noTms = transmitters.Count == 0;
 
                 if (hasTms && wasEmpty)
                 {
                     if (!handle.TransmitterBus.Bus.Channel.HasValue)
                     {
-                        transmitterBus.Post(tm.First());
+                        transmitterBus.Post(transmitters.First());
                     }
 
                     // Past this point only the Config view is reloaded or redirected once

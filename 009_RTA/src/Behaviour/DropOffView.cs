@@ -43,9 +43,9 @@ namespace RTA.Behaviour
 
             // Showing and enabling follow whether any transmitter is connected. When the last one
             // goes away, the config panel is also hidden.
-            var enableButtons = handle.TransmitterBus.Binding.Sign((this, "Enable Write Buttons")).Subscribe(tm =>
+            var enableButtons = handle.TransmitterBus.Binding.Sign((this, "Enable Write Buttons")).Subscribe(transmitters =>
             {
-                var hasSlots = tm.Any();
+                var hasSlots = transmitters.Any();
                 panel.Connect.Button.IsEnabled = hasSlots;
                 panel.Settings.Config.FireSettings.WriteButton.IsVisible = hasSlots;
                 panel.Settings.Config.FireSettings.WriteInfo.IsVisible = hasSlots;

@@ -66,9 +66,9 @@ namespace RTA.Behaviour {
       });
 
       var busHandle = handle.TransmitterBus.Binding.Sign(this, "Push Device Tree").Subscribe(
-        (tm) => {
+        (transmitters) => {
           // Each transmitter update rebuilds and pushes the whole tree.
-          DisplayTransmitters(tm, binding.Push);
+          DisplayTransmitters(transmitters, binding.Push);
         }
       );
 

@@ -170,13 +170,13 @@ namespace RTA.Handles
             var fileHandles = Disposables.Collect(keysFileDisposable, searchbar, transmitterDisposable);
 
             handle.TransmitterBus.Binding.Sign((this, "Clear When no Transmitter"))
-                                         .Subscribe(tm =>
+                                         .Subscribe(transmitters =>
                                               {
                                                   // An empty binding means no transmitter is chosen.
                                                   // The state is reset to the null state and the grid
                                                   // is redrawn, so queued changes from the previous
                                                   // transmitter are discarded.
-                                                  noTransmitterSelected = !tm.Any();
+                                                  noTransmitterSelected = !transmitters.Any();
                                                   if (noTransmitterSelected)
                                                   {
                                                       States.SetNULLState();
