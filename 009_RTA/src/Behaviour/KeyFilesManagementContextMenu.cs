@@ -67,21 +67,21 @@ namespace RTA.Behaviour
                     curMenu.Add("Remove From Transmitter", removeContext);
                 }
 
-                var readoutSelection = selection.Filter(removeFromSelection);
+                var addToSelection = selection.Filter(removeFromSelection);
 
-                if (readoutSelection.NotEmpty)
+                if (addToSelection.NotEmpty)
                 {
-                    var readoutMenu = new ContextMenu();
+                    var addMenu = new ContextMenu();
 
 
                     //add
-                    var transmitterToAdd = Transmitters.ApplySelection(readoutSelection);
+                    var transmitterToAdd = Transmitters.ApplySelection(addToSelection);
                     foreach (var tm in transmitterToAdd)
                     {
-                        readoutMenu.Add($"{tm.DeviceID}", _executeDropOffs(handle.AddKeyfiles, tm));
+                        addMenu.Add($"{tm.DeviceID}", _executeDropOffs(handle.AddKeyfiles, tm));
                     }
 
-                    curMenu.Add("Add To Transmitter", readoutMenu);
+                    curMenu.Add("Add To Transmitter", addMenu);
                 }
             }
             return curMenu;
