@@ -250,7 +250,7 @@ public class KeyFilesManagementView : BaseView
         return new DataGridBinding(files, def);
     }
 
-    DataGridBinding folderGrid(IGridView files)
+    DataGridBinding folderGrid(IGridView grid)
     {
         DataGridDefinition def = new()
                                  {
@@ -258,15 +258,15 @@ public class KeyFilesManagementView : BaseView
                                  };
 
         // A folder with no name shows an empty cell.
-        def.AddColumn("Folder Name", Lookup.Folder.Provide<KeyFileFolder>(file => file.Name ?? ""));
+        def.AddColumn("Folder Name", Lookup.Folder.Provide<KeyFileFolder>(folder => folder.Name ?? ""));
 
         def.AddColumn("Keyfiles",
-                      Lookup.Folder.Provide<KeyFileFolder>(file => $"{file.Keyfiles.Count} Keyfiles")).AlignCenter();
+                      Lookup.Folder.Provide<KeyFileFolder>(folder => $"{folder.Keyfiles.Count} Keyfiles")).AlignCenter();
 
         def.AddColumn("Source",
-                      Lookup.Folder.Provide<KeyFileFolder>(file => file.Location.FriendlyInfo())).Fill();
+                      Lookup.Folder.Provide<KeyFileFolder>(folder => folder.Location.FriendlyInfo())).Fill();
 
-        return new DataGridBinding(files, def);
+        return new DataGridBinding(grid, def);
     }
 
     /// <summary>
