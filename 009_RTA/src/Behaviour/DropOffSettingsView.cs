@@ -151,7 +151,7 @@ namespace RTA.Behaviour
 
             // Absolute times are shown as UTC. Relative times count from when the magnet is
             // applied. Any other mode adds an empty line.
-            var _fireSettings = new Getter<string>(() =>
+            var fireSettings = new Getter<string>(() =>
             {
                 return dropOff.UserSettings.Mode switch
                 {
@@ -161,7 +161,7 @@ namespace RTA.Behaviour
                 };
             });
 
-            var fireSettings = new Getter<string>(() =>
+            var infoFileText = new Getter<string>(() =>
             {
                 var infoText = $"Configuration of Drop Off {dropOff.DeviceID}";
                 var readoutText = "Date of Readout: " + (DateTime.UtcNow.FriendlyDateAndTime());
@@ -170,11 +170,11 @@ namespace RTA.Behaviour
                 // list, joined by newlines.
                 return MultiLineText.Create(new[] {
                    infoText, readoutText ,new string('-', 30) })
-                + '\n' +  _fireSettings() + '\n' +
+                + '\n' +  fireSettings() + '\n' +
                 config.FormatParameterList(true);
             });
             infoField.Clear();
-            infoField.Caption = fireSettings();
+            infoField.Caption = infoFileText();
         }
     }
 }
