@@ -113,13 +113,13 @@ public class MainView : BaseView
       
       Action OpenManual = () =>
       {
-         var html = new ManualPanel(PDFManualRuntime.Manual);
-         var form = new SingleControlForm(html)
+         var manual = new ManualPanel(PDFManualRuntime.Manual);
+         var form = new SingleControlForm(manual)
          {
             Text = "Application User Manual",
             FormBorderStyle = FormBorderStyle.SizableToolWindow,
             StartPosition = FormStartPosition.CenterParent,
-            Size = html.Size
+            Size = manual.Size
          };
          form.ShowDialog();
       };
