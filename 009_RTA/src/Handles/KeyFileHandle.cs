@@ -79,15 +79,15 @@ namespace RTA.Handles
             service.AddFolders(path);
             // Every change is written to disk at once, so the stored list always follows the
             // service.
-            crappySaveToDisk();
+            saveFoldersToDisk();
         }
 
         public void RemoveFolders(System.Collections.Generic.IEnumerable<DallaDex.KeyFiles.KeyFileFolder> folders)
         {
             service.RemoveFolders(folders);
-            crappySaveToDisk();
+            saveFoldersToDisk();
         }
-        private void crappySaveToDisk()
+        private void saveFoldersToDisk()
         {
             // Only folders whose location is a directory are saved, so other folder locations are
             // not restored at the next start.
