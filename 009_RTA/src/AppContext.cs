@@ -40,7 +40,7 @@ public partial class AppContext : IOwner
    {
       // Must run before the device list is selected below, so the registration filter and scan are
       // in place when the list is built.
-      dirtyDeviceFilters();
+      setUpDeviceFilters();
       Keyfiles           = new KeyFileHandle(AppSignature.AppName);
       Configuration      = new DropOffConfiguration { AutoStart = false };
       TransmitterHandle  = new ReleaseTransmitterHandle();
@@ -80,7 +80,7 @@ public partial class AppContext : IOwner
       return new TerminalCommSwitch(device => device is VirtualReleaseTransmitter ? simulated : real);
    }
 
-   private void dirtyDeviceFilters()
+   private void setUpDeviceFilters()
    {
       // Accepts transmitters and any RF device; everything else is dropped by the registration
       // filter.
