@@ -81,8 +81,7 @@ namespace RTA.Behaviour
                 // Both lookups are rebuilt together from each new transmitter list, so a
                 // transmitter's ID maps to its current stored devices.
                 transmitters.UpdateSource(mitters.AsDictionary());
-                var dictionary = mitters.AsDictionary((ReleaseTransmitter m) => m.ID, (ReleaseTransmitter m) => m.StoredDevices.AsSelection());
-                transmitterContent.UpdateSource(dictionary);
+                transmitterContent.UpdateSource(mitters.AsDictionary((ReleaseTransmitter m) => m.ID, (ReleaseTransmitter m) => m.StoredDevices.AsSelection()));
             });
             finder = (IDeviceIdentifier device) => findDevice(device, maybeConfigure, current, transmitterContent, transmitters);
             return lookupSubscription;
@@ -97,10 +96,8 @@ namespace RTA.Behaviour
                     device = maybeConfigure(dropOff);
                     return new TransmitterDevice(device, current.Value);
                 }
-                foreach (var (key, content) in transmitterContent)
+                foreach (var (id, selection) in transmitterContent)
                 {
-                    var id = key;
-                    var selection = content;
                     if (selection.Includes(device) && transmitters.TryGetValue(id, out var transmitter))
                     {
                         device = maybeConfigure(device);

@@ -314,7 +314,7 @@ namespace RTA.Handles
             updateFileSelection = filesSelection.Post;
             updateTransmitterSelection = transmitterSelection.Post;
 
-            var disposables = Disposables.Collect(
+            return Disposables.Collect(
                                                   filesSelection.Subscribe(selection =>
                                                                          {
                                                                              if (selection.Count > 0)
@@ -325,8 +325,6 @@ namespace RTA.Handles
                                                                                  if (selection.Count > 0)
                                                                                      filesSelection.Post(new Selection());
                                                                              }));
-
-            return disposables;
         }
 
 
@@ -351,14 +349,11 @@ namespace RTA.Handles
                                                      push(files.TakeMax(KEYFILE_DISPLAY_LIMIT));
                                                  });
 
-            var disposable = keyfiles.Sign(this, "Updating Files")
+            return keyfiles.Sign(this, "Updating Files")
                                      .Subscribe(files =>
                                           {
-                                              var push = pushKeyfiles.Logged(this, () => "Keyfiles Updated");
-                                              push(files);
+                                              pushKeyfiles.Logged(this, () => "Keyfiles Updated")(files);
                                           });
-
-            return disposable;
         }
 
 
@@ -386,8 +381,7 @@ namespace RTA.Handles
                                    // The filter flag is raised for any non-empty input. An empty
                                    // input clears it, and the filter then keeps every file,
                                    // because StartsWith("") is always true.
-                                   var search = input != "";
-                                   flagFilter(search);
+                                   flagFilter(input != "");
                                };
 
             // Keystrokes are collected for 100 ms, and only the last text of each batch is
@@ -402,12 +396,10 @@ namespace RTA.Handles
                                                        false);
 
 
-            var disposable =
+            return
                 Disposables.Collect(
                                     search.Subscribe(collectedFilter),
                                     search.SubscribeAbort(() => search.Caption = ""));
-
-            return disposable;
         }
 
 

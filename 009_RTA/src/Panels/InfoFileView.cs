@@ -35,8 +35,7 @@ public class InfoFileView
             {
                 preferedPath = path.GetParentDirectory();
 
-                string text = panel.InfoText.Caption;
-                saveTextToDisk(text, path);
+                saveTextToDisk(panel.InfoText.Caption, path);
             }
         });
 

@@ -103,13 +103,11 @@ public partial class RTA_MainPanel : UserControl, IMain, IHasMiniumSize
         Func<double, Size> area = scale => Factor(this.Size, scale);
 
         // DevUI's resolution classes put 1280x720 and 1920x1080 both in ResHD.
-        var size = CurrentResolution switch
+        this.Size = CurrentResolution switch
         {
             Resolution.ResHD => this.Size,
             _ => area(1),
         };
-
-        this.Size = size;
 
 
         // Setting SplitterDistance can throw when the value falls outside the splitter's allowed

@@ -35,9 +35,8 @@ namespace ReleaseTransmitterApp
             // This flag is set before the context is constructed, so the context sees
             // restart-on-init enabled from the start.
             TaskLauncherOptions.CAN_RESTART_INIT = true;
-            var initializer = new RTA.AppContext();
 
-            entryPoint.Run(new MainForm(initializer));
+            entryPoint.Run(new MainForm(new RTA.AppContext()));
         }
     }
 }
