@@ -71,7 +71,7 @@ public class MainForm : FormBase
       var transmitterSubscriptions = subscribeToTask(context.Configuration.StartedTasks, 
          ReleaseTransmitterAppUserMessage.ConnectComment);
       
-      var connectationScope = Disposables.Collect([transmitterSubscriptions])
+      Disposables.Collect([transmitterSubscriptions])
          .DisposeWith(this);
    }
 

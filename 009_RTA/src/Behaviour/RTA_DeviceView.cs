@@ -93,7 +93,6 @@ namespace RTA.Behaviour {
 
       Action<DeviceDisplayContext> maybeHighlight = (context) => {
 
-        var device = context.Device;
         HighlightSelection = Lookup.Value.Where(
           kv => {
             var entry = kv.Value;
