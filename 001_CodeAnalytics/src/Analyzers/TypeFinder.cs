@@ -11,7 +11,8 @@ public class TypeFinder : SyntaxVisitor
     {      
         // Classes without an identifier value never match.
         if (node.Identifier.Value == null) return;        
-        if (node.Identifier.Value.ToString() != TargetClass) return;
+        // A class that does not match is still walked, so a target nested in it is found.
+        if (node.Identifier.Value.ToString() != TargetClass) { base.VisitClassDeclaration(node); return; }
         // Hands the matching class to the next visitor, then sets Break.
         Return(node);        
     }

@@ -46,4 +46,15 @@ public class VisitorChainTests
         Assert.Empty(names.Names);
         Assert.False(finder.Break);
     }
+
+    [Fact]
+    public void TypeFinderFindsATargetNestedInAnotherClass()
+    {
+        var finder = new TypeFinder { TargetClass = "AppQueries" };
+        var names = new PropertyNames();
+
+        SyntaxVisitor.Stack(finder, names).Visit(CSharpSyntaxTree.ParseText($"class Outer {{ {source} }}").GetRoot());
+
+        Assert.Equal(["DeviceSelected", "IsUpdating"], names.Names);
+    }
 }
