@@ -153,7 +153,7 @@ internal class ConfigProtocols_RF_BLE
         // when the list runs out.
         var p = packets.Pop();
         return Repeat(
-                        build(p!)
+                        ProtocolBuilders.Execute(handle => build(p!).Execute(handle), "Send Packet")
                       ).Until(() =>
                         {
                             p = packets.Pop();

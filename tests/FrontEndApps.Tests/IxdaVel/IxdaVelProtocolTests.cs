@@ -114,6 +114,22 @@ public class IxdaVelProtocolTests
     }
 
     [Fact]
+    public async Task RfParameterWriteSendsEachPacketOfALongWriteInTurn()
+    {
+        // 200 bytes go out as packet 0 (128 bytes) and packet 1 (72 bytes), each header echoed and acknowledged
+        byte[] header(byte no) => [0x26, 0, 0, no, 2, 128, 0];
+        byte[] ack(byte no) => [.. header(no), 0x00];
+        var device = new ScriptedDevice(ack(0), ack(0), ack(1), ack(1));
+        byte[] written = Enumerable.Range(0, 200).Select(i => (byte)i).ToArray();
+
+        var result = await new RFConfigProtocols().WriteParameter(written).Execute(device);
+
+        Assert.True(result.Success, result.Exception?.ToString());
+        Assert.Equal(header(1), device.Sent[2]);
+        Assert.Equal((byte[])CRCAlgorithms.AppendDefaultCRC(new ByteArray(written[128..])), device.Sent[3]);
+    }
+
+    [Fact]
     public async Task UsbFirmwareEraseFailsWhenTheDeviceDoesNotAcknowledgeIt()
     {
         byte[] erase = (byte[])new USBCommands().EreaseFirmware();
