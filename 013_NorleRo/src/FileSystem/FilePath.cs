@@ -88,13 +88,13 @@ namespace NorleRo.FileSystem
         }       
 
         /// <summary>
-        /// Sorts ascending by write time, so this returns the oldest file. Missing
-        /// files have the default date and sort first. An empty input gives null.
+        /// Sorts descending by write time, so this returns the newest file. Missing
+        /// files have the default date and sort last. An empty input gives null.
         /// </summary>
-        public static FilePath Oldest(this IEnumerable<FilePath> self)
+        public static FilePath Newest(this IEnumerable<FilePath> self)
         {
             var filesWithTimes = self.Select(f => (f.FileDate(), f));
-            return filesWithTimes.SortedList((a, b) => a.Item1.CompareTo(b.Item1)).Select(f => f.Item2).FirstOrDefault()!;
+            return filesWithTimes.SortedList((a, b) => b.Item1.CompareTo(a.Item1)).Select(f => f.Item2).FirstOrDefault()!;
         }
 
         public static string FileName(this FilePath self, bool withExtension = true)
