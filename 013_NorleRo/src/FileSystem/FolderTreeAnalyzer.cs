@@ -46,29 +46,33 @@ namespace NorleRo.FileSystem
         }
 
         /// <summary>
-        /// Each pass replaces nodes with their parents. Nodes at the root are dropped. It stops
-        /// once one node is left, or when a pass does not shrink the count. Empty input gives an
-        /// empty node.
+        /// Each pass moves the deepest nodes that have a parent up to it, so nodes at different
+        /// depths meet in their common folder. It stops once one folder node holds all, or hands
+        /// back the nodes under a node without a folder when none can move up (different roots).
+        /// Empty input gives an empty node.
         /// </summary>
         public static Node<T> GetFolderTree<T>(IEnumerable<T> input, Func<T,FilePath> locationGetter)
         {
             var nodes = input.Select(i => new Node<T>() { Folder = locationGetter(i), Value = i }).ToArray();   
-            int prevTop = nodes.Length;
             while (nodes.Any())
             {
-                // Groups by the parent folder's path, so different folders with the same name
-                // stay apart.
-                nodes = nodes.SplitOnPredicate(node => node.Folder.ParentFolder.HasValue, out var rootNodes)
-                    .GroupBy(node => node.Folder.ParentFolder.Value.Location.Path)
-                    .Select(group => new Node<T>() {
-                        Folder = group.First().Folder.ParentFolder!.Value, 
-                        Childs = group.ToList()}
+                int depth = nodes.Where(node => node.Folder.ParentFolder.HasValue).Select(node => node.Folder.Location.Split().Length).DefaultIfEmpty().Max();
+                // Groups by the folder's path, so different folders with the same name stay apart,
+                // and a node already at a folder takes in the children of those reaching it.
+                var next = nodes.Select(node => node.Folder.Location.Split().Length == depth && node.Folder.ParentFolder.HasValue(out var parent)
+                        ? new Node<T>() { Folder = parent, Childs = { node } } : node)
+                    .GroupBy(node => node.Folder.Location.Path)
+                    .Select(group => group.Count() == 1 ? group.First() : new Node<T>() {
+                        Folder = group.First().Folder, 
+                        Childs = group.SelectMany(node => node.HasValue ? new List<Node<T>> { node } : node.Childs).ToList()}
                     )
                     .ToArray();
 
-                if (nodes.Length == 1 || prevTop <= nodes.Length)
+                if (next.SequenceEqual(nodes))
+                    return new Node<T>() { Childs = nodes.ToList() };
+                nodes = next;
+                if (nodes.Length == 1 && !nodes[0].HasValue)
                     return nodes[0];             
-                prevTop = nodes.Length;
             }
             return new Node<T>();            
         }

@@ -18,4 +18,21 @@ public class NorleRoFindsTests
         Assert.Equal(newer, new FilePath[] { older, newer, Path.Combine(folder, "missing.txt") }.Newest().Path);
         Directory.Delete(folder, true);
     }
+
+    [Fact]
+    public void FolderTreeKeepsItemsAtDifferentDepthsAndInUnrelatedFolders()
+    {
+        var root = Directory.CreateTempSubdirectory().FullName;
+        string[] items = [Path.Combine(root, "a", "b", "deep"), Path.Combine(root, "a", "shallow"), Path.Combine(root, "other")];
+        foreach (var item in items)
+            Directory.CreateDirectory(item);
+
+        var tree = FolderTreeAnalyzer.GetFolderTree(items, item => item);
+
+        IEnumerable<string> Values(FolderTreeAnalyzer.Node<string> node)
+            => node.Childs.SelectMany(Values).Concat(node.HasValue ? [node.Value!] : []);
+        Assert.Equal(root, tree.Folder.Location.Path);
+        Assert.Equal(items.Order(), Values(tree).Order());
+        Directory.Delete(root, true);
+    }
 }
