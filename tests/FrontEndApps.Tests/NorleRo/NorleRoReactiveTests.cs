@@ -2,6 +2,7 @@ using NorleRo.CleanUp;
 using NorleRo.Interfaces;
 using NorleRo.Logging;
 using NorleRo.Reactive;
+using NorleRo.Reactive.Future;
 using NorleRo.Threading;
 
 namespace FrontEndApps.Tests.NorleRo;
@@ -99,5 +100,23 @@ public class NorleRoReactiveTests
 
         Assert.True(portClosed);
         Assert.Equal(new[] { 1 }, shown);
+    }
+
+    // ChainSubject's operators are internal and nothing in the parts builds them yet, so they are
+    // reached by name.
+    static IObservable<TResult> ChainOperator<TResult>(string name, Type[] types, params object[] arguments)
+        => (IObservable<TResult>)Activator.CreateInstance(typeof(ChainSubject<>).Assembly
+            .GetType($"NorleRo.Reactive.Future.ChainSubject+{name}`{types.Length}")!.MakeGenericType(types), arguments)!;
+
+    [Fact]
+    public void ChainSelectOverASourceThatRepliesOnSubscribingMapsItsValues()
+    {
+        var source = new System.Reactive.Subjects.BehaviorSubject<int>(1);
+        var select = ChainOperator<string>("Select", [typeof(int), typeof(string)], source, (Func<int, string>)(v => $"#{v}"));
+        var seen = new List<string>();
+        select.Subscribe(seen.Add);
+
+        source.OnNext(2);
+        Assert.Equal(new[] { "#2" }, seen);
     }
 }

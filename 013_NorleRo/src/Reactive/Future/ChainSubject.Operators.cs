@@ -15,9 +15,9 @@ internal static class ChainSubject
         readonly Func<TSource, TResult> cast;
         public Select(IObservable<TSource> source, Func<TSource, TResult> cast) : base()
         {
-            source.Subscribe(this);
             engine = new(this);
             this.cast = cast;
+            source.Subscribe(this);
         }
         public override void OnNext(TSource value) => engine.OnNext(cast(value));
         public IDisposable Subscribe(IObserver<TResult> observer) => engine.Subscribe(observer);
