@@ -95,8 +95,8 @@ namespace NorleRo.Reflection
             }
 
             /// <summary>
-            /// Returns false when the member has no children. A leaf can be listed in Members but
-            /// can never be stepped into.
+            /// Returns false when no member has the index. A leaf member is stepped into like any
+            /// other, whether or not Members was listed before.
             /// </summary>
             public bool StepInto(int index, out Item next)
             {
@@ -109,7 +109,6 @@ namespace NorleRo.Reflection
                 {
                     if (item.Index == index)
                     {
-                        if (item.Members.Count == 0) return false;
                         next = createNext(item);
                         return true;
                     }

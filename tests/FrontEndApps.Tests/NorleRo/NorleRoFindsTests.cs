@@ -1,4 +1,6 @@
 using NorleRo.FileSystem;
+using NorleRo.MetaProgramming.Reflection;
+using NorleRo.Reflection;
 
 namespace FrontEndApps.Tests.NorleRo;
 
@@ -34,5 +36,18 @@ public class NorleRoFindsTests
         Assert.Equal(root, tree.Folder.Location.Path);
         Assert.Equal(items.Order(), Values(tree).Order());
         Directory.Delete(root, true);
+    }
+
+    [Fact]
+    public void ARepositoryReadsBackTheValueSetForALeafMemberOfAnotherPath()
+    {
+        var types = new[] { new TypeInfoObject { Type = "Int32", Name = "Count" } };
+        var leaf = new TypeInfoPath(types) { ID = 1 }.Members.Single();
+        var repository = new TypeInfoRepository<string> { Path = new TypeInfoPath(types) { ID = 2 } };
+
+        repository.SetValue(leaf, "ten");
+
+        Assert.True(repository.TryGetValue(leaf, out _, out var value));
+        Assert.Equal("ten", value);
     }
 }
