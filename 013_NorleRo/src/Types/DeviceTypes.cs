@@ -221,8 +221,8 @@ public enum DRANOVEXDeviceType
     /// <summary>
     /// Generic placeholders sit in the 0xFF0000 range, well above every concrete type number above.
     /// </summary>
-    SOME_COLLAR_DEVICE = 0xFF0000,
     [Display("Collar")]
+    SOME_COLLAR_DEVICE = 0xFF0000,
     SOME_HHT_DEVICE = 0xFF0002,
     [Display("Drop Off")]
     SOME_RTT_DEVICE = 0xFF0003,

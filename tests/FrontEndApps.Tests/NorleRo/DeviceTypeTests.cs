@@ -17,6 +17,13 @@ public class DeviceTypeTests
     }
 
     [Fact]
+    public void TheCollarPlaceholderIsNamedCollarAndTheHandheldOneIsNot()
+    {
+        Assert.Equal("Collar", DRANOVEXDeviceType.SOME_COLLAR_DEVICE.GetName());
+        Assert.NotEqual("Collar", DRANOVEXDeviceType.SOME_HHT_DEVICE.GetName());
+    }
+
+    [Fact]
     public void ADeviceOfATypeCodeTheEnumLacksStillGetsANameWithItsID()
     {
         var device = new DeviceIdentifier(1234, (DRANOVEXDeviceType)0x7FFF, CommType.UHF);
