@@ -119,4 +119,21 @@ public class NorleRoReactiveTests
         source.OnNext(2);
         Assert.Equal(new[] { "#2" }, seen);
     }
+
+    [Fact]
+    public void ChainWhereAndDoPassOnTheValuesOfTheirSource()
+    {
+        var source = new System.Reactive.Subjects.Subject<int>();
+        var done = new List<int>();
+        var where = ChainOperator<int>("Where", [typeof(int)], source, (Predicate<int>)(v => v > 1));
+        var doing = ChainOperator<int>("Do", [typeof(int)], source, (Action<int>)done.Add);
+        var passed = new List<int>();
+        where.Subscribe(passed.Add);
+        doing.Subscribe(passed.Add);
+
+        source.OnNext(1);
+        source.OnNext(2);
+        Assert.Equal(new[] { 1, 2 }, done);
+        Assert.Equal(new[] { 1, 2, 2 }, passed);
+    }
 }

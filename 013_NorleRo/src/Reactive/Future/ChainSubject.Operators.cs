@@ -31,6 +31,7 @@ internal static class ChainSubject
         public Where(IObservable<TValue> source, Predicate<TValue> predicate) : base(source)
         {
             this.predicate = predicate;
+            source.Subscribe(OnNext);
         }
         public override void OnNext(TValue value)
         {
@@ -47,6 +48,7 @@ internal static class ChainSubject
         public Do(IObservable<TValue> source, Action<TValue> doWithValue) : base(source)
         {
             this.doWithValue = doWithValue;
+            source.Subscribe(OnNext);
         }
         public override void OnNext(TValue value)
         {
