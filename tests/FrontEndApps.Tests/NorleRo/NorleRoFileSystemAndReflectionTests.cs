@@ -4,7 +4,7 @@ using NorleRo.Reflection;
 
 namespace FrontEndApps.Tests.NorleRo;
 
-public class NorleRoFindsTests
+public class NorleRoFileSystemAndReflectionTests
 {
     [Fact]
     public void NewestPicksTheFileWrittenLast()
