@@ -118,6 +118,9 @@ public class DeviceTaskStateMachine : Completable
                      infoCaption.Set(err.HasValue ? err.Value?.Message ?? "" : "An error occured");
                      setState(state.Error);
                      OnErrorState(err);
+                     // With auto retry the task is retried at once; its next item returns the view
+                     // to Running.
+                     if (EnableAutoRetry) task.Retry();
                    })
         .OnSuccess(()=>
                    {
@@ -170,15 +173,15 @@ public class DeviceTaskStateMachine : Completable
   {
     currentState = State;
 
-    // Without auto retry the button shows "Retrying..." and stays disabled, so the user can only
-    // abort.
-    Controls.Start.Caption = State switch { state.Error   => EnableAutoRetry ? "Retry" : "Retrying...",
+    // With auto retry the button shows "Retrying..." and stays disabled; without it the user
+    // retries or aborts.
+    Controls.Start.Caption = State switch { state.Error   => EnableAutoRetry ? "Retrying..." : "Retry",
                                             state.Done    => "Ok",
                                             state.Running => "Running",
                                             _             => initButtonCaption};
 
     Controls.Start.IsEnabled = State switch { state.Running => false,
-                                              state.Error   => EnableAutoRetry,
+                                              state.Error   => !EnableAutoRetry,
                                               _             => true};
 
     Controls.Abort.IsVisible = State switch { state.Running => true,
