@@ -113,12 +113,13 @@ public class TerminalConnectController : ConnectController {
                 var proxyHardware = terminal.GetProxyIdentifier(info);
                 var connection = await DeviceRegistration.RegisterDevice(proxyHardware);                
                 // The device is added to the terminal on either result of registration; only a
-                // successful one is connected as well.
+                // successful one is connected as well. A failed one is added as the collar the
+                // terminal accepted, which connectCollar registers again later.
                 if (connection.IsSuccess(out var device)) {
                     terminal.AddDevice(device);
                     DeviceRegistration.Connect(device);
                 } else {
-                    terminal.AddDevice(device);
+                    terminal.AddDevice(info);
                 }
             }
         }
