@@ -1,5 +1,6 @@
 using DevUI.Bindings;
 using DevUI.Formating;
+using DevUI.WinForms;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -58,7 +59,14 @@ namespace DevUI.UseCases
                 var fieldControl = constructor.GetEditField(field.Parameter, field);
                 setInitValue(parameter, fieldControl);
                 return parameter.AddValue(fieldControl);
-            }).Subscribe(trackEditField);
+            }).Subscribe(parameterEdit =>
+            {
+                trackEditField(parameterEdit);
+                // A confirmed input (Enter in a text box, a chosen entry in a combo box) is
+                // validated, and a valid one is queued for writing.
+                parameterEdit.Value.Control.SubscribeConfirmation(() => handleParameterInput(parameterEdit, parameterEdit.Value.Input.Value))
+                    .DisposeWith(parameterEdit.Value);
+            });
         }
         private bool setWriteValue(Parameter param, IEditField field)
         {
