@@ -127,6 +127,13 @@ namespace DevUI.UseCases
                     writelist.Value.AddOrUpdate(param);
                     writeListChanged();
                 }
+                else
+                {
+                    // A value CanAdd turns down (e.g. the preset's own) is not written, so one
+                    // queued earlier for this parameter is dropped.
+                    writelist.Value.Remove(param);
+                    writeListChanged();
+                }
             }
             validations.OnNext(results);
         }
