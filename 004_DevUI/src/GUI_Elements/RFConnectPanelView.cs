@@ -23,6 +23,7 @@ namespace DevUI.GUI_Elements
         private readonly ConnectRFController controller;
 
         private bool canceledByUser = false;
+        private bool connecting = false;
 
         /// <summary>
         /// The panel Manages the controls of the RemoteStick, needed to connect a 
@@ -61,25 +62,37 @@ namespace DevUI.GUI_Elements
             .DisposeWith(this);
 
             panel.ConnectAction.OnClickHandler = connectClick;
+            // An attempt still running ends with the view.
+            Disposables.Do(() => canceledByUser = true).DisposeWith(this);
         }
 
-        private string connectText() => "Connect";
+        private string connectText() => connecting ? "Cancel" : "Connect";
 
         private async void connectClick()
         {
+            // A click while an attempt runs is the user's cancel: it ends that attempt instead of
+            // starting another one beside it.
+            if (connecting) { canceledByUser = true; return; }
+
             // Trigger a Connect Action
             var id = int.TryParse(panel.CollarIDBinding.Caption, out int collarID) ? collarID : 0;
             var type = controller.DeviceTypeBinding.Selected.Value.Value;
 
-            // Each click resets the flag; the loop below only ends once a connect succeeds or
+            // Each attempt resets the flag; the loop below only ends once a connect succeeds or
             // canceledByUser is set to true.
             canceledByUser = false;
+            connecting = true;
+            panel.ConnectAction.Caption = connectText();
             var connectResult = (Failable)false;
             while ((bool)connectResult == false && canceledByUser == false)
             {
                 // The parsed ID is cast to uint, so a negative number wraps to a large value.
                 connectResult = await controller.Connect(new DeviceIdentifier((uint)id, type, CommType.UHF));
+                // A failed attempt waits a second before the next one, as the retry countdowns do.
+                if ((bool)connectResult == false) await Task.Delay(1000);
             }
+            connecting = false;
+            panel.ConnectAction.Caption = connectText();
         }
 
         private void adjustFunctionality(bool canOperate, FormatedString labelCaption)
