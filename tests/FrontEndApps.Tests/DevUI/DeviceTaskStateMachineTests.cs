@@ -7,7 +7,7 @@ using NorleRo.Types;
 
 namespace FrontEndApps.Tests.DevUI;
 
-public class DevUIFindsTests
+public class DeviceTaskStateMachineTests
 {
     // A failed task without auto retry offers the manual Retry; with auto retry (the default) the
     // task is retried by itself and its success ends in Done.
