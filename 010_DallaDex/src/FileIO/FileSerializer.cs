@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using NorleRo.Classes;
 
@@ -6,7 +8,38 @@ namespace DallaDex.FileIO
 {
 	public class FileSerializer
 	{
-		BinaryFormatter formatter = new BinaryFormatter();
+		BinaryFormatter formatter = new BinaryFormatter() { Binder = new contentBinder() };
+
+		/// <summary>
+		/// Only the content types and the plain values, arrays, lists, dictionaries and pairs they
+		/// hold may be created from a file; any other type in it fails the read.
+		/// </summary>
+		private class contentBinder : SerializationBinder
+		{
+			static readonly Type[] containers = { typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), typeof(ValueTuple<,>), EqualityComparer<int>.Default.GetType().GetGenericTypeDefinition() };
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				var type = Type.GetType($"{typeName}, {assemblyName}");
+				if (isPermitted(type))
+					return type;
+				throw new SerializationException($"Type {typeName} is not permitted in this file");
+			}
+
+			static bool isPermitted(Type type)
+			{
+				if (type == null)
+					return false;
+				if (type.IsArray)
+					return isPermitted(type.GetElementType());
+				if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+					|| type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid))
+					return true;
+				if (type.IsGenericType && Array.IndexOf(containers, type.GetGenericTypeDefinition()) >= 0)
+					return Array.TrueForAll(type.GetGenericArguments(), isPermitted);
+				return typeof(SerializableContent).IsAssignableFrom(type);
+			}
+		}
 
 		/// <summary>
 		/// Serialize and save to disk

@@ -1,6 +1,7 @@
 using DallaDex.DevOps.Network;
 using DallaDex.FileIO;
 using DallaDex.FileSystem;
+using LanmeDex.Data;
 using LanmeDex.DevCommands;
 using LanmeDex.DeviceCommands;
 using NorleRo.CleanUp;
@@ -69,6 +70,29 @@ public class FileTests
         Assert.Equal("3", app.Scoped["List`1"]["Count"]);
         Assert.Equal("x", app.Scoped["List`1"]["Name"]);
         Assert.Single(file.Settings.Apps);
+    }
+
+    [Serializable]
+    public class QueueContent : global::DallaDex.FileIO.SerializableContent
+    {
+        public object Held = new Queue<int>([1]);
+    }
+
+    // A binary file is read back when it holds a content type and the plain values it keeps; a file
+    // that holds any other type is refused.
+    [Fact]
+    public void BinaryFileReadsOnlyContentTypes()
+    {
+        var serializer = new FileSerializer();
+        var path = Path.Combine(Path.GetTempPath(), $"Preset-{Guid.NewGuid()}");
+        try
+        {
+            Assert.True(serializer.Serialize(new global::DallaDex.FileIO.SerializableParameterPreset("p", new ParameterList(false)), path));
+            Assert.IsType<global::DallaDex.FileIO.SerializableParameterPreset>(serializer.Deserialize(path).Value);
+            Assert.True(serializer.Serialize(new QueueContent(), path, FileMode.Truncate));
+            Assert.False(serializer.Deserialize(path).Success);
+        }
+        finally { File.Delete(path); }
     }
 
     public class FirmwareIndex : IndexFile
