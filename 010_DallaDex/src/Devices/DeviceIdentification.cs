@@ -33,7 +33,7 @@ public sealed class DeviceIdentification : IDeviceIdentification {
             return false;
         }
 
-        if (this.DeviceCache.TryGet(identifier, out device)) {
+        if (this.DeviceCache.TryGet(identifier, out device) && device.DeviceID == identifier.DeviceID) {
             return true;
         }
 

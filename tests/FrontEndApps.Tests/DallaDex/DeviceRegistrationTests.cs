@@ -23,4 +23,17 @@ public class DeviceRegistrationTests
         for (int i = 0; i < 500 && !transmitters.Any(); i++) await Task.Delay(20);
         Assert.Equal(new[] { transmitter }, transmitters.ToArray());
     }
+
+    // A device cached on a port is reported for that port only while the identifier read there
+    // still names the same device.
+    [Fact]
+    public void DeviceCachedOnAPortIsNotTakenForAnotherDeviceThere()
+    {
+        var port = new CommIdentifier { SerialNumber = "COM7" };
+        var identification = new DeviceIdentification();
+        identification.DeviceCache.Update(new ReleaseTransmitter(new HardwareIdentifier(5, DRANOVEXDeviceType.Release_Transmitter, CommType.Virtual, port), new SoftwareIdentifier(5)));
+
+        Assert.True(identification.IsCached(new HardwareIdentifier(5, DRANOVEXDeviceType.Release_Transmitter, CommType.Virtual, port), out _));
+        Assert.False(identification.IsCached(new HardwareIdentifier(6, DRANOVEXDeviceType.Release_Transmitter, CommType.Virtual, port), out _));
+    }
 }
