@@ -83,9 +83,12 @@ namespace DallaDex.FileIO
 
     public override bool Remove(IEntry entry)
     {
-      // Reports success even when the entry was not found, and the file stays on disk.
-      if (content.TryGetID(entry, out var v)) content.Remove(v);
-      return true;
+      // An entry not in the collection is not removed; a removed preset's file is deleted, so it
+      // does not come back on the next load.
+      if (!content.TryGetID(entry, out var v)) return false;
+      files.Remove(v.ID);
+      System.IO.File.Delete(new ParameterPresetFile(v.Value).Path);
+      return content.Remove(v);
     }
 
   }

@@ -95,6 +95,27 @@ public class FileTests
         finally { File.Delete(path); }
     }
 
+    // A removed preset's file is deleted, so the preset is not read again on the next start; an entry
+    // that is not in the collection is not reported as removed.
+    [Fact]
+    public async Task RemovedPresetLeavesNoFile()
+    {
+        var presets = new global::DallaDex.FileIO.ParameterPresetFileCollection();
+        var preset = new ParameterPreset($"Removed-{Guid.NewGuid():N}", new ParameterList(false));
+        var entry = presets.Add(preset.Name, preset);
+        var path = new global::DallaDex.FileIO.ParameterPresetFile(preset).Path;
+        try
+        {
+            for (int i = 0; i < 100 && !File.Exists(path); i++) await Task.Delay(20);
+            Assert.True(File.Exists(path));
+
+            Assert.True(presets.Remove(entry));
+            Assert.False(File.Exists(path));
+            Assert.False(presets.Remove(entry));
+        }
+        finally { File.Delete(path); }
+    }
+
     public class FirmwareIndex : IndexFile
     {
         public IndexFile.File Firmware = new();
