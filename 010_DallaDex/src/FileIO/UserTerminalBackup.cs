@@ -103,6 +103,7 @@ namespace DallaDex.FileIO
                         });
                     }
                 }
+                backup.StoredCollars.AddRange(collars.Select(c => new TerminalBackup.CollarRef { CollarID = c.CollarID }));
 
                 return backup;
             }
