@@ -1,3 +1,4 @@
+using DallaDex.Configuration.DeviceBuilders;
 using LanmeDex.DeviceConfiguration;
 using LanmeDex.Data;
 using LanmeDex.Types;
@@ -203,5 +204,25 @@ public class CollarLogTests
             (Date.FromSeconds(300), system, 0x20),
             (Date.FromSeconds(400), system, 0x41), // no entry left to join
         ], read);
+    }
+}
+
+/// <summary>
+/// A terminal's collar info packet lists how much of each data type it holds for a collar; the
+/// backup reads each listed type.
+/// </summary>
+public class CollarInfoPacketTests
+{
+    [Fact]
+    public void ActivityAndProximityCountsAreBothListed()
+    {
+        var bytes = new byte[512];
+        bytes[4] = 3; // activity sectors
+        bytes[8] = 5; // proximity sectors
+
+        var stored = StoredCollarData.Deserialize(1, bytes).Value;
+
+        Assert.Equal(new[] { 3, 5 }, stored.InfoPacket.StoredPageInfo().Select(p => p.items).Where(n => n is 3 or 5).Order());
+        Assert.Equal(new[] { 3, 5 }, stored.StoredData.Values.Where(n => n is 3 or 5).Order());
     }
 }

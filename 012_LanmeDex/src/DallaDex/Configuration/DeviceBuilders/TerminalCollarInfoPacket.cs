@@ -36,7 +36,7 @@ public sealed class TerminalCollarInfoPacket : ByteField
     [BytePositionAttribute(sizeof(int), sizeof(int) * 2 - 1),DataType(VASDataType.ActDelta)]
     public int ACTSectors;
 
-    [BytePositionAttribute(sizeof(int) * 2, sizeof(int) * 3 - 1),DataType(VASDataType.ActDelta)]
+    [BytePositionAttribute(sizeof(int) * 2, sizeof(int) * 3 - 1),DataType(VASDataType.Proximity)]
     public int PRXSectors;
 
     [BytePositionAttribute(sizeof(int) * 3, sizeof(int) * 4 - 1),DataType(VASDataType.VitalsDelta)]
