@@ -24,22 +24,22 @@ public class GPSData : DRANOVEXData<GPSPageData>
      
     
     [Display("ECEF X", "m", "ECEF X coordinate")]
-    public uint ecef_X
+    public int ecef_X
     {
-        // The signed page field is cast to uint, so a negative coordinate shows as a large
-        // positive number.
-        get { return (uint)pageField.ecef_X; }
+        // The page field holds the three-byte coordinate without its sign; shifting it up and back
+        // extends bit 23, so a negative coordinate reads negative.
+        get { return pageField.ecef_X << 8 >> 8; }
     }
 
     [Display("ECEF Y", "m", "ECEF Y coordinate")]
-    public uint ecef_Y
+    public int ecef_Y
     {
-        get { return (uint)pageField.ecef_Y; }
+        get { return pageField.ecef_Y << 8 >> 8; }
     }
     [Display("ECEF Z", "m", "ECEF Z coordinate")]
-    public uint ecef_Z
+    public int ecef_Z
     {
-        get { return (uint)pageField.ecef_Z; }
+        get { return pageField.ecef_Z << 8 >> 8; }
     }
 
     [Display("Fix Type", "", "GPS fix type ")]

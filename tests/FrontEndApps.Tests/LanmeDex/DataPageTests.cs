@@ -57,6 +57,18 @@ public class DataPageTests
         Assert.Equal(150, Write<GPSPageData>(gps)[31]);
     }
 
+    [Fact]
+    public void GpsCoordinatesWestOrSouthReadNegative()
+    {
+        var bytes = GpsRecord();
+        bytes[4] = 0xFF; bytes[5] = 0xFF; bytes[6] = 0x9C; // ECEF X -100 m, high byte first
+        bytes[9] = 0x64;                                    // ECEF Y 100 m
+
+        var gps = Read<GPSData, GPSPageData>(bytes);
+
+        Assert.Equal((-100, 100), ((int)gps.ecef_X, (int)gps.ecef_Y));
+    }
+
     static byte[] DropOffRecord(byte status)
     {
         var bytes = new byte[12];
