@@ -23,7 +23,7 @@ public sealed class RunCamDeviceCommands : IHasName
     {
         protected override byte subsystem => withTimeout((byte)DeviceSubsystem.SYSTEM);
         public DeviceCommand ClearResetCounters => setSecond(0x03).Named("Clear Reset Counters");
-        public DeviceCommand EreaseUserConfig => setSecond(0x03).Named("Erease User Config");
+        public DeviceCommand EreaseUserConfig => setSecond(0x04).Named("Erease User Config");
         public DeviceCommand EreaseLogFile => setSecond(0x05).Named("Erease Log File");
     }
 

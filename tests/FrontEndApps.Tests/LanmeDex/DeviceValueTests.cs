@@ -47,4 +47,13 @@ public class DeviceCommandTests
         Assert.False(new DeviceCommand(0x83, new byte[] { 0x00, 0x00, 0x00 }).IsValid);
         Assert.False(DeviceCommand.Empty.IsValid);
     }
+
+    [Fact]
+    public void RunCamSystemCommandsSendTheirOwnCodes()
+    {
+        var system = global::LanmeDex.DevCommands.DeviceCommandDefinitions.RunCam.System;
+
+        Assert.Equal(new byte[] { 0x81, 0xFF, 0x00, 0x03, 0x00 }, system.ClearResetCounters.Serialize().ToArray());
+        Assert.Equal(new byte[] { 0x81, 0xFF, 0x00, 0x04, 0x00 }, system.EreaseUserConfig.Serialize().ToArray());
+    }
 }
