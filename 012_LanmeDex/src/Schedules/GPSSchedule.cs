@@ -54,10 +54,11 @@ public sealed class GPSSchedule : DRANOVEXSchedule {
 
 		// If any one rule has a skip count, all rules are written in the skip count format, with 0
 		// for the others.
-		var ruleData = schedule.Rules.Any(r => r.SkipCount.HasValue) ? 
+		var hasSkipCount = schedule.Rules.Any(r => r.SkipCount.HasValue);
+		var ruleData = hasSkipCount ? 
 			skipCountSerializer.Serialize(schedule.Rules) :
 			noSkipCountSerializer.Serialize(schedule.Rules);
 
-		return headerSerializer.WithHeader(ruleData);
+		return headerSerializer.WithHeader(ruleData, hasSkipCount);
 	}
 }

@@ -43,13 +43,15 @@ namespace LanmeDex.Schedules
             return header;
         }
         /// <summary>
-        /// Builds the header from the payload's own CRC and length and puts it in front of the
-        /// payload. A payload longer than short.MaxValue wraps to a negative length when cast.
+        /// Builds the header from the payload's own CRC and length and the skip count flag, and puts
+        /// it in front of the payload. A payload longer than short.MaxValue wraps to a negative length
+        /// when cast.
         /// </summary>
-        public ByteArray WithHeader(ByteArray Payload) => serializeHeader(new THeader
+        public ByteArray WithHeader(ByteArray Payload, bool HasSkipCount = false) => serializeHeader(new THeader
         {
             PayloadCRC = Payload.CalculateCRC(),
-            PayloadLength = (short)Payload.Length
+            PayloadLength = (short)Payload.Length,
+            HasSkipCount = HasSkipCount
         }).Concat(Payload);
         private ByteArray serializeHeader(THeader header) => headerSerializer.Value.Serializer(header);
     }

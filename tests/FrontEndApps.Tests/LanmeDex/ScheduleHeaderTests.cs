@@ -22,4 +22,20 @@ public class ScheduleHeaderTests
         Assert.Equal(0x01, header.Length_MSB_SkipCount);
         Assert.Equal(0x0123, header.PayloadLength);
     }
+
+    [Fact]
+    public void GpsScheduleWithASkipCountIsReadBackAsWritten()
+    {
+        var rule = new Schedule.Rule
+        {
+            StartTime = new DateOnly(2024, 1, 1), EndTime = new DateOnly(2024, 2, 1), PeriodLength = 7, SkipCount = 2,
+            Sequences = [new() { Offset = TimeSpan.FromMinutes(60), Duration = TimeSpan.FromMinutes(30), FixRate = TimeSpan.FromSeconds(120) }]
+        };
+        var schedule = new GPSSchedule { Rules = [rule] };
+
+        var read = Assert.Single(((GPSSchedule)schedule.DeserializeData(schedule.SerializeData(schedule)).Value).Rules);
+
+        Assert.Equal((rule.StartTime, rule.EndTime, 7, (int?)2), (read.StartTime, read.EndTime, read.PeriodLength, read.SkipCount));
+        Assert.Equal(TimeSpan.FromSeconds(120), Assert.Single(read.Sequences).FixRate);
+    }
 }
