@@ -112,4 +112,50 @@ public class CoreLibTests
         await handling;
         Assert.Equal(WebSocketState.Closed, clientSocket.State);
     }
+
+    // Values published in quick succession reach a subscriber one send at a time, the last one last.
+    [Fact]
+    public async Task APublisherSendsOneValueAtATimeAndTheNewestLast()
+    {
+        var socket = new RecordingSocket();
+        var publisher = new NetworkObservable.Publisher<int>(0);
+        var handling = publisher.HandleCommunication(socket, CancellationToken.None);
+        publisher.OnNext(1);
+        publisher.OnNext(2);
+        await Task.Delay(1000);
+        socket.Abort();
+        await handling;
+        Assert.False(socket.Overlapped);
+        Assert.Equal("2", socket.Sent.Last());
+    }
+
+    private sealed class RecordingSocket : WebSocket
+    {
+        private int sending;
+        private readonly TaskCompletionSource closed = new();
+        public bool Overlapped;
+        public readonly List<string> Sent = new();
+        public override WebSocketCloseStatus? CloseStatus => null;
+        public override string? CloseStatusDescription => null;
+        public override WebSocketState State => closed.Task.IsCompleted ? WebSocketState.Aborted : WebSocketState.Open;
+        public override string? SubProtocol => null;
+        public override void Abort() => closed.TrySetResult();
+        public override Task CloseAsync(WebSocketCloseStatus s, string? d, CancellationToken t) => Task.CompletedTask;
+        public override Task CloseOutputAsync(WebSocketCloseStatus s, string? d, CancellationToken t) => Task.CompletedTask;
+        public override void Dispose() { }
+
+        public override async Task<WebSocketReceiveResult> ReceiveAsync(ArraySegment<byte> buffer, CancellationToken t)
+        {
+            await closed.Task;
+            return new WebSocketReceiveResult(0, WebSocketMessageType.Close, true);
+        }
+
+        public override async Task SendAsync(ArraySegment<byte> buffer, WebSocketMessageType type, bool end, CancellationToken t)
+        {
+            if (Interlocked.Increment(ref sending) > 1) Overlapped = true;
+            await Task.Delay(200);
+            lock (Sent) Sent.Add(System.Text.Encoding.UTF8.GetString(buffer));
+            Interlocked.Decrement(ref sending);
+        }
+    }
 }

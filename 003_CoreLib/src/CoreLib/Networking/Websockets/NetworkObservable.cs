@@ -15,6 +15,7 @@ public class NetworkObservable
         public TValue Value { get; private set; }
         private List<WebSocket> subscribers = new();
         private WebSockets.Server server = new();
+        private readonly SemaphoreSlim sending = new(1, 1);
 
         public Publisher(TValue init)
         {
@@ -29,27 +30,44 @@ public class NetworkObservable
             // observed by the caller.
             _ = Task.Run(async () =>
             {
-                // Serialises the value current when the task runs, which may be newer than the one
-                // passed to OnNext.
-                var text = JSONSerializer.Flattened.Serialize(Value, typeof(TValue));
-                var msg = Encoding.UTF8.GetBytes(text);
-
-                // A closed subscriber is removed when its HandleCommunication ends; until then its
-                // send is still attempted.
-                WebSocket[] targets;
-                lock (subscribers) targets = subscribers.ToArray();
-                foreach (var x in targets)
+                // One send at a time: a socket takes no concurrent sends.
+                await sending.WaitAsync();
+                try
                 {
-                    await x.SendAsync(msg, WebSocketMessageType.Text, true, CancellationToken.None);
+                    // Serialises the value current when the send starts, which may be newer than the
+                    // one passed to OnNext.
+                    var text = JSONSerializer.Flattened.Serialize(Value, typeof(TValue));
+                    var msg = Encoding.UTF8.GetBytes(text);
+
+                    // A closed subscriber is removed when its HandleCommunication ends; until then its
+                    // send is still attempted.
+                    WebSocket[] targets;
+                    lock (subscribers) targets = subscribers.ToArray();
+                    foreach (var x in targets)
+                    {
+                        await x.SendAsync(msg, WebSocketMessageType.Text, true, CancellationToken.None);
+                    }
+                }
+                finally
+                {
+                    sending.Release();
                 }
             });
         }
 
         private async Task notifyCurrent(WebSocket ws)
         {
-            var text = JSONSerializer.Flattened.Serialize(Value, typeof(TValue));
-            var msg = Encoding.UTF8.GetBytes(text);
-            await ws.SendAsync(msg, WebSocketMessageType.Text, true, CancellationToken.None);
+            await sending.WaitAsync();
+            try
+            {
+                var text = JSONSerializer.Flattened.Serialize(Value, typeof(TValue));
+                var msg = Encoding.UTF8.GetBytes(text);
+                await ws.SendAsync(msg, WebSocketMessageType.Text, true, CancellationToken.None);
+            }
+            finally
+            {
+                sending.Release();
+            }
         }
 
         /// <summary>
