@@ -119,7 +119,7 @@ namespace DevUI.Bindings {
             // comes ahead of them all.
             var grouping = fileScopes.GroupBy(scope => scope.DeviceType);
             groupBindings = new List<IEntry<DRANOVEXDeviceType>>() { typeEntry(DRANOVEXDeviceType.UNDEFINED) };
-            groupBindings.AddRange(grouping.Select(gr => typeEntry(gr.Key)));
+            groupBindings.AddRange(grouping.Where(gr => gr.Key != DRANOVEXDeviceType.UNDEFINED).Select(gr => typeEntry(gr.Key)));
 
             lookup = grouping
                          .Select(grp =>
@@ -129,9 +129,9 @@ namespace DevUI.Bindings {
                              return (grp.Key, decBindings);
                          }).AsDictionary(p => p.Key, p => p.decBindings);
 
-            // This throws if an input scope already has DeviceType ANY_DEVICE, because grouping
-            // has already created that key.
-            lookup.Add(DRANOVEXDeviceType.UNDEFINED, new List<IEntry<IDeviceIdentifier>>() { anyIDEntry(DRANOVEXDeviceType.UNDEFINED) });
+            // When an input scope has DeviceType ANY_DEVICE, grouping has already created that key
+            // with its IDs.
+            lookup.TryAdd(DRANOVEXDeviceType.UNDEFINED, new List<IEntry<IDeviceIdentifier>>() { anyIDEntry(DRANOVEXDeviceType.UNDEFINED) });
 
         }
 
