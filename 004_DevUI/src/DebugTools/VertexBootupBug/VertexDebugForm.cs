@@ -24,13 +24,15 @@ public class VertexDebugForm : FormBase<VertexBootupBugPanel, IVertexDebugPanel>
 
     private void onLaunch(IVertexDebugPanel panel)
     {
-        // Buttons start disabled; only onSelected attaches their click handlers.
+        // Buttons start disabled; only onSelected attaches their click handlers and enables them.
         panel.GetTelemetry.IsEnabled = false;
         panel.GetData.IsEnabled = false;
         panel.Identify.IsEnabled = false;
 
         // Every log event routed through this sink is rendered into the panel log.
         logger.Subscribe(ev => panel.Log.Append(ev.RenderMessage()));
+
+        DallaDex.Debugging.DebugInterface.OnConnectedHardware(hw => onSelected(panel, hw));
     }
 
     void onSelected(IVertexDebugPanel panel, NorleRo.Types.HardwareIdentifier hw)
@@ -60,5 +62,9 @@ public class VertexDebugForm : FormBase<VertexBootupBugPanel, IVertexDebugPanel>
                 var result = await builder.BuildDevice(access); 
                 if(result.Success) panel.Log.Append($"Success! {result.Value} : {result.Value.SoftwareIdentifier.FirmwareVersion}");
             });
+
+        panel.GetTelemetry.IsEnabled = true;
+        panel.GetData.IsEnabled = true;
+        panel.Identify.IsEnabled = true;
     }
 }
