@@ -1,4 +1,9 @@
 using DevUI.Controls;
+using DevUI.UserControls.DataDownload;
+using IxdaVel.Types;
+using LanmeDex;
+using LanmeDex.Data;
+using LanmeDex.DataSerializers;
 using DevUI.UserControls;
 using DevUI.WinForms;
 using NorleRo.Classes;
@@ -42,6 +47,18 @@ public class ProgressTests
 
         Assert.Equal((10, 50), panel.Shown);
         Assert.Equal("20%", panel.ProgressValue.Caption.Text);
+    }
+
+    // A download manager for two pages of device data (1024 bytes) counts its progress out of those
+    // two pages and can download.
+    [Fact]
+    public void DownloadProgressCountsThePagesOfTheDeviceData()
+    {
+        var data = new DRANOVEXDeviceData(1, VASDataType.DEVICE, IDataDeserializer.Empty, new ByteArray(new byte[1024]));
+        var manager = new DataDownloadManager(null!, DRANOVEXDevice.UNDEFINED, data, null!);
+
+        Assert.True(manager.CanDownload);
+        Assert.Equal(2, manager.Progress.LastElement.TotalPosition);
     }
 
     class Panel : IProgressBarPanel

@@ -51,6 +51,7 @@ namespace DevUI.UserControls.DataDownload
             downloader = new DataDownloader(device, comm);
             this.device = device;
             this.collector = collector;            
+            totalToken = new DataRequestToken(data.DataType, data.PageNumber, data.AmountPages);
             // The progress total comes from totalToken at construction.
             currentProgress = new Progress(totalToken.AmountPages);
             progressSubject = new EmitterSubject<IProgress>(currentProgress);
