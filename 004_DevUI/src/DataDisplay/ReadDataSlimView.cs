@@ -118,10 +118,10 @@ public class ReadDataSlimView : BaseView, IDataDisplay
     // subscription are disposed first.
     if(lastDataInfo == null || info.TotalPages != lastDataInfo.TotalPages)
     {
-      lastDataInfo = info;
       current.Dispose();
       current = createBatchTree(info);
     }
+    lastDataInfo = info;
 
     DisplayData(data);
   }
