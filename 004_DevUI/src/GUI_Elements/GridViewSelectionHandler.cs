@@ -167,7 +167,7 @@ namespace DevUI.GUI_Elements
         private void hideSelections()
         {
             (gridView.DefaultCellStyle.SelectionForeColor, gridView.DefaultCellStyle.SelectionBackColor) = Default;
-            (gridView.AlternatingRowsDefaultCellStyle.SelectionForeColor, gridView.AlternatingRowsDefaultCellStyle.SelectionBackColor) = Alternating;
+            (gridView.AlternatingRowsDefaultCellStyle.SelectionForeColor, gridView.AlternatingRowsDefaultCellStyle.SelectionBackColor) = colors.AlternateRowColors ? Alternating : Default;
         }
         public void showSelections()
         {
