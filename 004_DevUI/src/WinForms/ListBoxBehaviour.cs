@@ -13,8 +13,8 @@ using System.Windows.Forms;
 namespace DevUI.WinForms
 {
     /// <summary>
-    /// Wraps a ListBox; rows are bound by DataSource from Set, while Add/Remove/Select work on a
-    /// separate entry list matched by ID.
+    /// Wraps a ListBox; rows are bound by DataSource from the entry list that Set fills and
+    /// Add/Remove change; Select matches entries by ID.
     /// </summary>
     public class ListBoxBehaviour : ControlBehaviourBase, IListBox
     {
@@ -112,13 +112,13 @@ namespace DevUI.WinForms
         public void Add(IEntry entry)
         {
             items.Add(entry);
-            Refresh();
+            Set(items);
         }
 
         public void Remove(IEntry entry)
         {
             items.RemoveID(entry);
-            Refresh();
+            Set(items);
 
             // Entries are compared by ID, not by reference; removing the selected entry moves the
             // selection to the first remaining one, and nothing happens on an empty list.
@@ -180,14 +180,14 @@ namespace DevUI.WinForms
 
         public void Set(IEnumerable<IEntry> args)
         {
+            items = args.ToList();
             int row = 0;
             // The counter runs once per element as the dictionary is built, so rows are keyed 0,
             // 1, 2… in enumeration order, matching the order of the names below.
-            rowLookup = args.AsDictionary(_ => row++, i => i);
+            rowLookup = items.AsDictionary(_ => row++, i => i);
 
-            // args is enumerated twice, so it must yield the same sequence each time for row keys
-            // and names to line up.
-            rows = args.Select(e => e.Name).ToList();
+            // The names come from the same list, so row keys and names line up.
+            rows = items.Select(e => e.Name).ToList();
             Refresh();
         }
 
