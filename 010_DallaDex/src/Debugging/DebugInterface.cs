@@ -41,13 +41,16 @@ public static class DebugInterface
 
     /// <summary>
     /// async void: callers cannot await this, and exceptions escape to the synchronisation context.
-    /// onDevice is never called.
+    /// onDevice is called once for each hardware connected after the delay.
     /// </summary>
     public static async void OnConnectedHardware(Action<HardwareIdentifier> onDevice)
     {
         maybeStart();
 
         await Task.Delay(300);
+
+        foreach (var hardware in await ContentLibraryRuntime.Runtime.Driver.GetConnectedHardware())
+            onDevice(hardware);
     }
 
     public static async void OnDevice(int DeviceID, Action<DRANOVEXDevice> onDevice)
