@@ -1,7 +1,9 @@
 using IxdaVel.Communication;
 using IxdaVel.Communication.ErrorHandling;
+using IxdaVel.Communication.Protocols;
 using IxdaVel.Driver;
 using IxdaVel.ProtocolFramework;
+using IxdaVel.Types;
 using NorleRo.Classes;
 using NorleRo.CRC;
 using NorleRo.Types;
@@ -141,6 +143,19 @@ public class IxdaVelProtocolTests
         Assert.True(acknowledged.Success, acknowledged.Exception?.ToString());
         // no erase ACK: the update must not go on to write over flash that was not erased
         Assert.False(silent.Success);
+    }
+
+    [Fact]
+    public async Task CollarDataReadOfMoreThan64PagesStartsAtTheRequestedSector()
+    {
+        var split = new ScriptedDevice();
+        var single = new ScriptedDevice();
+
+        // 65 pages from sector 64 begin with the same 64-sector read from sector 64 as a plain 64-page read
+        await new TerminalFirmwareProtocol.Collars().ReadCollarData(1234, VASDataType.GPS, 64, 65).ExecuteRead(split);
+        await new TerminalFirmwareProtocol.Collars().ReadCollarData(1234, VASDataType.GPS, 64, 64).ExecuteRead(single);
+
+        Assert.Equal(single.Sent[0], split.Sent[0]);
     }
 
     [Fact]

@@ -239,10 +239,9 @@ public class TerminalFirmwareProtocol : TerminalProtocol
 
     public ReadProtocol ReadCollarData(uint CollarID, VASDataType type, int start, int pageCount)
     {
-      // More than 64 sectors is more than one 32 KB transfer carries, so the read is split. The
-      // split path always starts at sector 0 and does not use start.
+      // More than 64 sectors is more than one 32 KB transfer carries, so the read is split.
       if (pageCount > 64)
-        return readIn32KBlocks(CollarID, pageCount, type);
+        return readIn32KBlocks(CollarID, start, pageCount, type);
 
       return readSingleBlock(CollarID, start, pageCount, type);
     }
@@ -277,17 +276,15 @@ public class TerminalFirmwareProtocol : TerminalProtocol
             .SetOutput(PacketPayload);
     }
 
-    private ReadProtocol readIn32KBlocks(uint CollarID, int amount, VASDataType type)
+    private ReadProtocol readIn32KBlocks(uint CollarID, int start, int amount, VASDataType type)
     {
       ByteArrayVector v = new();
       ReadProtocol protocol = new(v.Flatten);
 
-      // With 150 pages this gives two 64-sector reads starting at sectors 0 and 64, and then one
-      // 22-sector read starting at 128. The outputs are joined in that order.
+      // With 150 pages from sector 0 this gives two 64-sector reads starting at sectors 0 and 64,
+      // and then one 22-sector read starting at 128. The outputs are joined in that order.
       int full32kBlocks = amount / 64;
       int rest = amount % 64;
-
-      int start = 0;
 
       for (int i = 0; i < full32kBlocks; i++)
       {
