@@ -89,9 +89,11 @@ namespace IxdaVel.Driver
             StringBuilder sb = new StringBuilder();
             
             var finder = new UsbDeviceFinder((int)identifier.VendorID, (int)identifier.ProductID, identifier.SerialNumber);
-            // The device is looked up the same way as in TryOpen. A device that can't be found is
-            // not checked for before use.
+            // The device is looked up the same way as in TryOpen. A device that can't be found or
+            // opened leaves the text empty.
             var device = UsbDevice.OpenUsbDevice(finder);
+            if (device == null)
+                return sb;
 
             sb.AppendLine(device.Info.ToString());
             for (int i = 0; i < device.Configs.Count; i++)

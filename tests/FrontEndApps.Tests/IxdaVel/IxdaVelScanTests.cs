@@ -1,6 +1,7 @@
 using IxdaVel;
 using IxdaVel.Communication;
 using IxdaVel.Configuration.Devices;
+using IxdaVel.Driver;
 using NorleRo.Types;
 
 namespace FrontEndApps.Tests.IxdaVel;
@@ -19,6 +20,14 @@ public class IxdaVelScanTests
 
         Assert.Empty(events);
         Assert.Empty(DriverAPI.Handle.CommPorts);
+    }
+
+    [Fact]
+    public void UsbConfigStringOfADeviceThatIsNotAttachedIsEmpty()
+    {
+        var absent = new CommIdentifier { CommType = CommType.USB, VendorID = 0x274E, ProductID = 0xC050, SerialNumber = "000123" };
+
+        Assert.Equal("", new LibUSBDotNetAdapter().getDeviceConfigString(absent).ToString());
     }
 
     [Fact]
