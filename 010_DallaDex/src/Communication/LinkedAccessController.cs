@@ -36,9 +36,11 @@ namespace DallaDex.Communication
 			return connectTask().ContinueWith(handler =>
 					 {
 						 // Completes the shared result before returning it, releasing any waiting
-						 // callers.
-						 completableResult.SetCompleted(handler.Result);
-						 return handler.Result;
+						 // callers; a connect task that throws or is cancelled gives a failed result.
+						 var result = handler.IsCompletedSuccessfully ? handler.Result
+							 : (Failable<DRANOVEXDevice>)(handler.Exception?.InnerException ?? new TaskCanceledException(handler));
+						 completableResult.SetCompleted(result);
+						 return result;
 					 });
 
 

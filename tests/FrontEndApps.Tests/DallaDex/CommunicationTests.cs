@@ -3,6 +3,7 @@ using DallaDex.Communication.Data;
 using DallaDex.Data;
 using DallaDex.Processing;
 using IxdaVel.Types;
+using LanmeDex;
 using LanmeDex.Data;
 using NorleRo.Classes;
 using NorleRo.Types;
@@ -85,6 +86,29 @@ public class CommunicationTests
         Assert.True(waiting.IsDisposed);
         Assert.False(finished.IsDisposed);
     });
+
+    // A linked connect that throws ends failed for its caller and for a later caller of the same
+    // link source, instead of leaving the later one waiting.
+    [Fact]
+    public async Task LinkedConnectThatThrowsFailsLaterCallersToo()
+    {
+        var comm = new ThrowingConnectComm();
+        var stick = new RFRemoteStick(new HardwareIdentifier(1, DRANOVEXDeviceType.RF_Remote_Stick, CommType.Virtual, new CommIdentifier()), new SoftwareIdentifier(1));
+        var linked = new LinkedDeviceIdentifer(new DeviceIdentifier(7, CommType.UHF));
+
+        var first = await comm.ConnectDevice(stick, linked).WaitAsync(TimeSpan.FromSeconds(5));
+        var later = await comm.ConnectDevice(stick, linked).WaitAsync(TimeSpan.FromSeconds(5));
+
+        Assert.IsType<IOException>(first.Exception);
+        Assert.IsType<IOException>(later.Exception);
+    }
+
+    class ThrowingConnectComm : IConnectComm
+    {
+        public IObservable<global::DallaDex.Communication.DeviceAccess> Accessed { get; } = System.Reactive.Linq.Observable.Empty<global::DallaDex.Communication.DeviceAccess>();
+        public Task<Failable<IDeviceIdentifier>> Connect(ControlDevice controldevice, IDeviceIdentifier scope) => throw new IOException("port closed");
+        public Task<Failable> Connect(DRANOVEXDevice RFDevice) => throw new IOException("port closed");
+    }
 
     // Over BLE a download counts half-size units: 64 pages are 32 units, read as one chunk, and a
     // request for 4 pages asks for 2 units.
