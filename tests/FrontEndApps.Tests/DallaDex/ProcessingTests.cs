@@ -1,5 +1,6 @@
 using DallaDex.Classes;
 using DallaDex.Communication;
+using DallaDex.DataInterpreters.RangeSampler;
 using LanmeDex.Data;
 using LanmeDex.Types;
 using NorleRo.Classes;
@@ -34,6 +35,13 @@ public class ProcessingTests
         Assert.Equal(new byte[] { 9, 9, 9, 9 }, valueOf(merged, Defs._01_ProductionNumber));
         Assert.Equal(new byte[] { 5, 6, 7, 8 }, valueOf(merged, Defs._04_CollarID));
         Assert.Equal(new byte[] { 0xFF }, valueOf(merged, Defs._06));
+    }
+
+    // A range sampler builds its record's page from the record type's page layout.
+    [Fact]
+    public void RangeSamplerSamplesWithTheRecordsPageLayout()
+    {
+        Assert.Null(Record.Exception(() => new MagDataSampler().Sample(new ByteArray(new byte[512]))));
     }
 
     // The reception test rates only the dot (0x55) and dash (0xAA) bytes of the window, a tie goes

@@ -7,7 +7,7 @@ public class RangeSampler<TVASData>
     where TVASData : DRANOVEXData, new()
 {
     static ByteFieldAnalyzer fieldConstructor = new ByteFieldAnalyzer();
-    ByteFieldCtor field;
+    ByteFieldCtor field = fieldConstructor.CreateConstructor(new TVASData().GetPage().GetType()).Value;
 
     /// <summary>
     /// Returns null, so callers that enumerate the result throw.
