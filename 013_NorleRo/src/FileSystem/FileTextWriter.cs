@@ -7,12 +7,13 @@ using NorleRo.Types;
 namespace NorleRo.FileSystem
 {
     /// <summary>
-    /// Writes each line on a background task and opens the file again every time. The semaphore
-    /// keeps the writes in arrival order.
+    /// Writes each line on a background task and opens the file again every time. Each write
+    /// starts after the one before it, so the lines keep their call order.
     /// </summary>
     public class DebugWriter : FileTextWriter
     {
         bool alreadyWrittenTo = false;
+        Task lastWrite = Task.CompletedTask;
 
         public DebugWriter(FilePath path) : base(path)
         {
@@ -22,22 +23,25 @@ namespace NorleRo.FileSystem
         {
             // Only the first line truncates the file. Later lines append, so each run starts with
             // an empty log.
-            var mode = (alreadyWrittenTo) ? FileMode.Append : FileMode.Truncate;
-            alreadyWrittenTo = true;
-            Task.Run(UnsafeAction.DoTry(() =>
+            lock (this)
             {
-                sempahore.WaitOne();
-                try
+                var mode = (alreadyWrittenTo) ? FileMode.Append : FileMode.Truncate;
+                alreadyWrittenTo = true;
+                lastWrite = lastWrite.ContinueWith(_ => UnsafeAction.DoTry(() =>
                 {
-                    var writer = CreateStreamWriter(mode);
-                    writer.WriteLine(text);
-                    writer.Close();
-                }
-                finally
-                {
-                    sempahore.Release();
-                }
-            }, false, "WriteLine"));
+                    sempahore.WaitOne();
+                    try
+                    {
+                        var writer = CreateStreamWriter(mode);
+                        writer.WriteLine(text);
+                        writer.Close();
+                    }
+                    finally
+                    {
+                        sempahore.Release();
+                    }
+                }, false, "WriteLine")(), TaskScheduler.Default);
+            }
         }
 
         /// <summary>

@@ -22,6 +22,28 @@ public class NorleRoFileSystemAndReflectionTests
     }
 
     [Fact]
+    public void DebugWriterEmptiesTheOldFileAndKeepsLinesInCallOrder()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "log.txt");
+        File.WriteAllText(file, "old run\n");
+        var lines = Enumerable.Range(0, 200).Select(i => $"line {i}").ToArray();
+        var writer = new DebugWriter(file);
+        foreach (var line in lines)
+            writer.WriteLine(line);
+
+        // The length is read without opening the file, so the pending writes are not blocked.
+        var length = lines.Sum(l => l.Length + Environment.NewLine.Length);
+        string[] read = [];
+        SpinWait.SpinUntil(() =>
+        {
+            if (new FileInfo(file).Length != length) return false;
+            try { read = File.ReadAllLines(file); return true; } catch (IOException) { return false; }
+        }, 5000);
+        Assert.Equal(lines, read);
+        Directory.Delete(Path.GetDirectoryName(file)!, true);
+    }
+
+    [Fact]
     public void FolderTreeKeepsItemsAtDifferentDepthsAndInUnrelatedFolders()
     {
         var root = Directory.CreateTempSubdirectory().FullName;
