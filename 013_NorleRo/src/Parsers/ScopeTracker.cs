@@ -7,7 +7,8 @@ public static class ScopeTrackerExtensions
 {
     /// <summary>
     /// Skips lines until a scope is open, then copies lines until every opened scope is closed.
-    /// Both loops run at least once, so the first line is always consumed.
+    /// The first loop runs at least once, so the first line is always consumed. Both loops stop
+    /// where the text ends.
     /// </summary>
     public static void GetNextScope(this ScopeTracker self, ITextEnumerator input,
         out IEnumerable<string> scope, out ITextEnumerator remainder)
@@ -22,15 +23,15 @@ public static class ScopeTrackerExtensions
 
             self.Track(input.CurrentLine);
             input = input.ConsumeLine();
-        } while (!self.NeedsClosing);
+        } while (!self.NeedsClosing && input.Any());
 
-        do
+        while (self.NeedsClosing && input.Any())
         {
             content.Add(input.CurrentLine);
 
             self.Track(input.CurrentLine);
             input = input.ConsumeLine();
-        } while (self.NeedsClosing);
+        }
 
         scope     = content;
         remainder = input.GetRemainder();

@@ -1,4 +1,5 @@
 using NorleRo.FileSystem;
+using NorleRo.Parsers;
 using NorleRo.Parsers.Languages.C;
 using NorleRo.Parsers.MD;
 using NorleRo.VirtualFiles;
@@ -23,6 +24,21 @@ public class NorleRoParserTests
 
         Assert.True(Markdown.TryParseText(new MarkdownPrinter().Print(document), out var again));
         Assert.Equal(document.Select(e => (e.Kind, e.Text)), again.Select(e => (e.Kind, e.Text)));
+    }
+
+    [Fact]
+    public void ScopeTrackerStopsWhereTheTextEndsBeforeAScopeOpensOrCloses()
+    {
+        IEnumerable<string> Scope(params string[] lines)
+        {
+            IEnumerable<string> scope = [];
+            // A call that never ends fails the case instead of holding the run.
+            Assert.True(Task.Run(() => ScopeTracker.Delphi(false).GetNextScope(new TextEnumerator(lines), out scope, out _)).Wait(2000));
+            return scope;
+        }
+
+        Assert.Empty(Scope("x := 1;", "y := 2;"));
+        Assert.Equal(new[] { "x := 1;" }, Scope("begin", "x := 1;"));
     }
 
     [Fact]
