@@ -51,8 +51,7 @@ public class BracketMatcher : ITokenMatcher
         return true;
     }
     /// <summary>
-    /// With NestingAllowed set, this overload stops after the first line unless that line already
-    /// balances.
+    /// Checks the same lines as the overload that gathers the text and gives the same result.
     /// </summary>
     public bool IsMatch(ITextEnumerator input)
     {
@@ -70,11 +69,11 @@ public class BracketMatcher : ITokenMatcher
             if (opens == 0)
                 return false;
 
+            if (opens > 1 && !NestingAllowed)
+                return false;
+
             if (opens == closes)
                 return true;
-
-            if (NestingAllowed) // expected to terminate
-                return false;
 
         }
         return false;

@@ -42,6 +42,20 @@ public class NorleRoParserTests
     }
 
     [Fact]
+    public void BracketMatcherGivesTheSameAnswerWithAndWithoutTheText()
+    {
+        var nesting = new BracketMatcher { NestingAllowed = true };
+        var flat = new BracketMatcher();
+        var group = new TextEnumerator(["[a,", "b]"]);
+        var nested = new TextEnumerator(["[a [b]]"]);
+
+        Assert.True(nesting.IsMatch(group, out _, out _));
+        Assert.True(nesting.IsMatch(group));
+        Assert.False(flat.IsMatch(nested, out _, out _));
+        Assert.False(flat.IsMatch(nested));
+    }
+
+    [Fact]
     public void CSolutionParserReadsDefinesFieldsAndFunctions()
     {
         string[] source =
