@@ -1,4 +1,5 @@
 using NorleRo.FileSystem;
+using NorleRo.Parsers;
 using NorleRo.Parsers.RazorPages;
 
 namespace FrontEndApps.Tests.NorleRo;
@@ -46,5 +47,16 @@ public class NorleRoRazorPageParserTests : IDisposable
         var conditional = Assert.IsType<RazorSource.Conditional>(page.Tokens[0]);
         Assert.Equal(3, conditional.Source.Length);
         Assert.Equal("<Footer />", Assert.IsType<RazorSource.HTML>(page.Tokens[1]).Source[0]);
+    }
+
+    [Fact]
+    public void ParserBReturnsTheBlocksItFinds()
+    {
+        FilePath file = Path.Combine(root, "Page.razor");
+        File.WriteAllLines(file.Path, ["<h1>Devices</h1>", "@if (ready) {", "    <p>ready</p>", "}"]);
+
+        Assert.True(new RazorPageParserB().TryOpen(file, out var page));
+        Assert.Equal("<h1>Devices</h1>", page.Blocks[0].Source[0]);
+        Assert.Equal("@if (ready) {", Assert.IsType<SourceBlock.Conditional>(page.Blocks[1]).Expression);
     }
 }

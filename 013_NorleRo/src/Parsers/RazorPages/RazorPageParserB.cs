@@ -74,7 +74,7 @@ public class RazorPageParserB : FileConsumer<SourceBlock>
 			}
 		}
 
-		match = new SourceBlock();
+		match = new SourceBlock{ Blocks = [.. matches] };
 		return true;
 	}
 
