@@ -59,13 +59,14 @@ namespace NorleRo.Threading
         }
 
         /// <summary>
-        /// Errors thrown by the call are swallowed, so only a timeout yields a failure.
+        /// A timeout or an error thrown by the call yields a failure.
         /// </summary>
         public static Task<Failable> RunAsyncPattern(TimeSpan timeout, Func<System.Threading.CancellationToken, Task> run)
         {
             var cancelation = new System.Threading.CancellationTokenSource();
             var canceled = false;
             var returned = false;
+            Optional<Exception> callError = new Optional<Exception>();
             var _call = Task.Run(async () =>
             {
                 try
@@ -73,8 +74,9 @@ namespace NorleRo.Threading
                     await run(cancelation.Token);
                     returned = true;
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    callError.Value = e;
                 }
             });
 
@@ -94,8 +96,9 @@ namespace NorleRo.Threading
             {
                 // WaitAny blocks a pool thread for up to the full timeout.
                 Task.WaitAny(_timer, _call);
-                // A failed call that ends before the timeout still returns Ok.
+                // A timeout takes priority over an error already recorded.
                 if (canceled) return new Failable(new TimeoutException("Timeout reached"));
+                else if (callError.HasValue) return new Failable(callError.Value);
                 else return Failable.Ok();
             });
         }

@@ -62,6 +62,15 @@ public class NorleRoReactiveTests
     }
 
     [Fact]
+    public void TimeoutRunReportsACallThatFailsBeforeTheTimeout()
+    {
+        var result = Timeouts.RunAsyncPattern(TimeSpan.FromSeconds(5), _ => Task.FromException(new IOException("pipe broken"))).Result;
+
+        Assert.True(result.Failed);
+        Assert.IsType<IOException>(result.Exception);
+    }
+
+    [Fact]
     public void DelayedDebouncerRunsOnceAfterTheLastSignalOfABurst()
     {
         var runs = 0;
