@@ -237,4 +237,15 @@ public class CollarInfoPacketTests
         Assert.Equal(new[] { 3, 5 }, stored.InfoPacket.StoredPageInfo().Select(p => p.items).Where(n => n is 3 or 5).Order());
         Assert.Equal(new[] { 3, 5 }, stored.StoredData.Values.Where(n => n is 3 or 5).Order());
     }
+
+    [Fact]
+    public void GpsByteCountIsCountedInWholeFixesRoundedUp()
+    {
+        var bytes = new byte[512];
+        bytes[0] = 100; // GPS bytes: two fixes of 36 and part of a third
+
+        var stored = StoredCollarData.Deserialize(1, bytes).Value;
+
+        Assert.Equal(3, stored.StoredData[global::IxdaVel.Types.VASDataType.GPSDelta]);
+    }
 }

@@ -33,9 +33,9 @@ public class StoredCollarData
         values.AddOrUpdate(VASDataType.Advertise, 8);
         if (values.TryGetValue(VASDataType.GPSDelta, out int gps))
         {
-            // Unlike StoredPageInfo, this uses 14 and rounds down: 100 / 14 gives 7.
-            int gpsFix = 14;
-            values[VASDataType.GPSDelta] = gps / gpsFix;
+            // Like StoredPageInfo, 36 bytes a fix, rounded up: 100 / 36 gives 3.
+            int gpsFix = 36;
+            values[VASDataType.GPSDelta] = gps / gpsFix + (gps % gpsFix != 0 ? 1 : 0);
         }
         VersionNumber version = VersionNumber.Deserialize(field.SWVersion);
         var pageData = new StoredCollarData()
