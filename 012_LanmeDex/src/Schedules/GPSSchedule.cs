@@ -38,7 +38,7 @@ public sealed class GPSSchedule : DRANOVEXSchedule {
 		var header = headerSerializer.CheckHeader(input, out var data);
 		
 		if (header.Failed(out var reason))
-			throw new LanmeDex.Serialization.SerializationException(reason ?? "");
+			return reason;
 
 		return new GPSSchedule() {
 			Rules = header.Value.HasSkipCount ? 

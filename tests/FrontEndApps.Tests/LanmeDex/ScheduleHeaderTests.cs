@@ -38,4 +38,12 @@ public class ScheduleHeaderTests
         Assert.Equal((rule.StartTime, rule.EndTime, 7, (int?)2), (read.StartTime, read.EndTime, read.PeriodLength, read.SkipCount));
         Assert.Equal(TimeSpan.FromSeconds(120), Assert.Single(read.Sequences).FixRate);
     }
+
+    [Fact]
+    public void AnErasedGpsScheduleReadsAsAFailure()
+    {
+        var erased = new global::NorleRo.Classes.ByteArray(Enumerable.Repeat((byte)0xFF, 16));
+
+        Assert.False(new GPSSchedule().DeserializeData(erased).Success);
+    }
 }
