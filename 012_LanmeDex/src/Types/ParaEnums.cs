@@ -211,7 +211,7 @@ namespace LanmeDex.Types
 
         /// <summary>
         /// MITState and MortalityState both map Dead and Alive, but with different values (4/132
-        /// versus 0x00/0x80).
+        /// versus 0x80/0x00).
         /// </summary>
         public static EnumList MITState { get; } = new EnumList
         {
@@ -220,8 +220,8 @@ namespace LanmeDex.Types
         };
         public static EnumList MortalityState { get; } = new EnumList
         {
-            { "Dead", 0x00 },
-            { "Alive", 0x80 }
+            { "Dead", 0x80 },
+            { "Alive", 0x00 }
         };
         public static EnumList GPSMode { get; } = new EnumList
         {

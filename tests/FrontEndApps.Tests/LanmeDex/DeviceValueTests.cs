@@ -1,6 +1,7 @@
 using LanmeDex.DeviceCommands;
 using LanmeDex.Types;
 using NorleRo.Classes;
+using NorleRo.EnumHelpers;
 using NorleRo.Types;
 
 namespace FrontEndApps.Tests.LanmeDex;
@@ -55,5 +56,17 @@ public class DeviceCommandTests
 
         Assert.Equal(new byte[] { 0x81, 0xFF, 0x00, 0x03, 0x00 }, system.ClearResetCounters.Serialize().ToArray());
         Assert.Equal(new byte[] { 0x81, 0xFF, 0x00, 0x04, 0x00 }, system.EreaseUserConfig.Serialize().ToArray());
+    }
+}
+
+/// <summary>
+/// The selection lists offer the byte values the device data read.
+/// </summary>
+public class SelectionListTests
+{
+    [Fact]
+    public void MortalityStateListNamesTheValuesOfTheMortalityStateRead()
+    {
+        Assert.Equal(("Dead", "Alive"), (ParaEnums.MortalityState.GetNameOfValue((int)MortalityState.dead), ParaEnums.MortalityState.GetNameOfValue((int)MortalityState.alive)));
     }
 }
