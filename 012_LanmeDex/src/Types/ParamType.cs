@@ -29,14 +29,17 @@ public static class ParamType {
         }
 
         /// <summary>
-        /// Only checks that the text reads as an integer list; the base parser produces the value.
+        /// Reads the dotted parts as the bytes in the order given, as Encode writes them back.
         /// </summary>
         public override ParseResult<int> Parse(string input) {
-            if (IntArrayParser(".-","[]{}()")(input).Failed(out string msg)) {
+            ParseResult<List<int>> parts = IntArrayParser(".-","[]{}()")(input);
+            if (parts.Failed(out string msg)) {
                 return input + " not an IP Address";
             }
-            return base.Parse(input);
+            return map(parts.Value).ToInt(Endian);
         }
+
+        public override string ToString(int intermediate) => Join(".", Encode(intermediate).Select(b => $"{b}"));
 
         private ByteArray map(List<int> list) {
             return list.Select(i=>(byte)i).ToByteArray();

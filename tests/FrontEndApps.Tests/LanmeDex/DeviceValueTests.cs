@@ -34,6 +34,22 @@ public class PcbParameterTests
 }
 
 /// <summary>
+/// An IP address parameter holds the four parts of the dotted address as bytes, in order.
+/// </summary>
+public class IpParameterTests
+{
+    [Fact]
+    public void ADottedIpAddressIsWrittenAsItsFourBytesAndShownAsWritten()
+    {
+        var ip = new ParamType.IP();
+        var bytes = ip.Serialize("192.168.1.10").Value;
+
+        Assert.Equal(new byte[] { 192, 168, 1, 10 }, bytes.ToArray());
+        Assert.Equal("192.168.1.10", ip.Deserialize(bytes));
+    }
+}
+
+/// <summary>
 /// A device command goes out as a five-byte frame: subsystem, 0xFF, three parameter bytes.
 /// </summary>
 public class DeviceCommandTests
