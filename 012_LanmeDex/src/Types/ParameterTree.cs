@@ -42,12 +42,23 @@ public static class ParameterTreeExtensions
 public sealed class ParameterTreeQuery
 {
 	/// <summary>
-	/// A static empty tree shared by all instances; selections are applied to it, not to the lookup
-	/// root.
+	/// The lookup root's nodes, built once and shared by all instances; selections are applied to
+	/// it.
 	/// </summary>
-	static ParameterTree tree { get; } = new();
+	static ParameterTree tree { get; } = new(nodesOf(Root, NorleRo.Structures.Tree.RootID, new IDGenerator(0x10000)));
 	public static TreeQuery Query { get; } = new(tree);
 	private static ParameterNode Root => ParameterLookup.Tree;
+
+	/// <summary>
+	/// Lists each child under its parent's ID; a group node, which holds no parameter, takes the
+	/// next ID above the two-byte parameter IDs.
+	/// </summary>
+	static IEnumerable<NorleRo.Structures.NullableNode<Parameter>> nodesOf(ParameterNode node, int parent, IDGenerator groupIDs)
+		=> node.Childs.SelectMany((child, index) =>
+		{
+			int id = child.HasValue ? child.Value.ID : groupIDs.Next;
+			return nodesOf(child, id, groupIDs).Prepend(new NorleRo.Structures.NullableNode<Parameter>(new DeviceConfigEntry(id, child.Name), parent, child.Value) { Index = index });
+		});
 
 	public ParameterTree FromParameter(IEnumerable<Parameter> parameter)
 	{

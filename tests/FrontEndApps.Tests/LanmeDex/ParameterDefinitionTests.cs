@@ -66,6 +66,21 @@ public class ParameterDefinitionTests
         Assert.Equal(time, serializer.Intermediate.Decode(bytes));
     }
 
+    /// <summary>
+    /// A parameter tree holds the chosen parameters under the groups they sit in in the lookup tree.
+    /// </summary>
+    [Fact]
+    public void AParameterTreeHoldsTheParameterUnderItsGroups()
+    {
+        var deviceTime = ParameterTable.SYSTEM._05_Device_Time;
+
+        var tree = new global::LanmeDex.Types.ParameterTreeQuery().FromParameter([deviceTime]).ToList();
+
+        var node = Assert.Single(tree, n => n.HasValue);
+        Assert.Equal(deviceTime.ID, node.ID);
+        Assert.Contains(tree, n => n.ID == node.Parent && !n.HasValue);
+    }
+
     static ParameterSerializerBase frequency => ParameterTable.UHF_COMMUNICATION._02_Receive_Frequency.ValueDefinition.Serializer;
 
     /// <summary>
