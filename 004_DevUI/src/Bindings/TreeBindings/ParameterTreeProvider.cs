@@ -71,7 +71,7 @@ namespace DevUI.Bindings.TreeBindings
 
         SelectionEditor ignored = new();
 
-        ParameterTree allParameterTree { get; } = new ParameterTree();
+        ParameterTree allParameterTree { get; } = new ParameterTreeQuery().FromParameter(ParameterLookup.All);
         public ParameterTreeViewConfiguration()
         {
             DefaultFont = FontCreator.Create(FontFamilies.Segoe, 9);
