@@ -120,7 +120,7 @@ namespace NorleRo.Classes
                     break;
                 if (endian == Endian.Little)
                     arr[i] = (byte)((value >> (i * 8)) & 0xff);
-                else arr[i] = (byte)((value >> ((3 - i) * 8)) & 0xff);
+                else arr[i] = (byte)((value >> ((System.Math.Min(Length, 4) - 1 - i) * 8)) & 0xff);
             }
             return arr;
         }
