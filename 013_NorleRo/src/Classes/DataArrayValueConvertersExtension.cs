@@ -32,8 +32,8 @@ namespace NorleRo.Classes
         }
 
         /// <summary>
-        /// Writes min(length, 4) bytes. Little takes byte i from bits i*8 upward; Big starts from
-        /// the top byte, so 0x01020304 with length 2 gives [0x01,0x02].
+        /// Writes min(length, 4) bytes. Little takes byte i from bits i*8 upward; Big writes the
+        /// same low bytes top one first, so 0x01020304 with length 2 gives [0x03,0x04].
         /// </summary>
         public static ByteArray toDataArray(this int value, int length, bool isSigned, Endian endian = Endian.Little)
         {
@@ -45,7 +45,7 @@ namespace NorleRo.Classes
                     break;
                 if (endian == Endian.Little)
                     arr[i] = (byte)((value >> (i * 8)) & 0xff);
-                else arr[i] = (byte)((value >> ((3 - i) * 8)) & 0xff);
+                else arr[i] = (byte)((value >> ((System.Math.Min(length, 4) - 1 - i) * 8)) & 0xff);
             }
             return arr;
         }
