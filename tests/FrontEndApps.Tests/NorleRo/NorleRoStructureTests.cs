@@ -1,4 +1,5 @@
 using NorleRo.Classes;
+using NorleRo.SystemClassExtensions;
 
 namespace FrontEndApps.Tests.NorleRo;
 
@@ -34,5 +35,13 @@ public class NorleRoStructureTests
         var overlap = Assert.Single(found).overlap;
         Assert.Equal(0x110, overlap.Adress);
         Assert.Equal(0x10, overlap.Size);
+    }
+
+    // 012's 2-byte proximity records read their tag ID with DownTo(15, ushort), bits 15 down to 0;
+    // like the int overload it only masks.
+    [Fact]
+    public void DownToMasksATwoByteValueWithoutShiftingIt()
+    {
+        Assert.Equal((ushort)0x1234, BitMask.DownTo(15, (ushort)0x1234));
     }
 }
