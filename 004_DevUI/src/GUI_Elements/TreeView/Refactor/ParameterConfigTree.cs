@@ -41,7 +41,7 @@ internal class ParameterConfigTree : TreeBindingRF
 
     }
 
-    private static Dictionary<int, Parameter> lookup {get;set;}
+    private static Dictionary<int, Parameter> lookup {get;set;} = new();
 
 
     public void Push(ParameterList ParameterList)
