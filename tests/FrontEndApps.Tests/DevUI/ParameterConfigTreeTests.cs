@@ -17,6 +17,18 @@ public class ParameterConfigTreeTests
         Assert.Equal("R/W*", Columns(tree).Single(c => c.Name == "Access").Text(parameter.ID).Text);
     }
 
+    // A tree made with ShowID and ShowAccess set to false in its initializer has neither column.
+    [Fact]
+    public void ATreeInitializedWithoutIDAndAccessHasNeitherColumn()
+    {
+        var tree = NewTree();
+        // what an object initializer does: the init accessors run after the constructor
+        tree.GetType().GetProperty("ShowID")!.SetValue(tree, false);
+        tree.GetType().GetProperty("ShowAccess")!.SetValue(tree, false);
+
+        Assert.Equal(["Parameter Name", "Factory Value", ""], Columns(tree).Select(c => c.Name));
+    }
+
     // The tree is internal and nothing in the parts builds it yet, so it and its columns are reached by name.
     static TreeBindingRF NewTree()
         => (TreeBindingRF)Activator.CreateInstance(typeof(TreeBindingRF).Assembly

@@ -25,13 +25,13 @@ namespace DevUI.GUI_Elements.TreeView.Refactor;
  
 internal class ParameterConfigTree : TreeBindingRF
 {
-    public bool ShowID {get; init; } = true;
-    public bool ShowAccess {get; init; } = true;
+    public bool ShowID {get; init { field = value; columns.Clear(); CreateDefinition(); } } = true;
+    public bool ShowAccess {get; init { field = value; columns.Clear(); CreateDefinition(); } } = true;
 
     ParameterTreeQuery query = new();
     /// <summary>
     /// The base constructor runs CreateDefinition before this body, so ShowID and ShowAccess still
-    /// hold their defaults there.
+    /// hold their defaults there; setting either in an initializer defines the columns again.
     /// </summary>
     public ParameterConfigTree() : base()
     {
