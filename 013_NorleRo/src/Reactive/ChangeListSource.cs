@@ -62,8 +62,9 @@ public class ChangeListSource<TType> : ListDecorator<TType>, IChangeList<TType> 
 	/// </summary>
 	public void UpdateSource(IEnumerable<TType> value)
 	{
+		var items = value.ToList();
 		base.Clear();
-		_items = value.ToList();
+		_items = items;
 		changed.Notify();
 	}
 

@@ -145,4 +145,16 @@ public class NorleRoReactiveTests
         Assert.Equal(new[] { 1, 2 }, done);
         Assert.Equal(new[] { 1, 2, 2 }, passed);
     }
+
+    [Fact]
+    public void ChangeListKeepsTheItemsOfASequenceFilteredFromItsOwnContents()
+    {
+        var list = new EntryChangeList<string>();
+        list.Add(new Entry<string>(1, "keep", "a"));
+        list.Add(new Entry<string>(2, "drop", "b"));
+
+        list.UpdateSource(list.Value.Where(e => e.ID == 1));
+
+        Assert.Equal(new[] { 1 }, list.Value.Select(e => e.ID));
+    }
 }
