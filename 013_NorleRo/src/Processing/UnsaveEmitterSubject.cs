@@ -4,7 +4,8 @@ using NorleRo.CleanUp;
 namespace NorleRo.Processing;
 
 /// <summary>
-/// Subscribes to the stream in the constructor and emits init again right after that.
+/// Emits init again in the constructor and subscribes to the stream right after that, so a value
+/// the stream replays on subscribing is not overwritten by init.
 /// </summary>
 public class UnsaveEmitterSubject<TType> : EmitterSubject<TType>, IDisposable
 {
@@ -13,10 +14,10 @@ public class UnsaveEmitterSubject<TType> : EmitterSubject<TType>, IDisposable
     public UnsaveEmitterSubject(TType init, IObservable<TType> stream)
         :base(init)
     {
-        stream.Subscribe(this.OnNext)
-              .DisposeWith(this._cleanUp);
         // init is emitted a second time, since the base constructor already did once.
         this.OnNext(init);
+        stream.Subscribe(this.OnNext)
+              .DisposeWith(this._cleanUp);
     }
 
     public void Dispose() => this._cleanUp.Dispose();

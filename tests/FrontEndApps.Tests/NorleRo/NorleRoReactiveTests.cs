@@ -1,6 +1,7 @@
 using NorleRo.CleanUp;
 using NorleRo.Interfaces;
 using NorleRo.Logging;
+using NorleRo.Processing;
 using NorleRo.Reactive;
 using NorleRo.Reactive.Future;
 using NorleRo.Threading;
@@ -156,5 +157,17 @@ public class NorleRoReactiveTests
         list.UpdateSource(list.Value.Where(e => e.ID == 1));
 
         Assert.Equal(new[] { 1 }, list.Value.Select(e => e.ID));
+    }
+
+    [Fact]
+    public void UnsaveEmitterKeepsTheCurrentValueOfAStreamThatRepliesOnSubscribing()
+    {
+        var source = new System.Reactive.Subjects.BehaviorSubject<int>(5);
+        using var emitter = new UnsaveEmitterSubject<int>(0, source);
+        var seen = new List<int>();
+        emitter.Subscribe(seen.Add);
+
+        Assert.Equal(5, emitter.LastElement);
+        Assert.Equal(new[] { 5 }, seen);
     }
 }
