@@ -72,4 +72,20 @@ public class NorleRoFileSystemAndReflectionTests
         Assert.True(repository.TryGetValue(leaf, out _, out var value));
         Assert.Equal("ten", value);
     }
+
+    class Shape
+    {
+        public int Width { get; set; }
+    }
+
+    [Fact]
+    public void FilteringAnAnalyzedTypeLeavesTheCachedAnalysisWhole()
+    {
+        Assert.True(TypeInfoObject.TryAnalyze(typeof(Shape), out var first));
+        var filtered = first.FilterRecursively(o => o.Name.EndsWith("_BackingField"));
+        Assert.True(TypeInfoObject.TryAnalyze(typeof(Shape), out var again));
+
+        Assert.Equal(new[] { "Width" }, filtered!.Members.Select(m => m.Name));
+        Assert.Equal(new[] { "<Width>k__BackingField", "Width" }, again.Members.Select(m => m.Name).Order());
+    }
 }

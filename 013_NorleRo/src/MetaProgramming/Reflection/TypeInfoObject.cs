@@ -8,8 +8,8 @@ namespace NorleRo.MetaProgramming.Reflection
     public static class TypeInfoObjectExtensions
     {
         /// <summary>
-        /// Returns null when the filter matches the root itself. The tree is mutated in place, so
-        /// any cached instance that shares these Members changes too.
+        /// Returns null when the filter matches the root itself. The filtered tree is a copy, so the
+        /// given tree and any cached instance that shares its Members stay whole.
         /// </summary>
         public static TypeInfoObject ? FilterRecursively(this TypeInfoObject self, Predicate<TypeInfoObject> filter)
         {
@@ -31,9 +31,7 @@ namespace NorleRo.MetaProgramming.Reflection
 
                 if(result != null) members.Add(result);
             }
-            self.Members = members;
-
-            return self;
+            return new TypeInfoObject { Index = self.Index, Name = self.Name, Type = self.Type, Info = self.Info, Members = members };
 
         }
     }
