@@ -88,4 +88,20 @@ public class NorleRoFileSystemAndReflectionTests
         Assert.Equal(new[] { "Width" }, filtered!.Members.Select(m => m.Name));
         Assert.Equal(new[] { "<Width>k__BackingField", "Width" }, again.Members.Select(m => m.Name).Order());
     }
+
+    class Tray
+    {
+        public Shape[] Items = [];
+    }
+
+    [Fact]
+    public void AnArrayMemberIsAnalyzedAsAnArrayOfItsElementType()
+    {
+        Assert.True(TypeInfoObject.TryAnalyze(typeof(Tray), out var tray));
+        var items = tray.Members.Single();
+
+        Assert.True(items.Info.IsArray);
+        Assert.Equal("Shape", items.Type);
+        Assert.Contains(items.Members, m => m.Name == "Width");
+    }
 }

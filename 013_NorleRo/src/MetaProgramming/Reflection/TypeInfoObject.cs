@@ -117,7 +117,7 @@ namespace NorleRo.MetaProgramming.Reflection
 
                             // The array check looks at the member's type.
                             if (type.IsGenericList(out var genericType) || (
-                                type.IsArray && type.TryGetGenericArgument( out genericType)))
+                                type.IsArray && (genericType = type.GetElementType()) != null))
                             {
                                 typeobj.Type = genericType.Name;
                                 // A list of the declaring type or of an interface it implements is
