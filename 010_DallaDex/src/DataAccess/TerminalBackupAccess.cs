@@ -242,7 +242,7 @@ public class TerminalBackupAccess
 
       /// <summary>
       /// Writes each saved data type back to the terminal in the order it was stored, logging an
-      /// entry before the first write and after each one.
+      /// entry before the first write and after each successful one.
       /// </summary>
       public async Task<Failable> RestoreStoredCollar(DeviceType terminal, TerminalBackup.StoredCollar collar, INotification? log = null)
       {
@@ -258,12 +258,13 @@ public class TerminalBackupAccess
             var type = (VASDataType)data.Type;
 
             report($"{collarID} : {type} data");
-            // The write result is not examined, so one failed type does not stop the remaining
-            // types from being written.
+            // A failed write ends the restore as failed; the types after it are not written.
             var result = await HardwareDeviceAccess.Call(terminal,
                                                          api => api.Tools.ExecuteProtocol(terminal,
                                                                                           collarProtocols.WriteCollarData(
                                                                                              collarID, type, collar.DeviceVersion, data.Data)));
+            if (result.Failed)
+               return new Exception($"Error writing {type} {collarID}", result.Exception);
 
             await terminal.LogCollarlist($"Added {collarID} {type}");
          }

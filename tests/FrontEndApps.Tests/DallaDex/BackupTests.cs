@@ -1,9 +1,21 @@
+using DallaDex;
 using DallaDex.DataAccess;
 using DallaDex.FileIO;
+using IxdaVel;
+using IxdaVel.Driver;
+using IxdaVel.Types;
+using LanmeDex;
+using NorleRo.Classes;
+using NorleRo.CRC;
 using NorleRo.FileSystem;
+using NorleRo.Reactive;
+using NorleRo.Threading;
+using NorleRo.Types;
 
 namespace FrontEndApps.Tests.DallaDex;
 
+// The restore goes through the process-wide driver runtime that other tests set: run with the program jobs.
+[Collection("ProgramJobs")]
 public class BackupTests
 {
     // NorleRo's path helpers take the folder from a path's separators, so the backups sit in a
@@ -60,5 +72,44 @@ public class BackupTests
         backup.Device.DeviceID = 43;
         StorageFormat.JSON.Store(path, backup);
         Assert.False(StorageFormat.SHACrypto.Read<TerminalBackup>(path).Success);
+    }
+
+    // A terminal that answers its collar list (empty) and nothing else, so every collar data write fails.
+    sealed class ListOnlyTerminal : IHardwareServices.In, ICommHandle
+    {
+        readonly Queue<byte> rx = new();
+        public ISignal HardwareChanged { get; } = new Signal();
+        public Task<List<CommIdentifier>> GetConnectedCommIdentifiers() => Task.FromResult(new List<CommIdentifier>());
+        public Task<Failable<ICommHandle>> Connect(HardwareIdentifier id, ICancelRequest cancel) => Task.FromResult<Failable<ICommHandle>>(new ListOnlyTerminal());
+        public CommIdentifier CommIdentifier { get; } = new();
+        public HardwareIdentifier ConnectedDevice { get; } = new(9, DRANOVEXDeviceType.HandHeldW_BT, CommType.USB, new CommIdentifier());
+        public bool IsOpen => true;
+        public Task<Failable> Send(ByteArray cmd, string name)
+        {
+            // The list command (0x80) is echoed with code 0, then the header (count 0 at bytes 5-6), then the empty list's CRC.
+            byte[] sent = (byte[])cmd;
+            if (rx.Count == 0 && sent[0] == 0x80)
+                foreach (var b in sent[..11].Append((byte)0).Concat(sent[..11].Append((byte)0)).Concat((byte[])CRCAlgorithms.AppendDefaultCRC(new ByteArray())))
+                    rx.Enqueue(b);
+            return Task.FromResult(Failable.Ok());
+        }
+        public Task<Failable<ByteArray>> Receive(int cnt, string name, uint TimeoutMS = 0)
+            => Task.FromResult<Failable<ByteArray>>(rx.Count < cnt ? new TimeoutException(name) : new ByteArray(Enumerable.Range(0, cnt).Select(_ => rx.Dequeue()).ToArray()));
+        public Task ReadFlush() => Task.CompletedTask;
+        public void Dispose() { }
+    }
+
+    // Restoring a collar whose data the terminal does not take must report the restore as failed,
+    // so the recovery does not mark the collar completed.
+    [Fact]
+    public async Task RestoreOfACollarFailsWhenItsDataWriteFails()
+    {
+        ContentLibrary.Enable(new ListOnlyTerminal());
+        var terminal = new DRANOVEXDevice(new HardwareIdentifier(9, DRANOVEXDeviceType.HandHeldW_BT, CommType.USB, new CommIdentifier()));
+        var collar = new TerminalBackup.StoredCollar { CollarID = 7, Data = [new DeviceBackup.StoredData { Type = (byte)VASDataType.Mortality, Data = new byte[512] }] };
+
+        var result = await new TerminalBackupAccess.Write().RestoreStoredCollar(terminal, collar);
+
+        Assert.False(result.Success);
     }
 }
