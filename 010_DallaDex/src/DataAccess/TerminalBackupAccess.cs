@@ -232,9 +232,10 @@ public class TerminalBackupAccess
          {
             var collar = new DeviceIdentifier(collarID, default, CommType.Terminal);
 
-            // The result of each removal is not checked, so this method returns success even when
-            // some removals fail.
-            await HardwareDeviceAccess.Call(device, api => api.RemoveCollar(device, collarID));
+            // A failed removal ends the clearing as failed; the collars after it are not removed.
+            var removed = await HardwareDeviceAccess.Call(device, api => api.RemoveCollar(device, collarID));
+            if (removed.Failed)
+               return removed.Exception;
          }
 
          return true;

@@ -74,22 +74,25 @@ public class BackupTests
         Assert.False(StorageFormat.SHACrypto.Read<TerminalBackup>(path).Success);
     }
 
-    // A terminal that answers its collar list (empty) and nothing else, so every collar data write fails.
-    sealed class ListOnlyTerminal : IHardwareServices.In, ICommHandle
+    // A terminal that answers its collar list and nothing else, so every collar data write or removal fails.
+    sealed class ListOnlyTerminal(params uint[] collars) : IHardwareServices.In, ICommHandle
     {
         readonly Queue<byte> rx = new();
         public ISignal HardwareChanged { get; } = new Signal();
         public Task<List<CommIdentifier>> GetConnectedCommIdentifiers() => Task.FromResult(new List<CommIdentifier>());
-        public Task<Failable<ICommHandle>> Connect(HardwareIdentifier id, ICancelRequest cancel) => Task.FromResult<Failable<ICommHandle>>(new ListOnlyTerminal());
+        public Task<Failable<ICommHandle>> Connect(HardwareIdentifier id, ICancelRequest cancel) => Task.FromResult<Failable<ICommHandle>>(new ListOnlyTerminal(collars));
         public CommIdentifier CommIdentifier { get; } = new();
         public HardwareIdentifier ConnectedDevice { get; } = new(9, DRANOVEXDeviceType.HandHeldW_BT, CommType.USB, new CommIdentifier());
         public bool IsOpen => true;
         public Task<Failable> Send(ByteArray cmd, string name)
         {
-            // The list command (0x80) is echoed with code 0, then the header (count 0 at bytes 5-6), then the empty list's CRC.
+            // The list command (0x80) is echoed with code 0, then the header (count at bytes 5-6), then the 5-byte entries with CRC.
             byte[] sent = (byte[])cmd;
+            byte[] header = [.. sent[..11], 0];
+            header[6] = (byte)collars.Length;
+            byte[] list = collars.SelectMany(id => BitConverter.GetBytes(id).Append((byte)0)).ToArray();
             if (rx.Count == 0 && sent[0] == 0x80)
-                foreach (var b in sent[..11].Append((byte)0).Concat(sent[..11].Append((byte)0)).Concat((byte[])CRCAlgorithms.AppendDefaultCRC(new ByteArray())))
+                foreach (var b in sent[..11].Append((byte)0).Concat(header).Concat((byte[])CRCAlgorithms.AppendDefaultCRC(new ByteArray(list))))
                     rx.Enqueue(b);
             return Task.FromResult(Failable.Ok());
         }
@@ -109,6 +112,18 @@ public class BackupTests
         var collar = new TerminalBackup.StoredCollar { CollarID = 7, Data = [new DeviceBackup.StoredData { Type = (byte)VASDataType.Mortality, Data = new byte[512] }] };
 
         var result = await new TerminalBackupAccess.Write().RestoreStoredCollar(terminal, collar);
+
+        Assert.False(result.Success);
+    }
+
+    // Clearing the terminal's collars must report a removal the terminal did not take.
+    [Fact]
+    public async Task ClearingAllCollarsFailsWhenARemovalFails()
+    {
+        ContentLibrary.Enable(new ListOnlyTerminal(7));
+        var terminal = new DRANOVEXDevice(new HardwareIdentifier(9, DRANOVEXDeviceType.HandHeldW_BT, CommType.USB, new CommIdentifier()));
+
+        var result = await new TerminalBackupAccess.Write().ClearAllCollarData(terminal);
 
         Assert.False(result.Success);
     }
