@@ -159,6 +159,18 @@ public class IxdaVelProtocolTests
     }
 
     [Fact]
+    public async Task CollarDataWriteOfLessThan32KBSendsTheData()
+    {
+        var device = new ScriptedDevice();
+
+        // one backed-up GPS sector: the terminal is asked to take it, and here it does not answer
+        var result = await new TerminalFirmwareProtocol.Collars().WriteCollarData(1234, VASDataType.GPS, 0, new ByteArray(new byte[512])).Execute(device);
+
+        Assert.NotEmpty(device.Sent);
+        Assert.False(result.Success);
+    }
+
+    [Fact]
     public async Task HandheldCollarReadParameterReadsThePayloadLengthTheHeaderAnnounces()
     {
         var (command, response) = new HTTCollarCommands(1234).ReadParameter(parameters);

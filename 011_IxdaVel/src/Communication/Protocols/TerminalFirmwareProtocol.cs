@@ -2,6 +2,7 @@ using IxdaVel.ProtocolFramework;
 using IxdaVel.Types;
 using NorleRo.Classes;
 using NorleRo.Interfaces;
+using NorleRo.Linq;
 using NorleRo.Types;
 using System.Reactive.Linq;
 using static IxdaVel.ProtocolFramework.ProtocolBuilders;
@@ -169,7 +170,7 @@ public class TerminalFirmwareProtocol : TerminalProtocol
         return WriteMortalityData(CollarID, flag, Data);
 
       // A 70000-byte buffer splits into blocks of 32768, 32768 and 4464 bytes.
-      IEnumerable<ByteArray> blocks = Data.BatchArray(_32KBlock);
+      IEnumerable<ByteArray> blocks = Data.Batch(_32KBlock, false, true);
 
       return
       ((ProtocolDelegate)(async handle =>
