@@ -86,7 +86,7 @@ public static class BitMask
     /// <param name="lowestMaskedBit"></param>
     /// <param name="value"></param>
     /// <returns></returns>
-    public static T DownTo<T>(int lowestMaskedBit, T value) where T : struct => (T)Convert.ChangeType(Convert.ToUInt32(value) & (FULL_MASK >> (16 - lowestMaskedBit)), typeof(T));
+    public static T DownTo<T>(int lowestMaskedBit, T value) where T : struct => (T)Convert.ChangeType(Upper(16 - lowestMaskedBit, Convert.ToInt32(value)), typeof(T));
 
     /// <summary>
     /// masks the bit of an integer from a specific upper bit to a specific (lower) bit
